@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.com.game.consts;
+using com.game.data;
+using com.game.manager;
+using com.game.module.Constellation;
+using com.game.module.SystemData;
+using com.game.module.test;
+using com.game.vo;
+using UnityEngine;
+using XLua;
+
+[Hotfix(HotfixFlag.Stateless)]
+public class StarhunView : BaseView<StarhunView>
+{
+    public override string url
+    {
+        get
+        {
+            return "UI/Constellation/StarhunView.assetbundle";
+        }
+    }
+
+    public override ViewLayer layerType
+    {
+        get
+        {
+            return ViewLayer.TopUILabyer;
+        }
+    }
+
+    public override bool isDestroy
+    {
+        get
+        {
+            return true;
+        }
+    }
+
+    protected override void Init()
+    {
+        this.FindInChild<Button>("btn_close").onClick = (UIWidgetContainer.VoidDelegate)delegate {
+            this.CloseView();
+        };
+        this.FindInChild<Button>("mask").onClick = (UIWidgetContainer.VoidDelegate)delegate {
+            this.CloseView();
+        };
+        this.showRebornTips();
+    }
+
+    /// <summary>
+    /// Builds the coloured text for one bonus tier: a header line, then an attack range line if
+    /// any, then the other stats. A negative num leaves out the progress count.
+    /// </summary>
+    private string GetAttr(uint lv, int num = -1, bool isFullEquip = true)
+    {
+        string str = "0";
+        // Level 0 without all 12 pieces equipped has no active bonus, so a fixed message is
+        // returned instead of a stat list.
+        if ((lv == 0) && (Singleton<ConstellationMode>.Instance.equipList.Count != 12))
+        {
+            return LanguageManager.GetWord("StarhunView_100");
+        }
+        // Level 1 without a full set is shown with tier 0 data, so the next-tier preview for a
+        // player who has not equipped all 12 pieces uses the first table row.
+        if ((lv == 1) && (Singleton<ConstellationMode>.Instance.equipList.Count != 12))
+        {
+            lv--;
+        }
+        BaseDataMgr instance = BaseDataMgr.instance;
+        SysStarDavidsVo dataById = instance.GetDataById<SysStarDavidsVo>(lv);
+        Dictionary<PropertyConst, uint> dictionary = new Dictionary<PropertyConst, uint>();
+        dictionary[PropertyConst.att_p_min] = 0;
+        dictionary[PropertyConst.att_p_max] = 0;
+        dictionary[PropertyConst.att_m_min] = 0;
+        dictionary[PropertyConst.att_m_max] = 0;
+        dictionary[PropertyConst.att_min] = 0;
+        dictionary[PropertyConst.att_max] = 0;
+        // The placeholder entries above are filled in before this check, but they are only read
+        // after it, so a missing tier still returns early here.
+        if (dataById == null)
+        {
+            return LanguageManager.GetWord("StarhunView_200");
+        }
+        if (lv == 0)
+        {
+            str = "[0ea4cf]" + LanguageManager.GetWord("StarhunView_300");
+        }
+        else
+        {
+            str = "[0ea4cf]" + string.Format(LanguageManager.GetWord("StarhunView_400"), lv);
+        }
+        // Example: num 7 gives a header followed by "(7/12)" with the 7 in red.
+        if (num >= 0)
+        {
+            str = str + "[8b7560]" + string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", num), 12) + "\n";
+        }
+        else
+        {
+            str = string.Format("[8b7560]{0}[-]", str) + "\n";
+        }
+        string str2 = string.Empty;
+        string str3 = string.Empty;
+        foreach (uint[] numArray in dataById.attr)
+        {
+            PropertyConst key = (PropertyConst) ((int) numArray[0]);
+            // Entries whose value (index 2) is zero are skipped. Index 0 holds the property id.
+            if (numArray[2] != 0)
+            {
+                // The six min/max attack keys are collected separately so each pair can be shown
+                // as one "min-max" range line. All other stats are listed one per line.
+                if ((((key != PropertyConst.att_p_max) && (key != PropertyConst.att_p_min)) && ((key != PropertyConst.att_m_max) && (key != PropertyConst.att_m_min))) && ((key != PropertyConst.att_max) && (key != PropertyConst.att_min)))
+                {
+                    str2 = str2 + VoUtils.GetAttrStr(numArray, false) + "\n";
+                }
+                else
+                {
+                    dictionary[key] = numArray[2];
+                }
+            }
+        }
+        // Only the first non-zero pair is shown, checked in the order physical, magic, generic. If
+        // a tier had more than one pair, the later ones would be dropped.
+        if ((dictionary[PropertyConst.att_p_max] != 0) || (dictionary[PropertyConst.att_p_min] != 0))
+        {
+            PropertyConst propertyConst = PropertyConst.att_p_max;
+            str3 = str3 + PlayerConst.getPropertyNameById(propertyConst, true) + ":" + ((uint) dictionary[PropertyConst.att_p_min]) + "-" + ((uint) dictionary[PropertyConst.att_p_max]) + "\n";
+        }
+        else if ((dictionary[PropertyConst.att_m_max] != 0) || (dictionary[PropertyConst.att_m_min] != 0))
+        {
+            PropertyConst propertyConst2 = PropertyConst.att_m_max;
+            str3 = str3 + PlayerConst.getPropertyNameById(propertyConst2, true) + ":" + ((uint) dictionary[PropertyConst.att_m_min]) + "-" + ((uint) dictionary[PropertyConst.att_m_max]) + "\n";
+        }
+        else if ((dictionary[PropertyConst.att_max] != 0) || (dictionary[PropertyConst.att_min] != 0))
+        {
+            PropertyConst propertyConst3 = PropertyConst.att_max;
+            str3 = str3 + PlayerConst.getPropertyNameById(propertyConst3, true) + ":" + ((uint) dictionary[PropertyConst.att_min]) + "-" + ((uint) dictionary[PropertyConst.att_max]) + "\n";
+        }
+        // The attack range line, if any, goes before the other stats.
+        return (str + (string.IsNullOrEmpty(str3) ? str2 : (str3 + str2)));
+    }
+
+    /// <summary>
+    /// The current tier is the lowest reborn level among the 12 pieces, because every piece must
+    /// reach a level for that tier to count. With fewer than 12 entries it stays 0.
+    /// </summary>
+    private void showRebornTips()
+    {
+        List<uint> list;
+        UITable table = this.FindInChild<UITable>("panel/Table");
+        Transform transform = table.transform;
+        list = Singleton<ConstellationMode>.Instance.getRebornAllLIst(null);
+        uint lv = 0;
+        if (list.Count == 12)
+        {
+            list.Sort();
+            lv = list[0];
+        }
+        NGUITools.FindInChild<UILabel>(transform.gameObject, "attnow").text = this.GetAttr(lv, -1, true);
+        // The next tier is one above the current one. num2 counts how many pieces already meet it,
+        // for the "(n/12)" progress display.
+        lv += 1;
+        int num2 = 0;
+        using (List<uint>.Enumerator enumerator = list.GetEnumerator())
+        {
+            while (enumerator.MoveNext())
+            {
+                uint current = enumerator.Current;
+                if (current >= lv)
+                {
+                    num2++;
+                }
+            }
+        }
+        // Before the set is complete, progress toward the first tier is the number of pieces
+        // equipped.
+        if ((lv == 1) && (Singleton<ConstellationMode>.Instance.equipList.Count != 12))
+        {
+            num2 = Singleton<ConstellationMode>.Instance.equipList.Count;
+        }
+        NGUITools.FindInChild<UILabel>(transform.gameObject, "attnext").text = this.GetAttr(lv, num2, true);
+        // Reposition runs after both labels are filled, because their heights change with the
+        // text.
+        table.Reposition();
+    }
+
+    private void OnOk(GameObject go)
+    {
+        // Panel id 0x7e is checked against the level limits before it opens.
+        this.openOtherView(0x7e);
+    }
+
+    private void openOtherView(int panelId)
+    {
+        // If the panel is still locked, this view just closes.
+        if (OpenLevelLimitManager.CheckOpenState(panelId, true))
+        {
+            ViewManager.CloseAllView(false, null);
+            UIGuideConst.openByUIGuideID(panelId, null);
+        }
+        else
+        {
+            this.CloseView();
+        }
+    }
+}

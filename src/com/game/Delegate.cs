@@ -1,0 +1,13 @@
+using UnityEngine;
+using com.elrinia.bases.display;
+using com.elrinia.bases.task;
+using com.elrinia.bases.controller;
+using com.elrinia.bases.display.controler;
+using com.game.gamechat.vo;
+namespace com.game
+{
+    /// <summary>
+    /// 地图加载完成回调
+    /// </summary>
+    public delegate void MapCallback(uint mapId);
+}

@@ -1,0 +1,22 @@
+namespace com.game.data
+{
+    /// <summary>
+    /// Same fields as SysVipReward; reward and model are flat arrays.
+    /// </summary>
+    public class SysVipGiftVo
+    {
+        public uint unikey;
+
+        public uint level;
+
+        public uint[] reward;
+
+        public uint[] model;
+
+        public uint model_type;
+
+        public SysVipGiftVo() { }
+
+    }
+
+}

@@ -1,0 +1,66 @@
+using com.game;
+using com.game.module.test;
+using com.net.interfaces;
+using Proto;
+using com.game.Public.Confirm;
+using com.game.Utils;
+using com.game.data;
+using com.game.vo;
+using com.game.consts;
+using UnityEngine;
+using com.game.Public.Message;
+
+namespace Com.Game.Module.Exchange
+{
+    public class ExchangeControl : BaseControl<ExchangeControl>
+    {
+        protected override void NetListener()
+        {
+            // Registers the handlers for the list reply (4097), the exchange reply (4098) and
+            // point updates (819).
+            AppNet.main.addCMD(4097u, Fun_16_1);
+            AppNet.main.addCMD(4098u, Fun_16_2);
+            AppNet.main.addCMD(819u, RecevivePointInfo);
+
+
+            // Requests the list as soon as listeners exist, so the marker state is known before
+            // the screen opens.
+            Singleton<ExchangeMode>.Instance.RequestActExchange();
+        }
+
+        void Fun_16_1(INetData data)
+        {
+            ExchangeInfoMsg_16_1 msg = new ExchangeInfoMsg_16_1();
+            msg.read(data.GetMemoryStream());
+            Singleton<ExchangeMode>.Instance.SetActExchanges(msg.list);
+        }
+
+        //活动兑换返回
+        void Fun_16_2(INetData data)
+        {
+            ExchangeDoMsg_16_2 msg = new ExchangeDoMsg_16_2();
+            msg.read(data.GetMemoryStream());
+            // Closes the waiting overlay on any reply, success or error, so it cannot stay open.
+            Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+            }
+            else
+            {
+                MessageManager.Show(LanguageManager.GetWord("ExchangeControl_100"));
+                // The model is only updated on code 0, so an error leaves counts and markers
+                // unchanged.
+                Singleton<ExchangeMode>.Instance.UpdateDoActExchange(msg.id, msg.num);
+            }
+        }
+
+        //积分更新
+        void RecevivePointInfo(INetData data)
+        {
+            RolePointMsg_3_51 pointMsgs = new RolePointMsg_3_51();
+            pointMsgs.read(data.GetMemoryStream());
+            Singleton<ExchangeMode>.Instance.SetPoint(pointMsgs);
+        }
+    }
+}

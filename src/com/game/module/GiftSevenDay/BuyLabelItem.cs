@@ -1,0 +1,45 @@
+using UnityEngine;
+using Com.Game.Data;
+using com.game.data;
+using com.game.utils;
+using com.game.consts;
+using com.game.manager;
+namespace com.game.module.GiftSevenDay
+{
+    class BuyLabelItem
+    {
+        UILabel time;
+        UILabel label;
+        GameObject gameObj;
+
+        public BuyLabelItem(GameObject obj)
+        {
+            this.gameObj = obj;
+            time = NGUITools.FindInChild<UILabel>(obj, "time");
+            // Cleared straight away so that an item with no data yet shows no time.
+            time.text = string.Empty;
+            label = NGUITools.FindInChild<UILabel>(obj, "label");
+        }
+
+        public void SetActive(bool isActive)
+        {
+            gameObj.SetActive(isActive);
+        }
+
+        public void SetData(PCustomDataType.PBuyLog temp)
+        {
+            SysItemVo itemLog = BaseDataMgr.instance.GetDataById<SysItemVo>(temp.goodsId);
+            
+            string color = string.Empty;
+            string nameColor = string.Empty;
+            // GetNameColor supplies the markup colour prefix for the item; the log line is buyer
+            // name, a fixed verb, then "<item>X<num>" in that colour.
+            GoodsConst.GetNameColor(temp.goodsId, out nameColor, out color);
+            time.text = TimeUtil.GetTimeHhmm(temp.buyTime);
+            label.text = string.Format("[4958c5]{0}[-]", temp.name)
+                                        + string.Format("[5e4641]{0}[-]", LanguageManager.GetWord("BuyLimitView_800"))
+                                        + string.Format(color + "{0}[-]",
+                                        itemLog.name + "X" + temp.num);
+        }
+    }
+}

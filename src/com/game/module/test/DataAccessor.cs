@@ -1,0 +1,14 @@
+using MalbersAnimations;
+
+namespace com.game.module.test
+{
+	/// <summary>
+	/// Receives the sender and an int code saying which data changed.
+	/// </summary>
+	public delegate void DataUpateHandler(object sender, int code);
+	/// <summary>
+	/// Same as DataUpateHandler but with an extra payload. A separate delegate of the same name
+	/// exists in com.game.vo.
+	/// </summary>
+	public delegate void DataUpateHandlerWithParam(object sender, int code, object param);
+}
