@@ -12,7 +12,6 @@ using com.game.Public.Revive;
 using com.game.module.WildBoss.view;
 using com.game.module.PVPLd;
 using com.game.module.GuildSiege;
-using com.game.module.GuildBattle;
 using com.game.module.BraveDuel;
 using com.elrinia.bases.display.character;
 using Assets.Scripts.com.game.module.KingWar;

@@ -1,20 +1,11 @@
 using System;
-using Assets.Scripts.com.game.Tutorial.Tutorial;
-using com.game.Public.LifeCircle;
 using com.game.Utils;
 using com.game.utils;
 using PCustomDataType;
 using UnityEngine;
-using uLink;
 using com.elrinia.bases.debug;
-using Assets.Scripts.com.game.module.Arena.PVP_Duel.Common;
-using Assets.Scripts.com.game.module.Arena.PVP_Duel;
 using com.game.manager;
-using Assets.Scripts.com.game.sound;
-using com.game.module.Channel;
-using com.mvc.views;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.core.view.timer.vo;
 using com.game.module.test;
 using XLua;
 

@@ -15,7 +15,6 @@ using Com.Game.Module.CommonNewItemsAlert;
 using com.game.module.GuildSiege;
 using Com.Game.Module.Role;
 using com.net.debug;
-using com.game.extendDispatcher;
 using UnityEngine;
 using com.elrinia.bases.display.controler;
 using com.game.module.SurviveDungeon;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using com.game.module.test;
-using Com.Game.Module.View;
 
 using com.game.manager;
 using com.game.data;
@@ -13,7 +12,6 @@ using com.game.vo;
 using com.game.module.Mall;
 using com.game.Public.Message;
 using Com.Game.Module.Manager;
-using com.game.module.Boss;
 
 /// <summary>
 /// Stateless hotfix lets Lua replace these methods without touching instance fields.

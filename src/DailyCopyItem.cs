@@ -8,11 +8,8 @@ using com.game.module.core;
 using UnityEngine;
 using com.game.vo;
 using Assets.Scripts.com.game.module.DungeonEnter;
-using com.game.basic;
 using com.game.Public.Message;
 using com.game.manager;
-using Com.Game.Module.MiscUi;
-using Com.Game.Module.Dungeon;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class DailyCopyItem:MonoBehaviour

@@ -9,14 +9,11 @@ using com.game;
 using com.game.vo;
 using com.game.data;
 using com.game.consts;
-using common.Data;
 using com.elrinia.bases.debug;
 using XLua;
 using Com.Game.Utils;
 using PCustomDataType;
 using Assets.Scripts.com.game.module.Love;
-using Com.Game.Kernal;
-using Com.Game.Manager;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Friend;
 

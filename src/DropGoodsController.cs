@@ -15,15 +15,11 @@ using com.elrinia.bases.display;
 using com.game.consts;
 using Com.Game.Module.Buff;
 using com.game.manager.collection;
-using Com.Game.Manager;
 using com.game.module.test;
-using com.game.module.map.task;
 using com.game.Public.Hud;
 using com.game.module.Convoy;
-using com.game.module.map.elf;
 using com.game.module.IllScene;
 using com.game.vo;
-using Com.Game.Vo;
 using Com.Game;
 using Com.Game.Module.SystemSetting;
 

@@ -5,7 +5,6 @@ using com.game.data;
 using com.game.consts;
 using com.game.manager;
 using com.game.vo;
-using com.game.manager.camerasys;
 using com.game.module.test;
 using Com.Game;
 using Com.Game.Module.SystemSetting;

@@ -28,7 +28,6 @@ using Com.Game.Module.Chat;
 using Assets.Scripts.com.game.module.Role.Equip;
 using Assets.Scripts.com.game.module.Auction;
 using Com.Game.Module.Guild;
-using Assets.Scripts.Public.Auction;
 using Assets.Scripts.com.game.module.MagicCrystalExchange;
 using XLua;
 /// <summary>

@@ -1,15 +1,12 @@
+using com.game.module.test;
 using System.Collections.Generic;
 using PCustomDataType;
 using UnityEngine;
 using XLua;
 using com.game;
 using com.game.manager;
-using Ixlarel.Net;
-using proto;
 using com.game.utils;
 using Com.Game;
-using Com.Game.ActiorCommand.Data;
-using Com.Game.Module.Test;
 
 using com.game.consts;
 using com.game.data;

@@ -15,7 +15,6 @@ using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using Com.Game.Module.Tips;
 using com.game.module.test;
-using com.game.Public.LanguageTool;
 using XLua;
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class ItemContainer : Button {

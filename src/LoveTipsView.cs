@@ -1,5 +1,4 @@
 using UnityEngine;
-using TableConfig;
 using com.game.Public.Message;
 using System;
 using com.game.module.map;
@@ -8,12 +7,9 @@ using com.game.module.fight;
 using com.game.module.test;
 using com.game.module.core;
 using com.game.utils;
-using com.game.Public.HUD;
-using com.game.module.HUD;
 
 using com.game.vo;
 using com.game.manager;
-using Module.Log;
 using com.game;
 using com.game.module.Love;
 using XLua;

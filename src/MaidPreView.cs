@@ -6,24 +6,12 @@ using com.game.manager;
 using com.game.Public.Message;
 using com.game.module.core;
 using UnityEngine;
-using xc;
-using Com.Game.Module.Normal;
-using Com.Game.Module.HUD;
-using Com.Game.Manager;
 using com.game.module.matchsys;
-using com.
- game.module.Test;
 
 using OpenLevelLimitManager = com.game.module.matchsys.OpenLevelLimitManager;
-using com.game.client;
 using com.game.module.DailyGoal;
-using com.game.module.grow;
 using RankMgr = com.game.module.Rank.RankMgr;
-using Com.Game.Const;
 using com.game.sound;
-using UI.Control;
-using Scoket.Model;
-using Module.Log;
 using com.elrinia.bases.display.character;
 using com.game.module.test;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using com.game.module.test;
-using Assets.Plugins;
 using com.game.utils;
 using com.game.manager;
 using com.game.data;

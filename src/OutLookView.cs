@@ -2,12 +2,10 @@ using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Com.Game.Module.Charger;
 using com.game.module.test;
 using Com.Game.Module.Spirit;
-using Com.Proto;
 using com.game.module.Relic;
 using Com.Game.Module.Maid;
 using Com.Game.Module.ActivitySystem;
 using Com.Game.Module.Waiting;
-using Com.Game.Module.Lobby;
 using UnityEngine;
 using XLua;
 

@@ -5,7 +5,6 @@ using XLua;
 using com.game.manager;
 using com.game.utils;
 using com.game.vo;
-using com.game.cmd;
 using com.game.consts;
 using com.game.module.effect;
 using Assets.Scripts.com.game.consts;

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using com.game.Public.Confirm;
-using com.game.Public.Dungeon;
 using com.game.Public.Message;
-using com.game.Public.SignalBus;
-using com.game.audio;
-using Phantom;
 using com.game.manager;
-using com.game.module.Core;
 using com.game.module.effect;
 using com.game.module.map;
 using com.game.module.Mall;
@@ -26,7 +21,6 @@ using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.Mount;
 using Assets.Scripts.com.game.module;
-using com.game.module.Mount;
 using XLua;
 using com.game.Public.UICommon;
 

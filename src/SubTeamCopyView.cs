@@ -16,7 +16,6 @@ using com.game.module.TeamDungeon;
 using Com.Game.Module.TeamDungeon;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.cmd;
 using com.game.consts;
 using Com.Game.Module.Role;
 using com.game.module.Mall;

@@ -1,5 +1,4 @@
 using com.game.module.effect;
-using com.game.module.effectNew;
 using com.elrinia.bases.display;
 using System.Diagnostics;
 using UnityEngine;

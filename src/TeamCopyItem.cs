@@ -6,7 +6,6 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.module.map;
 using com.game.consts;
-using com.game.Public.UI.AdvLabel;
 using com.game.utils;
 using XLua;
 using PCustomDataType;

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using com.game.basic;
-using com.elrinia.bases.loader;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display;
 

@@ -1,7 +1,6 @@
 using com.game.module.test;
 using com.game.module.core;
 using Com.Game.Module.Chat;
-using com.game.module.daypress;
 using PCustomDataType;
 /// <summary>
 /// Empty singleton.

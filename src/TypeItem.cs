@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.module.test;
-using Mythril;
 using Com.Game.Module.Manager;
 
 internal class TypeItem : MonoBehaviour

@@ -1,4 +1,3 @@
-using Cross;
 using UnityEngine;
 using System.Collections.Generic;
 using Proto;

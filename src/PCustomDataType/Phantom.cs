@@ -1,5 +1,4 @@
 using UnityEngine;
-using XUtliPoolLib;
 using System.IO;
 using System.Collections.Generic;
 using PCustomDataType;

@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 94 * 256 + 4 = 24068, matching the 94_4 suffix. The reply has a single unsigned
 /// 16-bit code field.

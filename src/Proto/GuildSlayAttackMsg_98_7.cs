@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 7 = 25095. The fields are code, then a one-byte type, then an unsigned
 /// 32-bit hurt.

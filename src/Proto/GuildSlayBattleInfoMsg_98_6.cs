@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 6 = 25094. The fixed fields come first and the variable-length element
 /// list comes last.

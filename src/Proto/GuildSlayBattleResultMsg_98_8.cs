@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 8 = 25096. The two unsigned 32-bit totals are followed by the reward
 /// pairs.

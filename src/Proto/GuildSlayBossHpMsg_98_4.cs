@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 4 = 25092. Both values are unsigned, so hp never reads as negative.
 /// </summary>

@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 5 = 25093. The message carries only a result code.
 /// </summary>

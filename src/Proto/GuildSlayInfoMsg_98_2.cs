@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 2 = 25090. The layout is ushort, uint, ushort, so countdownTime sits
 /// between the two counts.

@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 3 = 25091. The layout is ushort rank, uint damage, byte badge, ushort
 /// personalRank.

@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 12 = 25100. Page and pageSum are single bytes, so each stays within 0 to
 /// 255.

@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 9 = 25097. It has the same paging layout as the personal ranking but
 /// different entry types.

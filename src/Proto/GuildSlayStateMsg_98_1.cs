@@ -1,5 +1,4 @@
 namespace Proto {
-using ScriptableFramework;
 /// <summary>
 /// The code is 98 * 256 + 1 = 25089. A one-byte state is read first, then an unsigned 32-bit
 /// restTime.

@@ -1,8 +1,6 @@
 namespace Proto
 {
-	using Dordevan;
 	using Vector2 = Proto.Vector2;
-	using LuaInterface;
 	using XLua;
 	using UnityEngine;
 	using System.Collections.Generic;

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Assets.Scripts.com.game.utils.Tile;
-using com.bases.cache;
-using com.bases.utils;
-using com.game.cache.bean;
 using com.game.data;
-using com.game.main;
 using com.game.manager;
 using com.game.module.map;
 using com.game.module.marry;
@@ -20,10 +16,7 @@ using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.effect;
 using com.elrinia.bases.display.vo;
-using com.elrinia.bases.loader;
-using com.elrinia.bases.terrain;
 using UnityEngine;
-using com.game.module.role;
 namespace com.game
 {
     /// <summary>

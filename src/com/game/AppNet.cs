@@ -1,7 +1,6 @@
 using com.net;
 using com.net.interfaces;
 using Proto;
-using com.game.security;
 using UnityEngine;
 using Com.Game.Protocol;
 using Com.Game.Module.Role;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using game.main;
 using com.game.module.test;
 using Com.Game.Public.EffectCameraManage;
 

@@ -3,7 +3,6 @@ using com.elrinia.bases.display;
 using com.elrinia.bases.task;
 using com.elrinia.bases.controller;
 using com.elrinia.bases.display.controler;
-using com.game.gamechat.vo;
 namespace com.game
 {
     /// <summary>

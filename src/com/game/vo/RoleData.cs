@@ -1,5 +1,4 @@
 using System.Net.Sockets;
-using Aliyun.OSS.Util;
 using LitJson;
 using UnityEngine;
 using XLua;
@@ -11,10 +10,5 @@ namespace com.game.vo
 	/// </summary>
 	public delegate void MeDataUpateHandler(object sender, int code);
 
-	/// <summary>
-	/// Shares its name and signature with the delegate in com.game.module.test, but they are
-	/// different types. Passing one where the other is expected needs a wrapper.
-	/// </summary>
-	public delegate void DataUpateHandlerWithParam(object sender, int code, object param);
 	
 }

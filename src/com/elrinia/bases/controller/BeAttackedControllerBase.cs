@@ -2,7 +2,6 @@ namespace com.elrinia.bases.controller
 {
     using com.game;
     using com.game.data;
-    using com.game.effect;
     using com.game.autoroad;
     using com.game.manager;
     using com.game.module.fight;
@@ -13,7 +12,6 @@ namespace com.elrinia.bases.controller
     using com.game.start;
     using com.game.utils;
     using com.game.vo;
-    using com.game.vo.enums;
     using com.elrinia.bases.controller;
     using com.elrinia.bases.display;
     using com.elrinia.bases.display.controler;

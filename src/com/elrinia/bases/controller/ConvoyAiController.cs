@@ -4,12 +4,10 @@ namespace com.elrinia.bases.controller
     using com.game.autoroad;
     using com.game.data;
     using com.game.manager;
-    using com.game.vo.enums;
     using com.elrinia.bases.display;
     using com.elrinia.bases.display.action;
     using com.elrinia.bases.display.character;
     using com.elrinia.bases.display.controler;
-    using com.elrinia.bases.loader;
     using System.Runtime.CompilerServices;
     using UnityEngine;
 

@@ -1,7 +1,6 @@
 namespace com.elrinia.bases.controller
 {
     using com.game.vo;
-    using com.game.vo.enums;
     using com.elrinia.bases.display.controler;
     using UnityEngine;
 

@@ -5,16 +5,12 @@ using com.game.module.map;
 using com.game.module.battle;
 using com.game.data;
 using com.game.vo;
-using com.game.module.map.task;
 using com.game.module.test;
 using com.game.autoroad;
 using com.game.manager;
 using com.game.module.Convoy;
-using com.game.module.map.elf;
 using com.game.Public.Message;
 using com.elrinia.bases.display.controler;
-using Com.Game.Vo;
-using Com.Game.Manager;
 
 namespace com.elrinia.bases.controller
 {

@@ -5,22 +5,16 @@ using com.game.vo;
 using com.game.manager;
 using com.elrinia.bases.display;
 using com.elrinia.bases.debug;
-using com.elrinia.bases.loader;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
 using com.game.module.effect;
-using com.game.module.creature;
 using com.game;
 using com.game.sound;
 using com.game.module.test;
-using com.game.Public.LockTip;
-using com.game.module.attr;
 using com.game.consts;
 using com.game.utils;
 using com.game.module.battle;
-using com.elrinia.bases.display.controler.token;
 using Com.Game.Module.SystemSetting;
-using Com.Game.Vo;
 
 namespace com.elrinia.bases.controller
 {

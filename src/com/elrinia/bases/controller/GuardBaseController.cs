@@ -4,14 +4,10 @@ using com.game.data;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.controler;
 using com.elrinia.bases.debug;
-using com.elrinia.bases.loader;
-using com.game.module.temp;
 using com.game.vo;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.avatar;
 using com.game.module.Convoy;
-using com.elrinia.bases.display.token;
 using Com.Game.Module.SystemSetting;
 
 namespace com.elrinia.bases.controller

@@ -1,16 +1,12 @@
 using System;
 using Com.Game.Module.Character;
 using com.game;
-using com.game.module.character;
 using com.game.vo;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
 using UnityEngine;
 using com.game.module.effect;
 using com.elrinia.bases.display.controler;
-using GameFramework;
-using UnityEngine.Playables;
-using UnityEngine.Serialization;
 
 namespace com.elrinia.bases.controller
 {

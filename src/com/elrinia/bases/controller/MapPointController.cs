@@ -6,7 +6,6 @@ using com.game.manager;
 using com.game.data;
 using com.game.module.test;
 using Random = UnityEngine.Random;
-using Assets.Scripts.com.game.module.core;
 
 namespace com.elrinia.bases.controller
 {

@@ -1,7 +1,5 @@
 using System.Collections;
 using com.game;
-using com.game.insight;
-using com.game.Manager;
 using com.game.module.fight;
 using com.game.module.fight.vo;
 using com.game.module.test;
@@ -11,22 +9,13 @@ using com.game.vo;
 using com.elrinia.bases.debug;
 using com.elrinia.bases.display.character.state;
 using com.elrinia.bases.display.controler;
-using com.elrinia.bases.support;
 using System.Collections.Generic;
-using Game.Event;
 using UnityEngine;
-using com.game.module.qualifying;
 using com.game.module.map;
-using com.oblerix.resdown;
-using com.game.module.drop;
 using com.elrinia.bases.display;
-using com.game.Vo;
 using com.game.consts;
 using com.game.module.effect;
-using com.elrinia.bases.loader;
 using com.game.data;
-using com.game.module.appbridge;
-using com.game.client;
 
 namespace com.elrinia.bases.controller
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game;
 using com.game.utils;
-using Pathfinding;
 using com.elrinia.bases.display.character.state;
 using com.game.manager;
 using com.game.module.map;

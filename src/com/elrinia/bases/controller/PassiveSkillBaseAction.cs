@@ -6,8 +6,6 @@ using com.game.vo;
 using com.game.data;
 using com.game.Public.core;
 using com.game.utils;
-using com.game.module.Scenario;
-using com.game.CustomComponent;
 
 namespace com.elrinia.bases.controller
 {

@@ -8,13 +8,9 @@ namespace com.elrinia.bases.display
     using com.game.module.test;
     using com.game.utils;
     using com.game.vo;
-    using com.net.packet;
     using com.elrinia.bases.controller;
     using com.elrinia.bases.display.character;
     using com.elrinia.bases.display.controler;
-    using com.elrinia.bases.ui.itemSlot;
-    using com.elrinia.bases.ui.prefabloader;
-    using com.elrinia.bases.utils;
     using Holoville.HOTween;
     using System;
     using System.Runtime.CompilerServices;

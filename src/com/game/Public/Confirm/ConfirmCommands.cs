@@ -1,6 +1,4 @@
-using com.mvc.commands;
 using com.game.Public.Message;
-using Assets.Scripts.com.game.module.Boss.Presenter;
 using com.game.module.core;
 
 namespace com.game.Public.Confirm

@@ -5,12 +5,9 @@ using com.game.utils;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.manager;
-using com.game.Manager;
-using com.game.module.Pk;
 using com.game.module.core;
 using com.game.consts;
 using com.game.data;
-using com.game.cfg;
 
 namespace com.game.Public.Hud
 {

@@ -1,5 +1,3 @@
-using com.game.Public.LevelUpEffectManager;
-using com.game.UI.Effect;
 using UnityEngine;
 
 

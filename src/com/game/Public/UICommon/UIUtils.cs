@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using com.game.consts;
 using com.game.manager;
-using com.game.protocol;
 using com.game.Public.Message;
 
 namespace com.game.Public.UICommon

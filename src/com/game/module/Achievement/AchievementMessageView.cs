@@ -8,7 +8,6 @@ namespace com.game.module.Achievement
     using System;
     using System.Collections.Generic;
     using UnityEngine;
-    using UnityEngine.EventSystems;
     using XLua;
 
     /// <summary>

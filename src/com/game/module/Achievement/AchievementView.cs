@@ -1,6 +1,5 @@
 using Assets.Scripts.com.game.consts;
 using com.game.consts;
-using com.game.Public.LifeResouce;
 using com.game.Public.Message;
 using com.game.module.test;
 using UnityEngine;

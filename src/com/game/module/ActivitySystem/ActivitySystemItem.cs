@@ -1,8 +1,6 @@
-using Com.Game.Config;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Experience;
-using com.game.module.Pvp;
 using com.game.module.test;
 using UnityEngine;
 using Com.Game.Module.ActivitySystem;

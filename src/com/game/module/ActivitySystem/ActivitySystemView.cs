@@ -2,10 +2,8 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.manager;
 using Com.Game.Module.Activity;
-using Com.Game.Module.Vip;
 using com.game.vo;
 using com.game.sound;
-using Com.Game.Module.Shop;
 
 namespace Com.Game.Module.ActivitySystem
 {

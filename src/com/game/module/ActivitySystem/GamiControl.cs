@@ -1,5 +1,3 @@
-using Com.Game.Module.Lobby;
-using Com.Game.Module.MoonCopy;
 using Com.Game.Module.CommonNewItemsAlert;
 using Proto;
 using com.game.module.test;

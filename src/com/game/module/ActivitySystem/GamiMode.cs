@@ -9,14 +9,11 @@ using Proto;
 using System.Reflection;
 using com.game.module.test;
 using com.game.module.core;
-using com.game.module.hotfix;
 using com.game.manager;
 using com.game.data;
 using com.game.Public.Message;
 using com.net;
 using com.game.sound;
-using Module.Log;
-using com.game.basic;
 namespace Com.Game.Module.ActivitySystem
 {
     /// <summary>

@@ -6,7 +6,6 @@ using com.game.consts;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Public.Misc;
 using com.game.manager;
 using com.game.module.core;
 using com.game.module.effect;
@@ -16,7 +15,6 @@ using com.game.vo;
 using Com.Game.Module.Manager;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
-using com.elrinia.bases.@object;
 using Proto;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.Mall;
 using com.game.module.test;
 using com.game.vo;
-using Com.Game.Module.View;
 using Com.Game.Module.Waiting;
 using com.game.Public.Confirm;
 using com.game.Public.Message;

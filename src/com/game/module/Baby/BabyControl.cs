@@ -5,7 +5,6 @@ using com.game.vo;
 using Com.Game.Module.Tips;
 using com.game.module.Trump;
 using Com.Game.Module.Waiting;
-using com.game.Manager;
 using com.game.data;
 using Proto;
 using com.net;

@@ -7,16 +7,9 @@ using Proto;
 using Com.Game.Module.Trump;
 using com.game.Public.Message;
 using Com.Game.Utils;
-using Com.Game.Module.Test;
 using com.game.Public.Confirm;
-using com.game.Manager;
-using com.game.module.Skill;
 using Com.Game.Module.Tips;
 using com.game.consts;
-using com.game.module.Backpack;
-using Com.Game.Module.Formation;
-using Assets.Scripts.com.game.module.ComparePower;
-using Assets.Scripts.com.game.module.Map.NiuDan;
 
 namespace com.game.module.Baby
 {

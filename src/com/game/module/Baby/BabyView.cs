@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using com.game.consts;
 using com.game.data;
-using com.game.Manager;
 using com.game.manager;
 using com.game.module.Baby;
 using com.game.module.test;
@@ -19,7 +18,6 @@ using com.game.module.fight.vo;
 using com.game.module.map;
 using com.game.module.core;
 using com.game.Public.Tip;
-using com.elrinia.bases.op;
 using Com.Game.Module.Trump;
 
 

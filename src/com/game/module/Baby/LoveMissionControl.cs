@@ -1,6 +1,5 @@
 using Assets.Scripts.com.game.consts;
 using com.game.Public.Message;
-using com.game.Public.Misc;
 using com.game.vo;
 using com.net;
 using UnityEngine;
@@ -8,7 +7,6 @@ using Proto;
 using com.game.data;
 using System.Collections.Generic;
 using com.game.manager;
-using com.game.module.Vip;
 using com.game.module.test;
 using System.IO;
 using PCustomDataType;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using com.game.manager;
 using com.game.data;
 using com.game.module.test;
-using Com.Game.Module.Gift;
 using Proto;
 using PCustomDataType;
 using com.game.Public.Message;

@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using game.main;
 using com.game.manager;
-using game.net;
 using com.game.Public.Message;
 using com.game.module.test;
 using com.game.data;
 using com.game.vo;
 using com.game.consts;
 using PCustomDataType;
-using MuGame;
 
 namespace com.game.module.Baby
 {

@@ -10,16 +10,11 @@ using Com.Game.Module.Buff;
 using com.game.module.GiftSevenDay;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.consts;
-using com.game.module.InteractionSys;
 using Proto;
-using Com.Game.Module.Lottery;
 using Com.Game.Module.Chat;
 using com.elrinia.bases.display.character;
-using com.game.module.Fight.vo;
-using Com.Game.Module.Forge;
 using com.game.module.Compose;
 using com.game.module.test;
-using comu3d.display;
 using com.game.utils;
 
 namespace Com.Game.Module.BloodMoon

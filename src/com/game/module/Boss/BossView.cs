@@ -1,13 +1,11 @@
 namespace Com.Game.Module.Boss
 {
     using Com.Game.Module.Manager;
-    using Module.Systems;
 
     using com.game.Public.Message;
 
     using MessageManager = com.game.Public.Message.MessageManager;
     using com.game.module.test;
-    using com.game.module.EffectTools;
     using com.game.data;
     using com.game.consts;
     using UnityEngine;

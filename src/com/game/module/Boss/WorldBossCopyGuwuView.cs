@@ -5,21 +5,15 @@ using com.game.manager;
 using com.game.vo;
 using Com.Game.Module.Copy;
 using com.game.module.fight.arpg;
-using Com.Game.Module.Tip;
 using com.game.module.fight;
 using Com.Game.Module.Manager;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.core.scene;
 using com.game;
 using com.game.module.core;
-using Assets.Scripts.GameSystem;
 using com.net.interfaces;
 using Proto;
 using com.game.data;
-using vd;
 using com.game.Public.Message;
-using Com.Game.Module.Task;
-using com.game.module.core.fight;
 using Com.Game.Module.Boss;
 
 namespace Com.Game.Module.Boss

@@ -1,5 +1,5 @@
 using Com.Game.Module.Trump;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.utils;

@@ -6,7 +6,6 @@ using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
 using com.elrinia.bases.debug;
-using com.elrinia.bases.loader;
 using UnityEngine;
 
 namespace com.game.module.ChangeName

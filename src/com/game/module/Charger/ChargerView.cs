@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
-using Assets.Scripts.com.game.module.Role.Mode;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.vo;
@@ -16,7 +15,6 @@ using com.game.module.Mall;
 using Proto;
 using PCustomDataType;
 using System.Reflection;
-using Config;
 
 namespace Com.Game.Module.Charger
 {

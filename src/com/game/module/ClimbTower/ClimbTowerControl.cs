@@ -16,7 +16,6 @@ using com.net;
 using com.net.interfaces;
 using com.game.utils;
 using com.game.consts;
-using Assets.Scripts.com.game.Public.Confirm;
 using com.game.module.test;
 
 namespace Com.Game.Module.ClimbTower

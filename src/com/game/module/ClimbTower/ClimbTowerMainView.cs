@@ -14,7 +14,6 @@ using Com.Game.Module.Guild;
 using com.game.module.ICanDo;
 using com.game.module.map;
 using com.game.module.main;
-using Com.Game.Events;
 using com.game.module.PrimordialSpirit;
 
 namespace Com.Game.Module.ClimbTower

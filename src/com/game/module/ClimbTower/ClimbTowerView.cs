@@ -1,11 +1,8 @@
 using UnityEngine;
-using com.game.module.Ladder;
 using com.game.module.test;
-using Com.Game.Module.Test;
 using com.game.module.Task;
 using com.game.utils;
 using com.game.vo;
-using Com.Game.Module.MagicTower;
 
 namespace Com.Game.Module.ClimbTower
 {

@@ -4,22 +4,14 @@ using com.game.manager;
 using com.game.module.Closet;
 using Com.Game.Module.Closet;
 using Com.Game.Module.Role;
-using VersionInfo;
-using GameFramework;
-using Lang_Msg;
 using UnityEngine;
-using com.game.module.Core;
-using com.game.Public.UI;
 using com.game.module.test;
 using com.game.Public.core;
 using Com.Game.Module.Manager;
 using System;
 using com.game.consts;
 using com.game.utils;
-using Com.Game.Module.RestTime;
 using com.game.Public.Rules;
-using com.game.module.Character;
-using Com.Game.ErrorLog;
 using PCustomDataType;
 
 namespace com.game.module.Closet

@@ -14,7 +14,6 @@ using com.game.module.SystemData;
 using Assets.Scripts.com.game.consts;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;
-using game.main;
 
 namespace Com.Game.Module.Closet
 {

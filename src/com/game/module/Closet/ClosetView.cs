@@ -7,18 +7,13 @@ using com.game.vo;
 using com.game.utils;
 using com.game.module.SystemData;
 using com.game.Public.Message;
-using Com.raltavex.smartfox.share;
 using com.game.consts;
 using PCustomDataType;
-using com.game.module.Effect;
-using com.game.InputManage;
 using com.game.Public.Rules;
 using com.game.module.test;
 using Com.Game;
 using Com.Game.Module.Manager;
-using UnityEngine.UI;
 using Date = System.DateTime;
-using Com.Game.Data;
 
 namespace Com.Game.Module.Closet
 {

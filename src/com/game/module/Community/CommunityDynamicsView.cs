@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using com.game;
-using com.game.Manager;
 using com.game.module.test;
 using com.game.module.takePhoto;
 using com.game.Public.Message;
@@ -10,7 +9,7 @@ using com.game.vo;
 using PCustomDataType;
 using Proto;
 using UnityEngine;
-using com.game.Main;
+using static com.game.Main;
 
 namespace com.game.module.Community
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using com.game.module.test;
 using com.game.manager;
-using com.game.cmd;
 using com.game.data;
 using Com.Game.Module.Role;
 using com.game.Public.Message;

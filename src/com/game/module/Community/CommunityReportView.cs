@@ -1,15 +1,12 @@
 using com.game.module.test;
 using com.game.module.Community;
 using PCustomDataType = com.game.vo.PCustomDataType;
-using UI;
 
 using UnityEngine;
-using Table;
 
 
 using msg = com.game.protocol;
 using com.game;
-using com.talbera.mogun.protobuf;
 
 
 namespace com.game.module.Community

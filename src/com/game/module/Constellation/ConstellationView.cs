@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.consts;
 using com.game.data;
 using com.game.Public.Confirm;

@@ -2,7 +2,6 @@ using System;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Manager;
 using com.game.data;
-using com.game.extendedInspector;
 using com.game.module.main;
 using com.game.module.Mall;
 using com.game.module.map;

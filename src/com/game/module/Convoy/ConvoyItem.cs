@@ -2,7 +2,6 @@ using UnityEngine;
 using com.game.data;
 using com.elrinia.bases.display.character;
 using com.game.vo;
-using com.game.module.display;
 using System.Timers;
 using com.elrinia.bases.display;
 using com.game.module.test;

@@ -2,17 +2,13 @@ using Com.Game.Utils;
 using com.game.module.test;
 using UnityEngine;
 using com.game.module.DungeonEnter;
-using Com.Game.Module.Team;
-using Assets.Scripts.Com.Game.Module.Dungeon;
 using com.game.Public.Message;
-using Com.Game.Manager;
 using System;
 using com.game.module.map;
 using Assets.Scripts.com.game.module.DungeonEnter;
 using com.game.module.SystemData;
 using com.game;
 using com.game.utils;
-using Assets.Scripts.Com.Game.Module.Friend;
 
 namespace Com.Game.Module.Copy
 {

@@ -1,7 +1,6 @@
 using com.game.consts;
 using com.game.module.test;
 using UnityEngine;
-using MSG;
 using com.game.manager;
 using com.game.vo;
 using com.net;

@@ -14,7 +14,6 @@ using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.Public.Rules;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
-using Com.Game.Module.SystemEquip;
 using Com.Game.Module;
 
 namespace Com.Game.Module.Equip

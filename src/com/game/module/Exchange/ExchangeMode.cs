@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.game;
 using com.game.module.test;
 using System.IO;
-using Proto.BasicDataTpl;
 using Com.Game.Module.Role;
 using com.game.data;
 using com.game.vo;

@@ -8,23 +8,10 @@ using com.game.module.Bag;
 using Com.Game.Module.ActivitySystem;
 using com.game.module.RoleReborn;
 using Com.Game.Module.Arena;
-using Com.Game.Module.BlackMarket;
-using Com.Game.Module.CrowdBelief;
-using Com.Game.Module.Explore;
-using Com.Game.Module.Line;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Maze;
-using Com.Game.Module.NewSymbol;
-using Com.Game.Module.ResonanceWar;
-using Com.Game.Module.School;
 using Com.Game.Module.SummonBoss;
-using Com.Game.Module.TopFight;
-using Com.Game.Module.VIPWing;
-using com.game.module.Vip;
 using Assets.Scripts.com.game.module.DungeonEnter;
-using Com.Game.Module.RideShare;
 using com.game.module.StarMaze;
-using Com.Game.Module.CrossPK2;
 
 namespace com.game.module.Experience
 {

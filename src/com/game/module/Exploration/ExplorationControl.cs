@@ -1,9 +1,7 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.chat;
 using com.game.module.map;
 using com.game.module.test;
-using com.game.module.Vip;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.utils;
@@ -14,7 +12,6 @@ using com.net;
 using com.net.interfaces;
 using Proto;
 using UnityEngine;
-using Client;
 
 namespace Com.Game.Module.Exploration
 {

@@ -1,6 +1,4 @@
-using Com.Game.Module.AreaRankReward;
 using Com.Game.Module.Waiting;
-using com.game.module.Arena;
 using com.game.module.effect;
 using com.game.module.Rank;
 using com.game.module.test;

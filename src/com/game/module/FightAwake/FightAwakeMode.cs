@@ -14,14 +14,11 @@ using com.game.utils;
 using com.game.Public.Message;
 using UnityEngine;
 using com.elrinia.bases.display.character;
-using com.game.module.role;
 using com.game.vo;
 using com.game;
 using com.game.module.fight.vo;
 using PCustomDataType;
 using Com.Game.Module.Role;
-using com.game.module.guide;
-using GameFramework;
 using Assets.Scripts.com.game.consts;
 
 namespace com.game.module.FightAwake

@@ -7,7 +7,6 @@ using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
 
 using Com.Game.Module.Manager;
-using Assets.Scripts.Com.Game.Define;
 using com.game.Public.Confirm;
 using com.game.vo;
 using com.game.Public.Message;
@@ -17,7 +16,6 @@ using com.game.module.test;
 using com.game.data;
 using com.game.module.Mall;
 using com.elrinia.bases.display.character;
-using Assets.Scripts.com.game.Public.Tips;
 
 
 namespace com.game.module.FightAwake

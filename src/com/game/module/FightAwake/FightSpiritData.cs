@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
 using com.net;
-using GameFramework.Event;
-using Com.Game.Module.Effect;
 using PCustomDataType;
 using Proto;
 

@@ -5,15 +5,11 @@ using com.game.Public.Message;
 using com.game.utils;
 using com.game.manager;
 using com.game.module;
-using Com.Game.Module.Backpack.Main.Dto;
 using com.game.consts;
 using com.game.module.test;
-using CodeStage.AntiCheat.ObscuredTypes;
-using qxmobile.protocol;
 using UnityEngine.SceneManagement;
 using com.game.Public.UICommon;
 using Com.Game.Module.Manager;
-using Com.Game.Module.General;
 
 namespace com.game.module.FightAwake
 {

@@ -7,8 +7,6 @@ using com.game.module.Task;
 using Com.Game.Module.Manager;
 using UnityEngine;
 using com.game.Public.Message;
-using Com.Game.Module.PVP;
-using Com.Game.Module.General;
 using PCustomDataType;
 using Com.Game.Module.ClimbTower;
 namespace com.game.module.FightAwake

@@ -1,4 +1,3 @@
-using com.game.common;
 using com.game.data;
 using com.game.manager;
 using com.game.module.SystemData;

@@ -6,7 +6,6 @@ using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.Public.Message;
 using com.game.Public.UICommon;
-using com.game.cmd;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;

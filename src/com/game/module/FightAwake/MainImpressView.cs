@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.manager;
-using com.game.Manager;
 using Com.Game.Module.Manager;
 using PCustomDataType;
 using com.game.data;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.module.map;
 using com.game.Public.Message;
 using com.net;

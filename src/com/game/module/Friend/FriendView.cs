@@ -4,13 +4,11 @@ using System.Linq;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Test;
 using Com.Game.Module.Waiting;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.Public.Rules;
 using com.game.Public.UICommon;
-using com.game.module.Fight;
 using com.game.module.main;
 using com.game.module.RoleReborn;
 using Com.Game.Module.Role;
@@ -26,13 +24,11 @@ using com.net;
 using com.elrinia.bases.display.character;
 using Proto;
 using PCustomDataType;
-using Assets.Scripts.com.game.module.Chat;
 using Assets.Scripts.com.game.module.Friend;
 using com.game.module.Community;
 using com.game.vo;
 using UnityEngine;
 using com.game.consts;
-using Com.Game.Module.UI;
 using com.game.module.effect;
 
 namespace Com.Game.Module.Friend

@@ -1,7 +1,6 @@
 namespace com.game.module.GetTrumpEffectView
 {
     using com.game.consts;
-    using com.game.Continentbattle;
     using com.game.data;
     using com.game.manager;
     using com.game.module.effect;
@@ -16,7 +15,6 @@ namespace com.game.module.GetTrumpEffectView
     using com.elrinia.bases.display;
     using com.elrinia.bases.display.character;
     using Com.Game.Module.CommonNewItemsAlert;
-    using Com.Game.Module.Relic;
     using Com.Game.Module.Role;
     using Com.Game.Module.Trump;
     using Holoville.HOTween;

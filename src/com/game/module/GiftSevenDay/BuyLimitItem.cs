@@ -2,17 +2,12 @@ using UnityEngine;
 using com.game.module.test;
 using Proto;
 using com.game.vo;
-using Com.Game.Module.Test;
-using Com.Game.Data;
 using com.game.data;
 using com.game.utils;
 using com.game.consts;
 using com.game.module.Mall;
-using Com.Game.Manager;
-using Com.Game.Module.PlayerModule;
 using com.game.manager;
 using com.game.module.effect;
-using com.game.module.GameSet;
 using com.game.Public.Message;
 
 namespace com.game.module.GiftSevenDay

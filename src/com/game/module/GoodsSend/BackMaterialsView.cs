@@ -13,7 +13,6 @@ using com.game.manager;
 using com.game.vo;
 using com.game.module.test;
 using com.game.Public.UICommon;
-using UnityEngine.UI;
 using Assets.Scripts.com.game.consts;
 using Com.Game.Module.Role;
 using Com.Game.Module.Trump;

@@ -8,7 +8,6 @@ using com.game.data;
 using com.game.vo;
 using com.game.module.test;
 using com.game.module.main;
-using Com.Game.Module.Unit;
 
 
 namespace Com.Game.Module.GoodsSend

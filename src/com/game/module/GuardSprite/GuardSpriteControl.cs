@@ -1,3 +1,4 @@
+using com.game.module.test;
 using com.game.Public.Message;
 using com.net;
 using com.net.interfaces;

@@ -1,3 +1,4 @@
+using com.game.module.test;
 using com.game.Public.LocalVar;
 using com.game.vo;
 using Proto;

@@ -4,11 +4,9 @@ using com.game.autoroad;
 using com.game.data;
 using com.game.manager;
 using com.game.module.fight.arpg;
-using com.game.module.fight.fightSkill;
 using com.game.module.fight.vo;
 using com.game.module.main;
 using com.game.module.map;
-using com.game.module.sound;
 using com.game.module.test;
 using com.game.Public.LocalVar;
 using com.game.utils;
@@ -19,10 +17,8 @@ using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
 using com.elrinia.bases.display.vo;
 using com.elrinia.bases.debug;
-using com.elrinia.bases.loader.resInterface;
 using PCustomDataType;
 using UnityEngine;
-using com.game.vo.custom;
 
 namespace com.game.module.Guide
 {

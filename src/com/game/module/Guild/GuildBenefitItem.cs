@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.com.game.elrinia.script.common.nguicode.nguicode;
 using PCustomDataType;
 using com.game.data;
 using com.game.manager;

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Assets.Scripts.com.game.elrinia.script.common.nguicode.nguicode;
 using PCustomDataType;
 using Proto;
-using ProtoObject;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.UICommon;

@@ -3,14 +3,11 @@ namespace Com.Game.Module.Guild
     using Assets.Scripts.com.game.module.Tips;
     using com.game;
     using com.game.data;
-    using com.game.Manager;
     using com.game.manager;
     using com.game.module.test;
-    using com.game.module.View;
     using com.game.Public.Message;
     using com.game.utils;
     using Com.Game.Module.Manager;
-    using com.game.utils.notice;
     using Com.Game.Module.Tips;
     using Com.Game.Module.Waiting;
     using PCustomDataType;

@@ -1,10 +1,8 @@
 namespace Com.Game.Module.Guild
 {
-    using Assets.Scripts.Com.Game.Module.Guild;
     using com.game;
     using com.game.module.test;
     using Com.Game.Module.Waiting;
-    using DG.Tweening;
     using Proto;
     using System;
     using System.Collections.Generic;

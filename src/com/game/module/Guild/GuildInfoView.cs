@@ -8,8 +8,6 @@ using com.game.module.test;
 using com.game.vo;
 using com.game.consts;
 using Com.Game.Module.Waiting;
-using Scm.Common.GameConfig;
-using Assets.Scripts.com.game.module.Guild;
 using Assets.Scripts.com.game.module.Tips;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Assets.Scripts.com.game.elrinia.script.common.nguicode.nguicode;
 using PCustomDataType;
 using Proto;
-using ProtoObject;
-using OpenPlatform;
 
 using com.game.manager;
 using com.game.data;

@@ -3,7 +3,6 @@ namespace Com.Game.Module.Guild
     using Com.Game.Module.Chat;
     using Com.Game.Module.Waiting;
     using com.game.consts;
-    using com.game.Locale;
     using com.game.module.test;
     using com.game.Public.Confirm;
     using com.game.Public.LocalVar;

@@ -12,7 +12,6 @@ using com.game.module.test;
 using System.Reflection;
 using com.game.Public.Confirm;
 using Com.Game.Module.Mail;
-using com.game.Manager;
 using Com.Game.Utils;
 using Com.Game.Module.Waiting;
 

@@ -8,7 +8,6 @@ using PCustomDataType;
 using com.game.data;
 using com.game.manager;
 using com.game.vo;
-using com.game.open;
 using com.game.module.effect;
 using com.game.consts;
 using com.game.utils;

@@ -1,6 +1,5 @@
 using com.game.module.map;
 using com.game.manager;
-using PMessage.Fuben.Proto;
 using com.game.Public.Message;
 using Com.Game.Module.Role;
 using Com.Game.Utils;
@@ -10,7 +9,6 @@ using com.game.module.battle;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.SystemSetting;
 using com.game;
-using com.game.module.guide;
 using UnityEngine;
 
 namespace Com.Game.Module.Guild

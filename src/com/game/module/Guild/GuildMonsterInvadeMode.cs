@@ -14,7 +14,6 @@ using com.game.module;
 using com.game.module.battle;
 using com.game.vo;
 using PCustomDataType;
-using com.game.mode;
 using com.game.module.copy;
 
 namespace Com.Game.Module.Guild

@@ -1,8 +1,6 @@
 using Com.Game.Module;
 using com.game.manager;
-using Com.Game.Protocal;
 using com.game.data;
-using PMessage.IceGuardian.Proto;
 using com.game.Public.Message;
 using com.game.vo;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using com.game.vo;
 using com.game.Public.Confirm;
 using Proto;
-using ProtoBuf;
 using com.game.Public.UICommon;
 using com.game.Public.Message;
 using com.game.consts;

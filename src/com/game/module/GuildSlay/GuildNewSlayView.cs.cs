@@ -10,16 +10,11 @@ using com.game.module.effect;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.controller;
 using com.game.module.core;
-using com.game.module.core.player;
 using Com.Game.Module.Waiting;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
-using LuaFramework;
-using com.game.module.fight.data;
 using com.game.module.player;
-using com.game.module.grace;
 using com.game.module.fight.vo;
-using com.game.module.fight.vo.enumer;
 using com.game.Public.Rules;
 
 namespace com.game.module.GuildSlay

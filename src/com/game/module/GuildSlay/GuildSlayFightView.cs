@@ -3,7 +3,6 @@ namespace com.game.module.GuildSlay
 	using com.game.data;
 	using com.game.Public.Confirm;
 	using com.game.Public.Rules;
-	using com.game.Public.Utils;
 	using com.game.sound;
 	using com.game.utils;
 	using com.game.vo;
@@ -15,7 +14,6 @@ namespace com.game.module.GuildSlay
 	using com.game.manager;
 	using com.game.consts;
 	using Com.Game.Module.Waiting;
-	using Com.Game.Module.Embattle;
 	using Proto;
 	using System;
 	using System.Collections.Generic;

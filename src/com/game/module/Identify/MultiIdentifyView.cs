@@ -9,7 +9,6 @@ using com.game.vo;
 using com.game.consts;
 using PCustomDataType;
 using com.game.manager;
-using Com.Game.Data;
 using com.game.utils;
 using Com.Game.Module.Manager;
 using Assets.Scripts.com.game.module.Identify;

@@ -1,17 +1,14 @@
 using UnityEngine;
 using System;
 using com.game;
-using Module.Log;
 using com.game.module.test;
 using com.elrinia.bases.display;
 using com.game.module.core;
 using com.game.manager;
 using com.elrinia.bases.debug;
-using com.elrinia.bases.loader;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
 using PCustomDataType;
-using Com.Game.Module.InvestPlan;
 
 namespace com.game.module.InvestPlan
 {

@@ -1,7 +1,5 @@
 using com.game.module.Mall;
 using com.game.module.test;
-using Com.Game.Module.InvestPlan;
-using com.game.SystemData;
 using PCustomDataType;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System.IO;
 using com.game.module.test;
 using Proto;
 using com.game.Public.Message;
-using Com.Game.Module.Test;
 using Com.Game.Module.Waiting;
 using com.game.manager;
 using Com.Game.Module.CommonNewItemsAlert;

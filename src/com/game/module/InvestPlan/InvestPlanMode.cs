@@ -6,8 +6,6 @@ namespace com.game.module.InvestPlan{
 	using PBufferWriter=com.game.Public.Message.PBufferWriter;
 	using IBufferWriter=com.game.Public.Message.IBufferWriter;
 	using com.game.module.test;
-	using com.game.module.Core;
-	using com.game.cmd;
 	using com.elrinia.bases.display;
 	using com.game.vo;
 	using com.game.manager;
@@ -18,20 +16,9 @@ namespace com.game.module.InvestPlan{
 	using com.game;
 	using com.game.module.fight.arpg;
 	using com.game.module.player;
-	using com.game.module.bag;
-	using com.game.module.fabao;
-	using com.game.module.alert;
 	using com.game.module.map;
-	using com.game.module.team;
 	using com.game.module.DailyGoal;
-	using com.game.module.Pay;
-	using com.game.module.welfare;
-	using com.elrinia.bases.loader;
-	using com.game.module.IAP;
-	using com.game.module.appraise;
-	using com.game.module.user;
 	using System;
-	using MonoCSFramework.Graphic;
 	using UnityEngine;
 
 	/// <summary>

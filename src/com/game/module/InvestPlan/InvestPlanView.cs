@@ -9,11 +9,7 @@ using com.game.vo;
 using com.game.module.Mall;
 using com.game.utils;
 using com.game.consts;
-using com.game.module.RankList;
-using com.game.module.MainName;
 using com.game.module.DailyGoal;
-using Module.Log;
-using Mail;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
 

@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Public.UI;
 using com.game.vo;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using game.main;
 using com.game.module.test;
 using com.game.module.fight;
 using com.game.vo;

@@ -6,15 +6,11 @@ using System;
 using com.game.utils;
 using com.game.vo;
 using com.game.manager;
-using Com.Game.Module.SystemData;
 using com.game.consts;
 using com.game.data;
 using Assets.Scripts.com.game.consts;
 using com.game.module.map;
 using com.game.module.General;
-using Com.Game.Module.View;
-using Client;
-using Assets.Scripts.Notification;
 using XLua;
 
 namespace Com.Game.Module.Maid

@@ -7,14 +7,11 @@ using com.game.manager;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
-using com.net.error;
 using PCustomDataType;
 using UnityEngine;
 using Com.Game.Module.Role;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.test;
-using Assets.Scripts.com.game.module.Pet;
-using com.game.module.Purchase;
 
 namespace com.game.module.Mall
 {

@@ -2,7 +2,6 @@ using com.game.consts;
 using com.game.module.fight.arpg;
 using com.game.module.test;
 using com.game.module.Store;
-using MODEL;
 using UnityEngine;
 using com.game.sound;
 

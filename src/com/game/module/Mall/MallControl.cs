@@ -2,7 +2,7 @@ using System.IO;
 using Assets.Scripts.com.game.module.VIP;
 using com.game;
 using com.game.consts;
-using com.game.Main;
+using static com.game.Main;
 using com.game.module.test;
 using Com.Game.Module.Waiting;
 using com.game.Public.Confirm;

@@ -9,13 +9,11 @@ namespace com.game.module.Mall
 	using com.game.data;
 	using com.game.manager;
 	using com.game.Public.Message;
-	using com.game.Public.UI;
 	using com.game.utils;
 	using com.game.vo;
 	using System;
 	using Com.Game.Module.Role;
 	using Assets.Scripts.com.game.module.Role.Goods;
-	using com.game.module.Preview;
 	using Assets.Scripts.com.game.utils;
 	using Assets.Scripts.com.game.module.Preview;
 	

@@ -1,4 +1,4 @@
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using com.game.Public.Message;

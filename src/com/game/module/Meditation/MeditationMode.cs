@@ -1,3 +1,4 @@
+using com.game.module.test;
 using UnityEngine;
 using Proto;
 

@@ -16,7 +16,6 @@ namespace com.game.module.NpcDialog
     using com.game.Public.LocalVar;
     using Assets.Scripts.com.game.consts;
     using com.game.module.Task;
-    using Com.Game.Module.Convoy;
     using com.game;
     using Assets.Scripts.com.game.module.Convoy;
     using com.game.module.GuildSiege;

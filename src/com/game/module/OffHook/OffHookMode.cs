@@ -9,7 +9,6 @@ using UnityEngine;
 using PCustomDataType;
 using com.game.Public.Message;
 using com.game.module.map;
-using com.game.data.parser;
 using Com.Game.Module.Role;
 
 namespace Com.Game.Module.OffHook

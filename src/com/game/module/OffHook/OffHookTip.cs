@@ -1,6 +1,4 @@
 using com.game.module.RoleReborn;
-using Com.Game.Module.Tip;
-using ConfigClass.SystemChat;
 using Proto;
 using com.game.consts;
 using com.game.data;

@@ -1,4 +1,3 @@
-using Package;
 using com.elrinia.bases.debug;
 using com.game.data;
 using com.game.manager;
@@ -9,12 +8,9 @@ using System.Collections.Generic;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
 using com.game.Public.Rules;
-using Com.Game.Manager;
-using Com.Game.Module.Team;
 using com.game.module.test;
 using com.game.module.map;
 using UnityEngine;
-using com.game.client;
 using PCustomDataType;
 using Text = com.game.utils.Text;
 using com.game.module.PVPLd.view;

@@ -1,4 +1,4 @@
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.manager;
 using com.game.module.test;
 using com.net;

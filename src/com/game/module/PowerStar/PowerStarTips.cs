@@ -1,7 +1,6 @@
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.utils;
 using Com.Game.Module.Manager;
 
 namespace com.game.module.PowerStar

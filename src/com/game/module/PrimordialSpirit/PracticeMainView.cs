@@ -1,20 +1,14 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.com.game.basic.util;
-using Assets.Scripts.com.game.module.App;
 using Assets.Scripts.com.game.module.Power;
-using ClientConfig;
-using com.game.basic;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Achievement;
 using com.game.module.Alchemy.Medicine;
 using com.game.module.Contract;
-using com.game.module.Core;
 using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.Guide;
-using com.game.module.PlayerHead;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.net;
@@ -24,7 +18,6 @@ using Proto;
 using UnityEngine;
 using com.game.Public.Rules;
 
-using MainStar;
 using System.Collections.Generic;
 
 namespace com.game.module.PrimordialSpirit

@@ -6,9 +6,7 @@ using com.game.module.test;
 using com.game.module.core;
 using Notifyer = com.game.Public.Message.Notifyer;
 using GameResponse = com.net.GameResponse;
-using UniRx;
 using PCustomDataType;
-using com.game.module.TaskSystem;
 using ConfigData = com.game.Public.Confrong.ConfigData;
 using ChatInfoData = com.game.module.fight.vo.ChatInfoData;
 using com.game.utils;
@@ -23,11 +21,7 @@ using com.game.sound;
 
 using Com.Game.Module.Manager;
 using com.game.module.map;
-using com.game.Public.Confrongd;
 using com.game.Public.Message;
-using com.game.module.Mounts;
-using com.game.module.god;
-using com.game.module.support;
 using com.game.sound;
 
 namespace Com.Game.Module.PvpDuel

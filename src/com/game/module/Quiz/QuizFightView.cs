@@ -7,7 +7,6 @@ using com.game.module.fight.vo;
 using com.game.utils;
 using com.game.data;
 using Proto;
-using com.game.module.Developers;
 using Assets.Scripts.com.game.module.GodnessLight;
 using com.game.module.main;
 using com.elrinia.bases.display.controler;

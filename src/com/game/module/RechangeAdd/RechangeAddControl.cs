@@ -1,18 +1,13 @@
 using System.IO;
 using com.game;
 using Com.Game.Module;
-using Com.Game.Module.Lottery;
 using com.game.module.test;
 using Proto;
 using com.net;
 using com.net.interfaces;
-using Com.Game.Module.Home;
-using Com.Game.Module.Indiana;
 using Com.Game.Module.Music;
-using Game.UI.UIExtension;
 using UnityEngine;
 using Com.Game.Module.Chat;
-using com.game.module.GuideProcess;
 
 namespace Com.Game.Module.RechangeAdd
 {

@@ -6,7 +6,6 @@ namespace Com.Game.Module.RechangeAdd
     using com.game.Public.Utility;
     using com.game.utils;
     using com.game.vo;
-    using com.game.vo.enums;
     using com.game.module.effect;
     using com.game.module.test;
     using com.game.module.Mall;
@@ -20,7 +19,6 @@ namespace Com.Game.Module.RechangeAdd
     using com.elrinia.bases.display.character;
     using Com.Game.Module.Role;
     using Com.Game.Module.Trump;
-    using DG.Tweening;
     using PCustomDataType;
     using System;
     using System.Collections.Generic;

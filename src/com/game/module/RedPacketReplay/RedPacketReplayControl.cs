@@ -4,7 +4,7 @@ using com.net.interfaces;
 using Com.Game.Module.Waiting;
 using com.game.Public.Message;
 using com.game.vo;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.utils;
 using Assets.Scripts.com.game.module.RedPacketReplay;
 using Com.Game.Module.Chat;

@@ -1,12 +1,7 @@
 using Proto;
 using com.net.interfaces;
 using com.game.module.test;
-using com.game.AppNet;
-using com.game.Public.LocalStorage;
-using GameCmd;
-using Games.GlobeDefine;
-using Com.Game.Data;
-using Com.Game.Module.Tavern;
+using static com.game.AppNet;
 using com.game.Public.Message;
 
 

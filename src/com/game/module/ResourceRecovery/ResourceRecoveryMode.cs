@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using PCustomDataType;
 using com.game.module.test;
 using Proto;
-using GameCmd;
-using Games.GlobeDefine;
-using com.game.AppNet;
-using Com.Game.Data;
+using static com.game.AppNet;
 using Com.Game.Module.CommonNewItemsAlert;
 using com.game.Public.Confirm;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.data;
 using com.game.manager;
-using MuGame;
 using PCustomDataType;
 
 namespace Com.Game.Module.Role

@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Com.Game.FifthAnniversary;
 using Com.Game.Module.OffHook;
 using Proto;
 using PCustomDataType;
 using UnityEngine;
-using Com.Game.Module.Lobby;
 using com.game.consts;
 using Com.Game.Module.Closet;
 using com.game.module;
@@ -15,7 +13,6 @@ using Com.Game.Module.Charger;
 using com.game.module.GetTrumpEffectView;
 using com.game.module.main;
 using com.game.module.map;
-using com.game.module.Role.Advanced;
 using com.game.module.Role.Equip;
 using com.game.module.test;
 using com.game.Public.Message;
@@ -33,16 +30,12 @@ using com.game.module.PrimordialSpirit;
 using com.game.module.Relic;
 using com.game.module.SystemData;
 using com.game.module.test;
-using com.game.module.TestCode;
-using com.game.module.TopTip;
-using com.game.module.Vip;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Maid;
 using Com.Game.Module.Spirit;
 using Com.Game.Module.SystemSetting;
 using Com.Game.Module.Trump;
-using Com.Game.Module.Zone;
 using com.game.manager;
 using com.game.module.Baby;
 using com.game.module.Alchemy.Medicine;
@@ -55,7 +48,6 @@ using Assets.Scripts.com.game.module.Shop;
 using System.Linq;
 using Assets.Scripts.com.game.module.Role.Fame;
 using com.game.data;
-using com.game.module.Alchemy.Identify;
 
 
 

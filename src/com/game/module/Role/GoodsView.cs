@@ -23,7 +23,6 @@ using Assets.Scripts.com.game.consts;
 using com.game.module.Warehouse;
 using com.game.module.Guide;
 using com.game.module.SystemData;
-using com.game.module.role;
 using Assets.Scripts.com.game.module.Identify;
 using Com.Game.Module.Exchange;
 using System;

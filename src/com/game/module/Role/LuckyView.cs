@@ -6,7 +6,6 @@ namespace Com.Game.Module.Role
     using com.game.Public.Message;
     using com.game.Public.Rules;
     using com.game.vo;
-    using com.net.elrinia;
     using Com.Game.Module.Role.Equip;
     using System.Collections.Generic;
     using UnityEngine;

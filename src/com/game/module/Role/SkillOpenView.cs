@@ -3,9 +3,7 @@ using System.Linq;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Map;
 using com.game.module.test;
-using Game.Scene;
 using UnityEngine;
-using vp;
 
 namespace Com.Game.Module.Role
 {

@@ -4,7 +4,6 @@ using Com.Game.Module.Role;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.Message;
 using com.game.module.login.rolecreate;
 using com.game.module.map;
 using com.game.module.RoleReborn;

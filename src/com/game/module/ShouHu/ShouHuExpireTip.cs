@@ -10,7 +10,6 @@ using com.game.utils;
 using com.game.vo;
 using PCustomDataType;
 using UnityEngine;
-using Module.Log;
 
 namespace Com.Game.Module.ShouHu
 {

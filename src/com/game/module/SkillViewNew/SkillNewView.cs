@@ -7,7 +7,6 @@ using com.game.manager;
 using com.game.module.test;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Manager;
-using com.game.module.Item;
 
 namespace com.game.module.SkillViewNew
 {

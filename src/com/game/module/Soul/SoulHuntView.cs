@@ -7,15 +7,12 @@ using com.game.data;
 using PCustomDataType;
 using com.game.Public.Confirm;
 using com.game.Public.Rules;
-using Com.Game.Data;
 using Com.Game.Module.Role;
 using com.game.manager;
 using com.game.utils;
 using com.game.Public.Message;
 using com.game.vo;
 using Com.Game.Module.Waiting;
-using Com.Game.Module.HorseRace;
-using Com.Game.Module.Lottery;
 using Assets.Scripts.com.game.module.Role.Goods;
 
 namespace Com.Game.Module.Soul

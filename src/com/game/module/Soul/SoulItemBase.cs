@@ -5,13 +5,10 @@ using com.game.utils;
 using com.game.module.test;
 using com.game.data;
 using com.game.module.core;
-using com.game.Public.Event;
 using com.game.module.effect;
 using UnityEngine;
-using WXB;
 using com.net;
 using Assets.Scripts.com.game.module.Tips;
-using Com.Game.Manager;
 
 
 using Com.Game.Module.Tips;

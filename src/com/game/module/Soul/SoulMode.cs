@@ -5,7 +5,6 @@ namespace Com.Game.Module.Soul
     using com.game.consts;
     using com.game.data;
     using com.game.manager;
-    using com.game.Manager;
     using com.game.module.test;
     using com.game.vo;
     using PCustomDataType;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.game.Command;
 using com.game.consts;
 using com.game.data;
 using UnityEngine;

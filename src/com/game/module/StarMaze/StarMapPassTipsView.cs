@@ -12,7 +12,6 @@ using com.game.module.core;
 using com.game.manager;
 using com.game.vo;
 using com.game.utils;
-using com.game.cmd;
 using com.game.autoroad;
 
 namespace com.game.module.StarMaze

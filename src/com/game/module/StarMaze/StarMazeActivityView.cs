@@ -1,13 +1,10 @@
 using System;
 using com.game.Public.Confirm;
-using AppDynamic;
-using Com.Game.Module.SuperRisk;
 using com.game.Public.Message;
 using com.game.module.test;
 using Proto;
 using System.Collections.Generic;
 using UnityEngine;
-using com.game.cmd;
 
 namespace com.game.module.StarMaze
 {

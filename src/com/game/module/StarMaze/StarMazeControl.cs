@@ -1,6 +1,6 @@
 using System;
 using Assets.Scripts.com.game.utils.Tile;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;

@@ -6,7 +6,6 @@ namespace com.game.module.StarWar
     using com.game.manager;
     using com.game.module.battle;
     using com.game.module.test;
-    using com.game.Public.LocalDataListener;
     using PCustomDataType;
     using System.Collections.Generic;
     using UnityEngine;

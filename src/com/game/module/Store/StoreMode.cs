@@ -7,10 +7,8 @@ using System;
 using com.game.utils;
 using com.game.module.SystemData;
 using com.game.vo;
-using com.game.module.bag;
 using com.game.Public.Message;
 using PCustomDataType;
-using Com.Game.Data;
 
 namespace com.game.module.Store
 {

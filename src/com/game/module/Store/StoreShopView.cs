@@ -10,26 +10,18 @@ namespace com.game.module.Store
     using com.game.data;
     using System;
     using com.game.manager;
-    using com.game.locale;
-    using com.game.module.WuLu;
-    using Com.Game.Events;
     using Com.Game.Module.PvpDuel;
     using Com.Game.Module.Arena;
-    using ProtoBuf;
-    using LegendPro;
     using com.game.sound;
     using Com.Game.Module.ClimbTower;
     using Com.Game.Module.Guild;
-    using com.game.module.redPoint;
     using com.game.Public.Confirm;
     using com.game.Public.Message;
     using com.game.utils;
     using com.game.vo;
-    using Com.Game.Module.ForceBreakUp;
     using com.game.module.Experience;
     using com.game.module.CrossTeamDuel;
     using LitJson;
-    using Com.Valnoren.Core;
 
     /// <summary>
     /// Shop screen for whichever shop kind StoreMode.shopType holds; every handler reads that

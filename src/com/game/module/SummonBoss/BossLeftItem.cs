@@ -1,7 +1,6 @@
 using System;
 using com.game.manager;
 using com.game.data;
-using com.game.Public.UI;
 using com.game.module.test;
 using PCustomDataType;
 using UnityEngine;

@@ -2,7 +2,7 @@ using Com.Game.Module.SummonBoss;
 using com.game.module.test;
 using Proto;
 using com.net.interfaces;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.Public.Message;
 
 namespace Com.Game.Module.SummonBoss

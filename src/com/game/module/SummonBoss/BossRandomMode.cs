@@ -2,7 +2,7 @@ namespace Com.Game.Module.SummonBoss {
     using Assets.Scripts.com.game.module.SummonBoss;
     using Com.Game.Module.CommonNewItemsAlert;
     using com.game;
-    using com.game.AppNet;
+    using static com.game.AppNet;
     using com.game.data;
     using com.game.manager;
     using com.game.module.ContendBoss;

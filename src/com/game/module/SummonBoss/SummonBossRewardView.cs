@@ -2,7 +2,6 @@ using Com.Game.Module.Manager;
 using com.game.module.test;
 using Proto;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace Com.Game.Module.SummonBoss
 {

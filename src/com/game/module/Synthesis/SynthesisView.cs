@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using com.game.module.map;
-using com.game.module.FUI;
 using com.game.module.test;
 using com.game.manager;
 using com.game.data;
@@ -12,7 +11,6 @@ using com.game;
 using com.game.consts;
 using com.game.vo;
 using com.game.utils;
-using com.game.module.Effect;
 
 namespace com.game.module.Synthesis
 {

@@ -1,9 +1,6 @@
-using com.game.module.Login;
 using com.game.module.test;
 using UnityEngine;
-using com.game.module.Map;
 using com.game;
-using Translate;
 using com.game.manager;
 
 namespace com.game.module.SystemData

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using com.game.Main;
+using static com.game.Main;
 using com.game.module.login;
 using com.game.module.test;
 using com.game.Public.Message;

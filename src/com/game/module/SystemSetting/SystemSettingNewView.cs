@@ -1,21 +1,5 @@
-using Games.GlobalDefine;
-using Games.RegionLimited;
-using Games.Operation;
 using System;
 using UnityEngine;
-using Game.UI.UIComponent;
-using Games.Chat;
-using Games.Item;
-using Games.Mail;
-using Games.Mission;
-using Games.Rank;
-using Games.Recharge;
-using Games.Role;
-using Games.SystemSetting;
-using Games.Vip;
-using DataTable;
-using Games.LevelLibrary;
-using UnityEngine.EventSystems;
 using com.game.module.test;
 
 namespace Com.Game.Module.SystemSetting

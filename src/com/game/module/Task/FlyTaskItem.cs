@@ -1,4 +1,3 @@
-using Com.Game.Module.Hud;
 using com.game.utils;
 using UnityEngine;
 

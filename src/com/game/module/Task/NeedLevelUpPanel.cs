@@ -1,7 +1,6 @@
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.org;
 using com.game.module.test;
 using com.game.module.RoleReborn;
 using com.game.utils;

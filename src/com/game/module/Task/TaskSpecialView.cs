@@ -1,7 +1,7 @@
 namespace com.game.module.Task
 {
 	using XLua;
-    using com.game.AppMap;
+    using static com.game.AppMap;
     using com.game.data;
     using com.game.module.effect;
     using com.game.module.test;

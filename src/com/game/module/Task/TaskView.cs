@@ -5,7 +5,6 @@ using UnityEngine;
 using com.game.utils;
 using com.game.manager;
 using com.game.module.test;
-using com.game.Manager;
 using com.game.vo;
 using com.game.data;
 using Proto;
@@ -16,25 +15,15 @@ using com.game.start;
 using PCustomDataType;
 using Com.Game.Module.TeamDungeon;
 using com.game.module.TeamDungeon;
-using Com.Game.Module.Dungeon;
-using Com.Game.Module.TestFight;
-using com.game.cmd;
 using com.elrinia.bases.display.character;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using Com.Game.Manager;
 using Com.Game.Module.Manager;
 using com.game.module.RoleReborn;
-using com.game.door;
 using com.game.autoroad;
 using com.elrinia.bases.consts;
-using com.game.module.Fight;
-using Cfg;
-using com.game.module.Effect;
-using Com.Game.Module.Dialog;
 using com.game.module.UI;
-using UnityEngine.EventSystems;
 
 namespace com.game.module.Task
 {

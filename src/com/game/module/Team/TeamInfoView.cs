@@ -19,8 +19,6 @@ using com.game.Public.Confirm;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.game.module.Mount;
-using com.game.module.Appearance;
 using Assets.Scripts.com.game.consts;
 using u3dxt = com.elrinia.bases.display.character;
 

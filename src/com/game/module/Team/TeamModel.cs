@@ -7,7 +7,6 @@ using com.game.manager;
 using com.game.module.effect;
 using com.game.vo;
 using com.game.module.core;
-using com.game.module.Arena;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.module.Experience;
@@ -19,11 +18,9 @@ using UnityEngine;
 using com.game.module.login.rolecreate;
 using Com.Game.Module.Chat;
 using com.game.module.main;
-using com.game.module.task;
 using Com.Game.Module.TeamCopy;
 using Com.Game.Module.TeamDungeon;
 using com.game.module.TeamDungeon;
-using Com.Game.Module.TeamDungeon.TDView;
 
 namespace com.game.module.Team
 {

@@ -7,7 +7,6 @@ using com.game.data;
 using com.game.module.TeamDungeon;
 using com.game.manager;
 using PCustomDataType;
-using Google.ProtocolBuffers.Collections;
 using com.game.consts;
 using com.game.utils;
 using Assets.Scripts.com.game.consts;

@@ -8,7 +8,6 @@ using XLua;
 using System;
 using com.game.consts;
 using com.game.data;
-using com.game.Public.UI;
 using com.game.module.test;
 using com.game.manager;
 using com.game.utils;

@@ -5,7 +5,6 @@ using com.game.module.test;
 using System.Collections.Generic;
 using PCustomDataType;
 using com.game.Public.Message;
-using xc;
 
 namespace Com.Game.Module.TeamCopy
 {

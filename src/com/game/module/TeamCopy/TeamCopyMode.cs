@@ -9,7 +9,6 @@ using com.game.module.fight.arpg;
 using com.game.module.login.rolecreate;
 using com.game.module.SystemData;
 using com.game.module.test;
-using com.game.module.unity;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Guild;
 using com.game.utils;

@@ -8,10 +8,7 @@ using com.game.module.fight.arpg;
 using com.game.module.fight.vo;
 using com.game.vo;
 using PCustomDataType;
-using com.game.module.map.arpgMapView;
-using com.game.module.fight.ctrl;
 using com.game.data;
-using Com.Game.Module.MapJump;
 namespace Com.Game.Module.TeamCopy
 {
     /// <summary>

@@ -4,7 +4,6 @@ using com.game.data;
 using com.game.Module.Raid;
 using com.game.vo;
 using com.game.module.test;
-using Com.Game.Module.Lang;
 using System.Collections.Generic;
 using UnityEngine;
 using com.game;

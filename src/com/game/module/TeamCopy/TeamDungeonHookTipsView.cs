@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.module.DungeonEnter;
-using Com.Game.Language;
 using Com.Game.Module.Buff;
 using Com.Game.Module.Role;
 using com.game;

@@ -4,8 +4,6 @@ using com.game.module.test;
 using com.game.module.Task;
 using Random = UnityEngine.Random;
 using com.game.sound;
-using com.game.module.RareShop;
-using com.game.module.ASO.Huoyuan;
 
 //7.11.3	组队副本任务导航
 namespace com.game.module.TeamDungeon

@@ -7,7 +7,6 @@ using com.game.vo;
 using com.game.data;
 using com.game.module.Tips;
 using com.elrinia.bases.debug;
-using Com.Game.Module.Lottery;
 
 namespace Com.Game.Module.Tips {
     public class TipsManager : Singleton<TipsManager> {

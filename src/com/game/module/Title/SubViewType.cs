@@ -1,4 +1,3 @@
-using com.game.data.type;
 
 namespace com.game.Module.Title
 {

@@ -2,7 +2,6 @@ using com.game.data;
 using com.game.manager;
 using Com.Game.Module.Mail;
 using Com.Game.Module.Role;
-using Google.ProtocolBuffers.Collections;
 using PCustomDataType;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Com.Game.Module.Role;
-using Com.Game.Module.SystemData;
 using com.game.module.test;
 using com.game.Public.UICommon;
 using com.game.utils;

@@ -1,6 +1,5 @@
 using System;
 using PCustomDataType;
-using Common;
 using Com.Game.Module.Trump;
 using com.game.data;
 using com.game.manager;
@@ -10,7 +9,6 @@ using com.game.utils;
 using com.game.vo;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
-using phpmysql_.Main.TopList.Model;
 using Proto;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Game.Data;
 using com.game.data;
 using com.game.module.test;
 using com.game.vo;

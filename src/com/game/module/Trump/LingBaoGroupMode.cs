@@ -1,5 +1,4 @@
 using System;
-using Com.Game.Module.Match;
 using com.game.module.test;
 using com.game.vo;
 using Proto;

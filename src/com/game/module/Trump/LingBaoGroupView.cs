@@ -7,9 +7,7 @@ using com.game.vo;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.utils;
-using Com.Game.Module.Lottery;
 using com.elrinia.bases.display.character;
-using Hotfix_Lib;
 using PCustomDataType;
 using UnityEngine;
 

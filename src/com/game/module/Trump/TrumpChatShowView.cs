@@ -2,10 +2,7 @@ namespace Com.Game.Module.Trump
 {
     using Com.Game.Module.Manager;
     using Com.Game.Public;
-    using Com.Game.Public.Interface;
     using com.game.Public.UICommon;
-    using Com.Game.Trunk;
-    using Com.Game.Trunk.Net;
     using com.game.data;
     using com.game.manager;
     using com.game.Public.Confirm;
@@ -14,8 +11,6 @@ namespace Com.Game.Module.Trump
     using com.game.module.test;
     using com.net;
     using com.net.interfaces;
-    using com.net.MessageStruct;
-    using com.net.MsgType;
     using com.elrinia.bases.display;
     using com.elrinia.bases.display.character;
     using System.Collections.Generic;

@@ -16,12 +16,9 @@ using com.game.module.test;
 using com.game.sound;
 using com.game.module.map;
 using com.game.module.Guide;
-using Com.Game.Tools;
 using Assets.Scripts.com.game.module.Tips;
 using com.game.module.core;
 using com.game.module.loading;
-using com.game.module.task;
-using Assets.Scripts.Com.Game.Module._3v3.Item;
 namespace Com.Game.Module.Trump
 {
     class TrumpChoiceView : BaseView<TrumpChoiceView>

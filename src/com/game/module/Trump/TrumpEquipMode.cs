@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
 using com.game;
-using Com.Game.Module.Home;
-using Com.Game.Module.Lobby;
-using Com.Game.View;
 using com.game.utils;
 using com.game.vo;
 using com.game.module.test;
 using PCustomDataType;
 using com.game.manager;
 using com.game.data;
-using Com.Game.Data;
 using com.game.sound;
-using com.ralvezo.component;
-using com.game.module.guide;
-using com.game.guide;
 
 namespace Com.Game.Module.Trump
 {

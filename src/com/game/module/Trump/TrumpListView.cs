@@ -4,13 +4,11 @@ namespace Com.Game.Module.Trump
 	using com.game;
 	using com.game.consts;
 	using com.game.data;
-	using com.game.Edit;
 	using com.game.manager;
 	using com.game.module.core;
 	using com.game.module.effect;
 	using com.game.module.Guide;
 	using com.game.module.test;
-	using com.game.module.test.client.vip;
 	using com.game.Public.Confirm;
 	using com.game.Public.Message;
 	using com.game.Public.Rules;
@@ -19,7 +17,6 @@ namespace Com.Game.Module.Trump
 	using com.game.vo;
 	using com.elrinia.bases.display;
 	using com.elrinia.bases.display.character;
-	using Com.Game.Module.ChatHistory;
 	using Com.Game.Module.Manager;
 	using Com.Game.Module.Role;
 	using Com.Game.Utils;

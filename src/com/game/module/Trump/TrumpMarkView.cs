@@ -11,7 +11,6 @@ using com.game.module.effect;
 using PCustomDataType;
 using com.game.consts;
 using Com.Game.Module.Role;
-using Google.ProtocolBuffers.Serialization;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
 

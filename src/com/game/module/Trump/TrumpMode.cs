@@ -2,7 +2,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
-using Com.Game.Module.Core;
 using Com.Game.Module.Role;
 using Com.Game.Utils;
 using com.game.vo;

@@ -7,7 +7,6 @@ namespace Com.Game.Module.Trump
     using com.game.module.test;
     using com.game.Public.Message;
     using com.game.vo;
-    using com.game.Vo;
     using com.elrinia.bases.display;
     using com.elrinia.bases.display.character;
     using System;

@@ -1,6 +1,5 @@
 using com.game;
 using com.game.module.test;
-using Com.Game.Network.Msg;
 using com.net;
 using com.net.interfaces;
 using Proto;

@@ -3,16 +3,13 @@ using System.Linq;
 using com.game;
 using com.game.data;
 using com.game.manager;
-using com.game.Message;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
-using Module.Log;
 using UnityEngine;
 using Assets.Scripts.com.game.consts;
 using com.game.module.core;
 using com.game.consts;
-using com.elrinia.bases.functional.text;
 using PCustomDataType;
 using Proto;
 

@@ -4,7 +4,6 @@ namespace Com.Game.Module.Trump
     using com.game.manager;
     using com.game.module.test;
     using com.game.Public.Message;
-    using com.game.Vo;
     using UnityEngine;
 
     /// <summary>

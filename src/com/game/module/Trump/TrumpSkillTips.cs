@@ -1,6 +1,4 @@
 using com.game.Public.Message;
-using com.game.types;
-using Com.Game.Manager;
 using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.data;

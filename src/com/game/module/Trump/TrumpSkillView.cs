@@ -2,13 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 using com.game.module.test;
 using com.game.manager;
-using com.game.module.Pt;
 using com.game.vo;
 using Com.Game.Module.Role;
 using com.game.utils;
 using com.game.data;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Manager;
 using com.game.Public.Rules;
 
 namespace Com.Game.Module.Trump

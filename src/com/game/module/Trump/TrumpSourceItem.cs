@@ -2,9 +2,7 @@ using UnityEngine;
 using com.game.manager;
 using com.game.module.test;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Public.Rules;
 using Com.Game.Module.Role;
-using Com.Game.Module.BaoShi;
 using com.game.utils;
 using com.game.data;
 

@@ -1,5 +1,4 @@
 using com.game;
-using com.game.basic;
 using com.game.consts;
 using com.game.data;
 using com.game.Public.Confirm;

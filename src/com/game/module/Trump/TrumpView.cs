@@ -5,7 +5,6 @@ using com.game;
 using com.game.module.core;
 using com.game.module.test;
 using com.game.manager;
-using SDK.Lib;
 using UnityEngine;
 using com.game.Public.Message;
 using System.Linq.Expressions;

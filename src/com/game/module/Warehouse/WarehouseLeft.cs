@@ -1,8 +1,6 @@
 using com.game.data;
 using com.game.Public.Confirm;
-using com.game.cmd;
 using com.game.consts;
-using com.game.data.service;
 using com.game.manager;
 using com.game.module.Bag;
 using com.game.module.test;

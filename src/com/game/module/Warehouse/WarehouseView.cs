@@ -1,5 +1,4 @@
 using Com.Game.Module.Role;
-using com.game.cmd;
 using com.game.consts;
 using com.game.module.test;
 using com.game.Public.Confirm;

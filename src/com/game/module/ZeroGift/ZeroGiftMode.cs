@@ -5,9 +5,7 @@ using com.game.module.test;
 using com.game.module.core;
 using Com.Game.Module.CommonNewItemsAlert;
 using com.game.manager;
-using com.game.module.Module191;
 using com.game.data;
-using com.game.module.world;
 using com.game.Public.Message;
 
 

@@ -6,7 +6,6 @@ using com.game.Public.Message;
 using com.game.module.test;
 using com.elrinia.bases.display.character;
 using PCustomDataType;
-using com.game.module.ContendItem;
 
 namespace com.game.module.battle
 {

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using Assets.Scripts.com.game.module.audio;
 using com.game;
 using com.game.manager;
 using com.game.module.map;
 using com.game.module.test;
-using com.game.Public.UI;
 
 using UnityEngine;
 using Random = UnityEngine.Random;

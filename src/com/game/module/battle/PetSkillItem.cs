@@ -3,25 +3,20 @@ using UnityEngine;
 using com.game.data;
 using com.game.manager;
 using com.game.module.effect;
-using com.game.module.fusion;
 using com.game.module.login;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
 using com.elrinia.bases.display;
-using com.elrinia.bases.utils;
 using com.game.module.map;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.consts;
 using PCustomDataType;
-using com.game.module.effect.pool;
 using com.game.Public.Confirm;
 using com.elrinia.bases.controller;
 using com.elrinia.bases.display.controler;
-using com.elrinia.bases.loader;
 using com.game.Public.Message;
 using com.game.module.General;
-using com.game.module.task;
 
 namespace com.game.module.battle
 {

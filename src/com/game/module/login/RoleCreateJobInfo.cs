@@ -5,7 +5,6 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.utils;
 using UnityEngine;
-using table;
 
 namespace com.game.module.login
 {

@@ -12,7 +12,6 @@ using com.game.Public.Message;
 using com.game.module.map;
 using com.elrinia.bases.display;
 using com.game.module.DailyGoal;
-using com.game.module.AreaGameSelect;
 using com.game.module.LoginAward;
 using UnityEngine;
 using com.game.vo;
@@ -20,7 +19,6 @@ using com.game.module.core;
 using com.elrinia.bases.display.controler;
 using Com.Game.Module.Guild;
 using com.game;
-using com.game.Manager;
 using Com.Game.Module.RongLian;
 using Com.Game.Module.Exploration;
 

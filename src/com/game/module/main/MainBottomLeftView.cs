@@ -8,7 +8,6 @@ using com.game.data;
 using com.game.utils;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
-using com.game.module.Loading;
 using com.game.Public.Message;
 
 namespace com.game.module.main

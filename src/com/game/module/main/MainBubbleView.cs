@@ -24,7 +24,6 @@ using com.game.module.SkillViewNew;
 using com.game.module.test;
 using System.Collections.Generic;
 using UnityEngine;
-using table;
 using com.game.module.Alchemy.Medicine;
 using com.game.module.Achievement;
 using Com.Game.Module.ActivitySystem;

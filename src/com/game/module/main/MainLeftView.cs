@@ -1,13 +1,11 @@
 using Assets.Scripts.com.game.module.Task;
 using com.game.data;
-using com.game.Enum;
 using com.game.manager;
 using com.game.module.Guide;
 using com.game.module.test;
 using com.game.module.Task;
 using com.game.module.Team;
 using com.game.module.WildBoss;
-using com.game.Smelt;
 using com.game.vo;
 using UnityEngine;
 

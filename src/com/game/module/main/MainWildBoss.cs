@@ -2,12 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
-using CommonTool;
 using com.game.module.WildBoss;
 using PCustomDataType;
 using com.game.module.test;
 using com.game;
-using com.game.module.WildBoss.View;
   namespace com.game.module.main
 {
     /// <summary>

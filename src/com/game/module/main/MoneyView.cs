@@ -3,10 +3,8 @@ using System;
 using UnityEngine;
 using Com.Game.Module.Role;
 using com.game.vo;
-using CommonTool;
 using com.game.module.Mall;
 using Com.Game.Module.Waiting;
-using Com.Game.Manager;
 using com.game.module.Fortunecat;
 
  namespace com.game.module.main

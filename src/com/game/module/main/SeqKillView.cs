@@ -4,14 +4,12 @@ using com.game.data;
 using com.game.Public.LocalVar;
 using com.game.vo;
 using com.game.module.effect;
-using com.game.modules;
 using UnityEngine;
 using com.game.manager;
 using com.game.module.test;
 using System;
 using com.game.Public.Message;
 using com.net;
-using com.elrinia.bases.debugger;
 using Com.Game.Module.Role;
 using com.game.utils;
 

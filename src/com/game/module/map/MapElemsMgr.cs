@@ -1,6 +1,4 @@
-using com.game.AI;
 using com.game.data;
-using com.game.data.xls.file.Configs;
 using com.game.manager;
 using com.game.module.test;
 using com.game.module.effect;
@@ -14,9 +12,7 @@ using com.elrinia.bases.debug;
 using com.net;
 using com.net.debug;
 using com.net.interfaces;
-using com.net.MsgType;
 using com.elrinia.bases.display;
-using com.elrinia.bases.loader;
 using Com.Game.Module.Copy;
 using Assets.Scripts.com.game.utils.Tile;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using com.elrinia.bases.loader;
 using UnityEngine;
 /// <summary>
 /// Date:2016/3/30

@@ -1,7 +1,7 @@
 namespace com.game.module.marry
 {
     using com.game;
-    using com.game.AppNet;
+    using static com.game.AppNet;
     using com.game.data;
     using com.game.manager;
     using com.game.module.Love;

@@ -7,17 +7,11 @@ using com.game.module.core;
 using com.game.vo;
 using com.game.data;
 using com.game.manager;
-using Com.Game.Module.Test;
-using com.game.module.fight.view;
 using com.game.module.fight.arpg;
-using com.game.manager.id;
 using Com.Game;
-using Com.Game.Module.Core;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
-using Com.Game.Module.Team;
 using com.game.module.General;
-using Com.Game.Module.Battle;
 using com.game.Public.Confirm;
 using Com.Game.Module.Friend;
 

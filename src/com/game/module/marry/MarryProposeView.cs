@@ -7,19 +7,13 @@ using com.game.data;
 using com.game.manager;
 using com.game.vo;
 using Com.Game.Module.Role;
-using Com.Game.Module.Team;
-using Com.Game.Module.General;
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Module.Touch;
-using Com.Game.Public.Message;
-using Com.Game.Module.Core;
 using com.game.Public.Confirm;
 using PCustomDataType;
 using com.game.module.Love;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Friend;
-using com.game.module.role;
 using com.game.Public.Message;
 
     /// <summary>

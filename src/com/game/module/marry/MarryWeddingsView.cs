@@ -6,10 +6,8 @@ using com.game.module.map;
 using UnityEngine;
 using com.game.vo;
 using com.game.manager;
-using Com.Game.Module.Test;
 using com.game.utils;
 using PCustomDataType;
-using com.game.module.scene;
 using Com.Game.Module.Copy;
 
     /// <summary>

@@ -1,9 +1,7 @@
 using com.game.consts;
-using com.game.Manager;
 using com.game.module.core;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.ib;
 using UnityEngine;
 using com.game.module.test;
 

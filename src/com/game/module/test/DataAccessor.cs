@@ -1,4 +1,3 @@
-using MalbersAnimations;
 
 namespace com.game.module.test
 {
@@ -7,8 +6,7 @@ namespace com.game.module.test
 	/// </summary>
 	public delegate void DataUpateHandler(object sender, int code);
 	/// <summary>
-	/// Same as DataUpateHandler but with an extra payload. A separate delegate of the same name
-	/// exists in com.game.vo.
+	/// Same as DataUpateHandler but with an extra payload.
 	/// </summary>
 	public delegate void DataUpateHandlerWithParam(object sender, int code, object param);
 }

@@ -10,18 +10,11 @@ using com.game.data;
 using com.game.vo;
 using com.game.utils;
 using com.game.Public.core;
-using com.game.module.TargetSearch;
 using com.game.module.core;
 using com.game.module.Role;
-using com.game.module.Buff;
-using com.game.module.Effect;
-using com.game.module.TrumpPressSkill;
 using com.game.module.effect;
-using com.game.module.Fight;
 using com.game.module.test;
 using Com.Game.Module.Buff;
-using Com.Game.Module.TrumpPressSkill;
-using Com.Game.Module.Test;
 
 namespace com.elrinia.bases.controller.passiveSkill
 {

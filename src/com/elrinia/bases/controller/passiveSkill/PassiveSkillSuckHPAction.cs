@@ -9,7 +9,6 @@ using com.game.manager;
 using com.game.data;
 using com.game.vo;
 using com.game.utils;
-using com.game.module.TargetSearch;
 using com.game.Public.core;
 using com.game.Public.Hud;
 using com.game.module.test;

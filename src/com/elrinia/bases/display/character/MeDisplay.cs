@@ -1,6 +1,4 @@
-using Client_Data;
 using com.game;
-using com.game.datamgr;
 using com.game.manager;
 using com.game.module.battle;
 using com.game.module.core;
@@ -16,10 +14,6 @@ using com.elrinia.bases.controller;
 using com.elrinia.bases.display.controler;
 using com.elrinia.bases.display.vo;
 using Com.Game.Module.Role;
-using Com.Game.Module.Scene;
-using Com.Game.Module.SceneRaid;
-using Com.Game.Module.Skill;
-using Com.Game.Module.VolumeSkill;
 using Com.Game.Utils;
 using UnityEngine;
 

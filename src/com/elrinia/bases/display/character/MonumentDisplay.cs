@@ -1,14 +1,9 @@
 namespace com.elrinia.bases.display.character
 {
     using com.game;
-    using com.game.cmd;
     using com.game.data;
     using com.game.manager;
     using com.game.module.core;
-    using com.game.module.core.math;
-    using com.game.module.core.pathEngine;
-    using com.game.module.core.pathEngine.gameRuleImp;
-    using com.game.module.core.pathEngine.pathFinding;
     using com.game.module.effect;
     using com.game.module.fight.vo;
     using com.game.module.map;

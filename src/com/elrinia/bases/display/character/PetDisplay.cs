@@ -2,22 +2,13 @@ namespace com.elrinia.bases.display.character
 {
     using Com.Game.Module.Role;
     using com.game;
-    using com.game.cmd;
     using com.game.data;
-    using com.game.definition.item;
     using com.game.manager;
     using com.game.module.core;
-    using com.game.module.core.math;
-    using com.game.module.core.pathEngine;
-    using com.game.module.core.pathEngine.gameRuleImp;
-    using com.game.module.core.pathEngine.pathFinding;
     using com.game.module.effect;
     using com.game.module.fight;
     using com.game.module.fight.vo;
-    using com.game.module.guide;
-    using com.game.module.guide.controller;
     using com.game.module.Guide;
-    using com.game.module.lang;
     using com.game.module.map;
     using com.game.module.test;
     using Com.Game.Module.Trump;
@@ -27,7 +18,6 @@ namespace com.elrinia.bases.display.character
     using com.elrinia.bases.controller;
     using com.elrinia.bases.display;
     using com.elrinia.bases.display.controler;
-    using com.elrinia.bases.display.skin;
     using PCustomDataType;
     using System;
     using System.Runtime.CompilerServices;

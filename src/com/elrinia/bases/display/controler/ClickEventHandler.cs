@@ -6,7 +6,6 @@ using Object=UnityEngine.Object;
 using com.game.manager;
 using com.game.vo;
 using com.game.data;
-using com.game.module.general;
 using com.game;
 using com.game.module.NpcDialog;
 using com.game.module.test;
@@ -24,7 +23,6 @@ using Assets.Scripts.com.game.consts;
 using com.game.module.WildBoss;
 using com.game.utils;
 using com.elrinia.bases.display;
-using com.elrinia.bases.display.move;
 using com.elrinia.bases.display.controler;
 
 namespace com.elrinia.bases.display.controler

@@ -4,7 +4,6 @@ using com.game;
 using com.game.data;
 using com.game.manager;
 using com.game.vo;
-using com.game.data.enums;
 using com.elrinia.bases.display.character;
 using UnityEngine;
 

@@ -15,7 +15,6 @@ using com.game.module.Contract;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Assets.Scripts.com.game.module.Alchemy;
-using UnityLog;
 using Com.Game.Module.Role;
 using Assets.Scripts.com.game.module.Role.Equip;
 using UnityEngine;

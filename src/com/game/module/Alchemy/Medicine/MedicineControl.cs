@@ -6,9 +6,7 @@ using Proto;
 using PCustomDataType;
 using System.Collections.Generic;
 using com.game.module.test;
-using com.game.module.Ui;
 using Com.Game.Module.Waiting;
-using vin.Common;
 using UnityEngine;
 using XLua;
 

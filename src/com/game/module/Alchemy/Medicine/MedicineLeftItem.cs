@@ -7,7 +7,6 @@ using com.game.vo;
 using Com.Game.Module.Role;
 using PCustomDataType;
 using UnityEngine;
-using vin.Common;
 using XLua;
 
 namespace com.game.module.Alchemy.Medicine

@@ -12,7 +12,6 @@ using com.game.Public.Message;
 using Com.Game.Module.Manager;
 using com.game.module.core;
 using UnityEngine;
-using vin.Common;
 using XLua;
 
 namespace com.game.module.Alchemy.Medicine

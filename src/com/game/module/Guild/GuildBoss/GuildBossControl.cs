@@ -3,7 +3,7 @@ using com.game.module.test;
 using Proto;
 using com.net;
 using com.net.interfaces;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game;
 using com.game.Public.Message;
 

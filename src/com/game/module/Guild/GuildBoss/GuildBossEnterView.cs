@@ -1,16 +1,13 @@
-using com.game.Public.Evnets;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.consts;
 using com.game.manager;
 using com.game.data;
 using Com.Game.Module.Manager;
-using Com.Game.Extern;
 using com.game.module.test;
 
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Module.Effect;
 using com.game.Public.UICommon;
 using com.elrinia.bases.display.character;
 using com.game.module.map;

@@ -1,5 +1,4 @@
 using Proto;
-using Google.ProtocolBuffers.Collections;
 using com.game.Public.Confirm;
 using com.game.utils;
 using com.game.vo;
@@ -8,10 +7,8 @@ using com.game.Public.Message;
 using com.game.data;
 using com.game.sound;
 using com.game.module.test;
-using com.game.Public.Model;
 using com.game.manager;
 using Com.Game;
-using Com.Game.Module.Template;
 using RankData = com.game.vo.RankVo;
 using Com.Game.Module.Guild;
 

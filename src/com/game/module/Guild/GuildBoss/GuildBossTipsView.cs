@@ -4,7 +4,6 @@ using com.game.module.SummonBoss;
 using Com.Game.Module.SummonBoss;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Role;
-using Com.Game.Module.Template;
 using com.game.module.battle;
 using com.game.module.test;
 

@@ -10,7 +10,6 @@ using Assets.Scripts.com.game.module.Identify;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
-    using UnityEngine.Assertions;
     using System.Collections.Generic;
 
     public class EquipPutOnView : BaseView<EquipPutOnView>{

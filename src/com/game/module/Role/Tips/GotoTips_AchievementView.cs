@@ -8,7 +8,6 @@ using com.game.module.test;
 using Com.Game.Module.Manager;
 using com.game.utils;
 using com.game.vo;
-using Com.Evdevan.Core.Manager;
 using UnityEngine;
 
 namespace com.game.module.Role.Tips

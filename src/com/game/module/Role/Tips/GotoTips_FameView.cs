@@ -5,9 +5,7 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using Com.Game.Module.Manager;
-using Com.Evdevan.Core.Manager;
 using com.game.vo;
-using UI.Common;
 using UnityEngine;
 using com.game.utils;
 

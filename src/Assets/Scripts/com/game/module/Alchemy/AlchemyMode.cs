@@ -4,7 +4,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.Contract;
 using com.game.module.core;
-using com.game.module.Fight;
 using com.game.module.fight.vo;
 using Com.Game.Module.Role;
 using com.game.module.test;

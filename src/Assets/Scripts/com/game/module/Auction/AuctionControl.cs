@@ -2,7 +2,6 @@ namespace Assets.Scripts.com.game.module.Auction
 {
     using System.IO;
     using global::com.game;
-    using global::com.game.Common.Net;
     using global::com.game.consts;
     using global::com.game.Public.Confirm;
     using global::com.game.Public.Message;

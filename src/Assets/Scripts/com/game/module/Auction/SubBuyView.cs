@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.Chat;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
 using com.game;
@@ -6,7 +5,6 @@ using com.game.data;
 using com.game.Public.Message;
 using com.game.Public.Rules;
 using com.game.manager;
-using com.game.module.Item;
 using com.game.module.Mall;
 using com.game.module.test;
 using com.game.vo;

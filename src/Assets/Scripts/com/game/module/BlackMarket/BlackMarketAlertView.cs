@@ -1,4 +1,3 @@
-using com.game.audio;
 using com.game.consts;
 using com.game.data;
 using com.game.module.test;

@@ -6,18 +6,15 @@ using com.game.module.test;
 using PCustomDataType;
 using com.game.manager;
 using com.game.vo;
-using Assets.Scripts.com.game.module.core.scene;
 using Proto;
 using com.game.Public.Message;
 using com.game.utils;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Module.Lottery;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
 using com.game.autoroad;
 using com.game.module.core;
 using com.net.interfaces;
-using com.game.module.itemTip;
 
 
 namespace Assets.Scripts.com.game.module.BossBook

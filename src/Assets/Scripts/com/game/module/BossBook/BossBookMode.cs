@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Module.Battle;
 using com.game;
 using com.game.manager;
 using com.game.module.test;

@@ -1,5 +1,3 @@
-using Com.Game.Manager;
-using Com.Game.Module.Effect;
 using com.game.module.effect;
 using com.game.module.fight.vo;
 using com.game.vo;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.TimeActivity;
-using com.game.module.WuXing;
 using PCustomDataType;
 using Proto;
 using com.game.Public.Message;

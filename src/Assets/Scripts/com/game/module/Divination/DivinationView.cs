@@ -6,7 +6,6 @@ using UnityEngine;
 
 using PCustomDataType;
 
-using Common.ExtendComponent;
 
 using com.game.data;
 using com.game.manager;

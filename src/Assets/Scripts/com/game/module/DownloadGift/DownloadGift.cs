@@ -3,7 +3,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.LoginAward;
 using com.game.module.test;
-using com.game.module.Test;
 using System.Collections.Generic;
 using UnityEngine;
 

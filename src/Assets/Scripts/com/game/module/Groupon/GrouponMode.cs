@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using com.game.Public.Message;
 using com.game.data;
 using com.game.utils;
-using Com.Game.Module.Task;
-using com.game.Public.LimitTips;
 namespace Assets.Scripts.com.game.module.Groupon
 {
     class GrouponMode:BaseMode<GrouponMode>

@@ -4,10 +4,8 @@ namespace Assets.Scripts.com.game.module.Groupon
     using com.game.data;
     using com.game.Public.Message;
     using com.game.module.core;
-    using com.game.module.Effect;
     using com.game.module.General;
     using com.game.module.test;
-    using com.game.module.SystemData;
     using com.game.utils;
     using UnityEngine;
     using com.game.Public.Confirm;

@@ -4,7 +4,6 @@ namespace Assets.Scripts.com.game.module.Hotfix
 using Assets.Scripts.com.game.module.test;
 using global::com.game.manager;
 using global::com.game.module.test;
-using global::com.elrinia.bases.loader;
 using Proto;
 using System;
 using System.Collections;

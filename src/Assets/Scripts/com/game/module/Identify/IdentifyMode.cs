@@ -3,12 +3,8 @@ using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.test.Guide;
-using com.game.network;
-using com.game.protocol;
 using com.game.utils;
 using com.game.vo;
-using Com.Game.Data;
 using Com.Game.Module.Equip;
 using Com.Game.Module.Role;
 

@@ -1,4 +1,3 @@
-using Com.Game.Module.View;
 using Com.Game.Utils;
 using com.game;
 using com.game.module.map;

@@ -3,7 +3,6 @@ namespace Assets.Scripts.com.game.module.KingWar
     using global::com.game;
     using global::com.game.module.test;
     using global::com.game.Public.Message;
-    using global::com.game.Public.Misc;
     using global::com.game.vo;
     using global::com.net;
     using global::com.net.interfaces;

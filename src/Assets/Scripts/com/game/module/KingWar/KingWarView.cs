@@ -9,7 +9,6 @@ using com.game.utils;
 using com.game.consts;
 using com.game.Public.Rules;
 using Com.Game.Module.Role;
-using Com.Game.Module.VIP;
 using Proto;
 using UnityEngine;
 using System.Collections.Generic;

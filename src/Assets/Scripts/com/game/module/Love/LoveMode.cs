@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.com.game.module.Baby;
-using Assets.Scripts.com.game.vo;
 using Com.Game.Module.Role;
 using com.game.module.Baby;
 using com.game.module.map;

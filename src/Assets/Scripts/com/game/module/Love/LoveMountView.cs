@@ -3,13 +3,10 @@ using com.game.data;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.utils;
-using com.game.basic;
 using com.game.Public.Message;
 using com.game.vo;
 using com.game.module.Bag;
 using Com.Game.Module.Waiting;
-using com.game.data.bean;
-using Com.Game.Module.HUD;
 
 namespace Assets.Scripts.com.game.module.Love
 {

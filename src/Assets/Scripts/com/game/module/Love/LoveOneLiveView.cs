@@ -2,7 +2,6 @@ using com.game.data;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.utils;
-using com.game.basic;
 using com.game.Public.Message;
 using com.game.vo;
 using com.game.module.Bag;

@@ -1,15 +1,9 @@
 using com.game;
 using com.net.interfaces;
-using com.game.network;
 using com.game.module.test;
 using Proto;
 using System.IO;
-using com.game.module.Main;
 using com.game.Public.Message;
-using com.game.module.HuntLottery;
-using com.game.module.RechargeShop;
-using com.game.module.HusongDemo;
-using com.game.module.Fundation;
 using com.game.data;
 using com.game.manager;
 using com.game.vo;

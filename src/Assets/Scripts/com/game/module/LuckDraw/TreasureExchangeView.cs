@@ -1,14 +1,12 @@
 using Com.Game.Module.LuckDraw;
 using System;
 using System.Collections.Generic;
-using com.game.cmd;
 using com.game.consts;
 using com.game.module.test;
 using com.game.utils;
 using com.game.Public.Confirm;
 using PCustomDataType;
 using UnityEngine;
-using Module.Log;
 
 namespace Assets.Scripts.com.game.module.LuckDraw
 {

@@ -7,8 +7,6 @@ using com.game.module.test;
 using Com.Game.Module.LuckDraw;
 using com.game.utils;
 using UnityEngine;
-using Module.Log;
-using DG.Tweening;
 
 namespace Assets.Scripts.com.game.module.LuckDraw
 {

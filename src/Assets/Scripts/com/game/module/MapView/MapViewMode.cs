@@ -1,5 +1,4 @@
 using Com.Game.Utils;
-using com.game.module.Test;
 using Com.Game;
 using com.game.module.test;
 using Com.Game.Module;

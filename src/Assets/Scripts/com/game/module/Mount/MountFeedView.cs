@@ -6,7 +6,6 @@ using com.game.module.Mall;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
-using com.net.request;
 using PCustomDataType;
 using System.Collections.Generic;
 using UnityEngine;

@@ -8,13 +8,9 @@ using com.net.interfaces;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.module.Role;
-using Com.Game.Language;
-using com.game.module.Role.Wing;
 using com.game.module.Love;
-using Com.Game.Util;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
-using com.game.module.Mount;
 using Assets.Scripts.com.game.module.Role.Goods;
 
 namespace Assets.Scripts.com.game.module.Mount

@@ -7,7 +7,6 @@ namespace Assets.Scripts.com.game.module.Power
     using global::com.game.module.PowerStar;
     using global::com.game.module.test;
     using global::com.game.Public.Message;
-    using global::com.game.Public.Misc;
     using PCustomDataType;
     using System;
     using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.com.ultrasdk.net;
 using com.game.module.test;
 using com.game.vo;
 using PCustomDataType;

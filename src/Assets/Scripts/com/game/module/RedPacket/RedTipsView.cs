@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Assets.Scripts.com.game.module.RedPacket
 {

@@ -1,4 +1,3 @@
-using Module;
 using System;
 using com.game;
 using UnityEngine;
@@ -9,10 +8,7 @@ using com.game.Public.Confirm;
 using com.game.manager;
 using com.game.vo;
 using com.game.module.SystemData;
-using com.game.common;
-using com.game.module.EndLess;
 using com.game.Public.Message;
-using com.game.module.Equipment;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.module.Experience;

@@ -5,12 +5,9 @@ using com.game.data;
 using com.game.manager;
 using Proto;
 using System.IO;
-using com.game.module.EndLess;
 using com.game.module.SystemData;
-using Assets.Script.Common;
 using com.game.utils;
 using System;
-using com.game.module.EndLess.Rank;
 using com.game.module.map;
 
 

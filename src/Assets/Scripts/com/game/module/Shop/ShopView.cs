@@ -1,25 +1,18 @@
 using System.Collections.Generic;
-using Assets.Scripts.com.game.module.Arena;
 using com.game;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Arena;
 using com.game.module.effect;
-using com.game.module.SilkRoad;
 using com.game.module.Task;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
 using PCustomDataType;
 using UnityEngine;
-using Module.Log;
 using Com.Game.Module.Role;
 using Assets.Scripts.com.game.module.test;
 using Assets.Scripts.com.game.module.SilkRoad;
-using PCounter;
-using ProtoBuf;
-using SdkPlugin;
 using Assets.Scripts.com.game.module.FastBuy;
 
 namespace Assets.Scripts.com.game.module.Shop

@@ -1,9 +1,8 @@
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Task;
 using com.game.module.test;
-using com.game.module.Waiting.FullRound;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Waiting;
 using com.game.Public.Message;

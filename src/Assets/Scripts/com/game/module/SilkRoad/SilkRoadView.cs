@@ -5,17 +5,13 @@ using com.game.utils;
 using com.game.module.test;
 using com.game.vo;
 using PCustomDataType;
-using LuaInterface;
 using com.game.manager;
 using com.game.Public.Confirm;
 using Com.Game.Module.Role;
 using com.game.Public.Rules;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.SilkRoad;
-using Com.Game.Module.Lobby;
 using com.game.data;
-using cs;
-using SysUtils;
 
 namespace Assets.Scripts.com.game.module.SilkRoad
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.game.manager;
 using com.game.consts;
 using com.game.data;
-using com.game.Public.UI;
 using com.game.module.test;
 using Com.Game.Module.SummonBoss;
 

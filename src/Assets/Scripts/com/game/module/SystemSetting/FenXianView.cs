@@ -7,7 +7,6 @@ using com.game.Public.Confirm;
 using com.game.utils;
 using com.net;
 using com.game.Public.Message;
-using Net;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.SystemSetting;

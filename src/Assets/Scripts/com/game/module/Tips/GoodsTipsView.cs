@@ -6,12 +6,9 @@ using com.game;
 using com.game.vo;
 using com.elrinia.bases.display.character;
 using Com.Game.Module.Tips;
-using proto;
 using com.game.manager;
-using com.game.module.guild;
 using com.game.consts;
 using Com.Game;
-using Com.Game.QualityTest;
 
 namespace Assets.Scripts.com.game.module.Tips
 {

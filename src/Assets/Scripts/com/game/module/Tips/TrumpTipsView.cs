@@ -7,13 +7,9 @@ using com.game.consts;
 using com.game.Public.UICommon;
 using Com.Game.Module.Trump;
 using Com.Game.Module.Tips;
-using Com.Game.Module.Battle.BattleNet;
-using Com.Game.Module.Battle;
-using com.game.module.Battle;
 using com.elrinia.bases.display;
 using com.game.data;
 using PCustomDataType;
-using Com.Game.Module.Lottery;
 
 namespace Assets.Scripts.com.game.module.Tips {
     /// <summary>

@@ -1,4 +1,4 @@
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.Public.Confirm;
 using com.game.Public.LocalVar;
 using com.game.Public.Message;
@@ -8,7 +8,6 @@ using com.game.module.core;
 using com.game.module.test;
 using com.game.sound;
 using com.game.data;
-using GameCommon;
 using Com.Game.Module.SeventDayInvest;
 using Com.Game.Module.Trump;
 using com.game.module.main;

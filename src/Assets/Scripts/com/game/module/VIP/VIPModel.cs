@@ -4,7 +4,6 @@ using com.game.module.core;
 using com.game.module.test;
 using com.game.vo;
 using com.elrinia.bases.display.character;
-using GameCommon;
 using System;
 using System.Collections.Generic;
 using PCustomDataType;

@@ -18,7 +18,6 @@ using UnityEngine;
 using System.IO;
 using Proto;
 using com.game.Public.Message;
-using com.game.Public.LocalTip;
 using CommonNewItemsAlert = Com.Game.Module.CommonNewItemsAlert;
 
 namespace Assets.Scripts.com.game.module.WaBao

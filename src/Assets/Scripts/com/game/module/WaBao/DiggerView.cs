@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
-using com.game.vo.challenge;
 using com.elrinia.bases.display.character;
 using Com.Game.Module.Manager;
 using PCustomDataType;

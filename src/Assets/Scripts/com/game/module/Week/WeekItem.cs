@@ -1,5 +1,4 @@
 using com.game.data;
-using com.game.module.file;
 using com.game.utils;
 using System;
 using System.Collections.Generic;

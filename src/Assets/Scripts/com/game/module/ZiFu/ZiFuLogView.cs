@@ -2,7 +2,6 @@ using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.utils;
 using com.elrinia.bases.display.character;
-using com.elrinia.bases.display.ctrl;
 using PCustomDataType;
 using Proto;
 using System;

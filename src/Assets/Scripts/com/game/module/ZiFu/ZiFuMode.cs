@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Module.Task;
 using com.game.data;
 using com.game.Public.Message;
 using com.game.manager;

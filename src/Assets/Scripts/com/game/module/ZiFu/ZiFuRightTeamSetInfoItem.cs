@@ -3,7 +3,6 @@ using UnityEngine;
 using com.game.manager;
 using Com.Game.Module.Manager;
 using com.game.module.test;
-using com.game.module.TeamSchool;
 using Com.Game.Module.Trump;
 using com.game.data;
 using com.game.vo;

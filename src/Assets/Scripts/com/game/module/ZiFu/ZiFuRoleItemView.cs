@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PCustomDataType;
-using com.game.basic;
 using com.game.module.test;
 using com.game.manager;
 using com.game.data;

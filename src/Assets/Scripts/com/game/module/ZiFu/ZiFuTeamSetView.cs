@@ -3,7 +3,6 @@ using com.game.vo;
 using com.game.data;
 using com.game.Public.Message;
 using com.game.Public.UICommon;
-using Package;
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Game.Module.Trump;

@@ -2,7 +2,6 @@ using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.effect;
-using com.game.module.lingbao;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.Message;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.IO;
-using Com.Proto;
 using com.game;
 using com.game.Public.Message;
 using com.net;

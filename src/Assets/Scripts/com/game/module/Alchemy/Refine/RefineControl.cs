@@ -1,6 +1,5 @@
 using System.IO;
 using com.game;
-using com.game.Public.Event;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.start;

@@ -13,18 +13,10 @@ using Proto;
 using com.game.consts;
 using UnityEngine;
 using com.game.vo;
-using UnityEngine.UI;
 using com.game.sound;
-using com.game.Public.LocalData;
-using Com.Game.Wings;
-using Assets.Scripts.com.game.Public.Message;
 using Assets.Scripts.com.game.module.Alchemy.Strengthen;
 using Com.Game.Module.Role;
-using Assets.Scripts.com.game.manager;
-using Assets.Scripts.com.game.module.Features.Tips;
-using Com.Game.Module.View;
 using PCustomDataType;
-using Assets.Scripts.com.game.Public.LocalData;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Temper
 {

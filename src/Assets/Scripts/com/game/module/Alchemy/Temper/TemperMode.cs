@@ -2,26 +2,18 @@ using System;
 using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
-using com.game.Public.LocalData;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Role;
-using Com.Game.Phantom.Friend;
-using holo;
 using com.game.module.Alchemy;
-using com.game.module.Fuben;
 using Proto;
 using PCustomDataType;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using com.game.module.test;
-using com.game.module.font;
-using Assets.Scripts.com.game.Public.Message;
 using Assets.Scripts.com.game.module.Alchemy.Strengthen;
-using Assets.Scripts.com.game.manager;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.Features.Tips;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Temper
 {

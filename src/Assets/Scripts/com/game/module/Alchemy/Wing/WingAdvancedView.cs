@@ -1,20 +1,9 @@
-using Assets.Scripts.com.game.module.compositor;
-using Assets.Scripts.com.game.module.compositor.WingUp;
-using Assets.Scripts.com.game.module.fitting;
 using Assets.Scripts.com.game.module.Role.Goods;
-using Assets.Scripts.Framework.Res;
-using Assets.Scripts.Framework.Utils;
-using Assets.Scripts.Framework.Utils.Common_Struct;
-using Assets.Scripts.Framework.Utils.Struct;
 using com.game;
-using com.game.Common;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Compositor.AutoJump;
-using com.game.module.EffectUI;
 using com.game.module.Mall;
-using com.game.module.Manager;
 using com.game.module.Role;
 using com.game.module.test;
 using com.game.module.SystemData;
@@ -30,8 +19,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using vp_Utility;
-using com.game.data.handler;
 using com.game.Public;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Wing

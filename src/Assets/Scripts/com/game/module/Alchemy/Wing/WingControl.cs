@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.module.test;
-using Com.Game.Module.Main;
 using com.net;
 using com.net.interfaces;
 using Proto;

@@ -4,7 +4,6 @@ using com.game.module.test;
 using com.net;
 using com.net.interfaces;
 using Proto;
-using com.game.module.MarryRingInfo;
 
 namespace Assets.Scripts.com.game.module.Equip.MarryRing
 {

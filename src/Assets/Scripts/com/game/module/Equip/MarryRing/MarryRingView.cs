@@ -1,5 +1,4 @@
 using Com.Game.Module.Role;
-using Com.Game.Module.Wing;
 using Com.Game.Module.Equip;
 using com.game.consts;
 using com.game.data;

@@ -4,7 +4,6 @@ using com.game.Public.Message;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.network.handler;
 using com.game.vo;
 using com.net;
 using com.net.interfaces;

@@ -9,11 +9,9 @@ using com.game.vo;
 using UnityEngine;
 using System.Collections.Generic;
 using com.game;
-using com.game.protocol;
 using com.game.utils;
 using Proto;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.manager;
 using speed;
 using Timer = com.game.Public.Timer.Timer;
 

@@ -7,17 +7,13 @@ using com.game;
 using com.game.consts;
 using com.game.Public.Confirm;
 using com.game.data;
-using com.game.data.xmlVo;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
-using Com.Game.Module.View;
-using com.net.component;
 using Com.Game.Module.Manager;
 using com.game.sound;
 using com.game.utils;
 using Assets.Scripts.com.game.consts;
-using UnityEngine.EventSystems;
 using speed;
 namespace Assets.Scripts.com.game.module.Role.Fame
 {

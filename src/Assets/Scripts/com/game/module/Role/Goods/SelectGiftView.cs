@@ -1,4 +1,3 @@
-using Assets.Main.Scripts.Manager.ResoruceManager;
 using Assets.Scripts.com.game.module.Tips;
 using Com.Game.Module.Tips;
 using com.game.module.test;
@@ -8,16 +7,13 @@ using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.consts;
 using com.game.data;
-using com.game.Manager;
 using com.game.manager;
 
 using com.elrinia.bases.debug;
 
 
-using Com.Game.Module.Lottery;
 
 using UnityEngine;
-using com.game.audio;
 using System;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@ using com.game.vo;
 using com.game.module.core;
 using com.game.manager;
 using com.game.Public.Message;
-using com.game.module.display;
 using com.game.utils;
 using com.game.consts;
 using com.game.data;
