@@ -1,0 +1,7 @@
+namespace com.game.data
+{
+    public enum DataUpdateType
+    {
+        DUT_UPDATE_INFO = 0
+    }
+}

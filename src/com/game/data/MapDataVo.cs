@@ -1,0 +1,6 @@
+namespace com.game.data
+{
+    public class MapDataVo
+    {
+    }
+}

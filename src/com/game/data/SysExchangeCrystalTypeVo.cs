@@ -1,0 +1,8 @@
+namespace com.game.data
+{
+    public class SysExchangeCrystalTypeVo
+    {
+        public int icon;
+        public string name;
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.game.data
+{
+    public class SysGemCarve
+    {
+        public uint[] goods;
+    }
+}

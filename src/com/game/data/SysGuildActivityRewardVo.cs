@@ -1,0 +1,9 @@
+namespace com.game.data
+{
+    public class SysGuildActivityRewardVo
+    {
+        public uint unikey;
+        public int id;
+        public uint[][] goods;
+    }
+}

@@ -1,0 +1,7 @@
+namespace com.game.data
+{
+    public class SysGuildBossRewardVo
+    {
+        public string gold_reward;
+    }
+}

@@ -1,0 +1,11 @@
+namespace com.game.data
+{
+    public class SysGuildBossVo
+    {
+        public int id;
+        public int map;
+        public int boss;
+        public int active_value;
+        public string show_reward;
+    }
+}

@@ -1,0 +1,9 @@
+namespace com.game.data
+{
+    public class SysImprintingOpen
+    {
+        public uint unikey;
+        public int lvl;
+        public int pos;
+    }
+}

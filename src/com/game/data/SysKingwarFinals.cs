@@ -1,0 +1,11 @@
+namespace com.game.data
+{
+    public class SysKingwarFinals
+    {
+        public int ranking;
+        public string desc;
+        public int title;
+        public int[][] server_awards;
+        public int[][] awards;
+    }
+}

@@ -1,0 +1,9 @@
+namespace com.game.data
+{
+    public class SysKingwarRank
+    {
+        public int rank;
+        public string name;
+        public int[][] rank_awards;
+    }
+}
