@@ -1,0 +1,152 @@
+// Stand-in for the Unity engine: the base Object (destroyed objects compare equal to null), Instantiate, Destroy.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	[Flags]
+	public enum HideFlags
+	{
+		None = 0,
+		HideInHierarchy = 1,
+		HideInInspector = 2,
+		DontSaveInEditor = 4,
+		NotEditable = 8,
+		DontSaveInBuild = 16,
+		DontUnloadUnusedAsset = 32,
+		DontSave = 52,
+		HideAndDontSave = 61
+	}
+
+	public class Object
+	{
+		static int nextInstanceId;
+		internal bool m_Destroyed;
+		string m_Name = "";
+		readonly int m_InstanceID = ++nextInstanceId;
+
+		public HideFlags hideFlags { get; set; }
+
+		public string name
+		{
+			get
+			{
+				Component c = this as Component;
+				if (c != null) return c.m_GameObject != null ? c.m_GameObject.name : "";
+				return m_Name;
+			}
+			set
+			{
+				Component c = this as Component;
+				if (c != null) { if (c.m_GameObject != null) c.m_GameObject.name = value; return; }
+				m_Name = value ?? "";
+			}
+		}
+
+		public int GetInstanceID() { return m_InstanceID; }
+		public override int GetHashCode() { return m_InstanceID; }
+		public override bool Equals(object other)
+		{
+			Object o = other as Object;
+			if (other != null && o == null) return false;
+			return CompareBaseObjects(this, o);
+		}
+		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+		static bool CompareBaseObjects(Object a, Object b)
+		{
+			bool aNull = (object)a == null, bNull = (object)b == null;
+			if (aNull && bNull) return true;
+			if (bNull) return a.m_Destroyed;
+			if (aNull) return b.m_Destroyed;
+			return ReferenceEquals(a, b);
+		}
+
+		public static bool operator ==(Object x, Object y) { return CompareBaseObjects(x, y); }
+		public static bool operator !=(Object x, Object y) { return !CompareBaseObjects(x, y); }
+		public static implicit operator bool(Object exists) { return !CompareBaseObjects(exists, null); }
+
+		// ---- creation and destruction ----
+
+		public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
+		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
+		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, position, rotation); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, position, rotation); }
+
+		static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject go = original as GameObject;
+			Component comp = original as Component;
+			if (go == null && comp == null)
+			{
+				Object copy = (Object)original.MemberwiseClone();
+				copy.m_Destroyed = false;
+				copy.m_Name = original.m_Name + "(Clone)";
+				return copy;
+			}
+			GameObject source = go ?? comp.gameObject;
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			GameObject clone = EngineLoop.CloneTree(source, map);
+			clone.name = source.name + "(Clone)";
+			Transform t = clone.transform;
+			if (parent != null) t.SetParentQuiet(parent, worldSpace);
+			if (position.HasValue) t.position = position.Value;
+			if (rotation.HasValue) t.rotation = rotation.Value;
+			EngineLoop.AfterCreate(clone);
+			return go != null ? (Object)clone : map[comp];
+		}
+
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t)
+		{
+			if ((object)obj == null) return;
+			EngineLoop.QueueDestroy(obj, t);
+		}
+		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineLoop.DestroyNow(obj); }
+		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
+
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject;
+			if (go == null && target is Component) go = ((Component)target).gameObject;
+			if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+		}
+
+		public static Object FindObjectOfType(Type type)
+		{
+			Object[] all = FindObjectsOfType(type);
+			return all.Length > 0 ? all[0] : null;
+		}
+		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject root in EngineLoop.RootObjects())
+			{
+				if (type == typeof(GameObject) || type == typeof(Object))
+				{
+					foreach (Transform t in root.GetComponentsInChildren<Transform>()) found.Add(t.gameObject);
+					continue;
+				}
+				foreach (Component c in root.GetComponentsInChildren(type)) found.Add(c);
+			}
+			return found.ToArray();
+		}
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			Object[] all = FindObjectsOfType(typeof(T));
+			T[] r = new T[all.Length];
+			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
+			return r;
+		}
+	}
+}
