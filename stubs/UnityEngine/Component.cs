@@ -61,11 +61,11 @@ namespace UnityEngine
 				if (m_Enabled == value) return;
 				m_Enabled = value;
 				MonoBehaviour mb = this as MonoBehaviour;
-				if (mb != null && m_GameObject != null && !m_GameObject.m_IsAsset && m_GameObject.activeInHierarchy)
+				if (mb != null && (object)m_GameObject != null && !m_GameObject.m_IsAsset && m_GameObject.activeInHierarchy)
 					EngineLoop.EnabledChanged(mb);
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
+		public bool isActiveAndEnabled { get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; } }
 	}
 }

@@ -282,7 +282,7 @@ namespace UnityEngine
 				if (!go.m_IsAsset && go.activeInHierarchy) Deactivate(go);
 				DestroyTree(go);
 				Transform t = go.transform;
-				if (t.m_Parent != null) t.m_Parent.m_Children.Remove(t);
+				if ((object)t.m_Parent != null) t.m_Parent.m_Children.Remove(t);
 				else roots.Remove(go);
 				return;
 			}
@@ -309,19 +309,19 @@ namespace UnityEngine
 				DestroyBehaviour(mb);
 			}
 			c.m_Destroyed = true;
-			if (c.m_GameObject != null) c.m_GameObject.m_Components.Remove(c);
+			if ((object)c.m_GameObject != null) c.m_GameObject.m_Components.Remove(c);
 		}
 
 		static void DestroyTree(GameObject go)
 		{
-			go.m_Destroyed = true;
 			foreach (Component c in go.m_Components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null) DestroyBehaviour(mb);
-				c.m_Destroyed = true;
 			}
 			foreach (Transform child in go.transform.m_Children.ToArray()) DestroyTree(child.gameObject);
+			foreach (Component c in go.m_Components) c.m_Destroyed = true;
+			go.m_Destroyed = true;
 		}
 
 		static void DestroyBehaviour(MonoBehaviour mb)
@@ -500,7 +500,7 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
 					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					if (!Serializable(f.FieldType)) continue;
 					list.Add(f);
@@ -517,7 +517,7 @@ namespace UnityEngine
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
 			if (t.IsValueType) return !t.IsGenericType;
 			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t == typeof(object)) return false;
-			return t.IsSerializable && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+			return (t.Attributes & TypeAttributes.Serializable) != 0 && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)

@@ -49,7 +49,7 @@ namespace UnityEngine
 			{
 				if (!m_ActiveSelf) return false;
 				Transform p = m_Transform.m_Parent;
-				return p == null || p.gameObject.activeInHierarchy;
+				return (object)p == null || p.gameObject.activeInHierarchy;
 			}
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
@@ -167,7 +167,7 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 		public Component GetComponentInParent(Type type)
 		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
+			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
 			{
 				if (!t.gameObject.activeInHierarchy) continue;
 				Component c = t.gameObject.GetComponent(type);
@@ -179,7 +179,7 @@ namespace UnityEngine
 		public T[] GetComponentsInParent<T>(bool includeInactive)
 		{
 			List<T> r = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
+			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
 			{
 				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
 				foreach (Component c in t.gameObject.m_Components)
@@ -224,7 +224,7 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			bool any = false;
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
+			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
 				any |= EngineLoop.SendTo(t.gameObject, methodName, value);
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
@@ -255,7 +255,7 @@ namespace UnityEngine
 			{
 				if (rest == null) return go;
 				Transform t = go.transform.Find(rest);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				if ((object)t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
 			if (rootOnly) return null;
 			foreach (Transform child in go.m_Transform.m_Children)

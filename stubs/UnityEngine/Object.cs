@@ -32,13 +32,13 @@ namespace UnityEngine
 			get
 			{
 				Component c = this as Component;
-				if (c != null) return c.m_GameObject != null ? c.m_GameObject.name : "";
+				if (c != null) return (object)c.m_GameObject != null ? c.m_GameObject.name : "";
 				return m_Name;
 			}
 			set
 			{
 				Component c = this as Component;
-				if (c != null) { if (c.m_GameObject != null) c.m_GameObject.name = value; return; }
+				if (c != null) { if ((object)c.m_GameObject != null) c.m_GameObject.name = value; return; }
 				m_Name = value ?? "";
 			}
 		}
@@ -48,7 +48,7 @@ namespace UnityEngine
 		public override bool Equals(object other)
 		{
 			Object o = other as Object;
-			if (other != null && o == null) return false;
+			if ((object)o == null && other != null) return false;
 			return CompareBaseObjects(this, o);
 		}
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }

@@ -35,16 +35,16 @@ namespace UnityEngine
 			get
 			{
 				Transform t = this;
-				while (t.m_Parent != null) t = t.m_Parent;
+				while ((object)t.m_Parent != null) t = t.m_Parent;
 				return t;
 			}
 		}
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public int GetSiblingIndex() { return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : EngineLoop.RootIndex(gameObject); }
+		public int GetSiblingIndex() { return (object)m_Parent != null ? m_Parent.m_Children.IndexOf(this) : EngineLoop.RootIndex(gameObject); }
 		public void SetSiblingIndex(int index)
 		{
-			if (m_Parent == null) return;
+			if ((object)m_Parent == null) return;
 			List<Transform> list = m_Parent.m_Children;
 			list.Remove(this);
 			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
@@ -56,7 +56,7 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == m_Parent) return;
-			for (Transform t = p; t != null; t = t.m_Parent)
+			for (Transform t = p; (object)t != null; t = t.m_Parent)
 				if (t == this)
 				{
 					Debug.LogError("Cannot make a transform a child of itself or of its children.");
@@ -77,16 +77,16 @@ namespace UnityEngine
 			Vector3 wp = position;
 			Quaternion wr = rotation;
 			Vector3 ws = lossyScale;
-			if (m_Parent != null) m_Parent.m_Children.Remove(this);
+			if ((object)m_Parent != null) m_Parent.m_Children.Remove(this);
 			else EngineLoop.RemoveRoot(gameObject);
 			m_Parent = p;
-			if (p != null) p.m_Children.Add(this);
+			if ((object)p != null) p.m_Children.Add(this);
 			else if (!gameObject.m_IsAsset) EngineLoop.AddRoot(gameObject);
 			if (worldPositionStays)
 			{
 				position = wp;
 				rotation = wr;
-				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+				Vector3 ps = (object)p != null ? p.lossyScale : Vector3.one;
 				m_LocalScale = new Vector3(ps.x != 0f ? ws.x / ps.x : ws.x, ps.y != 0f ? ws.y / ps.y : ws.y, ps.z != 0f ? ws.z / ps.z : ws.z);
 			}
 			hasChanged = true;
@@ -99,7 +99,7 @@ namespace UnityEngine
 
 		public bool IsChildOf(Transform parent)
 		{
-			for (Transform t = this; t != null; t = t.m_Parent)
+			for (Transform t = this; (object)t != null; t = t.m_Parent)
 				if (t == parent) return true;
 			return false;
 		}
@@ -132,16 +132,16 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return m_Parent == null ? m_LocalPosition : m_Parent.localToWorldMatrix.MultiplyPoint3x4(m_LocalPosition); }
-			set { localPosition = m_Parent == null ? value : m_Parent.worldToLocalMatrix.MultiplyPoint3x4(value); }
+			get { return (object)m_Parent == null ? m_LocalPosition : m_Parent.localToWorldMatrix.MultiplyPoint3x4(m_LocalPosition); }
+			set { localPosition = (object)m_Parent == null ? value : m_Parent.worldToLocalMatrix.MultiplyPoint3x4(value); }
 		}
 		public Quaternion rotation
 		{
-			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-			set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+			get { return (object)m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
+			set { localRotation = (object)m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
+		public Vector3 lossyScale { get { return (object)m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
 
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
@@ -152,7 +152,7 @@ namespace UnityEngine
 			get
 			{
 				Matrix4x4 local = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
-				return m_Parent == null ? local : m_Parent.localToWorldMatrix * local;
+				return (object)m_Parent == null ? local : m_Parent.localToWorldMatrix * local;
 			}
 		}
 		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
