@@ -17,7 +17,6 @@ using com.game.Public.Message;
 using Com.Game.Module.Role;
 using Com.Game.Module.CommonNewItemsAlert;
 using SysSkillBaseVo = com.game.data.SysSkillBaseVo;
-using SkillConfig = com.game.data.SkillConfig;
 using Com.Game.Module.Waiting;
 using com.game.module.Experience;
 using com.game.module.UI;

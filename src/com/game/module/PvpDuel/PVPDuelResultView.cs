@@ -7,7 +7,6 @@ using com.game.module.core;
 using Notifyer = com.game.Public.Message.Notifyer;
 using GameResponse = com.net.GameResponse;
 using PCustomDataType;
-using ConfigData = com.game.Public.Confrong.ConfigData;
 using ChatInfoData = com.game.module.fight.vo.ChatInfoData;
 using com.game.utils;
 using com.game.vo;
