@@ -288,7 +288,7 @@ namespace Com.Game.Module.Role
                 Singleton<Com.Game.Module.Buff.BuffMode>.Instance.OpenXueYueBuff();
 				// CloseView is deferred by a zero-delay timer instead of being called inside the
 				// tween's finish callback.
-				vp.vp_Timer.In(0, () => 
+				vp_Timer.In(0, () => 
 				{CloseView();});
 				GameObject.Destroy(tempIcon);
 			});
