@@ -1,0 +1,38 @@
+// Stand-in for NGUI: UIEventListener, delegates called when its object gets a click, press, drag or select.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+
+	public delegate void BoolDelegate(GameObject go, bool state);
+
+	public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+	public VoidDelegate onClick;
+	public BoolDelegate onPress;
+	public BoolDelegate onSelect;
+	public VectorDelegate onDrag;
+	public VoidDelegate onDragEnd;
+
+	void OnClick()
+	{
+		UICamera.Clicked(gameObject);
+		if (onClick != null) onClick(gameObject);
+	}
+
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+
+	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
+
+	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+
+	void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}
