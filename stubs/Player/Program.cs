@@ -1,0 +1,155 @@
+// Stand-in for the Unity player: does the host's part and no more. It builds the start scene's
+// root object with Main, runs frames, prints the screen as text, and takes what a person would do
+// with mouse and keyboard as lines on standard input:
+//   click <path>          click the widget at that object path (as printed on the screen)
+//   type <path> <text>    type text into the input at that path and submit it
+//   wait <frames>         run that many frames (30 a second), then print the screen
+//   screen                print the screen
+//   quit                  stop (so does the end of input)
+// Argument: an optional settings file (KEY=value lines) whose values are set as environment
+// variables before the game starts, e.g. the server list folder; see the README.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+public static class Player
+{
+	const float FrameTime = 1f / 30f;
+
+	public static int Main(string[] args)
+	{
+		if (args.Length > 0)
+		{
+			foreach (string line in File.ReadAllLines(args[0]))
+			{
+				int eq = line.IndexOf('=');
+				if (eq > 0 && !line.TrimStart().StartsWith("#"))
+				{
+					Environment.SetEnvironmentVariable(line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
+				}
+			}
+		}
+		GameObject root = new GameObject("Main");
+		root.AddComponent<com.game.Main>();
+		Run(30);
+		Console.WriteLine(Screen());
+		string input;
+		while ((input = Console.ReadLine()) != null)
+		{
+			string[] words = input.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#"))
+			{
+				continue;
+			}
+			Console.WriteLine("> " + input.Trim());
+			switch (words[0])
+			{
+				case "click":
+					Click(Find(words[1]));
+					Run(1);
+					break;
+				case "type":
+					UIInput field = Find(words[1]).GetComponent<UIInput>();
+					field.value = words.Length > 2 ? words[2] : "";
+					field.Submit();
+					Run(1);
+					break;
+				case "wait":
+					Run(int.Parse(words[1]));
+					Console.WriteLine(Screen());
+					break;
+				case "screen":
+					Console.WriteLine(Screen());
+					break;
+				case "quit":
+					return 0;
+				default:
+					Console.WriteLine("unknown command: " + words[0]);
+					break;
+			}
+		}
+		return 0;
+	}
+
+	/// <summary>Runs frames at the player's pace, so that replies from the server have time to arrive.</summary>
+	public static void Run(int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			EngineLoop.RunFrame(FrameTime);
+			Thread.Sleep(5);
+		}
+	}
+
+	public static void Click(GameObject go)
+	{
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>Finds an active object by its full path from a root, as the screen prints it.</summary>
+	public static GameObject Find(string path)
+	{
+		foreach (GameObject root in EngineLoop.RootObjects())
+		{
+			if (path == root.name)
+			{
+				return root;
+			}
+			if (path.StartsWith(root.name + "/"))
+			{
+				Transform found = root.transform.Find(path.Substring(root.name.Length + 1));
+				if (found != null)
+				{
+					return found.gameObject;
+				}
+			}
+		}
+		throw new ArgumentException("no object at " + path);
+	}
+
+	/// <summary>The active widgets of every active root, one a line: path [type] text, sprite or value.</summary>
+	public static string Screen()
+	{
+		StringBuilder text = new StringBuilder("---- screen ----\n");
+		foreach (GameObject root in EngineLoop.RootObjects())
+		{
+			if (root.activeSelf)
+			{
+				Print(root.transform, root.name, text);
+			}
+		}
+		return text.ToString();
+	}
+
+	static void Print(Transform node, string path, StringBuilder text)
+	{
+		GameObject go = node.gameObject;
+		UILabel label = go.GetComponent<UILabel>();
+		if (label != null) text.Append(path).Append(" [UILabel] ").Append(label.text).Append('\n');
+		UISprite sprite = go.GetComponent<UISprite>();
+		if (sprite != null) text.Append(path).Append(" [UISprite] ").Append(sprite.spriteName).Append('\n');
+		UITexture texture = go.GetComponent<UITexture>();
+		if (texture != null) text.Append(path).Append(" [UITexture]\n");
+		UIInput input = go.GetComponent<UIInput>();
+		if (input != null) text.Append(path).Append(" [UIInput] ").Append(input.value).Append('\n');
+		UIToggle toggle = go.GetComponent<UIToggle>();
+		if (toggle != null) text.Append(path).Append(" [UIToggle] ").Append(toggle.value).Append('\n');
+		UIProgressBar bar = go.GetComponent<UIProgressBar>();
+		if (bar != null) text.Append(path).Append(" [").Append(bar.GetType().Name).Append("] ").Append(bar.value.ToString("0.##")).Append('\n');
+		if (go.GetComponent<Button>() != null || go.GetComponent<UIButton>() != null || go.GetComponent<UIEventListener>() != null)
+		{
+			text.Append(path).Append(" [click]\n");
+		}
+		for (int i = 0; i < node.childCount; i++)
+		{
+			Transform child = node.GetChild(i);
+			if (child.gameObject.activeSelf)
+			{
+				Print(child, path + "/" + child.name, text);
+			}
+		}
+	}
+}
