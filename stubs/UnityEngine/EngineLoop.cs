@@ -75,6 +75,7 @@ namespace UnityEngine
 			timedDestroys.Clear();
 			QuitRequested = false;
 			Time.Reset();
+			PlayerPrefs.Reload();
 		}
 
 		static bool Running(MonoBehaviour mb) { return !mb.m_Destroyed && mb.m_Started && mb.m_EnableCalled; }
@@ -500,7 +501,7 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					if (!Serializable(f.FieldType)) continue;
 					list.Add(f);
@@ -517,7 +518,7 @@ namespace UnityEngine
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
 			if (t.IsValueType) return !t.IsGenericType;
 			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t == typeof(object)) return false;
-			return (t.Attributes & TypeAttributes.Serializable) != 0 && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+			return t.IsDefined(typeof(SerializableAttribute), false) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
