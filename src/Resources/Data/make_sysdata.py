@@ -30,7 +30,9 @@ LOOP = {'readLoopInt': ('readInt', 1), 'readLoopInt2': ('readInt', 2), 'readLoop
 
 def put(out, form, value):
     if form == 'readString':
-        b = str(value).encode('utf-8')
+        if not isinstance(value, str):
+            raise SystemExit('sysdata.json: %r should be a string' % (value,))
+        b = value.encode('utf-8')
         out += struct.pack('>H', len(b)) + b
     elif form in SCALAR:
         out += struct.pack(SCALAR[form], int(value))

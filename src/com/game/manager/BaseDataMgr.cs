@@ -19,6 +19,7 @@ namespace com.game.manager
 
         private Dictionary<string, Dictionary<uint, object>> tables = new Dictionary<string, Dictionary<uint, object>>();
         private Dictionary<Type, Dictionary<uint, object>> typeTables = new Dictionary<Type, Dictionary<uint, object>>();
+        private Dictionary<uint, MapDataVo> mapDatas = new Dictionary<uint, MapDataVo>();
 
         //读取配置数据
         public void Load()
@@ -158,8 +159,9 @@ namespace com.game.manager
             SysDungeonMon vo = Find<SysDungeonMon>(mon => mon.map_id == mapId);
             if (vo != null)
             {
-                foreach (uint monId in vo.list)
+                foreach (string str in vo.list.Split(new char[] { '[', ']', ',' }, StringSplitOptions.RemoveEmptyEntries))
                 {
+                    uint monId = uint.Parse(str);
                     if (!distinct || !list.Contains(monId))
                     {
                         list.Add(monId);
@@ -169,9 +171,20 @@ namespace com.game.manager
             return list;
         }
 
+        //地图布局: Data/Map/<资源id>.txt, 没有该文件时为null
         public MapDataVo GetMapDataVo(uint resourceId)
         {
-            return MapDataVo.Load(resourceId);
+            MapDataVo vo;
+            if (!mapDatas.TryGetValue(resourceId, out vo))
+            {
+                string path = Application.streamingAssetsPath + "/Data/Map/" + resourceId + ".txt";
+                if (File.Exists(path))
+                {
+                    vo = new MapDataVo(File.ReadAllLines(path));
+                }
+                mapDatas[resourceId] = vo;
+            }
+            return vo;
         }
 
         public SysThroughVo GetTower(uint mapId)
@@ -210,10 +223,9 @@ namespace com.game.manager
             Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
             foreach (SysCombineVo vo in GetDataListByType<SysCombineVo>())
             {
-                uint[] formula = vo.formula;
-                if (formula != null && formula.Length > 0)
+                if (vo.formula.Length > 0 && vo.formula[0].Length > 0 && vo.target.Length > 0)
                 {
-                    dic[formula[0]] = vo.target;
+                    dic[vo.formula[0][0]] = vo.target[0];
                 }
             }
             return dic;
