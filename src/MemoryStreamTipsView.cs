@@ -1,3 +1,4 @@
+using com.game.module.test;
 /// <summary>
 /// Battle overlay for the layered timed dungeon: floor and progress text, the current stage's
 /// rewards, and the revive and exit countdowns. Every method first defers to an xLua hotfix

@@ -1,3 +1,4 @@
+using com.game.module.test;
 using UnityEngine;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]

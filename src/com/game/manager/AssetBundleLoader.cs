@@ -54,4 +54,39 @@ namespace com.game.manager
     /// </summary>
     [CSharpCallLua]
     public delegate void LoadAssetFinish<T>(T obj) where T : UnityEngine.Object;
+
+    /// <summary>
+    /// One bundle file and its loading state. data and data2 carry what belongs with it (a map's
+    /// scene loader holds the preload loaders).
+    /// </summary>
+    public class AssetBundleLoader
+    {
+        /// <summary>
+        /// The url of the file.
+        /// </summary>
+        public string fileName;
+        /// <summary>
+        /// The scene a scene loader loads.
+        /// </summary>
+        public string assetName;
+        public DownLoadState state = DownLoadState.Init;
+        public object data;
+        public object data2;
+        public AssetBundle assetBundle;
+
+        public AssetBundleLoader(string fileName)
+        {
+            this.fileName = fileName;
+        }
+
+        public void UnloadAssetBundle(bool unloadAllLoadedObjects)
+        {
+            if (assetBundle != null)
+            {
+                assetBundle.Unload(unloadAllLoadedObjects);
+                assetBundle = null;
+            }
+        }
+    }
 }
+

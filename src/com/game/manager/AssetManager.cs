@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using com.game.module.test;
 
@@ -24,4 +26,184 @@ namespace com.game.manager
     [XLua.CSharpCallLua]
     public delegate void LoadSceneCallBack(string param);
 
+    /// <summary>
+    /// Loads assets from the resource folder (Application.streamingAssetsPath + "/" + url), each
+    /// bundle file once, and hands them to the callback before LoadAsset returns. A missing model
+    /// or effect gives an empty inactive object in its place.
+    /// </summary>
+    public class AssetManager : Singleton<AssetManager>
+    {
+        private Dictionary<string, AssetBundleLoader> loaders = new Dictionary<string, AssetBundleLoader>();
+        private Dictionary<string, GameObject> placeholders = new Dictionary<string, GameObject>();
+        /// <summary>
+        /// Objects kept by url until the next ClearGCache (a map change).
+        /// </summary>
+        private Dictionary<string, UnityEngine.Object> gCache = new Dictionary<string, UnityEngine.Object>();
+        private Dictionary<string, int> retainCounts = new Dictionary<string, int>();
+
+        public static string persistentDataPath
+        {
+            get { return Application.persistentDataPath; }
+        }
+
+        /// <summary>
+        /// fileName names the asset inside the bundle (the main asset when null). The flags are the
+        /// loading queue's and cache's hints; loading here is immediate, so they change nothing.
+        /// </summary>
+        public void LoadAsset<T>(string url, LoadAssetFinish<T> callback, string fileName = null, bool isFast = false, bool canInsert = true,
+            bool nextUseCache = false, bool noPool = false, bool isCache = false) where T : UnityEngine.Object
+        {
+            T asset = null;
+            AssetBundleLoader loader = GetLoader(url);
+            if (loader.assetBundle != null)
+            {
+                asset = loader.assetBundle.LoadAsset(fileName ?? string.Empty, typeof(T)) as T;
+            }
+            else if (typeof(T) == typeof(GameObject) || typeof(T) == typeof(UnityEngine.Object))
+            {
+                asset = GetPlaceholder(url) as T;
+            }
+            if (callback != null)
+            {
+                callback(asset);
+            }
+        }
+
+        private AssetBundleLoader GetLoader(string url)
+        {
+            AssetBundleLoader loader;
+            if (loaders.TryGetValue(url, out loader) && loader.state == DownLoadState.Loaded)
+            {
+                return loader;
+            }
+            loader = new AssetBundleLoader(url);
+            string path = Application.streamingAssetsPath + "/" + url;
+            if (File.Exists(path))
+            {
+                loader.assetBundle = AssetBundle.LoadFromFile(path);
+            }
+            loader.state = loader.assetBundle != null ? DownLoadState.Loaded : DownLoadState.LoadFailure;
+            if (loader.state == DownLoadState.Loaded)
+            {
+                loaders[url] = loader;
+            }
+            else
+            {
+                Debug.LogWarning("资源不存在: " + url);
+            }
+            return loader;
+        }
+
+        private GameObject GetPlaceholder(string url)
+        {
+            GameObject go;
+            if (!placeholders.TryGetValue(url, out go) || go == null)
+            {
+                go = new GameObject(Path.GetFileNameWithoutExtension(url));
+                go.SetActive(false);
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                placeholders[url] = go;
+            }
+            return go;
+        }
+
+        /// <summary>
+        /// Loads the map's scene (and the preload bundles, handed back in the loader's data) and
+        /// calls back on a later frame, when the scene is there.
+        /// </summary>
+        public AssetBundleLoader LoadSceneLevel(uint sceneName, LoadAssetFinish<UnityEngine.Object> callback, List<AssetBundleLoader> preloadList)
+        {
+            AssetBundleLoader loader = new AssetBundleLoader("Scene/" + sceneName + ".assetbundle");
+            loader.assetName = sceneName.ToString();
+            loader.data = preloadList;
+            loader.state = DownLoadState.Loaded;
+            CoroutineManager.StartCoroutine(LoadScene(loader, callback));
+            return loader;
+        }
+
+        private IEnumerator LoadScene(AssetBundleLoader loader, LoadAssetFinish<UnityEngine.Object> callback)
+        {
+            yield return null;
+            Application.LoadLevel(loader.assetName);
+            yield return null;
+            if (callback != null)
+            {
+                callback(null);
+            }
+        }
+
+        /// <summary>
+        /// The cached object of a url (kept by AddGCache, or the main asset of a loaded bundle), or
+        /// null.
+        /// </summary>
+        public GameObject TryGetCache(string url)
+        {
+            UnityEngine.Object obj;
+            if (gCache.TryGetValue(url, out obj))
+            {
+                return obj as GameObject;
+            }
+            AssetBundleLoader loader;
+            if (loaders.TryGetValue(url, out loader) && loader.assetBundle != null)
+            {
+                return loader.assetBundle.LoadAsset(string.Empty, typeof(GameObject)) as GameObject;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Keeps a bundle loaded elsewhere (a preloaded map) for the loads of its url.
+        /// </summary>
+        public void AddCache(AssetBundleLoader loader)
+        {
+            if (loader != null && loader.fileName != null && loader.assetBundle != null)
+            {
+                loaders[loader.fileName] = loader;
+            }
+        }
+
+        public void AddGCache(string url, UnityEngine.Object obj)
+        {
+            gCache[url] = obj;
+        }
+
+        public void ClearGCache()
+        {
+            gCache.Clear();
+        }
+
+        /// <summary>
+        /// One more user of the url's bundle.
+        /// </summary>
+        public void retainUrl(string url)
+        {
+            int count;
+            retainCounts.TryGetValue(url, out count);
+            retainCounts[url] = count + 1;
+        }
+
+        /// <summary>
+        /// One user less; the last one unloads the bundle (with its objects when unloadAll).
+        /// </summary>
+        public void releaseUrl(string url, bool unloadAll)
+        {
+            int count;
+            if (!retainCounts.TryGetValue(url, out count))
+            {
+                return;
+            }
+            if (count > 1)
+            {
+                retainCounts[url] = count - 1;
+                return;
+            }
+            retainCounts.Remove(url);
+            AssetBundleLoader loader;
+            if (loaders.TryGetValue(url, out loader))
+            {
+                loaders.Remove(url);
+                loader.UnloadAssetBundle(unloadAll);
+            }
+        }
+    }
 }

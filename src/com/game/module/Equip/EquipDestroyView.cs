@@ -358,7 +358,7 @@ namespace Com.Game.Module.Equip
                     // Cells past the real entries show an empty icon with GoodsId 0, which the
                     // colour selectors skip.
                     Singleton<ItemManager>.Instance.InitItem(ic, Singleton<ItemManager>.Instance.EMPTY_ICON, ItemType.BaseGoods);
-                    ic.buttonType = Button.ButtonType.none;
+                    ic.buttonType = Button.ButtonType.None;
                     ic.setItemCount(0);
                     ic.GoodsId = 0;
                     ic.onClick = null;
@@ -379,7 +379,7 @@ namespace Com.Game.Module.Equip
                     ic.setGoods(pg.goodsId, pg.id);
                     ic.setItemCount(pg.count);
                     ic.updateGoodsSprite();
-                    ic.buttonType = Button.ButtonType.normal;
+                    ic.buttonType = Button.ButtonType.Normal;
                     ic.onClick = onItemClick;
                     // Long press shows the item tip and release closes it; SetData refreshes the
                     // item on reused cells.

@@ -2,6 +2,7 @@ namespace Com.Game.Module.Trump
 {
     using Assets.Scripts.com.game.consts;
     using com.game.Public.core;
+    using com.game.module.test;
     using com.game.vo;
     using UnityEngine;
 

@@ -237,7 +237,7 @@ namespace Assets.Scripts.com.game.module.Power
                 {
                     container2.SetActive(true);
                     Singleton<ItemManager>.Instance.InitItem(container2, Singleton<ItemManager>.Instance.EMPTY_ICON, ItemType.BaseGoods, true);
-                    container2.buttonType = Button.ButtonType.Non;
+                    container2.buttonType = Button.ButtonType.None;
                     container2.setItemCount(0, true, false);
                     container2.GoodsId = 0;
                     container2.onClick = null;
@@ -258,7 +258,7 @@ namespace Assets.Scripts.com.game.module.Power
                     container2.setGoods(power.powerId, 0, true);
                     container2.setItemCount(power.count, true, false);
                     container2.updateGoodsSprite(true);
-                    container2.buttonType = Button.ButtonType.Sure;
+                    container2.buttonType = Button.ButtonType.Normal;
                     container2.onClick = new UIWidgetContainer.VoidDelegate(this.onItemClick);
                 }
                 num2++;

@@ -1,4 +1,5 @@
 using System.Collections;
+using Com.Game.Module.Tips;
 using com.game.module.test;
 using UnityEngine;
 

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Assets.Scripts.com.game.consts
+{
+	/// <summary>
+	/// Opens a screen by its UI guide id, which is the panelID the view declares (7 the guild
+	/// panel, 2 strengthen …). The callers check the level limit themselves first.
+	/// </summary>
+	public class UIGuideConst
+	{
+		/// <summary>
+		/// panelID → the view's Instance, found once among the views of this assembly.
+		/// </summary>
+		private static Dictionary<int, global::com.game.module.test.IView> panelViews;
+
+		public static void openByUIGuideID(int id, object param = null)
+		{
+			global::com.game.module.test.IView view = GetViewByPanelId(id);
+			if (view == null)
+			{
+				Debug.LogWarning("no view has panelID " + id);
+				return;
+			}
+			view.OpenView();
+		}
+
+		public static void openByUIGuideID2(int id, object param = null)
+		{
+			openByUIGuideID(id, param);
+		}
+
+		/// <summary>
+		/// The guide ids of the soul equip positions 1..8 are 207..214.
+		/// </summary>
+		public static int GetSoulFunIdByPos(byte pos)
+		{
+			return 206 + pos;
+		}
+
+		private static global::com.game.module.test.IView GetViewByPanelId(int id)
+		{
+			if (panelViews == null)
+			{
+				panelViews = new Dictionary<int, global::com.game.module.test.IView>();
+				foreach (Type type in typeof(UIGuideConst).Assembly.GetTypes())
+				{
+					if (type.IsAbstract || type.ContainsGenericParameters || !typeof(global::com.game.module.test.IView).IsAssignableFrom(type)
+						|| !IsViewSingleton(type))
+					{
+						continue;
+					}
+					PropertyInfo instance = typeof(global::com.game.module.test.Singleton<>).MakeGenericType(type).GetProperty("Instance");
+					global::com.game.module.test.IView view = (global::com.game.module.test.IView)instance.GetValue(null, null);
+					int panelID = (int)type.GetProperty("panelID").GetValue(view, null);
+					// A panel shared by a screen and its bound parts opens the screen.
+					if (panelID != 0 && (!panelViews.ContainsKey(panelID) || string.IsNullOrEmpty(panelViews[panelID].url)))
+					{
+						panelViews[panelID] = view;
+					}
+				}
+			}
+			global::com.game.module.test.IView result;
+			panelViews.TryGetValue(id, out result);
+			return result;
+		}
+
+		private static bool IsViewSingleton(Type type)
+		{
+			for (Type t = type.BaseType; t != null; t = t.BaseType)
+			{
+				if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(global::com.game.module.test.BaseView<>))
+				{
+					return t.GetGenericArguments()[0] == type;
+				}
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,23 @@
+namespace com.game.module.test
+{
+	/// <summary>
+	/// One shared instance per type, made on first use. Controls, modes and views all derive from
+	/// it, so X.Instance and Singleton&lt;X&gt;.Instance are the same object.
+	/// </summary>
+	public class Singleton<T> where T : new()
+	{
+		private static T instance;
+
+		public static T Instance
+		{
+			get
+			{
+				if (instance == null)
+				{
+					instance = new T();
+				}
+				return instance;
+			}
+		}
+	}
+}
