@@ -67,6 +67,13 @@ namespace Holoville.HOTween
 				}
 			}
 		}
+
+		/// <summary>The tweens go with the object that runs them (as when a test resets the scene).</summary>
+		private void OnDestroy()
+		{
+			HOTween.running.Clear();
+			HOTween.sequences.Clear();
+		}
 	}
 
 	public class TweenParms

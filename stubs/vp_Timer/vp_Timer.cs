@@ -173,4 +173,10 @@ public class vp_Timer : MonoBehaviour
 		}
 		events.RemoveAll(e => e.done);
 	}
+
+	/// <summary>The timers go with the object that runs them (as when a test resets the scene).</summary>
+	private void OnDestroy()
+	{
+		events.Clear();
+	}
 }
