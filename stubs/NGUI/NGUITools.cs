@@ -98,6 +98,11 @@ public static class NGUITools
 		return go;
 	}
 
+	public static GameObject AddChild(GameObject parent, Component prefab)
+	{
+		return AddChild(parent, prefab.gameObject);
+	}
+
 	public static T AddChild<T>(GameObject parent, string name) where T : Component
 	{
 		GameObject go = AddChild(parent);

@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+public class UIGrid : UIWidgetContainer
 {
 	public delegate void OnReposition();
 
@@ -38,7 +38,7 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
 	public delegate void OnReposition();
 

@@ -63,6 +63,12 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
+	public string text
+	{
+		get { return value; }
+		set { this.value = value; }
+	}
+
 	public void Submit()
 	{
 		UIInput prev = current;

@@ -138,6 +138,8 @@ public class SpringPanel : MonoBehaviour
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
 	public OnFinished onFinished;
+	// The project's: called after each step.
+	public OnFinished onScrollProcess;
 
 	void Update()
 	{
@@ -158,6 +160,7 @@ public class SpringPanel : MonoBehaviour
 			co.y -= after.y - before.y;
 			p.clipOffset = co;
 		}
+		if (onScrollProcess != null) onScrollProcess();
 		if (!enabled && onFinished != null) onFinished();
 	}
 
@@ -168,6 +171,7 @@ public class SpringPanel : MonoBehaviour
 		sp.target = pos;
 		sp.strength = strength;
 		sp.onFinished = null;
+		sp.onScrollProcess = null;
 		sp.enabled = true;
 		return sp;
 	}

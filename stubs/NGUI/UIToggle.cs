@@ -17,6 +17,8 @@ public class UIToggle : UIWidgetContainer
 	public bool optionCanBeNone;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	public OnStateChange onStateChange;
+	// The project's: a value the caller keeps with the toggle.
+	public object parameter;
 
 	bool mIsActive = true;
 	bool mStarted;

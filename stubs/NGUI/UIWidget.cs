@@ -9,6 +9,9 @@ public abstract class UIRect : MonoBehaviour
 	public Transform cachedTransform { get { return transform; } }
 
 	public GameObject cachedGameObject { get { return gameObject; } }
+
+	// The nearest UIRect above this one.
+	public UIRect parent { get { return NGUITools.FindInParents<UIRect>(transform.parent); } }
 }
 
 public class UIWidget : UIRect
