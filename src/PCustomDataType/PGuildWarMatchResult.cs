@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Proto;
+
+namespace PCustomDataType
+{
+/// <summary>
+/// No user reads a field of it yet, so it carries no bytes; a list of it is the count alone.
+/// </summary>
+[Serializable]
+public class PGuildWarMatchResult : BaseProto
+{
+	public void read(MemoryStream msdata)
+	{
+	}
+
+	public static void readLoop(MemoryStream msdata, List<PGuildWarMatchResult> p)
+	{
+		int len = proto_util.readShort(msdata);
+		for (int i = 0; i < len; ++i)
+		{
+			PGuildWarMatchResult child = new PGuildWarMatchResult();
+			child.read(msdata);
+			p.Add(child);
+		}
+	}
+}
+}
