@@ -14,10 +14,10 @@ namespace com.game.module.marry
 		public GameObject gameObject;
 
         
-        [XLua3.GenHotfix]
+        [XLua.GenHotfix]
         public MarryInvitePanel() { }
 
-        [XLua3.GenHotfix]
+        [XLua.GenHotfix]
 		public T FindInChild<T>(string path = null) where T:Component
 		{
 			if(string.IsNullOrEmpty(path))
@@ -30,7 +30,7 @@ namespace com.game.module.marry
 			}
 		}
         
-        [XLua3.GenHotfix]
+        [XLua.GenHotfix]
         public GameObject FindChild(string path)
 		{
 			if (gameObject.transform.Find(path) )
@@ -41,7 +41,7 @@ namespace com.game.module.marry
 		}
 
         
-        [XLua3.GenHotfix]
+        [XLua.GenHotfix]
         public void SetData(List<MarryInviteData> list)
 		{
 			
@@ -115,7 +115,7 @@ namespace com.game.module.marry
 		public int lvl;
 		public bool isOnline;
         
-        [XLua3.GenHotfix]
+        [XLua.GenHotfix]
         public MarryInviteData() { }
 	}
 }

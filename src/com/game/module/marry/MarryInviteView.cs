@@ -18,28 +18,28 @@ namespace com.game.module.marry {
 	/// </summary>
 	public class MarryInviteView : BaseView<MarryInviteView> {
 		
-		[XLua3.Hotfix]
+		[XLua.Hotfix]
         public override string url
 		{
 			get { return "UI/Marry/MarryInvite.assetbundle"; }
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         public override bool IsShowMoney
 		{
 			get { return true; }
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         public override ViewLayer layerType
 		{
 			get { return ViewLayer.MiddleLayer; }
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         public override bool isDestroy
 		{
 			get { return true; }
@@ -59,13 +59,13 @@ namespace com.game.module.marry {
 		private GameObject addMore;
 
         
-        [XLua3.GenHotfix]
+        [XLua.GenHotfix]
         public MarryInviteView () 
 		{
 			dataList = new List<MarryInviteData>();
 		}
 		
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         protected override void Init ()
 		{
 			invitePanel = new MarryInvitePanel();
@@ -114,7 +114,7 @@ namespace com.game.module.marry {
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         private void AddMoreOnClick(GameObject go)
 		{
 			Singleton<GuildMode>.Instance.GetMemberList(3);
@@ -122,7 +122,7 @@ namespace com.game.module.marry {
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         protected override void HandleAfterOpenView()
 		{
 			// Member list 3 is cleared on every open, so the guild tab requests it again rather
@@ -131,7 +131,7 @@ namespace com.game.module.marry {
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         private void AddLimit (GameObject obj)
 		{
 			// The fee shown in the confirm text is the first diamond entry of price record 4506.
@@ -144,7 +144,7 @@ namespace com.game.module.marry {
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         private void OnOk (GameObject obj)
 		{
 			// On the wedding map both partners must be present before the ritual can start;
@@ -173,7 +173,7 @@ namespace com.game.module.marry {
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         private void SetOkBtnState()
 		{
 			if (MapParser.Instance.IsMarryMap)
@@ -209,7 +209,7 @@ namespace com.game.module.marry {
 			}
 		}
 
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         private void OnStateChange(bool state)
 		{
 			if(state)
@@ -241,7 +241,7 @@ namespace com.game.module.marry {
 			}
 		}
 
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         private void UpdatePanel()
 		{
 			// Data can arrive before any toggle is on; then there is nothing to build.
@@ -368,7 +368,7 @@ namespace com.game.module.marry {
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         private int MarryInviteSort(MarryInviteData vo, MarryInviteData vo2)
 		{
 			if(vo.isOnline == vo2.isOnline)
@@ -386,7 +386,7 @@ namespace com.game.module.marry {
 			return 0;
 		}
 
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         private bool CheckIsGuest( ulong id )
 		{
 			// Without a guest table nobody is treated as a guest, so no one is filtered out.
@@ -398,7 +398,7 @@ namespace com.game.module.marry {
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         public override void RegisterUpdateHandler()
 		{
 			MarryMode.Instance.dataUpdated += DataUpdated;
@@ -406,7 +406,7 @@ namespace com.game.module.marry {
 		}
 
         
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         public override void CancelUpdateHandler()
 		{
 			MarryMode.Instance.dataUpdated -= DataUpdated;
@@ -416,7 +416,7 @@ namespace com.game.module.marry {
 		/**
          * <summary>数据更新</summary>
          */
-        [XLua3.Hotfix]
+        [XLua.Hotfix]
         public override void DataUpdated(object sender, int code)
 		{
 			if(sender == Singleton<GuildMode>.Instance)
