@@ -4,46 +4,61 @@ using System.IO;
 namespace Proto
 {
     /// <summary>
-    /// Decoded guild details for one guild, stored by GuildMode under info.id.
-    /// </summary>
-    public class GuildBasicInfoMsg_31_6
-    {
-        public PCustomDataType.PGuildBase info;
-        public PCustomDataType.PGuildOtherInfo other;
-        public uint worshipedTime;
-    }
-
-    /// <summary>
     /// One page of a guild's member list. page is the page number this reply carries and sum is the
     /// total page count sent by the server.
     /// </summary>
-    public class GuildMemberListMsg_31_7
+    public class GuildMemberListMsg_31_7 : BaseProto
     {
         public uint guildId;
         public byte page;
         public byte sum;
         public System.Collections.Generic.List<PCustomDataType.PGuildMember> list;
+
+        public void read(MemoryStream msdata)
+        {
+            guildId = proto_util.readUInt(msdata);
+            page = proto_util.readUByte(msdata);
+            sum = proto_util.readUByte(msdata);
+            list = new System.Collections.Generic.List<PCustomDataType.PGuildMember>();
+            PCustomDataType.PGuildMember.readLoop(msdata, list);
+        }
     }
 
     /// <summary>
     /// One page of the list of other guilds, with the same page and sum meaning as the member list.
     /// </summary>
-    public class GuildOtherListMsg_31_8
+    public class GuildOtherListMsg_31_8 : BaseProto
     {
         public byte page;
         public byte sum;
         public System.Collections.Generic.List<PCustomDataType.PGuildBase> list;
+
+        public void read(MemoryStream msdata)
+        {
+            page = proto_util.readUByte(msdata);
+            sum = proto_util.readUByte(msdata);
+            list = new System.Collections.Generic.List<PCustomDataType.PGuildBase>();
+            PCustomDataType.PGuildBase.readLoop(msdata, list);
+        }
     }
 
     /// <summary>
     /// One page of guild log entries. GuildMode appends a page only when its number is exactly one
     /// past the last stored page.
     /// </summary>
-    public class GuildLogMsg_31_15
+    public class GuildLogMsg_31_15 : BaseProto
     {
         public byte page;
         public byte sum;
         public System.Collections.Generic.List<PCustomDataType.PGuildLog> list;
+
+        public void read(MemoryStream msdata)
+        {
+            page = proto_util.readUByte(msdata);
+            sum = proto_util.readUByte(msdata);
+            list = new System.Collections.Generic.List<PCustomDataType.PGuildLog>();
+            PCustomDataType.PGuildLog.readLoop(msdata, list);
+        }
     }
 
     /// <summary>
@@ -60,9 +75,16 @@ namespace Proto
         public byte dayMaxCnt;
     }
 
-	public class GuildRecomendMsg_31_23
+	public class GuildRecomendMsg_31_23 : BaseProto
 	{
 		public PCustomDataType.PGuildBase guildinfo;
+
+        public void read(MemoryStream msdata)
+        {
+            // The whole reply is one guild record with no list count before it.
+            guildinfo = new PCustomDataType.PGuildBase();
+            guildinfo.read(msdata);
+        }
 	}
 	
     public class ApplyInfo
@@ -73,145 +95,115 @@ namespace Proto
     }
 
     /// <summary>
-    /// Skill ids are copied into a new list, so later changes to the source array do not reach the
-    /// message.
-    /// </summary>
-    public class GuildSkillInfoMsg_31_36
-    {
-        public GuildSkillInfoMsg_31_36(uint[] skillids)
-        {
-            skills = new System.Collections.Generic.List<uint>(skillids);
-        }
-        public System.Collections.Generic.List<uint> skills;
-    }
-
-    /// <summary>
     /// Prayer state: cur is the number of prayers used and max is the limit. The red dot shows
     /// while max - cur is above zero.
     /// </summary>
-    public class GuildPrayInfoMsg_31_39
+    public class GuildPrayInfoMsg_31_39 : BaseProto
     {
         public byte cur;
         public byte max;
         public byte pos;
+
+        public void read(MemoryStream msdata)
+        {
+            cur = proto_util.readUByte(msdata);
+            max = proto_util.readUByte(msdata);
+            pos = proto_util.readUByte(msdata);
+        }
     }
 
-    public class GuildOnekeyApplyMsg_31_44
+    public class GuildOnekeyApplyMsg_31_44 : BaseProto
     {
         public System.Collections.Generic.List<uint> guildIds;
+
+        public void read(MemoryStream msdata)
+        {
+            // A count of 0 gives an empty list, not null.
+            guildIds = new System.Collections.Generic.List<uint>();
+            proto_util.readLoopUInt(msdata, guildIds);
+        }
     }
 
-    /// <summary>
-    /// Welfare data. A red dot shows when boxCount is non-zero. giftState together with giftCount
-    /// decides whether the weekly box can be claimed.
-    /// </summary>
-    public class GuildWelfareMsg_31_45
-    {
-        public uint giftCount;
-        public byte giftState;
-        public uint boxCount;
-    }
-
-    /// <summary>
-    /// Lucky dice state. A later roll reply that equals luckyNo grants the listed gifts.
-    /// </summary>
-    public class GuildShakeInfoMsg_31_47
-    {
-        public uint luckyNo;
-        public byte count;
-    }
-
-    public class GuildShakeMsg_31_48
-    {
-        public uint roll;
-        public byte count;
-        public System.Collections.Generic.List<PCustomDataType.GoodsInfo> gift;
-    }
-
-    /// <summary>
-    /// One page of members that a box can be given to. type picks a separate list, and each list is
-    /// paged on its own.
-    /// </summary>
-    public class GuildBoxRoleMsg_31_53
-    {
-        public byte type;
-        public byte page;
-        public byte sum;
-        public System.Collections.Generic.List<PCustomDataType.PGuildMember> list;
-    }
-
-    public class GuildDepotAuctionMsg_31_26
+    public class GuildDepotAuctionMsg_31_26 : BaseProto
     {
         public uint id;
+
+        public void read(MemoryStream msdata)
+        {
+            id = proto_util.readUInt(msdata);
+        }
     }
 
-    public class GuildDelDepotItemMsg_31_59
+    public class GuildDelDepotItemMsg_31_59 : BaseProto
     {
         public uint id;
+
+        public void read(MemoryStream msdata)
+        {
+            id = proto_util.readUInt(msdata);
+        }
     }
 
-    public class GuildMeTaskInfoMsg_31_61
+    public class GuildMeTaskInfoMsg_31_61 : BaseProto
     {
         public byte state;
         public uint leftTime;
+
+        public void read(MemoryStream msdata)
+        {
+            state = proto_util.readUByte(msdata);
+            leftTime = proto_util.readUInt(msdata);
+        }
     }
 
-    public class GuildMeTaskScoreMsg_31_62
+    public class GuildMeTaskScoreMsg_31_62 : BaseProto
     {
         public uint score;
+
+        public void read(MemoryStream msdata)
+        {
+            score = proto_util.readUInt(msdata);
+        }
     }
 
-    public class GuildAnimalMsg_31_63
-    {
-        public byte lvl;
-        public uint exp;
-    }
-
-    public class GuildPrayCountMsg_31_65
+    public class GuildPrayCountMsg_31_65 : BaseProto
     {
         public ushort count;
+
+        public void read(MemoryStream msdata)
+        {
+            count = proto_util.readUShort(msdata);
+        }
     }
 
-    public class GuildFeedAnimalMsg_31_64 { public byte type; }
-
-    public class GuildPresentBoxMsg_31_50
+    public class GuildPresentBoxMsg_31_50 : BaseProto
     {
         public ulong roleId;
         public uint restBoxCount;
+
+        public void read(MemoryStream msdata)
+        {
+            roleId = proto_util.readULong(msdata);
+            restBoxCount = proto_util.readUInt(msdata);
+        }
     }
 
     /// <summary>
     /// Robber counts for one NPC, stored by npc so a newer reply replaces the older one.
     /// </summary>
-    public class GuildRobberMapInfoMsg_31_56
+    public class GuildRobberMapInfoMsg_31_56 : BaseProto
     {
         public uint npc;
         public byte num;
         public byte maxNum;
-    }
-    /// <summary>
-    /// A guild invite is sent with the target's 64-bit role id.
-    /// </summary>
-    public class GuildInviteMsg_31_70 : BaseProto 
-    {
-        public  ulong roleID;
-    }
 
-    /// <summary>
-    /// Invite popup data. Only one entry per guildId is kept in GuildInviteList.
-    /// </summary>
-    public class GuildInvitePopUpMsg_31_71 : BaseProto  
-    {
-        public uint guildId;
-        public uint roleId;
-        public string guildName;
-        public uint fight;
-        public byte guildLevel;
-        public byte guildRank;
-        public ulong guildLeader;
-        public uint guildMemberNumber;
+        public void read(MemoryStream msdata)
+        {
+            npc = proto_util.readUInt(msdata);
+            num = proto_util.readUByte(msdata);
+            maxNum = proto_util.readUByte(msdata);
+        }
     }
-
     /// <summary>
     /// Reply to an invite. guildId and roleId are sent back as they came in the popup.
     /// </summary>
@@ -223,356 +215,466 @@ namespace Proto
     }
 
     /// <summary>
-    /// The number of times the pet has been fed. It is compared with the pet table's bless value
-    /// for the red dot.
-    /// </summary>
-    public class GuildFeedAnimalTimesMsg_31_76
-    {
-        public int times;
-    }
-
-    /// <summary>
-    /// Serializers for module 31. Each write_ method starts with a 3-byte length of an empty UTF-8
-    /// string, so it writes the value 0, and then the payload.
+    /// Every writer returns a new stream holding the module code byte 31 first, then the action
+    /// code byte, then the fields in parameter order.
     /// </summary>
     public class Module_31
     {
-		/// <summary>
-		/// This writer alone adds no leading 3-byte field, so the stream is empty.
-		/// </summary>
-		public static MemoryStream write_31_23()
-		{
-			MemoryStream msg_stream = new MemoryStream();
-			
-			return msg_stream;
-		}
-
-        public static GuildRecomendMsg_31_23 read_31_23(MemoryStream stream)
+        public static MemoryStream write_31_1(string name, uint icon)
         {
-			GuildRecomendMsg_31_23 msg = new GuildRecomendMsg_31_23();
-			// The whole reply is one guild record with no list count before it.
-			msg.guildinfo = PCustomDataType.Pguilds.readBaseClass(stream);
-
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(1);
+            stream.writeString(name);
+            stream.writeUInt(icon);
+            return stream;
         }
 
-        public static MemoryStream write_31_44(System.Collections.Generic.List<uint> guildIds)
+        public static MemoryStream write_31_2()
         {
-            MemoryStream msg_stream = new MemoryStream();
-            // Encoding an empty string gives zero bytes. The header written next is therefore
-            // always 0.
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            // The count is cast to ushort, so it goes through unchanged only while the list has at
-            // most 65535 ids.
-            NetManager.WriteShort(msg_stream, (ushort)guildIds.Count, 2);
-            for (int i = 0; i < guildIds.Count; i++)
-                NetManager.WriteUint(msg_stream, guildIds[i], 4);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(2);
+            return stream;
         }
 
-        public static GuildOnekeyApplyMsg_31_44 read_31_44(MemoryStream stream)
+        public static MemoryStream write_31_3(byte operation, ulong roleId, byte pos)
         {
-            GuildOnekeyApplyMsg_31_44 msg = new GuildOnekeyApplyMsg_31_44();
-            // The 2-byte count comes first, then that many 4-byte guild ids. A count of 0 gives an
-            // empty list, not null.
-            ushort len = NetManager.ReadShort(stream, 2);
-            msg.guildIds = new System.Collections.Generic.List<uint>();
-            for (int i = 0; i < len; i++)
-                msg.guildIds.Add(NetManager.ReadUint(stream, 4));
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(3);
+            stream.writeUByte(operation);
+            stream.writeULong(roleId);
+            stream.writeUByte(pos);
+            return stream;
         }
 
-        public static GuildWelfareMsg_31_45 read_31_45(MemoryStream stream)
+        public static MemoryStream write_31_4()
         {
-            GuildWelfareMsg_31_45 msg = new GuildWelfareMsg_31_45();
-            msg.giftCount = NetManager.ReadUint(stream, 4);
-            msg.giftState = (byte)NetManager.ReadByte(stream);
-            msg.boxCount = NetManager.ReadUint(stream, 4);
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(4);
+            return stream;
         }
 
-        public static MemoryStream write_31_46()
+        public static MemoryStream write_31_5(string announcement)
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(5);
+            stream.writeString(announcement);
+            return stream;
         }
 
-        public static MemoryStream write_31_47()
+        public static MemoryStream write_31_6(uint guildId)
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(6);
+            stream.writeUInt(guildId);
+            return stream;
         }
 
-        public static GuildShakeInfoMsg_31_47 read_31_47(MemoryStream stream)
+        public static MemoryStream write_31_7(uint guildId, byte page)
         {
-            GuildShakeInfoMsg_31_47 msg = new GuildShakeInfoMsg_31_47();
-            // luckyNo is one byte on the wire even though it is stored as uint, so its value is
-            // between 0 and 255.
-            msg.luckyNo = (uint)NetManager.ReadByte(stream);
-            msg.count = (byte)NetManager.ReadByte(stream);
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(7);
+            stream.writeUInt(guildId);
+            stream.writeUByte(page);
+            return stream;
         }
 
-        public static MemoryStream write_31_48()
+        public static MemoryStream write_31_8(ushort page, bool mask)
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(8);
+            stream.writeUShort(page);
+            stream.writeBool(mask);
+            return stream;
         }
 
-        public static GuildShakeMsg_31_48 read_31_48(MemoryStream stream)
+        public static MemoryStream write_31_9(string guildName)
         {
-            GuildShakeMsg_31_48 msg = new GuildShakeMsg_31_48();
-            // roll is read from one byte too, so the comparison with luckyNo uses values of the
-            // same range.
-            msg.roll = (uint)NetManager.ReadByte(stream);
-            msg.count = (byte)NetManager.ReadByte(stream);
-            // The gift count is a 2-byte ushort, followed by that many goods records.
-            ushort strLen1 = NetManager.ReadShort(stream, 2);
-            msg.gift = new System.Collections.Generic.List<PCustomDataType.GoodsInfo>();
-            for (int i = 0; i < strLen1; i++)
-                msg.gift.Add(PCustomDataType.PGoods.readBase1Class(stream));
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(9);
+            stream.writeString(guildName);
+            return stream;
         }
 
-        public static MemoryStream write_31_49()
+        public static MemoryStream write_31_10(string ownerName)
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(10);
+            stream.writeString(ownerName);
+            return stream;
         }
 
-        public static MemoryStream write_31_64(byte type)
+        public static MemoryStream write_31_11(uint guildId)
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            // The feed type byte follows the 3-byte header.
-            NetManager.WriteByte(msg_stream, type);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(11);
+            stream.writeUInt(guildId);
+            return stream;
         }
 
-        public static GuildFeedAnimalMsg_31_64 read_31_64(MemoryStream stream)
+        public static MemoryStream write_31_12()
         {
-            GuildFeedAnimalMsg_31_64 msg = new GuildFeedAnimalMsg_31_64();
-            msg.type = (byte)NetManager.ReadByte(stream);
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(12);
+            return stream;
         }
 
-        public static GuildFeedAnimalTimesMsg_31_76 read_31_76(MemoryStream stream)
+        public static MemoryStream write_31_13(ulong roleId, string roleName, bool result)
         {
-            GuildFeedAnimalTimesMsg_31_76 msg = new GuildFeedAnimalTimesMsg_31_76();
-            // The feed count is read from one byte into an int field.
-            msg.times = NetManager.ReadInt(stream, 1);
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(13);
+            stream.writeULong(roleId);
+            stream.writeString(roleName);
+            stream.writeBool(result);
+            return stream;
         }
 
-        public static MemoryStream write_31_51()
+        public static MemoryStream write_31_14()
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(14);
+            return stream;
         }
 
-        public static MemoryStream write_31_30()
+        public static MemoryStream write_31_15(byte page)
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(15);
+            stream.writeUByte(page);
+            return stream;
         }
 
-        public static MemoryStream write_31_36()
+        public static MemoryStream write_31_17(ushort levelLimit, byte autoAccept, ushort lvl)
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(17);
+            stream.writeUShort(levelLimit);
+            stream.writeUByte(autoAccept);
+            stream.writeUShort(lvl);
+            return stream;
         }
 
-        public static GuildSkillInfoMsg_31_36 read_31_36(MemoryStream stream)
+        public static MemoryStream write_31_20(uint guildId)
         {
-            // The array is sized by the 2-byte count before filling, so a count of 0 gives an
-            // empty skill list.
-            ushort len = NetManager.ReadShort(stream, 2);
-            uint[] skillids = new uint[len];
-            for (int i = 0; i < len; i++)
-                skillids[i] = NetManager.ReadUint(stream, 4);
-            GuildSkillInfoMsg_31_36 msg = new GuildSkillInfoMsg_31_36(skillids);
-            return msg;
-        }
-
-        public static MemoryStream write_31_37(uint skillId)
-        {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            NetManager.WriteUint(msg_stream, skillId, 4);
-            return msg_stream;
-        }
-
-        public static MemoryStream write_31_39()
-        {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
-        }
-
-        public static GuildPrayInfoMsg_31_39 read_31_39(MemoryStream stream)
-        {
-            GuildPrayInfoMsg_31_39 msg = new GuildPrayInfoMsg_31_39();
-            msg.cur = (byte)NetManager.ReadByte(stream);
-            msg.max = (byte)NetManager.ReadByte(stream);
-            msg.pos = (byte)NetManager.ReadByte(stream);
-            return msg;
-        }
-
-        public static MemoryStream write_31_40(byte type)
-        {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            NetManager.WriteByte(msg_stream, type);
-            return msg_stream;
-        }
-
-        public static PCustomDataType.PGuildMember read_31_33(MemoryStream stream)
-        {
-            PCustomDataType.PGuildMember member = PCustomDataType.Pguilds.readBase52Class(stream);
-            return member;
-        }	
-
-        public static MemoryStream write_31_26(uint id, uint price)
-        {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            NetManager.WriteUint(msg_stream, id, 4);
-            NetManager.WriteUint(msg_stream, price, 4);
-            return msg_stream;
-        }
-
-        public static GuildDepotAuctionMsg_31_26 read_31_26(MemoryStream stream)
-        {
-            GuildDepotAuctionMsg_31_26 msg = new GuildDepotAuctionMsg_31_26();
-            msg.id = NetManager.ReadUint(stream, 4);
-            return msg;
-        }
-
-        public static MemoryStream write_31_55(ulong roleId)
-        {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            // The role id is written as 8 bytes, unlike the 4-byte guild ids.
-            NetManager.WriteUlong(msg_stream, roleId, 8);
-            return msg_stream;
-        }
-
-        public static MemoryStream write_31_59(uint id)
-        {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            NetManager.WriteUint(msg_stream, id, 4);
-            return msg_stream;
-        }
-
-        public static GuildDelDepotItemMsg_31_59 read_31_59(MemoryStream stream)
-        {
-            GuildDelDepotItemMsg_31_59 msg = new GuildDelDepotItemMsg_31_59();
-            msg.id = NetManager.ReadUint(stream, 4);
-            return msg;
-        }
-
-        public static MemoryStream write_31_53(byte type, byte page)
-        {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            NetManager.WriteByte(msg_stream, type);
-            NetManager.WriteByte(msg_stream, page);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(20);
+            stream.writeUInt(guildId);
+            return stream;
         }
 
         public static MemoryStream write_31_21()
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(21);
+            return stream;
         }
 
-        public static GuildMeTaskInfoMsg_31_61 read_31_61(MemoryStream stream)
+        public static MemoryStream write_31_22()
         {
-            GuildMeTaskInfoMsg_31_61 msg = new GuildMeTaskInfoMsg_31_61();
-            msg.state = (byte)NetManager.ReadByte(stream);
-            msg.leftTime = NetManager.ReadUint(stream, 4);
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(22);
+            return stream;
         }
 
-        public static GuildMeTaskScoreMsg_31_62 read_31_62(MemoryStream stream)
+        public static MemoryStream write_31_27()
         {
-            GuildMeTaskScoreMsg_31_62 msg = new GuildMeTaskScoreMsg_31_62();
-            msg.score = NetManager.ReadUint(stream, 4);
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(27);
+            return stream;
+        }
+
+        public static MemoryStream write_31_28(byte seqId)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(28);
+            stream.writeUByte(seqId);
+            return stream;
+        }
+
+        public static MemoryStream write_31_29(byte seqId)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(29);
+            stream.writeUByte(seqId);
+            return stream;
+        }
+
+        public static MemoryStream write_31_30()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(30);
+            return stream;
+        }
+
+        public static MemoryStream write_31_36()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(36);
+            return stream;
+        }
+
+        public static MemoryStream write_31_37(uint skillId)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(37);
+            stream.writeUInt(skillId);
+            return stream;
+        }
+
+        public static MemoryStream write_31_39()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(39);
+            return stream;
+        }
+
+        public static MemoryStream write_31_40(byte type)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(40);
+            stream.writeUByte(type);
+            return stream;
+        }
+
+        public static MemoryStream write_31_44(System.Collections.Generic.List<uint> guildIds)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(44);
+            proto_util.writeLoopUInt(stream, guildIds);
+            return stream;
+        }
+
+        public static MemoryStream write_31_45()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(45);
+            return stream;
+        }
+
+        public static MemoryStream write_31_46()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(46);
+            return stream;
+        }
+
+        public static MemoryStream write_31_47()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(47);
+            return stream;
+        }
+
+        public static MemoryStream write_31_48()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(48);
+            return stream;
+        }
+
+        public static MemoryStream write_31_49()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(49);
+            return stream;
+        }
+
+        public static MemoryStream write_31_50(ulong roleId)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(50);
+            stream.writeULong(roleId);
+            return stream;
+        }
+
+        public static MemoryStream write_31_51()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(51);
+            return stream;
+        }
+
+        public static MemoryStream write_31_52(uint id, uint price)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(52);
+            stream.writeUInt(id);
+            stream.writeUInt(price);
+            return stream;
+        }
+
+        public static MemoryStream write_31_53(byte type, byte page)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(53);
+            stream.writeUByte(type);
+            stream.writeUByte(page);
+            return stream;
+        }
+
+        public static MemoryStream write_31_54()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(54);
+            return stream;
+        }
+
+        public static MemoryStream write_31_56(uint id)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(56);
+            stream.writeUInt(id);
+            return stream;
+        }
+
+        public static MemoryStream write_31_58(uint npcId)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(58);
+            stream.writeUInt(npcId);
+            return stream;
+        }
+
+        public static MemoryStream write_31_59(uint id)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(59);
+            stream.writeUInt(id);
+            return stream;
+        }
+
+        public static MemoryStream write_31_60()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(60);
+            return stream;
         }
 
         public static MemoryStream write_31_63()
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(63);
+            return stream;
         }
 
-        public static GuildAnimalMsg_31_63 read_31_63(MemoryStream stream)
+        public static MemoryStream write_31_64(byte type)
         {
-            GuildAnimalMsg_31_63 msg = new GuildAnimalMsg_31_63();
-            msg.lvl = (byte)NetManager.ReadByte(stream);
-            msg.exp = NetManager.ReadUint(stream, 4);
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(64);
+            stream.writeUByte(type);
+            return stream;
         }
 
         public static MemoryStream write_31_65()
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(65);
+            return stream;
         }
 
-        public static GuildPrayCountMsg_31_65 read_31_65(MemoryStream stream)
+        public static MemoryStream write_31_66(string newName)
         {
-            GuildPrayCountMsg_31_65 msg = new GuildPrayCountMsg_31_65();
-            // The pray count is a 2-byte unsigned value.
-            msg.count = NetManager.ReadShort(stream, 2);
-            return msg;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(66);
+            stream.writeString(newName);
+            return stream;
         }
 
         public static MemoryStream write_31_68()
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(68);
+            return stream;
         }
 
         public static MemoryStream write_31_69()
         {
-            MemoryStream msg_stream = new MemoryStream();
-            byte[] xxxx = System.Text.UTF8Encoding.UTF8.GetBytes("");
-            NetManager.WriteInt(msg_stream, xxxx.Length, 3);
-            return msg_stream;
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(69);
+            return stream;
+        }
+
+        public static MemoryStream write_31_70(ulong roleId)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(70);
+            stream.writeULong(roleId);
+            return stream;
+        }
+
+        public static MemoryStream write_31_72(uint guildId, ulong roleId, bool agree)
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(72);
+            stream.writeUInt(guildId);
+            stream.writeULong(roleId);
+            stream.writeBool(agree);
+            return stream;
+        }
+
+        public static MemoryStream write_31_74()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(74);
+            return stream;
+        }
+
+        public static MemoryStream write_31_77()
+        {
+            MemoryStream stream = new MemoryStream();
+            stream.writeUByte(31);
+            stream.writeUByte(77);
+            return stream;
         }
     }
 }
