@@ -13,10 +13,6 @@ public class EventDelegate
 		mCallback = call;
 	}
 
-	public Callback callback { get { return mCallback; } }
-
-	public bool isValid { get { return mCallback != null; } }
-
 	public bool Execute()
 	{
 		if (mCallback == null) return false;
@@ -45,13 +41,6 @@ public class EventDelegate
 			}
 			++i;
 		}
-	}
-
-	public static void Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return;
-		list.Clear();
-		if (callback != null) list.Add(new EventDelegate(callback));
 	}
 
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback)

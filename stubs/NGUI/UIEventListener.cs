@@ -1,17 +1,13 @@
-// Stand-in for NGUI: UIEventListener, delegates called when its object gets a click, press, drag or select.
+// Stand-in for NGUI: UIEventListener, delegates called when its object is clicked or dragged.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
 
-	public delegate void BoolDelegate(GameObject go, bool state);
-
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public VoidDelegate onClick;
-	public BoolDelegate onPress;
-	public BoolDelegate onSelect;
 	public VectorDelegate onDrag;
 	public VoidDelegate onDragEnd;
 
@@ -20,10 +16,6 @@ public class UIEventListener : MonoBehaviour
 		UICamera.Clicked(gameObject);
 		if (onClick != null) onClick(gameObject);
 	}
-
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-
-	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
 
 	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 

@@ -10,9 +10,9 @@ public class UIInput : MonoBehaviour
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	UILabel mLabel;
+	[SerializeField] UILabel mLabel;
 	string mValue = "";
-	string mDefaultText = "";
+	[SerializeField] string mDefaultText = "";
 	bool mSelected;
 
 	// Unset, the label is the first one under the input.
@@ -90,7 +90,7 @@ public class UIPopupList : UIWidgetContainer
 	public List<string> items = new List<string>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	string mSelectedItem;
+	[SerializeField] string mSelectedItem;
 
 	public string value
 	{

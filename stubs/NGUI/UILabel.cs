@@ -23,8 +23,8 @@ public class UILabel : UIWidget
 		ResizeHeight,
 	}
 
-	string mText = "";
-	int mFontSize = 16;
+	[SerializeField] string mText = "";
+	[SerializeField] int mFontSize = 16;
 
 	public Effect effectStyle = Effect.None;
 	public Color effectColor = Color.black;

@@ -16,10 +16,10 @@ public class UIDrawCall : MonoBehaviour
 
 public class UIPanel : UIRect
 {
-	float mAlpha = 1f;
-	int mDepth;
-	Vector2 mClipOffset = Vector2.zero;
-	Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
+	[SerializeField] float mAlpha = 1f;
+	[SerializeField] int mDepth;
+	[SerializeField] Vector2 mClipOffset = Vector2.zero;
+	[SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
 
 	public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
 

@@ -11,8 +11,8 @@ public class UIProgressBar : UIWidgetContainer
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	public OnDragFinished onDragFinished;
 
-	UIWidget mBG;
-	float mValue = 1f;
+	[SerializeField] UIWidget mBG;
+	[SerializeField] float mValue = 1f;
 
 	// Unset, the background is the widget on the bar's own object.
 	public UIWidget backgroundWidget

@@ -22,7 +22,7 @@ public abstract class UIBasicSprite : UIWidget
 		Radial360,
 	}
 
-	protected float mFillAmount = 1f;
+	[SerializeField] protected float mFillAmount = 1f;
 
 	public Type type = Type.Simple;
 	public FillDirection fillDirection = FillDirection.Radial360;
@@ -37,8 +37,8 @@ public abstract class UIBasicSprite : UIWidget
 
 public class UISprite : UIBasicSprite
 {
-	UIAtlas mAtlas;
-	string mSpriteName;
+	[SerializeField] UIAtlas mAtlas;
+	[SerializeField] string mSpriteName;
 
 	public UIAtlas atlas
 	{
