@@ -118,6 +118,14 @@ namespace com.game.module.test
 			get { return false; }
 		}
 
+		/// <summary>
+		/// Whether the layout goes first in the loading queue; loading is immediate here.
+		/// </summary>
+		public virtual bool isFastestAssetBundleLoad
+		{
+			get { return true; }
+		}
+
 		public virtual ShowTweenType isShowTween
 		{
 			get { return ShowTweenType.NONE; }
@@ -260,7 +268,7 @@ namespace com.game.module.test
 		{
 		}
 
-		public virtual void Clear()
+		public override void Clear()
 		{
 		}
 

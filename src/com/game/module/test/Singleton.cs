@@ -19,5 +19,12 @@ namespace com.game.module.test
 				return instance;
 			}
 		}
+
+		/// <summary>
+		/// Drops the state kept by the instance (on logout and the like).
+		/// </summary>
+		public virtual void Clear()
+		{
+		}
 	}
 }
