@@ -114,6 +114,12 @@ namespace UnityEngine
 		public static bool supportsImageEffects { get { return false; } }
 	}
 
+	// the clipboard: keeps what is copied
+	public static class GUIUtility
+	{
+		public static string systemCopyBuffer { get; set; } = "";
+	}
+
 	public static class Handheld
 	{
 		public static void Vibrate() { }
