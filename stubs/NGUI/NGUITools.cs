@@ -78,7 +78,7 @@ public static class NGUITools
 			Activate(t.GetChild(i));
 	}
 
-	public static bool GetActive(GameObject go)
+	public static bool GetActive(this GameObject go)
 	{
 		return go != null && go.activeInHierarchy;
 	}
@@ -91,7 +91,7 @@ public static class NGUITools
 	}
 
 	// Clones the template under the parent, at zero position, no rotation and unit scale.
-	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	public static GameObject AddChild(this GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab);
 		if (go != null && parent != null) Attach(go, parent);
@@ -142,7 +142,7 @@ public static class NGUITools
 		Object.Destroy(obj);
 	}
 
-	public static void SetLayer(GameObject go, int layer)
+	public static void SetLayer(this GameObject go, int layer)
 	{
 		if (go == null) return;
 		go.layer = layer;
