@@ -2,6 +2,7 @@
 // offset kept in step); SpringPanel eases a panel there over frames; UICenterOnChild centres a child.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement
@@ -131,6 +132,7 @@ public class UIDragScrollView : MonoBehaviour
 	public UIScrollView scrollView;
 }
 
+[RequireComponent(typeof(UIPanel))]
 public class SpringPanel : MonoBehaviour
 {
 	public delegate void OnFinished();
