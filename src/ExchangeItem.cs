@@ -1,4 +1,5 @@
 using Assets.Scripts.com.game.module.MagicCrystalExchange;
+using Com.Game.Module.Exchange;
 using com.game.module.test;
 using PCustomDataType;
 using UnityEngine;

@@ -12,7 +12,7 @@ using Com.Game.Module.FiveRefine;
 using com.game.module.map;
 using com.elrinia.bases.controller;
 using com.game.manager;
-using com.game.module.Copy;
+using Com.Game.Module.Copy;
 using com.game.module.test;
 using XLua;
 

@@ -10,6 +10,7 @@ using com.game.vo;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using com.game;
 using com.game.module.SystemData;
 using Assets.Scripts.com.game.consts;
 using Com.Game.Module.Role;

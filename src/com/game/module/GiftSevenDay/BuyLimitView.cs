@@ -24,7 +24,7 @@ namespace com.game.module.GiftSevenDay
         private UIScrollView rightScrollview;
         private UIGrid rightGrid;
         private GameObject rightGridGameObject;
-        private List<global::BuyLimitItem> items;
+        private List<BuyLimitItem> items;
         private GameObject function;
         private GameObject functionItem;
         private int allLivenessNum;

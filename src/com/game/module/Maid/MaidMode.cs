@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Com.Game.Module.Role;
+using com.game.module.SystemData;
 using com.game.module.test;
 using Proto;
 using System;

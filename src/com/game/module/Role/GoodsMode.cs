@@ -17,7 +17,7 @@ using com.game.module.Role.Equip;
 using com.game.module.test;
 using com.game.Public.Message;
 using Assets.Scripts.com.game.module.BossBook;
-using com.game.module.Alchemy.Reborn;
+using game.module.Alchemy.Reborn;
 using com.game.module.Bag;
 using com.game.module.Constellation;
 using com.game.module.Contract;

@@ -7,6 +7,7 @@ using com.game.vo;
 using com.game.Public.Message;
 using com.game;
 using com.game.module.Bag;
+using Com.Game.Module.Bag;
 using com.game.module.effect;
 using com.game.data;
 using com.game.consts;

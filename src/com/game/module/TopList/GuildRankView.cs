@@ -1,4 +1,5 @@
 using Com.Game.Module.Role;
+using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.UICommon;
 using com.game.utils;

@@ -1,4 +1,4 @@
-using Com.Game.Module.Trump.Fetter;
+using com.game.module.Trump.Fetter;
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.data;

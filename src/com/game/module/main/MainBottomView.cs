@@ -13,7 +13,7 @@ using Assets.Scripts.com.game.module.GodnessLight;
 using Assets.Scripts.com.game.module.Identify;
 using Assets.Scripts.com.game.module.KingWar;
 using Assets.Scripts.com.game.module.Love;
-using Assets.Scripts.com.game.module.marry;
+using com.game.module.marry;
 using Assets.Scripts.com.game.module.Mount;
 using Assets.Scripts.com.game.module.RedPacket;
 using Assets.Scripts.com.game.module.Role.Fame;

@@ -9,7 +9,7 @@ using com.game.sound;
 using com.game.module.test;
 using com.game.manager;
 using Com.Game;
-using RankData = com.game.vo.RankVo;
+using RankData = com.game.module.GuildSiege.RankVo;
 using Com.Game.Module.Guild;
 
 namespace Com.Game.Module.Guild.GuildBoss

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Com.Game.Module.Exchange;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.data;
