@@ -75,6 +75,7 @@ namespace UnityEngine
 			timedDestroys.Clear();
 			QuitRequested = false;
 			Time.Reset();
+			Application.ResetPaths();
 			PlayerPrefs.Reload();
 		}
 

@@ -179,6 +179,8 @@ namespace UnityEngine
 		}
 
 		public static void Quit() { EngineLoop.ApplicationQuit(); }
+
+		internal static void ResetPaths() { persistentPath = null; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
 		public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }

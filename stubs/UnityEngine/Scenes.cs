@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: scenes. Loading a named scene leaves only the DontDestroyOnLoad roots (an empty scene).
+// Stand-in for the Unity engine: scenes. Loading a named scene (Single) destroys, at the end of the frame, every
+// root not kept by DontDestroyOnLoad, and puts in one empty root object named after the scene.
 namespace UnityEngine.SceneManagement
 {
 	public enum LoadSceneMode
@@ -30,6 +31,7 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName, LoadSceneMode mode)
 		{
 			if (mode == LoadSceneMode.Single) EngineLoop.ClearScene();
+			new GameObject(sceneName);
 			active = new Scene { m_Name = sceneName, m_Index = 0 };
 			Time.LevelLoaded();
 			if (sceneLoaded != null) sceneLoaded(active, mode);
