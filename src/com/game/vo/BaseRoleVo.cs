@@ -34,7 +34,7 @@ namespace com.game.vo
 
 		public int Level;
 
-		public ulong FightPoint;
+		public uint FightPoint;
 
 		public uint mapId;
 
@@ -44,7 +44,7 @@ namespace com.game.vo
 
 		public bool IsUnbeatable;
 
-		public int stiffOpp;
+		public uint stiffOpp;
 
 		public ulong CharmTargetID;
 
@@ -96,9 +96,9 @@ namespace com.game.vo
 			set { SetAttrValueById(PropertyConst.hp, value); }
 		}
 
-		public ulong Mp
+		public uint Mp
 		{
-			get { return GetAttrValueById(PropertyConst.mp); }
+			get { return (uint)GetAttrValueById(PropertyConst.mp); }
 			set { SetAttrValueById(PropertyConst.mp, value); }
 		}
 
@@ -186,7 +186,7 @@ namespace com.game.vo
 			SetAttrValueById(PropertyConst.hurt_fire_wall, attr.hurtFireWall);
 			SetAttrValueById(PropertyConst.hurt_thunder, attr.hurtThunder);
 			SetAttrValueById(PropertyConst.hurt_ice_frost, attr.hurtIceFrost);
-			FightPoint = attr.fightPoint;
+			FightPoint = (uint)attr.fightPoint;
 			if (resetCur)
 			{
 				CurHp = attr.hpCur;
@@ -222,7 +222,7 @@ namespace com.game.vo
 		public void resetHpMp()
 		{
 			CurHp = Hp;
-			CurMp = (uint)Mp;
+			CurMp = Mp;
 		}
 
 		public virtual void DataUpdate(int code)

@@ -13,7 +13,7 @@ namespace com.game.vo
 	public class PlayerVo : BaseRoleVo
 	{
 		public byte sex;
-		public byte vip;
+		public uint vip;
 		public uint guildId;
 		public string guildName;
 		public byte guildPosition;
@@ -24,6 +24,7 @@ namespace com.game.vo
 		public byte AchieveLvl;
 		public List<uint> titleList = new List<uint>();
 		public uint curHateId;
+		public ulong fightPoint;
 
 		public ulong loveId;
 		public string loveName;
@@ -62,12 +63,6 @@ namespace com.game.vo
 			{
 				groupTrumpList.Add(new List<TrumpVo>());
 			}
-		}
-
-		public ulong fightPoint
-		{
-			get { return FightPoint; }
-			set { FightPoint = value; }
 		}
 
 		public SysRoleBaseInfoVo SysRoleBaseInfo

@@ -11,6 +11,7 @@ using Com.Game.Module.Manager;
 using com.game.module.test;
 using com.game.manager;
 using com.game.vo;
+using com.game.consts;
 
 namespace com.game.Module.Title
 {

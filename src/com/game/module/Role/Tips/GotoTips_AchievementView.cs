@@ -49,7 +49,7 @@ namespace com.game.module.Role.Tips
             SetTargetAtts(MeVo.instance.AchieveLvl, NGUITools.FindInChild<UILabel>(tbl.gameObject, "attnow"), NGUITools.FindInChild<UILabel>(tbl.gameObject, "now/sp"));
             // The next title is AchieveLvl + 1; past the last table row, SetTargetAtts shows the
             // fallback text instead.
-            SetTargetAtts(MeVo.instance.AchieveLvl + 1, NGUITools.FindInChild<UILabel>(tbl.gameObject, "attnext"), NGUITools.FindInChild<UILabel>(tbl.gameObject, "next/sp"));
+            SetTargetAtts((uint)(MeVo.instance.AchieveLvl + 1), NGUITools.FindInChild<UILabel>(tbl.gameObject, "attnext"), NGUITools.FindInChild<UILabel>(tbl.gameObject, "next/sp"));
             // Label heights change with their text, so the table is laid out again after both are
             // filled.
             tbl.Reposition();

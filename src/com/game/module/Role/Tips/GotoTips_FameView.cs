@@ -48,7 +48,7 @@ namespace com.game.module.Role.Tips
 
             SetTargetAtts(MeVo.instance.FameTitleId, NGUITools.FindInChild<UILabel>(tbl.gameObject, "attnow"), NGUITools.FindInChild<UISprite>(tbl.gameObject, "now/sp"));
             // Past the last fame row, FameTitleId + 1 shows the fallback text and clears the icon.
-            SetTargetAtts(MeVo.instance.FameTitleId + 1, NGUITools.FindInChild<UILabel>(tbl.gameObject, "attnext"), NGUITools.FindInChild<UISprite>(tbl.gameObject, "next/sp"));
+            SetTargetAtts((uint)(MeVo.instance.FameTitleId + 1), NGUITools.FindInChild<UILabel>(tbl.gameObject, "attnext"), NGUITools.FindInChild<UISprite>(tbl.gameObject, "next/sp"));
             // Runs after both columns are filled so the layout uses their final sizes.
             tbl.Reposition();
         }

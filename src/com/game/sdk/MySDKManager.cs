@@ -3,7 +3,7 @@ using com.game.data;
 using com.game.manager;
 using LitJson;
 
-namespace com.game.Public.Message
+namespace com.game.sdk
 {
 	/// <summary>
 	/// The game's wrapper of the platform's sign-in and billing SDK (Main.MySDKManager).
