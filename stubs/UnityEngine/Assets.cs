@@ -82,6 +82,8 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, Object> p in new List<KeyValuePair<string, Object>>(loaded))
 				if (ReferenceEquals(p.Value, assetToUnload)) loaded.Remove(p.Key);
 		}
+		internal static void Forget() { loaded.Clear(); }
+
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			AsyncOperation op = new AsyncOperation();

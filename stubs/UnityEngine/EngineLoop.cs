@@ -76,6 +76,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Time.Reset();
 			Application.ResetPaths();
+			Resources.Forget();
 			PlayerPrefs.Reload();
 		}
 
