@@ -394,7 +394,7 @@ namespace Com.Game.Module.Copy
                 SysDungeonTreeVo dungeonVo = BaseDataMgr.instance.GetDataById<SysDungeonTreeVo>(MapParser.Instance.MapId);
                 if (dungeonVo != null)
                 {
-                    SysTitleVo titlevo = BaseDataMgr.instance.GetDataById<SysTitleVo>((uint)dungeonVo.title);
+                    SysTitleVo titlevo = BaseDataMgr.instance.GetDataById<SysTitleVo>((uint)dungeonVo.get_title);
                     if (titlevo != null)
                     {
                         title.atlas = Singleton<AtlasManager>.Instance.GetAtlas("TitleIcon");
