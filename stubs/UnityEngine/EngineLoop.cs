@@ -391,8 +391,12 @@ namespace UnityEngine
 				if (!more)
 				{
 					c.m_Stack.Pop();
-					if (c.m_Stack.Count == 0) c.m_Done = true;
-					continue;
+					if (c.m_Stack.Count > 0) continue;
+					c.m_Done = true;
+					// whoever waits for this coroutine goes on at once
+					foreach (Coroutine w in coroutines.ToArray())
+						if (w.m_Wait == c && !w.m_Done) Step(w);
+					return;
 				}
 				object y = top.Current;
 				if (y is IEnumerator)
@@ -555,7 +559,8 @@ namespace UnityEngine
 				return n;
 			}
 			if (depth >= 7) return null;
-			object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+			object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 			CopyFields(v, copy, map, depth + 1);
 			return copy;
 		}
