@@ -16,7 +16,7 @@ public class PEquipPos : BaseProto
 	public ushort stren;
 	public byte strenRate;
 	public byte grade;
-	public ushort refine;
+	public uint refine;
 	public byte refineGrade;
 	public byte luck;
 	public uint luckExp;
@@ -37,7 +37,7 @@ public class PEquipPos : BaseProto
 		stren = proto_util.readUShort(msdata);
 		strenRate = proto_util.readUByte(msdata);
 		grade = proto_util.readUByte(msdata);
-		refine = proto_util.readUShort(msdata);
+		refine = proto_util.readUInt(msdata);
 		refineGrade = proto_util.readUByte(msdata);
 		luck = proto_util.readUByte(msdata);
 		luckExp = proto_util.readUInt(msdata);
@@ -52,7 +52,7 @@ public class PEquipPos : BaseProto
 		proto_util.writeUShort(msdata, stren);
 		proto_util.writeUByte(msdata, strenRate);
 		proto_util.writeUByte(msdata, grade);
-		proto_util.writeUShort(msdata, refine);
+		proto_util.writeUInt(msdata, refine);
 		proto_util.writeUByte(msdata, refineGrade);
 		proto_util.writeUByte(msdata, luck);
 		proto_util.writeUInt(msdata, luckExp);

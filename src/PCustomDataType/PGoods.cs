@@ -67,6 +67,14 @@ public class PGoods : BaseProto
 		}
 	}
 
+	/// <summary>
+	/// Where the item is now (bag, body, ...), as GoodsConst.GetGoodsRepos finds it.
+	/// </summary>
+	public byte GetGoodsRepos()
+	{
+		return com.game.consts.GoodsConst.GetGoodsRepos(this);
+	}
+
 	public PGoods DeepCopy()
 	{
 		MemoryStream stream = new MemoryStream();
