@@ -498,7 +498,8 @@ namespace UnityEngine
 
 		static readonly Dictionary<Type, FieldInfo[]> serialized = new Dictionary<Type, FieldInfo[]>();
 
-		// the fields the engine would serialise: public or [SerializeField], not static, readonly or [NonSerialized]
+		// the fields the engine would serialise: public or [SerializeField], not static, readonly or [NonSerialized];
+		// the engine's own components (this assembly) keep all their values
 		static FieldInfo[] SerializedFields(Type type)
 		{
 			FieldInfo[] r;
@@ -507,6 +508,11 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
+					if (t.Assembly == typeof(Object).Assembly)
+					{
+						list.Add(f);
+						continue;
+					}
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					if (!Serializable(f.FieldType)) continue;

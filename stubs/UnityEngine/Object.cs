@@ -86,7 +86,7 @@ namespace UnityEngine
 			Component comp = original as Component;
 			if (go == null && comp == null)
 			{
-				Object copy = (Object)original.MemberwiseClone();
+				Object copy = original is Material ? new Material((Material)original) : (Object)original.MemberwiseClone();
 				copy.m_Destroyed = false;
 				copy.m_Name = original.m_Name + "(Clone)";
 				return copy;
