@@ -25,19 +25,23 @@ public class Button : UIWidgetContainer
 	/// </summary>
 	public bool NotNotifyClickStatic;
 
+	/// <summary>
+	/// Whatever the user of the button keeps with it.
+	/// </summary>
+	public object parameter;
+
 	private bool _isEnabled = true;
+	private bool partsFound;
 	private UILabel _label;
 	private UISprite _background;
 	private UISprite _highLight;
+	private GameObject _disable;
 
 	public UILabel label
 	{
 		get
 		{
-			if (_label == null)
-			{
-				_label = NGUITools.FindInChild<UILabel>(gameObject, "label");
-			}
+			FindParts();
 			return _label;
 		}
 	}
@@ -46,10 +50,7 @@ public class Button : UIWidgetContainer
 	{
 		get
 		{
-			if (_background == null)
-			{
-				_background = NGUITools.FindInChild<UISprite>(gameObject, "background");
-			}
+			FindParts();
 			return _background;
 		}
 	}
@@ -58,11 +59,45 @@ public class Button : UIWidgetContainer
 	{
 		get
 		{
-			if (_highLight == null)
-			{
-				_highLight = NGUITools.FindInChild<UISprite>(gameObject, "highlight");
-			}
+			FindParts();
 			return _highLight;
+		}
+		set
+		{
+			FindParts();
+			_highLight = value;
+		}
+	}
+
+	/// <summary>
+	/// The child shown while the button is disabled ("disable").
+	/// </summary>
+	public GameObject disable
+	{
+		get
+		{
+			FindParts();
+			return _disable;
+		}
+	}
+
+	/// <summary>
+	/// Looks up the button's parts again, after its children changed.
+	/// </summary>
+	public void InitView()
+	{
+		_label = NGUITools.FindInChild<UILabel>(gameObject, "label");
+		_background = NGUITools.FindInChild<UISprite>(gameObject, "background");
+		_highLight = NGUITools.FindInChild<UISprite>(gameObject, "highlight");
+		_disable = NGUITools.FindChild(gameObject, "disable");
+		partsFound = true;
+	}
+
+	private void FindParts()
+	{
+		if (!partsFound)
+		{
+			InitView();
 		}
 	}
 

@@ -44,6 +44,15 @@ public class LanguageManager
 		return key != null && words.TryGetValue(key, out word) ? word : key;
 	}
 
+	/// <summary>
+	/// The words with {0}, {1} … filled in from args.
+	/// </summary>
+	public static string GetWord(string key, params object[] args)
+	{
+		string word = GetWord(key);
+		return args.Length == 0 ? word : string.Format(word, args);
+	}
+
 	public static bool ContainsKey(string key)
 	{
 		if (words == null)

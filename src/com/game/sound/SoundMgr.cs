@@ -43,7 +43,10 @@ namespace com.game.sound
 			Play(id, loop);
 		}
 
-		public void PlaySpeakAudio(string id, float delay = 0f, bool loop = false)
+		/// <summary>
+		/// The last flag is passed false by every caller that gives it.
+		/// </summary>
+		public void PlaySpeakAudio(string id, float delay = 0f, bool loop = false, bool flag = false)
 		{
 			Play(id, loop);
 		}

@@ -1,5 +1,4 @@
 using com.game.manager;
-using com.game.module.test;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -41,7 +40,10 @@ namespace com.game.Public.Confirm
 		public ClickCallback cancelClickedCallback;
 		public ClickCallback closeClickedCallback;
 
-		private UILabel tip;
+		/// <summary>
+		/// The message label.
+		/// </summary>
+		public UILabel labTips;
 		private Button okButton;
 		private Button cancelButton;
 		private Button closeButton;
@@ -57,7 +59,7 @@ namespace com.game.Public.Confirm
 
 		protected virtual void Init()
 		{
-			tip = NGUITools.FindInChild<UILabel>(gameObject, "tanchuang1/tip");
+			labTips = NGUITools.FindInChild<UILabel>(gameObject, "tanchuang1/tip");
 			okButton = NGUITools.FindInChild<Button>(gameObject, "tanchuang1/btn_queding");
 			cancelButton = NGUITools.FindInChild<Button>(gameObject, "tanchuang1/btn_quxiao");
 			closeButton = NGUITools.FindInChild<Button>(gameObject, "tanchuang1/btn_close");
@@ -68,8 +70,8 @@ namespace com.game.Public.Confirm
 
 		protected virtual void UpdateInfo()
 		{
-			tip.text = message;
-			tip.alignment = alignment;
+			labTips.text = message;
+			labTips.alignment = alignment;
 			okButton.label.text = string.IsNullOrEmpty(okText) ? LanguageManager.GetWord("ConfirmView.Ok") : okText;
 			cancelButton.label.text = string.IsNullOrEmpty(cancelText) ? LanguageManager.GetWord("ConfirmView.Cancel") : cancelText;
 		}
@@ -150,7 +152,6 @@ namespace com.game.Public.Confirm
 			Init();
 			UpdateInfo();
 			AdjustButtons();
-			SetToLayerTopUI();
 		}
 
 		public virtual void CloseView()
@@ -164,27 +165,19 @@ namespace com.game.Public.Confirm
 		}
 
 		/// <summary>
-		/// Puts the dialog on the top UI layer, over every view.
+		/// Draws the dialog with the top UI camera, over every view.
 		/// </summary>
 		protected void SetToLayerTopUI()
 		{
-			SetToLayer(ViewLayer.TopUILabyer);
+			NGUITools.SetLayer(gameObject, LayerMask.NameToLayer("TopUI"));
 		}
 
 		/// <summary>
-		/// Puts the dialog with the views of the top layer.
+		/// Draws the dialog with the camera of the views.
 		/// </summary>
-		protected void SetToLayerViewport()
+		public void SetToLayerViewport()
 		{
-			SetToLayer(ViewLayer.TopLayer);
-		}
-
-		private void SetToLayer(ViewLayer layer)
-		{
-			if (gameObject != null)
-			{
-				gameObject.transform.parent = ViewTree.GetLayer(layer).transform;
-			}
+			NGUITools.SetLayer(gameObject, LayerMask.NameToLayer("Viewport"));
 		}
 	}
 }

@@ -4,6 +4,7 @@
 
 using System;
 using com.game.module;
+using com.game.manager;
 using com.game.module.test;
 using UnityEngine;
 using System.Collections.Generic;

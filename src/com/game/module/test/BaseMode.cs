@@ -24,7 +24,7 @@ namespace com.game.module.test
 			}
 		}
 
-		public void DataUpdateWithParam(int code, object param)
+		public void DataUpdateWithParam(int code, object param = null)
 		{
 			if (dataUpdatedWithParam != null)
 			{

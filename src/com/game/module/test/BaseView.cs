@@ -31,6 +31,10 @@ namespace com.game.module.test
 		/// </summary>
 		public Button guideButton;
 		public PopupRule popupRule;
+		/// <summary>
+		/// Set by a view while the running guide may close it (its request went out).
+		/// </summary>
+		public bool IsGuideClose;
 		public TweenPlay showTween;
 
 		public GameObject gameObject

@@ -44,6 +44,26 @@ namespace com.game.module.test
 			playing = false;
 		}
 
+		/// <summary>
+		/// Goes on from where Pause stopped.
+		/// </summary>
+		public void Resume()
+		{
+			foreach (UITweener tweener in GetComponents<UITweener>())
+			{
+				tweener.enabled = true;
+			}
+			playing = true;
+		}
+
+		public void ResetToBeginning()
+		{
+			foreach (UITweener tweener in GetComponents<UITweener>())
+			{
+				tweener.ResetToBeginning();
+			}
+		}
+
 		private void Update()
 		{
 			if (!playing || style != UITweener.Style.Once)
