@@ -29,6 +29,7 @@ using com.game.module.Achievement;
 using Com.Game.Module.ActivitySystem;
 using Com.Game.Module.Maid;
 using Assets.Scripts.com.game.module.Alchemy.Temper;
+using com.game.Public.Confirm;
 
 namespace com.game.module.main
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using com.game.module.test;
 
 namespace com.elrinia.bases.display.character
 {

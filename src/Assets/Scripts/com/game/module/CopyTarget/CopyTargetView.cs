@@ -5,7 +5,7 @@ using com.game.Public.Message;
 
 namespace Assets.Scripts.com.game.module.CopyTarget
 {
-    using com.game.module.test;
+    using global::com.game.module.test;
     using UnityEngine;
 
     /// <summary>

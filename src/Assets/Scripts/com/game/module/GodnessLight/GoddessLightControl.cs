@@ -2,6 +2,7 @@ using com.game.manager;
 using System.Collections.Generic;
 using com.game;
 using com.game.module.test;
+using com.game.Public.Message;
 using com.net;
 using com.net.interfaces;
 using Proto;
