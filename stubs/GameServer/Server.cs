@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace GameServer
 {
@@ -119,13 +120,11 @@ namespace GameServer
 			foreach (KeyValuePair<int, List<byte[]>> pair in replies.After)
 			{
 				List<byte[]> frames = pair.Value;
-				Timer timer = null;
-				timer = new Timer(delegate
+				Task.Delay(pair.Key).ContinueWith(delegate
 				{
 					foreach (byte[] frame in frames)
 						connection.Send(frame);
-					timer.Dispose();
-				}, null, pair.Key, Timeout.Infinite);
+				});
 			}
 			try
 			{
