@@ -98,6 +98,12 @@ public class UIAtlas : MonoBehaviour
 		}
 		return sp;
 	}
+
+	// The names the atlas knows: those asked of it so far.
+	public List<string> GetListOfSprites()
+	{
+		return new List<string>(mSprites.Keys);
+	}
 }
 
 public class UISpriteAnimation : MonoBehaviour
