@@ -29,7 +29,7 @@ namespace com.game.manager
     /// <summary>
     /// Loads assets from the resource folder (Application.streamingAssetsPath + "/" + url), each
     /// bundle file once, and hands them to the callback before LoadAsset returns. A missing model
-    /// or effect gives an empty inactive object in its place.
+    /// or effect gives an empty inactive object in its place; a missing view layout gives null.
     /// </summary>
     public class AssetManager : Singleton<AssetManager>
     {
@@ -59,7 +59,7 @@ namespace com.game.manager
             {
                 asset = loader.assetBundle.LoadAsset(fileName ?? string.Empty, typeof(T)) as T;
             }
-            else if (typeof(T) == typeof(GameObject) || typeof(T) == typeof(UnityEngine.Object))
+            else if ((typeof(T) == typeof(GameObject) || typeof(T) == typeof(UnityEngine.Object)) && !url.StartsWith("UI/"))
             {
                 asset = GetPlaceholder(url) as T;
             }
