@@ -102,17 +102,25 @@ public class Button : UIWidgetContainer
 	}
 
 	/// <summary>
-	/// A disabled button ignores clicks.
+	/// A disabled button shows grey and ignores clicks, as one whose collider NGUITools turned off.
 	/// </summary>
 	public bool isEnabled
 	{
-		get { return _isEnabled; }
-		set { _isEnabled = value; }
+		get
+		{
+			Collider col = GetComponent<Collider>();
+			return _isEnabled && (col == null || col.enabled);
+		}
+		set
+		{
+			_isEnabled = value;
+			NGUITools.SetButtonEnabled(this, value);
+		}
 	}
 
 	protected override void OnClick()
 	{
-		if (!_isEnabled)
+		if (!isEnabled)
 		{
 			return;
 		}
