@@ -1,6 +1,5 @@
 using com.game;
 using com.game.module;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.utils;

@@ -1,5 +1,4 @@
 using com.game.consts;
-using com.game.module.core;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using UnityEngine;
