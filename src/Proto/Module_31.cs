@@ -75,15 +75,19 @@ namespace Proto
         public byte dayMaxCnt;
     }
 
+    /// <summary>
+    /// The guild recommended to a role without one; GuildRecomendTipsView shows its name and joins
+    /// it by id.
+    /// </summary>
 	public class GuildRecomendMsg_31_23 : BaseProto
 	{
-		public PCustomDataType.PGuildBase guildinfo;
+		public uint recomendId;
+		public string guildName = string.Empty;
 
         public void read(MemoryStream msdata)
         {
-            // The whole reply is one guild record with no list count before it.
-            guildinfo = new PCustomDataType.PGuildBase();
-            guildinfo.read(msdata);
+            recomendId = proto_util.readUInt(msdata);
+            guildName = proto_util.readString(msdata);
         }
 	}
 	
@@ -179,12 +183,13 @@ namespace Proto
     public class GuildPresentBoxMsg_31_50 : BaseProto
     {
         public ulong roleId;
-        public uint restBoxCount;
+        // A byte like GuildWelfareMsg_31_45.boxCount, which GuildMode sets from it.
+        public byte restBoxCount;
 
         public void read(MemoryStream msdata)
         {
             roleId = proto_util.readULong(msdata);
-            restBoxCount = proto_util.readUInt(msdata);
+            restBoxCount = proto_util.readUByte(msdata);
         }
     }
 
