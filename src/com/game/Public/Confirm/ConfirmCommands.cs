@@ -1,5 +1,4 @@
 using com.game.Public.Message;
-using com.game.module.core;
 
 namespace com.game.Public.Confirm
 {

@@ -4,7 +4,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module;
 using com.game.module.battle;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.test;
 using com.game.Public.Confirm;
