@@ -2,7 +2,6 @@ using com.net;
 using com.net.interfaces;
 using Proto;
 using UnityEngine;
-using Com.Game.Protocol;
 using Com.Game.Module.Role;
 
 

@@ -6,7 +6,6 @@ using com.game.module.map;
 using com.elrinia.bases.display.controler;
 using com.game.module.fight.arpg;
 using com.elrinia.bases.debug;
-using Com.Game.Protocol;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.module.fight;

@@ -16,6 +16,7 @@ using PCustomDataType;
 
 namespace com.game.module.Closet
 {
+    using com.game.Public.core;
     class ClosetInfuseView : BaseView<ClosetInfuseView>
     {
         private ItemContainer fashion;

@@ -11,6 +11,7 @@ using com.game.Public.core;
 
 namespace com.game.module.Love
 {
+    using com.game.Public.core;
     public class LoveView : BaseView<LoveView>
     {
         private UIGrid grid;

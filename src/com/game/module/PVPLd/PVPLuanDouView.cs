@@ -12,7 +12,6 @@ using com.game.module.test;
 using com.game.module.map;
 using UnityEngine;
 using PCustomDataType;
-using Text = com.game.utils.Text;
 using com.game.module.PVPLd.view;
 
 namespace com.game.module.PVPLd

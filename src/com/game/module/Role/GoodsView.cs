@@ -31,6 +31,7 @@ using Com.Game.Module.Equip;
 using Assets.Scripts.com.game.module.Boss.Fst;
 namespace Com.Game.Module.Role
 {
+    using com.game.Public.core;
     public class GoodsView : BaseView<GoodsView>
     {
         private const int PageItemNum = 25;

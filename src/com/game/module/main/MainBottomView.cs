@@ -34,7 +34,6 @@ using Com.Game.Module.Soul;
 using Com.Game.Module.Spirit;
 using Com.Game.Module.TeamCopy;
 using Com.Game.Module.Trump;
-using Com.Game.Protocol;
 using Com.Game.Utils;
 using com.game.autoroad;
 using com.game.Public.Confirm;
@@ -59,7 +58,6 @@ using com.elrinia.bases.controller;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
 using game.module.Alchemy.Reborn;
-using Team = Com.Game.Protocol.Team;
 
 namespace com.game.module.main
 {

@@ -8,7 +8,6 @@ using com.game.module.core;
 using com.game.module.test;
 using com.game.utils;
 using Com.Game.Module.Waiting;
-using Com.Game.Protocol;
 using PCustomDataType;
 using Proto;
 using UnityEngine;

@@ -8,7 +8,6 @@ using com.game.utils;
 using com.game.Public.Confirm;
 using Proto;
 using Com.Game;
-using Com.Game.Protocol;
 using Com.Game.Module.Friend;
 using com.game.module.main;
 using XLua;

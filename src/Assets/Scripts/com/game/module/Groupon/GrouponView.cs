@@ -185,12 +185,12 @@ namespace Assets.Scripts.com.game.module.Groupon
             }
 
             var list = Singleton<GrouponMode>.Instance.GrouponList;
-            Dictionary<Tuple<uint, uint>, bool> dic = new Dictionary<Tuple<uint,uint>,bool>();
+            Dictionary<global::com.game.Public.core.Tuple<uint, uint>, bool> dic = new Dictionary<global::com.game.Public.core.Tuple<uint,uint>,bool>();
             // The dictionary records (type, totalCnt) pairs that already have a ready badge, so
             // each tab is lit at most once even when several rewards in it are ready.
             foreach (var p in list)
             {
-                var tag = new Tuple<uint, uint>(p.type, p.totalCnt);
+                var tag = new global::com.game.Public.core.Tuple<uint, uint>(p.type, p.totalCnt);
                 if (dic.ContainsKey(tag)) continue;
 
                 if (p.status == 1)

@@ -12,7 +12,6 @@ using com.game.utils;
 using com.game.consts;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using Com.Game.Protocol;
 using Com.Game.Module.Tips;
 using Assets.Scripts.com.game.module.Preview;
 using Com.Game.Module.Waiting;

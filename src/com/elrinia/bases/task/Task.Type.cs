@@ -1,0 +1,9 @@
+namespace com.elrinia.bases.task
+{
+	/// <summary>
+	/// A piece of work handed to its TaskCallback when it ends.
+	/// </summary>
+	public class Task
+	{
+	}
+}
