@@ -5,7 +5,6 @@ using com.game.utils;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.manager;
-using com.game.module.core;
 using com.game.consts;
 using com.game.data;
 

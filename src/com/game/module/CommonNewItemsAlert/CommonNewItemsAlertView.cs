@@ -4,7 +4,6 @@ using com.game;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.GetTrumpEffectView;
 using com.game.module.map;

@@ -1,7 +1,6 @@
 using com.game;
 using com.game.consts;
 using static com.game.Main;
-using com.game.module.core;
 using com.game.module.login;
 using com.game.module.LoginAward;
 using com.game.module.test;

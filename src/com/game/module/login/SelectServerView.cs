@@ -142,7 +142,7 @@ namespace com.game.module.login
                 if (i < serverIdList.Count)
                 {
                     loginServerList[i].SetActive(true);
-                    SetServerInfo(loginServerList[i], serverIdList[i]);
+                    SetServerInfo(loginServerList[i], Singleton<SelectServerMode>.Instance.GetServerInfoByServerId(serverIdList[i]));
                 }
                 else
                 {

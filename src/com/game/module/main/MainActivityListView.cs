@@ -15,7 +15,6 @@ using com.game.module.DailyGoal;
 using com.game.module.LoginAward;
 using UnityEngine;
 using com.game.vo;
-using com.game.module.core;
 using com.elrinia.bases.display.controler;
 using Com.Game.Module.Guild;
 using com.game;

@@ -41,7 +41,6 @@ using com.game.manager;
 using com.game.module.Achievement;
 using com.game.module.battle;
 using com.game.module.Constellation;
-using com.game.module.core;
 using com.game.module.Experience;
 using com.game.module.FightAwake;
 using com.game.module.login;
