@@ -1,5 +1,4 @@
 using System;
-using com.game.Utils;
 using com.game.utils;
 using PCustomDataType;
 using UnityEngine;

@@ -21,7 +21,6 @@ using com.game.utils;
 using com.game.consts;
 using com.game.module.ICanDo;
 using com.game.module.Mall;
-using com.game.Utils;
 using com.game.module.map;
 using com.game.module.effect;
 using Com.Game.Module.Manager;

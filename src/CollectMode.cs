@@ -11,7 +11,6 @@ using Proto;
 using com.elrinia.bases.display.vo;
 using UnityEngine;
 using com.net;
-using com.game.module.core;
 using XLua;
 
 [Hotfix(HotfixFlag.Stateless)]

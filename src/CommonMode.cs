@@ -1,5 +1,4 @@
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.Boss;
 using Assets.Scripts.com.game.module.PVP.CompetitorsCallEnter;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.VIP;
@@ -16,10 +15,8 @@ using UnityEngine;
 using com.game.Public.Message;
 
 
-using com.game.module.core;
 using com.game.Public.Confirm;
 using PCustomDataType;
-using Assets.Scripts.com.game.module.Boss;
 using Assets.Scripts.com.game.module.SpriteStating.StatingEntityVO;
 using XLua;
 

@@ -4,7 +4,6 @@ using PCustomDataType;
 using com.game.module.test;
 using com.game.module.Team;
 using Com.Game.Module.Copy;
-using com.game.module.core;
 using UnityEngine;
 using com.game.vo;
 using Assets.Scripts.com.game.module.DungeonEnter;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.manager;
 using Com.Game.Module.Role;
 using com.game;

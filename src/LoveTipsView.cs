@@ -2,10 +2,8 @@ using UnityEngine;
 using com.game.Public.Message;
 using System;
 using com.game.module.map;
-using com.game.module.fight.vo;
 using com.game.module.fight;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.utils;
 
 using com.game.vo;

@@ -4,9 +4,7 @@ using Assets.Scripts.com.game.module.VIP;
 using com.game.data;
 using com.game.manager;
 using com.game.Public.Message;
-using com.game.module.core;
 using UnityEngine;
-using com.game.module.matchsys;
 
 using OpenLevelLimitManager = com.game.module.matchsys.OpenLevelLimitManager;
 using com.game.module.DailyGoal;

@@ -4,7 +4,6 @@ using System.IO;
 using Proto;
 using com.game;
 using com.game.Public.Message;
-using com.game.module.core;
 using com.game.module.test;
 using com.net;
 using com.net.interfaces;

@@ -15,7 +15,6 @@ using UnityEngine;
 using Com.Game.Utils;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
-using com.elrinia.bases.consts;
 using com.game.module.GetTrumpEffectView;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;

@@ -5,9 +5,7 @@ using com.elrinia.bases.display;
 
 using com.game.module.effect;
 using com.game.module.map;
-using com.elrinia.bases.consts;
 using com.game.data;
-using com.elrinia.bases.controller_model;
 
 using com.game.module.test;
 using com.game.module.Team;

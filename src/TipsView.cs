@@ -1,5 +1,4 @@
 using com.game.module.test;
-using com.game.module.core;
 using Com.Game.Module.Chat;
 using PCustomDataType;
 /// <summary>

@@ -10,7 +10,6 @@ using com.game.module.main;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
-using com.elrinia.bases.consts;
 using com.elrinia.bases.controller;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;

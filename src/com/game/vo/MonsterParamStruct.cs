@@ -10,7 +10,6 @@ using com.game.Public.Message;
 using com.game.utils;
 using com.game.module.fight;
 using com.game.module.effect;
-using com.game.module.core;
 using XLua;
 
 namespace com.game.vo

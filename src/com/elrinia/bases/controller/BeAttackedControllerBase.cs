@@ -7,7 +7,6 @@ namespace com.elrinia.bases.controller
     using com.game.module.fight;
     using com.game.module.test;
     using com.game.module.effect;
-    using com.game.module.fight.vo;
     using Com.Game.Module.SystemSetting;
     using com.game.start;
     using com.game.utils;

@@ -9,7 +9,6 @@ using Com.Game.Module.SystemSetting;
 using com.game.module.test;
 using com.game.module.FightAwake;
 using com.game.module.fight.arpg;
-using com.game.module.fight.vo;
 using Com.Game.Module.GuardShengZong;
 using com.elrinia.bases.display.character;
 using com.game.module.map;

@@ -7,7 +7,6 @@ using com.game;
 using com.game.data;
 using com.game.module.battle;
 using com.game.module.Convoy;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.Mall;
 using com.game.module.Meditation;
@@ -31,7 +30,6 @@ using com.game.consts;
 using com.game.module.map;
 using Com.Game.Module;
 using com.game.manager;
-using com.game.module.Rank;
 
 namespace com.elrinia.bases.controller
 {

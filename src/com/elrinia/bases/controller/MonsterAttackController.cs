@@ -1,7 +1,6 @@
 using System.Collections;
 using com.game;
 using com.game.module.fight;
-using com.game.module.fight.vo;
 using com.game.module.test;
 using com.game.sound;
 using com.game.utils;

@@ -1,11 +1,9 @@
 using com.game;
 using com.game.module.fight;
-using com.game.module.fight.vo;
 using com.game.module.test;
 using com.game.sound;
 using com.game.utils;
 using com.game.vo;
-using com.elrinia.bases.display.character.state;
 using com.elrinia.bases.display.controler;
 using UnityEngine;
 using com.game.module.map;

@@ -12,7 +12,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.utils;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.Public.core;
 
 namespace com.elrinia.bases.controller

@@ -4,8 +4,6 @@ using com.game.vo;
 using com.elrinia.bases.display.vo;
 using com.elrinia.bases.display.controler;
 using com.elrinia.bases.controller;
-using Game.Msg;
-using com.elrinia.bases.consts;
 using com.game.consts;
 namespace com.elrinia.bases.controller
 {

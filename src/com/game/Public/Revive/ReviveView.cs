@@ -5,7 +5,6 @@ namespace com.game.Public.Revive
     using com.game.consts;
     using com.game.data;
     using com.game.manager;
-    using com.game.module.Copy;
     using com.game.Public.Confirm;
     using com.game.module.test;
     using Com.Game.Module.SystemSetting;

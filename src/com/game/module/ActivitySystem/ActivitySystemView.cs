@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.module.test;
 using com.game.manager;
-using Com.Game.Module.Activity;
 using com.game.vo;
 using com.game.sound;
 

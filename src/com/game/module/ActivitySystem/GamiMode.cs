@@ -8,7 +8,6 @@ using PCustomDataType;
 using Proto;
 using System.Reflection;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.manager;
 using com.game.data;
 using com.game.Public.Message;

@@ -7,7 +7,6 @@ using com.game.data;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.test;
 using com.game.module.TeamDungeon;

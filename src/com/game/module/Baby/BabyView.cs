@@ -14,10 +14,7 @@ using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
 using Proto;
 using UnityEngine;
-using com.game.module.fight.vo;
 using com.game.module.map;
-using com.game.module.core;
-using com.game.Public.Tip;
 using Com.Game.Module.Trump;
 
 

@@ -5,7 +5,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.SystemData;
 using com.game.module.test;
-using com.game.module.General;
 using com.game.utils;
 using Com.Game.Module.Role;
 using Proto;

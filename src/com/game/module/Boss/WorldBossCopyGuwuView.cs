@@ -9,7 +9,6 @@ using com.game.module.fight;
 using Com.Game.Module.Manager;
 using Assets.Scripts.com.game.consts;
 using com.game;
-using com.game.module.core;
 using com.net.interfaces;
 using Proto;
 using com.game.data;

@@ -7,7 +7,6 @@ using UnityEngine;
 using com.game.vo;
 using Com.Game.Utils;
 using com.game.module.Chat;
-using com.game.module.core;
 using com.game.sound;
 using com.game.module.main;
 using com.game.Public.Confirm;

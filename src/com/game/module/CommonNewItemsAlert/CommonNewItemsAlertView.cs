@@ -12,7 +12,6 @@ using com.game.sound;
 using com.game.utils;
 using Com.Game.Module.Trump;
 using UnityEngine;
-using PCustomDataType = com.net.elrinia.protocol.custom.PCustomDataType;
 
 namespace Com.Game.Module.CommonNewItemsAlert
 {

@@ -2,7 +2,6 @@ using Proto;
 using System;
 using UnityEngine;
 using com.game.module.test;
-using com.game.module.takePhoto;
 using com.game.Public.Message;
 using com.game.vo;
 

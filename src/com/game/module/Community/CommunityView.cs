@@ -11,7 +11,6 @@ using Com.Game.Module.Friend;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
-using com.game.module.takePhoto;
 using Proto;
 using com.game.Public.Confirm;
 using com.game.utils;

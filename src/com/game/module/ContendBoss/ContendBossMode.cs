@@ -10,7 +10,6 @@ using com.game.module.test;
 using com.game.vo;
 using com.game.module.DamageInfo;
 using com.game.module.fight.arpg;
-using com.game.module.fight.vo;
 using com.game.module.Experience;
 using com.game.module.RoleReborn;
 using com.elrinia.bases.display;

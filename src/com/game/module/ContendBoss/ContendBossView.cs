@@ -10,7 +10,6 @@ using com.game.Public.Message;
 using com.game.vo;
 using com.game.consts;
 using com.game.module.ContendBoss;
-using com.game.module.DamageInfo;
 using com.game.module.Experience;
 using com.game.module.Mall;
 using com.game.module.RoleReborn;

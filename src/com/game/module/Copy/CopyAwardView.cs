@@ -25,9 +25,7 @@ using com.game.sound;
 using com.game.module.test;
 using com.net.debug;
 using Assets.Scripts.com.game.module.DungeonEnter;
-using com.game.module.fight.vo;
 using com.game.module.SurviveDungeon;
-using com.game.module.core;
 
 namespace Com.Game.Module.Copy
 {

@@ -15,7 +15,6 @@ using com.game.Public;
 using com.game.Public.Confirm;
 using com.game.Public.LocalVar;
 using com.game.Public.Message;
-using com.game.Utils;
 using com.game.utils;
 using com.game.vo;
 using com.net;

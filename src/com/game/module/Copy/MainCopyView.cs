@@ -4,7 +4,6 @@ using UnityEngine;
 using com.game.manager;
 using com.game.vo;
 using com.net;
-using Com.Game.Module.Guide;
 using com.game.Public.Message;
 using com.game.module.map;
 using Com.Game.Module.Trump;

@@ -8,7 +8,6 @@ using com.game.data;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.module.battle;
-using com.game.module.core;
 using com.game.module.DungeonEnter;
 using Com.Game.Module.FiveRefine;
 using com.game.manager;

@@ -3,7 +3,6 @@ using com.game.module.test;
 using com.net.interfaces;
 using Proto;
 using com.game.Public.Confirm;
-using com.game.Utils;
 using com.game.data;
 using com.game.vo;
 using com.game.consts;

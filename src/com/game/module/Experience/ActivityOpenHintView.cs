@@ -2,7 +2,6 @@ using com.game.module.test;
 using Proto;
 using com.game.vo;
 using com.game.manager;
-using com.game.module.Copy;
 using com.game.data;
 using com.game.module.RoleReborn;
 using Com.Game.Module.Copy;

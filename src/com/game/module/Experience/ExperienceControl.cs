@@ -7,7 +7,6 @@ using com.game.Public.Message;
 using com.game.module.Bag;
 using Com.Game.Module.ActivitySystem;
 using com.game.module.RoleReborn;
-using Com.Game.Module.Arena;
 using Com.Game.Module.Manager;
 using Com.Game.Module.SummonBoss;
 using Assets.Scripts.com.game.module.DungeonEnter;

@@ -5,7 +5,6 @@ using Proto;
 using UnityEngine;
 using com.game.utils;
 using Com.Game.Module.Copy;
-using Com.Game.Module.Activity;
 using com.game.Public.Rules;
 using Com.Game.Module.CommonNewItemsAlert;
 

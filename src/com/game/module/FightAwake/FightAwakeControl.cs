@@ -1,6 +1,5 @@
 using Com.Game.Module.Waiting;
 using com.game.module.effect;
-using com.game.module.Rank;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.sound;

@@ -1,4 +1,3 @@
-using com.game.module.Rank;
 using com.game.module.test;
 
 namespace com.game.module.FightAwake

@@ -16,7 +16,6 @@ using UnityEngine;
 using com.elrinia.bases.display.character;
 using com.game.vo;
 using com.game;
-using com.game.module.fight.vo;
 using PCustomDataType;
 using Com.Game.Module.Role;
 using Assets.Scripts.com.game.consts;

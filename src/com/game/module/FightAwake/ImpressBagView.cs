@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.game.data;
 using com.game.module.test;
-using com.game.module.General;
 using com.game.module.Task;
 using Com.Game.Module.Manager;
 using UnityEngine;

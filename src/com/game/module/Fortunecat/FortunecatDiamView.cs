@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.Fortunecat;
 using com.game.module.test;
 using com.game.module.SystemData;

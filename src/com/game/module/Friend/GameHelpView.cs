@@ -1,4 +1,3 @@
-using com.game.module.core;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -4,7 +4,6 @@ using com.game.autoroad;
 using com.game.data;
 using com.game.manager;
 using com.game.module.fight.arpg;
-using com.game.module.fight.vo;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;

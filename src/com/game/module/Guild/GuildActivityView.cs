@@ -6,7 +6,6 @@ using UnityEngine;
 using com.game.Public.Message;
 using com.game.manager;
 using com.game.data;
-using com.game.module.core;
 using com.game.module.map;
 using com.game.vo;
 using com.game.utils;

@@ -9,7 +9,6 @@ using com.game;
 using com.game.consts;
 using com.game.module;
 using com.game.utils;
-using com.elrinia.bases.consts;
 using com.elrinia.bases.debug;
 using UnityEngine;
 

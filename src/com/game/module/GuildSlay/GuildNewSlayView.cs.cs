@@ -9,12 +9,9 @@ using com.game.module.test;
 using com.game.module.effect;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.controller;
-using com.game.module.core;
 using Com.Game.Module.Waiting;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
-using com.game.module.player;
-using com.game.module.fight.vo;
 using com.game.Public.Rules;
 
 namespace com.game.module.GuildSlay

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.data;
 using com.game.module.main;
 using Com.Game.Module.Guild;

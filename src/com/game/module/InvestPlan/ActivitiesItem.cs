@@ -3,7 +3,6 @@ using System;
 using com.game;
 using com.game.module.test;
 using com.elrinia.bases.display;
-using com.game.module.core;
 using com.game.manager;
 using com.elrinia.bases.debug;
 using com.elrinia.bases.display.character;

@@ -15,7 +15,6 @@ namespace com.game.module.InvestPlan{
 	using com.game.data;
 	using com.game;
 	using com.game.module.fight.arpg;
-	using com.game.module.player;
 	using com.game.module.map;
 	using com.game.module.DailyGoal;
 	using System;

@@ -11,7 +11,6 @@ using com.game.consts;
 using com.game.data;
 using Assets.Scripts.com.game.consts;
 using com.game.module.map;
-using com.game.module.General;
 using XLua;
 
 namespace Com.Game.Module.Maid

@@ -14,7 +14,6 @@ using com.game.module.Role;
 using com.game.sound;
 using Com.Game.Module.Role;
 using com.elrinia.bases.display.character;
-using com.game.module.core;
 using com.game.utils;
 using Com.Game.Utils;
 using com.game.vo;

@@ -3,7 +3,6 @@ using Com.Game.Module.Role;
 using com.game.Public.Message;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.login;
 using com.game.vo;

@@ -8,7 +8,6 @@ using com.game.Public.Message;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.Guide;
 using com.game.module.effect;
 using com.game.module.SystemData;

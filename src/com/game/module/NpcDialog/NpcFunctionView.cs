@@ -2,7 +2,6 @@ namespace com.game.module.NpcDialog
 {
     using com.game.data;
     using com.game.manager;
-    using com.game.module.core;
     using com.game.module.test;
     using com.game.utils;
     using com.game.vo;

@@ -2,7 +2,6 @@ namespace Com.Game.Module.OffHook
 {
 	using Proto;
 	using com.game.module.test;
-	using com.game.module.core;
 	using com.game.Public.Message;
 	using com.game;
 	using com.game.Public.LocalVar;

@@ -6,7 +6,6 @@ using com.game.manager;
 using com.game.module.Achievement;
 using com.game.module.Alchemy.Medicine;
 using com.game.module.Contract;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.Guide;
 using com.game.module.test;

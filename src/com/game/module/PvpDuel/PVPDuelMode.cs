@@ -3,7 +3,6 @@ using com.game;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Experience;
-using com.game.module.fight.vo;
 using com.game.module.login.rolecreate;
 using com.game.module.test;
 using com.game.Public.Message;

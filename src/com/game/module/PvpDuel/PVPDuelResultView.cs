@@ -3,7 +3,6 @@ using UnityEngine;
 using Pb = Proto;
 using MessageState = com.game.Public.Message.MessageState;
 using com.game.module.test;
-using com.game.module.core;
 using Notifyer = com.game.Public.Message.Notifyer;
 using GameResponse = com.net.GameResponse;
 using PCustomDataType;

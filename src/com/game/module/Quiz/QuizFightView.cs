@@ -3,7 +3,6 @@ using com.game.Public.Message;
 using com.game;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.manager;
-using com.game.module.fight.vo;
 using com.game.utils;
 using com.game.data;
 using Proto;

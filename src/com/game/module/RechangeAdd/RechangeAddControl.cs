@@ -5,7 +5,6 @@ using com.game.module.test;
 using Proto;
 using com.net;
 using com.net.interfaces;
-using Com.Game.Module.Music;
 using UnityEngine;
 using Com.Game.Module.Chat;
 

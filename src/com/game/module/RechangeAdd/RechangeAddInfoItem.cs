@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using com.game;
 using com.game.data;
 using com.game.manager;
-using com.game.module.fight.vo;
 using com.game.Public.Confirm;
 using PCustomDataType;
 using System;
@@ -10,7 +9,6 @@ using System.Linq;
 using UnityEngine;
 using com.game.utils;
 using com.elrinia.bases.display.character;
-using com.game.module.core;
 using com.game.vo;
 using com.game.module.test;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.sound;
 using Com.Game.Utils;

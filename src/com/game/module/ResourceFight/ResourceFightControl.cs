@@ -1,8 +1,6 @@
 using com.game.data;
 using com.game.manager;
 using com.game.module.battle;
-using com.game.module.core;
-using com.game.module.fight.vo;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.Public.Message;
@@ -12,7 +10,6 @@ using com.net.interfaces;
 using Proto;
 using System.IO;
 using com.game.start;
-using com.game.Utils;
 using com.game.vo;
 using com.game.utils;
 using XLua;

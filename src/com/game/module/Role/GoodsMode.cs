@@ -40,7 +40,6 @@ using com.game.manager;
 using com.game.module.Baby;
 using com.game.module.Alchemy.Medicine;
 using Assets.Scripts.com.game.module.Alchemy;
-using com.game.module.core;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Alchemy.Temper;

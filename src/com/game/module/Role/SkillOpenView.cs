@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Map;
 using com.game.module.test;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using com.game.Public.Message;
 using com.game.utils;
 using com.game.module.test;
 using com.game.data;
-using com.game.module.core;
 using com.game.module.effect;
 using UnityEngine;
 using com.net;

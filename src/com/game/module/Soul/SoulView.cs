@@ -1,6 +1,5 @@
 using com.game.Public.Confirm;
 using com.game.Public.Rules;
-using com.game.Public.Tip;
 using System.Collections.Generic;
 using com.game.Public.Message;
 using com.game.manager;

@@ -8,7 +8,6 @@ using com.elrinia.bases.display.effect;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.controler;
 using com.game.Public.Message;
-using com.game.module.core;
 using com.game.manager;
 using com.game.vo;
 using com.game.utils;

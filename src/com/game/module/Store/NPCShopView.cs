@@ -4,7 +4,6 @@ using UnityEngine;
 
 using com.game.Public.Message;
 using com.game.consts;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.manager;
 using com.game.Public.Confirm;

@@ -11,7 +11,6 @@ namespace com.game.module.Store
     using System;
     using com.game.manager;
     using Com.Game.Module.PvpDuel;
-    using Com.Game.Module.Arena;
     using com.game.sound;
     using Com.Game.Module.ClimbTower;
     using Com.Game.Module.Guild;

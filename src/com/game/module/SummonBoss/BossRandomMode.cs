@@ -6,7 +6,6 @@ namespace Com.Game.Module.SummonBoss {
     using com.game.data;
     using com.game.manager;
     using com.game.module.ContendBoss;
-    using com.game.module.core;
     using com.game.module.Experience;
     using com.game.module.SystemData;
     using com.game.module.test;

@@ -7,7 +7,6 @@ using com.elrinia.bases.controller;
 using com.elrinia.bases.display;
 using com.game.module.map;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.consts;
 using com.game.manager;
 using com.game.utils;
@@ -20,8 +19,6 @@ using com.game.module.Chat;
 using Com.Game.Module.Tips;
 using com.game.vo;
 using com.game.data;
-using Com.Game.Module.Activity;
-using com.elrinia.bases.consts;
 using Com.Game.Utils;
 using Com.Game.Module.Waiting;
 

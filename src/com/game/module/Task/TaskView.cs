@@ -22,8 +22,6 @@ using com.game.Public.Message;
 using Com.Game.Module.Manager;
 using com.game.module.RoleReborn;
 using com.game.autoroad;
-using com.elrinia.bases.consts;
-using com.game.module.UI;
 
 namespace com.game.module.Task
 {

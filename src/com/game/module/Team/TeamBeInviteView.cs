@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using com.game.module.test;
 using com.elrinia.bases.debug;
 using com.game;
-using com.game.module.core;
 using Assets.Scripts.com.game.consts;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;

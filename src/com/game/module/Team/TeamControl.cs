@@ -11,7 +11,6 @@ using com.game.manager;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Waiting;
 using com.game.module.fight;
-using com.game.module.General;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.Task;

@@ -9,7 +9,6 @@ using Com.Game.Module.TeamCopy;
 using Com.Game.Module.TeamDungeon;
 using com.game.data;
 using com.game.manager;
-using com.game.module.fight.vo;
 using com.game.module.map;
 using com.game.module.RoleReborn;
 using com.game.module.Task;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Com.Game.Module.Role;
 using com.game.module.RoleReborn;
 using Proto;
-using Proto.PCustomDataType;
 using XLua;
 using System;
 using com.game.consts;

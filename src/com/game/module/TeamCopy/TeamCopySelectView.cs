@@ -8,10 +8,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.game.manager;
-using com.game.module.core;
 using Com.Game.Module.Guild;
 using Proto;
-using com.game.module.fight.vo;
 using Com.Game.Module.Manager;
 using com.game.module.test;
 using Com.Game.Module.Waiting;

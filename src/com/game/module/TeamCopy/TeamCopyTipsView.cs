@@ -1,11 +1,9 @@
 using UnityEngine;
 using com.game.module.test;
-using com.game.module.core;
 using System;
 using System.Collections.Generic;
 using com.game.module.battle;
 using com.game.module.fight.arpg;
-using com.game.module.fight.vo;
 using com.game.vo;
 using PCustomDataType;
 using com.game.data;

@@ -1,6 +1,5 @@
 using com.game.data;
 using com.game.manager;
-using Com.Game.Module.Mail;
 using Com.Game.Module.Role;
 using PCustomDataType;
 using System;

@@ -2,7 +2,6 @@ namespace Com.Game.Module.Trump
 {
     using com.game.module.test;
     using Com.Game.Module.Manager;
-    using Com.Game.Public;
     using com.game.Public.Confirm;
     using com.game.Public.Message;
     using com.game.Public.UICommon;

@@ -1,7 +1,6 @@
 namespace Com.Game.Module.Trump
 {
     using Com.Game.Module.Manager;
-    using Com.Game.Public;
     using com.game.Public.UICommon;
     using com.game.data;
     using com.game.manager;

@@ -6,7 +6,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.Public.Message;
 using com.game.Public.UICommon;
-using com.game.Utils;
 using com.game.vo;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
@@ -17,7 +16,6 @@ using com.game.sound;
 using com.game.module.map;
 using com.game.module.Guide;
 using Assets.Scripts.com.game.module.Tips;
-using com.game.module.core;
 using com.game.module.loading;
 namespace Com.Game.Module.Trump
 {

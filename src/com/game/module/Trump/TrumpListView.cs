@@ -5,7 +5,6 @@ namespace Com.Game.Module.Trump
 	using com.game.consts;
 	using com.game.data;
 	using com.game.manager;
-	using com.game.module.core;
 	using com.game.module.effect;
 	using com.game.module.Guide;
 	using com.game.module.test;

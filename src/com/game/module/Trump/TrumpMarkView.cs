@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.data;
 using com.game;
 using com.net;
-using Com.Game.Module.Summon;
 using com.game.module.test;
 using com.game.utils;
 using com.game.module.effect;

@@ -8,7 +8,6 @@ using com.game.utils;
 using com.game.vo;
 using UnityEngine;
 using Assets.Scripts.com.game.consts;
-using com.game.module.core;
 using com.game.consts;
 using PCustomDataType;
 using Proto;

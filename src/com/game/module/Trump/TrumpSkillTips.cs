@@ -3,7 +3,6 @@ using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.data;
 using com.game.manager;
-using com.game.module.fight.vo;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;

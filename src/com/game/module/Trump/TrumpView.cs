@@ -2,7 +2,6 @@ using Com.Game.Module.Trump;
 using Com.Game.Module.Role;
 using Proto;
 using com.game;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.manager;
 using UnityEngine;

@@ -11,7 +11,6 @@ using com.game.module.GetTrumpEffectView;
 using com.game.module.GiftLuckyRoulette;
 using com.game.sound;
 using Com.Game.Module.CommonNewItemsAlert;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.utils;
 using Proto;

@@ -3,7 +3,6 @@ using System.IO;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Rank;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using Com.Game.Module.Role;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Proto;
 using PCustomDataType;
 using com.game.module.test;
-using com.game.module.core;
 using Com.Game.Module.CommonNewItemsAlert;
 using com.game.manager;
 using com.game.data;

@@ -19,7 +19,6 @@ using com.game.data;
 using com.game.Public.Message;
 using com.game.module.battle.view;
 using com.game.module.effect;
-using com.game.module.fight.vo;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.manager;

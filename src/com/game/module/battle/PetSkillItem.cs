@@ -10,13 +10,11 @@ using com.game.vo;
 using com.elrinia.bases.display;
 using com.game.module.map;
 using com.elrinia.bases.display.character;
-using com.elrinia.bases.consts;
 using PCustomDataType;
 using com.game.Public.Confirm;
 using com.elrinia.bases.controller;
 using com.elrinia.bases.display.controler;
 using com.game.Public.Message;
-using com.game.module.General;
 
 namespace com.game.module.battle
 {

@@ -18,7 +18,6 @@ using com.game.vo;
 using com.elrinia.bases.display.controler;
 using Com.Game.Module.Guild;
 using com.game;
-using Com.Game.Module.RongLian;
 using Com.Game.Module.Exploration;
 
 namespace com.game.module.main

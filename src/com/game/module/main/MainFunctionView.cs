@@ -4,7 +4,6 @@ using com.game.module.Mail;
 using Assets.Scripts.com.game.module.RedPacket;
 using Com.Game.Module.SystemSetting;
 using com.game.Module.Title;
-using com.game.module.Copy;
 using Assets.Scripts.com.game.module.Flower;
 using Assets.Scripts.com.game.module.BossBook;
 

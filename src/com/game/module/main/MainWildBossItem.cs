@@ -7,7 +7,6 @@ using com.game.data;
 using com.game.module.SystemData;
 using com.game.module.RoleReborn;
 using com.game.module.WildBoss;
-using com.game.module.General;
 using com.game.manager;
 using com.game.utils;
 using com.game.consts;

@@ -8,7 +8,6 @@ using com.game.data;
 using com.game.vo;
 using com.game.vo.currency;
 using com.game.consts;
-using Com.Game.Module.Activity;
 using Com.Game.Module.Closet;
 using Com.Game.Module.Story;
 using Com.Game.Module.CommonNewItemsAlert;
@@ -19,11 +18,9 @@ using UnityEngine;
 using com.game;
 using com.elrinia.bases.display.character;
 using com.game.module.map;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.module.main;
 using com.game.module.Experience;
-using Com.Game.Module.Music;
 using com.game.module.effect;
 
 namespace com.game.module.marry

@@ -4,7 +4,6 @@ using com.net;
 using com.game.manager;
 using UnityEngine;
 using com.game.data;
-using com.game.module.core;
 using com.elrinia.bases.display.controler;
 using com.game.utils;
 using com.game.module.test;
@@ -12,7 +11,6 @@ using com.game.Public.Confirm;
 using com.game.consts;
 using com.game.module.map;
 using com.elrinia.bases.debug;
-using com.elrinia.bases.consts;
 using com.game.module.fight;
 using com.game.vo;
 

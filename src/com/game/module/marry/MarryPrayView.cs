@@ -3,7 +3,6 @@ namespace com.game.module.marry
 using com.game.module.test;
 using com.game.module.map;
 using UnityEngine;
-using com.game.module.core;
 using com.game.vo;
 using com.game.data;
 using com.game.manager;
@@ -11,7 +10,6 @@ using com.game.module.fight.arpg;
 using Com.Game;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
-using com.game.module.General;
 using com.game.Public.Confirm;
 using Com.Game.Module.Friend;
 

@@ -1,4 +1,3 @@
-using com.game.module.core;
 using UnityEngine;
 using System.Collections.Generic;
 using com.game.Public.Message;

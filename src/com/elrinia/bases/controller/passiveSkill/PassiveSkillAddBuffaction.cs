@@ -10,7 +10,6 @@ using com.game.data;
 using com.game.vo;
 using com.game.utils;
 using com.game.Public.core;
-using com.game.module.core;
 using com.game.module.Role;
 using com.game.module.effect;
 using com.game.module.test;

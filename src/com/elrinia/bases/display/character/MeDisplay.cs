@@ -1,15 +1,12 @@
 using com.game;
 using com.game.manager;
 using com.game.module.battle;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.fight.arpg;
-using com.game.module.fight.vo;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
-using com.elrinia.bases.consts;
 using com.elrinia.bases.controller;
 using com.elrinia.bases.display.controler;
 using com.elrinia.bases.display.vo;

@@ -14,7 +14,6 @@ using com.elrinia.bases.display.controler;
 using com.elrinia.bases.display.vo;
 using com.elrinia.bases.loader.resLoader;
 using com.game;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.main;
 using com.elrinia.bases.debug;

@@ -3,9 +3,7 @@ namespace com.elrinia.bases.display.character
     using com.game;
     using com.game.data;
     using com.game.manager;
-    using com.game.module.core;
     using com.game.module.effect;
-    using com.game.module.fight.vo;
     using com.game.module.map;
     using com.game.module.test;
     using com.game.utils;

@@ -4,10 +4,8 @@ namespace com.elrinia.bases.display.character
     using com.game;
     using com.game.data;
     using com.game.manager;
-    using com.game.module.core;
     using com.game.module.effect;
     using com.game.module.fight;
-    using com.game.module.fight.vo;
     using com.game.module.Guide;
     using com.game.module.map;
     using com.game.module.test;

@@ -8,7 +8,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using com.game.module.test;
-using com.elrinia.bases.consts;
 using com.game.module.battle;
 using com.game.vo.shortcut;
 using com.game.module.Guide;
@@ -32,7 +31,6 @@ using com.game.module.hud;
 using Com.Game.Module.Chat;
 using com.game.module.Task;
 using com.game.module.FightAwake;
-using com.game.module.fight.vo;
 
 namespace com.elrinia.bases.display.controler
 {

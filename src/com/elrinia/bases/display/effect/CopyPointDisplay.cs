@@ -2,8 +2,6 @@ using UnityEngine;
 using com.elrinia.bases.controller;
 using com.game.data;
 using com.game.manager;
-using com.game.module.hud;
-using com.game.module.core;
 using com.game.vo;
 
 namespace com.elrinia.bases.display.effect

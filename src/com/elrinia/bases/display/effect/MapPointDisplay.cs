@@ -5,7 +5,6 @@ using com.elrinia.bases.controller;
 using com.game.data;
 using com.game.manager;
 using com.game.module.hud;
-using com.game.module.core;
 using com.game.vo;
 
 namespace com.elrinia.bases.display.effect

@@ -1,7 +1,6 @@
 using Com.Game.Module.Manager;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.utils;
 

@@ -1,7 +1,6 @@
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.effect;
 using Com.Game.Module.Role;
 using com.game.module.test;

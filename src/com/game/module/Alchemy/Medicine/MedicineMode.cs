@@ -10,7 +10,6 @@ using Com.Game.Module.Role;
 using com.game.utils;
 using com.game.Public.Message;
 using Com.Game.Module.Manager;
-using com.game.module.core;
 using UnityEngine;
 using XLua;
 

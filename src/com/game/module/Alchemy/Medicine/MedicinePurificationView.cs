@@ -2,7 +2,6 @@ using com.game.consts;
 using  com.game.data;
 using  com.game.Public.Message;
 using com.game.Public.Rules;
-using com.game.Public.View;
 using  com.game.manager;
 using  com.game.module.test;
 using  com.game.vo;

@@ -4,7 +4,6 @@ using Com.Game.Module.LuckDraw;
 using Assets.Scripts.com.game.module.Identify;
 using com.game.module.main;
 using com.game.manager;
-using com.game.module.core;
 using UnityEngine;
 using com.game.data;
 using com.game;

@@ -3,8 +3,6 @@ using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Contract;
-using com.game.module.core;
-using com.game.module.fight.vo;
 using Com.Game.Module.Role;
 using com.game.module.test;
 using Com.Game.Module.Soul;

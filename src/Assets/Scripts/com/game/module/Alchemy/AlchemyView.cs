@@ -1,7 +1,6 @@
 using com.game.manager;
 using com.game.module.Alchemy;
 using com.game.module.Alchemy.Gem;
-using com.game.module.core;
 using com.game.module.test;
 using System.Collections;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using com.game;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.data;
 using Proto;
 using com.net.interfaces;

@@ -13,7 +13,6 @@ using Assets.Scripts.com.game.consts;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
 using com.game.autoroad;
-using com.game.module.core;
 using com.net.interfaces;
 
 

@@ -1,5 +1,4 @@
 using com.game.module.effect;
-using com.game.module.fight.vo;
 using com.game.vo;
 using com.game.Public.Message;
 

@@ -3,7 +3,6 @@ using com.game;
 using com.game.module.effect;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Utils;
 using com.net;
 using com.net.interfaces;
 using Com.Game.Module.CommonNewItemsAlert;

@@ -5,8 +5,6 @@ using com.game.module.test;
 using PCustomDataType;
 using Proto;
 using com.game.Public.Message;
-using com.game.module.Rank;
-using com.game.Utils;
 
 namespace Assets.Scripts.com.game.module.Divination
 {

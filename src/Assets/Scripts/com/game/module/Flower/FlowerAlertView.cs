@@ -4,7 +4,6 @@ using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using Com.Game.Module.Chat;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.utils;
 using Com.Game.Module.Waiting;

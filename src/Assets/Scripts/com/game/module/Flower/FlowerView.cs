@@ -3,7 +3,6 @@ using Proto;
 using System.Collections.Generic;
 using com.game.consts;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.Public.Confirm;
 using com.game.utils;
 using com.game.Public.Message;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.manager;
 using PCustomDataType;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.utils;
 using com.game.Public.Confirm;

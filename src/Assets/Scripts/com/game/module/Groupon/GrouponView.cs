@@ -1,14 +1,10 @@
 namespace Assets.Scripts.com.game.module.Groupon
 {
-    using com.game.Public.core;
     using com.game.data;
-    using com.game.Public.Message;
-    using com.game.module.core;
     using com.game.module.General;
     using com.game.module.test;
     using com.game.utils;
     using UnityEngine;
-    using com.game.Public.Confirm;
     using System;
     using Com.Game.Module.Manager;
     using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Com.Game.Module.HundredGift;
 using Com.Game.Module.Manager;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using Com.Game.Module.Waiting;
 using com.game.Public.Confirm;

@@ -5,7 +5,6 @@ using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.vo;
 using com.game.module.Task;
-using com.game.module.core;
 using com.game.manager;
 using Proto;
 using com.net;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.manager;
 using com.game.module.Bag;
-using com.game.module.core;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.sound;

@@ -5,7 +5,6 @@ using Assets.Scripts.com.game.module.Flower;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.utils;
-using com.game.module.core;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.KingWar

@@ -19,7 +19,6 @@ using com.game.data;
 using com.game.module.Bag;
 using com.game.module.SkillViewNew;
 using com.game.utils;
-using com.game.module.takePhoto;
 using com.game.module.Love;
 using com.game.module.Community;
 using Assets.Scripts.com.game.module.Flower;

@@ -3,7 +3,6 @@ using Proto;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.core;
 using System;
 using com.game.module.Growth;
 using com.game.utils;

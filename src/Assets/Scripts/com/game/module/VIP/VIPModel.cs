@@ -1,6 +1,5 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.vo;
 using com.elrinia.bases.display.character;

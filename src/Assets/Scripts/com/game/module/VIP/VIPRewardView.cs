@@ -7,7 +7,6 @@ using Com.Game.Module.Waiting;
 using com.game;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.Mall;
 using com.game.module.test;
 using com.game.utils;

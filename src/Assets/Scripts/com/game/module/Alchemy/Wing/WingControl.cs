@@ -6,7 +6,6 @@ using com.net.interfaces;
 using Proto;
 using UnityEngine;
 using com.game.Public.Message;
-using com.game.module.core;
 using PCustomDataType;
 using Com.Game.Module.Waiting;
 using XLua;

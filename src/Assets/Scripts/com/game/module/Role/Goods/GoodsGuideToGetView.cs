@@ -19,7 +19,6 @@ using com.elrinia.bases.display.controler;
 using Com.Game.Utils;
 using com.game.module.SystemData;
 using com.game.module.GetTrumpEffectView;
-using com.game.ui;
 
 namespace Assets.Scripts.com.game.module.Role.Goods
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.module.test;
 using com.game.vo;
-using com.game.module.core;
 using com.game.manager;
 using com.game.Public.Message;
 using com.game.utils;
