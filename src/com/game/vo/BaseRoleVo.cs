@@ -212,6 +212,47 @@ namespace com.game.vo
 		}
 
 		/// <summary>
+		/// 复制 src 的属性
+		/// </summary>
+		public void setAttr(BaseRoleVo src, bool resetCur)
+		{
+			setAttrWithDiv(src, 1f, resetCur);
+		}
+
+		/// <summary>
+		/// 把 other 的属性加到自己身上
+		/// </summary>
+		public void setAttrByAdd(BaseRoleVo other)
+		{
+			foreach (KeyValuePair<PropertyConst, UlongMixer> item in other.AllAtts)
+			{
+				SetAttrValueById(item.Key, GetAttrValueById(item.Key) + item.Value.Value);
+			}
+		}
+
+		/// <summary>
+		/// 用计算好的属性表替换全部属性
+		/// </summary>
+		public void setAttrByDict(Dictionary<PropertyConst, int> dict)
+		{
+			AllAtts.Clear();
+			foreach (KeyValuePair<PropertyConst, int> item in dict)
+			{
+				AllAtts.Add(item.Key, new UlongMixer((ulong)Math.Max(0, item.Value)));
+			}
+		}
+
+		/// <summary>
+		/// 属性 type 先按万分比 percent 增加, 再加 value
+		/// </summary>
+		public void AddAttrById(int type, int percent, int value)
+		{
+			PropertyConst id = (PropertyConst)type;
+			ulong now = GetAttrValueById(id);
+			SetAttrValueById(id, (ulong)Math.Max(0L, (long)now * (10000 + percent) / 10000 + value));
+		}
+
+		/// <summary>
 		/// 只按 ratio 缩放自身属性
 		/// </summary>
 		public void setAttrWithDiv(float ratio, bool resetCur)
@@ -291,6 +332,14 @@ namespace com.game.vo
 		public void SetUnbeatFlag()
 		{
 			IsUnbeatable = true;
+		}
+
+		/// <summary>
+		/// 隐身: the hidden state attribute is set while a hiding buff lasts
+		/// </summary>
+		public bool isHide()
+		{
+			return GetAttrValueById(PropertyConst.hidden) > 0;
 		}
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace com.game.vo
 		public string accountName;
 		public uint serverId;
 		public uint servId;
-		public DateTime regTime;
+		public uint regTime;
 		public bool showWelcome;
 
 		public uint gold;

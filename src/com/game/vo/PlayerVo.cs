@@ -38,6 +38,8 @@ namespace com.game.vo
 
 		public PWorkFightSpirit FightSpirit;
 		public GuardVo guardVO;
+		public MaidVo maidVo;
+		public ShouHuVo shouHuVO;
 		public CacheDamageVo CacheDamageVo;
 
 		/// <summary>
@@ -63,6 +65,11 @@ namespace com.game.vo
 			{
 				groupTrumpList.Add(new List<TrumpVo>());
 			}
+		}
+
+		public uint GamiID
+		{
+			get { return GamiId; }
 		}
 
 		public SysRoleBaseInfoVo SysRoleBaseInfo

@@ -338,7 +338,7 @@ namespace com.game.module.Fortunecat
                                                                              ((isNext ? MeVo.instance.vip + 1 : MeVo.instance.vip) / 5 + 1);
             go.FindChild("hightlight").GetComponent<UISprite>().spriteName = "VIP_hightlight" +
                                                                              ((isNext ? MeVo.instance.vip + 1 : MeVo.instance.vip) / 5 + 1);
-            int t = isNext ? MeVo.instance.vip + 1 : MeVo.instance.vip;
+            int t = (int)(isNext ? MeVo.instance.vip + 1 : MeVo.instance.vip);
             go.FindChild("Label").GetComponent<UILabel>().text = t.ToString();
         }
     }

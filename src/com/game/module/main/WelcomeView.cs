@@ -10,6 +10,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using com.game.Public.LocalVar;
 using com.game.vo;
+using com.game.utils;
 
 namespace com.game.module.main
 {

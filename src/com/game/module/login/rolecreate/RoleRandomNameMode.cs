@@ -1,6 +1,7 @@
 namespace com.game.module.login.rolecreate
 {
     using com.game.manager;
+    using com.game.consts;
     using com.game.module.test;
     using System;
     using System.Text;
