@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.module.test;
+using Com.Game.Module.Scene;
 
 namespace com.game.module.map
 {

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a UI widget over a figure of the scene: each LateUpdate it places itself at the
+/// target's place and tells the handler.
+/// </summary>
+public class UIFollowTarget : MonoBehaviour
+{
+    public delegate void FollowHandler(UIFollowTarget target);
+
+    public Transform target;
+    public Camera gameCamera;
+    public Vector3 offset;
+    public FollowHandler handler;
+
+    public void LateUpdate()
+    {
+        if (target == null)
+        {
+            return;
+        }
+        transform.position = target.position + offset;
+        if (handler != null)
+        {
+            handler(this);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using com.elrinia.bases.display.character;
+
+namespace com.elrinia.bases.display
+{
+    /// <summary>
+    /// A follower drawn as a player figure (EntityType_Follow).
+    /// </summary>
+    public class FollowDisplay : PlayerDisplay
+    {
+    }
+}

@@ -1,0 +1,209 @@
+using System.Collections;
+using com.game;
+using com.game.data;
+using com.game.manager;
+using com.game.module.loading;
+using com.game.module.main;
+using com.game.module.test;
+using com.game.Public.Message;
+using com.game.vo;
+using com.net.interfaces;
+using com.elrinia.bases.display;
+using com.elrinia.bases.display.character;
+using Assets.Scripts.com.game.utils.Tile;
+using Proto;
+using UnityEngine;
+
+namespace com.game.module.map
+{
+    /// <summary>
+    /// Map messages: entering a map (the server answers 4_1 after the game is entered and after
+    /// each change of scene) loads it through MapParser and puts the player's figure on it.
+    /// </summary>
+    public class MapControl : BaseControl<MapControl>
+    {
+        /// <summary>
+        /// The map of the main city.
+        /// </summary>
+        public const uint CITY_MAP_ID = 10000;
+
+        public uint Fly_MapID;
+        public int Fly_X;
+        public int Fly_Y;
+        public int Fly_NPCID;
+
+        private MyCamera myCamera;
+
+        protected override void NetListener()
+        {
+            AppNet.main.addCMD(1025u, Fun_4_1);                                       // 进入地图
+            AppNet.main.addCMD(1032u, Fun_4_8);                                       // 地图怪物
+        }
+
+        public static bool isCityMap
+        {
+            get { return MapParser.Instance.MapVo != null && MapParser.Instance.MapVo.type == (int)EMapType.World && MapParser.Instance.MapVo.subtype == 0; }
+        }
+
+        /// <summary>
+        /// The first maps a new player is led through, before the main city.
+        /// </summary>
+        public static bool isBeginnersCopy(uint mapId)
+        {
+            SysMapVo vo = BaseDataMgr.instance.GetMapVo(mapId);
+            return vo != null && vo.type == (int)EMapType.Copy && vo.lvl <= 1;
+        }
+
+        public static bool IsMirrorCopy(uint mapId)
+        {
+            SysMapRandRange range = BaseDataMgr.instance.GetDataById<SysMapRandRange>(MapParser.Instance.MapId);
+            return range != null && range.mirror_mapid == mapId;
+        }
+
+        public SysMapVo CurMapVo
+        {
+            get { return MapParser.Instance.MapVo; }
+        }
+
+        /// <summary>
+        /// The scene camera, made on first use.
+        /// </summary>
+        public MyCamera MyCamera
+        {
+            get
+            {
+                if (myCamera == null)
+                {
+                    myCamera = Object.FindObjectOfType<MyCamera>();
+                }
+                if (myCamera == null)
+                {
+                    GameObject go = new GameObject("MainCamera");
+                    Object.DontDestroyOnLoad(go);
+                    myCamera = go.AddComponent<MyCamera>();
+                    myCamera.MainCamera = go.AddComponent<Camera>();
+                }
+                return myCamera;
+            }
+        }
+
+        public void TestLog(string step)
+        {
+            Debug.Log("进入地图 " + step + ": " + MapParser.Instance.MapId);
+        }
+
+        private void Fun_4_1(INetData receiveData)
+        {
+            TestLog("1");
+            MapEnterMsg_4_1 msg = new MapEnterMsg_4_1();
+            msg.read(receiveData.GetMemoryStream());
+            MapMode mode = Singleton<MapMode>.Instance;
+            if (msg.code != 0)
+            {
+                mode.IsChangingScene = false;
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MeVo me = MeVo.instance;
+            me.mapId = msg.mapId;
+            me.X = msg.x / 100f;
+            me.Y = msg.y / 100f;
+            mode.IsChangingScene = true;
+            TestLog("2");
+            MapParser.Instance.LoadMap(msg.mapId, msg.phase, null, MapCallback);
+            TestLog("3");
+        }
+
+        /// <summary>
+        /// The scene is there with its NPCs: the player's figure goes on it (made once, it
+        /// outlives scene loads) and the main screen opens.
+        /// </summary>
+        private void MapCallback(uint mapId)
+        {
+            MeVo me = MeVo.instance;
+            if (AppMap.Instance.me == null)
+            {
+                DisplayCreater.CreateMe(me);
+            }
+            else if (AppMap.Instance.me.GoBase != null)
+            {
+                AppMap.Instance.me.GoBase.transform.position = new Vector3(me.X, 0, me.Y);
+            }
+            if (AppMap.Instance.me != null && AppMap.Instance.me.GoBase != null)
+            {
+                MyCamera.MeTransform = AppMap.Instance.me.GoBase.transform;
+            }
+            Singleton<StartLoadingView>.Instance.CloseView();
+            Singleton<MainView>.Instance.OpenView();
+            Singleton<MapMode>.Instance.SceneChanged();
+        }
+
+        private void Fun_4_8(INetData receiveData)
+        {
+            MapMonsterListMsg_4_8 msg = new MapMonsterListMsg_4_8();
+            msg.read(receiveData.GetMemoryStream());
+            foreach (MapMonsterListMsg_4_8.MapMonster item in msg.monsters)
+            {
+                MonsterVo vo = new MonsterVo();
+                vo.Id = item.id;
+                vo.monsterId = item.monsterId;
+                vo.X = item.x / 100f;
+                vo.Y = item.y / 100f;
+                Singleton<MonsterMgr>.Instance.AddMonster(vo);
+            }
+        }
+
+        /// <summary>
+        /// Flies the player to a spot of a map: at once when it's this map, else by a change of
+        /// scene. The task or NPC to go on with is kept for when the player is there.
+        /// </summary>
+        public void FlyToMap(uint mapId, int x, int y, bool needRandom = false, object taskVo = null, bool isNpc = false)
+        {
+            Fly_MapID = mapId;
+            Fly_X = x;
+            Fly_Y = y;
+            if (mapId == MapParser.Instance.MapId && AppMap.Instance.me != null)
+            {
+                AppMap.Instance.me.Controller.MoveTo(x, y);
+                return;
+            }
+            Singleton<MapMode>.Instance.changeScene(mapId, (ushort)(x * 100), (ushort)(y * 100));
+        }
+
+        public void changeSceneByTransPoint(MapTransferVo transferVo)
+        {
+            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, (ushort)(transferVo.tar_tx * 100), (ushort)(transferVo.tar_ty * 100));
+        }
+
+        public void RequestPickItem(uint dropId)
+        {
+            AppNet.gameNet.send(Module_4.write_4_6(dropId));
+        }
+
+        public void RequestGuWu(byte type)
+        {
+            AppNet.gameNet.send(Module_4.write_4_7(type));
+        }
+
+        /// <summary>
+        /// A drop flies from where it fell to where it lies.
+        /// </summary>
+        public void CreateDropCallBack(BaseDisplay display, Vector3 from, Vector3 to)
+        {
+            if (display.GoBase != null)
+            {
+                display.GoBase.transform.position = to;
+            }
+        }
+
+        public IEnumerator CheckAuthChangeTrump(BaseRoleVo masterVo)
+        {
+            yield return null;
+        }
+
+        public bool CanPlayCopyStory(uint mapId)
+        {
+            return !MapMode.InStory;
+        }
+    }
+}
