@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
+using PCustomDataType;
 
 namespace Proto {
     /// <summary>
@@ -7,6 +9,74 @@ namespace Proto {
     /// fields in parameter order.
     /// </summary>
     public class Module_4 {
+		//进入地图(切换场景、传送)
+		public static MemoryStream write_4_1(uint mapId, ushort x, ushort y) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (1);
+			stream.writeUInt(mapId);
+			stream.writeUShort(x);
+			stream.writeUShort(y);
+			return stream;
+		}
+		//角色移动路径
+		public static MemoryStream write_4_2(List<PPath> paths) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (2);
+			writePaths(stream, paths);
+			return stream;
+		}
+		//角色当前位置
+		public static MemoryStream write_4_3(ushort x, ushort y) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (3);
+			stream.writeUShort(x);
+			stream.writeUShort(y);
+			return stream;
+		}
+		//精灵移动路径
+		public static MemoryStream write_4_4(List<PPath> paths) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (4);
+			writePaths(stream, paths);
+			return stream;
+		}
+		//精灵当前位置
+		public static MemoryStream write_4_5(ushort x, ushort y) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (5);
+			stream.writeUShort(x);
+			stream.writeUShort(y);
+			return stream;
+		}
+		//拾取掉落
+		public static MemoryStream write_4_6(uint dropId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (6);
+			stream.writeUInt(dropId);
+			return stream;
+		}
+		//副本鼓舞
+		public static MemoryStream write_4_7(byte type) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (7);
+			stream.writeUByte(type);
+			return stream;
+		}
+
+		private static void writePaths(MemoryStream stream, List<PPath> paths) {
+			stream.writeUShort((ushort)paths.Count);
+			foreach (PPath path in paths) {
+				stream.writeUShort(path.x);
+				stream.writeUShort(path.y);
+			}
+		}
 		//请求当前所在分线
 		public static MemoryStream write_4_32() {
 			MemoryStream stream = new MemoryStream ();
