@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using com.elrinia.bases.display.controler;
 using com.elrinia.bases.display.vo;
+using com.game.data;
 using com.game.module.test;
 using com.game.module.Meditation;
 using com.game.Public.Message;
@@ -56,7 +57,7 @@ namespace com.game.vo
 
 		public List<BuffData> Buffer = new List<BuffData>();
 
-		public Dictionary<uint, uint> refineDic = new Dictionary<uint, uint>();
+		public Dictionary<uint, SysSkillRefineVo> refineDic = new Dictionary<uint, SysSkillRefineVo>();
 
 		public float BuffAbsorbEndTime;
 		public int BuffAbsorbValue;
