@@ -10,7 +10,6 @@ using ChatInfoData = com.game.module.fight.vo.ChatInfoData;
 using com.game.utils;
 using com.game.vo;
 using vp_utility = com.game.utility.vp_utility;
-using PkStartCountdownControl = com.game.module.map.PkStartCountdownControl;
 using GoodsData = com.game.vo.GoodsData;
 using PublicConst = com.game.module.core.PublicConst;
 using com.game.manager;
