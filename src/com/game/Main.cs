@@ -8,6 +8,7 @@ using com.game.manager;
 using com.game.module.login;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.sdk;
 using com.net;
 using com.net.interfaces;
 using UnityEngine;
