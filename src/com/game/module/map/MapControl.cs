@@ -4,6 +4,7 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.loading;
 using com.game.module.main;
+using com.game.module.Task;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
@@ -23,9 +24,9 @@ namespace com.game.module.map
     public class MapControl : BaseControl<MapControl>
     {
         /// <summary>
-        /// The map of the main city.
+        /// Tiles of the map grid in one world unit (as MapParser converts them).
         /// </summary>
-        public const uint CITY_MAP_ID = 10000;
+        private const float TILE_PER_UNIT = 1.6070609f;
 
         public uint Fly_MapID;
         public int Fly_X;
@@ -154,25 +155,31 @@ namespace com.game.module.map
         }
 
         /// <summary>
-        /// Flies the player to a spot of a map: at once when it's this map, else by a change of
-        /// scene. The task or NPC to go on with is kept for when the player is there.
+        /// Flies the player to a tile of a map: at once when it's this map, else by a change of
+        /// scene. The task to go on with is kept for when the player stands there.
         /// </summary>
-        public void FlyToMap(uint mapId, int x, int y, bool needRandom = false, object taskVo = null, bool isNpc = false)
+        public void FlyToMap(uint mapId, int x, int y, bool needRandom = false, TaskVo taskVo = null, bool isNpc = false)
         {
             Fly_MapID = mapId;
             Fly_X = x;
             Fly_Y = y;
+            if (taskVo != null)
+            {
+                TaskUtil.taskFlyVo = new TaskFlyVo(mapId, x, y, taskVo);
+            }
+            float worldX = x / TILE_PER_UNIT;
+            float worldY = y / TILE_PER_UNIT;
             if (mapId == MapParser.Instance.MapId && AppMap.Instance.me != null)
             {
-                AppMap.Instance.me.Controller.MoveTo(x, y);
+                AppMap.Instance.me.Controller.MoveTo(worldX, worldY);
                 return;
             }
-            Singleton<MapMode>.Instance.changeScene(mapId, (ushort)(x * 100), (ushort)(y * 100));
+            Singleton<MapMode>.Instance.changeScene(mapId, (ushort)(worldX * 100), (ushort)(worldY * 100));
         }
 
         public void changeSceneByTransPoint(MapTransferVo transferVo)
         {
-            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, (ushort)(transferVo.tar_tx * 100), (ushort)(transferVo.tar_ty * 100));
+            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, (ushort)(transferVo.tar_tx / TILE_PER_UNIT * 100), (ushort)(transferVo.tar_ty / TILE_PER_UNIT * 100));
         }
 
         public void RequestPickItem(uint dropId)
