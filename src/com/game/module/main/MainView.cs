@@ -2,7 +2,9 @@ using System.Collections;
 using Assets.Scripts.com.game.module.main;
 using com.game.data;
 using com.game.module.battle;
+using com.game.module.Ping;
 using com.game.module.test;
+using com.game.Public.LocalVar;
 using Com.Game.Module.Map;
 using UnityEngine;
 
@@ -57,6 +59,7 @@ namespace com.game.module.main
 			MainLeftView.Instance.buildView(FindChild("left"));
 			skillView = new BattleSkillsView();
 			skillView.buildView(FindChild("skill"));
+			PingView.Instance.OpenViewByGameObject(FindChild("ping"));
 
 			beAttack = FindChild("beAttack");
 			beAttack.SetActive(false);
@@ -79,6 +82,11 @@ namespace com.game.module.main
 			Singleton<GlobalBuffView>.Instance.OpenView();
 			MainLeftView.Instance.Show();
 			ShowViewByMap();
+			// The welcome shows once, on the first entry into the city.
+			if (!LocalVarManager.GetBool("WelcomeView"))
+			{
+				Singleton<WelcomeView>.Instance.OpenView(null);
+			}
 		}
 
 		protected override void HandleBeforeCloseView()
@@ -94,6 +102,11 @@ namespace com.game.module.main
 			Singleton<GlobalBuffView>.Instance.CloseView();
 		}
 
+		public override void Update()
+		{
+			PingView.Instance.Update();
+		}
+
 		/// <summary>
 		/// The city shows the function icons and the task panel; any other map shows the skills.
 		/// </summary>
@@ -103,6 +116,7 @@ namespace com.game.module.main
 			Singleton<MainBottomRightView>.Instance.gameObject.SetActive(inCity);
 			skillView.SetActive(!inCity);
 			Singleton<MainTopRightView>.Instance.ShowViewByMap();
+			PingView.Instance.ResetEnterScene();
 		}
 
 		/// <summary>
