@@ -1,0 +1,18 @@
+using System.IO;
+
+namespace Proto {
+    /// <summary>
+    /// Smelt (forge) requests. Each writer puts the module byte, then the action byte, then its
+    /// arguments in order.
+    /// </summary>
+    public class Module_14 {
+		//提升幸运（使用祝福油）
+		public static MemoryStream write_14_49(bool autoBuy) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (14);
+			stream.writeUByte (49);
+			stream.writeBool(autoBuy);
+			return stream;
+		}
+	}
+}

@@ -1,0 +1,161 @@
+using System.IO;
+using Assets.Scripts.com.game.module.Tips;
+using com.game;
+using com.game.module.test;
+using com.game.Public.Message;
+using com.net.interfaces;
+using Com.Game.Module.Bag;
+using Com.Game.Module.Tips;
+using Com.Game.Module.Waiting;
+using Proto;
+using UnityEngine;
+
+namespace Com.Game.Module.Role
+{
+    /// <summary>
+    /// Network side of the role: the worn equipment and the body slots, another role's look,
+    /// revive, college level, worship statues and the weapon's luck.
+    /// </summary>
+    public class RoleControl : BaseControl<RoleControl>
+    {
+        protected override void NetListener()
+        {
+            AppNet.main.addCMD(1281u, Fun_5_1);   //身上装备
+            AppNet.main.addCMD(771u, Fun_3_3);    //查看他人
+            AppNet.main.addCMD(788u, Fun_3_20);   //复活
+            AppNet.main.addCMD(822u, Fun_3_54);   //学院等级
+            AppNet.main.addCMD(830u, Fun_3_62);   //膜拜信息
+            AppNet.main.addCMD(3586u, Fun_14_2);  //装备位信息
+            AppNet.main.addCMD(3609u, Fun_14_25); //幸运值变化
+            AppNet.main.addCMD(3633u, Fun_14_49); //提升幸运
+        }
+
+        private void Fun_5_1(INetData data)
+        {
+            GoodsInfoMsg_5_1 msg = new GoodsInfoMsg_5_1();
+            msg.read(data.GetMemoryStream());
+            if (msg.repos == (int)BagType.EQUIP)
+            {
+                Singleton<RoleMode>.Instance.UpdateEquipList(msg.goodsInfo);
+            }
+        }
+
+        private void Fun_3_3(INetData data)
+        {
+            RoleInfoOtherMsg_3_3 msg = new RoleInfoOtherMsg_3_3();
+            msg.read(data.GetMemoryStream());
+            Singleton<WaitingView>.Instance.CloseView();
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            bool openInfo = Singleton<RoleMode>.Instance.isOpenOtherInfo;
+            Singleton<RoleMode>.Instance.UpdateOtherInfo(msg);
+            if (openInfo)
+            {
+                Singleton<OtherInfoView>.Instance.OpenView();
+            }
+        }
+
+        private void Fun_3_20(INetData data)
+        {
+            RoleReviveMsg_3_20 msg = new RoleReviveMsg_3_20();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                Singleton<WaitingView>.Instance.CloseView();
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_ROLE_RELIFE);
+        }
+
+        private void Fun_3_54(INetData data)
+        {
+            RoleUpgradeCollegeLvlMsg_3_54 msg = new RoleUpgradeCollegeLvlMsg_3_54();
+            msg.read(data.GetMemoryStream());
+            if (msg.code == 0)
+            {
+                Singleton<RoleMode>.Instance.UpdateCollegeLv(msg.collegeLvl);
+            }
+        }
+
+        private void Fun_3_62(INetData data)
+        {
+            RoleWorshipInfoMsg_3_62 msg = new RoleWorshipInfoMsg_3_62();
+            msg.read(data.GetMemoryStream());
+            Singleton<WaitingView>.Instance.CloseView();
+            Singleton<RoleMode>.Instance.UpdateWorshipInfo(msg);
+        }
+
+        private void Fun_14_2(INetData data)
+        {
+            SmeltGetEquipInfoMsg_14_2 msg = new SmeltGetEquipInfoMsg_14_2();
+            msg.read(data.GetMemoryStream());
+            Singleton<RoleMode>.Instance.UpdateEquipPos(msg.info);
+        }
+
+        private void Fun_14_25(INetData data)
+        {
+            SmeltLuckExpChangeMsg_14_25 msg = new SmeltLuckExpChangeMsg_14_25();
+            msg.read(data.GetMemoryStream());
+            Singleton<RoleMode>.Instance.UpdateWeaponLuck(msg.luck, msg.luckExp);
+        }
+
+        private void Fun_14_49(INetData data)
+        {
+            SmeltUpLuckMsg_14_49 msg = new SmeltUpLuckMsg_14_49();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+            }
+        }
+
+        /// <summary>
+        /// Asks for another role's look; the reply opens the other player's screen.
+        /// </summary>
+        public void RequestOtherInfo(ulong roleId)
+        {
+            Singleton<RoleMode>.Instance.isOpenOtherInfo = true;
+            Singleton<RoleMode>.Instance.RequestOtherRoleInfo(roleId);
+        }
+
+        /// <summary>
+        /// Uses a blessing oil on the weapon; autoBuy buys one first when the bag has none.
+        /// </summary>
+        public void Request14_49(bool autoBuy)
+        {
+            AppNet.gameNet.send(Module_14.write_14_49(autoBuy));
+        }
+
+        public void Request3_54()
+        {
+            AppNet.gameNet.send(Module_3.write_3_54());
+        }
+
+        public void Request3_62()
+        {
+            AppNet.gameNet.send(Module_3.write_3_62());
+        }
+
+        /// <summary>
+        /// Worships statue index (1..3) in the way type (1..3).
+        /// </summary>
+        public void Request3_63(byte index, byte type)
+        {
+            AppNet.gameNet.send(Module_3.write_3_63(index, type));
+        }
+
+        public void OpenDescView(GameObject go)
+        {
+            Singleton<TextTipsView>.Instance.openView(LanguageManager.GetWord("RoleControl_Desc"), PopupRule.LEFTUP, go.transform.position.x, go.transform.position.y);
+        }
+
+        public void OpenFivePropView(GameObject go)
+        {
+            Singleton<TextTipsView>.Instance.openView(LanguageManager.GetWord("RoleControl_FiveProp"), PopupRule.LEFTUP, go.transform.position.x, go.transform.position.y);
+        }
+    }
+}
