@@ -78,7 +78,7 @@ namespace com.game.module.main
 		/// </summary>
 		public void ShowViewByMap()
 		{
-			bool inCity = MapParser.Instance.MapVo == null || MapParser.Instance.MapVo.type == (int)Com.Game.Module.Map.EnumMapType.CITY;
+			bool inCity = MapParser.Instance.MapVo == null || MapControl.isCityMap;
 			icons.SetActive(inCity);
 			btnExit.SetActive(!inCity);
 		}

@@ -2,10 +2,10 @@ using System.Collections;
 using Assets.Scripts.com.game.module.main;
 using com.game.data;
 using com.game.module.battle;
+using com.game.module.map;
 using com.game.module.Ping;
 using com.game.module.test;
 using com.game.Public.LocalVar;
-using Com.Game.Module.Map;
 using UnityEngine;
 
 namespace com.game.module.main
@@ -112,7 +112,7 @@ namespace com.game.module.main
 		/// </summary>
 		public void ShowViewByMap()
 		{
-			bool inCity = MapParser.Instance.MapVo == null || MapParser.Instance.MapVo.type == (int)EnumMapType.CITY;
+			bool inCity = MapParser.Instance.MapVo == null || MapControl.isCityMap;
 			Singleton<MainBottomRightView>.Instance.gameObject.SetActive(inCity);
 			skillView.SetActive(!inCity);
 			Singleton<MainTopRightView>.Instance.ShowViewByMap();
