@@ -323,6 +323,15 @@ namespace com.game.vo
 		}
 
 		/// <summary>
+		/// 眩晕、石化、定身、昏睡或冰冻 (state flag 16) 时不能移动
+		/// </summary>
+		public bool IsNoMove()
+		{
+			return GetAttrValueById(PropertyConst.dizzy) > 0 || GetAttrValueById(PropertyConst.petrifact) > 0 || GetAttrValueById(PropertyConst.bondage) > 0
+				|| GetAttrValueById(PropertyConst.sleep_bf) > 0 || (StateFlag & 16) != 0;
+		}
+
+		/// <summary>
 		/// 无敌时不受 debuff
 		/// </summary>
 		public bool IsImmunity()

@@ -67,6 +67,18 @@ namespace com.game.vo
 			}
 		}
 
+		/// <summary>
+		/// 精灵: the elf's id when this figure is a convoy elf, 0 for players
+		/// </summary>
+		public uint fairy
+		{
+			get
+			{
+				ElfVo elf = this as ElfVo;
+				return elf == null ? 0 : elf.ElfId;
+			}
+		}
+
 		public uint GamiID
 		{
 			get { return GamiId; }
