@@ -20,10 +20,6 @@ namespace com.game.module.map
         private readonly Dictionary<string, MonsterVo> monsters = new Dictionary<string, MonsterVo>();
         private readonly Dictionary<uint, List<MonsterDisplay>> monCache = new Dictionary<uint, List<MonsterDisplay>>();
 
-        public static MonsterMgr Instance
-        {
-            get { return Singleton<MonsterMgr>.Instance; }
-        }
 
         /// <summary>
         /// Monsters on the map that are still alive.

@@ -12,7 +12,6 @@ using com.elrinia.bases.controller;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.controler;
 using com.elrinia.bases.display.vo;
-using com.elrinia.bases.loader.resLoader;
 using com.game;
 using com.game.module.effect;
 using com.game.module.main;

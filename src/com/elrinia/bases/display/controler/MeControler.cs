@@ -22,7 +22,6 @@ using com.game.Public.Message;
 using Com.Game.Module.Role;
 using Com.Game.Module.Story;
 using com.game.utils;
-using com.game.module.KingdomRights;
 using System.Collections.Generic;
 using com.game.module.Convoy;
 using com.game.module.ContendBoss;
