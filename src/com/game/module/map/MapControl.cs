@@ -174,12 +174,12 @@ namespace com.game.module.map
                 AppMap.Instance.me.Controller.MoveTo(worldX, worldY);
                 return;
             }
-            Singleton<MapMode>.Instance.changeScene(mapId, (ushort)(worldX * 100), (ushort)(worldY * 100));
+            Singleton<MapMode>.Instance.changeScene(mapId, true, worldX, worldY);
         }
 
         public void changeSceneByTransPoint(MapTransferVo transferVo)
         {
-            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, (ushort)(transferVo.tar_tx / TILE_PER_UNIT * 100), (ushort)(transferVo.tar_ty / TILE_PER_UNIT * 100));
+            Singleton<MapMode>.Instance.changeScene(transferVo.tar_Map, true, transferVo.tar_tx / TILE_PER_UNIT, transferVo.tar_ty / TILE_PER_UNIT);
         }
 
         public void RequestPickItem(uint dropId)

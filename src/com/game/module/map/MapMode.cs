@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using com.game.module.test;
@@ -41,6 +42,8 @@ namespace com.game.module.map
         public Dictionary<ulong, int> m_Worship;
         public List<uint> waitMonList = new List<uint>();
 
+        private Action changeSceneCallback;
+
         /// <summary>
         /// Where the nearest enemy of the current map is, as the server told it.
         /// </summary>
@@ -52,13 +55,21 @@ namespace com.game.module.map
         }
 
         /// <summary>
-        /// Asks the server to move the player to another map; MapControl loads it when the
-        /// answer comes.
+        /// Asks the server to move the player to (x, y) (world units; 0 for the map's own spot) of
+        /// another map; MapControl loads it when the answer comes. closeOthers closes the open
+        /// screens first; npcId is an NPC to talk to there and callback runs once the map is
+        /// entered.
         /// </summary>
-        public void changeScene(uint mapId, ushort x = 0, ushort y = 0)
+        public void changeScene(uint mapId, bool closeOthers = true, float x = 0f, float y = 0f, uint npcId = 0, Action callback = null)
         {
+            if (closeOthers)
+            {
+                ViewManager.CloseAllView();
+            }
+            Singleton<MapControl>.Instance.Fly_NPCID = (int)npcId;
+            changeSceneCallback = callback;
             IsChangingScene = true;
-            AppNet.gameNet.send(Module_4.write_4_1(mapId, x, y));
+            AppNet.gameNet.send(Module_4.write_4_1(mapId, (ushort)(x * 100), (ushort)(y * 100)));
         }
 
         public void SendRoleMovePath(IList<PPath> paths)
@@ -110,6 +121,12 @@ namespace com.game.module.map
             IsChangingScene = false;
             IsFirstInToScene = false;
             DataUpdate(UPDATE_CHANGE_SCENE);
+            if (changeSceneCallback != null)
+            {
+                Action callback = changeSceneCallback;
+                changeSceneCallback = null;
+                callback();
+            }
         }
     }
 }

@@ -13,4 +13,11 @@ namespace com.elrinia.bases.display.controler
     /// </summary>
     public delegate void PlayEndCallback(BaseControler controler);
 
+    /// <summary>
+    /// The controller of a role figure (other players, followers); the player's own is
+    /// MeControler.
+    /// </summary>
+    public class PlayerControler : ActionControler
+    {
+    }
 }
