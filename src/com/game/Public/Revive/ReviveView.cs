@@ -117,11 +117,11 @@ namespace com.game.Public.Revive
             btnTrump.onClick = this.OnPrompt;
             // Buttons for locked systems are hidden, then the grid is repositioned so the
             // remaining ones close the gaps.
-            this.btnStrength.SetActive(OpenLevelLimitManager.CheckOpenState((uint)UiEnum.CUST_REFINE, false));
+            this.btnStrength.SetActive(OpenLevelLimitManager.CheckOpenState((int)UiEnum.CUST_REFINE, false));
 
-            this.btnSkill.SetActive(OpenLevelLimitManager.CheckOpenState((uint)UiEnum.SKILL, false));
-            this.btnMount.SetActive(OpenLevelLimitManager.CheckOpenState((uint)UiEnum.RIDE, false));
-            this.btnTrump.SetActive(OpenLevelLimitManager.CheckOpenState((uint)UiEnum.AIRCRAFT, false));
+            this.btnSkill.SetActive(OpenLevelLimitManager.CheckOpenState((int)UiEnum.SKILL, false));
+            this.btnMount.SetActive(OpenLevelLimitManager.CheckOpenState((int)UiEnum.RIDE, false));
+            this.btnTrump.SetActive(OpenLevelLimitManager.CheckOpenState((int)UiEnum.AIRCRAFT, false));
             this.FindInChild<UIGrid>("grid").Reposition();
             var lab = this.FindInChild<UILabel>("btn_safe/label");
             lab.text = MapParser.Instance.IsExistSaftArea() ? LanguageManager.GetWord("ReviveView_600") : LanguageManager.GetWord("ReviveView_700");
