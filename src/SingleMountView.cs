@@ -909,7 +909,7 @@ class SingleMountView : BaseView<SingleMountView> {
 		if (RoleModel == null || RoleModel.GoBase == null)
 		{
 			RoleModel = new RoleDisplay();
-			RoleModel.CreateRole(MeVo.instance.job, 0, 0, 0, 0, 0, 0, new ModelControl(LoadRoleCallBack), 1);
+			RoleModel.CreateRole(MeVo.instance.job, 0, 0, 0, 0, 0, 0, new Com.Game.Module.Role.ModelControl(LoadRoleCallBack), 1);
 			// With no selection yet, the mount is applied after a short delay to the first row,
 			// which waits for UpdateInfo to fill mData.
 			if (curMountId == 0)

@@ -315,7 +315,7 @@ namespace Com.Game.Module.Charger
                 RoleModel = new RoleDisplay();
                 // The callback may run later, and SetModel checks RoleModel again because it may
                 // have been disposed or replaced by then.
-                RoleModel.CraeteRoleWothCharger(MeVo.instance.job, 0, 0, 0, 0, 0, 0, NowModelID, new ModelControl(LoadRoleCallBack), 1,false,false,true);
+                RoleModel.CraeteRoleWothCharger(MeVo.instance.job, 0, 0, 0, 0, 0, 0, NowModelID, new Com.Game.Module.Role.ModelControl(LoadRoleCallBack), 1,false,false,true);
             }
             CheckLastAndNext();
         }

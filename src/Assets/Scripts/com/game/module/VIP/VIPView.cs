@@ -415,7 +415,7 @@ namespace Assets.Scripts.com.game.module.VIP
                     }, 1, false, false);
                     // The mount is attached right after the bare role is created, using the first
                     // model id.
-                    RoleModel.ChangeMount((int)showGiftVo.model[0], 1, 0, 0, true, false);
+                    RoleModel.ChangeMount((uint)showGiftVo.model[0], 1, 0, 0, true, false);
                     break;
                 case 4:
                     weapon.SetActive(true);
