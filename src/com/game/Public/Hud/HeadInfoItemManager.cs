@@ -85,7 +85,7 @@ namespace com.game.Public.Hud
 				string colorPrefix = GetColorPrefix(target, type, -1, isMe);
 				StringPlus val2 = ConvertToColorStr(val, colorPrefix, rate);
 				// Element and drop text always goes through the queue, never straight to the pool.
-				HeadInfoItemVO value = new HeadInfoItemVO(prefix + val2, position, 101, type, totalShowTime);
+				HeadInfoItemVO value = new HeadInfoItemVO(prefix + val2, position, 101, type, totalShowTime, 32, false);
 				itemQueue.Enqueue(value);
 			}
 		}
