@@ -2,6 +2,8 @@
 // answers from a reply file. It knows no message classes and no game rules.
 //
 // Command line: dotnet run --project stubs/GameServer -- <reply file> [port]   (port 9001 by default)
+// In-process (tests): var s = new GameServer.Server(); s.Start(replyText, 0); connect to s.Port;
+// s.Log lists the requests received (Cmd "module_sub", Payload bytes); s.Stop().
 //
 // Frames both ways are len:2 | checksum:4 | seq:2 | module:1 | sub:1 | body (big-endian, len = the
 // bytes after itself), as com/net/NetData.Encode writes them. Each request prints as
