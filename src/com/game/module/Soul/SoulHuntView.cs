@@ -869,7 +869,7 @@ namespace Com.Game.Module.Soul
                 return;
             }
             // With no exp row for level + 1, the best soul is taken as being at its maximum level.
-            SysSoulExp expNext = BaseDataMgr.instance.GetSoulExpVo(soulD.color, best.lvl + 1);
+            SysSoulExp expNext = BaseDataMgr.instance.GetSoulExpVo(soulD.color, best.lvl + 1u);
             if (expNext == null)
             {
                 MessageManager.Show(LanguageManager.GetWord("SoulView_700"));

@@ -153,7 +153,7 @@ namespace Com.Game.Module.Soul
                     if (data.lvl == si.data.lvl && data.soulId == si.data.soulId)
                     {
                         //提示合魂
-                        string sayWords = string.Format(LanguageManager.GetWord("SoulItem_700"), ColorUtils.GetEquipColor(si.sysSoul.color, SoulMode.GetSoulName(si.data, si.sysSoul) + "Lv" + "." + si.data.lvl), ColorUtils.GetEquipColor(sysSoul.color, SoulMode.GetSoulName(data, sysSoul) + "Lv" + "." + data.lvl));
+                        string sayWords = string.Format(LanguageManager.GetWord("SoulItem_700"), ColorUtils.GetEquipColor((int)si.sysSoul.color, SoulMode.GetSoulName(si.data, si.sysSoul) + "Lv" + "." + si.data.lvl), ColorUtils.GetEquipColor((int)sysSoul.color, SoulMode.GetSoulName(data, sysSoul) + "Lv" + "." + data.lvl));
                         ConfirmView2.defultCkbValue = false;
                         ConfirmMgr.Instance.ShowOkCancelAlert2(sayWords, "SoulCombine", delegate()
                         {
@@ -170,7 +170,7 @@ namespace Com.Game.Module.Soul
                     //提示吞噬
                     PCustomDataType.PSoul srcSoulData  = si.data.DeepCopy();
                     uint addExp = SoulMode.Instance.calcExpAdd(srcSoulData, data);
-                    string sayWords = string.Format(LanguageManager.GetWord("SoulItem_600"), ColorUtils.GetEquipColor(si.sysSoul.color, SoulMode.GetSoulName(si.data, si.sysSoul) + "Lv" + "." + si.data.lvl), ColorUtils.GetEquipColor(sysSoul.color, SoulMode.GetSoulName(data, sysSoul) + "Lv" + "." + data.lvl),addExp);
+                    string sayWords = string.Format(LanguageManager.GetWord("SoulItem_600"), ColorUtils.GetEquipColor((int)si.sysSoul.color, SoulMode.GetSoulName(si.data, si.sysSoul) + "Lv" + "." + si.data.lvl), ColorUtils.GetEquipColor((int)sysSoul.color, SoulMode.GetSoulName(data, sysSoul) + "Lv" + "." + data.lvl),addExp);
 
                     // The confirm checkbox is reset to unchecked before each prompt, so an earlier
                     // choice does not carry over.
