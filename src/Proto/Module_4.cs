@@ -70,6 +70,23 @@ namespace Proto {
 			return stream;
 		}
 
+		//最近的敌人位置
+		public static MemoryStream write_4_9() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (9);
+			return stream;
+		}
+		//怪物位置
+		public static MemoryStream write_4_10(uint monId, uint monsterId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (4);
+			stream.writeUByte (10);
+			stream.writeUInt(monId);
+			stream.writeUInt(monsterId);
+			return stream;
+		}
+
 		private static void writePaths(MemoryStream stream, List<PPath> paths) {
 			stream.writeUShort((ushort)paths.Count);
 			foreach (PPath path in paths) {

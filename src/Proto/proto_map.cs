@@ -65,4 +65,27 @@ namespace Proto
             return 1032;
         }
     }
+
+    /// <summary>
+    /// 4_9 敌人位置: whether an enemy (or the monster asked for, 4_10) is on the map and the
+    /// tile it stands on.
+    /// </summary>
+    public class MapEnemyLocalMsg_4_9 : BaseProto
+    {
+        public bool exist;
+        public ushort x;
+        public ushort y;
+
+        public void read(MemoryStream msdata)
+        {
+            exist = proto_util.readBool(msdata);
+            x = proto_util.readUShort(msdata);
+            y = proto_util.readUShort(msdata);
+        }
+
+        public static int getCode()
+        {
+            return 1033;
+        }
+    }
 }

@@ -9,7 +9,9 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
 using com.net.interfaces;
+using com.game.autoroad;
 using com.elrinia.bases.display;
+using com.elrinia.bases.display.vo;
 using com.elrinia.bases.display.character;
 using Assets.Scripts.com.game.utils.Tile;
 using Proto;
@@ -34,11 +36,13 @@ namespace com.game.module.map
         public int Fly_NPCID;
 
         private MyCamera myCamera;
+        private uint refreshedMonsterId = 800000000;
 
         protected override void NetListener()
         {
             AppNet.main.addCMD(1025u, Fun_4_1);                                       // 进入地图
             AppNet.main.addCMD(1032u, Fun_4_8);                                       // 地图怪物
+            AppNet.main.addCMD(1033u, Fun_4_9);                                       // 敌人位置
         }
 
         public static bool isCityMap
@@ -152,6 +156,85 @@ namespace com.game.module.map
                 vo.Y = item.y / 100f;
                 Singleton<MonsterMgr>.Instance.AddMonster(vo);
             }
+        }
+
+        /// <summary>
+        /// Where the nearest enemy stands: the server answers 4_9, which AI walks the player to.
+        /// </summary>
+        public void WhereEnemy()
+        {
+            AppNet.gameNet.send(Module_4.write_4_9());
+        }
+
+        /// <summary>
+        /// Where a monster of the map stands (by its id there, or by its table id).
+        /// </summary>
+        public void MapMonstWhere(uint monId, uint monsterId = 0)
+        {
+            AppNet.gameNet.send(Module_4.write_4_10(monId, monsterId));
+        }
+
+        private void Fun_4_9(INetData receiveData)
+        {
+            MapEnemyLocalMsg_4_9 msg = new MapEnemyLocalMsg_4_9();
+            msg.read(receiveData.GetMemoryStream());
+            MapMode.EnemyLocal local = new MapMode.EnemyLocal();
+            local.exist = msg.exist;
+            local.x = msg.x;
+            local.y = msg.y;
+            Singleton<MapMode>.Instance.m_EnemyLocal = local;
+        }
+
+        /// <summary>
+        /// The next wave of the first map's monsters, waiting in MapMode.waitMonList, comes out
+        /// at the map's born point.
+        /// </summary>
+        public void RefreshMonster()
+        {
+            MapMode mode = Singleton<MapMode>.Instance;
+            MapElementVo born = MapParser.Instance.mapDataVo != null ? MapParser.Instance.mapDataVo.getBornPointVo() : null;
+            foreach (uint monsterId in mode.waitMonList)
+            {
+                MonsterVo vo = new MonsterVo();
+                vo.Id = ++refreshedMonsterId;
+                vo.monsterId = monsterId;
+                vo.X = born != null ? born.x : 0;
+                vo.Y = born != null ? born.z : 0;
+                Singleton<MonsterMgr>.Instance.AddMonster(vo);
+            }
+            mode.waitMonList.Clear();
+        }
+
+        /// <summary>
+        /// The transfer points of the map, as figures to walk into.
+        /// </summary>
+        public void CreateMapPoint(uint mapId)
+        {
+            if (mapId != MapParser.Instance.MapId || MapParser.Instance.mapDataVo == null)
+            {
+                return;
+            }
+            foreach (MapTransferVo transfer in MapParser.Instance.mapDataVo.transfers)
+            {
+                DisplayVo vo = new DisplayVo();
+                vo.Id = (ulong)transfer.id;
+                vo.X = transfer.x;
+                vo.Y = transfer.z;
+                DisplayCreater.CreateMapPoint(vo);
+            }
+        }
+
+        /// <summary>
+        /// A walkable spot near pos on mapId for a treasure to lie on; pos itself off this map.
+        /// </summary>
+        public Vector3 getWabaoNewPoint(uint mapId, Vector3 pos)
+        {
+            if (mapId != MapParser.Instance.MapId)
+            {
+                return pos;
+            }
+            Com.Game.Module.Build.Node node = AutoRoad.intance.GetAstar().checkNode(new Vector2(pos.x * TILE_PER_UNIT, pos.z * TILE_PER_UNIT), 4);
+            return node != null ? new Vector3(node.x / TILE_PER_UNIT, 0, node.y / TILE_PER_UNIT) : pos;
         }
 
         /// <summary>

@@ -17,6 +17,11 @@ namespace com.game.module.map
     {
         public const int UPDATE_MONSTER_LIST = 1;
 
+        /// <summary>
+        /// Off while a story plays: monsters then don't start their AI.
+        /// </summary>
+        public static bool CanSetAi = true;
+
         private readonly Dictionary<string, MonsterVo> monsters = new Dictionary<string, MonsterVo>();
         private readonly Dictionary<uint, List<MonsterDisplay>> monCache = new Dictionary<uint, List<MonsterDisplay>>();
 

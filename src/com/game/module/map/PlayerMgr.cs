@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.game;
+using com.game.module.hud;
 using com.game.vo;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
@@ -14,6 +15,25 @@ namespace com.game.module.map
         public static readonly PlayerMgr instance = new PlayerMgr();
 
         private readonly Dictionary<ulong, PlayerVo> players = new Dictionary<ulong, PlayerVo>();
+
+        /// <summary>
+        /// The name over a role figure (a player, a follower, a guild statue).
+        /// </summary>
+        public static void InitPlayerHud(PlayerDisplay display)
+        {
+            if (display == null || display.GoBase == null || display.Controller == null)
+            {
+                return;
+            }
+            if (display.Controller.GoName == null)
+            {
+                display.Controller.GoName = HudView.Instance.AddItem(display.GetVo().Name, display.GoBase.transform, HudView.Type.Npc, 18);
+            }
+            else
+            {
+                display.Controller.GoName.GetComponent<UILabel>().text = display.GetVo().Name;
+            }
+        }
 
         public void addPlayer(PlayerVo vo)
         {
