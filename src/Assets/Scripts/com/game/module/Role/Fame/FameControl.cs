@@ -9,7 +9,6 @@ using com.net;
 using com.net.interfaces;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
-using MainPlayer = com.game.module.player.MainPlayer;
 
 namespace Assets.Scripts.com.game.module.Role.Fame
 {

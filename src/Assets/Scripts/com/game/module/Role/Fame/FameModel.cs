@@ -13,7 +13,6 @@ using com.game.utils;
 using Proto;
 using Assets.Scripts.com.game.consts;
 using speed;
-using Timer = com.game.Public.Timer.Timer;
 
 namespace Assets.Scripts.com.game.module.Role.Fame
 {
