@@ -1,14 +1,19 @@
+using com.game.manager;
 using UnityEngine;
 
 namespace com.game.module.hud
 {
     /// <summary>
-    /// The labels over the figures of the map (names, talk, health, titles): each is a widget
-    /// under the HUD root that follows its figure.
+    /// The widgets over the figures of the map (names, talk bubbles, health bars, titles): each
+    /// is made under the HUD root and follows its figure. Kinds with a template in the HUD layout
+    /// ("msg", "health", "player_num", the pet's death head, the title) are cloned from it; any
+    /// other text becomes a plain label.
     /// </summary>
     public class HudView
     {
         public static readonly HudView Instance = new HudView();
+
+        private const string URL = "UI/Hud/HudView.assetbundle";
 
         public enum Type
         {
@@ -20,6 +25,7 @@ namespace com.game.module.hud
         }
 
         private GameObject root;
+        private GameObject templates;
 
         private Transform Root
         {
@@ -29,21 +35,45 @@ namespace com.game.module.hud
                 {
                     root = new GameObject("HudView");
                     Object.DontDestroyOnLoad(root);
+                    AssetManager.Instance.LoadAsset<GameObject>(URL, o => templates = o);
                 }
                 return root.transform;
             }
         }
 
         /// <summary>
-        /// A label of the given text and size that follows target, offset by offset.
+        /// A copy of the template named name under parent, or null when there is none.
+        /// </summary>
+        private GameObject Clone(string name, Transform parent)
+        {
+            Transform template = templates != null ? templates.transform.Find(name) : null;
+            if (template == null)
+            {
+                return null;
+            }
+            GameObject go = Object.Instantiate(template.gameObject) as GameObject;
+            go.name = name;
+            go.transform.parent = parent;
+            go.SetActive(true);
+            return go;
+        }
+
+        /// <summary>
+        /// The widget of kind text (or a label showing text) that follows target, offset by
+        /// offset.
         /// </summary>
         public GameObject AddItem(string text, Transform target, Type type, int fontSize, Vector3 offset = default(Vector3))
         {
-            GameObject go = new GameObject(type.ToString());
-            go.transform.parent = Root;
-            UILabel label = go.AddComponent<UILabel>();
-            label.text = text;
-            label.fontSize = fontSize;
+            Transform parent = Root;
+            GameObject go = Clone(text, parent);
+            if (go == null)
+            {
+                go = new GameObject(type.ToString());
+                go.transform.parent = parent;
+                UILabel label = go.AddComponent<UILabel>();
+                label.text = text;
+                label.fontSize = fontSize;
+            }
             UIFollowTarget follow = go.AddComponent<UIFollowTarget>();
             follow.target = target;
             follow.offset = offset;
@@ -66,10 +96,8 @@ namespace com.game.module.hud
         /// </summary>
         public GameObject AddTitleUI(GameObject parent)
         {
-            GameObject go = new GameObject("title");
-            go.transform.parent = parent.transform;
-            go.AddComponent<UISprite>();
-            return go;
+            Root.gameObject.SetActive(true);
+            return Clone("title", parent.transform);
         }
 
         public GameObject AddTitleUI(Transform parent)
@@ -82,9 +110,7 @@ namespace com.game.module.hud
         /// </summary>
         public GameObject AddPetDeathHead(Transform target)
         {
-            GameObject go = AddItem(string.Empty, target, Type.Pet, 18);
-            go.name = "petDeathHead";
-            return go;
+            return AddItem("petDeathHead", target, Type.Pet, 18);
         }
     }
 }

@@ -19,8 +19,17 @@ namespace com.elrinia.bases.display.controler
         public AiControllerBase AiController;
         public MoveControllerBase MoveController;
         public DeathController DeathController;
+        public TrumpTalentSkillController trumpSkillController;
         public GameObject GoName;
         public GameObject GoHealth;
+        public GameObject GoBossMsg;
+        public GameObject GoDeath;
+        public GameObject GoNpcNum;
+        public GameObject GoGTH;
+        /// <summary>
+        /// Who dealt the last blow.
+        /// </summary>
+        public BaseDisplay killer;
 
         private void Update()
         {
@@ -48,6 +57,17 @@ namespace com.elrinia.bases.display.controler
 
         public virtual void MoveTo(float x, float y, MoveEndCallback callback = null, bool isLookAt = false)
         {
+        }
+
+        /// <summary>
+        /// The figure falls: its death action plays, whose end event removes or revives it.
+        /// </summary>
+        public void DoDeath()
+        {
+            if (ACTControler != null)
+            {
+                ACTControler.SetImmediately("die");
+            }
         }
 
         public void SetGoNameVisible(bool visible)
