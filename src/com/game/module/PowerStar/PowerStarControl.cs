@@ -20,10 +20,10 @@ namespace com.game.module.PowerStar
 		/// </summary>
 		protected override void NetListener()
 		{
-			main.addCMD(Module_57.CMD_57_1, Fun_57_1);
-			main.addCMD(Module_57.CMD_57_2, Fun_57_2);
-			main.addCMD(Module_57.CMD_57_3, Func_57_3);
-			main.addCMD(Module_57.CMD_57_4, Func_57_4);
+			AppNet.main.addCMD(Module_57.CMD_57_1, Fun_57_1);
+			AppNet.main.addCMD(Module_57.CMD_57_2, Fun_57_2);
+			AppNet.main.addCMD(Module_57.CMD_57_3, Func_57_3);
+			AppNet.main.addCMD(Module_57.CMD_57_4, Func_57_4);
 		}
 
 		private void Fun_57_1(INetData data)
