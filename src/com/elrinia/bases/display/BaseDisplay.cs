@@ -1,5 +1,8 @@
 using System;
+using com.game;
 using com.game.manager;
+using com.game.module.test;
+using Com.Game.Module.SystemSetting;
 using com.elrinia.bases.display.controler;
 using com.elrinia.bases.display.vo;
 using UnityEngine;
@@ -25,6 +28,16 @@ namespace com.elrinia.bases.display
         public bool IsFast;
         public bool cannotAutoPick;
         public bool cannotPick;
+        /// <summary>
+        /// Set while the figure can't be seen or targeted (an action event hides it).
+        /// </summary>
+        public bool NoBeFind;
+        public bool IsShowWingEffect = true;
+        public GameObject GoCharger;
+        public GameObject GamiEffectObj;
+        public GameObject GoFashionStrenEffect;
+        public GameObject GoWeaponStrenEffect;
+        public GameObject _footShadowGameObject;
 
         public int Type
         {
@@ -136,6 +149,78 @@ namespace com.elrinia.bases.display
 
         public virtual void CheckHide()
         {
+        }
+
+        /// <summary>
+        /// Puts the figure at (x, y) of the map (world units).
+        /// </summary>
+        public void Pos(float x, float y)
+        {
+            if (Vo != null)
+            {
+                Vo.X = x;
+                Vo.Y = y;
+            }
+            if (GoBase != null)
+            {
+                GoBase.transform.position = new Vector3(x, GoBase.transform.position.y, y);
+            }
+        }
+
+        /// <summary>
+        /// Stands the model on the root object's spot (a model may come offset).
+        /// </summary>
+        protected void SetStandClothGoPosition()
+        {
+            if (GoCloth != null)
+            {
+                GoCloth.transform.localPosition = Vector3.zero;
+            }
+        }
+
+        /// <summary>
+        /// Whether master (this figure when null) is another player that the setting hides.
+        /// </summary>
+        protected bool IsHidePlayer(BaseDisplay master)
+        {
+            BaseDisplay display = master ?? this;
+            return display.Type == 100 && display != AppMap.Instance.me && Singleton<SystemSettingMode>.Instance.HidePlayer;
+        }
+
+        public void ShowFootShadow(bool show)
+        {
+            if (_footShadowGameObject != null)
+            {
+                _footShadowGameObject.SetActive(show);
+            }
+        }
+
+        public void SetFashionEffectVisible(bool visible)
+        {
+            if (GoFashionStrenEffect != null)
+            {
+                GoFashionStrenEffect.SetActive(visible);
+            }
+        }
+
+        /// <summary>
+        /// The flash of a hit on the model.
+        /// </summary>
+        public void StartShowModelBeAttackedEffect()
+        {
+            if (GoCloth != null)
+            {
+                ModelEffectManager.ShowSpriteColorEffect(GoCloth, Color.red);
+            }
+        }
+
+        public void DestoryChargerEffect()
+        {
+            if (GoCharger != null)
+            {
+                UnityEngine.Object.Destroy(GoCharger);
+                GoCharger = null;
+            }
         }
 
         public virtual void Dispose()
