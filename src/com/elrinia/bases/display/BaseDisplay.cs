@@ -19,6 +19,7 @@ namespace com.elrinia.bases.display
         public GameObject GoBase;
         public GameObject GoCloth;
         public GameObject GoMount;
+        public GameObject GoWeapon;
         public GameObject GoName;
         public BaseControler Controller;
         public bool IsUsing;
@@ -112,6 +113,10 @@ namespace com.elrinia.bases.display
                 GoCloth.AddComponent<BoxCollider>();
             }
             AddScript(GoBase);
+            if (!string.IsNullOrEmpty(Vo.weaponUrl))
+            {
+                CreateWeapon(Vo.weaponUrl, Vo.weaponEffectUrl);
+            }
             addOthersAfterLoadModel();
             if (Vo.ModelLoadCallBack != null)
             {
@@ -127,8 +132,37 @@ namespace com.elrinia.bases.display
         {
         }
 
+        /// <summary>
+        /// Loads the weapon model into the model's hand (a child of the model).
+        /// </summary>
         public virtual void CreateWeapon(string url, string effectUrl)
         {
+            AssetManager.Instance.LoadAsset<GameObject>(url, o =>
+            {
+                if (GoCloth == null)
+                {
+                    return;
+                }
+                if (GoWeapon != null)
+                {
+                    UnityEngine.Object.Destroy(GoWeapon);
+                }
+                GoWeapon = o != null ? UnityEngine.Object.Instantiate(o) as GameObject : new GameObject("weapon");
+                GoWeapon.name = "weapon";
+                GoWeapon.transform.parent = GoCloth.transform;
+                CheckWeaponVisible();
+            });
+        }
+
+        /// <summary>
+        /// The weapon shows while the figure holds one.
+        /// </summary>
+        public void CheckWeaponVisible()
+        {
+            if (GoWeapon != null)
+            {
+                GoWeapon.SetActive(Vo != null && Vo.WeaponId != 0);
+            }
         }
 
         /// <summary>

@@ -241,7 +241,7 @@ namespace com.game.module.map
         /// Flies the player to a tile of a map: at once when it's this map, else by a change of
         /// scene. The task to go on with is kept for when the player stands there.
         /// </summary>
-        public void FlyToMap(uint mapId, int x, int y, bool needRandom = false, TaskVo taskVo = null, bool isNpc = false)
+        public void FlyToMap(uint mapId, int x = 0, int y = 0, bool needRandom = false, TaskVo taskVo = null, bool isNpc = false)
         {
             Fly_MapID = mapId;
             Fly_X = x;
