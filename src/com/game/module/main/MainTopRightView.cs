@@ -9,8 +9,8 @@ namespace com.game.module.main
 {
 	/// <summary>
 	/// Top right of the main screen: the bag button, the activity icons (each named by the panel
-	/// id it opens) with a pop-up menu of more, the exit button of a copy, and the mask shown
-	/// under the function menu.
+	/// id it opens) with a pop-up menu of more and the button of the activity list, the exit
+	/// button of a copy, and the mask shown under the function menu.
 	/// </summary>
 	public class MainTopRightView : BaseView<MainTopRightView>
 	{
@@ -47,6 +47,7 @@ namespace com.game.module.main
 				btn.onClick = OnPanelClick;
 			}
 			FindInChild<Button>("icons/btn_more").onClick = go => popMenu.SetActive(!popMenu.activeSelf);
+			FindInChild<Button>("icons/btn_activity").onClick = go => Singleton<MainActivityListView>.Instance.OpenView();
 			popMenu.SetActive(false);
 
 			mask = FindChild("mask");

@@ -80,6 +80,9 @@ namespace com.game.module.main
 			Singleton<MainExp>.Instance.OpenView();
 			Singleton<MainTrailer>.Instance.OpenView();
 			Singleton<GlobalBuffView>.Instance.OpenView();
+			Singleton<SeqKillView>.Instance.OpenView();
+			Singleton<AngerPoints>.Instance.OpenView();
+			Singleton<MainSkillName>.Instance.OpenView();
 			MainLeftView.Instance.Show();
 			ShowViewByMap();
 			// The welcome shows once, on the first entry into the city.
@@ -100,6 +103,10 @@ namespace com.game.module.main
 			Singleton<MainExp>.Instance.CloseView();
 			Singleton<MainTrailer>.Instance.CloseView();
 			Singleton<GlobalBuffView>.Instance.CloseView();
+			Singleton<SeqKillView>.Instance.CloseView();
+			Singleton<AngerPoints>.Instance.CloseView();
+			Singleton<MainSkillName>.Instance.CloseView();
+			Singleton<MainActivityListView>.Instance.CloseView();
 		}
 
 		public override void Update()
