@@ -1,4 +1,4 @@
-using static com.game.AppNet;
+using com.game;
 using com.game.Public.Confirm;
 using com.game.Public.LocalVar;
 using com.game.Public.Message;
@@ -17,7 +17,6 @@ using com.elrinia.bases.display.character;
 using System;
 using System.IO;
 using Proto;
-using com.game.AppNet.statistics;
 using com.game.module.Mall;
 using Com.Game.Module.SystemSetting;
 

@@ -804,7 +804,7 @@ namespace Assets.Scripts.com.game.module.VIP
                 if (action != null)
                 {
                     // Sets the city display state before the show action plays.
-                    action.CheckIsShowCityState(100);
+                    action.CheckIsShowCityState(100, 1);
                     action.SetImmediately("show");
                 }
             }
