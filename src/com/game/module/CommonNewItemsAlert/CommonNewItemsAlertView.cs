@@ -525,7 +525,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
 
         }
 
-        public void addOneGoods(uint tgoodsId, uint tcount, byte tbind)
+        public void addOneGoods(uint tgoodsId, uint tcount, byte tbind = 0)
         {
             var p = new PCustomDataType.PGoodsSimple
             {
