@@ -6,6 +6,15 @@ namespace Proto {
     /// arguments in order.
     /// </summary>
     public class Module_14 {
+		//购买并使用
+		public static MemoryStream write_14_48(uint goodsId, uint num) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (14);
+			stream.writeUByte (48);
+			stream.writeUInt(goodsId);
+			stream.writeUInt(num);
+			return stream;
+		}
 		//提升幸运（使用祝福油）
 		public static MemoryStream write_14_49(bool autoBuy) {
 			MemoryStream stream = new MemoryStream ();

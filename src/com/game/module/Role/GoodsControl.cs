@@ -217,7 +217,7 @@ namespace Com.Game.Module.Role
         /// </summary>
         /// <param name="id"></param>
         /// <param name="name"></param>
-		public void UseGoods(uint id, string name)
+		public void UseGoods(uint id, string name = "")
         {
 			// The attribute value is saved before sending, so the reply handling can compare
 			// against the value before the use. For the lucky item, the used count is 1.

@@ -314,7 +314,7 @@ namespace Com.Game.Module.Role
             // This gives the seconds left on the slot-extension timer, floored at zero so a past
             // deadline reads as 0. For example, bagCd 1000 against server time 940 shows 60
             // seconds.
-            int timeShow = Math.Max((int)Singleton<GoodsMode>.Instance.bagCd - SystemData.ServerTime.Instance.Timestamp, 0);
+            int timeShow = Math.Max((int)Singleton<GoodsMode>.Instance.bagCd - ServerTime.Instance.Timestamp, 0);
             if (timeShow > 0)
             {
                 time.text = ColorConst.RedText(TimeUtil.GetTimeHhmmOrmmss(timeShow));

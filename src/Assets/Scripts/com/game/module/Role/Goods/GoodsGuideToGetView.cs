@@ -13,7 +13,6 @@ using com.game.module.test;
 using UnityEngine;
 using com.game.Public;
 using PCustomDataType;
-using com.game.Public.LimitOpen;
 using com.game.utils;
 using com.elrinia.bases.display.controler;
 using Com.Game.Utils;

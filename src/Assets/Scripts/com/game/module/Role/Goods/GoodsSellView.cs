@@ -177,8 +177,8 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			lblGoodsName.text = dataById.name;
 			lblGoodsCount.text = string.Format("[8b7560]{0}[-]", LanguageManager.GetWord("GoodsSellView_100") + ColorConst.GreenHighText(goods.count.ToString()) + LanguageManager.GetWord("GoodsSellView_200"));
 			lblPrice.text = dataById.price.ToString();
-			iconContainer.setGoods((uint)dataById.id, Singleton<GoodsView>.Instance.currentGoods.id, showCount: true);
-			iconContainer.updateGoodsSprite(isNeedHoleLayer: true);
+			iconContainer.setGoods((uint)dataById.id, Singleton<GoodsView>.Instance.currentGoods.id, true);
+			iconContainer.updateGoodsSprite(true);
 			// Every time the dialog opens, the count goes back to 1.
 			currentSellCount = 1;
 			updateSellCount();
