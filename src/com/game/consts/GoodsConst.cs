@@ -190,6 +190,7 @@ namespace com.game.consts
         public const uint BLACK_COIN = 900022;              //黑市货币
         public const uint BLACK_REFRESH_ID = 100012;               //黑市刷新道具
         public const uint SD_GOODS_ID = 100238;
+        public const int OFFHOOK_TIME = 100060;            // 离线挂机时间道具
         public const uint POLISH_ID = 100008;           // 打磨id
         public const uint POLISH_LOCK_ID = 100009;           // 打磨锁id
         public const uint MARK_SUMMON_GOODS_ID = 100064;           //印记祭灵
