@@ -1021,7 +1021,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
 			
 			// Wing attributes come from the first equip record. This assumes equip[0] exists for
 			// wings.
-			PKeyValue[] value = this._pGoodsInfo.equip[0].wingAttr;
+			PKeyValue[] value = this._pGoodsInfo.equip[0].wingAttr.ToArray();
 			
 			foreach (var data in value)
 			{
@@ -1204,7 +1204,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
 		
 		if(_equipPos != null)
 		{
-			refineLv = this._equipPos.refine;
+			refineLv = (int)this._equipPos.refine;
 			
 			var dic = Singleton<RefineMode>.Instance.GetAttrAddByPGoods(_goodsId,this._equipPos);
 			
@@ -2125,7 +2125,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
 		
 		// Twelve star sprites show the refine level modulo 12. For example, refine 26 lights 2
 		// stars and refine 24 lights 0 from the modulo.
-		int starNumber = _equipPos.refine % 12;
+		int starNumber = (int)(_equipPos.refine % 12);
 		
 		// An exact multiple of 12 shows a full row of 12 only when refine is above refineGrade *
 		// 12. For example, refine 24 with refineGrade 1 gives 12 lit stars; with refineGrade 2 it

@@ -74,7 +74,7 @@ namespace com.game.module.Bag
 				text = dataById2.name;
 				use_tips = dataById2.use_tips;
 			}
-			string text2 = GoodsConst.ConvertColorFormat(num, showBracket: false);
+			string text2 = GoodsConst.ConvertColorFormat(num, false);
 			lab_goodsName.text = string.Format(text2, text);
 			CreateCopyItems();
 			// The list is laid out again after the rows are added, so new rows get positions.

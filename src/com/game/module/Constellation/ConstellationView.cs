@@ -889,8 +889,8 @@ namespace com.game.module.Constellation
         /// </summary>
         int Comparison(PCustomDataType.PGoods x, PCustomDataType.PGoods y)
         {
-            uint leftPower = GoodsConst.CalcEquipFightPoint(y);
-            uint rightPower = GoodsConst.CalcEquipFightPoint(x);
+            uint leftPower = GoodsConst.CalcEquipFightPoint(y, null);
+            uint rightPower = GoodsConst.CalcEquipFightPoint(x, null);
             return leftPower.CompareTo(rightPower);
         }
 
@@ -1015,7 +1015,7 @@ namespace com.game.module.Constellation
             }
 
             //计算战力
-            power2 = (int)GoodsConst.CalcFightPoint(dic2, MeVo.instance.AttType);
+            power2 = (int)GoodsConst.CalcFightPoint(dic2, MeVo.instance.AttType, MeVo.instance.Level);
             foreach (var attr in constStarDavidsVo.attr)
             {
                 var type = (PropertyConst)attr[0];

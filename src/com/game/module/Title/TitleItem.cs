@@ -106,7 +106,7 @@ namespace com.game.Module.Title
                 }
                 else
                 {
-                    labDesc.text += string.Format("[5e4641]{0}[-]", curTitleVo.last_time.GetTimeDdHhmmss2());
+                    labDesc.text += string.Format("[5e4641]{0}[-]", TimeUtil.GetTimeDdHhmmss2(curTitleVo.last_time));
                 }
             }
 
@@ -192,7 +192,7 @@ namespace com.game.Module.Title
                 if ((long)item.key == curTitleVoNew.id)
                 {
                     labDesc.text = string.Format("[1aba00]{0}[-]", LanguageManager.GetWord("TitleView_500"));
-                    labDesc.text += string.Format("[5e4641]{0}[-]", ((int)item.val).GetTimeDdHhmmss());
+                    labDesc.text += string.Format("[5e4641]{0}[-]", TimeUtil.GetTimeDdHhmmss((int)item.val));
                 }
             }
 

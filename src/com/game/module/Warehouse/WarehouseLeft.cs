@@ -124,7 +124,7 @@ namespace com.game.module.Warehouse
 
         private void OnSortBtnClick(GameObject go)
         {
-            Singleton<GoodsControl>.Instance.ReqSort(GoodsMode.BagCategory.Warehouse_Item);
+            Singleton<GoodsControl>.Instance.ReqSort(3);
         }
 
         public override void RegisterUpdateHandler()

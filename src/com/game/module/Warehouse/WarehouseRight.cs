@@ -96,7 +96,7 @@ namespace com.game.module.Warehouse
 
         private void OnSortBtnClick(GameObject go)
         {
-            Singleton<GoodsControl>.Instance.ReqSort(GoodsMode.BagCategory.Item);
+            Singleton<GoodsControl>.Instance.ReqSort(1);
         }
 
         public override void RegisterUpdateHandler()

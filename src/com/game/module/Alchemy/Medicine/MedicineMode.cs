@@ -44,7 +44,7 @@ namespace com.game.module.Alchemy.Medicine
             }
 
         }
-        public int GetMedicineValueByIndex(uint level, byte type, int index)
+        public int GetMedicineValueByIndex(uint level, byte type, int index = 1)
         {
             // Returns -1 when the level has no table row, so callers can tell the max level from a
             // zero value.
