@@ -97,6 +97,7 @@ namespace UnityEngine
 		OSXEditor = 0,
 		OSXPlayer = 1,
 		WindowsPlayer = 2,
+		WindowsWebPlayer = 5,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
