@@ -10,6 +10,7 @@ public class UIFollowTarget : MonoBehaviour
 
     public Transform target;
     public Camera gameCamera;
+    public Camera uiCamera;
     public Vector3 offset;
     public FollowHandler handler;
 

@@ -39,6 +39,33 @@ namespace com.elrinia.bases.display
         public GameObject GoFashionStrenEffect;
         public GameObject GoWeaponStrenEffect;
         public GameObject _footShadowGameObject;
+        public GameObject GoWing;
+        /// <summary>
+        /// The direction the figure faces (degrees around the up axis).
+        /// </summary>
+        public int CurDire;
+        /// <summary>
+        /// While the figure's birth show plays it doesn't speak.
+        /// </summary>
+        public bool IsBorning;
+        /// <summary>
+        /// Set once the model stands under the root; cleared to load it again.
+        /// </summary>
+        protected bool isCreatedModeSucced;
+        /// <summary>
+        /// Set when the model changed, so the camera's aim on it is worked out again.
+        /// </summary>
+        protected bool isCameraPointChanged = true;
+        /// <summary>
+        /// The model and texture bundles being loaded.
+        /// </summary>
+        protected string _modelUrl;
+        protected string _modelMUrl;
+        /// <summary>
+        /// Whether the model (and the weapon) shown are a fight spirit's instead of the role's.
+        /// </summary>
+        protected bool isSpirit;
+        protected bool isSpiritWeapon;
 
         public int Type
         {
@@ -78,7 +105,7 @@ namespace com.elrinia.bases.display
                 GoBase = new GameObject(vo.Key);
             }
             GoBase.transform.position = new Vector3(vo.X, 0, vo.Y);
-            if (reset || GoCloth == null)
+            if (reset || !isCreatedModeSucced)
             {
                 CreateMode(vo.ClothUrl);
             }
@@ -86,6 +113,8 @@ namespace com.elrinia.bases.display
 
         protected virtual void CreateMode(string url)
         {
+            _modelUrl = url;
+            _modelMUrl = Vo.Mapping;
             AssetManager.Instance.LoadAsset<GameObject>(url, o => LoadModelCallBack(o, url), null, IsFast || Vo.isFast);
         }
 
@@ -104,8 +133,10 @@ namespace com.elrinia.bases.display
                 UnityEngine.Object.Destroy(GoCloth);
             }
             GoCloth = model != null ? UnityEngine.Object.Instantiate(model) as GameObject : new GameObject("cloth");
-            GoCloth.name = "cloth";
+            GoCloth.name = Vo.Key;
             GoCloth.SetActive(true);
+            isCreatedModeSucced = true;
+            isCameraPointChanged = true;
             GoCloth.transform.parent = GoBase.transform;
             GoCloth.transform.localPosition = Vector3.zero;
             if (GoCloth.GetComponent<BoxCollider>() == null)
@@ -170,7 +201,89 @@ namespace com.elrinia.bases.display
         /// </summary>
         public virtual void ChangeDire(int dire)
         {
+            CurDire = dire;
             ChangeAngle(dire);
+        }
+
+        public void setVisible(bool visible, bool withName = true)
+        {
+            if (GoBase != null)
+            {
+                GoBase.SetActive(visible);
+            }
+            if (withName && Controller != null)
+            {
+                Controller.SetGoNameVisible(visible);
+            }
+        }
+
+        /// <summary>
+        /// Wears another outfit: the model is loaded again.
+        /// </summary>
+        public void ChangeFashion(uint fashionId, byte star)
+        {
+            Vo.fashionId = fashionId;
+            Vo.FashionStar = star;
+            isCreatedModeSucced = false;
+            CreateMode(Vo.ClothUrl);
+        }
+
+        public void ChangeWeapon(uint weaponId, byte star)
+        {
+            Vo.WeaponId = weaponId;
+            Vo.WeaponStar = star;
+            if (GoCloth != null && !string.IsNullOrEmpty(Vo.weaponUrl))
+            {
+                CreateWeapon(Vo.weaponUrl, Vo.weaponEffectUrl);
+            }
+            CheckWeaponVisible();
+        }
+
+        public void ChangeWing(uint wingId, byte star)
+        {
+            Vo.WingId = wingId;
+            Vo.WingStar = star;
+            GoWing = LoadPart(GoWing, Vo.wingModelUrl, "wing");
+        }
+
+        /// <summary>
+        /// Rides another mount (0 gets off); the figure sits on it.
+        /// </summary>
+        public void ChangeMount(uint mountId, byte grade, byte star = 0, uint ratio = 0, bool force = false, bool showEffect = false)
+        {
+            if (!force && mountId == Vo.MountId && grade == Vo.MountGrade)
+            {
+                return;
+            }
+            Vo.MountId = mountId;
+            Vo.MountGrade = grade;
+            Vo.MountRatio = ratio;
+            GoMount = LoadPart(GoMount, Vo.mountUrl, "mount");
+            isCameraPointChanged = true;
+        }
+
+        /// <summary>
+        /// Puts the model of url (none when empty) under the model in place of old.
+        /// </summary>
+        private GameObject LoadPart(GameObject old, string url, string name)
+        {
+            if (old != null)
+            {
+                UnityEngine.Object.Destroy(old);
+            }
+            if (string.IsNullOrEmpty(url) || GoCloth == null)
+            {
+                return null;
+            }
+            GameObject part = null;
+            AssetManager.Instance.LoadAsset<GameObject>(url, o =>
+            {
+                part = o != null ? UnityEngine.Object.Instantiate(o) as GameObject : new GameObject(name);
+                part.name = name;
+                part.SetActive(true);
+                part.transform.parent = GoCloth.transform;
+            });
+            return part;
         }
 
         public void ChangeAngle(float angle)

@@ -1,6 +1,7 @@
 using com.game;
 using com.game.data;
 using com.game.manager;
+using com.game.module.test;
 using com.game.vo;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;

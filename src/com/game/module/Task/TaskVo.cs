@@ -27,6 +27,10 @@ namespace com.game.module.Task
         /// </summary>
         public int ItemId;
         public TeamDungeonTaskInfoMsg_49_23 teamTaskInfo;
+        /// <summary>
+        /// How many have taken this week's task (it raises the week task's reward).
+        /// </summary>
+        public int taskAccept;
 
         private bool typeSet;
         private TaskType _type;
@@ -83,6 +87,21 @@ namespace com.game.module.Task
             {
                 int level;
                 return SysTaskVo != null && int.TryParse(SysTaskVo.level, out level) ? level : 0;
+            }
+        }
+
+        /// <summary>
+        /// The effect over the task's NPC: to take, to hand in, or in progress.
+        /// </summary>
+        public int TaskIcon
+        {
+            get
+            {
+                if (SysTaskVo == null)
+                {
+                    return 0;
+                }
+                return Statu == TaskStatu.StatuUnAccept ? SysTaskVo.accept_icon : CanCommit ? SysTaskVo.com_icon : SysTaskVo.uncom_icon;
             }
         }
 

@@ -225,6 +225,27 @@ namespace com.game.module.map
         }
 
         /// <summary>
+        /// A pet fell: it lies down and its death head (the wait to come back) shows.
+        /// </summary>
+        public void DoPetDeath(PetDisplay petDisplay)
+        {
+            if (petDisplay == null || petDisplay.Controller == null)
+            {
+                return;
+            }
+            petDisplay.Controller.DoDeath();
+            petDisplay.Controller.SetGoNameVisible(false);
+            if (petDisplay.Controller.GoHealth != null)
+            {
+                petDisplay.Controller.GoHealth.SetActive(false);
+            }
+            if (petDisplay.Controller.GoDeath != null)
+            {
+                petDisplay.Controller.GoDeath.SetActive(true);
+            }
+        }
+
+        /// <summary>
         /// A walkable spot near pos on mapId for a treasure to lie on; pos itself off this map.
         /// </summary>
         public Vector3 getWabaoNewPoint(uint mapId, Vector3 pos)

@@ -20,5 +20,12 @@ namespace com.game.module.map
         public float openPtX;
         public float openPtZ;
         public float openPtDistance;
+        /// <summary>
+        /// The two ends of a barrier's wall (world units).
+        /// </summary>
+        public float barrierPt1X;
+        public float barrierPt1Z;
+        public float barrierPt2X;
+        public float barrierPt2Z;
     }
 }

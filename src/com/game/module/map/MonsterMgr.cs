@@ -23,7 +23,7 @@ namespace com.game.module.map
         public static bool CanSetAi = true;
 
         private readonly Dictionary<string, MonsterVo> monsters = new Dictionary<string, MonsterVo>();
-        private readonly Dictionary<uint, List<MonsterDisplay>> monCache = new Dictionary<uint, List<MonsterDisplay>>();
+        private readonly Dictionary<int, List<MonsterDisplay>> monCache = new Dictionary<int, List<MonsterDisplay>>();
 
 
         /// <summary>
@@ -64,12 +64,12 @@ namespace com.game.module.map
 
         public void AddMonCache(MonsterDisplay display)
         {
-            if (display.MonsterVo == null || display.MonsterVo.MonsterVO == null)
+            if (display.MonsterVo == null)
             {
                 display.Dispose();
                 return;
             }
-            uint id = display.MonsterVo.MonsterVO.id;
+            int id = display.MonsterVo.id;
             if (!monCache.ContainsKey(id))
             {
                 monCache[id] = new List<MonsterDisplay>();

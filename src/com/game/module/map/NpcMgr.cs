@@ -185,7 +185,7 @@ namespace com.game.module.map
 
         private void NpcLoadCallback(BaseDisplay npcDisplay)
         {
-            SysNpcVo sysVo = BaseDataMgr.instance.GetNpcVoById(npcDisplay.GetVo().Id);
+            SysNpcVo sysVo = BaseDataMgr.instance.GetNpcVoById((uint)npcDisplay.GetVo().Id);
             if (npcDisplay.Type == (int)DisplayType.SERVER_NPC_DISPLAY)
             {
                 // Server NPCs carry an instance Id, so their config is looked up by NpcId instead.

@@ -92,5 +92,21 @@ namespace com.game.module.map
                 AppMap.Instance.remove(display);
             }
         }
+
+        /// <summary>
+        /// Takes every follower of a master off the map (its master fell or left).
+        /// </summary>
+        public void removeFollowsByMaster(ulong masterId)
+        {
+            List<FollowDisplay> follows = new List<FollowDisplay>(AppMap.Instance.followList);
+            foreach (FollowDisplay display in follows)
+            {
+                PlayerVo vo = display.GetMeVoByType<PlayerVo>();
+                if (vo != null && vo.followMasterId == masterId)
+                {
+                    removeFollow(vo.Id, masterId);
+                }
+            }
+        }
     }
 }

@@ -378,7 +378,7 @@ namespace com.elrinia.bases.display.character
             // nothing matches, Find yields 0.
             uint changeBuffId = buffList.Find((o) =>
             {
-                SysBuffVo sysBuff = BaseDataMgr.instance.GetSysBuffVo(o);
+                SysBuffVo sysBuff = BaseDataMgr.instance.GetSysBuffVo(o, 1);
                 if (sysBuff == null)
                     return false;
                 return sysBuff.type == 31;
@@ -388,7 +388,7 @@ namespace com.elrinia.bases.display.character
         public static bool CheckChangeCard(PlayerVo vo, uint buffId, Action<BaseDisplay> callback)
         {
             bool needRecalc = true;
-            SysBuffVo sysBuff = BaseDataMgr.instance.GetSysBuffVo(buffId);
+            SysBuffVo sysBuff = BaseDataMgr.instance.GetSysBuffVo(buffId, 1);
             bool orgChangeBody = vo.ChangedBody;
             bool needReDisplay = false;
             if (sysBuff != null)
@@ -724,7 +724,7 @@ namespace com.elrinia.bases.display.character
             }
             vo.Type = (int)EntityType.EntityType_Npc;
             NpcDisplay display = new NpcDisplay();
-            SysNpcVo sysNpc = BaseDataMgr.instance.GetNpcVoById(vo.Id);
+            SysNpcVo sysNpc = BaseDataMgr.instance.GetNpcVoById((uint)vo.Id);
             // An NPC id with no table row creates no display and returns null.
             if (sysNpc == null)
             {

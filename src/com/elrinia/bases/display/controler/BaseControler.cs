@@ -30,6 +30,10 @@ namespace com.elrinia.bases.display.controler
         /// Who dealt the last blow.
         /// </summary>
         public BaseDisplay killer;
+        /// <summary>
+        /// The model's alpha now (figures in the way of the camera fade).
+        /// </summary>
+        protected float curAlpha = 1f;
 
         private void Update()
         {
