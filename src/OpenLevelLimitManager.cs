@@ -16,6 +16,34 @@ using XLua;
 public class OpenLevelLimitManager : MonoBehaviour {
 
     /// <summary>
+    /// The tabs of the challenge copy screen, by their panel ids (the climbing tower's is 19).
+    /// </summary>
+    public const int OPEN_CHALLENGE_TOWER = 19;
+    public const int OPEN_CHALLENGE_MONSTERCOME = 406;
+
+    /// <summary>
+    /// Function ids as the open checks take them: each is the panel id of its screen (guild 7,
+    /// gem 52, polish 54, wing 65, luan dou 99, boss 45, fight awake 234, primordial spirit 6);
+    /// screens the code has no view for get ids of their own.
+    /// </summary>
+    public enum moduleID
+    {
+        Promote_yuanli_main = 6,
+        Platform_guild_main = 7,
+        Platform_Boss_main = 45,
+        Promote_Gem = 52,
+        HaoHua_stove_clean = 54,
+        HaoHua_forge_wing = 65,
+        Competition_riot = 99,
+        Promote_awake_main = 234,
+        Platform_arena_main = 401,
+        Hanghua_adventure_main = 402,
+        MetallurgyMagic_androite = 403,
+        Promote_bloodmoon_view = 404,
+        Promote_bloodmoon_thrill = 405,
+    }
+
+    /// <summary>
     /// 检测玩家对应的模块id等级限制（前端引导提示用的）
     /// </summary>
     /// <param name="id">模块id</param>

@@ -362,8 +362,8 @@ namespace com.game.module.main
             btn_ClosetActive.SetActive(Singleton<ClosetMode>.Instance.isShowClosetActive);
             // Both enchant hints come from the same ClosetMode check. The isFabao argument alone
             // picks which one is asked about.
-            btn_FabaoFumo.SetActive(Singleton<ClosetMode>.Instance.IsFumoHHHD(isFabao:true));
-            btn_ClosetFumo.SetActive(Singleton<ClosetMode>.Instance.IsFumoHHHD(isFabao: false));
+            btn_FabaoFumo.SetActive(Singleton<ClosetMode>.Instance.IsFumoHHHD(fabao:true));
+            btn_ClosetFumo.SetActive(Singleton<ClosetMode>.Instance.IsFumoHHHD(fabao: false));
             btn_Closet.SetActive(Singleton<ClosetMode>.Instance.isShowCloset);
             btn_Relic.SetActive(Singleton<RelicMode>.Instance.isShowRelic);
             btn_FightAwakeActive.SetActive(Singleton<FightAwakeMode>.Instance.isShowFightAwakeActive);

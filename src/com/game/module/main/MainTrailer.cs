@@ -412,7 +412,7 @@ namespace com.game.module.main
 
         public void UpdateTrailer()
         {
-            if (!hru) return;
+            if (!gameObject) return;
 
             m_CurrTrailervo = null;
             List<SysFunctionTrailerVo> dataList = BaseDataMgr.instance.GetDataListByType<SysFunctionTrailerVo>();

@@ -139,7 +139,7 @@ namespace Assets.Scripts.com.game.module.Preview
                     if (vo.job == MeVo.instance.job)
                         clothClothe = this.goodsId;
                     else
-                        clothClothe = this.goodsId + (MeVo.instance.job - 1);
+                        clothClothe = (uint)(this.goodsId + (MeVo.instance.job - 1));
                 }
                 else if (vo.type == 1)
                 {
