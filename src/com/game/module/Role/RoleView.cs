@@ -17,6 +17,8 @@ namespace Com.Game.Module.Role
             NAV_TITLE = 3,
         }
 
+        private const int TAB_GROUP = 13;
+
         public UIToggle ckb_shuxing;
         public UIToggle ckb_Lucky;
         public UIToggle ckb_Title;
@@ -30,6 +32,14 @@ namespace Com.Game.Module.Role
         public override string url
         {
             get { return "UI/Role/RoleView.assetbundle"; }
+        }
+
+        /// <summary>
+        /// The title panel (66) is a tab of this screen, so the panel id opens the screen on it.
+        /// </summary>
+        public override int panelID
+        {
+            get { return 66; }
         }
 
         public override ViewLayer layerType
@@ -54,6 +64,8 @@ namespace Com.Game.Module.Role
             ckb_shuxing = FindInChild<UIToggle>("left/ckb_shuxing");
             ckb_Lucky = FindInChild<UIToggle>("left/ckb_Lucky");
             ckb_Title = FindInChild<UIToggle>("left/ckb_Title");
+            // One tab at a time.
+            ckb_shuxing.group = ckb_Lucky.group = ckb_Title.group = TAB_GROUP;
 
             // The tab views live in this window's layout rather than loading their own.
             Singleton<RolePropView>.Instance.gameObject = FindChild("Property");
@@ -68,16 +80,25 @@ namespace Com.Game.Module.Role
             ckb_Title.onStateChange = new UIToggle.OnStateChange(onTitleStateChange);
         }
 
+        /// <summary>
+        /// Opened by its panel id: the title tab.
+        /// </summary>
+        public override void OpenView()
+        {
+            currentClickNavID = ToggleType.NAV_TITLE;
+            base.OpenView();
+        }
+
         public void OpenProView()
         {
             currentClickNavID = ToggleType.NAV_PROPERTY;
-            OpenView();
+            base.OpenView();
         }
 
         public void OpenLucky()
         {
             currentClickNavID = ToggleType.NAV_LUCKY;
-            OpenView();
+            base.OpenView();
         }
 
         protected override void HandleAfterOpenView()
