@@ -3,6 +3,7 @@ using com.game;
 using com.game.data;
 using com.game.manager;
 using com.game.module.loading;
+using Com.Game.Module.GuardShengZong;
 using com.game.module.main;
 using com.game.module.Task;
 using com.game.module.test;
@@ -221,6 +222,22 @@ namespace com.game.module.map
                 vo.X = transfer.x;
                 vo.Y = transfer.z;
                 DisplayCreater.CreateMapPoint(vo);
+            }
+        }
+
+        /// <summary>
+        /// The teammates chosen to guard the holy site stand on its map as role figures.
+        /// </summary>
+        public void CreateGuardTeammates()
+        {
+            GuardMode guard = Singleton<GuardMode>.Instance;
+            if (guard.teammateAttrs == null)
+            {
+                return;
+            }
+            foreach (PlayerVo vo in guard.teammateAttrs)
+            {
+                PlayerMgr.instance.addPlayer(vo);
             }
         }
 
