@@ -119,8 +119,8 @@ namespace com.elrinia.bases.display
         }
 
         /// <summary>
-        /// The model is there: it goes under the root, the controller is added and the vo's
-        /// callback is told. A figure disposed meanwhile takes no model.
+        /// The model is there: it goes under the root with its action player, the controller is
+        /// added and the vo's callback is told. A figure disposed meanwhile takes no model.
         /// </summary>
         protected void LoadModelCallBack(GameObject model, string url)
         {
@@ -143,7 +143,13 @@ namespace com.elrinia.bases.display
             {
                 GoCloth.AddComponent<BoxCollider>();
             }
+            ActionMgr action = GoCloth.GetComponent<ActionMgr>() ?? GoCloth.AddComponent<ActionMgr>();
             AddScript(GoBase);
+            if (Controller != null)
+            {
+                Controller.ACTControler = action;
+                action.InitAnimation(Vo.ModelID ?? string.Empty);
+            }
             if (!string.IsNullOrEmpty(Vo.weaponUrl))
             {
                 CreateWeapon(Vo.weaponUrl, Vo.weaponEffectUrl);
