@@ -125,6 +125,14 @@ namespace com.game.manager
         {
             yield return null;
             Application.LoadLevel(loader.assetName);
+            // The scene's own objects (its Map with the stages) come from the scene file, when the
+            // build ships one.
+            AssetBundle bundle = GetLoader(loader.fileName).assetBundle;
+            GameObject scene = bundle != null ? bundle.mainAsset as GameObject : null;
+            if (scene != null)
+            {
+                UnityEngine.Object.Instantiate(scene);
+            }
             yield return null;
             if (callback != null)
             {
