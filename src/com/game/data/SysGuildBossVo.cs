@@ -6,6 +6,7 @@ namespace com.game.data
         public int map;
         public int boss;
         public int active_value;
+        public int level;
         public string show_reward;
     }
 }
