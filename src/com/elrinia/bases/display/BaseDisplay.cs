@@ -92,6 +92,11 @@ namespace com.elrinia.bases.display
             return Vo as T;
         }
 
+        public T GetMeByType<T>() where T : BaseDisplay
+        {
+            return this as T;
+        }
+
         /// <summary>
         /// Takes the vo, puts the root object at its place and loads its model. With reset false
         /// an existing model is kept.
@@ -255,7 +260,7 @@ namespace com.elrinia.bases.display
         /// <summary>
         /// Rides another mount (0 gets off); the figure sits on it.
         /// </summary>
-        public void ChangeMount(uint mountId, byte grade, byte star = 0, uint ratio = 0, bool force = false, bool showEffect = false)
+        public void ChangeMount(uint mountId, byte grade = 0, byte star = 0, uint ratio = 0, bool force = false, bool showEffect = false)
         {
             if (!force && mountId == Vo.MountId && grade == Vo.MountGrade)
             {

@@ -1,4 +1,7 @@
 using com.elrinia.bases.controller;
+using System.Collections.Generic;
+using com.game.manager;
+using com.game.utils;
 using UnityEngine;
 
 namespace com.elrinia.bases.display.controler
@@ -34,6 +37,15 @@ namespace com.elrinia.bases.display.controler
         /// The model's alpha now (figures in the way of the camera fade).
         /// </summary>
         protected float curAlpha = 1f;
+        /// <summary>
+        /// Stunned by a hit until StiffEndTime; hit again before StiffProtectEndTime it isn't
+        /// stunned anew.
+        /// </summary>
+        public bool bStiff;
+        public float StiffEndTime;
+        public float StiffProtectEndTime;
+
+        private readonly Dictionary<int, GameObject> buffEffects = new Dictionary<int, GameObject>();
 
         private void Update()
         {
@@ -61,6 +73,55 @@ namespace com.elrinia.bases.display.controler
 
         public virtual void MoveTo(float x, float y, MoveEndCallback callback = null, bool isLookAt = false)
         {
+        }
+
+        public T GetMeByType<T>() where T : BaseDisplay
+        {
+            return Me as T;
+        }
+
+        /// <summary>
+        /// Stops the figure's walk (only a figure that walks has one).
+        /// </summary>
+        public void StopWalk(bool callEndBack = true)
+        {
+            ActionControler action = this as ActionControler;
+            if (action != null)
+            {
+                action.StopWalk(callEndBack);
+            }
+        }
+
+        /// <summary>
+        /// Shows or takes off the effect of a buff on the figure (one of each effect at a time);
+        /// follow puts it under the figure so it moves with it.
+        /// </summary>
+        public void SetBuffEffect(int effectId, bool show, bool follow)
+        {
+            GameObject effect;
+            if (buffEffects.TryGetValue(effectId, out effect))
+            {
+                buffEffects.Remove(effectId);
+                if (effect != null)
+                {
+                    Destroy(effect);
+                }
+            }
+            if (!show)
+            {
+                return;
+            }
+            AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetMainEffectUrl(effectId.ToString()), o =>
+            {
+                GameObject go = o != null ? Instantiate(o) as GameObject : new GameObject(effectId.ToString());
+                go.SetActive(true);
+                if (follow)
+                {
+                    go.transform.parent = transform;
+                }
+                go.transform.position = transform.position;
+                buffEffects[effectId] = go;
+            });
         }
 
         /// <summary>
