@@ -3,6 +3,7 @@ using Assets.Scripts.com.game.module.Tips;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.vo;
 using com.net.interfaces;
 using Com.Game.Module.Bag;
 using Com.Game.Module.Tips;
@@ -13,8 +14,8 @@ using UnityEngine;
 namespace Com.Game.Module.Role
 {
     /// <summary>
-    /// Network side of the role: the worn equipment and the body slots, another role's look,
-    /// revive, college level, worship statues and the weapon's luck.
+    /// Network side of the role: level-ups, the worn equipment and the body slots, another
+    /// role's look, revive, college level, worship statues and the weapon's luck.
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
@@ -22,6 +23,7 @@ namespace Com.Game.Module.Role
         {
             AppNet.main.addCMD(1281u, Fun_5_1);   //身上装备
             AppNet.main.addCMD(771u, Fun_3_3);    //查看他人
+            AppNet.main.addCMD(779u, Fun_3_11);   //升级
             AppNet.main.addCMD(788u, Fun_3_20);   //复活
             AppNet.main.addCMD(822u, Fun_3_54);   //学院等级
             AppNet.main.addCMD(830u, Fun_3_62);   //膜拜信息
@@ -56,6 +58,16 @@ namespace Com.Game.Module.Role
             {
                 Singleton<OtherInfoView>.Instance.OpenView();
             }
+        }
+
+        private void Fun_3_11(INetData data)
+        {
+            RoleUpgradeMsg_3_11 msg = new RoleUpgradeMsg_3_11();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.Level = msg.lvl;
+            MeVo.instance.exp = msg.exp;
+            MeVo.instance.expFull = msg.expFull;
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.PLAYER_UPGRADE_INFO);
         }
 
         private void Fun_3_20(INetData data)
