@@ -1,6 +1,7 @@
 using System;
 using com.game;
 using com.game.manager;
+using com.game.utils;
 using com.game.module.test;
 using Com.Game.Module.SystemSetting;
 using com.elrinia.bases.display.controler;
@@ -370,6 +371,28 @@ namespace com.elrinia.bases.display
             {
                 ModelEffectManager.ShowSpriteColorEffect(GoCloth, Color.red);
             }
+        }
+
+        /// <summary>
+        /// The fighting aura of the figure's charger (made once, kept while fighting).
+        /// </summary>
+        public void CreatChargerEffect(uint chargerModelId)
+        {
+            if (GoCharger != null || chargerModelId == 0 || GoBase == null)
+            {
+                return;
+            }
+            AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetMainEffectUrl(chargerModelId.ToString()), o =>
+            {
+                if (GoBase == null || GoCharger != null)
+                {
+                    return;
+                }
+                GoCharger = o != null ? UnityEngine.Object.Instantiate(o) as GameObject : new GameObject("charger");
+                GoCharger.SetActive(true);
+                GoCharger.transform.parent = GoBase.transform;
+                GoCharger.transform.localPosition = Vector3.zero;
+            });
         }
 
         public void DestoryChargerEffect()
