@@ -32,4 +32,14 @@ namespace Assets.Scripts.com.game.module.Role.Goods
         Mount = 3,
         equip = 4,
     }
+
+    /// <summary>
+    /// Item kinds (SysItemVo.type) as the goods constants compare them; the same numbers as the
+    /// bag's GoodsMode.GoodsType (Other 18, Debris 20).
+    /// </summary>
+    public enum GoodsType
+    {
+        OTHERGOODS = 18,
+        DEBRISGOODS = 20,
+    }
 }
