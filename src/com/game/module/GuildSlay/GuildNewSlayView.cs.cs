@@ -7,6 +7,7 @@ using Proto;
 using com.game.vo;
 using com.game.module.test;
 using com.game.module.effect;
+using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.controller;
 using Com.Game.Module.Waiting;

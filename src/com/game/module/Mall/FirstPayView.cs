@@ -6,6 +6,7 @@ using com.game.manager;
 using com.game.module.effect;
 using com.game.module.login;
 using com.game.vo;
+using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
 using Com.Game.Module.Trump;
 using com.game.utils;

@@ -8,6 +8,7 @@ using com.game.data;
 using Proto;
 using Assets.Scripts.com.game.module.GodnessLight;
 using com.game.module.main;
+using com.game.module.map;
 using com.elrinia.bases.display.controler;
 using com.game.autoroad;
 using com.game.module.effect;
