@@ -39,7 +39,11 @@ namespace com.elrinia.bases.controller
         /// </summary>
         public bool SkillCanMove;
 
-        private static readonly int[] SlotStates = { ACTION_TYPE.SPELL1, ACTION_TYPE.SPELL1_3, ACTION_TYPE.SPELL1_4, ACTION_TYPE.SPELL1_5 };
+        /// <summary>
+        /// The action of each slot: slots 0 to 3 are the attack combo (attack1..4), the rest the
+        /// skills (skill1..4).
+        /// </summary>
+        private static readonly int[] SlotStates = { ACTION_TYPE.SPELL1, ACTION_TYPE.SPELL1_3, ACTION_TYPE.SPELL1_4, ACTION_TYPE.SPELL1_5, 7, 8, 9, 17 };
 
         private SysSkillBaseVo _curSkill;
         private Damage _damage = new Damage();

@@ -6,7 +6,6 @@ using com.game.module.test;
 using Notifyer = com.game.Public.Message.Notifyer;
 using GameResponse = com.net.GameResponse;
 using PCustomDataType;
-using ChatInfoData = com.game.module.fight.vo.ChatInfoData;
 using com.game.utils;
 using com.game.vo;
 using vp_utility = com.game.utility.vp_utility;
