@@ -18,7 +18,6 @@ using com.game.manager.collection;
 using com.game.module.test;
 using com.game.Public.Hud;
 using com.game.module.Convoy;
-using com.game.module.IllScene;
 using com.game.vo;
 using Com.Game;
 using Com.Game.Module.SystemSetting;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.main;
 using Assets.Scripts.com.game.utils.Tile;

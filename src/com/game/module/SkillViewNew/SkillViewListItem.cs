@@ -8,7 +8,6 @@ using Com.Game.Module.Guild;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using com.game.utils;
-using CEvent = Com.Game.Events;
 
 namespace com.game.module.SkillViewNew
 {
