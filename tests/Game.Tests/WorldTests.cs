@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using com.game.module.hud;
 using Com.Game.Module.Build;
 using UnityEngine;
 using Xunit;
@@ -7,7 +8,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// Map, movement, characters, NPCs, tasks, story and guide (issue 11): the rules auto-walk
-    /// rests on, path finding on a map's tiles.
+    /// rests on (path finding on a map's tiles) and the widgets over the figures.
     /// </summary>
     public class WorldTests
     {
@@ -95,6 +96,23 @@ namespace Game.Tests
             Assert.Equal(2, node.y);
             Assert.Null(astar.checkNode(new Vector2(0, 0), 1));
             Assert.Null(Grid("0").getArround(0, 0));
+        }
+
+        [Fact]
+        public void HudKindsAreClonedFromTheHudLayoutAndFollowTheirFigure()
+        {
+            GameObject figure = new GameObject("400_1");
+            figure.transform.position = new Vector3(3, 0, 4);
+
+            GameObject bubble = HudView.Instance.AddItem("msg", figure.transform, HudView.Type.Monster, 18, new Vector3(0, 2, 0));
+            GameObject name = HudView.Instance.AddItem("Wolf", figure.transform, HudView.Type.Npc, 18);
+            EngineLoop.RunFrame(0.02f);
+
+            Assert.NotNull(bubble.transform.Find("msg").GetComponent<UILabel>());
+            Assert.NotNull(bubble.transform.Find("gantanhao"));
+            Assert.Equal(new Vector3(3, 2, 4), bubble.transform.position);
+            Assert.Equal("Wolf", name.GetComponent<UILabel>().text);
+            Assert.Equal(figure.transform.position, name.transform.position);
         }
     }
 }
