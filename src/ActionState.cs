@@ -28,6 +28,10 @@ public class ActionState
     public const int FEEDBACK = 23; // 受击2
     public const int ARDER1 = 30;//模型动作arder1
     public const int WEDDING = 38;//模型动作婚宴
+    public const int ACTION_NORMAL = IDLE; // the guard stands by its master
+    public const int ACTION_RUN = RUN; // the guard follows its master
+    public const int NoRun = IDLE; // the guardian stands by its master
+    public const int Run = RUN; // the guardian follows its master
 
     /// <summary>
     /// REST1 and REST2 are 111 and 112, which fall between the create-role codes 110 and 120 below.
