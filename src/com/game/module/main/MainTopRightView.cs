@@ -34,7 +34,7 @@ namespace com.game.module.main
 		protected override void Init()
 		{
 			btnBeibao = FindInChild<Button>("btn_beibao");
-			btnBeibao.onClick = OnPanelClick;
+			btnBeibao.onClick = go => OpenPanel(1);
 			btnExit = FindInChild<Button>("btn_exit");
 			btnExit.onClick = OnExitClick;
 			exitGuide = FindChild("btn_exit/guide");
@@ -59,7 +59,14 @@ namespace com.game.module.main
 		/// </summary>
 		private void OnPanelClick(GameObject go)
 		{
-			int panelId = int.Parse(go.name);
+			OpenPanel(int.Parse(go.name));
+		}
+
+		/// <summary>
+		/// Opens a screen by its panel id, once its function is open.
+		/// </summary>
+		private void OpenPanel(int panelId)
+		{
 			if (!OpenLevelLimitManager.CheckOpenState(panelId, true))
 			{
 				return;
