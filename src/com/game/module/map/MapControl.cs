@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using com.game;
 using com.game.data;
 using com.game.manager;
@@ -38,6 +39,7 @@ namespace com.game.module.map
 
         private MyCamera myCamera;
         private uint refreshedMonsterId = 800000000;
+        private readonly List<MapMonsterListMsg_4_8.MapMonster> waitingMonsters = new List<MapMonsterListMsg_4_8.MapMonster>();
 
         protected override void NetListener()
         {
@@ -142,13 +144,29 @@ namespace com.game.module.map
             Singleton<StartLoadingView>.Instance.CloseView();
             Singleton<MainView>.Instance.OpenView();
             Singleton<MapMode>.Instance.SceneChanged();
+            CreateWaitingMonsters();
         }
 
+        /// <summary>
+        /// The map's monsters; while a scene is being entered they wait for it (a scene load
+        /// clears what stood on the last one).
+        /// </summary>
         private void Fun_4_8(INetData receiveData)
         {
             MapMonsterListMsg_4_8 msg = new MapMonsterListMsg_4_8();
             msg.read(receiveData.GetMemoryStream());
-            foreach (MapMonsterListMsg_4_8.MapMonster item in msg.monsters)
+            waitingMonsters.AddRange(msg.monsters);
+            if (!Singleton<MapMode>.Instance.IsChangingScene)
+            {
+                CreateWaitingMonsters();
+            }
+        }
+
+        private void CreateWaitingMonsters()
+        {
+            List<MapMonsterListMsg_4_8.MapMonster> monsters = new List<MapMonsterListMsg_4_8.MapMonster>(waitingMonsters);
+            waitingMonsters.Clear();
+            foreach (MapMonsterListMsg_4_8.MapMonster item in monsters)
             {
                 MonsterVo vo = new MonsterVo();
                 vo.Id = item.id;
