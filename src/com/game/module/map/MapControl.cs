@@ -131,6 +131,8 @@ namespace com.game.module.map
             MeVo me = MeVo.instance;
             if (AppMap.Instance.me == null)
             {
+                // The look (model, outfit, a body changed by a buff) goes by the map entered.
+                DisplayCreater.InitMeVoChange(me);
                 DisplayCreater.CreateMe(me);
             }
             else if (AppMap.Instance.me.GoBase != null)
