@@ -14,8 +14,8 @@ using UnityEngine;
 namespace Com.Game.Module.Role
 {
     /// <summary>
-    /// Network side of the role: level-ups, the worn equipment and the body slots, another
-    /// role's look, revive, college level, worship statues and the weapon's luck.
+    /// Network side of the role: level-ups, the worn equipment and the body slots, titles,
+    /// another role's look, revive, college level, worship statues and the weapon's luck.
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
@@ -27,6 +27,9 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD(788u, Fun_3_20);   //复活
             AppNet.main.addCMD(822u, Fun_3_54);   //学院等级
             AppNet.main.addCMD(830u, Fun_3_62);   //膜拜信息
+            AppNet.main.addCMD(10753u, Fun_42_1); //称号列表
+            AppNet.main.addCMD(10754u, Fun_42_2); //佩戴称号
+            AppNet.main.addCMD(10755u, Fun_42_3); //卸下称号
             AppNet.main.addCMD(3586u, Fun_14_2);  //装备位信息
             AppNet.main.addCMD(3609u, Fun_14_25); //幸运值变化
             AppNet.main.addCMD(3633u, Fun_14_49); //提升幸运
@@ -99,6 +102,47 @@ namespace Com.Game.Module.Role
             msg.read(data.GetMemoryStream());
             Singleton<WaitingView>.Instance.CloseView();
             Singleton<RoleMode>.Instance.UpdateWorshipInfo(msg);
+        }
+
+        private void Fun_42_1(INetData data)
+        {
+            TitleInfoMsg_42_1 msg = new TitleInfoMsg_42_1();
+            msg.read(data.GetMemoryStream());
+            Singleton<RoleMode>.Instance.UpdateTitleList(msg.titleList, msg.timeInfo);
+        }
+
+        /// <summary>
+        /// The worn titles are the role's own (MeVo.titleList), shown over its head.
+        /// </summary>
+        private void Fun_42_2(INetData data)
+        {
+            TitlePutOnMsg_42_2 msg = new TitlePutOnMsg_42_2();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            if (!MeVo.instance.titleList.Contains(msg.titleId))
+            {
+                MeVo.instance.titleList.Add(msg.titleId);
+            }
+            MeVo.instance.UpdateTitleInfo(false);
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_TITLE);
+        }
+
+        private void Fun_42_3(INetData data)
+        {
+            TitlePutOffMsg_42_3 msg = new TitlePutOffMsg_42_3();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MeVo.instance.titleList.Remove(msg.titleId);
+            MeVo.instance.UpdateTitleInfo(false);
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_TITLE);
         }
 
         private void Fun_14_2(INetData data)
