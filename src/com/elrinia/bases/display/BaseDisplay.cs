@@ -121,24 +121,29 @@ namespace com.elrinia.bases.display
         {
             _modelUrl = url;
             _modelMUrl = Vo.Mapping;
-            AssetManager.Instance.LoadAsset<GameObject>(url, o => LoadModelCallBack(o, url), null, IsFast || Vo.isFast);
+            BatchLoader.LoadUnit(_modelUrl, _modelMUrl, o => LoadModelCallBack(o, url), IsFast || Vo.isFast);
         }
 
         /// <summary>
-        /// The model is there: it goes under the root with its action player, the controller is
-        /// added and the vo's callback is told. A figure disposed meanwhile takes no model.
+        /// The model (a copy of its asset, with its texture) is there: it goes under the root with
+        /// its action player, the controller is added and the vo's callback is told. A figure
+        /// disposed meanwhile takes no model.
         /// </summary>
         protected void LoadModelCallBack(GameObject model, string url)
         {
             if (GoBase == null || Vo == null)
             {
+                if (model != null)
+                {
+                    UnityEngine.Object.Destroy(model);
+                }
                 return;
             }
             if (GoCloth != null)
             {
                 UnityEngine.Object.Destroy(GoCloth);
             }
-            GoCloth = model != null ? UnityEngine.Object.Instantiate(model) as GameObject : new GameObject("cloth");
+            GoCloth = model != null ? model : new GameObject("cloth");
             GoCloth.name = Vo.Key;
             GoCloth.SetActive(true);
             isCreatedModeSucced = true;
