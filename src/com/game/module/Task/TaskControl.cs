@@ -30,6 +30,7 @@ namespace com.game.module.Task
             AppNet.main.addCMD(1546u, Fun_6_10);                                      // NPC对话
             AppNet.main.addCMD(1556u, Fun_6_20);                                      // 抽奖奖励
             AppNet.main.addCMD(1557u, Fun_6_21);                                      // 领取抽奖奖励
+            AppNet.main.addCMD(1558u, Fun_6_22);                                      // 进入任务副本
             AppNet.main.addCMD(1560u, Fun_6_24);                                      // 刷新星级
             AppNet.main.addCMD(1561u, Fun_6_25);                                      // 免费刷新次数
             AppNet.main.addCMD(1562u, Fun_6_26);                                      // 播放任务动作
@@ -166,6 +167,19 @@ namespace com.game.module.Task
                 return;
             }
             Singleton<TaskDrawView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// Entering a task's copy: on success the copy's map comes as a map message.
+        /// </summary>
+        private void Fun_6_22(INetData receiveData)
+        {
+            TaskEnterTaskDungeonMsg_6_22 msg = new TaskEnterTaskDungeonMsg_6_22();
+            msg.read(receiveData.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+            }
         }
 
         private void Fun_6_24(INetData receiveData)
