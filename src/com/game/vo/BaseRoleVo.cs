@@ -61,7 +61,7 @@ namespace com.game.vo
 
 		public float BuffAbsorbEndTime;
 		public int BuffAbsorbValue;
-		public int buffAbsortId;
+		public uint buffAbsortId;
 		public float BuffDamageShareEndTime;
 		public float BuffDamageShareRate;
 		public BaseRoleVo BuffDamageShareRole;
