@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 
 namespace Proto {
@@ -6,6 +7,39 @@ namespace Proto {
     /// arguments in order.
     /// </summary>
     public class Module_13 {
+		//学习(升级)技能
+		public static MemoryStream write_13_4(uint skillId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (13);
+			stream.writeUByte (4);
+			stream.writeUInt(skillId);
+			return stream;
+		}
+		//一键升级技能
+		public static MemoryStream write_13_5(uint skillId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (13);
+			stream.writeUByte (5);
+			stream.writeUInt(skillId);
+			return stream;
+		}
+		//全部技能升级
+		public static MemoryStream write_13_6(List<uint> skillIds) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (13);
+			stream.writeUByte (6);
+			proto_util.writeLoopUInt(stream, skillIds);
+			return stream;
+		}
+		//升级修炼技能
+		public static MemoryStream write_13_23(uint skillId, byte useItem) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (13);
+			stream.writeUByte (23);
+			stream.writeUInt(skillId);
+			stream.writeUByte(useItem);
+			return stream;
+		}
 		//吸血
 		public static MemoryStream write_13_15(byte type, ulong rid, ulong addHp) {
 			MemoryStream stream = new MemoryStream ();

@@ -1,5 +1,6 @@
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.controler;
+using com.game;
 using com.game.module.Task;
 using com.game.Public.Hud;
 using com.game.vo;
@@ -23,9 +24,9 @@ namespace com.elrinia.bases.controller
 
         protected bool _isAi;
         protected bool _isHalfAi;
-        protected TaskMonsterVo _taskMonster;
+        protected TaskMonsterVo taskMonster;
 
-        public bool isAi
+        public bool IsAi
         {
             get { return _isAi; }
         }
@@ -47,12 +48,24 @@ namespace com.elrinia.bases.controller
 
         public virtual void SetTaskMonster(TaskMonsterVo vo)
         {
-            _taskMonster = vo;
+            taskMonster = vo;
         }
 
         public TaskMonsterVo GetTaskMonster()
         {
-            return _taskMonster;
+            return taskMonster;
+        }
+
+        /// <summary>
+        /// The figure that charmed this one (the charm buff makes it fight for that figure's side).
+        /// </summary>
+        protected ActionDisplay GetCharmTarget()
+        {
+            if (BaseRoleVo == null || BaseRoleVo.CharmTargetID == 0)
+            {
+                return null;
+            }
+            return AppMap.Instance.GetDisplay(BaseRoleVo.CharmTargetID.ToString(), BaseRoleVo.CharmTargetType) as ActionDisplay;
         }
 
         /// <summary>
@@ -62,7 +75,7 @@ namespace com.elrinia.bases.controller
         {
             _isAi = false;
             _isHalfAi = false;
-            _taskMonster = null;
+            taskMonster = null;
         }
 
         /// <summary>

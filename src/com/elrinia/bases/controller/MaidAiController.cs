@@ -139,7 +139,7 @@ namespace com.elrinia.bases.controller
             // Stopping the walk after the position jump keeps the pet from continuing toward a
             // path target set before the teleport.
             _waitTime = 0f;
-            ActionController.StopWalk(sync:true);
+            ActionController.StopWalk(true);
             var displayer = ActionController.Me as MaidDisplay;
             if (displayer != null && isMyMaid == true)
             {

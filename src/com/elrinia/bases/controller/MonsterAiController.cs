@@ -36,7 +36,7 @@ namespace com.elrinia.bases.controller
 
         private void Update()
         {
-            if (!isAi || MeController == null || Time.time < nextThinkTime || MapMode.InStory)
+            if (!IsAi || MeController == null || Time.time < nextThinkTime || MapMode.InStory)
             {
                 return;
             }

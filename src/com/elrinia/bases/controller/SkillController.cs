@@ -6,6 +6,7 @@ using com.elrinia.bases.display.controler;
 using com.game;
 using com.game.data;
 using com.game.manager;
+using com.game.module.effect;
 using com.game.module.fight.arpg;
 using com.game.utils;
 using com.game.vo;
@@ -187,6 +188,30 @@ namespace com.elrinia.bases.controller
                 {
                     return;
                 }
+            }
+        }
+
+        /// <summary>
+        /// The action's effect moment: the skill's cast effects show on the caster.
+        /// </summary>
+        public void ShowEffect()
+        {
+            SysSkillActionVo action = _curSkill == null ? null : BaseDataMgr.instance.GetSysSkillActionVo((uint)_curSkill.id);
+            if (action == null || action.use_eff == null || MeController.Me.GoBase == null)
+            {
+                return;
+            }
+            foreach (uint id in action.use_eff)
+            {
+                Effect effect = new Effect
+                {
+                    Id = id.ToString(),
+                    URL = UrlUtils.GetSkillEffectUrl(id.ToString()),
+                    Target = MeController.Me.GoBase,
+                    SkillController = this,
+                    AutoDestroy = true
+                };
+                EffectMgr.Instance.CreateSkillEffect(effect, false, false, true);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.utils;
 using Com.Game.Module.Buff;
