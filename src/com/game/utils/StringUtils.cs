@@ -8,7 +8,7 @@ namespace com.game.utils
     /// formats numbers for labels. StringUtils_100 is the ten-thousand unit, StringUtils_200 the
     /// price format.
     /// </summary>
-    public class StringUtils
+    public static class StringUtils
     {
         public static bool isEmpty(string str)
         {
@@ -40,7 +40,7 @@ namespace com.game.utils
             return list.ToArray();
         }
 
-        public static int[] GetArrayStringToInt(string str)
+        public static int[] GetArrayStringToInt(this string str)
         {
             return GetStringToInt(str);
         }
