@@ -11,7 +11,7 @@ namespace com.elrinia.bases.controller
     /// <summary>
     /// A monster's AI: while it is on, the monster chases the player once the player comes into
     /// its sight and attacks it within reach of its first skill; it gives up when the player gets
-    /// farther than its track range. Ranges in the config are in thousandths of a unit.
+    /// farther than its track range (sight and track ranges in units, a skill's reach in thousandths).
     /// </summary>
     public class MonsterAiController : AiControllerBase
     {
@@ -50,7 +50,7 @@ namespace com.elrinia.bases.controller
             }
             Vector3 target = me.GoBase.transform.position;
             float distance = Vector3.Distance(MeController.transform.position, target);
-            float range = (IsRunAI ? vo.MonsterVO.track_range : vo.MonsterVO.sight_range) * 0.001f;
+            float range = IsRunAI ? vo.MonsterVO.track_range : vo.MonsterVO.sight_range;
             if (distance > range)
             {
                 IsRunAI = false;
