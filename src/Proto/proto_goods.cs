@@ -421,4 +421,59 @@ namespace Proto
         }
     }
 
+    /// <summary>
+    /// 5_2 删除物品 (按 repos)
+    /// </summary>
+    public class GoodsDeleteMsg_5_2 : BaseProto
+    {
+        public byte repos;
+        public List<uint> id = new List<uint>();
+
+        public void read(MemoryStream msdata)
+        {
+            repos = proto_util.readUByte(msdata);
+            proto_util.readLoopUInt(msdata, id);
+        }
+
+        public static int getCode()
+        {
+            return 1282;
+        }
+    }
+
+    /// <summary>
+    /// 5_6 穿戴装备
+    /// </summary>
+    public class GoodsPutonMsg_5_6 : BaseProto
+    {
+        public ushort code;
+
+        public void read(MemoryStream msdata)
+        {
+            code = proto_util.readUShort(msdata);
+        }
+
+        public static int getCode()
+        {
+            return 1286;
+        }
+    }
+
+    /// <summary>
+    /// 5_7 卸下装备
+    /// </summary>
+    public class GoodsTakeoffMsg_5_7 : BaseProto
+    {
+        public ushort code;
+
+        public void read(MemoryStream msdata)
+        {
+            code = proto_util.readUShort(msdata);
+        }
+
+        public static int getCode()
+        {
+            return 1287;
+        }
+    }
 }
