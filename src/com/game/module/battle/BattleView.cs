@@ -149,8 +149,9 @@ namespace com.game.module.battle
 
         /// <summary>
         /// The battle panels: every view that is a BattleViewNode, in the order they are declared.
+        /// A panel without an object of its own takes this screen's child named after its class.
         /// </summary>
-        private static IEnumerable<BattleViewNode> Nodes()
+        private IEnumerable<BattleViewNode> Nodes()
         {
             foreach (Type type in typeof(BattleView).Assembly.GetTypes())
             {
@@ -159,10 +160,18 @@ namespace com.game.module.battle
                     continue;
                 }
                 PropertyInfo instance = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-                if (instance != null)
+                if (instance == null)
                 {
-                    yield return (BattleViewNode)instance.GetValue(null);
+                    continue;
                 }
+                BattleViewNode node = (BattleViewNode)instance.GetValue(null);
+                PropertyInfo nodeObject = type.GetProperty("gameObject");
+                GameObject child = FindChild(type.Name);
+                if (nodeObject != null && nodeObject.GetValue(node) == null && child != null)
+                {
+                    nodeObject.SetValue(node, child);
+                }
+                yield return node;
             }
         }
 
