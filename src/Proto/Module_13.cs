@@ -7,6 +7,17 @@ namespace Proto {
     /// arguments in order.
     /// </summary>
     public class Module_13 {
+		//释放技能
+		public static MemoryStream write_13_1(uint skillId, ushort x, ushort y, ushort angle) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (13);
+			stream.writeUByte (1);
+			stream.writeUInt(skillId);
+			stream.writeUShort(x);
+			stream.writeUShort(y);
+			stream.writeUShort(angle);
+			return stream;
+		}
 		//学习(升级)技能
 		public static MemoryStream write_13_4(uint skillId) {
 			MemoryStream stream = new MemoryStream ();

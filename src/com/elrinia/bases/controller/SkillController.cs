@@ -10,6 +10,7 @@ using com.game.module.effect;
 using com.game.module.fight.arpg;
 using com.game.utils;
 using com.game.vo;
+using Proto;
 using UnityEngine;
 
 namespace com.elrinia.bases.controller
@@ -147,8 +148,9 @@ namespace com.elrinia.bases.controller
 
         /// <summary>
         /// Casts the skill in the slot: 0 when it can't be cast now (no skill, cooling down, too
-        /// little MP); otherwise its action plays, its MP is spent, its cool-down starts and the
-        /// cool-down is returned (at least one frame).
+        /// little MP); otherwise its action plays, its MP is spent, its cool-down starts (the
+        /// player's own cast goes to the server with where it stands and faces, in hundredths of a
+        /// unit and degrees) and the cool-down is returned (at least one frame).
         /// </summary>
         public float RequestUseSkill(int index)
         {
@@ -173,6 +175,11 @@ namespace com.elrinia.bases.controller
             if (MeController.ACTControler != null)
             {
                 MeController.ACTControler.SetState(SlotStates[Mathf.Min(index, SlotStates.Length - 1)]);
+            }
+            if (vo == MeVo.instance)
+            {
+                Vector3 pos = MeController.transform.position;
+                AppNet.gameNet.send(Module_13.write_13_1(LearnedSkillList[index], (ushort)(pos.x * 100), (ushort)(pos.z * 100), (ushort)MeController.transform.eulerAngles.y));
             }
             return Mathf.Max(TotalCdTimes[index], Time.deltaTime);
         }
