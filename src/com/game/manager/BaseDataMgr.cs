@@ -55,6 +55,17 @@ namespace com.game.manager
             return vo as T;
         }
 
+        public T GetDataById<T>(int id) where T : class
+        {
+            return GetDataById<T>((uint)id);
+        }
+
+        //没有id这一行时取defaultId这一行
+        public T GetDataById<T>(uint id, uint defaultId) where T : class
+        {
+            return GetDataById<T>(id) ?? GetDataById<T>(defaultId);
+        }
+
         public List<T> GetDataListByType<T>()
         {
             List<T> list = new List<T>();
@@ -231,7 +242,7 @@ namespace com.game.manager
             return dic;
         }
 
-        public SysPurify GetSysPurifyVoByStar(int star)
+        public SysPurify GetSysPurifyVoByStar(uint star)
         {
             return Find<SysPurify>(vo => vo.star == star);
         }
