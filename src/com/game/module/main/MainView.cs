@@ -115,13 +115,22 @@ namespace com.game.module.main
 		}
 
 		/// <summary>
-		/// The city shows the function icons and the task panel; any other map shows the skills.
+		/// The city shows the function icons and the task panel; any other map shows the skills and the
+		/// battle screen.
 		/// </summary>
 		public void ShowViewByMap()
 		{
 			bool inCity = MapParser.Instance.MapVo == null || MapControl.isCityMap;
 			Singleton<MainBottomRightView>.Instance.gameObject.SetActive(inCity);
 			skillView.SetActive(!inCity);
+			if (inCity)
+			{
+				BattleView.Instance.Hide();
+			}
+			else
+			{
+				BattleView.Instance.Show();
+			}
 			Singleton<MainTopRightView>.Instance.ShowViewByMap();
 			PingView.Instance.ResetEnterScene();
 		}
