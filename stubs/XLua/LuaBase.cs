@@ -152,6 +152,29 @@ namespace XLua
 			return luaEnv.CallRef(luaReference, args, resultTypes);
 		}
 
+		// A call made one typed parameter at a time (InvokeSessionStart, InParam…, Invoke, InvokeSessionEnd).
+		private List<object> sessionArgs;
+
+		public void InvokeSessionStart()
+		{
+			sessionArgs = new List<object>();
+		}
+
+		public void InParam<T>(T p)
+		{
+			sessionArgs.Add(p);
+		}
+
+		public void Invoke(int nRet)
+		{
+			luaEnv.CallRef(luaReference, sessionArgs.ToArray(), new Type[0]);
+		}
+
+		public void InvokeSessionEnd()
+		{
+			sessionArgs = null;
+		}
+
 		// Lua gives a function's results first, then its out/ref parameters in order.
 		internal Delegate CreateDelegate(Type delegateType)
 		{
