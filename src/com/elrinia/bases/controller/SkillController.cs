@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
-using com.elrinia.bases.display.character.state;
 using com.elrinia.bases.display.controler;
 using com.game;
 using com.game.data;
@@ -19,7 +18,9 @@ namespace com.elrinia.bases.controller
     /// A figure's skills: the learned skill ids by slot (a player's from its role data, a
     /// monster's from its config row, a pet's from its pet skills), each slot's cool-down and MP
     /// cost, casting a slot's skill (its action plays and its cool-down starts) and the hit check
-    /// when the action's attack moment comes.
+    /// when the action's attack moment comes. A player's slots 0 to 3 are the attack combo (its
+    /// normal attack, position 0), 4 to 7 the skills of positions 1 to 4 and 8 the roll; an empty
+    /// slot holds 0.
     /// </summary>
     public class SkillController : MonoBehaviour
     {
@@ -42,10 +43,12 @@ namespace com.elrinia.bases.controller
         public bool SkillCanMove;
 
         /// <summary>
-        /// The action of each slot: slots 0 to 3 are the attack combo (attack1..4), the rest the
-        /// skills (skill1..4).
+        /// The action of each slot: slots 0 to 3 the attack combo (attack1..4), 4 to 7 the skills
+        /// (skill1..4), 8 the roll.
         /// </summary>
-        private static readonly int[] SlotStates = { ACTION_TYPE.SPELL1, ACTION_TYPE.SPELL1_3, ACTION_TYPE.SPELL1_4, ACTION_TYPE.SPELL1_5, 7, 8, 9, 17 };
+        private static readonly int[] SlotStates = { ActionState.ATTACK1, ActionState.ATTACK2, ActionState.ATTACK3, ActionState.ATTACK4, ActionState.SKILL1, ActionState.SKILL2, ActionState.SKILL3, ActionState.SKILL4, ActionState.ROLL };
+
+        private const int PlayerSlotCount = 9;
 
         private SysSkillBaseVo _curSkill;
         private Damage _damage = new Damage();
@@ -56,7 +59,29 @@ namespace com.elrinia.bases.controller
             BaseRoleVo vo = MeController == null ? null : MeController.GetMeVo();
             if (vo is PlayerVo)
             {
-                LearnedSkillList.AddRange((vo as PlayerVo).skills);
+                for (int i = 0; i < PlayerSlotCount; i++)
+                {
+                    LearnedSkillList.Add(0);
+                }
+                foreach (uint id in (vo as PlayerVo).skills)
+                {
+                    SysSkillBaseVo skill = BaseDataMgr.instance.GetSysSkillBaseVo(id);
+                    if (skill == null)
+                    {
+                        continue;
+                    }
+                    if (skill.position == 0)
+                    {
+                        for (int i = 0; i < 4; i++)
+                        {
+                            LearnedSkillList[i] = id;
+                        }
+                    }
+                    else
+                    {
+                        LearnedSkillList[Mathf.Min(skill.position + 3, PlayerSlotCount - 1)] = id;
+                    }
+                }
             }
             else if (vo is MonsterVo && (vo as MonsterVo).MonsterVO != null)
             {
