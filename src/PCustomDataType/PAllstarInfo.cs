@@ -6,13 +6,19 @@ using Proto;
 namespace PCustomDataType
 {
 /// <summary>
-/// No user reads a field of it yet, so it carries no bytes; a list of it is the count alone.
+/// A chapter's star boxes: the chapter (groupid of the copy tree) and the boxes already taken (their
+/// 1-based phases). Wire order: groupid, list.
 /// </summary>
 [Serializable]
 public class PAllstarInfo : BaseProto
 {
+	public uint groupid;
+	public List<byte> list = new List<byte>();
+
 	public void read(MemoryStream msdata)
 	{
+		groupid = proto_util.readUInt(msdata);
+		proto_util.readLoopUByte(msdata, list);
 	}
 
 	public static void readLoop(MemoryStream msdata, List<PAllstarInfo> p)

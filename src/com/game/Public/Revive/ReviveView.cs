@@ -11,6 +11,7 @@ namespace com.game.Public.Revive
     using com.game.vo;
     using Com.Game.Module.Manager;
     using Com.Game.Module.Map;
+    using Com.Game.Module.Copy;
     using Com.Game.Module.Role;
     using UnityEngine;
     using com.elrinia.bases.debug;
