@@ -7,6 +7,21 @@ namespace Proto {
     /// Each writer puts the module byte, then the action byte, then its arguments in order.
     /// </summary>
     public class Module_45 {
+		public static MemoryStream write_45_6(uint money) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (45);
+			stream.writeUByte (6);
+			stream.writeUInt(money);
+			return stream;
+		}
+		public static MemoryStream write_45_33(uint money, string productId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (45);
+			stream.writeUByte (33);
+			stream.writeUInt(money);
+			stream.writeString(productId);
+			return stream;
+		}
 		public static MemoryStream write_45_30(string order, uint money) {
 			MemoryStream stream = new MemoryStream ();
 			stream.writeUByte (45);
