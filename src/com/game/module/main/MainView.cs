@@ -2,10 +2,12 @@ using System.Collections;
 using Assets.Scripts.com.game.module.main;
 using com.game.data;
 using com.game.module.battle;
+using com.game.module.effect;
 using com.game.module.map;
 using com.game.module.Ping;
 using com.game.module.test;
 using com.game.Public.LocalVar;
+using Com.Game.Module.Buff;
 using UnityEngine;
 
 namespace com.game.module.main
@@ -112,6 +114,8 @@ namespace com.game.module.main
 		public override void Update()
 		{
 			PingView.Instance.Update();
+			Singleton<BuffMode>.Instance.Update();
+			CommonEffectControler.IntervalUpdate();
 		}
 
 		/// <summary>
