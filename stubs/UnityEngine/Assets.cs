@@ -14,18 +14,12 @@ namespace UnityEngine
 	{
 		byte[] m_Bytes;
 
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes, string name) { m_Bytes = bytes; this.name = name; }
 
 		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return Layout.Decode(m_Bytes); } }
 		public override string ToString() { return text; }
-	}
-
-	public sealed class ResourceRequest : AsyncOperation
-	{
-		public Object asset { get; internal set; }
 	}
 
 	public sealed class AssetBundleCreateRequest : AsyncOperation
@@ -36,7 +30,6 @@ namespace UnityEngine
 	public sealed class AssetBundleRequest : AsyncOperation
 	{
 		public Object asset { get; internal set; }
-		public Object[] allAssets { get; internal set; }
 	}
 
 	public static class Resources
@@ -44,7 +37,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			string key = path + "|" + systemTypeInstance.FullName;
@@ -55,14 +47,6 @@ namespace UnityEngine
 			asset = Layout.AssetOf(File.ReadAllBytes(file), file, Path.GetFileName(path), systemTypeInstance);
 			if (asset != null) loaded[key] = asset;
 			return asset;
-		}
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-		public static ResourceRequest LoadAsync(string path, Type type)
-		{
-			ResourceRequest r = new ResourceRequest { asset = Load(path, type) };
-			r.Complete();
-			return r;
 		}
 
 		// path is relative to the Resources folder, without its extension
@@ -115,29 +99,16 @@ namespace UnityEngine
 			}
 			return new AssetBundle(File.ReadAllBytes(path), path);
 		}
-		public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path); }
-		public static AssetBundle LoadFromFile(string path, uint crc, ulong offset) { return LoadFromFile(path); }
 		public static AssetBundle LoadFromMemory(byte[] binary) { return binary != null ? new AssetBundle(binary, null) : null; }
-		public static AssetBundle LoadFromMemory(byte[] binary, uint crc) { return LoadFromMemory(binary); }
-		public static AssetBundle CreateFromFile(string path) { return LoadFromFile(path); }
-		public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return LoadFromMemory(binary); }
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-		{
-			AssetBundleCreateRequest r = new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
-			r.Complete();
-			return r;
-		}
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
 		{
 			AssetBundleCreateRequest r = new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };
 			r.Complete();
 			return r;
 		}
-		public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return LoadFromMemoryAsync(binary); }
 
 		// one asset a bundle: the layout's prefab when the file is a layout, else the file as a TextAsset
 		public Object mainAsset { get { return LoadAsset("", typeof(Object)); } }
-		public bool isStreamedSceneAssetBundle { get { return false; } }
 
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
@@ -151,23 +122,13 @@ namespace UnityEngine
 			if (m_Prefab == null) m_Prefab = Layout.AssetOf(m_Data, m_Path ?? name, AssetName(name), type);
 			return m_Prefab;
 		}
-		public Object Load(string name) { return LoadAsset(name); }
-		public Object Load(string name, Type type) { return LoadAsset(name, type); }
-		public Object[] LoadAllAssets() { return new Object[] { mainAsset }; }
-		public Object[] LoadAllAssets(Type type) { return new Object[] { LoadAsset("", type) }; }
-		public T[] LoadAllAssets<T>() where T : Object { return new T[] { LoadAsset<T>("") }; }
 		public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
-		public AssetBundleRequest LoadAssetAsync<T>(string name) { return LoadAssetAsync(name, typeof(T)); }
 		public AssetBundleRequest LoadAssetAsync(string name, Type type)
 		{
-			Object a = LoadAsset(name, type);
-			AssetBundleRequest r = new AssetBundleRequest { asset = a, allAssets = new Object[] { a } };
+			AssetBundleRequest r = new AssetBundleRequest { asset = LoadAsset(name, type) };
 			r.Complete();
 			return r;
 		}
-		public AssetBundleRequest LoadAllAssetsAsync() { return LoadAssetAsync(""); }
-		public string[] GetAllAssetNames() { return new string[] { AssetName("") }; }
-		public bool Contains(string name) { return true; }
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{

@@ -17,9 +17,6 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<KeyValuePair<Object, float>> timedDestroys = new List<KeyValuePair<Object, float>>();
 
-		// set by Application.Quit; the host stops its loop
-		public static bool QuitRequested { get; internal set; }
-
 		class InvokeEntry
 		{
 			public MonoBehaviour owner;
@@ -36,8 +33,6 @@ namespace UnityEngine
 		{
 			Time.Advance(deltaTime);
 			RunStarts();
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (Running(mb)) Call(mb, Info(mb).FixedUpdate);
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (Running(mb)) Call(mb, Info(mb).Update);
 			RunInvokes();
@@ -73,7 +68,6 @@ namespace UnityEngine
 			invokes.Clear();
 			destroyQueue.Clear();
 			timedDestroys.Clear();
-			QuitRequested = false;
 			Time.Reset();
 			Application.ResetPaths();
 			Resources.Forget();
@@ -102,7 +96,6 @@ namespace UnityEngine
 
 		internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
-		internal static int RootIndex(GameObject go) { return roots.IndexOf(go); }
 
 		// scene change: every root not kept by DontDestroyOnLoad goes at the end of the frame
 		internal static void ClearScene()
@@ -115,7 +108,7 @@ namespace UnityEngine
 
 		class TypeInfo
 		{
-			public MethodInfo Awake, OnEnable, OnDisable, Start, FixedUpdate, Update, LateUpdate, OnDestroy, OnApplicationQuit;
+			public MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnDestroy;
 		}
 
 		static readonly Dictionary<Type, TypeInfo> typeInfos = new Dictionary<Type, TypeInfo>();
@@ -130,8 +123,8 @@ namespace UnityEngine
 				info = new TypeInfo
 				{
 					Awake = FindMethod(t, "Awake", 0), OnEnable = FindMethod(t, "OnEnable", 0), OnDisable = FindMethod(t, "OnDisable", 0),
-					Start = FindMethod(t, "Start", 0), FixedUpdate = FindMethod(t, "FixedUpdate", 0), Update = FindMethod(t, "Update", 0),
-					LateUpdate = FindMethod(t, "LateUpdate", 0), OnDestroy = FindMethod(t, "OnDestroy", 0), OnApplicationQuit = FindMethod(t, "OnApplicationQuit", 0)
+					Start = FindMethod(t, "Start", 0), Update = FindMethod(t, "Update", 0), LateUpdate = FindMethod(t, "LateUpdate", 0),
+					OnDestroy = FindMethod(t, "OnDestroy", 0)
 				};
 				typeInfos[t] = info;
 			}
@@ -259,13 +252,6 @@ namespace UnityEngine
 		internal static void AfterCreate(GameObject go)
 		{
 			if (!go.m_IsAsset && go.activeInHierarchy) Activate(go);
-		}
-
-		internal static void ApplicationQuit()
-		{
-			QuitRequested = true;
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (!mb.m_Destroyed) Call(mb, Info(mb).OnApplicationQuit);
 		}
 
 		// ---- destruction ----

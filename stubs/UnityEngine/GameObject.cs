@@ -20,7 +20,6 @@ namespace UnityEngine
 
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool isStatic { get; set; }
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
@@ -64,13 +63,6 @@ namespace UnityEngine
 			if (was && !now) EngineLoop.Deactivate(this);
 			else if (!was && now) EngineLoop.Activate(this);
 		}
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in m_Transform.m_Children.ToArray()) t.gameObject.SetActiveRecursively(state);
-			SetActive(state);
-		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		// ---- components ----
 
@@ -78,12 +70,8 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			if (componentType == typeof(Transform)) return m_Transform;
-			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				RequireComponent req = (RequireComponent)a;
-				foreach (Type need in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
-			}
+			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
@@ -103,30 +91,16 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
+		public T[] GetComponents<T>()
 		{
+			List<T> r = new List<T>();
 			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-			return null;
-		}
-		public T[] GetComponents<T>() { List<T> r = new List<T>(); GetComponents(r); return r.ToArray(); }
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
-			foreach (Component c in m_Components)
-				if (c is T && !c.m_Destroyed) results.Add((T)(object)c);
-		}
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> r = new List<Component>();
-			foreach (Component c in m_Components)
-				if (type.IsInstanceOfType(c) && !c.m_Destroyed) r.Add(c);
+				if (c is T && !c.m_Destroyed) r.Add((T)(object)c);
 			return r.ToArray();
 		}
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy) return null;
@@ -141,13 +115,7 @@ namespace UnityEngine
 		}
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> r = new List<T>(); GetComponentsInChildren(includeInactive, r); return r.ToArray(); }
-		public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			CollectInChildren(includeInactive, results);
-		}
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> r = new List<T>(); CollectInChildren(includeInactive, r); return r.ToArray(); }
 		void CollectInChildren<T>(bool includeInactive, List<T> results)
 		{
 			if (!includeInactive && !activeInHierarchy) return;
@@ -156,7 +124,6 @@ namespace UnityEngine
 			foreach (Transform child in m_Transform.m_Children)
 				child.gameObject.CollectInChildren(includeInactive, results);
 		}
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> all = new List<Component>();
@@ -175,30 +142,9 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			List<T> r = new List<T>();
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-			{
-				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-				foreach (Component c in t.gameObject.m_Components)
-					if (c is T && !c.m_Destroyed) r.Add((T)(object)c);
-			}
-			return r.ToArray();
-		}
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-		{
-			List<Component> r = new List<Component>();
-			foreach (Component c in GetComponentsInParent<Component>(includeInactive))
-				if (type.IsInstanceOfType(c)) r.Add(c);
-			return r.ToArray();
-		}
 
 		// ---- messages ----
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -207,8 +153,6 @@ namespace UnityEngine
 		}
 
 		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			bool any = false;
@@ -216,18 +160,6 @@ namespace UnityEngine
 				any |= EngineLoop.SendTo(t.gameObject, methodName, parameter);
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-				any |= EngineLoop.SendTo(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
 		}
 
 		// ---- finding ----
@@ -265,21 +197,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> r = new List<GameObject>();
-			foreach (GameObject root in EngineLoop.RootObjects())
-				foreach (Transform t in root.GetComponentsInChildren<Transform>())
-					if (t.gameObject.tag == tag) r.Add(t.gameObject);
-			return r.ToArray();
-		}
-
 	}
 }

@@ -43,7 +43,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetInstanceID() { return m_InstanceID; }
 		public override int GetHashCode() { return m_InstanceID; }
 		public override bool Equals(object other)
 		{
@@ -68,18 +67,10 @@ namespace UnityEngine
 
 		// ---- creation and destruction ----
 
-		public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
 
-		static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject;
@@ -96,7 +87,6 @@ namespace UnityEngine
 			GameObject clone = EngineLoop.CloneTree(source, map);
 			clone.name = source.name + "(Clone)";
 			Transform t = clone.transform;
-			if (parent != null) t.SetParentQuiet(parent, worldSpace);
 			if (position.HasValue) t.position = position.Value;
 			if (rotation.HasValue) t.rotation = rotation.Value;
 			EngineLoop.AfterCreate(clone);
@@ -110,9 +100,6 @@ namespace UnityEngine
 			EngineLoop.QueueDestroy(obj, t);
 		}
 		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineLoop.DestroyNow(obj); }
-		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -137,16 +124,9 @@ namespace UnityEngine
 					foreach (Transform t in root.GetComponentsInChildren<Transform>()) found.Add(t.gameObject);
 					continue;
 				}
-				foreach (Component c in root.GetComponentsInChildren(type)) found.Add(c);
+				foreach (Component c in root.GetComponentsInChildren(type, false)) found.Add(c);
 			}
 			return found.ToArray();
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			Object[] all = FindObjectsOfType(typeof(T));
-			T[] r = new T[all.Length];
-			for (int i = 0; i < all.Length; i++) r[i] = (T)all[i];
-			return r;
 		}
 	}
 }

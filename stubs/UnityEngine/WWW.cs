@@ -69,13 +69,11 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 		public bool isDone { get { return m_Task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public float uploadProgress { get { return isDone ? 1f : 0f; } }
 		public override bool keepWaiting { get { return !isDone; } }
 
 		public string error { get { return isDone ? m_Task.Result.Value : null; } }
 		public byte[] bytes { get { return isDone ? m_Task.Result.Key : new byte[0]; } }
-		public int bytesDownloaded { get { return bytes.Length; } }
 		public string text { get { return isDone ? Layout.Decode(bytes) : ""; } }
 		public Texture2D texture
 		{
@@ -89,7 +87,6 @@ namespace UnityEngine
 				return m_Texture;
 			}
 		}
-		public Texture2D textureNonReadable { get { return texture; } }
 		public AssetBundle assetBundle
 		{
 			get
@@ -98,14 +95,10 @@ namespace UnityEngine
 				return m_Bundle;
 			}
 		}
-		public void LoadImageIntoTexture(Texture2D tex) { if (isDone) tex.LoadImage(bytes); }
 
 		public void Dispose() { }
 
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 	}
 
 	public sealed class WWWForm
@@ -120,6 +113,5 @@ namespace UnityEngine
 			if (body.Count > 0) body.Add((byte)'&');
 			body.AddRange(System.Text.Encoding.UTF8.GetBytes(WWW.EscapeURL(fieldName) + "=" + WWW.EscapeURL(value)));
 		}
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 	}
 }
