@@ -112,6 +112,13 @@ namespace Proto
 				p.Add(readULong(msdata));
 		}
 
+		public static void readLoopString(MemoryStream msdata, List<string> p)
+		{
+			int len = readUShort(msdata);
+			for (int i = 0; i < len; i++)
+				p.Add(readString(msdata));
+		}
+
 		public static void writeUByte(MemoryStream msdata, byte value)
 		{
 			writeNumber(msdata, value, 1);
