@@ -14,6 +14,11 @@ namespace com.game.Public.Message
 			MessageManager.ShowError(vo != null ? vo.desc : code.ToString());
 		}
 
+		public static void ShowError(int code)
+		{
+			ShowError((uint)code);
+		}
+
 		public static void ShowError(string msg)
 		{
 			MessageManager.ShowError(msg);

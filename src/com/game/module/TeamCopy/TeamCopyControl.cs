@@ -378,7 +378,7 @@ namespace Com.Game.Module.TeamCopy
         /// This gives a descending order: a larger damage sorts first, and equal damage returns 0,
         /// so the relative order of ties is not fixed.
         /// </summary>
-        private Int32 SortList(Proto.PCustomDataType.PMemberGrade left, Proto.PCustomDataType.PMemberGrade right)
+        private Int32 SortList(PCustomDataType.PMemberGrade left, PCustomDataType.PMemberGrade right)
         {
 
             if (left.damage < right.damage)
