@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using com.elrinia.bases.display;
 using com.game.consts;
 using com.game.module.test;
+using com.game.Public.Hud;
 using com.game.Public.Message;
 using com.game.vo;
 using com.net.interfaces;
@@ -13,8 +14,9 @@ namespace com.game.module.SkillViewNew
 {
     /// <summary>
     /// Skill requests and replies (module 13): learning and upgrading skills (every upgrade is
-    /// answered with the learned skill list, 13_6), the kill streak (13_30) and HP lost to a
-    /// skill (13_13), which changes the figure's HP and shows the number over it.
+    /// answered with the learned skill list, 13_6), the kill streak (13_30), HP lost to a skill
+    /// (13_13) and HP drained back (13_15), which change the figure's HP and show the number over
+    /// it.
     /// </summary>
     public class SkillControl : BaseControl<SkillControl>
     {
@@ -22,6 +24,7 @@ namespace com.game.module.SkillViewNew
         {
             AppNet.main.addCMD(3334u, Fun_13_6);
             AppNet.main.addCMD(3341u, Fun_13_13);
+            AppNet.main.addCMD(3343u, Fun_13_15);
             AppNet.main.addCMD(3358u, Fun_13_30);
         }
 
@@ -81,6 +84,21 @@ namespace com.game.module.SkillViewNew
                 bool isMe = vo == MeVo.instance;
                 display.Controller.AiController.AddHudView(msg.missTimes > 0 && cutHp == 0, false, false, (long)cutHp, (long)vo.CurHp, isMe ? Color.red : Color.white, isMe);
             }
+        }
+
+        //吸血回血
+        private void Fun_13_15(INetData data)
+        {
+            SkillAbsorbHpMsg_13_15 msg = new SkillAbsorbHpMsg_13_15();
+            msg.read(data.GetMemoryStream());
+            ActionDisplay display = GetDisplay(msg.type, msg.rid, msg.petId);
+            if (display == null)
+            {
+                return;
+            }
+            BaseRoleVo vo = display.GetMeVoByType<BaseRoleVo>();
+            vo.CurHp = vo.CurHp + msg.addHp < vo.Hp ? vo.CurHp + msg.addHp : vo.Hp;
+            HeadInfoItemManager.Instance.ShowHeadInfoByTarget(display, HeadInfoItemType.HP, "+" + msg.addHp, 1, 4, 1f, 1f, 32, vo == MeVo.instance);
         }
 
         //连斩
