@@ -7,7 +7,7 @@ namespace PCustomDataType
 {
 /// <summary>
 /// A red envelope that reached this player: id, kind, sender, when it was sent, the money kind and sum, how many shares and how many were taken, the claim state and what this player got (diam).
-/// Wire order: packetId, type, roleId, job, name, time, moneyType, money, packetNum, recvNum, recvState, diam.
+/// Wire order: packetId, type, roleId, job, name, isChangedName, time, moneyType, money, packetNum, recvNum, recvState, diam.
 /// </summary>
 [Serializable]
 public class PRecvRedPacket : BaseProto
@@ -17,6 +17,7 @@ public class PRecvRedPacket : BaseProto
 	public ulong roleId;
 	public byte job;
 	public string name = string.Empty;
+	public bool isChangedName;
 	public uint time;
 	public byte moneyType;
 	public uint money;
@@ -32,6 +33,7 @@ public class PRecvRedPacket : BaseProto
 		roleId = proto_util.readULong(msdata);
 		job = proto_util.readUByte(msdata);
 		name = proto_util.readString(msdata);
+		isChangedName = proto_util.readBool(msdata);
 		time = proto_util.readUInt(msdata);
 		moneyType = proto_util.readUByte(msdata);
 		money = proto_util.readUInt(msdata);

@@ -12,14 +12,14 @@ namespace PCustomDataType
 [Serializable]
 public class PZeroReturn : BaseProto
 {
-	public byte day;
+	public ushort day;
 	public uint goodsId;
 	public uint num;
 	public byte state;
 
 	public void read(MemoryStream msdata)
 	{
-		day = proto_util.readUByte(msdata);
+		day = proto_util.readUShort(msdata);
 		goodsId = proto_util.readUInt(msdata);
 		num = proto_util.readUInt(msdata);
 		state = proto_util.readUByte(msdata);

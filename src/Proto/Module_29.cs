@@ -20,5 +20,189 @@ namespace Proto {
 			stream.writeUByte(type);
 			return stream;
 		}
+		public static MemoryStream write_29_11() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (11);
+			return stream;
+		}
+		public static MemoryStream write_29_12(ushort id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (12);
+			stream.writeUShort(id);
+			return stream;
+		}
+		public static MemoryStream write_29_13(ushort id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (13);
+			stream.writeUShort(id);
+			return stream;
+		}
+		public static MemoryStream write_29_14() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (14);
+			return stream;
+		}
+		public static MemoryStream write_29_16(uint id, byte index) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (16);
+			stream.writeUInt(id);
+			stream.writeUByte(index);
+			return stream;
+		}
+		public static MemoryStream write_29_30() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (30);
+			return stream;
+		}
+		public static MemoryStream write_29_32(uint id, uint index) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (32);
+			stream.writeUInt(id);
+			stream.writeUInt(index);
+			return stream;
+		}
+		public static MemoryStream write_29_37(byte type) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (37);
+			stream.writeUByte(type);
+			return stream;
+		}
+		public static MemoryStream write_29_51() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (51);
+			return stream;
+		}
+		public static MemoryStream write_29_64(ushort id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (64);
+			stream.writeUShort(id);
+			return stream;
+		}
+		public static MemoryStream write_29_66(byte days) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (66);
+			stream.writeUByte(days);
+			return stream;
+		}
+		public static MemoryStream write_29_68() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (68);
+			return stream;
+		}
+		public static MemoryStream write_29_69(uint id, uint price) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (69);
+			stream.writeUInt(id);
+			stream.writeUInt(price);
+			return stream;
+		}
+		public static MemoryStream write_29_70(uint id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (70);
+			stream.writeUInt(id);
+			return stream;
+		}
+		public static MemoryStream write_29_71(byte type) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (71);
+			stream.writeUByte(type);
+			return stream;
+		}
+		public static MemoryStream write_29_72() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (72);
+			return stream;
+		}
+		public static MemoryStream write_29_76() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (76);
+			return stream;
+		}
+		public static MemoryStream write_29_77(ushort id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (77);
+			stream.writeUShort(id);
+			return stream;
+		}
+		public static MemoryStream write_29_78(ushort id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (78);
+			stream.writeUShort(id);
+			return stream;
+		}
+		public static MemoryStream write_29_79(ushort id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (79);
+			stream.writeUShort(id);
+			return stream;
+		}
+		public static MemoryStream write_29_80(ushort id, ushort day) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (80);
+			stream.writeUShort(id);
+			stream.writeUShort(day);
+			return stream;
+		}
+		public static MemoryStream write_29_85() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (85);
+			return stream;
+		}
+		public static MemoryStream write_29_86(ushort id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (86);
+			stream.writeUShort(id);
+			return stream;
+		}
+		public static MemoryStream write_29_91() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (91);
+			return stream;
+		}
+		public static MemoryStream write_29_92(uint id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (92);
+			stream.writeUInt(id);
+			return stream;
+		}
+		public static MemoryStream write_29_93() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (93);
+			return stream;
+		}
+		public static MemoryStream write_29_94(uint id, byte index) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (94);
+			stream.writeUInt(id);
+			stream.writeUByte(index);
+			return stream;
+		}
 	}
 }

@@ -223,7 +223,7 @@ namespace com.game.module.InvestPlan
         /// </summary>
         /// <param name="id"></param>
         /// <param name="index"></param>
-        public void GetHaoliReward(uint id,byte index)
+        public void GetHaoliReward(uint id,uint index)
         {
             MemoryStream stream = Module_29.write_29_32(id, index);
             AppNet.gameNet.send(stream);

@@ -1,7 +1,6 @@
 #pragma warning disable 0108
 namespace com.game.module.InvestPlan{
 	using System.Collections.Generic;
-	using PCustomDataType=com.game.Public.Message.PCustomDataType;
 	using PBufferReader=com.game.Public.Message.PBufferReader;
 	using PBufferWriter=com.game.Public.Message.PBufferWriter;
 	using IBufferWriter=com.game.Public.Message.IBufferWriter;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using com.game.module.test;
-using PCustomDataType = com.game.module.InvestPlan.InvestPlanControl.PCustomDataType;
 using com.game.module.effect;
 using com.game.module.Mall;
 using com.game.utils;
@@ -182,7 +181,7 @@ namespace com.game.module.InvestPlan
                 ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(obj, "item" + i)).initContainer();
                 if (i < prr.reward.Count)
                 {
-                    item.setGoods(prr.reward[i].id, 0, true).SetBind(prr.reward[i].bind).updateGoodsSprite(true).setItemCount(prr.reward[i].count, true);
+                    item.setGoods(prr.reward[i].id, 0, true); item.SetBind(prr.reward[i].bind); item.updateGoodsSprite(true); item.setItemCount(prr.reward[i].count, true);
                     this.createItemEffect(item);
                 }
                 item.SetActive(i < prr.reward.Count);
@@ -192,7 +191,7 @@ namespace com.game.module.InvestPlan
             if (prr.addReward.Count > 0)
             {
                 ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(obj, "item3")).initContainer();
-                item.setGoods(prr.addReward[0].id, 0, true).SetBind(prr.addReward[0].bind).updateGoodsSprite(true).setItemCount(prr.addReward[0].count, true);
+                item.setGoods(prr.addReward[0].id, 0, true); item.SetBind(prr.addReward[0].bind); item.updateGoodsSprite(true); item.setItemCount(prr.addReward[0].count, true);
                 this.createItemEffect(item);
             }
         }

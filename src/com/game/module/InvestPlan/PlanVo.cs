@@ -1,6 +1,5 @@
 #pragma warning disable 0108
 namespace com.game.module.InvestPlan{
-	using PCustomDataType=com.game.Public.Message.PCustomDataType;
 	using LitJson;
 	using SysInvestmentVo=com.game.data.SysInvestmentVo;
 

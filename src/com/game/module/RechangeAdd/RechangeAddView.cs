@@ -3,7 +3,6 @@ namespace Com.Game.Module.RechangeAdd
     using com.game;
     using com.game.data;
     using com.game.Public.Message;
-    using com.game.Public.Utility;
     using com.game.utils;
     using com.game.vo;
     using com.game.module.effect;

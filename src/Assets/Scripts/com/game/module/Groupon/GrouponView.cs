@@ -1,19 +1,20 @@
 namespace Assets.Scripts.com.game.module.Groupon
 {
-    using com.game.data;
-    using com.game.module.General;
-    using com.game.module.test;
-    using com.game.utils;
+    using global::com.game.data;
+    using global::com.game.module.General;
+    using global::com.game.module.test;
+    using global::com.game.utils;
     using UnityEngine;
     using System;
     using Com.Game.Module.Manager;
     using System.Collections.Generic;
-    using com.game.manager;
+    using global::com.game.manager;
     using Com.Game.Module.Waiting;
     using Com.Game.Module.Role;
-    using com.game.consts;
+    using global::com.game.consts;
     using Assets.Scripts.com.game.consts;
     using PCustomDataType;
+    using global::com.game.module.SystemData;
 
     class GrouponView : BaseView<GrouponView>
     {
