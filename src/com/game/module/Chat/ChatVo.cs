@@ -78,6 +78,28 @@ public class LabaView : SimpleView
 
 namespace Com.Game.Module.Chat
 {
+    /// <summary>
+    /// One chat line: its channel, who sent it (name, look, level, vip, love state, head icon),
+    /// the text and, for a voice line, the stored sound's key and length in seconds.
+    /// </summary>
+    public class ChatVo
+    {
+        public uint id;
+        public int time;
+        public byte chatType;
+        public ulong senderId;
+        public string senderName = string.Empty;
+        public byte senderSex;
+        public byte senderJob;
+        public ushort senderLvl;
+        public byte senderVip;
+        public byte senderLoveState;
+        public string customIcon = string.Empty;
+        public string content = string.Empty;
+        public string soundId = string.Empty;
+        public byte soundLen;
+    }
+
     public class ChatVoFactory
     {
         private static uint chatVoId = 0;

@@ -1,6 +1,5 @@
 using com.game.module.test;
 using com.game.module.Community;
-using PCustomDataType = com.game.vo.PCustomDataType;
 
 using UnityEngine;
 
