@@ -257,7 +257,7 @@ public class SubTeamCopyView : SimpleView
                 {
                     // The leader is sent to the team info view when the team's map differs.
                     // Otherwise this does nothing more.
-                    if ((ulong)Singleton<TeamMode>.Instance.MyTeamInfo.mapId != m_Maps[m_SelectIndex].id)
+                    if ((long)Singleton<TeamMode>.Instance.MyTeamInfo.mapId != m_Maps[m_SelectIndex].id)
                     {
                         MessageManager.Show(LanguageManager.GetWord("SubTeamCopyView_700"));
                         Singleton<TeamInfoView>.Instance.OpenView(Singleton<TeamMode>.Instance.MyTeamInfo, Singleton<TeamMode>.Instance.ExpAddRate, true);
@@ -479,7 +479,7 @@ public class SubTeamCopyView : SimpleView
             if (Singleton<TeamMode>.Instance.IsLeader())
             {
                 var vo = BaseDataMgr.instance.GetDataById<SysMapVo>(Singleton<CopyMode>.Instance.NowTeamToMap);
-                if ((ulong)Singleton<TeamMode>.Instance.MyTeamInfo.mapId == vo.id)
+                if ((long)Singleton<TeamMode>.Instance.MyTeamInfo.mapId == vo.id)
                 {
                     return;
                 }

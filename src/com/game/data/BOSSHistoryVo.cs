@@ -6,7 +6,7 @@ namespace com.game.data
     {
         public ushort id;
         public uint boren_boss;
-        public int bet_rateNum;
+        public uint bet_rateNum;
         public List<uint> list_betBoss;
     }
 }

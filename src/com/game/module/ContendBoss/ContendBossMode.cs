@@ -39,6 +39,14 @@ namespace com.game.module.ContendBoss
 
         public const byte AFTER_BOSS_DEAD = 21;
 
+        /// <summary>
+        /// The update code of the contended boss state (first time, draws and kills left).
+        /// </summary>
+        public static class DataUpdateType
+        {
+            public const int STATE_UPDATE = 5;
+        }
+
         public byte drawRemainTimes;
 
         public byte killRemainTimes;

@@ -31,6 +31,13 @@ namespace com.game.module.Team
         public const byte UPDATE_EXP_RATE = 6;
         public const byte UPDATE_BE_INVITE = 7;
         public const byte UPDATE_FOLLOW_STATE = 8;
+        /// <summary>
+        /// The team's update codes as the team copy screen names them.
+        /// </summary>
+        public enum Code
+        {
+            TEAM_UPDATE = UPDATE_MYTEAM
+        }
 
         public readonly int UPDATE_HEADERCHANGE = 9;
         public readonly int UPDATE_TEAMPOS = 10;

@@ -42,6 +42,20 @@ namespace Com.Game.Module.TeamCopy
         public const int UPDATE_TEAM_HOOK = 20;
         public const int UPDATE_TEAM_ITEM = 21;
         public const int UPDATE_DOUBLE_TIME = 22;
+        public const int COPY_ZAN_NUM_CHANGE = UPDATE_RECEIVEZAN;
+
+        /// <summary>
+        /// The update codes as the team copy screen names them.
+        /// </summary>
+        public enum Code
+        {
+            COPY_LIST = UPDATE_TEAMCOPY_INFO,
+            MATCH_START = UPDATE_MATCH_SINGLE,
+            COPY_SUC = UPDATE_MATCH_CANCEL,
+            COPY_ZAN_NUM = UPDATE_ZAN,
+            COPY_ZAN_NUM_CHANGE = UPDATE_RECEIVEZAN,
+            COPY_TIP_UPDATE = UPDATE_DOUBLE_TIME
+        }
 
         public const byte MATCH_TYPE_SINGLE = 1;
         public const byte MATCH_TYPE_MULTI = 2;

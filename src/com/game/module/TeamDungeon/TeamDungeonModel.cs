@@ -40,6 +40,15 @@ namespace com.game.module.TeamDungeon
         private List<SysMapVo> m_TeamHookView;
         public bool isShowHookRedTips;
         public const int UPDATE_TEAM_HOOK_TIME = 30;
+        public const int COPY_UPDATE = UPDATE_TEAM_HOOK_TIME;
+
+        /// <summary>
+        /// The update codes as the team copy screen names them.
+        /// </summary>
+        public enum Code
+        {
+            COPY_MAP_COMPLETED = UPDATE_TEAM_HOOK_TIME
+        }
         /// <summary>
         /// 0x20 is 32.
         /// </summary>

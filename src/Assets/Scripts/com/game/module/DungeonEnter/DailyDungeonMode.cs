@@ -35,6 +35,16 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
         public const int UPDAYE_DAILY_COPY_COUNT = 10;
 
         /// <summary>
+        /// The update codes as the team copy screen names them.
+        /// </summary>
+        public enum Code
+        {
+            GetDailyReward = UPDATE_DAILY_REWARD_SHOW,
+            SetBtnLabel = UPDATE_DAILY_BTN_SHOW,
+            GetDailyInfo = UPDAYE_DAILY_COPY_COUNT
+        }
+
+        /// <summary>
         /// Static lists, so they are shared by every instance and are never cleared here. They are
         /// appended to on each unlock check, so the same subtype can appear more than once.
         /// </summary>
