@@ -20,25 +20,25 @@ namespace Assets.Scripts.com.game.module.Auction
 
         protected override void NetListener()
         {
-            AppNet.main.addCMD(0x4801, new NetMsgCallback(this.Fun_71_1));
-            AppNet.main.addCMD(0x4802, new NetMsgCallback(this.Fun_71_2));
-            AppNet.main.addCMD(0x4803, new NetMsgCallback(this.Fun_71_3));
-            AppNet.main.addCMD(0x4804, new NetMsgCallback(this.Fun_71_4));
-            AppNet.main.addCMD(0x4805, new NetMsgCallback(this.Fun_71_5));
-            AppNet.main.addCMD(0x4806, new NetMsgCallback(this.Fun_71_6));
-            AppNet.main.addCMD(0x4807, new NetMsgCallback(this.Fun_71_7));
-            AppNet.main.addCMD(0x4808, new NetMsgCallback(this.Fun_71_8));
-            AppNet.main.addCMD(0x4809, new NetMsgCallback(this.Fun_71_9));
-            AppNet.main.addCMD(0x480a, new NetMsgCallback(this.Fun_71_10));
-            AppNet.main.addCMD(0x480b, new NetMsgCallback(this.Fun_71_11));
-            AppNet.main.addCMD(0x480c, new NetMsgCallback(this.Fun_71_12));
-            AppNet.main.addCMD(0x4814, new NetMsgCallback(this.Fun_71_20));
-            AppNet.main.addCMD(0x4815, new NetMsgCallback(this.Fun_71_21));
-            AppNet.main.addCMD(0x4816, new NetMsgCallback(this.Fun_71_22));
-            AppNet.main.addCMD(0x481e, new NetMsgCallback(this.Fun_71_30));
-            AppNet.main.addCMD(0x481f, new NetMsgCallback(this.Fun_71_31));
-            AppNet.main.addCMD(0x4820, new NetMsgCallback(this.Fun_71_32));
-            AppNet.main.addCMD(0x4821, new NetMsgCallback(this.Fun_71_33));
+            AppNet.main.addCMD(0x4701, new NetMsgCallback(this.Fun_71_1));
+            AppNet.main.addCMD(0x4702, new NetMsgCallback(this.Fun_71_2));
+            AppNet.main.addCMD(0x4703, new NetMsgCallback(this.Fun_71_3));
+            AppNet.main.addCMD(0x4704, new NetMsgCallback(this.Fun_71_4));
+            AppNet.main.addCMD(0x4705, new NetMsgCallback(this.Fun_71_5));
+            AppNet.main.addCMD(0x4706, new NetMsgCallback(this.Fun_71_6));
+            AppNet.main.addCMD(0x4707, new NetMsgCallback(this.Fun_71_7));
+            AppNet.main.addCMD(0x4708, new NetMsgCallback(this.Fun_71_8));
+            AppNet.main.addCMD(0x4709, new NetMsgCallback(this.Fun_71_9));
+            AppNet.main.addCMD(0x470a, new NetMsgCallback(this.Fun_71_10));
+            AppNet.main.addCMD(0x470b, new NetMsgCallback(this.Fun_71_11));
+            AppNet.main.addCMD(0x470c, new NetMsgCallback(this.Fun_71_12));
+            AppNet.main.addCMD(0x4714, new NetMsgCallback(this.Fun_71_20));
+            AppNet.main.addCMD(0x4715, new NetMsgCallback(this.Fun_71_21));
+            AppNet.main.addCMD(0x4716, new NetMsgCallback(this.Fun_71_22));
+            AppNet.main.addCMD(0x471e, new NetMsgCallback(this.Fun_71_30));
+            AppNet.main.addCMD(0x471f, new NetMsgCallback(this.Fun_71_31));
+            AppNet.main.addCMD(0x4720, new NetMsgCallback(this.Fun_71_32));
+            AppNet.main.addCMD(0x4721, new NetMsgCallback(this.Fun_71_33));
         }
 
         public void requestPswInfo(EventDelegate.Callback callBack = null)
