@@ -14,22 +14,11 @@ namespace UnityEngine
 	{
 		byte[] m_Bytes;
 
-		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes, string name) { m_Bytes = bytes; this.name = name; }
 
 		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return Layout.Decode(m_Bytes); } }
 		public override string ToString() { return text; }
-	}
-
-	public sealed class AssetBundleCreateRequest : AsyncOperation
-	{
-		public AssetBundle assetBundle { get; internal set; }
-	}
-
-	public sealed class AssetBundleRequest : AsyncOperation
-	{
-		public Object asset { get; internal set; }
 	}
 
 	public static class Resources
@@ -100,18 +89,11 @@ namespace UnityEngine
 			return new AssetBundle(File.ReadAllBytes(path), path);
 		}
 		public static AssetBundle LoadFromMemory(byte[] binary) { return binary != null ? new AssetBundle(binary, null) : null; }
-		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-		{
-			AssetBundleCreateRequest r = new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };
-			r.Complete();
-			return r;
-		}
 
 		// one asset a bundle: the layout's prefab when the file is a layout, else the file as a TextAsset
 		public Object mainAsset { get { return LoadAsset("", typeof(Object)); } }
 
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 		public Object LoadAsset(string name, Type type)
 		{
 			if (typeof(TextAsset).IsAssignableFrom(type) || (type == typeof(Object) && !Layout.IsLayout(m_Data)))
@@ -122,13 +104,7 @@ namespace UnityEngine
 			if (m_Prefab == null) m_Prefab = Layout.AssetOf(m_Data, m_Path ?? name, AssetName(name), type);
 			return m_Prefab;
 		}
-		public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
-		public AssetBundleRequest LoadAssetAsync(string name, Type type)
-		{
-			AssetBundleRequest r = new AssetBundleRequest { asset = LoadAsset(name, type) };
-			r.Complete();
-			return r;
-		}
+		public Object[] LoadAllAssets() { return new Object[] { mainAsset }; }
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{

@@ -92,25 +92,9 @@ namespace UnityEngine
 		internal static void Reload() { values = null; }
 	}
 
-	public enum DeviceType
-	{
-		Unknown = 0,
-		Handheld = 1,
-		Console = 2,
-		Desktop = 3
-	}
-
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return "0123456789abcdef0123456789abcdef"; } }
-		public static string deviceModel { get { return "Phone"; } }
-		public static string deviceName { get { return "Phone"; } }
-		public static DeviceType deviceType { get { return DeviceType.Handheld; } }
-		public static string operatingSystem { get { return "Android OS 9 / API-28"; } }
-		public static int systemMemorySize { get { return 4096; } }
-		public static int graphicsMemorySize { get { return 1024; } }
-		public static string graphicsDeviceName { get { return "None"; } }
-		public static int processorCount { get { return Environment.ProcessorCount; } }
 		public static bool supportsImageEffects { get { return false; } }
 	}
 
@@ -123,26 +107,11 @@ namespace UnityEngine
 	public static class Handheld
 	{
 		public static void Vibrate() { }
-		public static void StartActivityIndicator() { }
-		public static void StopActivityIndicator() { }
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaClass
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public void CallStatic(string methodName, params object[] args) { }
+		public AndroidJavaClass(string className) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-		public T Get<T>(string fieldName) { return default(T); }
-		public void Set<T>(string fieldName, T val) { }
-		public T GetStatic<T>(string fieldName) { return default(T); }
-		public void SetStatic<T>(string fieldName, T val) { }
-		public void Dispose() { }
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className) { }
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
 		public bool isSupported { get { return true; } }
-		public int maximumLOD { get; set; }
-		public static int PropertyToID(string name) { return name.GetHashCode(); }
 	}
 
 	public class Material : Object
@@ -25,30 +23,14 @@ namespace UnityEngine
 			renderQueue = source.renderQueue;
 			name = source.name;
 		}
-		public Material(string contents) { }
 
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; } = Vector2.one;
 
-		public bool HasProperty(string name) { return values.ContainsKey(name); }
 		public void SetColor(string name, Color value) { values[name] = value; }
 		public Color GetColor(string name) { object v; return values.TryGetValue(name, out v) ? (Color)v : Color.white; }
-		public void SetFloat(string name, float value) { values[name] = value; }
-		public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) ? (float)v : 0f; }
-		public void SetInt(string name, int value) { values[name] = (float)value; }
-		public int GetInt(string name) { return (int)GetFloat(name); }
-		public void SetVector(string name, Vector4 value) { values[name] = value; }
-		public Vector4 GetVector(string name) { object v; return values.TryGetValue(name, out v) ? (Vector4)v : Vector4.zero; }
 		public void SetTexture(string name, Texture value) { values[name] = value; }
-		public Texture GetTexture(string name) { object v; return values.TryGetValue(name, out v) ? (Texture)v : null; }
-		public void SetMatrix(string name, Matrix4x4 value) { values[name] = value; }
-		public void EnableKeyword(string keyword) { }
-		public void DisableKeyword(string keyword) { }
-		public void CopyPropertiesFromMaterial(Material mat) { foreach (KeyValuePair<string, object> p in mat.values) values[p.Key] = p.Value; }
 	}
 
 	public enum FilterMode
@@ -58,41 +40,17 @@ namespace UnityEngine
 		Trilinear = 2
 	}
 
-	public enum TextureWrapMode
-	{
-		Repeat = 0,
-		Clamp = 1
-	}
-
-	public enum TextureFormat
-	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5,
-		RGB565 = 7,
-		ETC_RGB4 = 34
-	}
-
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; }
 	}
 
 	// a blank placeholder image: keeps its size, pixels are not stored
 	public sealed class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; this.format = format; }
-
-		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
-		public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
-		public static Texture2D blackTexture { get { return new Texture2D(4, 4); } }
 
 		// reads the size from a PNG or JPEG header; the pixels stay blank
 		public bool LoadImage(byte[] data)
@@ -123,39 +81,11 @@ namespace UnityEngine
 			}
 			return false;
 		}
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-		public bool Resize(int width, int height) { this.width = width; this.height = height; return true; }
-		public Color GetPixel(int x, int y) { return Color.clear; }
-		public void SetPixel(int x, int y, Color color) { }
-		public Color[] GetPixels() { return new Color[width * height]; }
-		public void SetPixels(Color[] colors) { }
-		public void ReadPixels(Rect source, int destX, int destY) { }
-		public byte[] EncodeToPNG() { return new byte[0]; }
-		public byte[] EncodeToJPG() { return new byte[0]; }
-	}
-
-	public sealed class RenderTexture : Texture
-	{
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-		public static RenderTexture active { get; set; }
-		public bool Create() { return true; }
-		public void Release() { }
 	}
 
 	public sealed class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public int[] triangles { get; set; } = new int[0];
-		public Vector2[] uv { get; set; } = new Vector2[0];
-		public Color[] colors { get; set; } = new Color[0];
-		public Bounds bounds { get; set; }
-		public int vertexCount { get { return vertices.Length; } }
-		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; }
-		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
-		public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true); }
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes) { CombineMeshes(combine, mergeSubMeshes, true); }
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
 		{
@@ -178,14 +108,6 @@ namespace UnityEngine
 	{
 		Material[] m_Materials = new Material[0];
 
-		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return false; } }
-		public int sortingOrder { get; set; }
-		public int sortingLayerID { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public bool receiveShadows { get; set; }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-
 		public Material sharedMaterial
 		{
 			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
@@ -203,8 +125,6 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh { get; set; }
-		public Transform rootBone { get; set; }
-		public Transform[] bones { get; set; } = new Transform[0];
 		public void BakeMesh(Mesh mesh) { mesh.vertices = sharedMesh != null ? (Vector3[])sharedMesh.vertices.Clone() : new Vector3[0]; }
 	}
 
@@ -218,17 +138,6 @@ namespace UnityEngine
 	public static class Graphics
 	{
 		public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
-		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Material material, int layer) { }
-		public static void Blit(Texture source, RenderTexture dest) { }
-		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-	}
-
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
 	}
 
 	public sealed class Camera : Behaviour
@@ -242,7 +151,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera current { get { return main; } }
 		public static Camera[] allCameras
 		{
 			get
@@ -254,34 +162,17 @@ namespace UnityEngine
 				return r.ToArray();
 			}
 		}
-		public static int allCamerasCount { get { return allCameras.Length; } }
 
-		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public int eventMask { get; set; } = -1;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-		public RenderTexture targetTexture { get; set; }
-		public bool useOcclusionCulling { get; set; }
 		public float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
-		public Rect pixelRect
-		{
-			get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); }
-			set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
-		}
+		public Rect pixelRect { get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); } }
 		public int pixelWidth { get { return (int)pixelRect.width; } }
 		public int pixelHeight { get { return (int)pixelRect.height; } }
-
-		public Matrix4x4 worldToCameraMatrix { get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * transform.worldToLocalMatrix; } }
-		public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
-
-		public void Render() { }
 
 		// viewport (0..1, 0..1, distance along the view) <-> world, for both projections
 		public Vector3 ViewportToWorldPoint(Vector3 position)
@@ -330,43 +221,11 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	public enum ScreenOrientation
-	{
-		Unknown = 0,
-		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5,
-		Landscape = 3
-	}
-
-	public struct Resolution
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-		public int refreshRate { get; set; }
-	}
-
 	// a landscape phone screen
 	public static class Screen
 	{
-		public static int width { get; private set; } = 1280;
-		public static int height { get; private set; } = 720;
-		public static float dpi { get { return 320f; } }
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static bool fullScreen { get; set; } = true;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; } = true;
-		public static bool autorotateToLandscapeRight { get; set; } = true;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			Screen.width = width;
-			Screen.height = height;
-			fullScreen = fullscreen;
-		}
 	}
 }
