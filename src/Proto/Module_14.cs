@@ -140,6 +140,44 @@ namespace Proto {
 			stream.writeUByte(time);
 			return stream;
 		}
+		//镶嵌宝石
+		public static MemoryStream write_14_21(uint equipId, uint gemId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (14);
+			stream.writeUByte (21);
+			stream.writeUInt(equipId);
+			stream.writeUInt(gemId);
+			return stream;
+		}
+		//卸下宝石
+		public static MemoryStream write_14_22(uint equipId, uint gemGoodsId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (14);
+			stream.writeUByte (22);
+			stream.writeUInt(equipId);
+			stream.writeUInt(gemGoodsId);
+			return stream;
+		}
+		//升级镶嵌的宝石
+		public static MemoryStream write_14_23(uint equipId, uint gemGoodsId, uint targetGoodsId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (14);
+			stream.writeUByte (23);
+			stream.writeUInt(equipId);
+			stream.writeUInt(gemGoodsId);
+			stream.writeUInt(targetGoodsId);
+			return stream;
+		}
+		//一键镶嵌/卸下/合成宝石
+		public static MemoryStream write_14_24(uint equipId, byte opt, List<PCustomDataType.POneKeyGemUpgrade> list) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (14);
+			stream.writeUByte (24);
+			stream.writeUInt(equipId);
+			stream.writeUByte(opt);
+			PCustomDataType.POneKeyGemUpgrade.writeLoop(stream, list);
+			return stream;
+		}
 		//十连召唤印记
 		public static MemoryStream write_14_30(uint id) {
 			MemoryStream stream = new MemoryStream ();

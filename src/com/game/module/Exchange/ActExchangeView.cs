@@ -159,10 +159,10 @@ namespace Com.Game.Module.Exchange
             {
                 // An offer belongs to a tab when its classifyList has an entry with that key, so
                 // one offer can appear under several tabs.
-                List<Proto.PCustomDataType.PExchange> list = Singleton<ExchangeMode>.Instance.ActExchanges.FindAll(o => (o.classifyList.Find(e => e.key == i) != null));
+                List<PCustomDataType.PExchange> list = Singleton<ExchangeMode>.Instance.ActExchanges.FindAll(o => (o.classifyList.Find(e => e.key == i) != null));
                 bool isShow = false;
                 LeftToggleList[i-1].FindInChild<UISprite>("hhhd").gameObject.SetActive(false);
-                foreach (Proto.PCustomDataType.PExchange itemInfo in list)
+                foreach (PCustomDataType.PExchange itemInfo in list)
                 {
                     uint tempHhhdCount = 0;
                     // Checks at most six costs; an offer with more than six never reaches the full
@@ -255,10 +255,10 @@ namespace Com.Game.Module.Exchange
         private void UpdateActExchange(int type)
         {
             curType = type;
-            List<Proto.PCustomDataType.PExchange> lists = Singleton<ExchangeMode>.Instance.ActExchanges;
+            List<PCustomDataType.PExchange> lists = Singleton<ExchangeMode>.Instance.ActExchanges;
             // Filtered to the current tab key; FindAll returns a new list, so sorting leaves
             // ActExchanges in its order.
-            List<Proto.PCustomDataType.PExchange> list = Singleton<ExchangeMode>.Instance.ActExchanges.FindAll(o => (o.classifyList.Find(e => e.key == type) != null));
+            List<PCustomDataType.PExchange> list = Singleton<ExchangeMode>.Instance.ActExchanges.FindAll(o => (o.classifyList.Find(e => e.key == type) != null));
             list.Sort((x, y) =>
             {
                 return SortByType(x, y);
@@ -307,7 +307,7 @@ namespace Com.Game.Module.Exchange
         /// stable order. Find returns null for an offer without the key, so callers must pass only
         /// offers filtered to curType.
         /// </summary>
-        private int SortByType(Proto.PCustomDataType.PExchange x, Proto.PCustomDataType.PExchange y)
+        private int SortByType(PCustomDataType.PExchange x, PCustomDataType.PExchange y)
         {
             int result = x.classifyList.Find(o => o.key == curType).val.CompareTo(y.classifyList.Find(o => o.key == curType).val);
             if (result == 0)

@@ -101,9 +101,9 @@ namespace Com.Game.Module.Exchange
             IsShowHHHD = false;
             for (int i = 1; i <= 3; i++)
             {
-                List<Proto.PCustomDataType.PExchange> list = Singleton<ExchangeMode>.Instance.ActExchanges.FindAll(o => (o.classifyList.Find(e => e.key == i) != null));
+                List<PCustomDataType.PExchange> list = Singleton<ExchangeMode>.Instance.ActExchanges.FindAll(o => (o.classifyList.Find(e => e.key == i) != null));
                 bool isShow = false;
-                foreach (Proto.PCustomDataType.PExchange infoItem in list)
+                foreach (PCustomDataType.PExchange infoItem in list)
                 {
                     uint tempHhhdCount = 0;
                     for (int t = 0; t < 6; t++)

@@ -18,6 +18,7 @@ using Assets.Scripts.com.game.module.Alchemy;
 using Com.Game.Module.Role;
 using Assets.Scripts.com.game.module.Role.Equip;
 using UnityEngine;
+using PCustomDataType;
 using com.game.manager;
 
 namespace com.game.module.Alchemy.Gem

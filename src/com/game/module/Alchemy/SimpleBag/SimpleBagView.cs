@@ -468,7 +468,7 @@ namespace com.game.module.Alchemy.SimpleBag
                             }
 
 
-                            PGoods pGoodsbyPos = Singleton<RoleMode>.Instance.getEquipByPos((uint)item.GoodsInfo.GetEquiptVo().pos, MeVo.instance.EquipSet);
+                            PGoods pGoodsbyPos = Singleton<RoleMode>.Instance.getEquipByPos((uint)VoUtils.GetEquiptVo(item.GoodsInfo).pos, MeVo.instance.EquipSet);
 
                             PGoods equipPGoods = pGoodsbyPos.DeepCopy();
                             GoodsConst.CopyEquipAttr(equipPGoods, item.GoodsInfo);
@@ -645,7 +645,7 @@ namespace com.game.module.Alchemy.SimpleBag
                             // The tip shows the equipped item at the same slot, with the clicked
                             // item's attributes copied onto a deep copy. This way the equipped
                             // PGoods itself is not altered.
-                            PGoods pGoodsbyPos = Singleton<RoleMode>.Instance.getEquipByPos((uint)item.GoodsInfo.GetEquiptVo().pos, MeVo.instance.EquipSet);
+                            PGoods pGoodsbyPos = Singleton<RoleMode>.Instance.getEquipByPos((uint)VoUtils.GetEquiptVo(item.GoodsInfo).pos, MeVo.instance.EquipSet);
 
                             PGoods equipPGoods = pGoodsbyPos.DeepCopy();
                             GoodsConst.CopyEquipAttr(equipPGoods, item.GoodsInfo);
