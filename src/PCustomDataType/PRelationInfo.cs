@@ -7,7 +7,7 @@ namespace PCustomDataType
 {
 /// <summary>
 /// A friend or other related role.
-/// Wire order: roleId, name, job, lvl, vip, isOnline, intimate, fightpoint, customIcon.
+/// Wire order: roleId, name, job, sex, lvl, vip, isOnline, intimate, fightpoint, customIcon.
 /// </summary>
 [Serializable]
 public class PRelationInfo : BaseProto
@@ -15,6 +15,7 @@ public class PRelationInfo : BaseProto
 	public ulong roleId;
 	public string name;
 	public byte job;
+	public byte sex;
 	public ushort lvl;
 	public byte vip;
 	public byte isOnline;
@@ -33,6 +34,7 @@ public class PRelationInfo : BaseProto
 		roleId = proto_util.readULong(msdata);
 		name = proto_util.readString(msdata);
 		job = proto_util.readUByte(msdata);
+		sex = proto_util.readUByte(msdata);
 		lvl = proto_util.readUShort(msdata);
 		vip = proto_util.readUByte(msdata);
 		isOnline = proto_util.readUByte(msdata);
