@@ -1,0 +1,18 @@
+namespace com.game.Module.Raid
+{
+	/// <summary>
+	/// The kinds of raid maps (SysMapVo.subtype of a raid map).
+	/// </summary>
+	public enum RaidType
+	{
+		Boss = 1
+	}
+
+	/// <summary>
+	/// Panel ids of the raid screens: the group dungeon is the team copy's panel.
+	/// </summary>
+	public enum TipPanelDefine
+	{
+		GroupDungeon = 62
+	}
+}
