@@ -138,7 +138,7 @@ namespace com.game.module.marry {
 			SysPriceVo vo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4506);
 			uint[] uintList = vo.diam;
 
-			ConfirmMgr.Instance.ShowOkCancelAlert (string.Format (LanguageManager.GetWord ("MarryInviteView_100"), string.Format ("[4958c5]{0}[-]", uintList[0] + LanguageManager.GetWord ("MarryInviteView_200"))), Com.Game.Public.Confirm.ClickType.OK_CANCEL, delegate {
+			ConfirmMgr.Instance.ShowOkCancelAlert (string.Format (LanguageManager.GetWord ("MarryInviteView_100"), string.Format ("[4958c5]{0}[-]", uintList[0] + LanguageManager.GetWord ("MarryInviteView_200"))), "OK_CANCEL", delegate {
 				Singleton<MarryControl>.Instance.IncInviteLimit();
 			});
 		}

@@ -23,6 +23,13 @@ using com.game.Public.Message;
     /// </summary>
     public class MarryProposeView : BaseView<MarryProposeView>
     {
+        /// <summary>What the view is opened for: to propose (1), or to answer a request (2).</summary>
+        public enum ProposeType : byte
+        {
+            PROPOSE = 1,
+            REPLYREQUEST = 2,
+        }
+
         public override string url
         {
             get
