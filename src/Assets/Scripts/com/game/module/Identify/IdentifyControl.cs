@@ -13,7 +13,6 @@ using com.net.interfaces;
 using com.game.consts;
 using com.game.module.Bag;
 using PCustomDataType;
-using Logger = com.game.Utils.Logger;
 using com.game.module.test;
 using com.game.module.map;
 using Com.Game.Module.Waiting;

@@ -150,7 +150,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       this.buff2 = FindInChild<UILabel>("buffTip2");
       NGUITools.SetActive((UIRect) this.buff1, false);
       NGUITools.SetActive((UIRect) this.buff2, false);
-      FindInChild<UIWidgetContainer>("rule").onClick = (UIWidgetContainer.VoidDelegate) (o => RulesView.instance.ShowWindow(this.panelID, (ClosedCallback) null));
+      FindInChild<UIWidgetContainer>("rule").onClick = (UIWidgetContainer.VoidDelegate) (o => RulesView.instance.ShowWindow(this.panelID, (global::com.game.Public.Rules.ClosedCallback) null));
       this.lab_fight1 = FindInChild<UILabel>("left/equipInfo/attribute/lab_fight1");
       this.lab_fight2 = FindInChild<UILabel>("left/equipInfo/attribute/lab_fight2");
       this.spr_jiantou = FindInChild<UISprite>("left/equipInfo/attribute/lab_fight2/spr_jiantou");

@@ -19,6 +19,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 		protected override void NetListener()
 		{
 			AppNet.main.addCMD(3605u, new NetMsgCallback(this.Fun_14_21));
+			AppNet.main.addCMD(3606u, new NetMsgCallback(this.Fun_14_22));
 			AppNet.main.addCMD(3607u, new NetMsgCallback(this.Fun_14_23));
 			AppNet.main.addCMD(3608u, new NetMsgCallback(this.Fun_14_24));
 		}
@@ -49,6 +50,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 		private void Fun_14_21(INetData receiveData)
 		{
 			SmeltInlayMsg_14_21 msg = new SmeltInlayMsg_14_21();
+			msg.read(receiveData.GetMemoryStream());
+			ShowResult(msg.code);
+		}
+
+		private void Fun_14_22(INetData receiveData)
+		{
+			SmeltRemoveMsg_14_22 msg = new SmeltRemoveMsg_14_22();
 			msg.read(receiveData.GetMemoryStream());
 			ShowResult(msg.code);
 		}

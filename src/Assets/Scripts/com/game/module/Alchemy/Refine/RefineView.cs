@@ -253,7 +253,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             FindInChild<UIWidgetContainer>("rule").onClick = (o) =>
             {
                 RulesView rule = RulesView.instance;
-                rule.ShowWindow(panelID, (ClosedCallback)null);
+                rule.ShowWindow(panelID, (global::com.game.Public.Rules.ClosedCallback)null);
             };
 
             starDesc = FindChild("starDesc");
@@ -1289,7 +1289,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             // This mirrors the breakthrough rule in updateAll, updateItem, updateGold and
             // doAutoRefine. All five must change together or the stars, costs and buttons
             // disagree.
-            int mode = _equipPos.refine % 12;
+            int mode = (int)(_equipPos.refine % 12);
             // At an unfinished breakthrough, refine%12 is 0, so mode is forced to 12 to keep all
             // twelve stars lit instead of showing none.
             if (mode == 0 && _equipPos.refineGrade * 12 < _equipPos.refine)
@@ -1371,7 +1371,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                 if (!ckbAutoMyjz.gameObject.activeSelf)
                 {
                     itemProtec.gameObject.SetActive(false);
-                    int mode = curEquipPos.refine % 12;
+                    int mode = (int)(curEquipPos.refine % 12);
                     if (mode == 0 && curEquipPos.refineGrade * 12 < curEquipPos.refine)
                         mode = 12;
                     // The grid position shifts when no protect item is shown. Below 9 lit stars it

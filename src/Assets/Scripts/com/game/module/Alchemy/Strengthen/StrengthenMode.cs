@@ -34,7 +34,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         public int GetStrenProperty(PGoods pGoods, PEquipPos equipPos)
         {
             SysEquipVo vo = BaseDataMgr.instance.getEquipVo(pGoods.goodsId);
-            uint stren = (equipPos != null) ? equipPos.stren : 0;
+            uint stren = (equipPos != null) ? equipPos.stren : 0u;
             // A missing position or level 0 gives no bonus, so the lookup below only runs when
             // equipPos is not null.
             if (stren == 0)
@@ -117,7 +117,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         {
             SysEquipVo vo = BaseDataMgr.instance.getEquipVo(pGoods.goodsId);
             int baseAttr = getStrenValue(vo);
-            uint strenLvl = (equipPos != null) ? equipPos.stren : 0;
+            uint strenLvl = (equipPos != null) ? equipPos.stren : 0u;
             int curRate = 0;
             if (strenLvl == 0)
             {
