@@ -118,7 +118,7 @@ namespace Com.Game.Module.ClimbTower
 
             FindInChild<Button>("rule").onPress = (go, state) =>
             {
-                Com.Game.Public.Rules.RulesView.instance.ShowWindow(19);
+                com.game.Public.Rules.RulesView.instance.ShowWindow(19);
             };
 
             grid = FindChild("Items/Grid");

@@ -18,7 +18,6 @@ using com.game.manager;
 using com.game.module.map;
 using com.game.module.DamageInfo;
 using com.game.module.effect;
-using MapType=com.game.utils.StringConstant.MapType;
 using com.game.module.Guide;
 using com.game.module.main;
 using com.game.sound;

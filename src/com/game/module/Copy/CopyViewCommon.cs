@@ -653,7 +653,7 @@ namespace Com.Game.Module.Copy
 			}
 			DestroyModel ();
 			showModeId = model;
-			titleModel = com.elrinia.bases.display.character.DisplayCreater.CreateBaseDisplay (model, LoadMonsterCallback);
+			titleModel = com.elrinia.bases.display.character.DisplayCreater.CreateBaseDisplay (model, LoadMonsterCallback, false);
 		}
 		
 		private void LoadMonsterCallback (com.elrinia.bases.display.BaseDisplay display)

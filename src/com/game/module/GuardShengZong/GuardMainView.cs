@@ -10,6 +10,7 @@ namespace Com.Game.Module.GuardShengZong
     using com.game.Public.Confirm;
     using com.game.Public.Message;
     using com.game.Public.Rules;
+    using ClosedCallback = com.game.Public.Rules.ClosedCallback;
     using com.game.module.test;
     using com.game.utils;
     using com.game.vo;

@@ -610,5 +610,16 @@ namespace Com.Game.Module.GuardShengZong {
             result.Add(_p);
             return result;
         }
+
+        /// <summary>
+        /// A grid cell next to a world point (up to one cell off at random), so the guards do not
+        /// all stop on the same cell; destPoint is that cell's centre in the world.
+        /// </summary>
+        private Vector2 GetRandomDest(float x, float z, out Vector3 destPoint) {
+            int cellX = (int)(x * 1.6070609f) + UnityEngine.Random.Range(-1, 2);
+            int cellY = (int)(z * 1.6070609f) + UnityEngine.Random.Range(-1, 2);
+            destPoint = new Vector3((cellX + 0.5f) * 0.62225395f, 0f, (cellY + 0.5f) * 0.62225395f);
+            return new Vector2(cellX, cellY);
+        }
     }
 }

@@ -15,4 +15,12 @@ namespace com.game.Module.Raid
 	{
 		GroupDungeon = 62
 	}
+
+	/// <summary>
+	/// Places in a raid team (PTeamMember.pos): Ren the one who takes the team in.
+	/// </summary>
+	public enum TeamPos
+	{
+		Ren = 1
+	}
 }

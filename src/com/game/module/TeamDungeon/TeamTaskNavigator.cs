@@ -4,6 +4,7 @@ using com.game.module.test;
 using com.game.module.Task;
 using Random = UnityEngine.Random;
 using com.game.sound;
+using Proto;
 
 //7.11.3	组队副本任务导航
 namespace com.game.module.TeamDungeon
