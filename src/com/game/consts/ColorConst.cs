@@ -5,7 +5,7 @@ namespace com.game.consts
     /// <summary>
     /// Label colours, and the NGUI colour tags ("[rrggbb]text[-]") for the same colours.
     /// </summary>
-    public class ColorConst
+    public static class ColorConst
     {
         public static readonly Color WHITE_COLOR = new Color(1f, 1f, 1f);
         public static readonly Color BLACK_COLOR = new Color(0f, 0f, 0f);
@@ -43,19 +43,19 @@ namespace com.game.consts
             return "[" + hex + "]" + text + "[-]";
         }
 
-        public static string Color1Text(string text) { return Tag("5e4641", text); }
-        public static string Color2Text(string text) { return Tag("fcf1d9", text); }
-        public static string Color4Text(string text) { return Tag("29a11d", text); }
-        public static string Color8Text(string text) { return Tag("4958c5", text); }
-        public static string Color9Text(string text) { return Tag("ee0001", text); }
-        public static string GreenText(string text) { return Tag("29d41d", text); }
-        public static string GreenHighText(string text) { return Tag("48ff3a", text); }
-        public static string RedText(string text) { return Tag("ee0001", text); }
-        public static string BlueText(string text) { return Tag("1796f2", text); }
-        public static string BlueText3(string text) { return Tag("4958c5", text); }
-        public static string BlueItemText(string text) { return Tag("1796f2", text); }
-        public static string PurpleText(string text) { return Tag("c832f5", text); }
-        public static string OrangeText(string text) { return Tag("ff8914", text); }
-        public static string WhiteText(string text) { return Tag("ffffff", text); }
+        public static string Color1Text(this string text) { return Tag("5e4641", text); }
+        public static string Color2Text(this string text) { return Tag("fcf1d9", text); }
+        public static string Color4Text(this string text) { return Tag("29a11d", text); }
+        public static string Color8Text(this string text) { return Tag("4958c5", text); }
+        public static string Color9Text(this string text) { return Tag("ee0001", text); }
+        public static string GreenText(this string text) { return Tag("29d41d", text); }
+        public static string GreenHighText(this string text) { return Tag("48ff3a", text); }
+        public static string RedText(this string text) { return Tag("ee0001", text); }
+        public static string BlueText(this string text) { return Tag("1796f2", text); }
+        public static string BlueText3(this string text) { return Tag("4958c5", text); }
+        public static string BlueItemText(this string text) { return Tag("1796f2", text); }
+        public static string PurpleText(this string text) { return Tag("c832f5", text); }
+        public static string OrangeText(this string text) { return Tag("ff8914", text); }
+        public static string WhiteText(this string text) { return Tag("ffffff", text); }
     }
 }
