@@ -656,4 +656,77 @@ namespace Proto
       PKeyValue.readLoop(msdata, list);
     }
   }
+
+  /// <summary>
+  /// The lucky cat: its id, the draws allowed and made, when it ends, the rates (key: goods, val: rate times 10000) and the price of each draw.
+  /// </summary>
+  public class GiftLuckyCatInfoMsg_29_68 : BaseProto
+  {
+    public uint id;
+    public byte sumTimes;
+    public byte times;
+    public uint endTime;
+    public List<PKeyValue> rewardList = new List<PKeyValue>();
+    public List<uint> priceList = new List<uint>();
+
+    public static int getCode()
+    {
+      // 29 * 256 + 68 = 7492.
+      return 7492;
+    }
+
+    public void read(MemoryStream msdata)
+    {
+      id = proto_util.readUInt(msdata);
+      sumTimes = proto_util.readUByte(msdata);
+      times = proto_util.readUByte(msdata);
+      endTime = proto_util.readUInt(msdata);
+      PKeyValue.readLoop(msdata, rewardList);
+      proto_util.readLoopUInt(msdata, priceList);
+    }
+  }
+
+  /// <summary>
+  /// Result of a lucky cat draw: its code, the rate won (times 10000), the goods and count.
+  /// </summary>
+  public class GiftDrawLuckyCatMsg_29_69 : BaseProto
+  {
+    public ushort code;
+    public uint rate;
+    public uint goodsId;
+    public uint num;
+
+    public static int getCode()
+    {
+      // 29 * 256 + 69 = 7493.
+      return 7493;
+    }
+
+    public void read(MemoryStream msdata)
+    {
+      code = proto_util.readUShort(msdata);
+      rate = proto_util.readUInt(msdata);
+      goodsId = proto_util.readUInt(msdata);
+      num = proto_util.readUInt(msdata);
+    }
+  }
+
+  /// <summary>
+  /// The lucky cat's log.
+  /// </summary>
+  public class GiftLuckyCatLogMsg_29_70 : BaseProto
+  {
+    public List<PLuckyCatLog> list = new List<PLuckyCatLog>();
+
+    public static int getCode()
+    {
+      // 29 * 256 + 70 = 7494.
+      return 7494;
+    }
+
+    public void read(MemoryStream msdata)
+    {
+      PLuckyCatLog.readLoop(msdata, list);
+    }
+  }
 }

@@ -555,7 +555,7 @@ namespace com.game.module.Fortunecat
 							vp_Timer.In(2.3f, delegate{
                                 for (int i = 0; i < effectobjects.Count; i++)
                                 {
-                                    Destroy(effectobjects[i]);
+                                    UnityEngine.Object.Destroy(effectobjects[i]);
                                 }
                                 effectobjects.Clear();
 								canClose = true;

@@ -637,7 +637,7 @@ namespace com.game.module.Store
             TweenAlpha tweenAlpha = this.npcSayLabel.GetComponent<TweenAlpha>();
             if (null != tweenAlpha)
             {
-                Destroy(tweenAlpha);
+                UnityEngine.Object.Destroy(tweenAlpha);
             }
             tweenAlpha = npcSayLabel.gameObject.AddComponent<TweenAlpha>();
             tweenAlpha.from = fromAlpha;
