@@ -95,7 +95,7 @@ public class LoveTipsView : BaseView<LoveTipsView>
     public void OnEnterGoOnClick(GameObject go)
     {
         // Opens the love view on its reward-box tab, then closes this notice.
-        Singleton<LoveView>.Instance.OpenView(type: LoveViewType.rewardBox);
+        Singleton<LoveView>.Instance.OpenView(viewType: LoveViewType.rewardBox);
         CloseView();
     }
     public void OnLoveDieGoOnClick(GameObject go)

@@ -62,7 +62,7 @@ namespace com.game.module.Baby
             foreach (var id in msg.taskList)
             {
                 var _loveTask = BaseDataMgr.instance.GetDataById<SysLoveTaskVo>(id);
-                totalScore += _loveTask.reward;
+                totalScore += (uint)_loveTask.reward;
             }
             // Marks the tasks as claimed before the notice so the red-dot state is already current
             // when it appears.

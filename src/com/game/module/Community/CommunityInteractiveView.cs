@@ -56,7 +56,7 @@ namespace com.game.module.Community
 		/// chat, profile, friend request and flowers are shown only when the target is on the local
 		/// player's server. Block, report, copy and personal zone are always shown.
 		/// </summary>
-		public void SetData(ulong roleId, string roleName, ushort servId, string content)
+		public void SetData(ulong roleId, string roleName, ushort servId, string content = "")
 		{
 			this.roleId = roleId;
 			this.roleName = roleName;

@@ -4,7 +4,6 @@ using com.game.module.Community;
 using UnityEngine;
 
 
-using msg = com.game.protocol;
 using com.game;
 
 

@@ -2,7 +2,6 @@ using com.game.module.test;
 using com.game.module.Community;
 
 using UnityEngine;
-using msg = com.game.protocol;
 using com.game;
 using com.game.vo;
 

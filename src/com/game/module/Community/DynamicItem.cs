@@ -150,8 +150,9 @@ namespace com.game.module.Community
         {
             Singleton<CommunityControl>.Instance.Like(zoneMoment.id);
         }
-        public void SetData()
+        public void SetData(PCustomDataType.PZoneMoment zone)
         {
+            zoneMoment = zone;
             if(!gameObject.activeSelf)
                 gameObject.SetActive(true);
 

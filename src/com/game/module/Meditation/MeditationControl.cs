@@ -18,11 +18,11 @@ namespace com.game.module.Meditation
 
         protected override void NetListener()
         {
-            main.addCMD(21249, Fun_83_1);
-            main.addCMD(21250, Fun_83_2);
-            main.addCMD(21251, Fun_83_3);
-            main.addCMD(21252, Fun_83_4);
-            main.addCMD(21253, Fun_83_5);
+            AppNet.main.addCMD(21249, Fun_83_1);
+            AppNet.main.addCMD(21250, Fun_83_2);
+            AppNet.main.addCMD(21251, Fun_83_3);
+            AppNet.main.addCMD(21252, Fun_83_4);
+            AppNet.main.addCMD(21253, Fun_83_5);
         }
 
         /// <summary>

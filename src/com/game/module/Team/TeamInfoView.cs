@@ -654,7 +654,7 @@ namespace com.game.module.Team
         /// <summary>
         /// The state must be stored before base.OpenView, because HandleAfterOpenView reads it.
         /// </summary>
-        public void OpenView(PCustomDataType.PTeam info, uint exp, bool isMyTeam)
+        public void OpenView(PCustomDataType.PTeam info, uint exp, bool isMyTeam = false)
         {
             teamInfo = info;
             expAdd = exp;

@@ -222,7 +222,7 @@ namespace Com.Game.Module.TopList
             }
             else
             {
-                timeLabel.text = string.Format(LanguageManager.GetWord("RoleRankView_500"), TimeUtil.GetTime(SystemData.ServerTime.Instance.Timestamp));
+                timeLabel.text = string.Format(LanguageManager.GetWord("RoleRankView_500"), TimeUtil.GetTime(com.game.module.SystemData.ServerTime.Instance.Timestamp));
             }
         }
 
@@ -272,7 +272,7 @@ namespace Com.Game.Module.TopList
             }
             else if (type == 1)
             {
-                label.text = Singleton<RoleReborn.RoleRebornMode>.Instance.GetShowLv((Int32)rank.data[0]);
+                label.text = Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.GetShowLv((Int32)rank.data[0]);
             }
             else if (type == 6)
             {
@@ -461,7 +461,7 @@ namespace Com.Game.Module.TopList
                 }
                 name.text = p.role[0].name;
                 zhanli.text = p.role[0].fightpoint.ToString();
-                lv.text = Singleton<RoleReborn.RoleRebornMode>.Instance.GetShowLv(p.role[0].lvl);
+                lv.text = Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.GetShowLv(p.role[0].lvl);
                 sprVip.text = UIUtils.GetVipSpriteName(p.role[0].vip);
                 sprVip.transform.localPosition = new Vector3(11, 1, 0);
                 sprVip.spacingX = -5;

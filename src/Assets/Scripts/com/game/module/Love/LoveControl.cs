@@ -560,7 +560,7 @@ namespace Assets.Scripts.com.game.module.Love
 			AppNet.gameNet.send(ms);
 		}
 
-		internal void GetMsg(ulong roleId, byte page)
+		internal void GetMsg(ulong roleId, byte page = 1)
 		{
 			MemoryStream ms = Module_76.write_76_2(roleId, page);
 			AppNet.gameNet.send(ms);

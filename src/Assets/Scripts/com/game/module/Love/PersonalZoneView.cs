@@ -528,7 +528,7 @@ namespace Assets.Scripts.com.game.module.Love
         /// </summary>
         protected override void HandleBeforeCloseView()
         {
-            if (selectSex != curSex && selectSex != LoveMode.ZoneSex.Unknown)
+            if (selectSex != curSex && selectSex != LoveMode.ZoneSex.Not)
             {
                 LoveControl.Instance.SetSex(selectSex);
             }
