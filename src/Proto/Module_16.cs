@@ -21,5 +21,22 @@ namespace Proto {
 			stream.writeUShort(num);
 			return stream;
 		}
+		//魔晶兑换列表
+		public static MemoryStream write_16_3(ushort type) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (16);
+			stream.writeUByte (3);
+			stream.writeUShort(type);
+			return stream;
+		}
+		//魔晶兑换
+		public static MemoryStream write_16_4(ushort id, ushort num) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (16);
+			stream.writeUByte (4);
+			stream.writeUShort(id);
+			stream.writeUShort(num);
+			return stream;
+		}
 	}
 }

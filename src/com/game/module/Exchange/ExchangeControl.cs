@@ -20,6 +20,8 @@ namespace Com.Game.Module.Exchange
             AppNet.main.addCMD(4097u, Fun_16_1);
             AppNet.main.addCMD(4098u, Fun_16_2);
             AppNet.main.addCMD(819u, RecevivePointInfo);
+            AppNet.main.addCMD(4099u, Fun_16_3);
+            AppNet.main.addCMD(4100u, Fun_16_4);
 
 
             // Requests the list as soon as listeners exist, so the marker state is known before
@@ -52,6 +54,38 @@ namespace Com.Game.Module.Exchange
                 // unchanged.
                 Singleton<ExchangeMode>.Instance.UpdateDoActExchange(msg.id, msg.num);
             }
+        }
+
+        //魔晶兑换列表
+        public void request1(ushort type)
+        {
+            AppNet.gameNet.send(Module_16.write_16_3(type));
+        }
+
+        void Fun_16_3(INetData data)
+        {
+            DailyExchangeInfoMsg_16_3 msg = new DailyExchangeInfoMsg_16_3();
+            msg.read(data.GetMemoryStream());
+            Singleton<ExchangeMode>.Instance.SetExchangeInfo(msg.type, msg.list);
+        }
+
+        //魔晶兑换
+        public void request2(ushort id, ushort num)
+        {
+            AppNet.gameNet.send(Module_16.write_16_4(id, num));
+        }
+
+        void Fun_16_4(INetData data)
+        {
+            DailyExchangeDoMsg_16_4 msg = new DailyExchangeDoMsg_16_4();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MessageManager.Show(LanguageManager.GetWord("ExchangeControl_100"));
+            Singleton<ExchangeMode>.Instance.UpdateExchangeInfo(msg.type, msg.info);
         }
 
         //积分更新

@@ -5,6 +5,7 @@ using com.game.module.test;
 using System.IO;
 using Com.Game.Module.Role;
 using com.game.data;
+using com.game.manager;
 using com.game.vo;
 using com.game.consts;
 using Com.Game.Module.CommonNewItemsAlert;
@@ -238,6 +239,58 @@ namespace Com.Game.Module.Exchange
             No = 0,
             Day = 1,
             Time = 2
+        }
+
+        /// <summary>
+        /// 魔晶兑换：每个分类的兑换项，收到前为空
+        /// </summary>
+        private Dictionary<uint, List<PCustomDataType.PDailyExchange>> dailyExchanges = new Dictionary<uint, List<PCustomDataType.PDailyExchange>>();
+
+        public static readonly int UPDATE_DAILY_EXCHANGE = 1;
+
+        public static readonly int UPDATE_DAILY_EXCHANGE_ITEM = 2;
+
+        public List<SysExchangeCrystalTypeVo> GetExchangeTypes()
+        {
+            return BaseDataMgr.instance.GetDataListByType<SysExchangeCrystalTypeVo>();
+        }
+
+        /// <summary>
+        /// Null until the category's offers have come from the server.
+        /// </summary>
+        public List<PCustomDataType.PDailyExchange> GetExchangeInfo(uint type)
+        {
+            List<PCustomDataType.PDailyExchange> list;
+            dailyExchanges.TryGetValue(type, out list);
+            return list;
+        }
+
+        public void SetExchangeInfo(uint type, List<PCustomDataType.PDailyExchange> list)
+        {
+            dailyExchanges[type] = list;
+            DataUpdate(UPDATE_DAILY_EXCHANGE);
+        }
+
+        /// <summary>
+        /// One offer changed (after an exchange): it replaces the one with its id in its category.
+        /// </summary>
+        public void UpdateExchangeInfo(uint type, PCustomDataType.PDailyExchange info)
+        {
+            List<PCustomDataType.PDailyExchange> list = GetExchangeInfo(type);
+            if (list != null)
+            {
+                int index = list.FindIndex(o => o.id == info.id);
+                if (index >= 0)
+                {
+                    list[index] = info;
+                }
+            }
+            DataUpdateWithParam(UPDATE_DAILY_EXCHANGE_ITEM, info);
+        }
+
+        public void ClearCache()
+        {
+            dailyExchanges.Clear();
         }
 
         public void RequestActExchange()

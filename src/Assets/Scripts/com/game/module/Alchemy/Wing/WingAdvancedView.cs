@@ -357,7 +357,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             // index 1.
             int[] need_item = StringUtils.GetStringToInt(wing.goods);
             SysItemVo item = BaseDataMgr.instance.GetDataById<SysItemVo>(need_item[0]);
-            int count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.id);
+            int count = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)item.id);
             // 羽毛数量看是否够用
             this.txtMoneyCount.text = string.Format(wing.gold <= MeVo.instance.gold ? "[FFFFFF]{0}[-]" : "[ee0001]{0}[-]", wing.gold.ToString());
             if (count >= need_item[1])
@@ -411,7 +411,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             uint need_itemId = (uint)need_item[0];
 
             SysItemVo item = BaseDataMgr.instance.GetDataById<SysItemVo>(need_itemId);
-            int count1 = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.id);
+            int count1 = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)item.id);
             // Gold is checked for one training only. Failing it ends auto mode and redraws, which
             // also sets isShowOver back.
             if (!GoodsConst.isGoldEnough(wing.gold))

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using static com.game.AppNet;
+using com.game;
 using com.game.module.test;
 using com.net;
 using com.net.interfaces;

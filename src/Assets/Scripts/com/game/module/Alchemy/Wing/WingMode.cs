@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Game.Equip;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
