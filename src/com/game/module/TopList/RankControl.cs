@@ -9,7 +9,7 @@ namespace Com.Game.Module.TopList
     /// Ranking protocol, module 20: a page of a ranking (20_1) goes to RankMode under its type,
     /// where TopListView's rank panels take it.
     /// </summary>
-    class RankControl : BaseControl<RankControl>
+    public class RankControl : BaseControl<RankControl>
     {
         protected override void NetListener()
         {
