@@ -16,7 +16,8 @@ namespace Com.Game.Module.Copy
 	/// <summary>
 	/// The dungeon module's replies for the copies (module 8): the reached copies and their counts
 	/// into CopyPointMode, the result into AwardMode, the sweeps to the mode that asked, leaving a
-	/// copy (then the remembered panel opens again), the waves; and the copy screens' requests.
+	/// copy (then the remembered panel opens again), the waves, the guard-the-sect times, friends and
+	/// entry; and the copy screens' requests.
 	/// </summary>
 	public class CopyControl : BaseControl<CopyControl>
 	{
@@ -36,6 +37,9 @@ namespace Com.Game.Module.Copy
 			AppNet.main.addCMD(2073u, new NetMsgCallback(Fun_8_25));
 			AppNet.main.addCMD(2074u, new NetMsgCallback(Fun_8_26));
 			AppNet.main.addCMD(2076u, new NetMsgCallback(Fun_8_28));
+			AppNet.main.addCMD(2081u, new NetMsgCallback(Fun_8_33));
+			AppNet.main.addCMD(2082u, new NetMsgCallback(Fun_8_34));
+			AppNet.main.addCMD(2083u, new NetMsgCallback(Fun_8_35));
 			AppNet.main.addCMD(2093u, new NetMsgCallback(Fun_8_45));
 			AppNet.main.addCMD(2111u, new NetMsgCallback(Fun_8_63));
 			AppNet.main.addCMD(2112u, new NetMsgCallback(Fun_8_64));
@@ -138,6 +142,40 @@ namespace Com.Game.Module.Copy
 			DungeonAllstarsInfoMsg_8_28 msg = new DungeonAllstarsInfoMsg_8_28();
 			msg.read(data.GetMemoryStream());
 			Singleton<CopyPointMode>.Instance.UpdateAllstars(msg.info);
+		}
+
+		//守卫圣宗: times used of how many
+		private void Fun_8_33(INetData data)
+		{
+			DungeonDefendGuildInfoMsg_8_33 msg = new DungeonDefendGuildInfoMsg_8_33();
+			msg.read(data.GetMemoryStream());
+			Singleton<GuardMode>.Instance.UpdateGuardCopyInfo(msg.totalTimes, msg.useTimes);
+		}
+
+		//守卫圣宗: a page of the friends who may come along
+		private void Fun_8_34(INetData data)
+		{
+			DungeonDefendGuildTeammateListMsg_8_34 msg = new DungeonDefendGuildTeammateListMsg_8_34();
+			msg.read(data.GetMemoryStream());
+			if (msg.code != 0)
+			{
+				ErrorCodeManager.ShowError(msg.code);
+				return;
+			}
+			Singleton<GuardMode>.Instance.UpdateGuardTeammateInfo(msg.page, msg.pageSum, msg.list);
+		}
+
+		//守卫圣宗: entered with the chosen friends, their fighting data
+		private void Fun_8_35(INetData data)
+		{
+			DungeonDefendGuildEnterMsg_8_35 msg = new DungeonDefendGuildEnterMsg_8_35();
+			msg.read(data.GetMemoryStream());
+			if (msg.code != 0)
+			{
+				ErrorCodeManager.ShowError(msg.code);
+				return;
+			}
+			Singleton<GuardMode>.Instance.UpdateTeammateAttr(msg.list);
 		}
 
 		//通过波数
