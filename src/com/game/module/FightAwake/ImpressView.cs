@@ -384,7 +384,7 @@ namespace com.game.module.FightAwake
             for (int i = 0; i < itemCount; ++i)
             {
                 spList[i].gameObject.SetActive(false);
-                PFightSpirit curPImprint = PFSIdList.Find((global::PFightSpirit o) => o.fsId == infoList[i].id);
+                PFightSpirit curPImprint = PFSIdList.Find((PFightSpirit o) => o.fsId == infoList[i].id);
                 if (curPImprint == null)
                 {
                     spList[i].gameObject.SetActive(false);
