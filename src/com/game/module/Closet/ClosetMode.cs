@@ -10,7 +10,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using com.game;
-using com.game.module.SystemData;
+using SystemData = com.game.module.SystemData;
 using Assets.Scripts.com.game.consts;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.game.data;
+using com.game.manager;
 using com.game.module.test;
 using com.game.module.Task;
 using Com.Game.Module.Manager;

@@ -11,6 +11,7 @@ using Com.Game.Module.Waiting;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SystemData = com.game.module.SystemData;
 
 namespace Com.Game.Module.SeventDayInvest
 {
