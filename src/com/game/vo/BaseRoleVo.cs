@@ -144,6 +144,11 @@ namespace com.game.vo
 			return GetAttrValueById((PropertyConst)id);
 		}
 
+		public ulong GetAttrValueById(uint id)
+		{
+			return GetAttrValueById((PropertyConst)id);
+		}
+
 		public void SetAttrValueById(PropertyConst id, ulong value)
 		{
 			UlongMixer mixer;
