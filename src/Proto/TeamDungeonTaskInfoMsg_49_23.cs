@@ -10,7 +10,7 @@ namespace Proto
     public class TeamDungeonTaskInfoMsg_49_23 : BaseProto
     {
         public uint taskId;
-        public int cycle;
+        public uint cycle;
         public uint sumCycle;
         public List<PCustomDataType.PTeamTaskTrack> list = new List<PCustomDataType.PTeamTaskTrack>();
         public List<PCustomDataType.PTaskNpc> npcInfo = new List<PCustomDataType.PTaskNpc>();
@@ -18,7 +18,7 @@ namespace Proto
         public void read(MemoryStream msdata)
         {
             taskId = proto_util.readUInt(msdata);
-            cycle = proto_util.readInt(msdata);
+            cycle = proto_util.readUInt(msdata);
             sumCycle = proto_util.readUInt(msdata);
             PCustomDataType.PTeamTaskTrack.readLoop(msdata, list);
             PCustomDataType.PTaskNpc.readLoop(msdata, npcInfo);

@@ -136,7 +136,7 @@ namespace com.game.module.TeamDungeon
             }
         }
 
-        public bool IsChangeCycle(int cycle)
+        public bool IsChangeCycle(uint cycle)
         {
             if (taskInfo == null)
             {
