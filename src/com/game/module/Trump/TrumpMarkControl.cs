@@ -17,22 +17,27 @@ namespace Com.Game.Module.Trump
 
 		public void request28(uint id)
 		{
+			AppNet.gameNet.send(Module_38.write_38_28(id));
 		}
 		
 		public void request33(uint id)
 		{
+			AppNet.gameNet.send(Module_38.write_38_33(id));
 		}
 
 		public void RecycleMark(uint id)
 		{
+			AppNet.gameNet.send(Module_38.write_38_29(id));
 		}
 		
 		public void ReplaceMark(uint id,byte pos)
 		{
+			AppNet.gameNet.send(Module_38.write_38_30(id, pos));
 		}
 		
 		public void UpMark(uint id, byte pos)
 		{
+			AppNet.gameNet.send(Module_38.write_38_31(id, pos));
 		}
 
 		private void Fun_38_32(INetData data)
