@@ -877,7 +877,7 @@ namespace Com.Game.Module.Trump
             {
                 return;
             }
-            Singleton<TrumpControl>.Instance.SendShowToChat(ChatType.GUILD, Convert.ToUInt32(trumpByTrumpId.Id));
+            Singleton<TrumpControl>.Instance.SendShowToChat((byte)Com.Game.Module.Chat.ChatType.GUILD, Convert.ToUInt32(trumpByTrumpId.Id));
         }
 
         private void sendToWorld()
@@ -887,7 +887,7 @@ namespace Com.Game.Module.Trump
             {
                 return;
             }
-            Singleton<TrumpControl>.Instance.SendShowToChat(ChatType.CHANNEL, Convert.ToUInt32(trumpByTrumpId.Id));
+            Singleton<TrumpControl>.Instance.SendShowToChat((byte)Com.Game.Module.Chat.ChatType.CHANNEL, Convert.ToUInt32(trumpByTrumpId.Id));
         }
         private void ShowTrumpTeam(uint trumpID)
         {

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.IO;
+using PCustomDataType;
+
+namespace Proto
+{
+	/// <summary>
+	/// The answer to taking off a look: 0 or an error code, and the look.
+	/// </summary>
+	public class WardrobeTakeoffMsg_72_3 : BaseProto
+	{
+		public ushort code;
+		public uint id;
+
+		public static int getCode()
+		{
+			return 18435;
+		}
+
+		public void read(MemoryStream msdata)
+		{
+			code = proto_util.readUShort(msdata);
+			id = proto_util.readUInt(msdata);
+		}
+	}
+}
