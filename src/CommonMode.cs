@@ -17,7 +17,6 @@ using com.game.Public.Message;
 
 using com.game.Public.Confirm;
 using PCustomDataType;
-using Assets.Scripts.com.game.module.SpriteStating.StatingEntityVO;
 using XLua;
 
 [Hotfix(HotfixFlag.Stateless)]
