@@ -6,9 +6,7 @@ using com.game.manager;
 using com.game.Public.Message;
 using UnityEngine;
 
-using OpenLevelLimitManager = com.game.module.matchsys.OpenLevelLimitManager;
 using com.game.module.DailyGoal;
-using RankMgr = com.game.module.Rank.RankMgr;
 using com.game.sound;
 using com.elrinia.bases.display.character;
 using com.game.module.test;

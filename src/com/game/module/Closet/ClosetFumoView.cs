@@ -293,7 +293,7 @@ namespace Com.Game.Module.Closet {
             // bag, so the player can repeat with the same materials.
             if (count > 0 && cacheCostGoods != null && cacheCostGoods.ContainsKey((uint)sysData.id)) {
                 var c = cacheCostGoods[(uint)sysData.id];
-                selectItemCount = (uint)(c > count ? count : c);
+                selectItemCount = (uint)(c > count ? (uint)count : c);
                 SelectItem(itemObj);
             }
 

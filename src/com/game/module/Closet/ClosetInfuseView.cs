@@ -228,7 +228,7 @@ namespace com.game.module.Closet
             SysWardrobeVo vo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(fashionId);
             Singleton<ItemManager>.Instance.InitItem(fashion.gameObject, fashionId, ItemType.Wardrobe);
             // Only the first entry of att is used as the displayed base stat type.
-            int type = vo.att[0];
+            int type = (int)vo.att[0];
             uint value = Singleton<ClosetMode>.Instance.GetClosetBaseAttr(fashionId);
             labelAttr.text = ColorUtils.GetColorText("[ffffff]", VoUtils.GetRoleAttr(type) + "：")
                 + ColorUtils.GetColorText("[5e4641]", value.ToString());

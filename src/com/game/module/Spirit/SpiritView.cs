@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.game.consts;
 using com.game.data;
 using UnityEngine;
-using SubSystemType = com.elrinia.bases.consts.SubSystemType;
 using ViewType = com.game.module.test.ViewType;
 using Assets.Scripts.com.game.consts;
 using com.game.module.test;
