@@ -7,7 +7,7 @@ namespace PCustomDataType
 {
 /// <summary>
 /// One of the team that first cleared a team copy: the name, job, level and fighting power. Wire order:
-/// name, job, lvl, fight.
+/// name, job, lvl, fight, then the role id (the challenge-god hall opens the clearer's info by it).
 /// </summary>
 [Serializable]
 public class PFirstKiller : BaseProto
@@ -16,6 +16,7 @@ public class PFirstKiller : BaseProto
 	public byte job;
 	public ushort lvl;
 	public uint fight;
+	public ulong id;
 
 	public void read(MemoryStream msdata)
 	{
@@ -23,6 +24,7 @@ public class PFirstKiller : BaseProto
 		job = proto_util.readUByte(msdata);
 		lvl = proto_util.readUShort(msdata);
 		fight = proto_util.readUInt(msdata);
+		id = proto_util.readULong(msdata);
 	}
 
 	public static void readLoop(MemoryStream msdata, List<PFirstKiller> p)

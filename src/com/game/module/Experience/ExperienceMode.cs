@@ -66,6 +66,14 @@ namespace com.game.module.Experience
         public const int UPDATE_MONEY = 4;
 
         /// <summary>
+        /// Update codes other views compare against (the liveness card shop refreshes on it).
+        /// </summary>
+        public enum Update_Type
+        {
+            Update_LivenessCard = 5
+        }
+
+        /// <summary>
         /// 检测玩家是否需要拥有日常的红点
         /// </summary>
         public const int CHECK_DAILY_RED_POINT = 5;
