@@ -1,6 +1,5 @@
 namespace Proto
 {
-	using Vector2 = Proto.Vector2;
 	using XLua;
 	using UnityEngine;
 	using System.Collections.Generic;

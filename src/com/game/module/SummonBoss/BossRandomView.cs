@@ -723,7 +723,7 @@ namespace Com.Game.Module.SummonBoss
                         if (itemContainer.GoodsInfo != null)
                         {
                             EquiptTipsView.Instance.CloseView();
-                            EquiptTipsView.Instance.OpenViewByVo(itemContainer.GoodsInfo, itemContainer.equiptTipsState, PopupRule.A_AutoRule, showPosTransform: go, equipPos: itemContainer.equipPos);
+                            EquiptTipsView.Instance.OpenViewByVo(itemContainer.GoodsInfo, itemContainer.equiptTipsState, PopupRule.A_AutoRule, container: go, equipPos: itemContainer.equipPos);
                         }
                     }
                     else

@@ -58,7 +58,7 @@ namespace com.game.module.main
             {
                 // In a mirror team, follow state is set directly on TeamMode with the joystick
                 // reason rather than through TeamControl leader or member requests.
-                Singleton<TeamMode>.Instance.UpdateTeamFollowState(false, (uint)eTeamStateReason.eTeamStateReason_UIJoystick);
+                Singleton<TeamMode>.Instance.UpdateTeamFollowState(false, (byte)eTeamStateReason.eTeamStateReason_UIJoystick);
             }
             else if (meIsLeader)
             {
@@ -76,7 +76,7 @@ namespace com.game.module.main
             {
                 // Starts moving toward the team dungeon NPC before turning following on.
                 TaskUtil.MoveToTeamDungeonNpc(false);
-                Singleton<TeamMode>.Instance.UpdateTeamFollowState(true, (uint)eTeamStateReason.eTeamStateReason_UIJoystick);
+                Singleton<TeamMode>.Instance.UpdateTeamFollowState(true, (byte)eTeamStateReason.eTeamStateReason_UIJoystick);
             }
             else if (meIsLeader)
             {
