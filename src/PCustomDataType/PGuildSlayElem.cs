@@ -6,13 +6,17 @@ using Proto;
 namespace PCustomDataType
 {
 /// <summary>
-/// No user reads a field of it yet, so it carries no bytes; a list of it is the count alone.
+/// One cell of the guild slay element board, in board order: the element's config id
+/// (SysGuildSlayElemVo). Wire order: id.
 /// </summary>
 [Serializable]
 public class PGuildSlayElem : BaseProto
 {
+	public uint id;
+
 	public void read(MemoryStream msdata)
 	{
+		id = proto_util.readUInt(msdata);
 	}
 
 	public static void readLoop(MemoryStream msdata, List<PGuildSlayElem> p)

@@ -96,7 +96,7 @@ namespace Com.Game.Module.Guild
         /// </summary>
         public void setTrumpList()
         {
-            List<TrumpVo> trumps = TrumpMode.Instance.GetMyRentTrumps();
+            List<TrumpVo> trumps = TrumpMode.Instance.GetMyRentTrumps(true);
             // A null list leaves the rows showing whatever they held before.
             if (trumps == null)
             {

@@ -206,7 +206,7 @@ namespace com.game.module.GuildSiege
         {
             reviveTime = Singleton<MapControl>.Instance.CurMapVo.revive;
             needRevive = true;
-            if (cdType != CDType.None)
+            if (cdType != CDType.Normal)
                 return;
             cdType = CDType.DIE;
         }
