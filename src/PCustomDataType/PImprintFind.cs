@@ -6,16 +6,18 @@ using Proto;
 namespace PCustomDataType
 {
 /// <summary>
-/// An imprint treasure hunt: when its next free draw comes (server time, seconds).
-/// Wire order: nextFreeTime.
+/// An imprint treasure hunt: its id and when its next free draw comes (server time, seconds).
+/// Wire order: id, nextFreeTime.
 /// </summary>
 [Serializable]
 public class PImprintFind : BaseProto
 {
+	public uint id;
 	public uint nextFreeTime;
 
 	public void read(MemoryStream msdata)
 	{
+		id = proto_util.readUInt(msdata);
 		nextFreeTime = proto_util.readUInt(msdata);
 	}
 
