@@ -397,7 +397,7 @@ namespace Com.Game.Module.ActivitySystem
         /// </summary>
         public void UpdatePLiveRewardState(byte type, uint id)
         {
-            List<PLiveness> list = type == 1 ? info2 : info;
+            List<PLiveness> list = type == 1 ? info2 : this.info;
             if (list == null)
             {
                 return;

@@ -14,6 +14,7 @@ using com.game.vo;
 using Com.Game.Module.Manager;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
+using PCustomDataType;
 using Proto;
 using UnityEngine;
 

@@ -74,7 +74,7 @@ public class ExperienceItem
         titem.SetActive(false);
         this.vo = vo;
         this.id = vo.id;
-        item = titem;
+        this.item = titem;
 
         bg = NGUITools.FindInChild<UIWidgetContainer>(titem, "bg");
 

@@ -167,8 +167,8 @@ namespace com.game.module.IWantStrong
             fightPoint[2] = GoodsConst.GetEquipStrenFightPoint();
             fightPoint[125] = GoodsConst.GetMountFight();
             fightPoint[186] = GoodsConst.GetQiYueFight();
-            fightPoint[69] = Singleton<PowerMode>.Instance.GetBooldPowerTotalValue();
-            fightPoint[221] = Singleton<MedicineMode>.Instance.totalFightValue;
+            fightPoint[69] = (uint)Singleton<PowerMode>.Instance.GetBooldPowerTotalValue();
+            fightPoint[221] = (uint)Singleton<MedicineMode>.Instance.totalFightValue;
             fightPoint[90] = GoodsConst.GetAllEquipMarkFightPoint();
             fightPoint[162] = Singleton<SkillMode>.Instance.GetNomalSkillFightPoint();
             fightPoint[163] = Singleton<SkillMode>.Instance.GetRefineSkillFightPoint();

@@ -2,6 +2,7 @@ using Proto;
 using com.net.interfaces;
 using com.game.module.test;
 using static com.game.AppNet;
+using com.game;
 using com.game.Public.Message;
 
 

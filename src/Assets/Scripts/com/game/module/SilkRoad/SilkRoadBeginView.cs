@@ -56,7 +56,7 @@ namespace Assets.Scripts.com.game.module.SilkRoad
                 icon.initContainer();
                 listItems.Add(icon);
             }
-            this.FindInChild<UIWidgetContainer>("rule").onClick = (o) => { com.game.Public.Rules.RulesView.instance.ShowWindow(141); };
+            this.FindInChild<UIWidgetContainer>("rule").onClick = (o) => { global::com.game.Public.Rules.RulesView.instance.ShowWindow(141); };
         }
 
 
