@@ -1827,7 +1827,7 @@ namespace com.game.consts
         }
 
         //计算评价战力的公式
-        public static uint CalcFightPoint(Dictionary<PropertyConst, int> attrDic, AttType attType, int lvl, bool useMyWx = false, bool useRatio = false)
+        public static uint CalcFightPoint(Dictionary<PropertyConst, int> attrDic, AttType attType, int lvl = 0, bool useMyWx = false, bool useRatio = false)
         {
             // An empty dictionary gives 0 before any term is read.
             if (attrDic.Keys.Count <= 0)
