@@ -508,7 +508,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
             }
         }
 
-        public void addAllGoods(uint[][] sv, byte tbind)
+        public void addAllGoods(uint[][] sv, byte tbind = 0)
         {
             foreach (var item in sv)
             {
