@@ -210,7 +210,7 @@ namespace com.game.module.Mall
             base.OpenView();
         }
 
-        public void OpenView(OpenType openType, byte subType, OpenShopViewCallBack callback)
+        public void OpenView(OpenType openType, byte subType, OpenShopViewCallBack callback = null)
         {
             this.openType = openType;
             if (GameConfig.FuncMode == FUNCTION_MODE.TW_CHECK)
