@@ -30,6 +30,11 @@ namespace com.game.consts
 		/// 勋章
 		/// </summary>
 		Medal =5,
+		/// <summary>
+		/// Names the item views use for ordinary goods (not equipment): the same value as BaseGoods.
+		/// </summary>
+		Item = BaseGoods,
+		Prop = BaseGoods,
 	}
 
 }
