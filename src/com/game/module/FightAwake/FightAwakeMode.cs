@@ -314,7 +314,7 @@ namespace com.game.module.FightAwake
         void ChangeMeBodyCallback( com.elrinia.bases.display.BaseDisplay player )
         {
             AppMap.Instance.me.Controller.AiController.SetHalfAi(Singleton<BattleMode>.Instance.IsHalfAutoSystem);
-            Singleton<MainView>.Instance.skillView.MeChangeBody();
+            Singleton<MainView>.Instance.skillView.MeChangeBody(MeVo.instance.ChangedBody);
             if (MeVo.instance.TeamFollowState)
             {
                 Singleton<TeamControl>.Instance.ContinueFollow();

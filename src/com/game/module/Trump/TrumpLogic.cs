@@ -1542,7 +1542,7 @@ namespace Com.Game.Module.Trump
         /// 获取当前的碎片
         /// </summary>
         /// <returns></returns>
-        public static int GetNeedStone(object trump, uint curEvlove, bool evolve)
+        public static int GetNeedStone(object trump, uint curEvlove = 0, bool evolve = false)
         {
             SysTrumpVo sys = null;
             if (trump is SysTrumpVo)
