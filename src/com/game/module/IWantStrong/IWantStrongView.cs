@@ -167,11 +167,11 @@ namespace com.game.module.IWantStrong
             fightPoint[2] = GoodsConst.GetEquipStrenFightPoint();
             fightPoint[125] = GoodsConst.GetMountFight();
             fightPoint[186] = GoodsConst.GetQiYueFight();
-            fightPoint[69] = (uint)Singleton<PowerMode>.Instance.GetBooldPowerTotalValue();
-            fightPoint[221] = (uint)Singleton<MedicineMode>.Instance.totalFightValue;
+            fightPoint[69] = Singleton<PowerMode>.Instance.GetBooldPowerTotalValue();
+            fightPoint[221] = Singleton<MedicineMode>.Instance.totalFightValue;
             fightPoint[90] = GoodsConst.GetAllEquipMarkFightPoint();
-            fightPoint[162] = Singleton<SkillMode>.Instance.GetNomalSkillFightPoint();
-            fightPoint[163] = Singleton<SkillMode>.Instance.GetRefineSkillFightPoint();
+            fightPoint[162] = (uint)Singleton<SkillMode>.Instance.GetNomalSkillFightPoint();
+            fightPoint[163] = (uint)Singleton<SkillMode>.Instance.GetRefineSkillFightPoint();
             fightPoint[71] = Singleton<GuildMode>.Instance.GetGuildSkillFightPoint();
             fightPoint[126] = GoodsConst.GetEquipTransFightPoint();
             fightPoint[185] = Singleton<BossBookMode>.Instance.GetFightPoint();
