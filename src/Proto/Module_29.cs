@@ -129,6 +129,21 @@ namespace Proto {
 			stream.writeUByte (72);
 			return stream;
 		}
+		//血月任务信息
+		public static MemoryStream write_29_73() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (73);
+			return stream;
+		}
+		//血月任务领奖
+		public static MemoryStream write_29_74(byte id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (74);
+			stream.writeUByte (id);
+			return stream;
+		}
 		public static MemoryStream write_29_76() {
 			MemoryStream stream = new MemoryStream ();
 			stream.writeUByte (29);
