@@ -717,7 +717,7 @@ namespace Com.Game.Module.Closet
         /// </summary>
         public bool checkCanActive()
         {
-            foreach (var it in BaseDataMgr.instance.GetDicByType<SysWardrobeVo>().Values)
+            foreach (SysWardrobeVo it in BaseDataMgr.instance.GetDicByType<SysWardrobeVo>().Values)
             {
                 // This lists the player's job's fashions (type 2) that are not owned and not
                 // hidden, and checks whether any of them can be activated.
@@ -732,7 +732,7 @@ namespace Com.Game.Module.Closet
         /// <summary>法宝</summary>
         public bool checkCanActivewing()
         {
-            foreach (var it in BaseDataMgr.instance.GetDicByType<SysWardrobeVo>().Values)
+            foreach (SysWardrobeVo it in BaseDataMgr.instance.GetDicByType<SysWardrobeVo>().Values)
             {
                 // This is the wing version (type 3). It checks hidden status with the Fashion
                 // display-close type.
@@ -852,7 +852,7 @@ namespace Com.Game.Module.Closet
         public List<SysWardrobeSuit> GetActiveSuit()
         {
             var list = new List<SysWardrobeSuit>();
-            foreach (var it in BaseDataMgr.instance.GetDicByType<SysWardrobeSuit>().Values)
+            foreach (SysWardrobeSuit it in BaseDataMgr.instance.GetDicByType<SysWardrobeSuit>().Values)
             {
                 if (it.job != MeVo.instance.job)
                     continue;

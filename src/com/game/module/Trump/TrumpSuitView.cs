@@ -50,7 +50,7 @@ namespace Com.Game.Module.Trump
             sysSuits = new List<SysTrumpSuit>();
             foreach (var item in temp.Values)
             {
-                sysSuits.Add(item);
+                sysSuits.Add((SysTrumpSuit)item);
             }
 
             hadInitGrid = false;
