@@ -8,7 +8,7 @@ using UnityEngine;
 namespace com.game.Public.Message
 {
     /// <summary>
-    /// The entry window of a daily activity (its SysDailyActivityVo name and description) with a
+    /// The entry window of a daily activity (its SysDailyActivityVo name and its rules text) with a
     /// go button: the button runs the caller's callback, or enters the given map when it was
     /// opened with one (the resource fight's treasure rob passes the map the server named;
     /// 0 means the activity is closed and the button only closes the window).
@@ -30,10 +30,10 @@ namespace com.game.Public.Message
 
         protected override void Init()
         {
-            labName = FindInChild<UILabel>("title");
-            labDesc = FindInChild<UILabel>("desc");
-            FindInChild<Button>("btn_close").onClick = (GameObject go) => { CloseView(); };
-            FindInChild<Button>("btn_go").onClick = OnGo;
+            labName = FindInChild<UILabel>("bgs/Sprite/Label");
+            labDesc = FindInChild<UILabel>("Label");
+            FindInChild<Button>("btnClose").onClick = (GameObject go) => { CloseView(); };
+            FindInChild<Button>("btnGo").onClick = OnGo;
         }
 
         public void OpenView(uint activityId, Action goCallback)
@@ -56,7 +56,10 @@ namespace com.game.Public.Message
         {
             SysDailyActivityVo vo = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(activityId);
             labName.text = vo != null ? vo.name : string.Empty;
-            labDesc.text = vo != null ? vo.des : string.Empty;
+            // The rules text is the activity's SysGuideLimitVo row, as CrystalView (same layout)
+            // reads it; "0" means none.
+            SysGuideLimitVo rules = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(activityId);
+            labDesc.text = rules != null && rules.rules != "0" ? rules.rules : string.Empty;
         }
 
         private void OnGo(GameObject go)
