@@ -1,16 +1,11 @@
 using System;
 using UnityEngine;
 using Pb = Proto;
-using MessageState = com.game.Public.Message.MessageState;
 using com.game.module.test;
-using Notifyer = com.game.Public.Message.Notifyer;
 using GameResponse = com.net.GameResponse;
 using PCustomDataType;
 using com.game.utils;
 using com.game.vo;
-using vp_utility = com.game.utility.vp_utility;
-using GoodsData = com.game.vo.GoodsData;
-using PublicConst = com.game.module.core.PublicConst;
 using com.game.manager;
 using Com.Game.Module.PvpDuel;
 using com.game.sound;

@@ -13,8 +13,6 @@ using com.game.module.SystemData;
 using Com.Game.Module.Role;
 using com.game.ui;
 using Com.Game.Module.Manager;
-using vp_utility = com.game.utility.vp_utility;
-using Utils = com.game.Utils;
 
 namespace Com.Game.Module.PvpDuel
 {
