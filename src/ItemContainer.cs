@@ -220,7 +220,7 @@ public class ItemContainer : Button {
 	/// builds its goods record from the template when id is 0 and looks up the owned instance
 	/// otherwise.
 	/// </summary>
-	public void setGoods(uint goodsId, uint id = 0, bool showEffect = true) {
+	public ItemContainer setGoods(uint goodsId, uint id = 0, bool showEffect = true) {
 		ClearData();
 		_showEffect = showEffect;
 		_id = id;
@@ -249,6 +249,7 @@ public class ItemContainer : Button {
 		}
 		
 		
+		return this;
 	}
 	//显示ToolTip面板
 	private void ShowGoodsTipsNow()
@@ -699,11 +700,12 @@ public class ItemContainer : Button {
 	/// <summary>
 	/// 更新物品图标
 	/// </summary>
-	public void updateGoodsSprite(bool showJobIcon = true) {
+	public ItemContainer updateGoodsSprite(bool showJobIcon = true) {
 		Singleton<ItemManager>.Instance.InitItem(this.gameObject, GoodsId, GoodsConst.getItemType(GoodsId),showJobIcon:showJobIcon);
 		if(GoodsInfo != null) {
 			setItemCount(GoodsInfo.count);
 		}
+		return this;
 	}
 	/// <summary>
 	/// 设置数量
