@@ -7,6 +7,13 @@ namespace Proto {
     /// Each writer puts the module byte, then the action byte, then its arguments in order.
     /// </summary>
     public class Module_29 {
+		//the month's sign-in
+		public static MemoryStream write_29_3() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (3);
+			return stream;
+		}
 		public static MemoryStream write_29_9() {
 			MemoryStream stream = new MemoryStream ();
 			stream.writeUByte (29);
@@ -66,6 +73,15 @@ namespace Proto {
 			stream.writeUByte (32);
 			stream.writeUInt(id);
 			stream.writeUInt(index);
+			return stream;
+		}
+		//a lucky roulette draw: the activity and the spins (1 or 10)
+		public static MemoryStream write_29_36(uint id, byte times) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (36);
+			stream.writeUInt(id);
+			stream.writeUByte(times);
 			return stream;
 		}
 		public static MemoryStream write_29_37(byte type) {

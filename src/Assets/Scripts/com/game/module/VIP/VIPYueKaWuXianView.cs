@@ -23,6 +23,7 @@ using com.game.start;
 using com.game.utils;
 using LitJson;
 using Proto;
+using PCustomDataType;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.VIP
