@@ -1,4 +1,5 @@
 using com.game.module.test;
+using com.game.module.matchRoom;
 using UnityEngine;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]

@@ -4,6 +4,7 @@ namespace Com.Game.Module.Boss
     using com.game.Public.UICommon;
     using com.game.module.test;
     using com.game.module.Role;
+    using Com.Game.Module.Role;
     using System.Collections.Generic;
     using PCustomDataType;
     using com.game.utils;

@@ -10,7 +10,6 @@ using PCustomDataType;
 using com.game.consts;
 using com.game.utils;
 using Assets.Scripts.com.game.consts;
-using com.game.module.Copy;
 using Com.Game.Module.TeamCopy;
 using Com.Game.Module.Copy;
 

@@ -116,6 +116,37 @@ namespace Com.Game.Module.Waiting
             base.OpenView();
         }
 
+        /// <summary>
+        /// Opens after delay seconds unless a close comes first; with a callback it opens in mode 2.
+        /// </summary>
+        public void OpenView(float delay, ClickCallback _callback)
+        {
+            vp_Timer.Callback open = () =>
+            {
+                if (_callback != null)
+                {
+                    OpenView2(_callback);
+                }
+                else
+                {
+                    OpenView();
+                }
+            };
+            if (delay <= 0f)
+            {
+                open();
+                return;
+            }
+            bReceiving = true;
+            vp_Timer.In(delay, () =>
+            {
+                if (bReceiving)
+                {
+                    open();
+                }
+            });
+        }
+
         public void OpenTip(string tip = "")
         {
             if (string.IsNullOrEmpty(tip))
@@ -179,6 +210,19 @@ namespace Com.Game.Module.Waiting
                 }
                 curButton = null;
             }
+        }
+
+        /// <summary>
+        /// Closes after delay seconds.
+        /// </summary>
+        public void CloseView(float delay)
+        {
+            if (delay <= 0f)
+            {
+                CloseView();
+                return;
+            }
+            vp_Timer.In(delay, () => CloseView());
         }
 
         protected override void HandleAfterOpenView()

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using com.game.Public.LocalVar;
 using com.game.vo;
 using com.game.utils;
+using com.game.module.effect;
 
 namespace com.game.module.main
 {
