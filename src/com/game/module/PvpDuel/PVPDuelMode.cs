@@ -34,6 +34,12 @@ namespace Com.Game.Module.PvpDuel
         public const int UPDATE_RANK_CROSS = 9;
         public const byte UPDATE_MOPUP_STATE = 10;
 
+        /// <summary>The update codes other screens listen for (the shop's dragon card count).</summary>
+        public enum MODIFY_DATA_TYPE
+        {
+            DRAGONCARD = UPDATE_DRAGONCARD
+        }
+
         public enum MopUpOpr
         {
             Confirm = 1,
