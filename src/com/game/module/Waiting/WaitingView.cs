@@ -117,7 +117,8 @@ namespace Com.Game.Module.Waiting
         }
 
         /// <summary>
-        /// Opens after delay seconds unless a close comes first; with a callback it opens in mode 2.
+        /// Opens after delay seconds (at once for 0) unless a close comes first; with a callback it
+        /// opens in mode 2.
         /// </summary>
         public void OpenView(float delay, ClickCallback _callback)
         {
@@ -213,7 +214,7 @@ namespace Com.Game.Module.Waiting
         }
 
         /// <summary>
-        /// Closes after delay seconds.
+        /// Closes after delay seconds, at once for 0.
         /// </summary>
         public void CloseView(float delay)
         {
