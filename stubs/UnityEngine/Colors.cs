@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Color and Color32 (values only, nothing is drawn).
+// Stand-in for the Unity engine: Color (values only, nothing is drawn).
 using System;
 
 namespace UnityEngine
