@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using com.game;
+using com.game.module.login;
+using com.game.module.test;
+using com.game.start;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameFixture>
+{
+}
+
+/// <summary>
+/// The program as the player starts it, once for all tests: Main is created a single time, since
+/// every control registers its handlers with the first Main. The server list it fetches holds two
+/// servers, both at ListServer, a server stand-in for an account with no role yet.
+/// </summary>
+public class GameFixture : IDisposable
+{
+	public readonly string Dir = Path.Combine(Path.GetTempPath(), "login-tests-" + Guid.NewGuid().ToString("N"));
+	public readonly Server ListServer = new Server();
+
+	public GameFixture()
+	{
+		EngineLoop.Reset();
+		ListServer.Start(NewRoleReplies, 0);
+		Directory.CreateDirectory(Path.Combine(Dir, "server_list"));
+		File.WriteAllText(Path.Combine(Dir, "server_list", "server_list_test.xml"),
+			"<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<serverList><config><tab name=\"1-10\" min=\"1\" max=\"10\"/></config><product>"
+			+ "<server id=\"1\" show_id=\"1\" name=\"Local\" ip=\"127.0.0.1\" port=\"" + ListServer.Port + "\" state=\"5\" state_desc=\"\" open_time=\"\"/>"
+			+ "<server id=\"2\" show_id=\"2\" name=\"Second\" ip=\"127.0.0.1\" port=\"" + ListServer.Port + "\" state=\"2\" state_desc=\"\" open_time=\"\"/>"
+			+ "</product></serverList>");
+		ClientUpdate.domain = new Uri(Dir).AbsoluteUri;
+		new GameObject("Main").AddComponent<Main>();
+		WaitUntil(() => Singleton<LoginView>.Instance.Info != null);
+	}
+
+	public void Dispose()
+	{
+		ListServer.Stop();
+		Directory.Delete(Dir, true);
+	}
+
+	/// <summary>
+	/// An account with no role on the server: login, create the role, enter the game, heartbeat.
+	/// </summary>
+	const string NewRoleReplies = @"
+[1_1]
+1_1 u16 0 u32 0 list:0
+[1_2]
+1_2 u16 0 u64 1001 str ""Hero"" u8 2 u8 2 u16 1
+[1_3]
+1_3 u16 0 u16 3 bool true str ""extra""
+1_5 list:2 u32 400 str ""auth-key"" u32 410 str ""7""
+    list:1 u8 2 list:1 u32 9
+    list:0 list:0
+[1_4]
+1_4 u32 1700000000
+";
+
+	static void WaitUntil(Func<bool> done, int frames = 300)
+	{
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			Player.Run(1);
+		}
+		Assert.True(done());
+	}
+}

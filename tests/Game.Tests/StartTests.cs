@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using com.game;
+using com.game.module.login;
+using com.game.module.main;
+using com.game.module.rolecreate;
+using com.game.module.SystemData;
+using com.game.module.test;
+using com.game.start;
+using com.net;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start path as a person walks it: the login screen with the server from the server list, the
+/// login request, the intro and role creation for an account with no role, entering the game, the
+/// main screen's menus; then the rules they rest on (error replies, an empty account, the server
+/// list's choices, a function below its level).
+/// Main runs once for all tests (GameFixture); each test talks to a server stand-in of its own.
+/// </summary>
+[Collection("Game")]
+public class StartTests : IDisposable
+{
+	readonly GameFixture fixture;
+	readonly List<Server> servers = new List<Server>();
+
+	public StartTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+		AppNet.gameNet.close();
+		Singleton<CartoonView>.Instance.CloseView();
+		Singleton<RoleCreateView>.Instance.CloseView();
+		Singleton<LoginView>.Instance.OpenView();
+		Player.Run(1);
+	}
+
+	public void Dispose()
+	{
+		AppNet.gameNet.close();
+		foreach (Server server in servers)
+		{
+			server.Stop();
+		}
+	}
+
+	static void WaitUntil(Func<bool> done, int frames = 300)
+	{
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			Player.Run(1);
+		}
+		Assert.True(done());
+	}
+
+	static GameObject LoginObject(string path)
+	{
+		return Singleton<LoginView>.Instance.gameObject.transform.Find(path).gameObject;
+	}
+
+	Server StartServer(string replies)
+	{
+		Server server = new Server();
+		server.Start(replies, 0);
+		servers.Add(server);
+		return server;
+	}
+
+	static ServerInfo Local(Server server)
+	{
+		return new ServerInfo { Id = 1, ShowId = 1, Name = "Local", IP = "127.0.0.1", Port = server.Port };
+	}
+
+	static Request WaitForRequest(Server server, string cmd)
+	{
+		WaitUntil(() => server.Log.Any(r => r.Cmd == cmd));
+		return server.Log.Last(r => r.Cmd == cmd);
+	}
+
+	static byte[] Str(string s)
+	{
+		byte[] text = Encoding.UTF8.GetBytes(s);
+		return new byte[] { (byte)(text.Length >> 8), (byte)text.Length }.Concat(text).ToArray();
+	}
+
+	static string ShownMessage()
+	{
+		Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
+		return message != null && message.gameObject.activeSelf ? message.GetComponent<UILabel>().text : null;
+	}
+
+	[Fact]
+	public void NewAccountLogsInCreatesItsRoleAndEntersTheGame()
+	{
+		Server server = fixture.ListServer;
+		Assert.Equal("Local", LoginObject("server/name").GetComponent<UILabel>().text);
+
+		LoginObject("account").GetComponent<UIInput>().value = "tester";
+		Player.Click(LoginObject("btn_login"));
+		Request login = WaitForRequest(server, "1_1");
+		Assert.Equal(Str("tester").Concat(new byte[] { 0, 0, 0, 1 }).ToArray(), login.Payload);
+
+		// No role yet: the intro plays, and a click past its two pictures opens role creation.
+		WaitUntil(() => Singleton<CartoonView>.Instance.IsOpened);
+		Assert.False(Singleton<LoginView>.Instance.IsOpened);
+		GameObject cartoon = Singleton<CartoonView>.Instance.gameObject;
+		Player.Click(cartoon.transform.Find("bg").gameObject);
+		Player.Click(cartoon.transform.Find("bg").gameObject);
+		WaitUntil(() => Singleton<RoleCreateView>.Instance.IsOpened);
+
+		Transform create = Singleton<RoleCreateView>.Instance.gameObject.transform;
+		Player.Click(create.Find("job/2").gameObject);
+		Assert.Equal(LanguageManager.GetWord("RoleCreateJobInfo_500"), create.Find("jobInfo/title").GetComponent<UILabel>().text);
+		Player.Click(create.Find("sex/2").gameObject);
+		create.Find("name").GetComponent<UIInput>().value = "Hero";
+		Player.Click(create.Find("btn_create").gameObject);
+		Request createRole = WaitForRequest(server, "1_2");
+		Assert.Equal(Str("Hero").Concat(new byte[] { 2, 2 }).ToArray(), createRole.Payload);
+
+		Request enter = WaitForRequest(server, "1_3");
+		Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0x03, 0xE9 }, enter.Payload);
+		WaitUntil(() => Singleton<LoginMode>.Instance.LogInNum == 3);
+		Assert.True(Singleton<LoginMode>.Instance.PaymentOpened);
+		Assert.Equal("extra", Singleton<LoginMode>.Instance.PayExtentInfo);
+		Assert.Equal((ulong)1001, com.game.vo.MeVo.instance.Id);
+		Assert.Equal("Hero", com.game.vo.MeVo.instance.Name);
+		Assert.False(Singleton<RoleCreateView>.Instance.IsOpened);
+
+		// The server's config push and the heartbeat that syncs the clock.
+		WaitUntil(() => Singleton<LoginMode>.Instance.commonAuthKey == "auth-key");
+		Assert.Equal((ushort)7, Singleton<LoginMode>.Instance.ServerUpdateVersion);
+		Assert.True(GameConfig.IsDisplayClose(9, com.game.consts.DisplayCloseType.Mount));
+		WaitForRequest(server, "1_4");
+		WaitUntil(() => ServerTime.Instance.Timestamp >= 1700000000);
+		Assert.True(Singleton<LoginControl>.Instance.getLastDelayTime() >= 0f);
+	}
+
+	[Fact]
+	public void AccountWithARoleEntersTheGameWithIt()
+	{
+		Server server = StartServer("[1_1]\n1_1 u16 0 u32 0 list:1 u64 77 str \"Old\" u8 3 u8 1 u16 40\n[1_3]\n1_3 u16 0 u16 9 bool false str \"\"\n");
+		Singleton<LoginControl>.Instance.Login("veteran", Local(server));
+		Request enter = WaitForRequest(server, "1_3");
+		Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 77 }, enter.Payload);
+		Assert.False(Singleton<CartoonView>.Instance.IsOpened);
+		Assert.Equal(40, com.game.vo.MeVo.instance.Level);
+		WaitUntil(() => Singleton<LoginMode>.Instance.LogInNum == 9);
+		Assert.False(Singleton<LoginView>.Instance.IsOpened);
+	}
+
+	[Fact]
+	public void ErrorRepliesShowTheirWordsAndGoNoFurther()
+	{
+		// A refused login stays on the login screen.
+		Server refused = StartServer("[1_1]\n1_1 u16 1 u32 0 list:0\n");
+		Singleton<LoginControl>.Instance.Login("tester", Local(refused));
+		WaitForRequest(refused, "1_1");
+		WaitUntil(() => ShownMessage() == "操作失败");
+		Assert.True(Singleton<LoginView>.Instance.IsOpened);
+		Assert.False(Singleton<CartoonView>.Instance.IsOpened);
+
+		// A taken name keeps the role creation open and enters nothing.
+		Server taken = StartServer("[1_1]\n1_1 u16 0 u32 0 list:0\n[1_2]\n1_2 u16 7 u64 0 str \"\" u8 0 u8 0 u16 0\n");
+		Singleton<LoginControl>.Instance.Login("tester", Local(taken));
+		WaitUntil(() => Singleton<CartoonView>.Instance.IsOpened);
+		Singleton<RoleCreateView>.Instance.OpenView(false, null);
+		Singleton<LoginControl>.Instance.CreateRole("Taken", 1, 1);
+		WaitForRequest(taken, "1_2");
+		WaitUntil(() => ShownMessage() == "角色名已存在");
+		Player.Run(10);
+		Assert.DoesNotContain(taken.Log, r => r.Cmd == "1_3");
+		Assert.True(Singleton<RoleCreateView>.Instance.IsOpened);
+	}
+
+	[Fact]
+	public void LoginNeedsAnAccountAndAServerThatAnswers()
+	{
+		int before = fixture.ListServer.Log.Count;
+		LoginObject("account").GetComponent<UIInput>().value = "  ";
+		Player.Click(LoginObject("btn_login"));
+		Player.Run(5);
+		Assert.Equal(LanguageManager.GetWord("LoginView_100"), ShownMessage());
+		Assert.Equal(before, fixture.ListServer.Log.Count);
+
+		Server gone = StartServer("");
+		ServerInfo info = Local(gone);
+		gone.Stop();
+		Singleton<LoginControl>.Instance.Login("tester", info);
+		Assert.False(AppNet.gameNet.connected());
+		Assert.Equal(LanguageManager.GetWord("LoginControl_100"), ShownMessage());
+	}
+
+	[Fact]
+	public void ServerListChoosesTheLastServerElseTheRecommendedOneAndToldWhenMissing()
+	{
+		SelectServerMode mode = Singleton<SelectServerMode>.Instance;
+		Assert.Equal(new List<int> { 1, 2 }, mode.serverIdList);
+		Assert.Equal("Second", mode.GetRecomServer().Name);
+		Assert.Equal("Second", mode.GetDefaultServer().Name);
+		Assert.Null(mode.GetNewServer());
+		Assert.Equal("Local", mode.GetServerInfoByShowId(1).Name);
+
+		// The login screen keeps the server chosen last time (saved at login) over the default.
+		PlayerPrefs.SetInt("LoginServerId", 1);
+		Singleton<LoginView>.Instance.Info = null;
+		mode.DataUpdate(Singleton<LoginMode>.Instance.UPDATE_SERVER);
+		Assert.Equal("Local", Singleton<LoginView>.Instance.Info.Name);
+
+		// An empty list leaves nothing to choose.
+		XMLNode empty = XMLParser.Parse("<serverList><product></product></serverList>");
+		mode.SetServerListInfo(empty.GetNodeList("serverList>0>product>0>server"));
+		Assert.Null(mode.GetDefaultServer());
+		Assert.Equal(string.Empty, LoginObject("server/name").GetComponent<UILabel>().text);
+
+		// A list that cannot be fetched is told on the login screen.
+		string domain = ClientUpdate.domain;
+		ClientUpdate.domain = new Uri(Path.Combine(fixture.Dir, "missing")).AbsoluteUri;
+		AppNet.main.GetComponent<ServerListInfo>().GetServerInfo(true);
+		WaitUntil(() => LoginObject("tips").GetComponent<UILabel>().text == LanguageManager.GetWord("ServerListInfo_200"));
+
+		// The list is fetched again as at start.
+		ClientUpdate.domain = domain;
+		AppNet.main.GetComponent<ServerListInfo>().GetServerInfo(true);
+		WaitUntil(() => Singleton<LoginView>.Instance.Info != null);
+	}
+
+	[Fact]
+	public void MainScreenMenusOpenAndAFunctionBelowItsLevelStaysShut()
+	{
+		Singleton<LoginView>.Instance.CloseView();
+		Singleton<MainView>.Instance.OpenView();
+		Player.Run(2);
+		Transform main = Singleton<MainView>.Instance.gameObject.transform;
+
+		// The head opens the role menu; moving closes it again.
+		Assert.False(main.Find("topleft/juese").gameObject.activeSelf);
+		Player.Click(main.Find("topleft/head").gameObject);
+		Assert.True(main.Find("topleft/juese").gameObject.activeSelf);
+		Singleton<MainView>.Instance.CloseRoleMenu();
+		Assert.False(main.Find("topleft/juese").gameObject.activeSelf);
+
+		// The guild opens at level 10 (the guide limit row 7): below it the icon only tells so.
+		com.game.vo.MeVo.instance.Level = 1;
+		com.game.Public.Message.MessageManager.Show("before");
+		Player.Click(main.Find("bottomright/icons/7").gameObject);
+		Assert.NotEqual("before", ShownMessage());
+
+		// The switch folds the function icons away and out.
+		Player.Click(main.Find("bottomright/btn_switch").gameObject);
+		Assert.True(Singleton<MainBottomRightView>.Instance.IsHideIcon);
+		Player.Click(main.Find("bottomright/btn_switch").gameObject);
+		Assert.False(Singleton<MainBottomRightView>.Instance.IsHideIcon);
+
+		Player.Click(main.Find("topright/btn_beibao").gameObject);
+		Player.Click(main.Find("topright/icons/btn_more").gameObject);
+		Assert.True(main.Find("topright/icons/popMenu").gameObject.activeSelf);
+		Player.Click(main.Find("topright/icons/btn_activity").gameObject);
+		Assert.True(Singleton<MainActivityListView>.Instance.IsOpened);
+		Singleton<MainView>.Instance.CloseView();
+		Assert.False(Singleton<MainActivityListView>.Instance.IsOpened);
+	}
+}
