@@ -230,6 +230,8 @@ public class StartTests : IDisposable
 	[Fact]
 	public void MainScreenMenusOpenAndAFunctionBelowItsLevelStaysShut()
 	{
+		// The main screen shows a logged-in role.
+		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
 		Singleton<MainView>.Instance.OpenView();
 		Player.Run(2);
