@@ -52,6 +52,7 @@ namespace com.game
 			BaseDataMgr.instance.Load();
 
 			gameObject.AddComponent<com.game.Public.InitManager.InitManager>();
+			MapParser.Instance.SetAppMap(AppMap.Instance);
 
 			AppNet.gameNet = NetFactory.newSocket();
 			AppNet.gameNet.msgListenner(OnNetMsg);
