@@ -10,6 +10,7 @@ namespace Game.Tests
     /// run through the frame loop — a health bar sliding to its new value, and effects that go
     /// when their time is up unless they loop.
     /// </summary>
+    [Collection("Game")]
     public class BattleTests
     {
         [Fact]

@@ -4,6 +4,7 @@ using com.game;
 using com.game.module.login;
 using com.game.module.test;
 using com.game.start;
+using com.net.interfaces;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,8 @@ public class GameFixture : IDisposable
 {
 	public readonly string Dir = Path.Combine(Path.GetTempPath(), "login-tests-" + Guid.NewGuid().ToString("N"));
 	public readonly Server ListServer = new Server();
+	/// <summary>The game's own socket; a test that swaps in another puts this one back.</summary>
+	public ISocket Socket;
 
 	public GameFixture()
 	{
@@ -37,6 +40,7 @@ public class GameFixture : IDisposable
 			+ "</product></serverList>");
 		ClientUpdate.domain = new Uri(Dir).AbsoluteUri;
 		new GameObject("Main").AddComponent<Main>();
+		Socket = AppNet.gameNet;
 		WaitUntil(() => Singleton<LoginView>.Instance.Info != null);
 	}
 

@@ -13,6 +13,7 @@ namespace Game.Tests
     /// PvP (issue 21): the tournament's replies read into KingWarMode and raise the codes its views
     /// listen for; the live finals ranking's row updates; the request bytes of module 65; cross coins.
     /// </summary>
+    [Collection("Game")]
     public class PvpTests
     {
         private static MemoryStream Body(params byte[] bytes)

@@ -31,6 +31,7 @@ public class StartTests : IDisposable
 	public StartTests(GameFixture fixture)
 	{
 		this.fixture = fixture;
+		AppNet.gameNet = fixture.Socket;
 		AppNet.gameNet.close();
 		Singleton<CartoonView>.Instance.CloseView();
 		Singleton<RoleCreateView>.Instance.CloseView();

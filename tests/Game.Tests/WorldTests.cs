@@ -10,6 +10,7 @@ namespace Game.Tests
     /// Map, movement, characters, NPCs, tasks, story and guide (issue 11): the rules auto-walk
     /// rests on (path finding on a map's tiles) and the widgets over the figures.
     /// </summary>
+    [Collection("Game")]
     public class WorldTests
     {
         // 1 = walkable (bit 1), 0 = blocked; rows are y, columns x.
