@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Assets.Scripts.com.game.module.StateLevel;
+using com.game;
+using com.game.module.test;
+using com.net;
+using com.net.interfaces;
+using Com.Game.Module.Role;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Character, attributes and inventory (issue 13): reply frames go through Main's command
+    /// table to the role part's handlers and land in the modes; the requests they send.
+    /// </summary>
+    [Collection("Game")]
+    public class RoleTests
+    {
+        /// <summary>
+        /// The game's socket as the tests see it: keeps the frames the game sends.
+        /// </summary>
+        private class SentFrames : ISocket
+        {
+            public List<byte[]> frames = new List<byte[]>();
+            public string ip { get; set; }
+            public int port { get; set; }
+            public void connect(string ip, int port) { }
+            public void retryConnect() { }
+            public void send(MemoryStream msdata) { frames.Add(msdata.ToArray()); }
+            public void setTryableNum(int num) { }
+            public int getTryableNum() { return 0; }
+            public void statusListener(NetStatusCallback listener) { }
+            public void msgListenner(NetMsgCallback callback) { }
+            public bool connected() { return true; }
+            public void close() { }
+            public void Update() { }
+            public float GetLastReceiveDataTime() { return 0f; }
+            public void ResetLastReceiveDataTime() { }
+        }
+
+        private static SentFrames Start()
+        {
+            // Main's Awake (run by AddComponent) loads the data and creates every control, whose
+            // handlers go into its command table.
+            if (AppNet.main == null)
+            {
+                new GameObject("Main").AddComponent<Main>();
+            }
+            // the role stands in the city, as after entering the game
+            com.game.vo.MeVo.instance.mapId = 10000;
+            SentFrames socket = new SentFrames();
+            AppNet.gameNet = socket;
+            return socket;
+        }
+
+        /// <summary>
+        /// A frame from the server as Main receives it: module and sub, then the fields.
+        /// </summary>
+        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
+        {
+            MemoryStream ms = new MemoryStream();
+            ms.WriteByte(module);
+            ms.WriteByte(sub);
+            fields(ms);
+            byte[] bytes = ms.ToArray();
+            NetData data = new NetData(bytes.Length);
+            Array.Copy(bytes, data.GetBuffer(), bytes.Length);
+            typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AppNet.main, new object[] { data });
+        }
+
+        private static void Goods(MemoryStream ms, uint id, uint goodsId, byte pos)
+        {
+            proto_util.writeUInt(ms, id);
+            proto_util.writeUInt(ms, goodsId);
+            proto_util.writeUShort(ms, 1);
+            proto_util.writeUByte(ms, pos);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeUShort(ms, 1);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            // an equipment carries its one equip record
+            PCustomDataType.PEquip.writeLoop(ms, new List<PCustomDataType.PEquip> { new PCustomDataType.PEquip() });
+        }
+
+        private static void Slot(MemoryStream ms, byte pos, byte luck)
+        {
+            proto_util.writeUByte(ms, pos);
+            proto_util.writeUShort(ms, 5);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUByte(ms, luck);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeShort(ms, 0);
+            proto_util.writeShort(ms, 0);
+            proto_util.writeShort(ms, 0);
+        }
+
+        [Fact]
+        public void WornEquipmentAndBodySlotsFromTheServerAreWhatTheRoleScreenReads()
+        {
+            Start();
+            RoleMode mode = Singleton<RoleMode>.Instance;
+            List<int> codes = new List<int>();
+            DataUpateHandler listener = (sender, code) => codes.Add(code);
+            mode.dataUpdated += listener;
+
+            Receive(5, 1, ms => { proto_util.writeUByte(ms, 2); proto_util.writeShort(ms, 1); Goods(ms, 10, 21001, 1); });
+            Receive(14, 2, ms => { proto_util.writeShort(ms, 1); Slot(ms, 1, 3); });
+            mode.dataUpdated -= listener;
+
+            Assert.Equal(21001u, mode.getEquipByPos(1, 1).goodsId);
+            Assert.False(mode.IsNotOnEuiped(21001));
+            Assert.Equal(3, mode.GetEquipPos(1).luck);
+            Assert.Contains(mode.UPDATE_EQUIP, codes);
+        }
+
+        [Fact]
+        public void TheBagRepositoryIsNotWornEquipmentAndAStackOfNoneIsTakenOff()
+        {
+            Start();
+            RoleMode mode = Singleton<RoleMode>.Instance;
+            Receive(5, 1, ms => { proto_util.writeUByte(ms, 2); proto_util.writeShort(ms, 1); Goods(ms, 11, 22001, 2); });
+            Receive(5, 1, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); Goods(ms, 12, 21001, 2); });
+
+            Assert.Equal(11u, mode.getEquipByPos(2, 1).id);
+            Assert.Null(mode.getEquipById(12));
+
+            mode.UpdateEquipList(new List<PCustomDataType.PGoods> { new PCustomDataType.PGoods { id = 11, goodsId = 22001, count = 0 } });
+            Assert.Null(mode.getEquipById(11));
+        }
+
+        [Fact]
+        public void TheWeaponsLuckGoesToTheLuckyTabAsTheNewValue()
+        {
+            Start();
+            RoleMode mode = Singleton<RoleMode>.Instance;
+            Receive(14, 2, ms => { proto_util.writeShort(ms, 1); Slot(ms, 1, 2); });
+            object luck = null;
+            DataUpateHandlerWithParam listener = (sender, code, param) => { if (code == RoleMode.WEAPON_LUCKY_UPDATE) luck = param; };
+            mode.dataUpdatedWithParam += listener;
+
+            Receive(14, 25, ms => { proto_util.writeUByte(ms, 4); proto_util.writeUInt(ms, 0); });
+            mode.dataUpdatedWithParam -= listener;
+
+            Assert.Equal((ushort)4, luck);
+            Assert.Equal(4, mode.GetEquipPos(1).luck);
+        }
+
+        [Fact]
+        public void AnotherRolesLookAskedByTheLoveBoxStaysOutOfTheOtherPlayersScreen()
+        {
+            Start();
+            RoleMode mode = Singleton<RoleMode>.Instance;
+            mode.otherAttr.Clear();
+            mode.isOpenOtherInfo = false;
+
+            Receive(3, 3, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 2002);
+                proto_util.writeString(ms, "Partner");
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUShort(ms, 35);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeULong(ms, 0);
+                proto_util.writeULong(ms, 0);
+                proto_util.writeUInt(ms, 21001);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeString(ms, "");
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeString(ms, "");
+                proto_util.writeString(ms, "Hero");
+                proto_util.writeUInt(ms, 10);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 1);
+                for (int i = 0; i < 25; i++)
+                {
+                    proto_util.writeUInt(ms, 0);
+                }
+                proto_util.writeULong(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeULong(ms, 0);
+                proto_util.writeShort(ms, 0);
+                proto_util.writeShort(ms, 0);
+            });
+
+            Assert.Equal("Partner", mode.otherAttrLove[0].name);
+            Assert.Empty(mode.otherAttr);
+            Assert.True(mode.isOpenOtherInfo);
+        }
+
+        [Fact]
+        public void TheTitlesTheServerListsAreTheOwnedOnesOfTheTitleTab()
+        {
+            Start();
+            RoleMode mode = Singleton<RoleMode>.Instance;
+            List<int> codes = new List<int>();
+            DataUpateHandler listener = (sender, code) => codes.Add(code);
+            mode.dataUpdated += listener;
+
+            Receive(42, 1, ms =>
+            {
+                proto_util.writeShort(ms, 2);
+                proto_util.writeUInt(ms, 1001);
+                proto_util.writeUInt(ms, 2001);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 2001);
+                proto_util.writeUInt(ms, 3600);
+            });
+            mode.dataUpdated -= listener;
+
+            Assert.Equal(new List<uint> { 1001, 2001 }, mode.titleList);
+            Assert.Equal(3600u, mode.titleTimeInfo[0].val);
+            Assert.Contains(mode.UPDATE_TITLE_LIST, codes);
+        }
+
+        [Fact]
+        public void RoleRequestsCarryTheirArgumentsAfterModuleAndSub()
+        {
+            SentFrames socket = Start();
+
+            Singleton<RoleControl>.Instance.Request14_49(true);
+            Singleton<RoleControl>.Instance.Request3_63(2, 3);
+            Singleton<RoleMode>.Instance.ReLife();
+            Singleton<RoleMode>.Instance.PutOnTitle(1001);
+
+            Assert.Equal(new byte[] { 14, 49, 1 }, socket.frames[0]);
+            Assert.Equal(new byte[] { 3, 63, 2, 3 }, socket.frames[1]);
+            // Without a kind, the revive is in place (1).
+            Assert.Equal(new byte[] { 3, 20, 1 }, socket.frames[2]);
+            Assert.Equal(new byte[] { 42, 2, 0, 0, 3, 233 }, socket.frames[3]);
+        }
+
+        [Fact]
+        public void TheTribulationIsDueOnlyWhenAllFiveConditionsAreClaimed()
+        {
+            StateLevelModel model = Singleton<StateLevelModel>.Instance;
+            List<PCustomDataType.PLevelType> conditions = new List<PCustomDataType.PLevelType>();
+            for (byte type = 1; type <= 5; type++)
+            {
+                conditions.Add(new PCustomDataType.PLevelType { type = type, state = (byte)(type == 3 ? 0 : 1) });
+            }
+            model.updateLevelInfo(1, conditions);
+            Assert.False(model.isDujieStatu());
+            Assert.False(model.needOpenUpView);
+
+            model.updateLevelReward(1, 3);
+            Assert.True(model.isDujieStatu());
+
+            model.updateLevelInfo(2, new List<PCustomDataType.PLevelType>());
+            Assert.True(model.needOpenUpView);
+            Assert.False(model.isDujieStatu());
+        }
+
+        [Fact]
+        public void AnEatenRecoveryItemCoolsDownForTenSeconds()
+        {
+            SkillMode mode = Singleton<SkillMode>.Instance;
+            Assert.False(mode.IsUseEatCDByGoodsID(100001));
+
+            mode.SetUseEatCDByGoodsID(100001);
+            Assert.True(mode.IsUseEatCDByGoodsID(100001));
+            Assert.InRange(mode.GetUseEatCDRateByGoodsID(100001), 0.9f, 1f);
+            Assert.False(mode.IsUseEatCDByGoodsID(100136));
+
+            EngineLoop.RunFrame(10.5f);
+            Assert.False(mode.IsUseEatCDByGoodsID(100001));
+            Assert.Equal(0f, mode.GetUseEatCDRateByGoodsID(100001));
+        }
+    }
+}
