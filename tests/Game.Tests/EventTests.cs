@@ -1,6 +1,6 @@
 // Draft of tests/Game.Tests/EventTests.cs (issue 20). Not committed: the activity files only come
 // into the build once the whole program cycle compiles and the lead's prune lets them in. Move it
-// into tests/Game.Tests then (and drop the FakeSocket/Receive copies if the lead's helpers hold them).
+// into tests/Game.Tests then (and drop the SentFrames/Receive copies if the lead's helpers hold them).
 // ZiFuMode and ZiFuControl are internal (as ZiFuMode is in the first commit): the test needs
 // [assembly: InternalsVisibleTo("Game.Tests")] in the game assembly, or the rune tests go.
 using System.Collections.Generic;
@@ -25,26 +25,7 @@ namespace Game.Tests
     [Collection("Game")]
     public class EventTests
     {
-        private class FakeSocket : ISocket
-        {
-            public readonly List<byte[]> Sent = new List<byte[]>();
-            public string ip { get; set; }
-            public int port { get; set; }
-            public void connect(string ip, int port) { }
-            public void retryConnect() { }
-            public void send(MemoryStream msdata) { Sent.Add(msdata.ToArray()); }
-            public void setTryableNum(int num) { }
-            public int getTryableNum() { return 0; }
-            public void statusListener(NetStatusCallback listener) { }
-            public void msgListenner(NetMsgCallback callback) { }
-            public bool connected() { return true; }
-            public void close() { }
-            public void Update() { }
-            public float GetLastReceiveDataTime() { return 0; }
-            public void ResetLastReceiveDataTime() { }
-        }
-
-        private static readonly FakeSocket socket = new FakeSocket();
+        private static readonly SentFrames socket = new SentFrames();
 
         static EventTests()
         {
@@ -87,9 +68,9 @@ namespace Game.Tests
             Assert.True(mode.ShowTips);
             Assert.Equal(100021u, mode.zifuInfo.posList[0].data[0].id);
 
-            socket.Sent.Clear();
+            socket.frames.Clear();
             Singleton<ZiFuControl>.Instance.requestLog(ZiFuLogType.attack, 1);
-            Assert.Equal(new byte[] { 123, 12, 2, 1 }, socket.Sent[0]);
+            Assert.Equal(new byte[] { 123, 12, 2, 1 }, socket.frames[0]);
         }
 
         [Fact]
@@ -115,9 +96,9 @@ namespace Game.Tests
             Assert.Equal(3, Singleton<ShenMoDianMode>.Instance.infoMsg.layer);
             Assert.Equal(5u, Singleton<ShenMoDianMode>.Instance.infoMsg.curLayer);
 
-            socket.Sent.Clear();
+            socket.frames.Clear();
             Singleton<ShenMoDianMode>.Instance.BuyNum();
-            Assert.Equal(new byte[] { 64, 3 }, socket.Sent[0]);
+            Assert.Equal(new byte[] { 64, 3 }, socket.frames[0]);
         }
     }
 }

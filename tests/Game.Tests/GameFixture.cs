@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using com.game;
 using com.game.module.login;
 using com.game.module.test;
 using com.game.start;
+using com.net;
 using com.net.interfaces;
 using GameServer;
 using UnityEngine;
@@ -75,4 +77,26 @@ public class GameFixture : IDisposable
 		}
 		Assert.True(done());
 	}
+}
+
+/// <summary>
+/// A socket that keeps the frames the game sends, for tests that read a request without a server.
+/// </summary>
+public class SentFrames : ISocket
+{
+	public readonly List<byte[]> frames = new List<byte[]>();
+	public string ip { get; set; }
+	public int port { get; set; }
+	public void connect(string ip, int port) { }
+	public void retryConnect() { }
+	public void send(MemoryStream msdata) { frames.Add(msdata.ToArray()); }
+	public void setTryableNum(int num) { }
+	public int getTryableNum() { return 0; }
+	public void statusListener(NetStatusCallback listener) { }
+	public void msgListenner(NetMsgCallback callback) { }
+	public bool connected() { return true; }
+	public void close() { }
+	public void Update() { }
+	public float GetLastReceiveDataTime() { return 0f; }
+	public void ResetLastReceiveDataTime() { }
 }

@@ -25,26 +25,7 @@ namespace Game.Tests
     [Collection("Game")]
     public class ShopTests
     {
-        private class FakeSocket : ISocket
-        {
-            public readonly List<byte[]> Sent = new List<byte[]>();
-            public string ip { get; set; }
-            public int port { get; set; }
-            public void connect(string ip, int port) { }
-            public void retryConnect() { }
-            public void send(MemoryStream msdata) { Sent.Add(msdata.ToArray()); }
-            public void setTryableNum(int num) { }
-            public int getTryableNum() { return 0; }
-            public void statusListener(NetStatusCallback listener) { }
-            public void msgListenner(NetMsgCallback callback) { }
-            public bool connected() { return true; }
-            public void close() { }
-            public void Update() { }
-            public float GetLastReceiveDataTime() { return 0; }
-            public void ResetLastReceiveDataTime() { }
-        }
-
-        private static readonly FakeSocket socket = new FakeSocket();
+        private static readonly SentFrames socket = new SentFrames();
 
         static ShopTests()
         {
@@ -99,9 +80,9 @@ namespace Game.Tests
             Assert.Equal(50u, mode.GetPLimitgoods(1, 100002).price);
             Assert.Equal("Hot", mode.GetListSubTypeInfo(1)[0].name);
 
-            socket.Sent.Clear();
+            socket.frames.Clear();
             mode.ApplyBuyGoods(1, 2, 1);
-            Assert.Equal(new byte[] { 15, 1, 1, 0, 0, 0, 2, 0, 0, 0, 1 }, socket.Sent[0]);
+            Assert.Equal(new byte[] { 15, 1, 1, 0, 0, 0, 2, 0, 0, 0, 1 }, socket.frames[0]);
         }
 
         [Fact]
@@ -133,12 +114,12 @@ namespace Game.Tests
         {
             Singleton<MallControl>.Instance.ToString();
             Receive(15 * 256 + 2, MallPage(1));
-            socket.Sent.Clear();
+            socket.frames.Clear();
 
             Singleton<MallMode>.Instance.ApplyLimitInfo(1, false);
-            Assert.Empty(socket.Sent);
+            Assert.Empty(socket.frames);
             Singleton<MallMode>.Instance.ApplyLimitInfo(1, true);
-            Assert.Equal(new byte[] { 15, 2, 1 }, socket.Sent[0]);
+            Assert.Equal(new byte[] { 15, 2, 1 }, socket.frames[0]);
         }
 
         [Fact]

@@ -24,26 +24,6 @@ namespace Game.Tests
     [Collection("Game")]
     public class SocialTests
     {
-        /// <summary>Keeps the frames the game sends.</summary>
-        private class SentFrames : ISocket
-        {
-            public List<byte[]> frames = new List<byte[]>();
-            public string ip { get; set; }
-            public int port { get; set; }
-            public void connect(string ip, int port) { }
-            public void retryConnect() { }
-            public void send(MemoryStream msdata) { frames.Add(msdata.ToArray()); }
-            public void setTryableNum(int num) { }
-            public int getTryableNum() { return 0; }
-            public void statusListener(NetStatusCallback listener) { }
-            public void msgListenner(NetMsgCallback callback) { }
-            public bool connected() { return true; }
-            public void close() { }
-            public void Update() { }
-            public float GetLastReceiveDataTime() { return 0; }
-            public void ResetLastReceiveDataTime() { }
-        }
-
         private static SentFrames Capture()
         {
             SentFrames socket = new SentFrames();
