@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using Proto;
+using XLua;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Hotfix;
 using Com.Game.Module.Role;
@@ -40,6 +43,25 @@ public class FoundationTests
 		MyXLua.luaenv.DoString("function add3(a, b) return a + CS.Assets.Scripts.com.game.module.Hotfix.MyXLua.ReadStringLen('abc') + b end");
 		Func<int, int, int> add3 = MyXLua.luaenv.Global.Get<Func<int, int, int>>("add3");
 		Assert.Equal(6, add3(1, 2));
+	}
+
+	[Fact]
+	public void AMessageDescribedByAPatchIsReadByDataUtilAndHandedToItsLuaHandler()
+	{
+		MyXLua.luaenv.DoString("GlobalFun.msgHandlers['200_1'] = { function(msg) patched = msg end }");
+		MemoryStream body = new MemoryStream();
+		body.writeUInt(7); body.writeString("hero"); proto_util.writeShort(body, 2);
+		body.writeUInt(11); body.writeUShort(3);
+		body.writeUInt(12); body.writeUShort(4);
+
+		GameFixture.Receive(200 * 256 + 1, body);
+
+		LuaTable msg = MyXLua.luaenv.Global.Get<LuaTable>("patched");
+		Assert.Equal(7u, Convert.ToUInt32(msg.Get<object>("id")));
+		Assert.Equal("hero", msg.Get<string>("name"));
+		LuaTable items = msg.Get<LuaTable>("items");
+		Assert.Equal(12u, Convert.ToUInt32(items.Get<int, LuaTable>(2).Get<object>("id")));
+		Assert.Equal(4, Convert.ToInt32(items.Get<int, LuaTable>(2).Get<object>("count")));
 	}
 
 	[Fact]

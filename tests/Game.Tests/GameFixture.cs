@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using com.game;
 using com.game.module.login;
 using com.game.module.test;
@@ -21,7 +22,8 @@ public class GameCollection : ICollectionFixture<GameFixture>
 /// <summary>
 /// The program as the player starts it, once for all tests: Main is created a single time, since
 /// every control registers its handlers with the first Main. The server list it fetches holds two
-/// servers, both at ListServer, a server stand-in for an account with no role yet.
+/// servers, both at ListServer, a server stand-in for an account with no role yet. Its data folder
+/// holds a downloaded hot-fix patch, ProtoDescribe, that describes one message for DataUtil.
 /// </summary>
 public class GameFixture : IDisposable
 {
@@ -32,6 +34,9 @@ public class GameFixture : IDisposable
 
 	public GameFixture()
 	{
+		Directory.CreateDirectory(Path.Combine(Dir, "data", "LuaScripts"));
+		File.WriteAllText(Path.Combine(Dir, "data", "LuaScripts", "ProtoDescribe.lua"), ProtoPatch);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Dir, "data"));
 		EngineLoop.Reset();
 		ListServer.Start(NewRoleReplies, 0);
 		Directory.CreateDirectory(Path.Combine(Dir, "server_list"));
@@ -68,6 +73,30 @@ public class GameFixture : IDisposable
 [1_4]
 1_4 u32 1700000000
 ";
+
+	/// <summary>
+	/// A patch's message 200_1: an id, a name and a list of items, each an id and a count.
+	/// </summary>
+	const string ProtoPatch = @"
+return {
+	mod = { [200] = { ['200_1'] = { {}, { 'id:uint', 'name:string', 'items:List<Item>' } } } },
+	pType = { Item = { 'id:uint', 'count:ushort' } },
+}
+";
+
+	/// <summary>
+	/// A frame from the server as the socket hands it to Main: the cmd (module*256+sub, high byte
+	/// first), then the body.
+	/// </summary>
+	public static void Receive(uint cmd, MemoryStream body)
+	{
+		byte[] bytes = body.ToArray();
+		NetData data = new NetData(bytes.Length + 2);
+		data.GetBuffer()[0] = (byte)(cmd >> 8);
+		data.GetBuffer()[1] = (byte)cmd;
+		Array.Copy(bytes, 0, data.GetBuffer(), 2, bytes.Length);
+		typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AppNet.main, new object[] { data });
+	}
 
 	static void WaitUntil(Func<bool> done, int frames = 300)
 	{
