@@ -1,13 +1,18 @@
-// Draft of tests/Game.Tests/ShopTests.cs (issue 16). Not committed: the Mall/Auction files only
-// come into the build once the lead's prune lets them in (they rest on Proto_15, PGoodsSimple and
-// PKeyValue, which the csproj left out). Move it into tests/Game.Tests when they are in.
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.module.Auction;
+using Assets.Scripts.com.game.module.FastBuy;
+using Assets.Scripts.com.game.module.Shop;
+using com.game.manager;
+using com.game.module.login;
 using com.game;
 using com.game.module.Mall;
 using com.game.module.test;
+using Assets.Scripts.com.game.module.HundredGift;
+using Com.Game.Module.HundredGift;
+using Com.Game.Module.MysteryShop;
+using Assets.Scripts.com.game.consts;
 using com.net;
 using com.net.interfaces;
 using Proto;
@@ -17,36 +22,40 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Shops, payments and gifts (issue 16): a mall page's reply fills the mall's mode and a buy
-    /// goes out as 15_1; the auction house's replies reach it at module 71's numbers; the rules
-    /// the mall rests on (an error reply changes nothing, limited goods count down, a page held
-    /// is not asked for again).
+    /// Shops, payments and gifts (issue 16): the grocer's shop, the mall, recharge through the
+    /// billing stand-in (which answers unpaid) and the first-pay gift, each opened as the player
+    /// opens it, a reply frame in and the view's widgets, a click and the request frame out; the
+    /// auction house's replies reach it at module 71's numbers; the rules the mall rests on (an
+    /// error reply changes nothing, limited goods count down, a page held is not asked for again).
     /// </summary>
     [Collection("Game")]
     public class ShopTests
     {
         private static readonly SentFrames socket = new SentFrames();
 
-        static ShopTests()
+        public ShopTests(GameFixture fixture)
         {
-            // Main is only made (not started) so that the controls can register their handlers.
-            if (AppNet.main == null)
-            {
-                AppNet.main = new GameObject("Main").AddComponent<Main>();
-            }
+            // Main's controls registered their handlers at start; the requests go to this socket.
+            socket.frames.Clear();
             AppNet.gameNet = socket;
         }
 
-        // A reply frame as the socket hands it on: the cmd (module*256+sub, high byte first), then the body.
         private static void Receive(uint cmd, MemoryStream body)
         {
-            byte[] bytes = body.ToArray();
-            NetData data = new NetData(bytes.Length + 2);
-            data.GetBuffer()[0] = (byte)(cmd >> 8);
-            data.GetBuffer()[1] = (byte)cmd;
-            System.Array.Copy(bytes, 0, data.GetBuffer(), 2, bytes.Length);
-            MethodInfo onNetMsg = typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance);
-            onNetMsg.Invoke(AppNet.main, new object[] { data });
+            GameFixture.Receive(cmd, body);
+        }
+
+        private static string ShownMessage()
+        {
+            Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
+            return message != null && message.gameObject.activeSelf ? message.GetComponent<UILabel>().text : null;
+        }
+
+        private static MemoryStream Body(System.Action<MemoryStream> fields)
+        {
+            MemoryStream ms = new MemoryStream();
+            fields(ms);
+            return ms;
         }
 
         private static void WriteGoods(MemoryStream s, uint id, uint goodsId, uint price, uint count, uint sum)
@@ -70,19 +79,204 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AMallPageReplyFillsTheModeAndABuyGoesOutAs15_1()
+        public void TheGrocersListShowsInItsShopAndABuyFromTheQuickBuyWindowGoesOutAs5_19()
         {
-            MallControl control = Singleton<MallControl>.Instance;
+            UIGuideConst.openByUIGuideID(155);
+            Assert.Equal(new byte[] { 5, 18, 1 }, socket.frames[0]);
+            Receive(5 * 256 + 18, Body(ms =>
+            {
+                ms.writeUByte(1); ms.writeUShort(2);
+                ms.writeUShort(1); ms.writeUInt(100001); ms.writeUByte(3); ms.writeUInt(10);
+                ms.writeUShort(2); ms.writeUInt(100003); ms.writeUByte(3); ms.writeUInt(50);
+            }));
+            Transform row = Singleton<ShopView>.Instance.gameObject.transform.Find("duihuan/StoreView/mainView/right/goodsListContainer/grid/1");
+            Assert.Contains("经验丹", row.Find("mz").GetComponent<UILabel>().text);
+            Assert.Equal("50", row.Find("price").GetComponent<UILabel>().text);
+
+            Player.Click(row.gameObject);
+            Transform window = Singleton<FastBuyView>.Instance.gameObject.transform.Find("window");
+            Assert.Equal("50", window.Find("price/value").GetComponent<UILabel>().text);
+            Player.Click(window.Find("num/btn_a").gameObject);
+            Player.Click(window.Find("btn_buy").gameObject);
+            Assert.Equal(new byte[] { 5, 19, 0, 2, 0, 1, 0x86, 0xA3, 0, 1 }, socket.frames[1]);
+
+            // A refused buy (code 3) marks no row as bought; a done one marks its row.
+            Receive(5 * 256 + 19, Body(ms => { ms.writeUShort(3); ms.writeUShort(2); }));
+            Assert.Equal(0, Singleton<ShopMode>.Instance.ShopBuyIndex);
+            Receive(5 * 256 + 19, Body(ms => { ms.writeUShort(0); ms.writeUShort(2); }));
+            Assert.Equal(1, Singleton<ShopMode>.Instance.ShopBuyIndex);
+            Singleton<ShopView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void AMallPageShowsInTheMallAndABuyFromItsWindowGoesOutAs15_1()
+        {
+            Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item);
+            Player.Run(1);
+            Assert.Equal(new byte[] { 15, 2, 1 }, socket.frames[0]);
             Receive(15 * 256 + 2, MallPage(1));
 
-            MallMode mode = Singleton<MallMode>.Instance;
-            Assert.Equal(2, mode.getListPlimitgoods(1, 1).Count);
-            Assert.Equal(50u, mode.GetPLimitgoods(1, 100002).price);
-            Assert.Equal("Hot", mode.GetListSubTypeInfo(1)[0].name);
+            Transform mall = Singleton<MallShopView>.Instance.gameObject.transform.Find("mall");
+            Assert.Equal("Hot", mall.Find("tab/scrollview/Grid/1/label").GetComponent<UILabel>().text);
+            Transform row = mall.Find("scrollView/grid/1:2");
+            Assert.Equal("goods2", row.Find("name").GetComponent<UILabel>().text);
+            Assert.Equal("50", row.Find("price/old_price").GetComponent<UILabel>().text);
 
             socket.frames.Clear();
-            mode.ApplyBuyGoods(1, 2, 1);
+            Player.Click(row.gameObject);
+            Assert.True(mall.Find("buyMall").gameObject.activeSelf);
+            Assert.Equal("1/3", mall.Find("buyMall/window/num/input").GetComponent<UILabel>().text);
+            Player.Click(mall.Find("buyMall/window/btn_buy").gameObject);
             Assert.Equal(new byte[] { 15, 1, 1, 0, 0, 0, 2, 0, 0, 0, 1 }, socket.frames[0]);
+            Singleton<MallShopView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ARechargeRowPaysThroughTheBillingSDKWhichAnswersUnpaid()
+        {
+            Singleton<LoginMode>.Instance.PaymentOpened = true;
+            Singleton<MallMainView>.Instance.OpenView();
+            Transform pay = Singleton<MallMainView>.Instance.gameObject.transform.Find("pay/grid");
+            Assert.Equal("300钻石", pay.Find("2/name").GetComponent<UILabel>().text);
+            Assert.Equal("30", pay.Find("2/money").GetComponent<UILabel>().text);
+
+            int orders = SDKManager.Orders().Count;
+            Player.Click(pay.Find("2").gameObject);
+            Assert.Equal(orders + 1, SDKManager.Orders().Count);
+            Assert.False(SDKManager.IsPaid(SDKManager.Orders()[orders]));
+            Assert.Equal(LanguageManager.GetWord("PayView_2300"), ShownMessage());
+            // Nothing goes to the game server: the diamonds come with its 45_32 once paid.
+            Assert.Empty(socket.frames);
+
+            // With payment closed by the server no order is made.
+            Singleton<LoginMode>.Instance.PaymentOpened = false;
+            Player.Click(pay.Find("1").gameObject);
+            Assert.Equal(orders + 1, SDKManager.Orders().Count);
+            Assert.Equal(LanguageManager.GetWord("PayView_3000"), ShownMessage());
+            Singleton<LoginMode>.Instance.PaymentOpened = true;
+            Singleton<MallMainView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheFirstPayGiftShowsItsRewardsAndIsClaimedOnceThePayIsMade()
+        {
+            // Not paid yet (state 0): the button leads to recharge.
+            com.game.vo.MeVo.instance.job = 1;
+            Singleton<LoginMode>.Instance.PaymentOpened = true;
+            Receive(29 * 256 + 9, Body(ms => { ms.writeUByte(0); ms.writeUShort(0); }));
+            UIGuideConst.openByUIGuideID(311);
+            Transform right = Singleton<FirstPayView>.Instance.gameObject.transform.Find("right");
+            Assert.Equal("100001", right.Find("items/item1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("5", right.Find("items/item1/num").GetComponent<UILabel>().text);
+            Assert.Equal(LanguageManager.GetWord("FirstPayView_200"), right.Find("btn_pay/label").GetComponent<UILabel>().text);
+            Player.Click(right.Find("btn_pay").gameObject);
+            Assert.True(Singleton<MallMainView>.Instance.IsOpened);
+            Assert.False(Singleton<FirstPayView>.Instance.IsOpened);
+            Singleton<MallMainView>.Instance.CloseView();
+
+            // Paid (state 1): the button claims the gift as 29_10 type 0.
+            Receive(29 * 256 + 9, Body(ms => { ms.writeUByte(1); ms.writeUShort(0); }));
+            UIGuideConst.openByUIGuideID(311);
+            right = Singleton<FirstPayView>.Instance.gameObject.transform.Find("right");
+            Assert.Equal(LanguageManager.GetWord("FirstPayView_400"), right.Find("btn_pay/label").GetComponent<UILabel>().text);
+            Player.Click(right.Find("btn_pay").gameObject);
+            Assert.Equal(new byte[] { 29, 10, 0 }, socket.frames[socket.frames.Count - 1]);
+
+            // A refused claim leaves the gift to take; a done one marks it taken.
+            Receive(29 * 256 + 10, Body(ms => { ms.writeUShort(1); ms.writeUByte(0); }));
+            Assert.Equal(MallMode.FirstPayStatus.CANGET, Singleton<MallMode>.Instance.firstPayStatus);
+            Receive(29 * 256 + 10, Body(ms => { ms.writeUShort(0); ms.writeUByte(0); }));
+            Assert.Equal(MallMode.FirstPayStatus.GOT, Singleton<MallMode>.Instance.firstPayStatus);
+        }
+
+        [Fact]
+        public void TheDiscountGiftShowsItsRewardsAndABoughtGiftClosesIt()
+        {
+            Receive(29 * 256 + 91, Body(ms =>
+            {
+                ms.writeUShort(1);
+                ms.writeUInt(1); ms.writeUInt(98); ms.writeString("Worth 980"); ms.writeString("Only today"); ms.writeString("Best value");
+                ms.writeUByte(0); ms.writeUInt(1800000000);
+                ms.writeUShort(1); ms.writeUInt(100001); ms.writeUInt(10); ms.writeUByte(1);
+            }));
+            Assert.True(Singleton<HundredGiftMode>.Instance.isShow());
+            UIGuideConst.openByUIGuideID(372);
+            Transform view = Singleton<HundredGiftView>.Instance.gameObject.transform;
+            Assert.Equal("Worth 980", view.Find("labtxt2").GetComponent<UILabel>().text);
+            Assert.Equal("100001", view.Find("items/0/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("10", view.Find("items/0/num").GetComponent<UILabel>().text);
+
+            Player.Click(view.Find("btn_get").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 29, 92, 0, 0, 0, 1 }, socket.frames[0]);
+
+            // A refused buy keeps the gift on offer and its window open; a done one closes it.
+            Receive(29 * 256 + 92, Body(ms => { ms.writeUShort(4); ms.writeUInt(1); }));
+            Assert.True(Singleton<HundredGiftView>.Instance.IsOpened);
+            Receive(29 * 256 + 92, Body(ms => { ms.writeUShort(0); ms.writeUInt(1); }));
+            Assert.False(Singleton<HundredGiftView>.Instance.IsOpened);
+            Assert.False(Singleton<HundredGiftMode>.Instance.isShow());
+        }
+
+        [Fact]
+        public void TheMysteryShopListsItsGoodsAndABoughtRowLeavesIt()
+        {
+            Receive(127 * 256 + 1, Body(ms =>
+            {
+                ms.writeUShort(1); ms.writeUInt(3); ms.writeUInt(1800000000);
+                ms.writeUShort(1); ms.writeUInt(1); ms.writeUInt(100001); ms.writeUInt(5); ms.writeUInt(60); ms.writeUInt(30);
+            }));
+            Assert.True(Singleton<MysteryShopMode>.Instance.isActivityOpen);
+            Singleton<MysteryShopView>.Instance.OpenView();
+            Transform row = Singleton<MysteryShopView>.Instance.gameObject.transform.Find("ScrollView/Grid/0(Clone)");
+            Assert.Equal("小还丹", row.Find("name").GetComponent<UILabel>().text);
+            Assert.Equal("5", row.Find("goods/num").GetComponent<UILabel>().text);
+
+            Player.Click(row.Find("btn_Buy").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView2(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 127, 2, 0, 0, 0, 3, 0, 0, 0, 1 }, socket.frames[0]);
+
+            // A refused buy keeps the row; a done one takes it away, and with it the last goods
+            // the shop's tip on the main screen.
+            Receive(127 * 256 + 2, Body(ms => { ms.writeUShort(4); ms.writeUInt(3); ms.writeUInt(1); }));
+            Assert.Single(Singleton<MysteryShopMode>.Instance.ShopList);
+            Receive(127 * 256 + 2, Body(ms => { ms.writeUShort(0); ms.writeUInt(3); ms.writeUInt(1); }));
+            Assert.Empty(Singleton<MysteryShopMode>.Instance.ShopList);
+            Assert.False(Singleton<MysteryShopMode>.Instance.isActivityOpen);
+            Singleton<MysteryShopView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheMallsExchangePageListsTheStoreAndABuyMarksItsRowSoldOut()
+        {
+            Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Conversion);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 5, 9, 10 }, socket.frames);
+            Receive(5 * 256 + 9, Body(ms =>
+            {
+                ms.writeUByte(10); ms.writeUShort(1);
+                ms.writeUByte(1); ms.writeUInt(100001); ms.writeUInt(5); ms.writeUInt(1); ms.writeUInt(1);
+                ms.writeUByte(1); ms.writeUByte(10); ms.writeUInt(20);
+                ms.writeUByte(1); ms.writeUInt(20); ms.writeUShort(1);
+            }));
+            Transform store = Singleton<MallShopView>.Instance.gameObject.transform.Find("duihuan/StoreView");
+            Transform row = store.Find("mainView/right/goodsListContainer/grid/01");
+            Assert.Equal("小还丹 ×5", row.Find("mz").GetComponent<UILabel>().text);
+            Assert.Equal("20", row.Find("price").GetComponent<UILabel>().text);
+            Assert.False(row.Find("sellout").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(row.gameObject);
+            Assert.True(store.Find("alertView").gameObject.activeSelf);
+            Player.Click(store.Find("alertView/btn_buy").gameObject);
+            Assert.Equal(new byte[] { 5, 10, 10, 1, 0, 1, 0x86, 0xA1 }, socket.frames[0]);
+
+            // A refused buy leaves the row on sale; a done one marks it sold out.
+            Receive(5 * 256 + 10, Body(ms => { ms.writeUShort(4); ms.writeUByte(10); ms.writeUByte(1); }));
+            Assert.False(row.Find("sellout").gameObject.activeSelf);
+            Receive(5 * 256 + 10, Body(ms => { ms.writeUShort(0); ms.writeUByte(10); ms.writeUByte(1); }));
+            Assert.True(row.Find("sellout").gameObject.activeSelf);
+            Singleton<MallShopView>.Instance.CloseView();
         }
 
         [Fact]
