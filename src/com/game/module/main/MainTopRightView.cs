@@ -47,7 +47,7 @@ namespace com.game.module.main
 				btn.onClick = OnPanelClick;
 			}
 			FindInChild<Button>("icons/btn_more").onClick = go => popMenu.SetActive(!popMenu.activeSelf);
-			FindInChild<Button>("icons/btn_activity").onClick = go => Singleton<MainActivityListView>.Instance.OpenView();
+			FindInChild<Button>("icons/btn_activity").onClick = go => Singleton<MainActivityListView>.Instance.openActivityView();
 			popMenu.SetActive(false);
 
 			mask = FindChild("mask");
