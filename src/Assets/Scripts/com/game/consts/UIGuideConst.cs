@@ -18,6 +18,40 @@ namespace Assets.Scripts.com.game.consts
 
 		public static void openByUIGuideID(int id, object param = null)
 		{
+			switch (id)
+			{
+				// The daily copies' tabs open the daily copy screen on their tab, the bosses' the boss screen.
+				case 320:
+				case 326:
+				case 322:
+				case 318:
+				case 319:
+				case 324:
+					global::com.game.module.test.Singleton<global::Com.Game.Module.Copy.OtherCopyView>.Instance.MaterialGuideByType(global::Com.Game.Module.Copy.OtherCopyView.OtherCopyType.materials, (MaterialCopyView.MaterialType)(Array.IndexOf(new int[] { 53, 320, 326, 322, 318, 319, 324 }, id) + 1));
+					return;
+				case 406:
+					global::com.game.module.test.Singleton<global::Com.Game.Module.Copy.OtherCopyView>.Instance.ChallangeGuideByType(global::Com.Game.Module.Copy.OtherCopyView.OtherCopyType.challenge, ChallengeCopyView.ChallengeType.DaMing);
+					return;
+				case 62:
+				case 137:
+				case 321:
+				case 323:
+				case 206:
+					global::com.game.module.test.Singleton<global::Com.Game.Module.Copy.OtherCopyView>.Instance.TeamGuideByType(global::Com.Game.Module.Copy.OtherCopyView.OtherCopyType.team, (SubTeamCopyView.SubTeamType)(Array.IndexOf(new int[] { 62, 332, 137, 321, 323, 206 }, id) + 1));
+					return;
+				case 45:
+					global::com.game.module.test.Singleton<global::com.game.module.ContendBoss.AllBossView>.Instance.OpenView(global::com.game.module.ContendBoss.AllBossView.BossViewType.WORLD_BOSS);
+					return;
+				case 74:
+					global::com.game.module.test.Singleton<global::com.game.module.ContendBoss.AllBossView>.Instance.OpenView(global::com.game.module.ContendBoss.AllBossView.BossViewType.RANDOM_BOSS);
+					return;
+				case 117:
+					global::com.game.module.test.Singleton<global::com.game.module.ContendBoss.AllBossView>.Instance.OpenView(global::com.game.module.ContendBoss.AllBossView.BossViewType.WILD_BOSS);
+					return;
+				case 288:
+					global::com.game.module.test.Singleton<global::com.game.module.ContendBoss.AllBossView>.Instance.OpenView(global::com.game.module.ContendBoss.AllBossView.BossViewType.CONTEND_BOSS);
+					return;
+			}
 			global::com.game.module.test.IView view = GetViewByPanelId(id);
 			if (view == null)
 			{
