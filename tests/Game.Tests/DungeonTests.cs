@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using com.game;
+using Assets.Scripts.com.game.consts;
+using com.game.module.ContendBoss;
 using com.game.module.test;
+using Com.Game.Module.Boss;
 using com.game.vo;
 using Com.Game.Module.ClimbTower;
 using Com.Game.Module.Copy;
@@ -91,6 +94,51 @@ namespace Game.Tests
             Player.Run(1);
             Assert.Equal("1/3", Label(grid, "CopyDetailView0/CopyDetail/Right/remain/value"));
             Singleton<MainCopyView>.Instance.CloseView();
+        }
+
+        /// <summary>Today's world boss: challenges left, wait, dead, comeback, time, encouragements.</summary>
+        private static void WorldBossInfo(byte left, byte gold)
+        {
+            Receive(22, 1, ms => { ms.writeUByte(left); ms.writeUInt(0); ms.writeUByte(0); ms.writeUInt(0); ms.writeString("12:00-12:30"); ms.writeUByte(gold); ms.writeUByte(0); });
+        }
+
+        [Fact]
+        public void TheBossScreenOpensOnTheWorldBossWithItsRankAndAnEncouragementGoesOutAs22_6()
+        {
+            UIGuideConst.openByUIGuideID(45);
+            Assert.Contains(new byte[] { 22, 1 }, socket.frames);
+            Assert.Contains(new byte[] { 22, 3 }, socket.frames);
+            WorldBossInfo(3, 1);
+            Receive(22, 3, ms =>
+            {
+                ms.writeUInt(2); ms.writeULong(45000); ms.writeUShort(2);
+                ms.writeULong(2002); ms.writeString("Rival"); ms.writeUByte(3); ms.writeULong(90000);
+                ms.writeULong(1001); ms.writeString("Hero"); ms.writeUByte(0); ms.writeULong(45000);
+            });
+            Player.Run(1);
+
+            Transform boss = Singleton<AllBossView>.Instance.gameObject.transform.Find("WorldBoss");
+            Assert.EndsWith("3[-]", Label(boss, "open/leftTime"));
+            Assert.Contains("Rival", Label(boss, "topList/Items/grid/0/btn_name/label"));
+            Assert.Equal("90000", Label(boss, "topList/Items/grid/0/fightNum"));
+            Assert.Equal("2", Label(boss, "topList/myNum"));
+
+            Player.Click(boss.Find("open/btn_guwu").gameObject);
+            Transform guwu = Singleton<WorldBossCopyGuwuView>.Instance.gameObject.transform;
+            Assert.Equal("4/5", Label(guwu, "goldAdd/Count"));
+            socket.frames.Clear();
+            Player.Click(guwu.Find("btn_queding").gameObject);
+            Assert.Equal(new byte[] { 22, 6, 2 }, socket.frames[0]);
+
+            // a refused encouragement changes nothing; a done one shows the new bonus
+            string bonus = Label(boss, "open/GuwuTips");
+            Receive(22, 6, ms => { ms.writeUShort(4); ms.writeUByte(2); ms.writeUByte(0); });
+            Assert.Equal(bonus, Label(boss, "open/GuwuTips"));
+            Receive(22, 6, ms => { ms.writeUShort(0); ms.writeUByte(2); ms.writeUByte(0); });
+            Assert.EndsWith("20%[-]", Label(boss, "open/GuwuTips"));
+            Assert.Equal("3/5", Label(guwu, "goldAdd/Count"));
+            Singleton<WorldBossCopyGuwuView>.Instance.CloseView();
+            Singleton<AllBossView>.Instance.CloseView();
         }
     }
 }
