@@ -190,6 +190,11 @@ namespace com.game.module.test
 			{
 				initedObject = _gameObject;
 				Init();
+				// A part of another view that hides itself in Init is shown by its opening.
+				if (string.IsNullOrEmpty(url))
+				{
+					_gameObject.SetActive(true);
+				}
 			}
 			if (!isOpened)
 			{
@@ -224,13 +229,13 @@ namespace com.game.module.test
 				AfterCloseGuideDelegate = null;
 				callback();
 			}
-			if (isDestroy)
-			{
-				Destroy();
-			}
 			if (IsNeedGC)
 			{
 				GC();
+			}
+			if (isDestroy)
+			{
+				Destroy();
 			}
 		}
 
