@@ -18,8 +18,23 @@ namespace Assets.Scripts.com.game.consts
 
 		public static void openByUIGuideID(int id, object param = null)
 		{
+			// The outlook screen's tabs (wing, spirit, relic, maid, charger, activity) open the screen on their tab.
 			switch (id)
 			{
+				case 65:
+				case 293:
+				case 314:
+					global::com.game.module.test.Singleton<OutLookView>.Instance.OpenTheView(id);
+					return;
+				case 325:
+					global::com.game.module.test.Singleton<OutLookView>.Instance.OpenMaid();
+					return;
+				case 363:
+					global::com.game.module.test.Singleton<OutLookView>.Instance.OpenHole();
+					return;
+				case 305:
+					global::com.game.module.test.Singleton<OutLookView>.Instance.OpenActivity();
+					return;
 				// The daily copies' tabs open the daily copy screen on their tab, the bosses' the boss screen.
 				case 320:
 				case 326:
