@@ -101,6 +101,15 @@ namespace com.game.manager
             {
                 go = new GameObject(Path.GetFileNameWithoutExtension(url));
                 go.SetActive(false);
+                // an effect carries its controller and a model its animation, as their callers read them
+                if (url.StartsWith("Effect/"))
+                {
+                    go.AddComponent<com.game.module.effect.EffectControler>();
+                }
+                else if (url.StartsWith("Model/"))
+                {
+                    go.AddComponent<Animation>();
+                }
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 placeholders[url] = go;
             }
