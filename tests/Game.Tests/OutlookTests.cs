@@ -1,16 +1,139 @@
+using System;
 using System.IO;
+using System.Reflection;
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.GetTrumpEffectView;
+using com.game.module.test;
+using com.net;
+using Com.Game.Module.Maid;
+using Com.Game.Module.Trump;
+using GameServer;
 using Proto;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// Appearance, companions and pets (issue 14): the formation and wardrobe records as the
-    /// server sends them, and the rules the formation screen rests on.
+    /// Appearance, companions and pets (issue 14): each screen opened as the main screen's icon
+    /// opens it, a reply frame (written as in the reply files) in through Main's command table,
+    /// the mode and the widgets; a click and the request frame out; the rules the screens rest on.
     /// </summary>
     [Collection("Game")]
-    public class OutlookTests
+    public class OutlookTests : IDisposable
     {
+        private readonly GameFixture fixture;
+        private readonly SentFrames socket = new SentFrames();
+
+        public OutlookTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+            AppNet.gameNet = socket;
+        }
+
+        public void Dispose()
+        {
+            AppNet.gameNet = fixture.Socket;
+        }
+
+        /// <summary>A frame as the server stand-in writes it, handed to Main as the socket does.</summary>
+        private static void Receive(string frame)
+        {
+            byte[] bytes = ReplyFile.Parse("[connect]\n" + frame).OnConnect[0];
+            NetData data = new NetData(bytes.Length);
+            Array.Copy(bytes, data.GetBuffer(), bytes.Length);
+            typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AppNet.main, new object[] { data });
+        }
+
+        private static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                EngineLoop.RunFrame(1f / 30f);
+            }
+        }
+
+        private static string Text(GameObject root, string path)
+        {
+            return root.transform.Find(path).GetComponent<UILabel>().text;
+        }
+
+        // Foxy, a level 12 fox (kind 1001) at evolution 2, as the server lists it on entering the game.
+        private const string Companions = "38_1 bool false list:1 u32 501 u32 1001 str \"Foxy\" u16 12 u16 1 u8 2 u64 3456 list:0 list:0 list:0";
+
+        private const string FoxyFights = "38_9 u16 0 list:1 u8 1 u32 501 u32 1001 str \"Foxy\" u16 12 u16 1 u8 2 u64 3456 list:0 u64 240"
+            + " u32 240 u32 0 u32 120 u32 130 u32 0 u32 0 u32 0 u32 5 u32 5 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 100 u32 0 u32 0 u32 0 u64 240 u32 0 u64 3456";
+
+        [Fact]
+        public void TheMaidIconOpensTheOutlookScreenOnTheMaidTabWhichShowsTheServersMaidAndTrainsHer()
+        {
+            UIGuideConst.openByUIGuideID(325);
+            Frames(2);
+            OutLookView outlook = Singleton<OutLookView>.Instance;
+            Assert.True(outlook.IsOpened);
+            Assert.True(outlook.ckb_maid.value);
+            Assert.Contains(socket.frames, f => f.Length == 2 && f[0] == 120 && f[1] == 1);
+
+            Receive("120_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2 u8 1");
+            GameObject maid = Singleton<MaidView>.Instance.gameObject;
+            Assert.Equal(1, Singleton<MaidMode>.Instance.Infomaction.grade);
+            Assert.Equal("Lily", Text(maid, "left/ScrollView/Grid/10000/name"));
+            Assert.Equal("Lily", Text(maid, "spiritName"));
+            Assert.Equal("30/120", Text(maid, "right/train/slider/value"));
+
+            // ten stones in the bag, as the role in the city gets them
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            socket.frames.Clear();
+            Player.Click(maid.transform.Find("right/train/btn_Train").gameObject);
+            Assert.Equal(new byte[] { 120, 2, 0 }, socket.frames[0]);
+
+            Receive("120_2 u16 0 u8 1 u8 3 u32 10 u8 2 u32 20");
+            Assert.Equal(3, Singleton<MaidMode>.Instance.Infomaction.star);
+            Assert.Equal("10/150", Text(maid, "right/train/slider/value"));
+
+            // a refused train leaves the stars as they were
+            Receive("120_2 u16 6 u8 1 u8 9 u32 0 u8 0 u32 0");
+            Assert.Equal(3, Singleton<MaidMode>.Instance.Infomaction.star);
+            Assert.Equal("10/150", Text(maid, "right/train/slider/value"));
+
+            Singleton<CommonGetTreasureView>.Instance.CloseView();
+            outlook.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheCompanionScreenListsTheServersCompanionsAndSendsTheShownOneToFight()
+        {
+            Receive(Companions);
+            Assert.Equal(501u, (uint)Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(1001).Id);
+
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            GameObject view = Singleton<TrumpView>.Instance.gameObject;
+            Player.Click(view.transform.Find("trumplist/panel/tab/btn_all").gameObject);
+            Assert.Equal("12TrumpMode_1000", Text(view, "trumplist/panel/right/container/grid/1001/level/label"));
+            // the owl is not owned: its soul stones towards summoning it
+            Assert.Equal("0/30", Text(view, "trumplist/panel/right/container/grid/1002/stone/num"));
+            Assert.Equal("[1aba00]Foxy+2[-]", Text(view, "trumplist/panel/left_1/top/name"));
+
+            socket.frames.Clear();
+            Player.Click(view.transform.Find("trumplist/panel/left_1/btn_Set").gameObject);
+            Assert.Equal(new byte[] { 38, 9, 0, 0, 1, 245, 1 }, socket.frames[0]);
+
+            // a refusal changes nothing
+            Receive("38_9 u16 1 list:0");
+            Assert.NotEqual(501u, Singleton<TrumpMode>.Instance.NowMainTrumpID);
+
+            Receive(FoxyFights);
+            Assert.Equal(501u, Singleton<TrumpMode>.Instance.NowMainTrumpID);
+            Assert.Equal("TrumpListView_1700", Text(view, "trumplist/panel/left_1/btn_Set/label"));
+
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
         // A 38_8 body: sets of (set, leader, assistants (position, companion)).
         private static TrumpSetInfoMsg_38_8 Sets(params uint[][] sets)
         {
