@@ -1,22 +1,143 @@
 using System.Collections.Generic;
 using System.IO;
+using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.RedPacket;
+using com.game;
+using Com.Game.Module.StormDay;
 using com.game.module.DailyGoal;
 using com.game.module.GiftLuckyRoulette;
 using com.game.module.test;
 using PCustomDataType;
 using Proto;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// Daily and growth goals, the lucky roulette and the red packet rooms (issue 16, second half):
-    /// the replies as the server writes them, read by their messages into the modes, and the
-    /// rules the views rest on.
+    /// Daily and growth goals, the storm day, red packets, the lucky roulette and the red packet
+    /// rooms (issue 16, second half): each screen opened as the player opens it, a reply frame in
+    /// and its widgets, a click and the request out; the replies as the server writes them, read by
+    /// their messages into the modes, and the rules the views rest on.
     /// </summary>
     [Collection("Game")]
     public class ShopGoalsTests
     {
+        private static readonly SentFrames socket = new SentFrames();
+
+        public ShopGoalsTests(GameFixture fixture)
+        {
+            socket.frames.Clear();
+            AppNet.gameNet = socket;
+        }
+
+        private static MemoryStream Body(params object[] fields)
+        {
+            return Frame(fields);
+        }
+
+        [Fact]
+        public void TheGrowthGoalsTabListsItsGoalsAndACompleteOneIsTaken()
+        {
+            UIGuideConst.openByUIGuideID(24);
+            Player.Run(1);
+            Transform view = Singleton<DailyGoalView>.Instance.gameObject.transform;
+            Player.Click(view.Find("BG/function/chb_menu_grow").gameObject);
+            Assert.Contains(new byte[] { 48, 1 }, socket.frames);
+            GameFixture.Receive(48 * 256 + 1, Body((ushort)2, 1u, (byte)1, 3u, 2u, (byte)0, 1u));
+            Transform row = view.Find("contents/grid/item(Clone)");
+            Assert.Equal("Reach level 10", row.Find("name").GetComponent<UILabel>().text);
+            Assert.True(row.Find("btn_join").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(row.Find("btn_join").gameObject);
+            Assert.Equal(new byte[] { 48, 3, 0, 0, 0, 1 }, socket.frames[0]);
+
+            // A refused claim keeps the goal to take; a done one takes its button away.
+            GameFixture.Receive(48 * 256 + 3, Body((ushort)4, 1u));
+            Assert.True(row.Find("btn_join").gameObject.activeSelf);
+            GameFixture.Receive(48 * 256 + 3, Body((ushort)0, 1u));
+            GameFixture.Receive(48 * 256 + 2, Body((ushort)1, 1u, (byte)2, 3u));
+            Assert.False(view.Find("contents/grid/item(Clone)/btn_join").gameObject.activeSelf);
+            Singleton<DailyGoalView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void AStormDayEventShowsItsGoalsAndATakenRewardLeavesTheList()
+        {
+            UIGuideConst.openByUIGuideID(370);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 29, 93 }, socket.frames);
+            GameFixture.Receive(29 * 256 + 93, Body((ushort)1, 5u, "Mount feeding", (byte)1, 2000u, 3u, 1800000000u,
+                (ushort)2, (byte)1, 2u, (ushort)1, 100001u, 2u, (byte)0,
+                           (byte)2, 5u, (ushort)1, 100002u, 3u, (byte)0,
+                (ushort)0));
+            Player.Run(1);
+            Transform view = Singleton<StormDayView>.Instance.gameObject.transform;
+            Assert.Equal("Mount feeding", view.Find("left/grid/5/background/name").GetComponent<UILabel>().text);
+            Assert.Equal("20%", view.Find("one/info/labnum").GetComponent<UILabel>().text);
+
+            Player.Click(view.Find("left/grid/5").gameObject);
+            Transform goal = view.Find("two/right/grid/2");
+            Assert.Equal("100001", goal.Find("items/0/icon").GetComponent<UISprite>().spriteName);
+            socket.frames.Clear();
+            Player.Click(goal.Find("btn_get").gameObject);
+            Assert.Equal(new byte[] { 29, 94, 0, 0, 0, 5, 1 }, socket.frames[0]);
+            // The goal of 5 is not reached at 3: its button takes nothing.
+            Assert.False(view.Find("two/right/grid/5/btn_get").GetComponent<Button>().isEnabled);
+
+            // A refused take keeps the goal's row; a done one takes it off the list.
+            GameFixture.Receive(29 * 256 + 94, Body((ushort)4, 5u, (byte)1));
+            Assert.True(goal.gameObject.activeSelf);
+            GameFixture.Receive(29 * 256 + 94, Body((ushort)0, 5u, (byte)1));
+            Assert.False(view.Find("two/right/grid/2") != null && view.Find("two/right/grid/2").gameObject.activeSelf);
+            Singleton<StormDayView>.Instance.CloseView();
+        }
+
+        private static object[] Packet(uint id, string name, byte state)
+        {
+            return new object[] { id, (byte)1, 1002ul, (byte)1, name, (byte)1, 1700000000u, (byte)0, 1000u, (byte)5, (byte)1, state, 0u };
+        }
+
+        private static MemoryStream PacketBody(object[] head, object[] packet, params object[] tail)
+        {
+            List<object> all = new List<object>(head);
+            all.AddRange(packet);
+            all.AddRange(tail);
+            return Frame(all.ToArray());
+        }
+
+        [Fact]
+        public void ANewRedPacketOpensThePacketListWhereItIsGrabbed()
+        {
+            GameFixture.Receive(54 * 256 + 3, Body((ushort)1, 77u));
+            Assert.True(Singleton<RedPacketMode>.Instance.ShowMainViewTips);
+            // The main screen's packet tip asks for the first new packet; its details open the list.
+            Singleton<RedPacketMode>.Instance.isRedPointClick = true;
+            GameFixture.Receive(54 * 256 + 4, PacketBody(new object[] { (ushort)0 }, Packet(77, "Rich", 1), "Good luck"));
+            Player.Run(1);
+            Assert.True(Singleton<RedPacketView>.Instance.IsOpened);
+            Assert.Contains(new byte[] { 54, 8, 1, 1 }, socket.frames);
+            Assert.Contains(new byte[] { 54, 1 }, socket.frames);
+
+            GameFixture.Receive(54 * 256 + 8, PacketBody(new object[] { (byte)1, (byte)1, (byte)1, (ushort)1 }, Packet(77, "Rich", 1)));
+            Transform row = Singleton<RedPacketView>.Instance.gameObject.transform.Find("left/RedPacketsList/ScrollView/Grid/item");
+            Assert.Equal("Rich", row.Find("name").GetComponent<UILabel>().text);
+            Assert.True(row.Find("btn_rob").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(row.Find("btn_rob").gameObject);
+            Assert.Equal(new byte[] { 54, 9, 0, 0, 0, 77 }, socket.frames[0]);
+
+            // A refused grab leaves the packet to grab; a done one marks it taken.
+            GameFixture.Receive(54 * 256 + 9, Body((ushort)4, 77u, (byte)0, 0u, (byte)1, "Rich"));
+            Assert.Equal(1, Singleton<RedPacketMode>.Instance.GetRecvDataById(77).recvState);
+            GameFixture.Receive(54 * 256 + 9, Body((ushort)0, 77u, (byte)0, 200u, (byte)1, "Rich"));
+            Assert.Equal(2, Singleton<RedPacketMode>.Instance.GetRecvDataById(77).recvState);
+            Assert.Equal(200u, Singleton<RedPacketMode>.Instance.GetRecvDataById(77).diam);
+            Singleton<RedPacketView>.Instance.CloseView();
+        }
+
         private static MemoryStream Frame(params object[] fields)
         {
             MemoryStream ms = new MemoryStream();

@@ -3,6 +3,8 @@ using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.module.Auction;
 using Assets.Scripts.com.game.module.FastBuy;
+using Com.Game.Module.RechangeAdd;
+using Assets.Scripts.com.game.module.Groupon;
 using Assets.Scripts.com.game.module.Shop;
 using com.game.manager;
 using com.game.module.login;
@@ -277,6 +279,75 @@ namespace Game.Tests
             Receive(5 * 256 + 10, Body(ms => { ms.writeUShort(0); ms.writeUByte(10); ms.writeUByte(1); }));
             Assert.True(row.Find("sellout").gameObject.activeSelf);
             Singleton<MallShopView>.Instance.CloseView();
+        }
+
+        private static void WriteDeal(MemoryStream ms, uint id, uint buyers, byte state, uint goodsId)
+        {
+            ms.writeUInt(id); ms.writeUByte(1); ms.writeUInt(buyers); ms.writeUInt(0); ms.writeUInt(12); ms.writeUInt(60);
+            ms.writeUByte(state); ms.writeUInt(0); ms.writeUShort(1); ms.writeUInt(goodsId); ms.writeUInt(5);
+        }
+
+        [Fact]
+        public void TheGroupBuyShowsItsDealsAndAReadyOneIsTakenButNoDealsNoWindow()
+        {
+            // With no deals the window closes as it opens.
+            Receive(115 * 256 + 1, Body(ms => ms.writeUShort(0)));
+            UIGuideConst.openByUIGuideID(297);
+            Assert.False(Singleton<GrouponView>.Instance.IsOpened);
+
+            Receive(115 * 256 + 1, Body(ms => { ms.writeUShort(2); WriteDeal(ms, 1, 10, 1, 100001); WriteDeal(ms, 2, 20, 0, 100002); }));
+            socket.frames.Clear();
+            UIGuideConst.openByUIGuideID(297);
+            Assert.Equal(new byte[] { 115, 1 }, socket.frames[0]);
+            // The first kind's tab turns on as its toggle starts, and shows that kind's deals.
+            Player.Run(1);
+            Transform view = Singleton<GrouponView>.Instance.gameObject.transform;
+            Assert.NotNull(view.Find("right_top/grid/20"));
+            Transform deal = view.Find("right_bottom/grid/1");
+            Assert.Equal("100001", deal.Find("reward/grid/0/icon").GetComponent<UISprite>().spriteName);
+            Assert.True(deal.Find("btn_get").gameObject.activeSelf);
+
+            Player.Click(deal.Find("btn_get").gameObject);
+            Assert.Equal(new byte[] { 115, 2, 0, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
+
+            // A refused take leaves the deal ready; a done one shows it taken.
+            Receive(115 * 256 + 2, Body(ms => { ms.writeUShort(4); ms.writeUInt(1); }));
+            Assert.True(deal.Find("btn_get").gameObject.activeSelf);
+            Receive(115 * 256 + 2, Body(ms => { ms.writeUShort(0); ms.writeUInt(1); }));
+            Assert.False(deal.Find("btn_get").gameObject.activeSelf);
+            Assert.True(deal.Find("geticon").gameObject.activeSelf);
+            Singleton<GrouponView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheRechargeTiersShowOnTheirSliderAndAReachedTierIsTaken()
+        {
+            com.game.vo.MeVo.instance.job = 1;
+            Receive(29 * 256 + 85, Body(ms =>
+            {
+                ms.writeUShort(6);
+                for (ushort id = 1; id <= 6; id++) { ms.writeUShort(id); ms.writeUByte((byte)(id == 1 ? 1 : 0)); }
+                ms.writeUInt(86400); ms.writeUInt(500);
+            }));
+            UIGuideConst.openByUIGuideID(309);
+            Transform boxes = Singleton<RechangeAddView>.Instance.gameObject.transform.Find("liveness/SliderScrollView");
+            Assert.Contains("一档豪礼", boxes.Find("GiftBoxPool/1/0/Label").GetComponent<UILabel>().text);
+            // 500 recharged lies between the tiers of 300 and 680.
+            Assert.Equal(1f, boxes.Find("SliderList/1").GetComponent<UISlider>().value);
+            Assert.Equal(200f / 380f, boxes.Find("SliderList/2").GetComponent<UISlider>().value, 3);
+
+            // The boxes take one click in 1.2 seconds.
+            EngineLoop.RunFrame(1.5f);
+            Player.Click(boxes.Find("GiftBoxPool/1").gameObject);
+            Assert.Equal(new byte[] { 29, 86, 0, 1 }, socket.frames[socket.frames.Count - 1]);
+
+            // A refused take leaves the tier to take; a done one marks it taken.
+            Receive(29 * 256 + 86, Body(ms => { ms.writeUShort(4); ms.writeUShort(1); }));
+            Assert.Equal(1, Singleton<RechangeAddMode>.Instance.InfoList[0].state);
+            Receive(29 * 256 + 86, Body(ms => { ms.writeUShort(0); ms.writeUShort(1); }));
+            Assert.Equal(2, Singleton<RechangeAddMode>.Instance.InfoList[0].state);
+            Assert.True(boxes.Find("GiftBoxPool/1/0/Get").gameObject.activeSelf);
+            Singleton<RechangeAddView>.Instance.CloseView();
         }
 
         [Fact]
