@@ -37,7 +37,8 @@ public abstract class UIBasicSprite : UIWidget
 
 public class UISprite : UIBasicSprite
 {
-	[SerializeField] UIAtlas mAtlas;
+	// A sprite of a layout has its atlas, as a prefab's sprite does: a blank one.
+	[SerializeField] UIAtlas mAtlas = new UIAtlas();
 	[SerializeField] string mSpriteName;
 
 	public UIAtlas atlas
@@ -82,7 +83,7 @@ public class UISpriteData
 // The atlas holds no art here: any sprite name asked of it counts as present, with no size.
 public class UIAtlas : MonoBehaviour
 {
-	public Material spriteMaterial;
+	public Material spriteMaterial = new Material((Shader)null);
 
 	Dictionary<string, UISpriteData> mSprites = new Dictionary<string, UISpriteData>();
 
