@@ -39,7 +39,8 @@ namespace UnityEngine
 		public float length { get { return clip != null ? clip.length : 0f; } }
 	}
 
-	// holds the states of its clips (none are loaded: there is no animation data)
+	// holds the states of its clips; there is no animation data, so any clip asked of it counts as
+	// present (1 s long), as a model's clips would be
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		readonly List<AnimationState> states = new List<AnimationState>();
@@ -47,7 +48,11 @@ namespace UnityEngine
 		public AnimationCullingType cullingType { get; set; }
 
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
+		public AnimationClip GetClip(string name)
+		{
+			if (this[name] == null) states.Add(new AnimationState { name = name, clip = new AnimationClip() });
+			return this[name].clip;
+		}
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		public bool Play(string animation)
