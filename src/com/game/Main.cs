@@ -50,6 +50,7 @@ namespace com.game
 			DataUtil.InitProtoDescride();
 			LanguageManager.Load();
 			BaseDataMgr.instance.Load();
+			ActionMgr.initActData(File.ReadAllBytes(Application.streamingAssetsPath + "/Data/action.bytes"));
 
 			gameObject.AddComponent<com.game.Public.InitManager.InitManager>();
 			MapParser.Instance.SetAppMap(AppMap.Instance);
