@@ -136,4 +136,22 @@ namespace Proto
             return 261;
         }
     }
+
+    /// <summary>
+    /// 1_6 角色属性 (pushed on entering the game): the role's attributes, its HP and MP now.
+    /// </summary>
+    public class LoginRoleAttrMsg_1_6 : BaseProto
+    {
+        public PCustomDataType.PBaseAttr attr = new PCustomDataType.PBaseAttr();
+
+        public void read(MemoryStream msdata)
+        {
+            attr.read(msdata);
+        }
+
+        public static int getCode()
+        {
+            return 262;
+        }
+    }
 }

@@ -1,18 +1,172 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.elrinia.bases.display;
+using com.elrinia.bases.display.character;
+using com.elrinia.bases.display.controler;
+using com.game;
+using com.game.autoroad;
 using com.game.module.hud;
+using com.game.module.main;
+using com.game.module.map;
+using com.game.module.NpcDialog;
+using com.game.module.Task;
+using com.game.module.test;
+using com.game.Public.LocalVar;
+using com.game.vo;
+using com.net.interfaces;
 using Com.Game.Module.Build;
+using Proto;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// Map, movement, characters, NPCs, tasks, story and guide (issue 11): the rules auto-walk
-    /// rests on (path finding on a map's tiles) and the widgets over the figures.
+    /// Map, movement, characters, NPCs, tasks, story and guide (issue 11): entering the city with
+    /// its figures, a walk, the task row walking to its NPC whose talk takes and hands in the task;
+    /// then the rules auto-walk rests on (path finding on a map's tiles) and the widgets over the
+    /// figures.
     /// </summary>
     [Collection("Game")]
     public class WorldTests
     {
+        public WorldTests(GameFixture fixture)
+        {
+        }
+
+        /// <summary>
+        /// A frame from the server as Main receives it: module and sub, then the fields.
+        /// </summary>
+        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
+        {
+            MemoryStream ms = new MemoryStream();
+            fields(ms);
+            GameFixture.Receive((uint)(module * 256 + sub), ms);
+        }
+
+        private static void RunUntil(Func<bool> done, int frames = 300)
+        {
+            for (int i = 0; i < frames && !done(); i++)
+            {
+                Player.Run(1);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>
+        /// As after entering the game: the role's attributes (1_6), the city (4_1) at (24, 20),
+        /// a wolf at (40, 30) (4_8) and the first main task to take (6_1).
+        /// </summary>
+        private static void EnterCity()
+        {
+            // no first-entry welcome; one opened before goes now (its first close sends the
+            // player to the main task, which the test's own walk then replaces)
+            LocalVarManager.SetBool("WelcomeView", true);
+            if (Singleton<WelcomeView>.Instance.IsOpened)
+            {
+                Singleton<WelcomeView>.Instance.CloseView();
+                Player.Run(15);
+            }
+            MeVo me = MeVo.instance;
+            me.Id = 1001;
+            me.Name = "Hero";
+            me.job = 1;
+            me.Level = 1;
+            Receive(1, 6, ms =>
+            {
+                for (int i = 0; i < 25; i++)
+                {
+                    proto_util.writeUInt(ms, i == 0 ? 1000u : 0u);
+                }
+                proto_util.writeULong(ms, 1000);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeULong(ms, 0);
+            });
+            Receive(4, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10000); proto_util.writeUInt(ms, 1); proto_util.writeUShort(ms, 2400); proto_util.writeUShort(ms, 2000); });
+            Receive(4, 8, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 501); proto_util.writeUInt(ms, 30001); proto_util.writeUShort(ms, 4000); proto_util.writeUShort(ms, 3000); });
+            Receive(6, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); });
+            RunUntil(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null && !Singleton<MapMode>.Instance.IsChangingScene);
+            (AppMap.Instance.me.Controller as ActionControler).StopWalk(false);
+            Singleton<NpcDialogView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void EnteringTheCityPlacesTheRoleAndAMonsterAndAWalkEndsOnItsSpot()
+        {
+            EnterCity();
+            BaseDisplay me = AppMap.Instance.me;
+            Assert.Equal(new Vector3(24, 0, 20), me.GoBase.transform.position);
+            Assert.Equal(new Vector3(40, 0, 30), AppMap.Instance.GetMonster("501").GoBase.transform.position);
+            Assert.NotNull(AppMap.Instance.GetNpcDisplay(10001).GoBase);
+
+            bool arrived = false;
+            AutoRoad.intance.moveTo(me.Controller as ActionControler, new Vector3(22, 0, 18), 0, o => arrived = true);
+            RunUntil(() => arrived);
+            Assert.Equal(22f, me.GoBase.transform.position.x, 2);
+            Assert.Equal(18f, me.GoBase.transform.position.z, 2);
+        }
+
+        [Fact]
+        public void TheTaskRowWalksToItsNpcWhoseTalkTakesAndHandsInTheTask()
+        {
+            EnterCity();
+            ISocket saved = AppNet.gameNet;
+            SentFrames socket = new SentFrames();
+            AppNet.gameNet = socket;
+            try
+            {
+                Transform row = Singleton<MainView>.Instance.gameObject.transform.Find("left/panel/task/ScrollView/Grid/1");
+                RunUntil(() => row.Find("tips/tips").GetComponent<UILabel>().text == "初到主城");
+
+                // the row walks the player to the village head, whose talk offers the task
+                Player.Click(row.Find("btn_renwu").gameObject);
+                RunUntil(() => Singleton<NpcDialogView>.Instance.IsOpened);
+                Transform dialog = Singleton<NpcDialogView>.Instance.gameObject.transform;
+                Assert.Equal("村长", dialog.Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("初到主城", dialog.Find("btn_task/label").GetComponent<UILabel>().text);
+                Player.Click(dialog.Find("btn_task").gameObject);
+                Assert.Equal(new byte[] { 6, 2, 0, 1, 0x86, 0xA1, 0, 0, 0x27, 0x11 }, socket.frames.Last());
+
+                // 6_2 taken, and done at once (state 1): the row tells to go back
+                Receive(6, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); });
+                Assert.True(Singleton<TaskModel>.Instance.CurrentMainTaskVo.CanCommit);
+                RunUntil(() => !Singleton<NpcDialogView>.Instance.IsOpened && row.Find("tips").GetComponent<UILabel>().text.StartsWith("很好。"));
+
+                // handing it in: 6_4 names the next main task, which the row shows
+                Player.Click(row.Find("btn_renwu").gameObject);
+                RunUntil(() => Singleton<NpcDialogView>.Instance.IsOpened);
+                Player.Click(dialog.Find("btn_task").gameObject);
+                Assert.Equal(new byte[] { 6, 4, 0, 1, 0x86, 0xA1, 0, 0, 0x27, 0x11 }, socket.frames.Last());
+                Receive(6, 4, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUInt(ms, 100002); proto_util.writeUShort(ms, 0); });
+                RunUntil(() => row.Find("tips/tips").GetComponent<UILabel>().text == "补给");
+            }
+            finally
+            {
+                Singleton<NpcDialogView>.Instance.CloseView();
+                AppNet.gameNet = saved;
+            }
+        }
+
+        [Fact]
+        public void ARefusedTaskStaysUntakenAndAFigureWithNoHpFalls()
+        {
+            EnterCity();
+            Receive(6, 2, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 100001); proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); });
+            Assert.False(Singleton<TaskModel>.Instance.CurrentMainTaskVo.CanCommit);
+
+            // the role's HP runs out: its figure falls and walks no more, until it lives again
+            PlayerDisplay me = (PlayerDisplay)AppMap.Instance.me;
+            MeVo.instance.CurHp = 0;
+            Player.Run(2);
+            Assert.Equal(ActionState.NAME_DEATH, me.Controller.ACTControler.CurClipName);
+            Assert.False((me.Controller as ActionControler).isCanMove());
+            MeVo.instance.CurHp = 1000;
+            me.Relive();
+            Player.Run(2);
+            Assert.True((me.Controller as ActionControler).isCanMove());
+        }
         // 1 = walkable (bit 1), 0 = blocked; rows are y, columns x.
         private static AStar Grid(params string[] rows)
         {

@@ -79,6 +79,15 @@ namespace com.game.autoroad
             {
                 paths.Add(ToPath(target.x, target.z));
             }
+            if (paths.Count == 0)
+            {
+                // already there
+                if (callback != null)
+                {
+                    callback(controler);
+                }
+                return;
+            }
             isRoading = true;
             controler.SetMovePath(paths, o =>
             {

@@ -143,7 +143,7 @@ namespace com.elrinia.bases.display
             {
                 UnityEngine.Object.Destroy(GoCloth);
             }
-            GoCloth = model != null ? model : new GameObject("cloth");
+            GoCloth = model != null ? model : new GameObject("cloth", typeof(Animation));
             GoCloth.name = Vo.Key;
             GoCloth.SetActive(true);
             isCreatedModeSucced = true;

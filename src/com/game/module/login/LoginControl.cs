@@ -42,6 +42,7 @@ namespace com.game.module.login
 			AppNet.main.addCMD(259u, Fun_1_3);                                        // 进入游戏
 			AppNet.main.addCMD(260u, Fun_1_4);                                        // 心跳
 			AppNet.main.addCMD(261u, Fun_1_5);                                        // 服务器配置
+			AppNet.main.addCMD(262u, Fun_1_6);                                        // 角色属性
 		}
 
 		/// <summary>
@@ -180,6 +181,13 @@ namespace com.game.module.login
 			GameConfig.SetDisplayClose(msg.displayCloseList);
 			GameConfig.SetTimeOpenFuns(msg.timeOpenList);
 			GameConfig.SetCloseFunctions(msg.closeFuncList);
+		}
+
+		private void Fun_1_6(INetData receiveData)
+		{
+			LoginRoleAttrMsg_1_6 msg = new LoginRoleAttrMsg_1_6();
+			msg.read(receiveData.GetMemoryStream());
+			MeVo.instance.setAttrByPBase(msg.attr, true);
 		}
 
 		/// <summary>

@@ -8,7 +8,7 @@ namespace com.game.module.main
 	/// <summary>
 	/// Top left of the main screen: the player's head (a click opens the role menu), the VIP
 	/// corner tip, the money bar's place, the returned-materials button, and the head of the player
-	/// or monster last clicked (mvo is that monster), with its health bar DEF_Slider.
+	/// or monster last clicked (mvo is that monster, else an empty one), with its health bar DEF_Slider.
 	/// </summary>
 	public class MainTopLeftView : BaseView<MainTopLeftView>
 	{
@@ -18,7 +18,7 @@ namespace com.game.module.main
 		private static readonly int[] ROLE_MENU_PANELS = { 280, 66, 65, 125 };
 		private static readonly string[] ROLE_MENU_BUTTONS = { "btn_fuben", "btn_title", "btn_wing", "btn_mount" };
 
-		public MonsterVo mvo;
+		public MonsterVo mvo = new MonsterVo();
 		public bool isShowNameLv;
 		public GameObject DEF_Slider;
 		public GameObject moneyObj;
@@ -134,7 +134,7 @@ namespace com.game.module.main
 
 		public void GetPlayerInfo(PlayerVo vo)
 		{
-			mvo = null;
+			mvo = new MonsterVo();
 			SetOtherHead(vo);
 		}
 
