@@ -265,4 +265,36 @@ public class StartTests : IDisposable
 		Singleton<MainView>.Instance.CloseView();
 		Assert.False(Singleton<MainActivityListView>.Instance.IsOpened);
 	}
+
+	[Fact]
+	public void TheRolesAttributesAndExpReachTheRoleAndTheExpBar()
+	{
+		// 1_6 the attributes on entering the game: 25 values (HP full first), HP and MP now, fight points.
+		MemoryStream attr = new MemoryStream();
+		for (int i = 0; i < 25; i++)
+		{
+			Proto.proto_util.writeUInt(attr, i == 0 ? 1000u : 0u);
+		}
+		Proto.proto_util.writeULong(attr, 800);
+		Proto.proto_util.writeUInt(attr, 300);
+		Proto.proto_util.writeULong(attr, 1200);
+		GameFixture.Receive(262, attr);
+		Assert.Equal((ulong)800, com.game.vo.MeVo.instance.CurHp);
+		Assert.Equal((ulong)1000, com.game.vo.MeVo.instance.Hp);
+
+		// 3_11 level and exp: the main screen's exp bar shows them (it looks once a second).
+		MemoryStream exp = new MemoryStream();
+		Proto.proto_util.writeUShort(exp, 1);
+		Proto.proto_util.writeULong(exp, 20);
+		Proto.proto_util.writeULong(exp, 100);
+		GameFixture.Receive(779, exp);
+		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
+		Singleton<LoginView>.Instance.CloseView();
+		Singleton<MainView>.Instance.OpenView();
+		Player.Run(35);
+		Transform main = Singleton<MainView>.Instance.gameObject.transform;
+		Assert.Equal(0.2f, main.Find("exp").GetComponent<UISlider>().value, 3);
+		Assert.Equal("EXP:20/100", main.Find("exp/Label").GetComponent<UILabel>().text);
+		Singleton<MainView>.Instance.CloseView();
+	}
 }
