@@ -94,6 +94,27 @@ namespace Game.Tests
             Singleton<StormDayView>.Instance.CloseView();
         }
 
+        [Fact]
+        public void TheSignInCalendarShowsTheDaysSignedAndAnUnpaidDoubleDayAsksToPay()
+        {
+            // Row 1 of the calendar, 5 days signed, today's double reward waits for a payment.
+            GameFixture.Receive(29 * 256 + 3, Body((byte)1, (byte)5, (byte)1, (byte)0));
+            UIGuideConst.openByUIGuideID(16);
+            Assert.Contains(new byte[] { 29, 3 }, socket.frames);
+            GameFixture.Receive(29 * 256 + 3, Body((byte)1, (byte)5, (byte)1, (byte)0));
+            Transform view = Singleton<com.game.module.LoginAward.LoginAwardView>.Instance.gameObject.transform;
+            Assert.Equal("[FED600]Fox[-]", view.Find("right/petName").GetComponent<UILabel>().text);
+            Assert.Equal("5/28", view.Find("bottom/slider/label").GetComponent<UILabel>().text);
+            Assert.True(view.Find("content/grid/00/getTag").gameObject.activeSelf);
+            Assert.True(view.Find("content/grid/04/outGlow").gameObject.activeSelf);
+            Assert.Equal("100090", view.Find("content/grid/06/icon").GetComponent<UISprite>().spriteName);
+
+            Assert.False(view.Find("chongzhitip").gameObject.activeSelf);
+            Player.Click(view.Find("content/grid/04").gameObject);
+            Assert.True(view.Find("chongzhitip").gameObject.activeSelf);
+            Singleton<com.game.module.LoginAward.LoginAwardView>.Instance.CloseView();
+        }
+
         private static object[] Packet(uint id, string name, byte state)
         {
             return new object[] { id, (byte)1, 1002ul, (byte)1, name, (byte)1, 1700000000u, (byte)0, 1000u, (byte)5, (byte)1, state, 0u };
