@@ -8,6 +8,11 @@ using Com.Game.Module.Boss;
 using com.game.vo;
 using Com.Game.Module.ClimbTower;
 using Com.Game.Module.Copy;
+using Com.Game.Module.Exploration;
+using Assets.Scripts.com.game.module.BossBook;
+using com.game.module.CrossBoss;
+using com.game.module.SurviveDungeon;
+using com.game.module.StarWar;
 using com.net;
 using Proto;
 using UnityEngine;
@@ -21,15 +26,29 @@ namespace Game.Tests
     /// copies rest on (an error reply changes nothing, the entries left count down).
     /// </summary>
     [Collection("Game")]
-    public class DungeonTests
+    public class DungeonTests : IDisposable
     {
         private static readonly SentFrames socket = new SentFrames();
+        private readonly byte job;
+        private readonly int level;
 
         public DungeonTests(GameFixture fixture)
         {
             // Main's controls registered their handlers at start; the requests go to this socket.
             socket.frames.Clear();
             AppNet.gameNet = socket;
+            // the screens show goods for the role's job; a role of level 110 has every copy and
+            // boss open
+            job = MeVo.instance.job;
+            level = MeVo.instance.Level;
+            MeVo.instance.job = 1;
+            MeVo.instance.Level = 110;
+        }
+
+        public void Dispose()
+        {
+            MeVo.instance.job = job;
+            MeVo.instance.Level = level;
         }
 
         private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
@@ -59,9 +78,6 @@ namespace Game.Tests
         [Fact]
         public void TheTowerShowsTheFloorAfterTheLastClearedAndItsStartButtonEntersThatFloor()
         {
-            // a floor shows its goods for the role's job
-            byte job = MeVo.instance.job;
-            MeVo.instance.job = 1;
             TowerInfo(30001, 0);
             Singleton<ClimbTowerView>.Instance.OpenView(false);
             Assert.Contains(new byte[] { 8, 20 }, socket.frames);
@@ -75,7 +91,6 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(main.Find("btn_start").gameObject);
             Assert.Equal(new byte[] { 4, 1, 0, 0, 0x75, 0x33 }, socket.frames[0][..6]);
-            MeVo.instance.job = job;
         }
 
         [Fact]
@@ -138,6 +153,137 @@ namespace Game.Tests
             Assert.EndsWith("20%[-]", Label(boss, "open/GuwuTips"));
             Assert.Equal("3/5", Label(guwu, "goldAdd/Count"));
             Singleton<WorldBossCopyGuwuView>.Instance.CloseView();
+            Singleton<AllBossView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheStarWarScreenListsItsTasksAndADoneTaskIsHandedInAs112_5()
+        {
+            Receive(112, 1, ms => ms.writeUShort(600));
+            UIGuideConst.openByUIGuideID(279);
+            Assert.Contains(new byte[] { 112, 2 }, socket.frames);
+            Receive(112, 2, ms =>
+            {
+                ms.writeUShort(2);
+                ms.writeUInt(1); ms.writeUInt(1); ms.writeUInt(3); ms.writeUByte(0);
+                ms.writeUInt(2); ms.writeUInt(5); ms.writeUInt(5); ms.writeUByte(1);
+            });
+
+            Transform grid = Singleton<StarWarView>.Instance.gameObject.transform.Find("reward/panel/grid");
+            Assert.Equal("击杀星域守卫(1/3)", Label(grid, "0/target"));
+            Assert.False(grid.Find("0/btn").gameObject.activeSelf);
+            Assert.Equal("采集星辰碎片(5/5)", Label(grid, "1/target"));
+            socket.frames.Clear();
+            Player.Click(grid.Find("1/btn").gameObject);
+            Assert.Equal(new byte[] { 112, 5, 2 }, socket.frames[0]);
+            Singleton<StarWarView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheSecretCopiesShowTheirEntriesAndPriceAndOnlyADoneRefreshChangesThePrice()
+        {
+            Receive(8, 30, ms => { ms.writeUByte(3); ms.writeUInt(50); ms.writeUShort(0); ms.writeUShort(0); });
+            Singleton<ExplorationView>.Instance.OpenView();
+            Transform main = Singleton<ExplorationView>.Instance.gameObject.transform.Find("MianView");
+            Assert.Equal("3/10", Label(main, "count"));
+            Assert.Equal("50", Label(main, "jinbi/num"));
+
+            socket.frames.Clear();
+            Player.Click(main.Find("btn_refresh").gameObject);
+            Assert.Equal(new byte[] { 8, 31 }, socket.frames[0]);
+            Receive(8, 31, ms => { ms.writeUShort(0); ms.writeUInt(80); ms.writeUShort(0); });
+            Assert.Equal("80", Label(main, "jinbi/num"));
+            Receive(8, 31, ms => { ms.writeUShort(3); ms.writeUInt(120); ms.writeUShort(0); });
+            Assert.Equal("80", Label(main, "jinbi/num"));
+            Singleton<ExplorationView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheSurvivalCopyShowsItsBestTimeEntriesLeftAndRank()
+        {
+            UIGuideConst.openByUIGuideID(220);
+            Assert.Contains(new byte[] { 8, 56 }, socket.frames);
+            Assert.Contains(new byte[] { 8, 57 }, socket.frames);
+            Receive(8, 56, ms => { ms.writeUInt(1); ms.writeUShort(95); });
+            Receive(8, 57, ms =>
+            {
+                ms.writeUShort(2);
+                ms.writeUShort(1); ms.writeString("Rival"); ms.writeUInt(180);
+                ms.writeUShort(2); ms.writeString("Hero"); ms.writeUInt(95);
+            });
+
+            Transform view = Singleton<SurviveDungeonEnterView>.Instance.gameObject.transform;
+            Assert.Equal("95s", Label(view, "bestTime"));
+            Assert.Equal("1", Label(view, "timesLeft"));
+            Assert.Equal("Rival", Label(view, "scrollView/grids/0/name"));
+            Assert.Equal("95s", Label(view, "scrollView/grids/0(Clone)/time"));
+            Singleton<SurviveDungeonEnterView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheCrossServerBossShowsItsBossAndTimeAndGoEntersItsMap()
+        {
+            Receive(92, 1, ms => ms.writeUShort(800));
+            UIGuideConst.openByUIGuideID(195);
+            Transform view = Singleton<CrossBossView>.Instance.gameObject.transform;
+            Player.Run(1);
+            Assert.Equal("山贼", Label(view, "bossName"));
+            Assert.Contains("0h13m", Label(view, "intoTime"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_go").gameObject);
+            Assert.Equal(new byte[] { 4, 1, 0, 1, 0x7B, 0xB1 }, socket.frames[0][..6]);
+        }
+
+        [Fact]
+        public void TheBossHandbookShowsACardGroupsProgressAndTheLifeItsCardsGive()
+        {
+            Singleton<BossBookView>.Instance.OpenView();
+            Assert.Contains(new byte[] { 87, 1 }, socket.frames);
+            Receive(87, 1, ms => { ms.writeUShort(1); ms.writeUInt(1); ms.writeUInt(1); ms.writeUInt(2); });
+
+            Transform view = Singleton<BossBookView>.Instance.gameObject.transform;
+            Assert.Equal("山野首领", Label(view, "list/grid/item/name"));
+            Assert.Equal("1/3", Label(view, "exp_progress/value"));
+            Assert.Contains("100", Label(view, "list1/attr"));
+            Singleton<BossBookView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheWildBossTabListsItsBossWithTheTimeUntilItComesBackAndGoFliesToItsMap()
+        {
+            UIGuideConst.openByUIGuideID(117);
+            Assert.Contains(new byte[] { 58, 4 }, socket.frames);
+            uint back = (uint)(com.game.module.SystemData.ServerTime.Instance.Timestamp + 600);
+            Receive(58, 4, ms => { ms.writeUShort(1); ms.writeUInt(1); ms.writeUInt(30002); ms.writeUInt(back); ms.writeUInt(5); });
+            Player.Run(1);
+
+            Transform wild = Singleton<AllBossView>.Instance.gameObject.transform.Find("WildBoss");
+            Assert.Equal("5", Label(wild, "lab_countDown"));
+            Assert.Equal("山贼", Label(wild, "panel/grid/item(Clone)/lab_name"));
+            Assert.StartsWith("[ee0001]", Label(wild, "panel/grid/item(Clone)/lab_map"));
+            socket.frames.Clear();
+            Player.Click(wild.Find("panel/grid/item(Clone)/btn_gogo").gameObject);
+            Assert.Equal(new byte[] { 4, 1, 0, 0, 0x27, 0x11 }, socket.frames[0][..6]);
+            Singleton<AllBossView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheContendTabListsItsBossWithPlayersAndGoAsksForItsRobotsAndEntersItsMap()
+        {
+            UIGuideConst.openByUIGuideID(288);
+            Assert.Contains(new byte[] { 60, 1 }, socket.frames);
+            uint back = (uint)(com.game.module.SystemData.ServerTime.Instance.Timestamp + 300);
+            Receive(60, 1, ms => { ms.writeUShort(0); ms.writeBool(false); ms.writeUByte(2); ms.writeUByte(3); ms.writeUShort(1); ms.writeUInt(98001); ms.writeUShort(12); ms.writeUInt(back); });
+
+            Transform row = Singleton<AllBossView>.Instance.gameObject.transform.Find("ContendBoss/reward/panel/grid/0");
+            Assert.True(row.gameObject.activeSelf);
+            Assert.Equal("12 / 30", Label(row, "people"));
+            Assert.Equal("30002", row.Find("BossIcon").GetComponent<UISprite>().spriteName);
+            socket.frames.Clear();
+            Player.Click(row.Find("btn_go").gameObject);
+            Assert.Equal(new byte[] { 60, 4, 0, 1, 0x7E, 0xD1 }, socket.frames[0]);
+            Assert.Equal(new byte[] { 4, 1, 0, 1, 0x7E, 0xD1 }, socket.frames[1][..6]);
             Singleton<AllBossView>.Instance.CloseView();
         }
     }
