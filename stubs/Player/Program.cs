@@ -84,8 +84,11 @@ public static class Player
 		}
 	}
 
+	/// <summary>A tap: the press goes down and up, then the click.</summary>
 	public static void Click(GameObject go)
 	{
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
