@@ -251,11 +251,12 @@ public class StartTests : IDisposable
 		Player.Click(main.Find("bottomright/icons/7").gameObject);
 		Assert.NotEqual("before", ShownMessage());
 
-		// The switch folds the function icons away and out.
+		// The switch folds the function icons away and out (a battle entered before leaves them folded).
+		bool folded = Singleton<MainBottomRightView>.Instance.IsHideIcon;
 		Player.Click(main.Find("bottomright/btn_switch").gameObject);
-		Assert.True(Singleton<MainBottomRightView>.Instance.IsHideIcon);
+		Assert.Equal(!folded, Singleton<MainBottomRightView>.Instance.IsHideIcon);
 		Player.Click(main.Find("bottomright/btn_switch").gameObject);
-		Assert.False(Singleton<MainBottomRightView>.Instance.IsHideIcon);
+		Assert.Equal(folded, Singleton<MainBottomRightView>.Instance.IsHideIcon);
 
 		Player.Click(main.Find("topright/btn_beibao").gameObject);
 		Player.Click(main.Find("topright/icons/btn_more").gameObject);
@@ -295,6 +296,28 @@ public class StartTests : IDisposable
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 		Assert.Equal(0.2f, main.Find("exp").GetComponent<UISlider>().value, 3);
 		Assert.Equal("EXP:20/100", main.Find("exp/Label").GetComponent<UILabel>().text);
+		Singleton<MainView>.Instance.CloseView();
+	}
+
+	[Fact]
+	public void ThePingCornerShowsTheServerClockAndALostConnectionAsTheLowestSignal()
+	{
+		MemoryStream beat = new MemoryStream();
+		Proto.proto_util.writeUInt(beat, 1700000000);
+		GameFixture.Receive(260, beat);
+		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
+		Singleton<LoginView>.Instance.CloseView();
+		Singleton<MainView>.Instance.OpenView();
+		// past the full signal shown for 6 s after entering, at the 3 s refresh
+		Player.Run(250);
+		Transform ping = Singleton<MainView>.Instance.gameObject.transform.Find("ping");
+		Assert.Equal(com.game.utils.TimeUtil.GetTimeHhmm((uint)ServerTime.Instance.Timestamp), ping.Find("Time").GetComponent<UILabel>().text);
+
+		// the socket is closed (as the constructor leaves it): the lowest signal, the last bar alone
+		Assert.False(AppNet.main.connected);
+		Assert.True(ping.Find("sign/item4").gameObject.activeSelf);
+		Assert.False(ping.Find("sign/item1").gameObject.activeSelf);
+		Assert.False(ping.Find("sign/item3").gameObject.activeSelf);
 		Singleton<MainView>.Instance.CloseView();
 	}
 }

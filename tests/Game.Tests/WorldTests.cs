@@ -15,6 +15,7 @@ using com.game.module.Task;
 using com.game.module.test;
 using com.game.Public.LocalVar;
 using com.game.vo;
+using Com.Game.Module.Story;
 using com.net.interfaces;
 using Com.Game.Module.Build;
 using Proto;
@@ -147,6 +148,25 @@ namespace Game.Tests
                 Singleton<NpcDialogView>.Instance.CloseView();
                 AppNet.gameNet = saved;
             }
+        }
+
+        [Fact]
+        public void ReachingTheGrocersSpotPlaysTheCitysStoryLineByLine()
+        {
+            EnterCity();
+            BaseDisplay me = AppMap.Instance.me;
+            AutoRoad.intance.moveTo(me.Controller as ActionControler, new Vector3(28, 0, 17));
+            RunUntil(() => Singleton<StoryView>.Instance.IsOpened && Singleton<StoryView>.Instance.gameObject.transform.Find("talk").gameObject.activeSelf);
+            Transform story = Singleton<StoryView>.Instance.gameObject.transform;
+            Assert.Equal("杂货商人", story.Find("talk/name").GetComponent<UILabel>().text);
+            Assert.Equal("Hero，这边来！城外的野狼又来捣乱了。", story.Find("talk/text").GetComponent<UILabel>().text);
+
+            // a click goes on to the player's answer, the next ends the story
+            Player.Click(story.Find("talk").gameObject);
+            Player.Run(2);
+            Assert.Equal("Hero", story.Find("talk/name").GetComponent<UILabel>().text);
+            Player.Click(story.Find("talk").gameObject);
+            RunUntil(() => !Singleton<StoryMode>.Instance.IsPlaying);
         }
 
         [Fact]

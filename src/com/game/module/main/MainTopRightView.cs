@@ -89,6 +89,7 @@ namespace com.game.module.main
 			bool inCity = MapParser.Instance.MapVo == null || MapControl.isCityMap;
 			icons.SetActive(inCity);
 			btnExit.SetActive(!inCity);
+			Singleton<MainFunctionView>.Instance.gameObject.SetActive(inCity);
 		}
 
 		public void ShowExitGuide()
