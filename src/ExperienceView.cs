@@ -156,6 +156,7 @@ public class ExperienceView : BaseView<ExperienceView>
         datas = Singleton<ExperienceMode>.Instance.GetActListNotContainCopy();
         datas.Sort(Singleton<ExperienceMode>.Instance.SortCompare);
 
+        leftToggle.Clear();
         foreach (Transform t in leftGrid.transform)
         {
             leftToggle.Add(t.GetComponent<UIToggle>());

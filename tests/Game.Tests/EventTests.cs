@@ -1,15 +1,15 @@
-// Draft of tests/Game.Tests/EventTests.cs (issue 20). Not committed: the activity files only come
-// into the build once the whole program cycle compiles and the lead's prune lets them in. Move it
-// into tests/Game.Tests then (and drop the SentFrames/Receive copies if the lead's helpers hold them).
-// ZiFuMode and ZiFuControl are internal (as ZiFuMode is in the first commit): the test needs
-// [assembly: InternalsVisibleTo("Game.Tests")] in the game assembly, or the rune tests go.
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.ZiFu;
 using com.game;
+using com.game.module.Experience;
+using com.game.module.ResourceDomain;
+using com.game.Public.Confirm;
 using com.game.module.ShenMoDian;
 using com.game.module.test;
+using com.game.vo;
 using com.net;
 using com.net.interfaces;
 using Proto;
@@ -99,6 +99,104 @@ namespace Game.Tests
             socket.frames.Clear();
             Singleton<ShenMoDianMode>.Instance.BuyNum();
             Assert.Equal(new byte[] { 64, 3 }, socket.frames[0]);
+        }
+
+        private static MemoryStream Liveness(ushort value)
+        {
+            MemoryStream s = new MemoryStream();
+            s.writeUShort(value);
+            s.writeUShort(2);
+            s.writeUInt(20); s.writeUShort(1); s.writeUInt(10); s.writeUByte(0);
+            s.writeUInt(121); s.writeUShort(0); s.writeUInt(0); s.writeUByte(0);
+            s.writeUShort(0);
+            return s;
+        }
+
+        [Fact]
+        public void TheLivenessReplyFillsTheActivityScreenAndABoxAsksForItsTierARefusalTakesNothing()
+        {
+            AppNet.gameNet = socket;
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 1;
+            Receive(0x3501, Liveness(40));
+            Assert.Equal(40, Singleton<ExperienceMode>.Instance.CurLivenessValue);
+            Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
+            Player.Run(1);
+
+            Transform view = Singleton<ExperienceView>.Instance.gameObject.transform;
+            Assert.EndsWith("[4958c5]40[-][5e4641]/80[-]", view.Find("activitys/liveness/active").GetComponent<UILabel>().text);
+            Assert.Equal(1, Singleton<ExperienceMode>.Instance.Infos[20].count);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("activitys/liveness/SliderScrollView/slider/items/40").gameObject);
+            Assert.Equal(new byte[] { 53, 3, 0, 40 }, socket.frames[0]);
+            MemoryStream refused = new MemoryStream();
+            refused.writeUShort(5); refused.writeUShort(40);
+            Receive(0x3503, refused);
+            Assert.False(Singleton<ExperienceMode>.Instance.RewardInfo.ContainsKey(40));
+            Singleton<ExperienceView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+        }
+
+        [Fact]
+        public void TheRecoveryPageListsWhatCanBeFoundBackAndATakenEntryShowsAsFound()
+        {
+            AppNet.gameNet = socket;
+            // A toggle handler that threw in an earlier test leaves UIToggle.current set, which mutes every later toggle.
+            UIToggle.current = null;
+            Receive(0x3501, Liveness(40));
+            socket.frames.Clear();
+            Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RESOURCERECOVERY);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 116, 1, 1 }, socket.frames);
+
+            MemoryStream info = new MemoryStream();
+            info.writeUShort(0); info.writeUByte(1); info.writeUShort(1);
+            info.writeUByte(1); info.writeUInt(2); info.writeUInt(20); info.writeUInt(30); info.writeUInt(5000); info.writeBool(false);
+            info.writeUShort(1); info.writeUInt(100021); info.writeUInt(1); info.writeUByte(1);
+            Receive(0x7401, info);
+            MemoryStream costs = new MemoryStream();
+            costs.writeUShort(3); costs.writeUInt(11); costs.writeUInt(40); costs.writeUInt(1); costs.writeUInt(50); costs.writeUInt(2); costs.writeUInt(8000);
+            Receive(0x7403, costs);
+
+            Transform page = Singleton<ExperienceView>.Instance.gameObject.transform.Find("ResourceRecoveryView");
+            Transform row = page.Find("rightScrollerView/Grid/1");
+            Assert.Equal("Daily dungeon", row.Find("nameLabel").GetComponent<UILabel>().text);
+            Assert.Equal("20", row.Find("rightBtn/super_price/normal_price_Label").GetComponent<UILabel>().text);
+            Assert.Equal("50", page.Find("bottom_super_price/normal_price_Label").GetComponent<UILabel>().text);
+
+            MemoryStream taken = new MemoryStream();
+            taken.writeUShort(0); taken.writeUByte(1); taken.writeUShort(0);
+            Receive(0x7402, taken);
+            Assert.True(row.Find("IsBuy").gameObject.activeSelf);
+            Assert.False(row.Find("rightBtn").gameObject.activeSelf);
+            Singleton<ExperienceView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheDomainShowsItsWorkersAndHiringOneAsksTheServerARefusalKeepsTheCount()
+        {
+            AppNet.gameNet = socket;
+            MemoryStream info = new MemoryStream();
+            info.writeUByte(1); info.writeUByte(3); info.writeUShort(0);
+            Receive(0x5201, info);
+            UIGuideConst.openByUIGuideID(191);
+            Player.Run(1);
+            Transform view = Singleton<ResourceDomainView>.Instance.gameObject.transform;
+            Assert.Equal("1/3", view.Find("Panel1/left/worker/txt").GetComponent<UILabel>().text);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("Panel1/left/worker/add").gameObject);
+            Assert.Equal(new byte[] { 82, 3, 0, 0 }, socket.frames[0]);
+            MemoryStream refused = new MemoryStream();
+            refused.writeUShort(4); refused.writeUByte(0); refused.writeUByte(4);
+            Receive(0x5203, refused);
+            Assert.Equal(3, Singleton<ResourceDomainMode>.Instance.totalWorkerNum);
+            MemoryStream hired = new MemoryStream();
+            hired.writeUShort(0); hired.writeUByte(0); hired.writeUByte(3);
+            Receive(0x5203, hired);
+            Assert.Equal("0/3", view.Find("Panel1/left/worker/txt").GetComponent<UILabel>().text);
+            Singleton<ResourceDomainView>.Instance.CloseView();
         }
     }
 }

@@ -2,8 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.Flower;
+using Assets.Scripts.com.game.module.Love;
 using com.game;
 using com.game.module.Mail;
+using com.game.module.Meditation;
+using com.game.module.Team;
+using com.game.vo;
 using com.game.module.test;
 using com.net;
 using com.net.interfaces;
@@ -12,6 +18,7 @@ using Com.Game.Module.Friend;
 using Com.Game.Module.TopList;
 using PCustomDataType;
 using Proto;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -43,6 +50,32 @@ namespace Game.Tests
             Array.Copy(bytes, data.GetBuffer(), bytes.Length);
             MethodInfo handler = control.GetType().GetMethod("Fun_" + module + "_" + sub, BindingFlags.Instance | BindingFlags.NonPublic);
             handler.Invoke(control, new object[] { data });
+        }
+
+        /// <summary>A frame from the server as Main receives it: through its command table.</summary>
+        private static void Arrive(byte module, byte sub, Action<MemoryStream> body)
+        {
+            MemoryStream ms = new MemoryStream();
+            ms.WriteByte(module);
+            ms.WriteByte(sub);
+            body(ms);
+            byte[] bytes = ms.ToArray();
+            NetData data = new NetData(bytes.Length);
+            Array.Copy(bytes, data.GetBuffer(), bytes.Length);
+            typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AppNet.main, new object[] { data });
+        }
+
+        private static string Text(GameObject view, string path)
+        {
+            return view.transform.Find(path).GetComponent<UILabel>().text;
+        }
+
+        private static byte[] Frame(params Action<MemoryStream>[] fields)
+        {
+            MemoryStream ms = new MemoryStream();
+            foreach (Action<MemoryStream> field in fields)
+                field(ms);
+            return ms.ToArray();
         }
 
         private static void WriteStranger(MemoryStream ms, ulong roleId, string name)
@@ -227,6 +260,306 @@ namespace Game.Tests
             page(1, 13);
             info = shown();
             Assert.Single(info.info);
+        }
+
+        [Fact]
+        public void ADiceLineShowsInTheChatWindowAndALineTypedThereGoesOutOnTheWorldChannel()
+        {
+            SentFrames socket = Capture();
+            Singleton<ChatMode>.Instance.remCd = 0;
+            Arrive(10, 21, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeUByte(ms, (byte)ChatType.World);
+                proto_util.writeULong(ms, 2003);
+                proto_util.writeString(ms, "Rowan");
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 28);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeString(ms, "");
+                proto_util.writeUByte(ms, 6);
+            });
+            Singleton<ChatView>.Instance.sendMessage.sendChatType = (byte)ChatType.World;
+            Singleton<ChatView>.Instance.OpenView();
+            Player.Run(1);
+
+            GameObject view = Singleton<ChatView>.Instance.gameObject;
+            List<string> lines = new List<string>();
+            foreach (UILabel label in view.transform.Find("msgs/grid").GetComponentsInChildren<UILabel>())
+                lines.Add(label.text);
+            Assert.Equal("Rowan: 6", lines[lines.Count - 1]);
+
+            socket.frames.Clear();
+            view.transform.Find("bottom/input").GetComponent<UIInput>().value = "hello all";
+            Player.Click(view.transform.Find("bottom/btn_send").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(10); ms.WriteByte(1); }, ms => proto_util.writeUByte(ms, 1), ms => proto_util.writeULong(ms, 0),
+                ms => proto_util.writeString(ms, "hello all"), ms => proto_util.writeString(ms, ""), ms => proto_util.writeUByte(ms, 0)), socket.frames[0]);
+            Singleton<ChatView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheMailPanelShowsTheBoxCountAndTakingAllAsksForTheBoxAgain()
+        {
+            SentFrames socket = Capture();
+            UIGuideConst.openByUIGuideID(17);
+            Player.Run(1);
+            Assert.Equal(new byte[] { 12, 1 }, socket.frames[0][..2]);
+
+            Arrive(12, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 3); proto_util.writeShort(ms, 0); });
+            GameObject view = Singleton<MailView>.Instance.gameObject;
+            Assert.Equal("3", Text(view, "count"));
+
+            socket.frames.Clear();
+            Player.Click(view.transform.Find("btn_takeAll").gameObject);
+            byte sort = Singleton<MailMode>.Instance.sort;
+            Assert.Equal(new byte[] { 12, 8, sort }, socket.frames[0]);
+            Arrive(12, 8, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeUByte(ms, sort);
+                proto_util.writeShort(ms, 2);
+                proto_util.writeUInt(ms, 11);
+                proto_util.writeUInt(ms, 12);
+            });
+            Assert.Equal(new byte[] { 12, 1, sort }, socket.frames[1]);
+            Singleton<MailView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ATeamMadeOnTheTeamScreenListsItsMembersAndAMembersTalkButtonAsksForHerCard()
+        {
+            SentFrames socket = Capture();
+            Singleton<TeamView>.Instance.OpenView();
+            Player.Run(1);
+            GameObject list = Singleton<TeamView>.Instance.gameObject;
+            socket.frames.Clear();
+            Player.Click(list.transform.Find("btn_flash").gameObject);
+            Assert.Equal(new byte[] { 50, 15 }, socket.frames[0][..2]);
+
+            Arrive(50, 15, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 31);
+                proto_util.writeString(ms, "Lily");
+                proto_util.writeUShort(ms, 35);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUByte(ms, 3);
+            });
+            Assert.Equal("Lily", Text(list, "teamlist/grid/0/name"));
+            Assert.Equal("/3", Text(list, "teamlist/grid/0/num/num"));
+
+            socket.frames.Clear();
+            Player.Click(list.transform.Find("btn_create").gameObject);
+            Assert.Equal(new byte[] { 50, 1 }, socket.frames[0][..2]);
+            Action<MemoryStream, byte, ulong, string> member = (ms, pos, id, name) =>
+            {
+                proto_util.writeUByte(ms, pos);
+                proto_util.writeULong(ms, id);
+                proto_util.writeString(ms, name);
+                proto_util.writeUInt(ms, 10000);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 30);
+            };
+            Arrive(50, 2, ms =>
+            {
+                proto_util.writeUInt(ms, 32);
+                proto_util.writeUInt(ms, 10000);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeUShort(ms, 100);
+                proto_util.writeBool(ms, true);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeShort(ms, 2);
+                member(ms, 1, MeVo.instance.Id, "Hero");
+                member(ms, 2, 2002, "Lily");
+                proto_util.writeBool(ms, false);
+            });
+            Arrive(50, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10000); });
+            Player.Run(1);
+
+            GameObject team = Singleton<TeamInfoView>.Instance.gameObject;
+            Assert.Equal("Hero", Text(team, "teamlist/grid/0/name"));
+            Assert.Equal("Lily", Text(team, "teamlist/grid/0(Clone)/name"));
+
+            socket.frames.Clear();
+            Player.Click(team.transform.Find("teamlist/grid/0(Clone)/item").gameObject);
+            Player.Click(team.transform.Find("social/btn_chat").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(10); ms.WriteByte(10); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[0]);
+
+            Singleton<TeamInfoView>.Instance.CloseView();
+            Singleton<TeamView>.Instance.CloseView();
+            Singleton<TeamMode>.Instance.UpdateMyTeam(null);
+        }
+
+        [Fact]
+        public void ARoleCardOpensTheTalkWithHerLinesAndALineTypedThereGoesToHerAlone()
+        {
+            SentFrames socket = Capture();
+            Singleton<ChatMode>.Instance.remCd = 0;
+            Singleton<ChatMode>.Instance.isOpenFriendView = true;
+            Arrive(10, 2, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeULong(ms, 2002);
+                proto_util.writeString(ms, "Lily");
+                proto_util.writeString(ms, "Shall we team up?");
+                proto_util.writeString(ms, "");
+                proto_util.writeUByte(ms, 0);
+            });
+            Arrive(10, 10, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeULong(ms, 2002);
+                proto_util.writeString(ms, "Lily");
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUShort(ms, 35);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeBool(ms, true);
+                proto_util.writeULong(ms, 12345);
+                proto_util.writeString(ms, "");
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0);
+            });
+            Player.Run(1);
+
+            GameObject view = Singleton<FriendView>.Instance.gameObject;
+            Assert.Contains("Lily", Text(view, "friend/right/name"));
+            List<string> talk = new List<string>();
+            foreach (UILabel label in view.transform.Find("friend/right/TXT").GetComponentsInChildren<UILabel>())
+                talk.Add(label.text);
+            Assert.Contains("Shall we team up?", talk);
+
+            socket.frames.Clear();
+            view.transform.Find("friend/right/bottom/inp_msg").GetComponent<UIInput>().value = "hi Lily";
+            Player.Click(view.transform.Find("friend/right/bottom/btn_send").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(10); ms.WriteByte(1); }, ms => proto_util.writeUByte(ms, (byte)ChatType.SiLiao), ms => proto_util.writeULong(ms, 2002),
+                ms => proto_util.writeString(ms, "hi Lily"), ms => proto_util.writeString(ms, ""), ms => proto_util.writeUByte(ms, 0)), socket.frames[0]);
+            Singleton<FriendView>.Instance.CloseView();
+            Singleton<PrivateChatMode>.Instance.PrivChatOpenViewRoleId = 0;
+        }
+
+        private static void WriteFlowerRead(MemoryStream ms)
+        {
+            proto_util.writeULong(ms, 2002);
+            proto_util.writeString(ms, "Lily");
+            proto_util.writeUByte(ms, 2);
+            proto_util.writeUByte(ms, 1);
+            proto_util.writeUInt(ms, 3);
+            proto_util.writeUInt(ms, 1700000000);
+        }
+
+        [Fact]
+        public void FlowersGotLightTheTipTheReadOpensTheirPopUpAndAnsweringShowsTheSendersFlowers()
+        {
+            SentFrames socket = Capture();
+            Arrive(52, 6, WriteFlowerRead);
+            Assert.True(Singleton<FlowerMode>.Instance.ShowMainViewTips);
+            Assert.False(Singleton<FlowerAlertView>.Instance.IsOpened);
+
+            Singleton<FlowerAlertView>.Instance.OpenView(true);
+            Assert.Equal(new byte[] { 52, 6 }, socket.frames[0]);
+            Arrive(52, 6, WriteFlowerRead);
+            Player.Run(1);
+            GameObject alert = Singleton<FlowerAlertView>.Instance.gameObject;
+            Assert.Equal("Lily", Text(alert, "name"));
+            Assert.False(Singleton<FlowerMode>.Instance.ShowMainViewTips);
+
+            socket.frames.Clear();
+            Player.Click(alert.transform.Find("btn_flower").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(52); ms.WriteByte(4); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[0]);
+            Arrive(52, 4, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeULong(ms, 2002);
+                proto_util.writeString(ms, "Lily");
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUInt(ms, 15);
+            });
+            Player.Run(1);
+            GameObject view = Singleton<FlowerView>.Instance.gameObject;
+            Assert.Equal("Lily", Text(view, "left/name"));
+            Assert.Equal("15", Text(view, "left/num"));
+            Singleton<FlowerView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void AFullMeditationShowsItsGainsAndTheFreeButtonClaimsThemARefusedStartChangesNothing()
+        {
+            SentFrames socket = Capture();
+            Arrive(83, 1, ms => { proto_util.writeUInt(ms, 43200); proto_util.writeUInt(ms, 5000); proto_util.writeUInt(ms, 30); });
+            Assert.True(Singleton<MeditationMode>.Instance.ShowTips);
+
+            Singleton<MeditationView>.Instance.OpenView();
+            Player.Run(1);
+            GameObject view = Singleton<MeditationView>.Instance.gameObject;
+            Assert.Equal("12:00", Text(view, "big/slider/time"));
+            Assert.Equal("30", Text(view, "big/item"));
+
+            socket.frames.Clear();
+            Player.Click(view.transform.Find("big/btnFree").gameObject);
+            Assert.Equal(new byte[] { 83, 4, 1 }, socket.frames[0]);
+
+            Arrive(83, 2, ms => proto_util.writeUShort(ms, 5));
+            Assert.False(Singleton<MeditationMode>.Instance.IsOnMeditation);
+            Singleton<MeditationView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void AConfessionWaitsBehindTheLoveTipAndAcceptingItAnswersTheConfessor()
+        {
+            SentFrames socket = Capture();
+            Arrive(77, 4, ms => { proto_util.writeUByte(ms, 1); proto_util.writeULong(ms, 2003); proto_util.writeString(ms, "Rowan"); });
+            Assert.True(Singleton<LoveMode>.Instance.IsShowIcon);
+
+            Singleton<LoveMode>.Instance.ShowLoveReq();
+            Player.Run(1);
+            Assert.False(Singleton<LoveMode>.Instance.IsShowIcon);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(Frame(ms => { ms.WriteByte(77); ms.WriteByte(3); }, ms => proto_util.writeUByte(ms, 1), ms => proto_util.writeULong(ms, 2003),
+                ms => proto_util.writeBool(ms, true)), socket.frames[0]);
+        }
+
+        [Fact]
+        public void TheFlowerRankingAsksForItsFirstPageAndListsItsRolesWithThePlayersPlace()
+        {
+            SentFrames socket = Capture();
+            Singleton<TopListView>.Instance.OpenView(5, false);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 20, 1, 0, 5, 0, 1 }, socket.frames);
+
+            Arrive(20, 1, ms =>
+            {
+                proto_util.writeUShort(ms, 5);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeUShort(ms, 3);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 80);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 2002);
+                proto_util.writeString(ms, "Lily");
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUShort(ms, 80);
+                proto_util.writeUByte(ms, 3);
+                proto_util.writeULong(ms, 99000);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeString(ms, "");
+                proto_util.writeShort(ms, 0);
+            });
+            Player.Run(1);
+            GameObject view = Singleton<TopListView>.Instance.gameObject;
+            Assert.Equal("Lily", Text(view, "role/left/rname"));
+            Assert.Equal("3", Text(view, "role/right/self/numvalue"));
+            Assert.Equal("80", Text(view, "role/right/container/oncenter/0000/zhanli"));
+            Singleton<TopListView>.Instance.CloseView();
         }
     }
 }

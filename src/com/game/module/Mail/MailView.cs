@@ -23,6 +23,11 @@ namespace com.game.module.Mail
             get { return ViewLayer.MiddleLayer; }
         }
 
+        public override int panelID
+        {
+            get { return 17; }
+        }
+
         protected override void Init()
         {
             countLabel = FindInChild<UILabel>("count");

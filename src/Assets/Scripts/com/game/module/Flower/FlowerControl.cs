@@ -14,6 +14,7 @@ namespace Assets.Scripts.com.game.module.Flower
     public class FlowerControl : BaseControl<FlowerControl>
     {
         private ulong lastTarget;
+        private bool reading;
 
         protected override void NetListener()
         {
@@ -59,6 +60,16 @@ namespace Assets.Scripts.com.game.module.Flower
             FlowerReadMsg_52_6 msg = new FlowerReadMsg_52_6();
             msg.read(data.GetMemoryStream());
             Singleton<FlowerMode>.Instance.UpdateReceiveFlower(msg);
+            // The answer to a read (request6) opens the pop-up that waits for it; a push only
+            // lights the main screen's flower button.
+            if (reading)
+            {
+                reading = false;
+                Singleton<FlowerMode>.Instance.ShowMainViewTips = false;
+                Singleton<WaitingView>.Instance.CloseView();
+                if (!Singleton<FlowerAlertView>.Instance.IsOpened)
+                    Singleton<FlowerAlertView>.Instance.OpenView();
+            }
         }
 
         void Fun_52_8(INetData data)
@@ -91,6 +102,7 @@ namespace Assets.Scripts.com.game.module.Flower
         public void request6()
         {
             Singleton<FlowerMode>.Instance.ShowMainViewTips = false;
+            reading = true;
             AppNet.gameNet.send(Module_52.write_52_6());
         }
 
