@@ -134,6 +134,7 @@ namespace com.game.module.main
 			else
 			{
 				BattleView.Instance.Show();
+				skillView.HandleAfterOpenView();
 			}
 			Singleton<MainTopRightView>.Instance.ShowViewByMap();
 			PingView.Instance.ResetEnterScene();
