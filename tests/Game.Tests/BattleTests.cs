@@ -1,18 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using com.game;
 using com.game.module.effect;
+using com.game.module.main;
+using com.game.module.map;
+using com.game.module.SkillViewNew;
+using com.game.module.test;
 using com.game.ui;
+using com.game.vo;
+using Com.Game.Module.Buff;
+using Com.Game.Module.Role;
+using Proto;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// Battle, skills, buffs and effects (issue 12): the timed parts the battle screens rest on,
-    /// run through the frame loop — a health bar sliding to its new value, and effects that go
-    /// when their time is up unless they loop.
+    /// Battle, skills, buffs and effects (issue 12): the wolf den entered through the map frames,
+    /// a skill tap and the cast frame out, the server's hit, kill streak and buff frames in and the
+    /// main screen's widgets; the skill screen's list and upgrade request; then the timed parts the
+    /// battle screens rest on, run through the frame loop — a health bar sliding to its new value,
+    /// and effects that go when their time is up unless they loop.
     /// </summary>
     [Collection("Game")]
-    public class BattleTests
+    public class BattleTests : IDisposable
     {
+        private readonly GameFixture fixture;
+        private readonly SentFrames socket = new SentFrames();
+
+        public BattleTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+            AppNet.gameNet = socket;
+        }
+
+        public void Dispose()
+        {
+            AppNet.gameNet = fixture.Socket;
+        }
+
+        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
+        {
+            MemoryStream ms = new MemoryStream();
+            fields(ms);
+            GameFixture.Receive((uint)(module * 256 + sub), ms);
+        }
+
+        private static void EnterMap(uint mapId, params uint[] monsters)
+        {
+            Receive(4, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, mapId); proto_util.writeUInt(ms, 1); proto_util.writeUShort(ms, 2400); proto_util.writeUShort(ms, 2000); });
+            Receive(4, 8, ms =>
+            {
+                proto_util.writeShort(ms, (short)monsters.Length);
+                foreach (uint id in monsters)
+                {
+                    proto_util.writeUInt(ms, id);
+                    proto_util.writeUInt(ms, 30001);
+                    proto_util.writeUShort(ms, 2800);
+                    proto_util.writeUShort(ms, 2200);
+                }
+            });
+            for (int i = 0; i < 300 && (Singleton<MapMode>.Instance.IsChangingScene || MapParser.Instance.MapId != mapId || AppMap.Instance.me == null); i++)
+            {
+                Player.Run(1);
+            }
+            Player.Run(2);
+            Assert.Equal(mapId, MapParser.Instance.MapId);
+        }
+
+        private static void Skills(params uint[] ids)
+        {
+            Receive(13, 6, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeShort(ms, (short)ids.Length);
+                foreach (uint id in ids)
+                {
+                    proto_util.writeUInt(ms, id);
+                }
+            });
+        }
+
+        private static void HpLost(ulong id, byte type, ulong hp)
+        {
+            Receive(13, 13, ms =>
+            {
+                proto_util.writeULong(ms, id);
+                proto_util.writeUByte(ms, type);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeULong(ms, hp);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeULong(ms, 1001);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUByte(ms, 0);
+            });
+        }
+
+        /// <summary>
+        /// The battle: in the wolf den the learned skill sits on its button; a tap sends the cast
+        /// (13_1: skill, where the role stands); a hit (13_13) takes the role's HP down to nothing
+        /// at most; a kill streak (13_30) shows on the main screen with the streak buff's damage
+        /// bonus (3_2). Back in the city the function icons show again.
+        /// </summary>
+        [Fact]
+        public void InTheWolfDenASkillTapCastsItAndTheHitAndTheKillStreakShow()
+        {
+            MeVo me = MeVo.instance;
+            int level = me.Level;
+            byte job = me.job;
+            me.Level = 5;
+            me.job = 1;
+            Skills(1101, 1102);
+            EnterMap(20001, 501);
+            Transform main = Singleton<MainView>.Instance.gameObject.transform;
+            Transform button = main.Find("skill/container/jineng/btn_jineng1");
+            Assert.True(main.Find("skill").gameObject.activeSelf);
+            Assert.Equal("1102", button.Find("icon").GetComponent<UISprite>().spriteName);
+            Assert.False(button.Find("lock").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(button.gameObject);
+            Assert.Equal(new byte[] { 13, 1, 0, 0, 4, 0x4E }, socket.frames[0][..6]);
+
+            // A wolf's bite takes the role's HP, never below nothing.
+            ulong curHp = me.CurHp;
+            me.CurHp = 1000;
+            HpLost(me.Id, 2, 50);
+            Assert.Equal(950ul, me.CurHp);
+            HpLost(me.Id, 2, 5000);
+            Assert.Equal(0ul, me.CurHp);
+            me.CurHp = curHp;
+
+            Receive(3, 2, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 100091);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUInt(ms, 10);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 0);
+            });
+            Receive(13, 30, ms => { proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 8000); });
+            Player.Run(3);
+            Assert.True(main.Find("seqkill").gameObject.activeSelf);
+            Assert.Equal("3", main.Find("seqkill/seq").GetComponent<UILabel>().text);
+            Assert.Equal("5%", main.Find("seqkill/des").GetComponent<UILabel>().text);
+
+            EnterMap(10000);
+            Assert.True(main.Find("bottomright").gameObject.activeSelf);
+            Singleton<MainView>.Instance.CloseView();
+            Singleton<SkillMode>.Instance.SeqKill = null;
+            me.Buffer = new List<BuffData>();
+            me.Level = level;
+            me.job = job;
+        }
+
+        /// <summary>
+        /// A skill that is not open yet at the role's level stays locked on the bar and a tap
+        /// sends nothing; in the city (a safe map) no skill is cast either.
+        /// </summary>
+        [Fact]
+        public void ALockedSkillButtonSendsNothing()
+        {
+            MeVo me = MeVo.instance;
+            int level = me.Level;
+            byte job = me.job;
+            me.Level = 1;
+            me.job = 1;
+            Skills(1101, 1102);
+            EnterMap(20001);
+            Transform button = Singleton<MainView>.Instance.gameObject.transform.Find("skill/container/jineng/btn_jineng1");
+            Assert.True(button.Find("lock").gameObject.activeSelf);
+            Assert.Equal("Lv.5", button.Find("lock/Label").GetComponent<UILabel>().text);
+
+            socket.frames.Clear();
+            Player.Click(button.gameObject);
+            Assert.DoesNotContain(socket.frames, f => f[0] == 13 && f[1] == 1);
+
+            EnterMap(10000);
+            Singleton<MainView>.Instance.CloseView();
+            me.Level = level;
+            me.job = job;
+        }
+
+        /// <summary>
+        /// The skill screen: the learned skills are listed by position; upgrading the chosen one
+        /// asks 13_4 for it, and the learned list that answers shows its new level. Without the
+        /// gold the next level costs, nothing is asked.
+        /// </summary>
+        [Fact]
+        public void TheSkillScreenListsTheSkillsAndAnUpgradeAsksForTheChosenOne()
+        {
+            MeVo me = MeVo.instance;
+            int level = me.Level;
+            uint gold = me.gold;
+            me.Level = 5;
+            me.gold = 5000;
+            Skills(1101, 1102);
+            Singleton<SkillNewView>.Instance.OpenView(SkillViewType.Normal);
+            Player.Run(3);
+            Transform view = Singleton<SkillNewView>.Instance.gameObject.transform;
+            List<string> names = new List<string>();
+            foreach (SkillViewListItem item in view.Find("rightBG/panel/gr_skillList").GetComponentsInChildren<SkillViewListItem>())
+            {
+                names.Add(item.transform.Find("gr_nameContainer/lab_skillName").GetComponent<UILabel>().text + " " + item.transform.Find("gr_nameContainer/lab_skillLV").GetComponent<UILabel>().text);
+            }
+            Assert.True(names.Count == 2, "skills " + MeVo.instance.skills.Count + ", rows " + view.Find("rightBG/panel/gr_skillList").childCount + ", open " + Singleton<SkillNewView>.Instance.IsOpened);
+            Assert.Equal(new List<string> { "斩击 LV.1", "旋风斩 LV.1" }, names);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btnGrid/btn_upgrade").gameObject);
+            Assert.Equal(new byte[] { 13, 4, 0, 0, 4, 0x4D }, socket.frames[0]);
+            Skills(11012, 1102);
+            Player.Run(3);
+            Assert.Contains(view.Find("rightBG/panel/gr_skillList").GetComponentsInChildren<SkillViewListItem>(),
+                item => item.transform.Find("gr_nameContainer/lab_skillLV").GetComponent<UILabel>().text == "LV.2");
+
+            Skills(1101, 1102);
+            me.gold = 0;
+            socket.frames.Clear();
+            Singleton<SkillNewView>.Instance.CloseView();
+            Singleton<SkillNewView>.Instance.OpenView(SkillViewType.Normal);
+            Player.Run(3);
+            view = Singleton<SkillNewView>.Instance.gameObject.transform;
+            Player.Click(view.Find("btnGrid/btn_upgrade").gameObject);
+            Assert.Empty(socket.frames);
+
+            Singleton<SkillNewView>.Instance.CloseView();
+            me.Level = level;
+            me.gold = gold;
+        }
+
         [Fact]
         public void AHealthBarSlidesToItsNewValueOverTheTweenTime()
         {

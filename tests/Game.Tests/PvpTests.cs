@@ -1,21 +1,264 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.com.game.module.KingWar;
+using com.game;
+using com.game.module.BraveDuel;
 using com.game.module.CrossTeamDuel;
+using com.game.module.Experience;
+using com.game.module.main;
+using com.game.module.map;
+using com.game.module.PVPLd;
+using com.game.module.test;
 using com.game.vo;
+using Com.Game.Module.MPAutomaticKill;
+using Com.Game.Module.PvpDuel;
 using PCustomDataType;
 using Proto;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// PvP (issue 21): the tournament's replies read into KingWarMode and raise the codes its views
-    /// listen for; the live finals ranking's row updates; the request bytes of module 65; cross coins.
+    /// PvP (issue 21): the duel, melee and brave duel screens opened as their openers open them
+    /// (an activity's opening hint, the activity list), the reply frames in and the widgets, a
+    /// click and the request frame out; the automatic-kill invitation's bubble; the tournament's
+    /// replies read into KingWarMode and raise the codes its views listen for; the live finals
+    /// ranking's row updates; the request bytes of module 65; cross coins.
     /// </summary>
     [Collection("Game")]
-    public class PvpTests
+    public class PvpTests : IDisposable
     {
+        private readonly GameFixture fixture;
+        private readonly SentFrames socket = new SentFrames();
+
+        public PvpTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+            AppNet.gameNet = socket;
+        }
+
+        public void Dispose()
+        {
+            AppNet.gameNet = fixture.Socket;
+        }
+
+        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
+        {
+            MemoryStream ms = new MemoryStream();
+            fields(ms);
+            GameFixture.Receive((uint)(module * 256 + sub), ms);
+        }
+
+        private static string Label(Transform root, string path)
+        {
+            return root.Find(path).GetComponent<UILabel>().text;
+        }
+
+        /// <summary>
+        /// The role stands in the city (the activity hints open on a city or field map).
+        /// </summary>
+        private static void InTheCity()
+        {
+            if (MapParser.Instance.MapVo != null && MapParser.Instance.MapId == 10000)
+            {
+                return;
+            }
+            Receive(4, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10000); proto_util.writeUInt(ms, 1); proto_util.writeUShort(ms, 2400); proto_util.writeUShort(ms, 2000); });
+            Receive(4, 8, ms => proto_util.writeShort(ms, 0));
+            for (int i = 0; i < 300 && (Singleton<MapMode>.Instance.IsChangingScene || MapParser.Instance.MapId != 10000); i++)
+            {
+                Player.Run(1);
+            }
+            Singleton<MainView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// The melee: its state push (59_1, open) brings its opening hint; the hint's go button
+        /// opens the melee screen, which asks for the first ranking page (59_2) and the role's own
+        /// row (59_3) and shows them; the match button asks 59_10, whose answer opens the matching
+        /// screen, and its cancel asks 59_11. A match refused for its cool-down (5903) opens nothing.
+        /// </summary>
+        [Fact]
+        public void TheMeleeHintOpensTheMeleeScreenWithItsRanksAndAMatchOpensTheMatchingScreen()
+        {
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 101;
+            InTheCity();
+            Singleton<ActivityOpenHintView>.Instance.CloseView();
+            Receive(59, 1, ms => { proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 1800); });
+            Assert.True(Singleton<ActivityOpenHintView>.Instance.IsOpened);
+            Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
+            Assert.Equal("乱斗", Label(hint, "item/name"));
+
+            socket.frames.Clear();
+            Player.Click(hint.Find("btn_queding").gameObject);
+            Player.Run(2);
+            Assert.True(Singleton<PVPLuanDouView>.Instance.IsOpened);
+            Assert.Contains(new byte[] { 59, 2, 1 }, socket.frames);
+            Assert.Contains(new byte[] { 59, 3 }, socket.frames);
+            Receive(59, 2, ms =>
+            {
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeString(ms, "Rival");
+                proto_util.writeUInt(ms, 500);
+                proto_util.writeUInt(ms, 12);
+            });
+            Receive(59, 3, ms => { proto_util.writeUShort(ms, 2); proto_util.writeUInt(ms, 300); proto_util.writeUInt(ms, 5); proto_util.writeShort(ms, 0); });
+            Player.Run(2);
+            Transform view = Singleton<PVPLuanDouView>.Instance.gameObject.transform;
+            Assert.Equal("Rival", Label(view, "panel/rankGrid/00/name"));
+            Assert.Equal("500", Label(view, "panel/rankGrid/00/score"));
+            Assert.Equal("2", Label(view, "MyRankItem/pos"));
+            Assert.Equal("300", Label(view, "MyRankItem/score"));
+            Assert.False(view.Find("RankNone").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_startFight").gameObject);
+            Assert.Equal(new byte[] { 59, 10 }, socket.frames[0]);
+            Receive(59, 10, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); });
+            Assert.True(Singleton<MatchingView>.Instance.IsOpened);
+            Player.Click(Singleton<MatchingView>.Instance.gameObject.transform.Find("btn_cancel").gameObject);
+            Assert.Contains(new byte[] { 59, 11 }, socket.frames);
+            Assert.False(Singleton<MatchingView>.Instance.IsOpened);
+
+            Receive(59, 10, ms => { proto_util.writeUShort(ms, 5903); proto_util.writeUInt(ms, 30); });
+            Assert.False(Singleton<MatchingView>.Instance.IsOpened);
+            Singleton<PVPLuanDouView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+        }
+
+        /// <summary>
+        /// The brave duel: its state push (111_1) brings its opening hint, which opens the brave
+        /// duel screen by its activity id; the screen asks 111_2 and shows wins and score; the match
+        /// button asks 111_4, whose answer opens the matching screen and the cancel's answer (111_5)
+        /// closes it; a refused match (an error code) opens nothing.
+        /// </summary>
+        [Fact]
+        public void TheBraveDuelHintOpensItsScreenWithWinsAndScoreAndAMatchWaitsForAnOpponent()
+        {
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 101;
+            InTheCity();
+            Singleton<ActivityOpenHintView>.Instance.CloseView();
+            Receive(111, 1, ms => proto_util.writeUShort(ms, 1800));
+            Assert.True(Singleton<ActivityOpenHintView>.Instance.IsOpened);
+            Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
+            Assert.Equal("勇者决斗", Label(hint, "item/name"));
+
+            socket.frames.Clear();
+            Player.Click(hint.Find("btn_queding").gameObject);
+            Assert.True(Singleton<BraveDuelView>.Instance.IsOpened);
+            Assert.Contains(new byte[] { 111, 2 }, socket.frames);
+            Receive(111, 2, ms =>
+            {
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeULong(ms, 1000);
+                proto_util.writeUInt(ms, 200);
+                proto_util.writeUInt(ms, 2);
+                proto_util.writeUInt(ms, 40);
+                proto_util.writeUInt(ms, 10);
+                proto_util.writeUInt(ms, 40);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeShort(ms, 0);
+            });
+            Transform view = Singleton<BraveDuelView>.Instance.gameObject.transform;
+            Assert.Equal("2/10", Label(view, "win"));
+            Assert.Equal("40", Label(view, "score"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_match").gameObject);
+            Assert.Equal(new byte[] { 111, 4 }, socket.frames[0]);
+            Receive(111, 4, ms => proto_util.writeUShort(ms, 0));
+            Assert.True(Singleton<MatchingView>.Instance.IsOpened);
+            Receive(111, 5, ms => proto_util.writeUShort(ms, 0));
+            Assert.False(Singleton<MatchingView>.Instance.IsOpened);
+            Receive(111, 4, ms => proto_util.writeUShort(ms, 1));
+            Assert.False(Singleton<MatchingView>.Instance.IsOpened);
+            Singleton<BraveDuelView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+        }
+
+        /// <summary>
+        /// The duel, from its activity row (61): the screen asks the role's duel panel (36_1) and
+        /// shows the score, the rank and the dragon ranking's rows; the cross-server ranking button
+        /// asks page 1 (36_13). Unranked (rank 0) shows the word for it and an empty top list shows
+        /// no rows.
+        /// </summary>
+        [Fact]
+        public void TheDuelScreenShowsTheRolesScoreRankAndTopRowsAndAsksTheCrossRanking()
+        {
+            Singleton<ExperienceMode>.Instance.OpenExperieItem(61);
+            Assert.True(Singleton<PVPDuelView>.Instance.IsOpened);
+            Assert.Contains(new byte[] { 36, 1 }, socket.frames);
+            Receive(36, 1, ms =>
+            {
+                proto_util.writeUInt(ms, 120);
+                proto_util.writeUInt(ms, 3);
+                proto_util.writeInt(ms, 3);
+                proto_util.writeShort(ms, 2);
+                proto_util.writeULong(ms, 2001);
+                proto_util.writeString(ms, "Rival");
+                proto_util.writeUInt(ms, 9);
+                proto_util.writeUInt(ms, 300);
+                proto_util.writeULong(ms, 1001);
+                proto_util.writeString(ms, "Hero");
+                proto_util.writeUInt(ms, 4);
+                proto_util.writeUInt(ms, 120);
+            });
+            Transform view = Singleton<PVPDuelView>.Instance.gameObject.transform;
+            Assert.Equal("120", Label(view, "longhu/myjf"));
+            Assert.Equal("3", Label(view, "longhu/mypm"));
+            Assert.Equal("Rival", Label(view, "longhu/panel/list/01/name"));
+            Assert.Equal("300", Label(view, "longhu/panel/list/01/fen"));
+            Assert.Equal("Hero", Label(view, "longhu/panel/list/02/name"));
+            Assert.False(view.Find("longhu/panel/list/03").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("longhu/btn_kfph").gameObject);
+            Assert.Contains(new byte[] { 36, 13, 1 }, socket.frames);
+
+            Receive(36, 1, ms => { proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeInt(ms, 0); proto_util.writeShort(ms, 0); });
+            Assert.Equal(LanguageManager.GetWord("PVPDuelView_200"), Label(view, "longhu/mypm"));
+            Assert.False(view.Find("longhu/panel/list/01").gameObject.activeSelf);
+            Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
+            Singleton<PVPDuelView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// The automatic-kill event: an invitation (89_2) lights the main screen's bubble; a click
+        /// asks to accept it, and OK sends the entry request (89_1) and puts the bubble out.
+        /// </summary>
+        [Fact]
+        public void AnAutomaticKillInvitationLightsTheBubbleAndAcceptingItAsksToEnter()
+        {
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 30;
+            InTheCity();
+            Singleton<MainView>.Instance.OpenView();
+            Receive(89, 2, ms => proto_util.writeString(ms, "Rival"));
+            Assert.True(Singleton<MPAutomaticKillMode>.Instance.BeInvite);
+            Player.Run(90);
+            Transform bubble = Singleton<MainView>.Instance.gameObject.transform.Find("bottom/container/tips/mpakTips");
+            Assert.True(bubble.gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(bubble.gameObject);
+            Assert.False(Singleton<MPAutomaticKillMode>.Instance.BeInvite);
+            Assert.Empty(socket.frames);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 89, 1 }, socket.frames[0]);
+            Player.Run(90);
+            Assert.False(bubble.gameObject.activeSelf);
+            Singleton<MainView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+        }
         private static MemoryStream Body(params byte[] bytes)
         {
             return new MemoryStream(bytes);

@@ -12,6 +12,13 @@ namespace com.game.module.BraveDuel
 			get { return "UI/BraveDuel/BraveDuelView.assetbundle"; }
 		}
 
+		/// <summary>
+		/// The activity id its opening hint (ActivityOpenHintView) opens it by.
+		/// </summary>
+		public override int panelID {
+			get { return 276; }
+		}
+
 		protected override void Init() {
 			FindInChild<Button>("btn_close").onClick = go => CloseView();
 			FindInChild<Button>("btn_match").onClick = go => Singleton<BraveDuelControl>.Instance.ApplyMatch(true);

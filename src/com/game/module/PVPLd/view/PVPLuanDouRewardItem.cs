@@ -31,7 +31,7 @@ namespace com.game.module.PVPLd.view
             this.vo = vo;
             NGUITools.FindInChild<UILabel>(gameObject, "score").text = vo.id.ToString();
             int[] goods = StringUtils.GetStringToInt(vo.reward);
-            ItemContainer item = NGUITools.FindChild(gameObject, "item").AddMissingComponent<ItemContainer>();
+            ItemContainer item = NGUITools.FindChild(gameObject, "item").AddMissingComponent<ItemContainer>().initContainer();
             item.setGoods((uint)goods[0], 0, true).updateGoodsSprite(true).setItemCount((uint)goods[1], true);
             NGUITools.FindInChild<Button>(gameObject, "item").onClick = go =>
             {
