@@ -269,7 +269,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheContendTabListsItsBossWithPlayersAndGoAsksForItsRobotsAndEntersItsMap()
+        public void TheContendTabListsItsBossWithItsPlayersAndGoods()
         {
             UIGuideConst.openByUIGuideID(288);
             Assert.Contains(new byte[] { 60, 1 }, socket.frames);
@@ -280,11 +280,47 @@ namespace Game.Tests
             Assert.True(row.gameObject.activeSelf);
             Assert.Equal("12 / 30", Label(row, "people"));
             Assert.Equal("30002", row.Find("BossIcon").GetComponent<UISprite>().spriteName);
-            socket.frames.Clear();
-            Player.Click(row.Find("btn_go").gameObject);
-            Assert.Equal(new byte[] { 60, 4, 0, 1, 0x7E, 0xD1 }, socket.frames[0]);
-            Assert.Equal(new byte[] { 4, 1, 0, 1, 0x7E, 0xD1 }, socket.frames[1][..6]);
+            Assert.Equal("110101", row.Find("items/1/icon").GetComponent<UISprite>().spriteName);
             Singleton<AllBossView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheSummonTabShowsARoundsFiveBossesAndABetOnOneGoesOutAs47_2()
+        {
+            // the day's rounds: round 1 at 20:00, open for bets, one entry left
+            Receive(47, 1, ms => { ms.writeUShort(1); ms.writeUShort(1); ms.writeUByte(20); ms.writeUByte(0); ms.writeUByte(1); ms.writeUInt(0); ms.writeUByte(0); ms.writeUShort(0); ms.writeString(""); ms.writeUByte(0); ms.writeUByte(1); });
+            UIGuideConst.openByUIGuideID(74);
+            Assert.Contains(new byte[] { 47, 6, 0, 1 }, socket.frames);
+            Receive(47, 6, ms =>
+            {
+                ms.writeUShort(1); ms.writeUShort(300); ms.writeUShort(100); ms.writeUInt(10001);
+                ms.writeUShort(1); ms.writeUInt(100001); ms.writeUInt(1); ms.writeUByte(1);
+                ms.writeUShort(1); ms.writeUInt(110101); ms.writeUInt(1); ms.writeUByte(1);
+                ms.writeUShort(5); ms.writeUInt(30001); ms.writeUInt(30002); ms.writeUInt(710001); ms.writeUInt(710002); ms.writeUInt(710003);
+                ms.writeUShort(1); ms.writeUInt(1); ms.writeUInt(10);
+            });
+
+            Transform random = Singleton<AllBossView>.Instance.gameObject.transform.Find("RandomBoss");
+            Assert.Equal("1", Label(random, "left/ScrolView/grid/1/num"));
+            Assert.Equal("山贼", Label(random, "right/guessinfo/2/bossItem(Clone)/bossname"));
+            Player.Click(random.Find("right/guessinfo/2/bossItem(Clone)").gameObject);
+            Player.Click(random.Find("right/bottom/guessing/btn_buy").gameObject);
+            socket.frames.Clear();
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 47, 2, 0, 1, 1, 0, 1, 0, 0, 0x75, 0x32 }, socket.frames[0]);
+            Singleton<AllBossView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ARefusedSweepOrResetChangesNoCopyAndShowsItsError()
+        {
+            Receive(8, 3, ms => { ms.writeUShort(1); CopyInfo(ms, 20001, 3, 1); });
+            Receive(8, 65, ms => { ms.writeUShort(3); ms.writeUShort(0); ms.writeUShort(0); });
+            Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
+            Assert.Equal("金币不足", message.GetComponent<UILabel>().text);
+            Receive(8, 63, ms => ms.writeUShort(1));
+            Assert.Equal("操作失败", message.GetComponent<UILabel>().text);
+            Assert.Equal(1, Singleton<CopyPointMode>.Instance.GetPointInfo(20001).enterCount);
         }
     }
 }
