@@ -1,0 +1,175 @@
+using System.IO;
+using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.Alchemy;
+using com.game;
+using com.game.module.Alchemy.Gem;
+using com.game.module.test;
+using com.game.vo;
+using com.net;
+using Com.Game.Module.Role;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Equipment forging (issue 15): the role wears the iron sword (21001, one attack gem set, strengthen
+    /// level 5) with gems and strengthen stones in the bag; each forge screen opened as the player opens
+    /// it, a click and the request frame out, the reply frames in and the screen's widgets.
+    /// </summary>
+    [Collection("Game")]
+    public class ForgeTests : System.IDisposable
+    {
+        private static readonly SentFrames socket = new SentFrames();
+        private readonly int level = MeVo.instance.Level;
+
+        public ForgeTests(GameFixture fixture)
+        {
+            socket.frames.Clear();
+            AppNet.gameNet = socket;
+        }
+
+        /// <summary>The role goes back to the level it had.</summary>
+        public void Dispose()
+        {
+            MeVo.instance.Level = level;
+        }
+
+        private static MemoryStream Body(System.Action<MemoryStream> fields)
+        {
+            MemoryStream ms = new MemoryStream();
+            fields(ms);
+            return ms;
+        }
+
+        /// <summary>A PGoods without an equip record: id, goods id, count, bag slot.</summary>
+        private static void Goods(MemoryStream ms, uint id, uint goodsId, ushort count, byte pos)
+        {
+            ms.writeUInt(id); ms.writeUInt(goodsId); ms.writeUShort(count); ms.writeUByte(pos); ms.writeUByte(0);
+            ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0); ms.writeUShort(0);
+        }
+
+        /// <summary>The weapon slot (14_2): strengthen level, the gems set in it, polish slot 1 with its rolls.</summary>
+        private static MemoryStream WeaponSlot(ushort stren, params uint[] gems)
+        {
+            return WeaponSlot(stren, new uint[0], gems);
+        }
+
+        private static MemoryStream WeaponSlot(ushort stren, uint[] polishTmp, params uint[] gems)
+        {
+            return Body(ms =>
+            {
+                ms.writeUShort(1);
+                ms.writeUByte(1); ms.writeUShort(stren); ms.writeUByte(0); ms.writeUByte(0); ms.writeUInt(0);
+                ms.writeUByte(0); ms.writeUByte(0); ms.writeUInt(0);
+                ms.writeUShort((ushort)gems.Length);
+                foreach (uint gem in gems) ms.writeUInt(gem);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1);
+                ms.writeUShort(2); ms.writeUInt(1001); ms.writeUInt(1002);
+                ms.writeUShort((ushort)polishTmp.Length);
+                foreach (uint roll in polishTmp) ms.writeUInt(roll);
+                ms.writeUShort(0);
+            });
+        }
+
+        /// <summary>Bag: three attack gems, ten strengthen stones, five polish stones; worn: the iron sword, level 5, one gem.</summary>
+        private static void Wear()
+        {
+            MeVo.instance.Level = 30;
+            MeVo.instance.mapId = 10000;
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(3); Goods(ms, 5, 110101, 3, 1); Goods(ms, 6, 100002, 10, 2); Goods(ms, 7, 100012, 5, 3); }));
+            GameFixture.Receive(5 * 256 + 1, Body(ms =>
+            {
+                ms.writeUByte(2); ms.writeUShort(1);
+                ms.writeUInt(10); ms.writeUInt(21001); ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1);
+                ms.writeUInt(0); ms.writeUShort(1); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeUInt(0); ms.writeUInt(300);
+                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
+            }));
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101));
+        }
+
+        private static Transform OpenForge()
+        {
+            Wear();
+            Singleton<AlchemyView>.Instance.currentClickNavID = AlchemyView.NAVIGATION_TYPE.NAV_ALCHEMY;
+            UIGuideConst.openByUIGuideID(2);
+            Player.Run(3);
+            return Singleton<AlchemyView>.Instance.gameObject.transform;
+        }
+
+        private static string Text(Transform root, string path)
+        {
+            return root.Find(path).GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void TheForgeHubOpensOnStrengthenWithTheWornWeaponAndAStrengthenGoesOutAs14_1()
+        {
+            Transform forge = OpenForge();
+            Assert.True(forge.Find("EquipmentIntensify").gameObject.activeSelf);
+            Assert.Equal("+5", Text(forge, "EquipmentIntensify/SimpleEquipList/1/stren"));
+            Assert.Equal("10/1", Text(forge, "EquipmentIntensify/info/consum/item/num"));
+
+            Player.Click(forge.Find("EquipmentIntensify/info/btnContainer/btn_cer").gameObject);
+            Assert.Equal(new byte[] { 14, 1, 1, 1, 0 }, socket.frames[0]);
+
+            GameFixture.Receive(14 * 256 + 1, Body(ms => { ms.writeUShort(0); ms.writeUByte(1); ms.writeBool(true); ms.writeUShort(6); ms.writeUByte(0); }));
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(6, 110101));
+            Player.Run(1);
+            Assert.Equal("[5e4641]6 ", Text(forge, "EquipmentIntensify/info/equipInfo/curLv"));
+            Assert.Equal("+7", Text(forge, "EquipmentIntensify/info/equipInfo/nextIcon/stren"));
+            Singleton<AlchemyView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheGemTabListsTheBagsGemsAndAOneKeySetGoesOutAs14_24()
+        {
+            Transform forge = OpenForge();
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_Fuwen").gameObject);
+            Player.Run(1);
+            Assert.Equal("1", Text(forge, "GemView/info/lab_currLv"));
+            Assert.Equal("3", Text(forge, "GemView/panel/grid/item(Clone)/num"));
+
+            Player.Click(forge.Find("GemView/btn_onekey_inset").gameObject);
+            Assert.Equal(new byte[] { 14, 24, 0, 0, 0, 10, 1, 0, 0 }, socket.frames[0]);
+
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101, 110101));
+            GameFixture.Receive(14 * 256 + 24, Body(ms => { ms.writeUShort(0); ms.writeUInt(10); ms.writeUByte(1); }));
+            Player.Run(1);
+            Assert.Equal("2", Text(forge, "GemView/info/lab_currLv"));
+            Assert.Equal("110101", forge.Find("GemView/slot/item2/icon").GetComponent<UISprite>().spriteName);
+            Singleton<AlchemyView>.Instance.CloseView();
+        }
+    
+
+        [Fact]
+        public void ThePolishTabShowsTheSlotsRollsAndARollWithGoldEnoughGoesOutAs14_11()
+        {
+            Transform forge = OpenForge();
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_xilian").gameObject);
+            Player.Run(1);
+            Transform rows = forge.Find("Polish/left/equipInfo/attribute/xilian");
+            Assert.True(rows.Find("lock1/attribute1").gameObject.activeSelf);
+            Assert.Equal("5/1", Text(forge, "Polish/left/showItem/xilian/item/num"));
+
+            // the role's gold is short of the roll's 10000: the way to get gold opens, nothing is sent
+            Player.Click(forge.Find("Polish/left/btnxl/btn_polish").gameObject);
+            Assert.Empty(socket.frames);
+            MeVo.instance.gold = 10000;
+            Player.Click(forge.Find("Polish/left/btnxl/btn_polish").gameObject);
+            MeVo.instance.gold = 0;
+            Assert.Equal(new byte[] { 14, 11, 1, 1, 0, 0, 0 }, socket.frames[0]);
+
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, new uint[] { 1003, 1002 }, 110101));
+            GameFixture.Receive(14 * 256 + 11, Body(ms => ms.writeUShort(0)));
+            Player.Run(1);
+            Assert.True(rows.Find("lock0/attribute2").gameObject.activeSelf);
+            Assert.Equal(new uint[] { 1003, 1002 }, Singleton<RoleMode>.Instance.GetEquipPos(1).polishAttrs[0].polishTmp);
+            Singleton<AlchemyView>.Instance.CloseView();
+        }
+    }
+}

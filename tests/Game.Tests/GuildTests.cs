@@ -1,0 +1,115 @@
+using System.IO;
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.test;
+using com.game.vo;
+using com.net;
+using Com.Game.Module.Guild;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Guild (issue 18): the guild list a role without a guild opens from the main screen (panel 7),
+    /// the pages and the search the server answers, and the apply it sends.
+    /// </summary>
+    [Collection("Game")]
+    public class GuildTests : System.IDisposable
+    {
+        private static readonly SentFrames socket = new SentFrames();
+        private readonly int level = MeVo.instance.Level;
+
+        public GuildTests(GameFixture fixture)
+        {
+            socket.frames.Clear();
+            AppNet.gameNet = socket;
+        }
+
+        /// <summary>The role goes back to the level it had.</summary>
+        public void Dispose()
+        {
+            MeVo.instance.Level = level;
+        }
+
+        private static void Guild(MemoryStream ms, uint id, string name, byte lvl, ushort members, string owner, string notice)
+        {
+            ms.writeUInt(id); ms.writeString(name); ms.writeUByte(lvl); ms.writeUShort(members);
+            ms.writeULong(9000 + id); ms.writeString(owner); ms.writeString(notice); ms.writeBool(false);
+        }
+
+        /// <summary>31_8: page, pages, then the guilds of the page.</summary>
+        private static MemoryStream Page(byte page, params uint[] ids)
+        {
+            MemoryStream ms = new MemoryStream();
+            ms.writeUByte(page); ms.writeUByte(2); ms.writeUShort((ushort)ids.Length);
+            foreach (uint id in ids)
+            {
+                Guild(ms, id, "Guild" + id, 1, 4, "Owner" + id, "Notice" + id);
+            }
+            return ms;
+        }
+
+        private static Transform OpenJoin()
+        {
+            MeVo.instance.Level = 30;
+            UIGuideConst.openByUIGuideID(7);
+            Player.Run(1);
+            return Singleton<GuildJoinView>.Instance.gameObject.transform;
+        }
+
+        private static string Text(Transform root, string path)
+        {
+            return root.Find(path).GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void TheGuildListShowsTheServersGuildsAndAnApplyGoesOutAs31_11()
+        {
+            Transform view = OpenJoin();
+            Assert.Equal(new byte[] { 31, 8, 0, 1, 1 }, socket.frames[0]);
+
+            MemoryStream page = new MemoryStream();
+            page.writeUByte(1); page.writeUByte(1); page.writeUShort(2);
+            Guild(page, 101, "Red Lotus", 3, 18, "Ayla", "Daily boss at eight.");
+            Guild(page, 102, "North Wind", 1, 4, "Brann", "All welcome.");
+            GameFixture.Receive(31 * 256 + 8, page);
+            Transform grid = view.Find("guildlist/ScrolView/grid");
+            Assert.Equal("Red Lotus", Text(grid, "item_0000/fmlname"));
+            Assert.Equal("18/35", Text(grid, "item_0000/num"));
+            Assert.Equal("Brann", Text(grid, "item_0001/owner"));
+
+            Player.Click(grid.Find("item_0001").gameObject);
+            Assert.Equal("All welcome.", Text(view, "menxun/content"));
+            Player.Click(view.Find("btn_apply_enter").gameObject);
+            Assert.Equal(new byte[] { 31, 11, 0, 0, 0, 102 }, socket.frames[1]);
+            Singleton<GuildJoinView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void APageOutOfOrderIsDroppedTheNextIsAddedAndASearchShowsOnlyTheGuildFound()
+        {
+            Transform view = OpenJoin();
+            GameFixture.Receive(31 * 256 + 8, Page(1, 201));
+            GameFixture.Receive(31 * 256 + 8, Page(3, 203));
+            Transform grid = view.Find("guildlist/ScrolView/grid");
+            Assert.Null(grid.Find("item_0001"));
+
+            GameFixture.Receive(31 * 256 + 8, Page(2, 202));
+            Assert.Equal("Guild202", Text(grid, "item_0001/fmlname"));
+
+            socket.frames.Clear();
+            view.Find("search/inp_zongpaimingcheng").GetComponent<UIInput>().value = "202";
+            Player.Click(view.Find("search/btn_ss").gameObject);
+            Assert.Equal(new byte[] { 31, 20, 0, 0, 0, 202 }, socket.frames[0]);
+            MemoryStream found = new MemoryStream();
+            found.writeUShort(0); found.writeUShort(1);
+            Guild(found, 202, "Guild202", 1, 4, "Owner202", "Notice202");
+            GameFixture.Receive(31 * 256 + 9, found);
+            Assert.Equal("Guild202", Text(grid, "item_0000/fmlname"));
+            Assert.False(grid.Find("item_0001").gameObject.activeSelf);
+            Singleton<GuildJoinView>.Instance.CloseView();
+        }
+    }
+}
