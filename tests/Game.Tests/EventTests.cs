@@ -5,6 +5,7 @@ using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.ZiFu;
 using com.game;
 using com.game.module.Experience;
+using Com.Game.Module.OffHook;
 using com.game.module.ResourceDomain;
 using com.game.Public.Confirm;
 using com.game.module.ShenMoDian;
@@ -139,7 +140,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRecoveryPageListsWhatCanBeFoundBackAndATakenEntryShowsAsFound()
+        public void TheRecoveryPageListsWhatCanBeFoundBackAndARefusedTakeLeavesItToFind()
         {
             AppNet.gameNet = socket;
             // A toggle handler that threw in an earlier test leaves UIToggle.current set, which mutes every later toggle.
@@ -165,11 +166,11 @@ namespace Game.Tests
             Assert.Equal("20", row.Find("rightBtn/super_price/normal_price_Label").GetComponent<UILabel>().text);
             Assert.Equal("50", page.Find("bottom_super_price/normal_price_Label").GetComponent<UILabel>().text);
 
-            MemoryStream taken = new MemoryStream();
-            taken.writeUShort(0); taken.writeUByte(1); taken.writeUShort(0);
-            Receive(0x7402, taken);
-            Assert.True(row.Find("IsBuy").gameObject.activeSelf);
-            Assert.False(row.Find("rightBtn").gameObject.activeSelf);
+            MemoryStream refused = new MemoryStream();
+            refused.writeUShort(5); refused.writeUByte(1); refused.writeUShort(0);
+            Receive(0x7402, refused);
+            Assert.False(row.Find("IsBuy").gameObject.activeSelf);
+            Assert.True(row.Find("rightBtn").gameObject.activeSelf);
             Singleton<ExperienceView>.Instance.CloseView();
         }
 
@@ -197,6 +198,41 @@ namespace Game.Tests
             Receive(0x5203, hired);
             Assert.Equal("0/3", view.Find("Panel1/left/worker/txt").GetComponent<UILabel>().text);
             Singleton<ResourceDomainView>.Instance.CloseView();
+        }
+
+        private static MemoryStream OffHookInfo(uint hookTime, uint exp, ushort goods)
+        {
+            MemoryStream s = new MemoryStream();
+            s.writeUInt(hookTime); s.writeUInt(36000); s.writeUInt(exp); s.writeUInt(100);
+            s.writeUShort(1); s.writeUShort(0); s.writeUShort(2); s.writeUShort(50);
+            s.writeUShort(0);
+            s.writeUShort(goods);
+            for (int i = 0; i < goods; i++) { s.writeUInt(100021); s.writeUInt(2); }
+            return s;
+        }
+
+        [Fact]
+        public void TheOffLineScreenShowsTheHoursIdledAndCollectingAsksForTheInfoAgain()
+        {
+            AppNet.gameNet = socket;
+            Receive(0x0339, OffHookInfo(7200, 12000, 1));
+            Singleton<OffHookView>.Instance.OpenView();
+            Player.Run(1);
+            Transform view = Singleton<OffHookView>.Instance.gameObject.transform;
+            Assert.Equal("02:00", view.Find("leftBottom/time").GetComponent<UILabel>().text);
+            Assert.Equal("12000", view.Find("leftBottom/exp").GetComponent<UILabel>().text);
+            Assert.Equal("100/min", view.Find("leftBottom/rate").GetComponent<UILabel>().text);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_get").gameObject);
+            Assert.Equal(new byte[] { 3, 60 }, socket.frames[0]);
+            MemoryStream got = new MemoryStream();
+            got.writeUShort(0);
+            Receive(0x033C, got);
+            Assert.Equal(new byte[] { 3, 57 }, socket.frames[1]);
+            Receive(0x0339, OffHookInfo(0, 0, 0));
+            Assert.Equal("00:00", view.Find("leftBottom/time").GetComponent<UILabel>().text);
+            Singleton<OffHookView>.Instance.CloseView();
         }
     }
 }
