@@ -89,6 +89,8 @@ namespace Com.Game.Module.CommonNewItemsAlert
             spTitle = FindInChild<UISprite>("win/win_diban");
             lblBottom = FindInChild<UILabel>("down/hh");
             GridNew = FindInChild<UIGrid>("grid");
+            itemContainerList.Clear();
+            itemNameList.Clear();
             for (int i = 0; i < ITEM_MAX; i++)
             {
                 UILabel itemName = FindInChild<UILabel>("grid/" + (i + 1) + "/item_name_" + (i + 1));
