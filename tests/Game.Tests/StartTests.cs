@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using com.game;
+using Com.Game.Module.CommonNewItemsAlert;
 using com.game.module.login;
 using com.game.module.main;
 using com.game.module.rolecreate;
@@ -290,6 +291,7 @@ public class StartTests : IDisposable
 		Proto.proto_util.writeULong(exp, 100);
 		GameFixture.Receive(779, exp);
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
+		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
 		Singleton<MainView>.Instance.OpenView();
 		Player.Run(35);
@@ -306,6 +308,7 @@ public class StartTests : IDisposable
 		Proto.proto_util.writeUInt(beat, 1700000000);
 		GameFixture.Receive(260, beat);
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
+		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
 		Singleton<MainView>.Instance.OpenView();
 		// past the full signal shown for 6 s after entering, at the 3 s refresh
@@ -318,6 +321,85 @@ public class StartTests : IDisposable
 		Assert.True(ping.Find("sign/item4").gameObject.activeSelf);
 		Assert.False(ping.Find("sign/item1").gameObject.activeSelf);
 		Assert.False(ping.Find("sign/item3").gameObject.activeSelf);
+		Singleton<MainView>.Instance.CloseView();
+	}
+
+	/// <summary>5_21: the kind, then items (id, count, bound).</summary>
+	static MemoryStream Reward(byte kind, uint count)
+	{
+		MemoryStream reward = new MemoryStream();
+		Proto.proto_util.writeUByte(reward, kind);
+		Proto.proto_util.writeUShort(reward, 1);
+		Proto.proto_util.writeUInt(reward, 100001);
+		Proto.proto_util.writeUInt(reward, count);
+		Proto.proto_util.writeUByte(reward, 0);
+		return reward;
+	}
+
+	[Fact]
+	public void ARewardPopUpListsTheItemsGotAndAPlainRewardIsOnlyTold()
+	{
+		com.game.module.map.MapMode map = Singleton<com.game.module.map.MapMode>.Instance;
+		bool changing = map.IsChangingScene;
+		CommonNewItemsAlertView alert = Singleton<CommonNewItemsAlertView>.Instance;
+		Singleton<com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.CloseView();
+		alert.CloseView();
+		alert.resetGoods();
+		try
+		{
+			// while a scene is being entered the goods are dropped, not shown over it
+			map.IsChangingScene = true;
+			GameFixture.Receive(1301, Reward(0, 2));
+			Player.Run(2);
+			Assert.False(alert.IsOpened);
+
+			// kind 0: the pop-up with 2 pills; a tap (taken from 0.2 s after it shows) closes it
+			map.IsChangingScene = false;
+			GameFixture.Receive(1301, Reward(0, 2));
+			WaitUntil(() => alert.IsOpened);
+			Assert.Equal("小还丹", alert.gameObject.transform.Find("grid/1/item_name_1").GetComponent<UILabel>().text);
+			Assert.Equal("2", alert.gameObject.transform.Find("grid/1/num").GetComponent<UILabel>().text);
+			Player.Run(10);
+			Player.Click(alert.gameObject.transform.Find("mask").gameObject);
+			WaitUntil(() => !alert.IsOpened);
+
+			// kind 3: only told in a line
+			GameFixture.Receive(1301, Reward(3, 5));
+			Player.Run(2);
+			Assert.False(alert.IsOpened);
+			Assert.EndsWith("小还丹×5", ShownMessage());
+		}
+		finally
+		{
+			map.IsChangingScene = changing;
+		}
+	}
+
+	[Fact]
+	public void TheMainScreensGlobalBuffsListAndTheFunctionMenuOpensTheSettings()
+	{
+		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
+		com.game.vo.MeVo.instance.job = 1;
+		Singleton<LoginView>.Instance.CloseView();
+		Singleton<MainView>.Instance.OpenView();
+		Player.Run(2);
+		Transform main = Singleton<MainView>.Instance.gameObject.transform;
+
+		// a buff icon opens the list of the server-wide buffs, the blood moon's from its row
+		Player.Click(main.Find("globalbuff/grid/buffIcon").gameObject);
+		Transform list = main.Find("globalbuff/list");
+		Assert.True(list.gameObject.activeSelf);
+		Assert.Contains(list.GetComponentsInChildren<UILabel>(), l => l.text == "[35b1ff]血月[-]");
+		Player.Click(list.Find("btn_close").gameObject);
+		Assert.False(list.gameObject.activeSelf);
+
+		// the function menu unfolds; its settings button opens the settings
+		Player.Click(main.Find("topright/gongneng").gameObject);
+		Assert.True(main.Find("topright/gongneng/function/nodes").gameObject.activeSelf);
+		Player.Click(main.Find("topright/gongneng/function/nodes/grid/btn_setting").gameObject);
+		Player.Run(2);
+		Assert.True(Singleton<Com.Game.Module.SystemSetting.SystemSettingNewView>.Instance.IsOpened);
+		Singleton<Com.Game.Module.SystemSetting.SystemSettingNewView>.Instance.CloseView();
 		Singleton<MainView>.Instance.CloseView();
 	}
 }
