@@ -154,6 +154,8 @@ namespace com.game.module.Guide
             if (this.scriptDict == null)
             {
                 this.Init();
+                // ScriptLoaded starts the guide once the file is read
+                return;
             }
             if (FunOpenMgr.Instance.IsRunning)
             {
