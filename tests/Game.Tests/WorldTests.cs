@@ -7,6 +7,7 @@ using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
 using com.game;
 using com.game.autoroad;
+using com.game.module.Guide;
 using com.game.module.hud;
 using com.game.module.main;
 using com.game.module.map;
@@ -167,6 +168,19 @@ namespace Game.Tests
             Assert.Equal("Hero", story.Find("talk/name").GetComponent<UILabel>().text);
             Player.Click(story.Find("talk").gameObject);
             RunUntil(() => !Singleton<StoryMode>.Instance.IsPlaying);
+        }
+
+        [Fact]
+        public void AGuideScriptPointsWithItsWordsAfterItsWaitAndClosesAfterItsAutoTime()
+        {
+            EnterCity();
+            // script 42 (as the level-up panel starts it the first time): wait 0.3 s, then say
+            GuideScriptManager.Instance.BeginScript(42, 0f);
+            RunUntil(() => Singleton<GuideView>.Instance.IsOpened);
+            Assert.Equal("完成日常任务和副本可以获得大量经验。", Singleton<GuideView>.Instance.gameObject.transform.Find("arrow/tip").GetComponent<UILabel>().text);
+            Assert.True(GuideScriptManager.Instance.IsInGuide());
+            // auto="5": the pointer goes after five seconds
+            RunUntil(() => !Singleton<GuideView>.Instance.IsOpened, 200);
         }
 
         [Fact]
