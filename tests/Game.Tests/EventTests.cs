@@ -4,6 +4,7 @@ using System.Reflection;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.ZiFu;
 using com.game;
+using com.game.module.Convoy;
 using com.game.module.Experience;
 using Com.Game.Module.OffHook;
 using com.game.module.ResourceDomain;
@@ -233,6 +234,30 @@ namespace Game.Tests
             Receive(0x0339, OffHookInfo(0, 0, 0));
             Assert.Equal("00:00", view.Find("leftBottom/time").GetComponent<UILabel>().text);
             Singleton<OffHookView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheConvoyScreenShowsItsFairiesAndARefreshPicksTheFairyTheServerGives()
+        {
+            AppNet.gameNet = socket;
+            MemoryStream info = new MemoryStream();
+            info.writeUByte(0); info.writeUInt(0); info.writeUByte(3); info.writeUByte(2); info.writeUByte(4); info.writeUByte(1); info.writeUInt(0);
+            Receive(0x5501, info);
+            UIGuideConst.openByUIGuideID(181);
+            Player.Run(1);
+            Transform view = Singleton<ConvoyView>.Instance.gameObject.transform;
+            Assert.Equal("Green fairy", view.Find("items/0/name").GetComponent<UILabel>().text);
+            Assert.Equal("20000", view.Find("items/3/money").GetComponent<UILabel>().text);
+            Assert.Equal("2", view.Find("timesLeft").GetComponent<UILabel>().text);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btnRefresh").gameObject);
+            Assert.Equal(new byte[] { 85, 3, 0 }, socket.frames[0]);
+            MemoryStream fairy = new MemoryStream();
+            fairy.writeUShort(0); fairy.writeUByte(2); fairy.writeUByte(2);
+            Receive(0x5503, fairy);
+            Assert.Equal("diban07", view.Find("items/1").GetComponent<UISprite>().spriteName);
+            Singleton<ConvoyView>.Instance.CloseView();
         }
     }
 }
