@@ -47,6 +47,15 @@ namespace com.game
 			}
 			_battle = new GameObject("battle");
 			_battle.transform.parent = _go.transform;
+			// the root's cameras (UI, top UI, viewport, lower UI, models), which CameraManager moves and sizes
+			Camera[] cameras = new Camera[5];
+			string[] names = { "UICamera", "TopUICamera", "ViewportCamera", "LowerUICamera", "ModeCamera" };
+			for (int i = 0; i < cameras.Length; i++)
+			{
+				cameras[i] = new GameObject(names[i]).AddComponent<Camera>();
+				cameras[i].transform.parent = _go.transform;
+			}
+			CameraManager.InitCamera(cameras[0], cameras[1], cameras[2], cameras[3], cameras[4], 1f);
 		}
 
 		public static GameObject GetLayer(ViewLayer layer)
