@@ -134,6 +134,43 @@ namespace Game.Tests
             Frames(1);
         }
 
+        [Fact]
+        public void TheMountTabListsTheServersMountsAndRidesTheShownOne()
+        {
+            // mounts open at level 10 (guide limit row 125)
+            int level = com.game.vo.MeVo.instance.Level;
+            com.game.vo.MeVo.instance.Level = 10;
+            Receive(Companions);
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            GameObject view = Singleton<TrumpView>.Instance.gameObject;
+            Player.Click(view.transform.Find("function/menu_preview").gameObject);
+            Assert.Contains(socket.frames, f => f.Length == 3 && f[0] == 66 && f[1] == 1);
+
+            // the white horse (kind 1) at level 5, star 2, ridden with look 1
+            Receive("66_1 list:1 u32 801 u32 1 u8 1 u8 1 u16 5 u32 20 u8 2 u64 900"
+                + " u32 100 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 120 u32 0 u32 0 u32 0 u64 100 u32 0 u64 900"
+                + " list:4 u32 4 u32 150 u32 5 u32 120 u32 8 u32 20 u32 9 u32 15 list:0 u8 0");
+            GameObject single = view.transform.Find("MountView/single").gameObject;
+            Assert.True(single.activeSelf);
+            Assert.Equal("White Horse", Text(single, "left/grid/0/name"));
+            Assert.Equal("Black Wolf", Text(single, "left/grid/1/name"));
+            Assert.Equal("SingleMountView_300: 26", Text(single, "left/grid/0/fightPoint"));
+
+            // a refused ride keeps the mount as it was
+            MountMode.Instance.OrgMountID = 0;
+            Receive("66_3 u16 3 u32 1 u8 1 u32 0");
+            Assert.Equal(0u, MountMode.Instance.OrgMountID);
+
+            Receive("66_3 u16 0 u32 1 u8 1 u32 0");
+            Assert.Equal(1u, MountMode.Instance.OrgMountID);
+            Assert.Equal(1, (int)MountMode.Instance.OrgMountGrade);
+
+            Singleton<TrumpView>.Instance.CloseView();
+            com.game.vo.MeVo.instance.Level = level;
+            Frames(1);
+        }
+
         // A 38_8 body: sets of (set, leader, assistants (position, companion)).
         private static TrumpSetInfoMsg_38_8 Sets(params uint[][] sets)
         {
