@@ -73,26 +73,33 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>Bag: three attack gems, ten strengthen stones, five polish stones; worn: the iron sword, level 5, one gem.</summary>
-        private static void Wear()
+        /// <summary>Bag: three attack gems, ten strengthen stones, five polish stones, three temper stones; worn: the sword, level 5, one gem.</summary>
+        private static void Wear(uint sword)
         {
             MeVo.instance.Level = 30;
             MeVo.instance.mapId = 10000;
-            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(3); Goods(ms, 5, 110101, 3, 1); Goods(ms, 6, 100002, 10, 2); Goods(ms, 7, 100012, 5, 3); }));
-            GameFixture.Receive(5 * 256 + 1, Body(ms =>
-            {
-                ms.writeUByte(2); ms.writeUShort(1);
-                ms.writeUInt(10); ms.writeUInt(21001); ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1);
-                ms.writeUInt(0); ms.writeUShort(1); ms.writeUInt(0); ms.writeUInt(0);
-                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeUInt(0); ms.writeUInt(300);
-                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
-            }));
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(4); Goods(ms, 5, 110101, 3, 1); Goods(ms, 6, 100002, 10, 2); Goods(ms, 7, 100012, 5, 3); Goods(ms, 8, 100014, 3, 4); }));
+            GameFixture.Receive(5 * 256 + 1, Worn(sword, 0));
             GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101));
         }
 
-        private static Transform OpenForge()
+        /// <summary>The worn sword (5_1, bag 2) with its temper slot 1 at the given value.</summary>
+        private static MemoryStream Worn(uint sword, uint temper)
         {
-            Wear();
+            return Body(ms =>
+            {
+                ms.writeUByte(2); ms.writeUShort(1);
+                ms.writeUInt(10); ms.writeUInt(sword); ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1);
+                ms.writeUInt(0); ms.writeUShort(1); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeUInt(0); ms.writeUInt(300);
+                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeBool(true); ms.writeUInt(temper);
+            });
+        }
+
+        private static Transform OpenForge(uint sword = 21001)
+        {
+            Wear(sword);
             Singleton<AlchemyView>.Instance.currentClickNavID = AlchemyView.NAVIGATION_TYPE.NAV_ALCHEMY;
             UIGuideConst.openByUIGuideID(2);
             Player.Run(3);
@@ -169,6 +176,31 @@ namespace Game.Tests
             Player.Run(1);
             Assert.True(rows.Find("lock0/attribute2").gameObject.activeSelf);
             Assert.Equal(new uint[] { 1003, 1002 }, Singleton<RoleMode>.Instance.GetEquipPos(1).polishAttrs[0].polishTmp);
+            Singleton<AlchemyView>.Instance.CloseView();
+        }
+    
+
+        [Fact]
+        public void TheTemperTabShowsAPurpleSwordsSlotsAndATemperGoesOutAs14_50()
+        {
+            Transform forge = OpenForge(21004);
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_temper").gameObject);
+            Player.Run(1);
+            Assert.Equal("3/1", Text(forge, "Temper/right/item/item/num"));
+            Assert.Equal("+0%", Text(forge, "Temper/right/attrlist/grid/0/lab_value"));
+
+            Player.Click(forge.Find("Temper/right/btn").gameObject);
+            Assert.Equal(new byte[] { 14, 50, 2, 0, 0, 0, 10, 0, 0, 0, 0, 1 }, socket.frames[0]);
+
+            GameFixture.Receive(5 * 256 + 1, Worn(21004, 250));
+            GameFixture.Receive(14 * 256 + 50, Body(ms =>
+            {
+                ms.writeUShort(0); ms.writeUByte(2); ms.writeUInt(10); ms.writeBool(false);
+                ms.writeUByte(1); ms.writeBool(true); ms.writeUInt(250);
+            }));
+            Player.Run(1);
+            Assert.Equal("+2.5%", Text(forge, "Temper/right/attrlist/grid/0/lab_value"));
             Singleton<AlchemyView>.Instance.CloseView();
         }
     }
