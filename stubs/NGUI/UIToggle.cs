@@ -78,9 +78,16 @@ public class UIToggle : UIWidgetContainer
 		{
 			UIToggle tog = current;
 			current = this;
-			EventDelegate.Execute(onChange);
-			if (onStateChange != null) onStateChange(state);
-			current = tog;
+			try
+			{
+				EventDelegate.Execute(onChange);
+				if (onStateChange != null) onStateChange(state);
+			}
+			finally
+			{
+				// a handler that throws leaves the other toggles working
+				current = tog;
+			}
 		}
 	}
 }
