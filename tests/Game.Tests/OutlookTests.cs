@@ -4,6 +4,7 @@ using System.Reflection;
 using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.GetTrumpEffectView;
+using com.game.module.GuardSprite;
 using com.game.module.test;
 using com.net;
 using Com.Game.Module.Maid;
@@ -169,6 +170,23 @@ namespace Game.Tests
             Singleton<TrumpView>.Instance.CloseView();
             com.game.vo.MeVo.instance.Level = level;
             Frames(1);
+        }
+
+        [Fact]
+        public void TheGuardianSpriteTheServerListsIsEquippedByRequestAndARefusalKeepsTheOldOne()
+        {
+            Receive("63_1 u8 1 list:2 u8 1 u8 2");
+            GuardSpriteMode mode = GuardSpriteMode.Instance;
+            Assert.Equal(1, mode.guardInfo.equippedId);
+            Assert.Equal(new byte[] { 1, 2 }, mode.guardInfo.activeList.ToArray());
+
+            GuardSpriteControl.Instance.ReqEquiptGuard(2);
+            Assert.Equal(new byte[] { 63, 3, 2 }, socket.frames[socket.frames.Count - 1]);
+
+            Receive("63_3 u16 5 u8 2");
+            Assert.Equal(1, mode.guardInfo.equippedId);
+            Receive("63_3 u16 0 u8 2");
+            Assert.Equal(2, mode.guardInfo.equippedId);
         }
 
         // A 38_8 body: sets of (set, leader, assistants (position, companion)).
