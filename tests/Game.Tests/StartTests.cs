@@ -302,6 +302,23 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
+	public void TheRolesMoneyReachesTheRoleAndTheMoneyBar()
+	{
+		Singleton<MoneyView>.Instance.OpenView();
+		// 3_1 the role's money: gold, diamonds, bound diamonds
+		MemoryStream money = new MemoryStream();
+		Proto.proto_util.writeUInt(money, 12345);
+		Proto.proto_util.writeUInt(money, 60);
+		Proto.proto_util.writeUInt(money, 7);
+		GameFixture.Receive(769, money);
+		Assert.Equal(12345u, com.game.vo.MeVo.instance.GetMoneyByType(com.game.consts.StoreShopConst.MoneyType.Gold));
+		Transform bar = Singleton<MoneyView>.Instance.gameObject.transform;
+		Assert.Equal("12345", bar.Find("huangjin/value").GetComponent<UILabel>().text);
+		Assert.Equal("60", bar.Find("lingshi/value").GetComponent<UILabel>().text);
+		Singleton<MoneyView>.Instance.CloseView();
+	}
+
+	[Fact]
 	public void ThePingCornerShowsTheServerClockAndALostConnectionAsTheLowestSignal()
 	{
 		MemoryStream beat = new MemoryStream();

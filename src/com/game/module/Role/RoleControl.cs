@@ -14,7 +14,7 @@ using UnityEngine;
 namespace Com.Game.Module.Role
 {
     /// <summary>
-    /// Network side of the role: level-ups, the worn equipment and the body slots, titles,
+    /// Network side of the role: its money, level-ups, the worn equipment and the body slots, titles,
     /// another role's look, revive, college level, worship statues and the weapon's luck.
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
@@ -22,6 +22,7 @@ namespace Com.Game.Module.Role
         protected override void NetListener()
         {
             AppNet.main.addCMD(1281u, Fun_5_1);   //身上装备
+            AppNet.main.addCMD(769u, Fun_3_1);    //财富
             AppNet.main.addCMD(771u, Fun_3_3);    //查看他人
             AppNet.main.addCMD(779u, Fun_3_11);   //升级
             AppNet.main.addCMD(788u, Fun_3_20);   //复活
@@ -43,6 +44,16 @@ namespace Com.Game.Module.Role
             {
                 Singleton<RoleMode>.Instance.UpdateEquipList(msg.goodsInfo);
             }
+        }
+
+        private void Fun_3_1(INetData data)
+        {
+            RoleFortuneMsg_3_1 msg = new RoleFortuneMsg_3_1();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.gold = msg.gold;
+            MeVo.instance.diamond = msg.diamond;
+            MeVo.instance.bindingDiamond = msg.bindingDiamond;
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_FORTUNE);
         }
 
         private void Fun_3_3(INetData data)
