@@ -190,11 +190,8 @@ namespace com.game.module.test
 			{
 				initedObject = _gameObject;
 				Init();
-				// A part of another view that hides itself in Init is shown by its opening.
-				if (string.IsNullOrEmpty(url))
-				{
-					_gameObject.SetActive(true);
-				}
+				// A view that hides itself in Init is shown by its opening.
+				_gameObject.SetActive(true);
 			}
 			if (!isOpened)
 			{
