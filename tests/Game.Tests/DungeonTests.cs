@@ -13,6 +13,8 @@ using Assets.Scripts.com.game.module.BossBook;
 using com.game.module.CrossBoss;
 using com.game.module.SurviveDungeon;
 using com.game.module.StarWar;
+using com.game.module.StarMaze;
+using com.game.module.Experience;
 using com.net;
 using Proto;
 using UnityEngine;
@@ -177,6 +179,36 @@ namespace Game.Tests
             Player.Click(grid.Find("1/btn").gameObject);
             Assert.Equal(new byte[] { 112, 5, 2 }, socket.frames[0]);
             Singleton<StarWarView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheStarMazeHintOpensTheMazeListAndGoEntersAMazeAs74_1()
+        {
+            Singleton<ActivityOpenHintView>.Instance.CloseView();
+            Receive(74, 7, ms => ms.writeUByte(1));
+            Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
+            Assert.Equal("星空迷宫", Label(hint, "item/name"));
+            Player.Click(hint.Find("btn_queding").gameObject);
+
+            // the screen hides itself until it is open, then asks for the mazes
+            StarMazeActivityView view = Singleton<StarMazeActivityView>.Instance;
+            Assert.True(view.IsOpened && view.gameObject.activeSelf);
+            Assert.Contains(new byte[] { 74, 8 }, socket.frames);
+            Receive(74, 8, ms =>
+            {
+                ms.writeUShort(1);
+                ms.writeUInt(30); ms.writeString("Maze"); ms.writeUInt(4); ms.writeBool(false); ms.writeUShort(1); ms.writeUInt(100001);
+                ms.writeUInt(1800);
+            });
+            Transform row = view.gameObject.transform.Find("panel/grid/item(Clone)");
+            Assert.Equal("Maze", Label(row, "lab_name"));
+            Assert.Equal("4", Label(row, "lab_lv"));
+            Assert.Equal("0:30:00", Label(view.gameObject.transform, "lab_countDown"));
+            socket.frames.Clear();
+            Player.Click(row.Find("btn_gogo").gameObject);
+            Assert.Equal(new byte[] { 74, 1, 0, 0, 0, 30 }, socket.frames[0]);
+            Assert.False(view.IsOpened);
+            Receive(74, 7, ms => ms.writeUByte(0));
         }
 
         [Fact]
