@@ -94,6 +94,21 @@ namespace UnityEngine
 
 		// ---- roots ----
 
+		/// <summary>
+		/// A component as the engine makes it: a type without a parameterless constructor gets zeroed
+		/// fields, and only its bases' constructors run.
+		/// </summary>
+		internal static Component NewComponent(Type type)
+		{
+			BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			if (type.GetConstructor(all, null, Type.EmptyTypes, null) != null) return (Component)Activator.CreateInstance(type, true);
+			object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			Type b = type.BaseType;
+			while (b.GetConstructor(all, null, Type.EmptyTypes, null) == null) b = b.BaseType;
+			b.GetConstructor(all, null, Type.EmptyTypes, null).Invoke(c, null);
+			return (Component)c;
+		}
+
 		internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
 
@@ -463,7 +478,7 @@ namespace UnityEngine
 			foreach (Component c in source.m_Components)
 			{
 				if (c is Transform || c.m_Destroyed) continue;
-				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component n = NewComponent(c.GetType());
 				n.m_GameObject = go;
 				Behaviour b = c as Behaviour;
 				if (b != null) ((Behaviour)n).m_Enabled = b.m_Enabled;

@@ -72,7 +72,7 @@ namespace UnityEngine
 			if (componentType == typeof(Transform)) return m_Transform;
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
-			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Component c = EngineLoop.NewComponent(componentType);
 			c.m_GameObject = this;
 			m_Components.Add(c);
 			if (!m_IsAsset && activeInHierarchy) EngineLoop.Activate(c);
