@@ -175,12 +175,12 @@ public class VoUtils
     }
 
     /// <summary>
-    /// Job 0 equipment fits every job.
+    /// Job 0 equipment fits every job; goods that are no equipment fit any.
     /// </summary>
     public static bool IsJobCanEquip(PGoods goods)
     {
-        int job = GetEquiptVo(goods).job;
-        return job == 0 || job == MeVo.instance.job;
+        SysEquipVo vo = GetEquiptVo(goods);
+        return vo == null || vo.job == 0 || vo.job == MeVo.instance.job;
     }
 
     /// <summary>

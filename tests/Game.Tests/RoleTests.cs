@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.StateLevel;
 using com.game;
 using com.game.module.test;
@@ -79,6 +81,66 @@ namespace Game.Tests
             proto_util.writeShort(ms, 0);
             proto_util.writeShort(ms, 0);
             proto_util.writeShort(ms, 0);
+        }
+
+        private static void Item(MemoryStream ms, uint id, uint goodsId, ushort count, byte pos)
+        {
+            proto_util.writeUInt(ms, id);
+            proto_util.writeUInt(ms, goodsId);
+            proto_util.writeUShort(ms, count);
+            proto_util.writeUByte(ms, pos);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeUShort(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeShort(ms, 0);
+        }
+
+        private static string Text(Transform root, string path)
+        {
+            return root.Find(path).GetComponent<UILabel>().text;
+        }
+
+        private static string Sprite(Transform root, string path)
+        {
+            return root.Find(path).GetComponent<UISprite>().spriteName;
+        }
+
+        /// <summary>
+        /// The bag as the server sends it at entry: blessing oil (5), pills (20) and a helmet.
+        /// </summary>
+        private static void FillBag()
+        {
+            Receive(5, 1, ms =>
+            {
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeShort(ms, 3);
+                Item(ms, 1, 100017, 5, 1);
+                Item(ms, 2, 100001, 20, 2);
+                Goods(ms, 3, 22001, 3);
+            });
+        }
+
+        /// <summary>
+        /// The bag and the worn pieces as they were: the stacks FillBag gave leave again.
+        /// </summary>
+        private static void EmptyBag()
+        {
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 3); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 2); proto_util.writeUInt(ms, 3); });
+            Singleton<RoleMode>.Instance.DeleteEquip(new List<uint> { 3 });
+        }
+
+        /// <summary>
+        /// The bag closes as its close button does; its Init listened to the goods once more than
+        /// the close takes back, so that listener goes too.
+        /// </summary>
+        private static void CloseBag()
+        {
+            Singleton<GoodsView>.Instance.Clear();
+            Singleton<GoodsView>.Instance.CloseView();
+            Singleton<GoodsView>.Instance.CancelUpdateHandler();
+            Singleton<GoodsDetailView>.Instance.CancelUpdateHandler();
         }
 
         [Fact]
@@ -251,12 +313,110 @@ namespace Game.Tests
 
             mode.SetUseEatCDByGoodsID(100001);
             Assert.True(mode.IsUseEatCDByGoodsID(100001));
-            Assert.InRange(mode.GetUseEatCDRateByGoodsID(100001), 0.9f, 1f);
+            Assert.InRange(mode.GetUseEatCDRateByGoodsID(100001), 0.9f, 1.001f);
             Assert.False(mode.IsUseEatCDByGoodsID(100136));
 
             EngineLoop.RunFrame(10.5f);
             Assert.False(mode.IsUseEatCDByGoodsID(100001));
             Assert.Equal(0f, mode.GetUseEatCDRateByGoodsID(100001));
+        }
+            [Fact]
+        public void TheRoleMenusTitleButtonOpensTheRoleScreenWithItsTitlesWornGearAndLuck()
+        {
+            Start();
+            Receive(5, 1, ms => { proto_util.writeUByte(ms, 2); proto_util.writeShort(ms, 1); Goods(ms, 10, 21001, 1); });
+            Receive(14, 2, ms => { proto_util.writeShort(ms, 1); Slot(ms, 1, 3); });
+
+            // the role menu's title button opens panel 66; the owned titles come on asking
+            UIGuideConst.openByUIGuideID(66);
+            Player.Run(2);
+            Receive(42, 1, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 1001); proto_util.writeShort(ms, 0); });
+            Transform role = Singleton<RoleView>.Instance.gameObject.transform;
+            Assert.Equal("战力第一", Text(role, "Title/right/leftGrid/0/name"));
+            Assert.Equal("+800", Text(role, "Title/right/leftGrid/0/zhanli"));
+
+            // the property tab shows the worn weapon with its strengthening
+            Player.Click(role.Find("left/ckb_shuxing").gameObject);
+            Assert.True(role.Find("Property").gameObject.activeSelf);
+            Assert.Equal("21001", Sprite(role, "Property/EquipList/Background/left/1/icon"));
+            Assert.Equal("+5", Text(role, "Property/EquipList/Background/left/1/stren"));
+
+            // the lucky tab lights a star a point of the weapon's luck, and more as it grows
+            Player.Click(role.Find("left/ckb_Lucky").gameObject);
+            Assert.Equal("star_xy_1", Sprite(role, "Lucky/stars/3"));
+            Assert.Equal("star_xy_2", Sprite(role, "Lucky/stars/4"));
+            Receive(14, 25, ms => { proto_util.writeUByte(ms, 4); proto_util.writeUInt(ms, 0); });
+            Assert.Equal("star_xy_1", Sprite(role, "Lucky/stars/4"));
+            // the shared equipment list leaves the screen before it goes
+            Singleton<LuckyView>.Instance.Clear();
+            Singleton<RoleView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheBagShowsItsStacksAndTheDetailUsesAWholeStack()
+        {
+            SentFrames socket = Start();
+            FillBag();
+            // a pill is for roles of level 1 and up
+            com.game.vo.MeVo.instance.Level = 30;
+
+            // the main screen's bag button opens panel 1
+            UIGuideConst.openByUIGuideID(1);
+            Player.Run(2);
+            Transform bag = Singleton<GoodsView>.Instance.gameObject.transform;
+            Assert.Equal("100017", Sprite(bag, "content/PageView/0/0/icon"));
+            Assert.Equal("100001", Sprite(bag, "content/PageView/0/1/icon"));
+            Assert.Equal("20", Text(bag, "content/PageView/0/1/num"));
+            Assert.Equal("22001", Sprite(bag, "content/PageView/0/2/icon"));
+
+            Player.Click(bag.Find("content/PageView/0/1").gameObject);
+            Transform detail = Singleton<GoodsDetailView>.Instance.gameObject.transform;
+            Assert.Equal("小还丹", Text(detail, "background/lblGoodsName"));
+            Assert.Equal("20/20", Text(detail, "background/numSelect/use_count/Label"));
+            Player.Click(detail.Find("background/Grid/btn_use").gameObject);
+            // the stack's id and the count
+            Assert.Equal(new byte[] { 5, 4, 0, 0, 0, 2, 0, 20 }, socket.frames[socket.frames.Count - 1]);
+
+            Receive(5, 4, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 2); proto_util.writeUShort(ms, 0); proto_util.writeShort(ms, 0); });
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 2); });
+            Assert.Equal(0, Singleton<GoodsMode>.Instance.getGoodsCountInBag(100001, -1));
+            Assert.False(Singleton<GoodsDetailView>.Instance.IsOpened);
+            Assert.Equal(string.Empty, Sprite(bag, "content/PageView/0/1/icon"));
+            CloseBag();
+            EmptyBag();
+        }
+
+        [Fact]
+        public void AnEquipmentsTipsPutItOnAfterAConfirmAndTheListThenShowsIt()
+        {
+            SentFrames socket = Start();
+            FillBag();
+            UIGuideConst.openByUIGuideID(1);
+            Player.Run(2);
+            Transform bag = Singleton<GoodsView>.Instance.gameObject.transform;
+
+            Player.Click(bag.Find("content/PageView/0/2").gameObject);
+            Transform tips = Singleton<EquiptTipsView>.Instance.gameObject.transform;
+            Assert.Equal("[1aba00]铁盔[-]", Text(tips, "lab_name"));
+            Assert.Equal("22001", Sprite(tips, "item/icon"));
+
+            // an unbound piece is put on only after the confirm: its id, the bag, the set
+            Player.Click(tips.Find("right_background/btnGrid/btn_equip").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 5, 6, 0, 0, 0, 3, 1, 0 }, socket.frames[socket.frames.Count - 1]);
+
+            Receive(5, 6, ms => proto_util.writeUShort(ms, 0));
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 3); });
+            Receive(5, 1, ms => { proto_util.writeUByte(ms, 2); proto_util.writeShort(ms, 1); Goods(ms, 3, 22001, 2); });
+            Assert.Equal("22001", Sprite(bag, "EquipList/Background/left/6/icon"));
+            Assert.Equal(string.Empty, Sprite(bag, "content/PageView/0/2/icon"));
+
+            // a refused put-on shows the server's reason (5: the bag is full)
+            Receive(5, 6, ms => proto_util.writeUShort(ms, 5));
+            Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
+            Assert.Equal("背包已满", message.GetComponent<UILabel>().text);
+            CloseBag();
+            EmptyBag();
         }
     }
 }

@@ -219,6 +219,8 @@ namespace Com.Game.Module.Role
             centerOnChild.onCenterFinish = OnCenterFinish;
             gridGOTemplete = FindChild("content/PageView/grid");
             gridGOTemplete.SetActive(false);
+            // A page's slots stand in rows of five, as its layout sets the grid.
+            gridGOTemplete.GetComponent<UIGrid>().maxPerLine = 5;
 
             scale = NGUITools.FindChild(gridGOTemplete, "item").transform.localScale;
             InitPage();
@@ -470,6 +472,9 @@ namespace Com.Game.Module.Role
         private void InitPage()
         {
             this.posDic.Clear();
+            // A reopened bag builds its pages anew.
+            this.pageViewDic.Clear();
+            this.gridInitedDic.Clear();
             for (int i = 0; i < PageNumMax; i++)
             {
                 GameObject page = NGUITools.AddChild(pageViewGrid.gameObject, this.gridGOTemplete);
