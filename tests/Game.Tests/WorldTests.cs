@@ -89,7 +89,7 @@ namespace Game.Tests
             Receive(4, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10000); proto_util.writeUInt(ms, 1); proto_util.writeUShort(ms, 2400); proto_util.writeUShort(ms, 2000); });
             Receive(4, 8, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 501); proto_util.writeUInt(ms, 30001); proto_util.writeUShort(ms, 4000); proto_util.writeUShort(ms, 3000); });
             Receive(6, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); });
-            RunUntil(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null && !Singleton<MapMode>.Instance.IsChangingScene);
+            RunUntil(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null && AppMap.Instance.me.Controller != null && !Singleton<MapMode>.Instance.IsChangingScene);
             (AppMap.Instance.me.Controller as ActionControler).StopWalk(false);
             Singleton<NpcDialogView>.Instance.CloseView();
         }

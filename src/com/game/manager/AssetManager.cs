@@ -63,10 +63,21 @@ namespace com.game.manager
             {
                 asset = GetPlaceholder(url) as T;
             }
-            if (callback != null)
+            if (callback != null && url.StartsWith("Model/"))
+            {
+                // a model comes from its bundle on a later frame, as the loader's callers expect
+                CoroutineManager.StartCoroutine(CallBackLater(callback, asset));
+            }
+            else if (callback != null)
             {
                 callback(asset);
             }
+        }
+
+        private IEnumerator CallBackLater<T>(LoadAssetFinish<T> callback, T asset) where T : UnityEngine.Object
+        {
+            yield return null;
+            callback(asset);
         }
 
         private AssetBundleLoader GetLoader(string url)
