@@ -15,6 +15,7 @@ using Proto;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -40,13 +41,6 @@ namespace Game.Tests
         public void Dispose()
         {
             AppNet.gameNet = fixture.Socket;
-        }
-
-        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
-        {
-            MemoryStream ms = new MemoryStream();
-            fields(ms);
-            GameFixture.Receive((uint)(module * 256 + sub), ms);
         }
 
         private static void EnterMap(uint mapId, params uint[] monsters)

@@ -19,6 +19,7 @@ using com.net;
 using Proto;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -51,13 +52,6 @@ namespace Game.Tests
         {
             MeVo.instance.job = job;
             MeVo.instance.Level = level;
-        }
-
-        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
-        {
-            MemoryStream ms = new MemoryStream();
-            fields(ms);
-            GameFixture.Receive((uint)(module * 256 + sub), ms);
         }
 
         private static string Label(Transform root, string path)

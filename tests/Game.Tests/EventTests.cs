@@ -17,6 +17,7 @@ using com.net.interfaces;
 using Proto;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -36,17 +37,6 @@ namespace Game.Tests
                 AppNet.main = new GameObject("Main").AddComponent<Main>();
             }
             AppNet.gameNet = socket;
-        }
-
-        private static void Receive(uint cmd, MemoryStream body)
-        {
-            byte[] bytes = body.ToArray();
-            NetData data = new NetData(bytes.Length + 2);
-            data.GetBuffer()[0] = (byte)(cmd >> 8);
-            data.GetBuffer()[1] = (byte)cmd;
-            System.Array.Copy(bytes, 0, data.GetBuffer(), 2, bytes.Length);
-            MethodInfo onNetMsg = typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance);
-            onNetMsg.Invoke(AppNet.main, new object[] { data });
         }
 
         private static MemoryStream ZifuInfo(ushort code, byte state)

@@ -98,6 +98,16 @@ return {
 		typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AppNet.main, new object[] { data });
 	}
 
+	/// <summary>
+	/// The same, with the body's fields written by <paramref name="fields"/>.
+	/// </summary>
+	public static void Receive(byte module, byte sub, Action<MemoryStream> fields)
+	{
+		MemoryStream ms = new MemoryStream();
+		fields(ms);
+		Receive((uint)(module * 256 + sub), ms);
+	}
+
 	static void WaitUntil(Func<bool> done, int frames = 300)
 	{
 		for (int i = 0; i < frames && !done(); i++)

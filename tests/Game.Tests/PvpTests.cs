@@ -17,6 +17,7 @@ using PCustomDataType;
 using Proto;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -42,13 +43,6 @@ namespace Game.Tests
         public void Dispose()
         {
             AppNet.gameNet = fixture.Socket;
-        }
-
-        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
-        {
-            MemoryStream ms = new MemoryStream();
-            fields(ms);
-            GameFixture.Receive((uint)(module * 256 + sub), ms);
         }
 
         private static string Label(Transform root, string path)

@@ -13,6 +13,7 @@ using Com.Game.Module.Role;
 using Proto;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -41,17 +42,6 @@ namespace Game.Tests
         /// <summary>
         /// A frame from the server as Main receives it: module and sub, then the fields.
         /// </summary>
-        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
-        {
-            MemoryStream ms = new MemoryStream();
-            ms.WriteByte(module);
-            ms.WriteByte(sub);
-            fields(ms);
-            byte[] bytes = ms.ToArray();
-            NetData data = new NetData(bytes.Length);
-            Array.Copy(bytes, data.GetBuffer(), bytes.Length);
-            typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AppNet.main, new object[] { data });
-        }
 
         private static void Goods(MemoryStream ms, uint id, uint goodsId, byte pos)
         {

@@ -20,6 +20,7 @@ using com.net.interfaces;
 using Proto;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -40,11 +41,6 @@ namespace Game.Tests
             // Main's controls registered their handlers at start; the requests go to this socket.
             socket.frames.Clear();
             AppNet.gameNet = socket;
-        }
-
-        private static void Receive(uint cmd, MemoryStream body)
-        {
-            GameFixture.Receive(cmd, body);
         }
 
         private static string ShownMessage()

@@ -22,6 +22,7 @@ using Com.Game.Module.Build;
 using Proto;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -41,12 +42,6 @@ namespace Game.Tests
         /// <summary>
         /// A frame from the server as Main receives it: module and sub, then the fields.
         /// </summary>
-        private static void Receive(byte module, byte sub, Action<MemoryStream> fields)
-        {
-            MemoryStream ms = new MemoryStream();
-            fields(ms);
-            GameFixture.Receive((uint)(module * 256 + sub), ms);
-        }
 
         private static void RunUntil(Func<bool> done, int frames = 300)
         {
