@@ -111,5 +111,20 @@ namespace Game.Tests
             Assert.False(grid.Find("item_0001").gameObject.activeSelf);
             Singleton<GuildJoinView>.Instance.CloseView();
         }
+
+        [Fact]
+        public void ACreatedGuildBecomesTheRolesAndItsInfoIsAskedADisbandLeavesIt()
+        {
+            MemoryStream created = new MemoryStream();
+            created.writeUShort(0); created.writeUInt(103);
+            GameFixture.Receive(31 * 256 + 1, created);
+            Assert.Equal(103u, MeVo.instance.guildId);
+            Assert.Equal(new byte[] { 31, 6, 0, 0, 0, 103 }, socket.frames[socket.frames.Count - 1]);
+
+            MemoryStream disbanded = new MemoryStream();
+            disbanded.writeUShort(0); disbanded.writeUInt(103);
+            GameFixture.Receive(31 * 256 + 2, disbanded);
+            Assert.Equal(0u, MeVo.instance.guildId);
+        }
     }
 }

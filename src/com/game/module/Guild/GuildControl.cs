@@ -1,6 +1,7 @@
 using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.vo;
 using com.net;
 using com.net.interfaces;
 using Com.Game.Module.Waiting;
@@ -65,6 +66,7 @@ namespace Com.Game.Module.Guild
 				ErrorCodeManager.ShowError(msg.code);
 				return;
 			}
+			MeVo.instance.guildId = msg.guildId;
 			Singleton<GuildMode>.Instance.GetGuildBaseInfo(msg.guildId);
 		}
 
@@ -78,6 +80,7 @@ namespace Com.Game.Module.Guild
 				ErrorCodeManager.ShowError(msg.code);
 				return;
 			}
+			MeVo.instance.guildId = 0;
 			Singleton<GuildMode>.Instance.NotifyGuildIdChanged();
 		}
 
