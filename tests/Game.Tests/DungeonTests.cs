@@ -54,11 +54,6 @@ namespace Game.Tests
             MeVo.instance.Level = level;
         }
 
-        private static string Label(Transform root, string path)
-        {
-            return root.Find(path).GetComponent<UILabel>().text;
-        }
-
         /// <summary>The tower: the floor last cleared, the highest, boss HP, reset price, stage, box, resets.</summary>
         private static void TowerInfo(uint lastCleared, ulong hp)
         {
@@ -81,8 +76,8 @@ namespace Game.Tests
 
             Transform main = Singleton<ClimbTowerView>.Instance.gameObject.transform.Find("Main");
             Assert.Equal(30003u, Singleton<ClimbTowerMode>.Instance.MapId);
-            Assert.Equal("第3层", Label(main, "curLayer/label"));
-            Assert.StartsWith("5000/", Label(main, "hp/txt"));
+            Assert.Equal("第3层", Text(main, "curLayer/label"));
+            Assert.StartsWith("5000/", Text(main, "hp/txt"));
 
             socket.frames.Clear();
             Player.Click(main.Find("btn_start").gameObject);
@@ -95,15 +90,15 @@ namespace Game.Tests
             Receive(8, 3, ms => { ms.writeUShort(3); CopyInfo(ms, 20001, 3, 1); CopyInfo(ms, 20002, 3, 0); CopyInfo(ms, 20003, 0, 0); });
             Singleton<MainCopyView>.Instance.OpenView(MainCopyView.MainCopyType.common);
             Transform grid = Singleton<MainCopyView>.Instance.gameObject.transform.Find("common/CopydetailViews/Grid");
-            Assert.Equal("野狼洞", Label(grid, "CopyDetailView0/CopyDetail/top/section/name"));
-            Assert.Equal("2/3", Label(grid, "CopyDetailView0/CopyDetail/Right/remain/value"));
+            Assert.Equal("野狼洞", Text(grid, "CopyDetailView0/CopyDetail/top/section/name"));
+            Assert.Equal("2/3", Text(grid, "CopyDetailView0/CopyDetail/Right/remain/value"));
 
             socket.frames.Clear();
             Player.Click(grid.Find("CopyDetailView0/CopyDetail/Right/btn_clear").gameObject);
             Assert.Equal(new byte[] { 8, 65, 0, 1, 0, 0, 0x4E, 0x21 }, socket.frames[0]);
             Receive(8, 2, ms => CopyInfo(ms, 20001, 3, 2));
             Player.Run(1);
-            Assert.Equal("1/3", Label(grid, "CopyDetailView0/CopyDetail/Right/remain/value"));
+            Assert.Equal("1/3", Text(grid, "CopyDetailView0/CopyDetail/Right/remain/value"));
             Singleton<MainCopyView>.Instance.CloseView();
         }
 
@@ -129,25 +124,25 @@ namespace Game.Tests
             Player.Run(1);
 
             Transform boss = Singleton<AllBossView>.Instance.gameObject.transform.Find("WorldBoss");
-            Assert.EndsWith("3[-]", Label(boss, "open/leftTime"));
-            Assert.Contains("Rival", Label(boss, "topList/Items/grid/0/btn_name/label"));
-            Assert.Equal("90000", Label(boss, "topList/Items/grid/0/fightNum"));
-            Assert.Equal("2", Label(boss, "topList/myNum"));
+            Assert.EndsWith("3[-]", Text(boss, "open/leftTime"));
+            Assert.Contains("Rival", Text(boss, "topList/Items/grid/0/btn_name/label"));
+            Assert.Equal("90000", Text(boss, "topList/Items/grid/0/fightNum"));
+            Assert.Equal("2", Text(boss, "topList/myNum"));
 
             Player.Click(boss.Find("open/btn_guwu").gameObject);
             Transform guwu = Singleton<WorldBossCopyGuwuView>.Instance.gameObject.transform;
-            Assert.Equal("4/5", Label(guwu, "goldAdd/Count"));
+            Assert.Equal("4/5", Text(guwu, "goldAdd/Count"));
             socket.frames.Clear();
             Player.Click(guwu.Find("btn_queding").gameObject);
             Assert.Equal(new byte[] { 22, 6, 2 }, socket.frames[0]);
 
             // a refused encouragement changes nothing; a done one shows the new bonus
-            string bonus = Label(boss, "open/GuwuTips");
+            string bonus = Text(boss, "open/GuwuTips");
             Receive(22, 6, ms => { ms.writeUShort(4); ms.writeUByte(2); ms.writeUByte(0); });
-            Assert.Equal(bonus, Label(boss, "open/GuwuTips"));
+            Assert.Equal(bonus, Text(boss, "open/GuwuTips"));
             Receive(22, 6, ms => { ms.writeUShort(0); ms.writeUByte(2); ms.writeUByte(0); });
-            Assert.EndsWith("20%[-]", Label(boss, "open/GuwuTips"));
-            Assert.Equal("3/5", Label(guwu, "goldAdd/Count"));
+            Assert.EndsWith("20%[-]", Text(boss, "open/GuwuTips"));
+            Assert.Equal("3/5", Text(guwu, "goldAdd/Count"));
             Singleton<WorldBossCopyGuwuView>.Instance.CloseView();
             Singleton<AllBossView>.Instance.CloseView();
         }
@@ -166,9 +161,9 @@ namespace Game.Tests
             });
 
             Transform grid = Singleton<StarWarView>.Instance.gameObject.transform.Find("reward/panel/grid");
-            Assert.Equal("击杀星域守卫(1/3)", Label(grid, "0/target"));
+            Assert.Equal("击杀星域守卫(1/3)", Text(grid, "0/target"));
             Assert.False(grid.Find("0/btn").gameObject.activeSelf);
-            Assert.Equal("采集星辰碎片(5/5)", Label(grid, "1/target"));
+            Assert.Equal("采集星辰碎片(5/5)", Text(grid, "1/target"));
             socket.frames.Clear();
             Player.Click(grid.Find("1/btn").gameObject);
             Assert.Equal(new byte[] { 112, 5, 2 }, socket.frames[0]);
@@ -181,7 +176,7 @@ namespace Game.Tests
             Singleton<ActivityOpenHintView>.Instance.CloseView();
             Receive(74, 7, ms => ms.writeUByte(1));
             Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
-            Assert.Equal("星空迷宫", Label(hint, "item/name"));
+            Assert.Equal("星空迷宫", Text(hint, "item/name"));
             Player.Click(hint.Find("btn_queding").gameObject);
 
             // the screen hides itself until it is open, then asks for the mazes
@@ -195,9 +190,9 @@ namespace Game.Tests
                 ms.writeUInt(1800);
             });
             Transform row = view.gameObject.transform.Find("panel/grid/item(Clone)");
-            Assert.Equal("Maze", Label(row, "lab_name"));
-            Assert.Equal("4", Label(row, "lab_lv"));
-            Assert.Equal("0:30:00", Label(view.gameObject.transform, "lab_countDown"));
+            Assert.Equal("Maze", Text(row, "lab_name"));
+            Assert.Equal("4", Text(row, "lab_lv"));
+            Assert.Equal("0:30:00", Text(view.gameObject.transform, "lab_countDown"));
             socket.frames.Clear();
             Player.Click(row.Find("btn_gogo").gameObject);
             Assert.Equal(new byte[] { 74, 1, 0, 0, 0, 30 }, socket.frames[0]);
@@ -211,16 +206,16 @@ namespace Game.Tests
             Receive(8, 30, ms => { ms.writeUByte(3); ms.writeUInt(50); ms.writeUShort(0); ms.writeUShort(0); });
             Singleton<ExplorationView>.Instance.OpenView();
             Transform main = Singleton<ExplorationView>.Instance.gameObject.transform.Find("MianView");
-            Assert.Equal("3/10", Label(main, "count"));
-            Assert.Equal("50", Label(main, "jinbi/num"));
+            Assert.Equal("3/10", Text(main, "count"));
+            Assert.Equal("50", Text(main, "jinbi/num"));
 
             socket.frames.Clear();
             Player.Click(main.Find("btn_refresh").gameObject);
             Assert.Equal(new byte[] { 8, 31 }, socket.frames[0]);
             Receive(8, 31, ms => { ms.writeUShort(0); ms.writeUInt(80); ms.writeUShort(0); });
-            Assert.Equal("80", Label(main, "jinbi/num"));
+            Assert.Equal("80", Text(main, "jinbi/num"));
             Receive(8, 31, ms => { ms.writeUShort(3); ms.writeUInt(120); ms.writeUShort(0); });
-            Assert.Equal("80", Label(main, "jinbi/num"));
+            Assert.Equal("80", Text(main, "jinbi/num"));
             Singleton<ExplorationView>.Instance.CloseView();
         }
 
@@ -239,10 +234,10 @@ namespace Game.Tests
             });
 
             Transform view = Singleton<SurviveDungeonEnterView>.Instance.gameObject.transform;
-            Assert.Equal("95s", Label(view, "bestTime"));
-            Assert.Equal("1", Label(view, "timesLeft"));
-            Assert.Equal("Rival", Label(view, "scrollView/grids/0/name"));
-            Assert.Equal("95s", Label(view, "scrollView/grids/0(Clone)/time"));
+            Assert.Equal("95s", Text(view, "bestTime"));
+            Assert.Equal("1", Text(view, "timesLeft"));
+            Assert.Equal("Rival", Text(view, "scrollView/grids/0/name"));
+            Assert.Equal("95s", Text(view, "scrollView/grids/0(Clone)/time"));
             Singleton<SurviveDungeonEnterView>.Instance.CloseView();
         }
 
@@ -253,8 +248,8 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(195);
             Transform view = Singleton<CrossBossView>.Instance.gameObject.transform;
             Player.Run(1);
-            Assert.Equal("山贼", Label(view, "bossName"));
-            Assert.Contains("0h13m", Label(view, "intoTime"));
+            Assert.Equal("山贼", Text(view, "bossName"));
+            Assert.Contains("0h13m", Text(view, "intoTime"));
 
             socket.frames.Clear();
             Player.Click(view.Find("btn_go").gameObject);
@@ -269,9 +264,9 @@ namespace Game.Tests
             Receive(87, 1, ms => { ms.writeUShort(1); ms.writeUInt(1); ms.writeUInt(1); ms.writeUInt(2); });
 
             Transform view = Singleton<BossBookView>.Instance.gameObject.transform;
-            Assert.Equal("山野首领", Label(view, "list/grid/item/name"));
-            Assert.Equal("1/3", Label(view, "exp_progress/value"));
-            Assert.Contains("100", Label(view, "list1/attr"));
+            Assert.Equal("山野首领", Text(view, "list/grid/item/name"));
+            Assert.Equal("1/3", Text(view, "exp_progress/value"));
+            Assert.Contains("100", Text(view, "list1/attr"));
             Singleton<BossBookView>.Instance.CloseView();
         }
 
@@ -285,9 +280,9 @@ namespace Game.Tests
             Player.Run(1);
 
             Transform wild = Singleton<AllBossView>.Instance.gameObject.transform.Find("WildBoss");
-            Assert.Equal("5", Label(wild, "lab_countDown"));
-            Assert.Equal("山贼", Label(wild, "panel/grid/item(Clone)/lab_name"));
-            Assert.StartsWith("[ee0001]", Label(wild, "panel/grid/item(Clone)/lab_map"));
+            Assert.Equal("5", Text(wild, "lab_countDown"));
+            Assert.Equal("山贼", Text(wild, "panel/grid/item(Clone)/lab_name"));
+            Assert.StartsWith("[ee0001]", Text(wild, "panel/grid/item(Clone)/lab_map"));
             socket.frames.Clear();
             Player.Click(wild.Find("panel/grid/item(Clone)/btn_gogo").gameObject);
             Assert.Equal(new byte[] { 4, 1, 0, 0, 0x27, 0x11 }, socket.frames[0][..6]);
@@ -304,7 +299,7 @@ namespace Game.Tests
 
             Transform row = Singleton<AllBossView>.Instance.gameObject.transform.Find("ContendBoss/reward/panel/grid/0");
             Assert.True(row.gameObject.activeSelf);
-            Assert.Equal("12 / 30", Label(row, "people"));
+            Assert.Equal("12 / 30", Text(row, "people"));
             Assert.Equal("30002", row.Find("BossIcon").GetComponent<UISprite>().spriteName);
             Assert.Equal("110101", row.Find("items/1/icon").GetComponent<UISprite>().spriteName);
             Singleton<AllBossView>.Instance.CloseView();
@@ -327,8 +322,8 @@ namespace Game.Tests
             });
 
             Transform random = Singleton<AllBossView>.Instance.gameObject.transform.Find("RandomBoss");
-            Assert.Equal("1", Label(random, "left/ScrolView/grid/1/num"));
-            Assert.Equal("山贼", Label(random, "right/guessinfo/2/bossItem(Clone)/bossname"));
+            Assert.Equal("1", Text(random, "left/ScrolView/grid/1/num"));
+            Assert.Equal("山贼", Text(random, "right/guessinfo/2/bossItem(Clone)/bossname"));
             Player.Click(random.Find("right/guessinfo/2/bossItem(Clone)").gameObject);
             Player.Click(random.Find("right/bottom/guessing/btn_buy").gameObject);
             socket.frames.Clear();

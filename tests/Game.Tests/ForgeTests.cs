@@ -10,6 +10,7 @@ using Com.Game.Module.Role;
 using Proto;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -104,11 +105,6 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(2);
             Player.Run(3);
             return Singleton<AlchemyView>.Instance.gameObject.transform;
-        }
-
-        private static string Text(Transform root, string path)
-        {
-            return root.Find(path).GetComponent<UILabel>().text;
         }
 
         [Fact]

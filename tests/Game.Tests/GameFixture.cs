@@ -108,6 +108,12 @@ return {
 		Receive((uint)(module * 256 + sub), ms);
 	}
 
+	/// <summary>The text of the label at that path under root.</summary>
+	public static string Text(Transform root, string path)
+	{
+		return root.Find(path).GetComponent<UILabel>().text;
+	}
+
 	static void WaitUntil(Func<bool> done, int frames = 300)
 	{
 		for (int i = 0; i < frames && !done(); i++)

@@ -8,6 +8,7 @@ using Com.Game.Module.Guild;
 using Proto;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 namespace Game.Tests
 {
@@ -57,11 +58,6 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(7);
             Player.Run(1);
             return Singleton<GuildJoinView>.Instance.gameObject.transform;
-        }
-
-        private static string Text(Transform root, string path)
-        {
-            return root.Find(path).GetComponent<UILabel>().text;
         }
 
         [Fact]

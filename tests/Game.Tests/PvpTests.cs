@@ -45,11 +45,6 @@ namespace Game.Tests
             AppNet.gameNet = fixture.Socket;
         }
 
-        private static string Label(Transform root, string path)
-        {
-            return root.Find(path).GetComponent<UILabel>().text;
-        }
-
         /// <summary>
         /// The role stands in the city (the activity hints open on a city or field map).
         /// </summary>
@@ -84,7 +79,7 @@ namespace Game.Tests
             Receive(59, 1, ms => { proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 1800); });
             Assert.True(Singleton<ActivityOpenHintView>.Instance.IsOpened);
             Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
-            Assert.Equal("乱斗", Label(hint, "item/name"));
+            Assert.Equal("乱斗", Text(hint, "item/name"));
 
             socket.frames.Clear();
             Player.Click(hint.Find("btn_queding").gameObject);
@@ -105,10 +100,10 @@ namespace Game.Tests
             Receive(59, 3, ms => { proto_util.writeUShort(ms, 2); proto_util.writeUInt(ms, 300); proto_util.writeUInt(ms, 5); proto_util.writeShort(ms, 0); });
             Player.Run(2);
             Transform view = Singleton<PVPLuanDouView>.Instance.gameObject.transform;
-            Assert.Equal("Rival", Label(view, "panel/rankGrid/00/name"));
-            Assert.Equal("500", Label(view, "panel/rankGrid/00/score"));
-            Assert.Equal("2", Label(view, "MyRankItem/pos"));
-            Assert.Equal("300", Label(view, "MyRankItem/score"));
+            Assert.Equal("Rival", Text(view, "panel/rankGrid/00/name"));
+            Assert.Equal("500", Text(view, "panel/rankGrid/00/score"));
+            Assert.Equal("2", Text(view, "MyRankItem/pos"));
+            Assert.Equal("300", Text(view, "MyRankItem/score"));
             Assert.False(view.Find("RankNone").gameObject.activeSelf);
 
             socket.frames.Clear();
@@ -142,7 +137,7 @@ namespace Game.Tests
             Receive(111, 1, ms => proto_util.writeUShort(ms, 1800));
             Assert.True(Singleton<ActivityOpenHintView>.Instance.IsOpened);
             Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
-            Assert.Equal("勇者决斗", Label(hint, "item/name"));
+            Assert.Equal("勇者决斗", Text(hint, "item/name"));
 
             socket.frames.Clear();
             Player.Click(hint.Find("btn_queding").gameObject);
@@ -163,8 +158,8 @@ namespace Game.Tests
                 proto_util.writeShort(ms, 0);
             });
             Transform view = Singleton<BraveDuelView>.Instance.gameObject.transform;
-            Assert.Equal("2/10", Label(view, "win"));
-            Assert.Equal("40", Label(view, "score"));
+            Assert.Equal("2/10", Text(view, "win"));
+            Assert.Equal("40", Text(view, "score"));
 
             socket.frames.Clear();
             Player.Click(view.Find("btn_match").gameObject);
@@ -207,11 +202,11 @@ namespace Game.Tests
                 proto_util.writeUInt(ms, 120);
             });
             Transform view = Singleton<PVPDuelView>.Instance.gameObject.transform;
-            Assert.Equal("120", Label(view, "longhu/myjf"));
-            Assert.Equal("3", Label(view, "longhu/mypm"));
-            Assert.Equal("Rival", Label(view, "longhu/panel/list/01/name"));
-            Assert.Equal("300", Label(view, "longhu/panel/list/01/fen"));
-            Assert.Equal("Hero", Label(view, "longhu/panel/list/02/name"));
+            Assert.Equal("120", Text(view, "longhu/myjf"));
+            Assert.Equal("3", Text(view, "longhu/mypm"));
+            Assert.Equal("Rival", Text(view, "longhu/panel/list/01/name"));
+            Assert.Equal("300", Text(view, "longhu/panel/list/01/fen"));
+            Assert.Equal("Hero", Text(view, "longhu/panel/list/02/name"));
             Assert.False(view.Find("longhu/panel/list/03").gameObject.activeSelf);
 
             socket.frames.Clear();
@@ -219,7 +214,7 @@ namespace Game.Tests
             Assert.Contains(new byte[] { 36, 13, 1 }, socket.frames);
 
             Receive(36, 1, ms => { proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeInt(ms, 0); proto_util.writeShort(ms, 0); });
-            Assert.Equal(LanguageManager.GetWord("PVPDuelView_200"), Label(view, "longhu/mypm"));
+            Assert.Equal(LanguageManager.GetWord("PVPDuelView_200"), Text(view, "longhu/mypm"));
             Assert.False(view.Find("longhu/panel/list/01").gameObject.activeSelf);
             Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
             Singleton<PVPDuelView>.Instance.CloseView();

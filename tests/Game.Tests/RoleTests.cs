@@ -87,11 +87,6 @@ namespace Game.Tests
             proto_util.writeShort(ms, 0);
         }
 
-        private static string Text(Transform root, string path)
-        {
-            return root.Find(path).GetComponent<UILabel>().text;
-        }
-
         private static string Sprite(Transform root, string path)
         {
             return root.Find(path).GetComponent<UISprite>().spriteName;
