@@ -156,10 +156,10 @@ namespace com.elrinia.bases.display
             }
             ActionMgr action = GoCloth.GetComponent<ActionMgr>() ?? GoCloth.AddComponent<ActionMgr>();
             AddScript(GoBase);
+            action.InitAnimation(Vo.ModelID ?? string.Empty);
             if (Controller != null)
             {
                 Controller.ACTControler = action;
-                action.InitAnimation(Vo.ModelID ?? string.Empty);
             }
             if (!string.IsNullOrEmpty(Vo.weaponUrl))
             {

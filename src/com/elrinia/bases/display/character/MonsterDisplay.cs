@@ -376,6 +376,7 @@ namespace com.elrinia.bases.display.character
     
         protected override void AddScript(GameObject go)
         {
+            CoroutineManager.StartCoroutine(YieldAddScript(go));
         }
 
         private void MyDataUpdate(int code)

@@ -47,6 +47,11 @@ namespace com.elrinia.bases.display.controler
 
         private readonly Dictionary<int, GameObject> buffEffects = new Dictionary<int, GameObject>();
 
+        private void Awake()
+        {
+            ACTControler = GetComponentInChildren<ActionMgr>();
+        }
+
         private void Update()
         {
             Execute();
