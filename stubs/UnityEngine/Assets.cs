@@ -122,7 +122,7 @@ namespace UnityEngine
 	// reads the plain files assets are shipped as
 	static class Layout
 	{
-		static readonly Regex line = new Regex(@"^!?[^:#!][^:]*:[\sA-Za-z0-9_.,]*$");
+		static readonly Regex line = new Regex(@"^!?[^:#!][^:]*:[\sA-Za-z0-9_.,=\-]*$");
 		static Dictionary<string, Type> componentTypes;
 
 		internal static string Decode(byte[] bytes)
@@ -200,14 +200,30 @@ namespace UnityEngine
 				if (inactive) go.m_ActiveSelf = false;
 				foreach (string c in text.Substring(colon + 1).Split(','))
 				{
-					string typeName = c.Trim();
-					if (typeName.Length == 0) continue;
-					Type t = ComponentType(typeName);
-					if (t == null) throw new FormatException(file + ": unknown component type '" + typeName + "' on " + path);
-					go.AddComponent(t);
+					// "Type name=value ...": the serialized values of the component's fields
+					string[] words = c.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					if (words.Length == 0) continue;
+					Type t = ComponentType(words[0]);
+					if (t == null) throw new FormatException(file + ": unknown component type '" + words[0] + "' on " + path);
+					Component made = go.AddComponent(t);
+					for (int i = 1; i < words.Length; i++) SetValue(made, words[i], file);
 				}
 			}
 			return root;
+		}
+
+		static void SetValue(Component c, string word, string file)
+		{
+			int eq = word.IndexOf('=');
+			string key = eq < 0 ? word : word.Substring(0, eq);
+			const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+			FieldInfo f = c.GetType().GetField(key, all);
+			PropertyInfo p = f == null ? c.GetType().GetProperty(key, all) : null;
+			Type type = f != null ? f.FieldType : p != null ? p.PropertyType : null;
+			if (eq < 0 || type == null) throw new FormatException(file + ": no value '" + word + "' on " + c.GetType().Name);
+			string text = word.Substring(eq + 1);
+			object value = type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+			if (f != null) f.SetValue(c, value); else p.SetValue(c, value);
 		}
 
 		static Type ComponentType(string name)
