@@ -1,11 +1,13 @@
 using System.IO;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Alchemy;
+using Assets.Scripts.com.game.module.Identify;
 using com.game;
 using com.game.module.Alchemy.Gem;
 using com.game.module.test;
 using com.game.vo;
 using com.net;
+using Com.Game.Module.Exchange;
 using Com.Game.Module.Role;
 using Proto;
 using UnityEngine;
@@ -198,6 +200,41 @@ namespace Game.Tests
             Player.Run(1);
             Assert.Equal("+2.5%", Text(forge, "Temper/right/attrlist/grid/0/lab_value"));
             Singleton<AlchemyView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheExchangeTabListsTheOffersAndAnExchangeGoesOutAs16_2WhileAnErrorLeavesTheCount()
+        {
+            Wear(21001);
+            Singleton<IdentifyMainView>.Instance.OpenIdentifyView(IdentifyView.IdentifyViewType.exchange, 0);
+            Player.Run(3);
+            // one offer on tab 1: five strengthen stones for a lucky charm, 3 left today
+            GameFixture.Receive(16, 1, ms =>
+            {
+                ms.writeUShort(1);
+                ms.writeUShort(1); ms.writeString("Stones for a charm"); ms.writeUByte(1); ms.writeUShort(3); ms.writeUShort(10); ms.writeUInt(3600);
+                ms.writeUShort(1); ms.writeUInt(100002); ms.writeUInt(5); ms.writeUByte(0);
+                ms.writeUShort(1); ms.writeUInt(100095); ms.writeUInt(1); ms.writeUByte(1);
+                ms.writeUShort(1); ms.writeUInt(1); ms.writeUInt(1);
+            });
+            Player.Run(1);
+            Transform item = Singleton<IdentifyMainView>.Instance.gameObject.transform.Find("ActExchangeView/all/scrollView/grid/item");
+            Assert.Equal("Stones for a charm", Text(item, "name"));
+            Assert.Equal("10/5", Text(item, "num0"));
+            Assert.Equal("ActExchangeItem_9002/10", Text(item, "btn_exchange/label"));
+
+            socket.frames.Clear();
+            Player.Click(item.Find("btn_exchange").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 16, 2, 0, 1, 0, 1 }, socket.frames[0]);
+
+            GameFixture.Receive(16, 2, ms => { ms.writeUShort(0); ms.writeUShort(1); ms.writeUShort(1); });
+            Player.Run(1);
+            Assert.Equal(2, Singleton<ExchangeMode>.Instance.ActExchanges[0].count);
+            GameFixture.Receive(16, 2, ms => { ms.writeUShort(1); ms.writeUShort(1); ms.writeUShort(1); });
+            Player.Run(1);
+            Assert.Equal(2, Singleton<ExchangeMode>.Instance.ActExchanges[0].count);
+            Singleton<IdentifyMainView>.Instance.CloseView();
         }
     }
 }
