@@ -6,6 +6,7 @@ using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Flower;
 using Assets.Scripts.com.game.module.Love;
 using com.game;
+using com.game.module.Love;
 using com.game.module.Mail;
 using com.game.module.Meditation;
 using com.game.module.Team;
@@ -560,6 +561,34 @@ namespace Game.Tests
             Assert.Equal("3", Text(view, "role/right/self/numvalue"));
             Assert.Equal("80", Text(view, "role/right/container/oncenter/0000/zhanli"));
             Singleton<TopListView>.Instance.CloseView();
+        }
+    
+
+        [Fact]
+        public void AReadyLoveBoxTipOpensTheBoxTabWithTheBoxsRewardsAndItsButtonClaimsTheItems()
+        {
+            SentFrames socket = Capture();
+            var job = MeVo.instance.job;
+            MeVo.instance.job = 1;
+            GameFixture.Receive(77, 27, ms => proto_util.writeUShort(ms, 0));
+            Player.Run(1);
+            Player.Click(Singleton<LoveTipsView>.Instance.gameObject.transform.Find("anchor/btn_go").gameObject);
+            Player.Run(1);
+            Assert.True(Singleton<LoveView>.Instance.IsOpened);
+            Assert.Contains(new byte[] { 77, 24 }, socket.frames);
+
+            GameFixture.Receive(77, 24, ms => { ms.WriteByte(1); ms.WriteByte(12); ms.WriteByte(0); ms.WriteByte(0); ms.WriteByte(0); });
+            Player.Run(1);
+            Transform box = Singleton<LoveRewardBoxView>.Instance.gameObject.transform;
+            Assert.Equal("520", GameFixture.Text(box, "leftInfo/left/Item/Label"));
+            Assert.Equal("100242", box.Find("leftInfo/right/RightScrollView/Grid/1/icon").GetComponent<UISprite>().spriteName);
+            Assert.True(Singleton<LoveRewardBoxMode>.Instance.isShowHHHD);
+
+            socket.frames.Clear();
+            Player.Click(box.Find("leftInfo/right/btn_get_right").gameObject);
+            Assert.Equal(new byte[] { 77, 26, 2 }, socket.frames[0]);
+            Singleton<LoveView>.Instance.CloseView();
+            MeVo.instance.job = job;
         }
     }
 }
