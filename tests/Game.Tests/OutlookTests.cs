@@ -7,6 +7,7 @@ using com.game.module.GetTrumpEffectView;
 using com.game.module.GuardSprite;
 using com.game.module.test;
 using com.net;
+using Com.Game.Module.Closet;
 using Com.Game.Module.Maid;
 using Com.Game.Module.Trump;
 using GameServer;
@@ -169,6 +170,40 @@ namespace Game.Tests
 
             Singleton<TrumpView>.Instance.CloseView();
             com.game.vo.MeVo.instance.Level = level;
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheWingsClosetListsTheServersLooksAndWearsTheShownOne()
+        {
+            // the wardrobe the server pushes on entering: the azure wings (300001), kept for good
+            byte job = com.game.vo.MeVo.instance.job;
+            com.game.vo.MeVo.instance.job = 1;
+            Receive("72_1 u8 0 list:1 u32 300001 u8 3 bool false u32 0 u8 1 u32 20 list:0 list:0");
+            // as the wing tab's closet button opens it
+            Singleton<ClosetView>.Instance.closetTogType = ClosetDataType.wing;
+            Singleton<ClosetView>.Instance.OpenView(ClosetSubViewType.huanhua);
+            Frames(2);
+            GameObject panel = Singleton<ClosetView>.Instance.gameObject.transform.Find("1/panel").gameObject;
+            Assert.Equal("Azure Wings", Text(panel, "right/body/ScrollView/Grid/300001/name"));
+            Assert.Equal("[ee0001]ClosetView_3400[-]", Text(panel, "right/body/ScrollView/Grid/300002/status"));
+            Assert.Equal("[5e4641]Azure Wings[-]", Text(panel, "huanhua/bottom/equipname"));
+            Assert.Equal("ClosetChangeView_700", Text(panel, "huanhua/bottom/btn/label"));
+
+            socket.frames.Clear();
+            Player.Click(panel.transform.Find("huanhua/bottom/btn").gameObject);
+            Assert.Equal(new byte[] { 72, 2, 0, 4, 147, 225 }, socket.frames[0]);
+
+            // a refusal leaves them off
+            Receive("72_2 u16 5 u32 300001");
+            Assert.False(Singleton<ClosetMode>.Instance.getMyWardrobe(300001).isEquip);
+            Receive("72_2 u16 0 u32 300001");
+            Assert.True(Singleton<ClosetMode>.Instance.getMyWardrobe(300001).isEquip);
+            Assert.Equal("ClosetChangeView_800", Text(panel, "huanhua/bottom/btn/label"));
+
+            Singleton<ClosetView>.Instance.CloseView();
+            Receive("72_1 u8 0 list:0");
+            com.game.vo.MeVo.instance.job = job;
             Frames(1);
         }
 
