@@ -63,9 +63,9 @@ namespace com.game.manager
             {
                 asset = GetPlaceholder(url) as T;
             }
-            if (callback != null && url.StartsWith("Model/"))
+            if (callback != null && (url.StartsWith("Model/") || url.StartsWith("Effect/")))
             {
-                // a model comes from its bundle on a later frame, as the loader's callers expect
+                // a model or effect comes from its bundle on a later frame, as the loader's callers expect
                 CoroutineManager.StartCoroutine(CallBackLater(callback, asset));
             }
             else if (callback != null)
