@@ -6,6 +6,7 @@ using com.game;
 using Com.Game.Module.StormDay;
 using com.game.module.DailyGoal;
 using com.game.module.GiftLuckyRoulette;
+using Com.Game.Module.LuckDraw;
 using com.game.module.test;
 using PCustomDataType;
 using Proto;
@@ -113,6 +114,40 @@ namespace Game.Tests
             Player.Click(view.Find("content/grid/04").gameObject);
             Assert.True(view.Find("chongzhitip").gameObject.activeSelf);
             Singleton<com.game.module.LoginAward.LoginAwardView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheTreasureDrawShowsItsFreeDrawsAndADrawsRewardsFlyIntoTheRewardWindow()
+        {
+            // Three free gold draws, no cool-down; the diamond draw's free one in an hour.
+            GameFixture.Receive(33 * 256 + 1, Body((ushort)3, 0u, 3600u));
+            GameFixture.Receive(33 * 256 + 3, Body(1u, 1001u, (ushort)3, 100001u, 100002u, 100003u));
+            UIGuideConst.openByUIGuideID(11);
+            // The cool-down labels are drawn once a second.
+            Player.Run(31);
+            Transform view = Singleton<LuckDrawView>.Instance.gameObject.transform;
+            Assert.Equal("Free draws today：3/5", view.Find("part1/time").GetComponent<UILabel>().text);
+            Assert.Equal("100002", view.Find("part3/items/1/icon").GetComponent<UISprite>().spriteName);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("part1/btn_one").gameObject);
+            Assert.Equal(new byte[] { 33, 2, 1 }, socket.frames[0]);
+
+            // A refused draw opens no reward window; a done one shows its eight rewards.
+            GameFixture.Receive(33 * 256 + 2, Body((ushort)4, (byte)1, (ushort)0));
+            Assert.False(Singleton<HunXiaRewardView>.Instance.IsOpened);
+            List<object> draw = new List<object> { (ushort)0, (byte)1, (ushort)8 };
+            for (uint i = 1; i <= 8; i++)
+            {
+                draw.AddRange(new object[] { 100000u + i % 3 + 1, i, (byte)1, (byte)0, 0u, (byte)0 });
+            }
+            GameFixture.Receive(33 * 256 + 2, Frame(draw.ToArray()));
+            Player.Run(3);
+            Transform rewards = Singleton<HunXiaRewardView>.Instance.gameObject.transform;
+            Assert.Equal("100003", rewards.Find("icon/1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("2", rewards.Find("icon/1/num").GetComponent<UILabel>().text);
+            Singleton<HunXiaRewardView>.Instance.CloseView();
+            Singleton<LuckDrawView>.Instance.CloseView();
         }
 
         private static object[] Packet(uint id, string name, byte state)
