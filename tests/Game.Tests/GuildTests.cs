@@ -28,10 +28,11 @@ namespace Game.Tests
             AppNet.gameNet = socket;
         }
 
-        /// <summary>The role goes back to the level it had.</summary>
+        /// <summary>The role goes back to the level it had and leaves the guild a test gave it.</summary>
         public void Dispose()
         {
             MeVo.instance.Level = level;
+            MeVo.instance.guildId = 0;
         }
 
         private static void Guild(MemoryStream ms, uint id, string name, byte lvl, ushort members, string owner, string notice)
@@ -58,6 +59,27 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(7);
             Player.Run(1);
             return Singleton<GuildJoinView>.Instance.gameObject.transform;
+        }
+
+        /// <summary>The guild window of a role in guild 103 (as a created guild makes it).</summary>
+        private static Transform OpenGuild()
+        {
+            MeVo.instance.Level = 30;
+            MeVo.instance.guildId = 103;
+            Singleton<GuildView>.Instance.OpenView();
+            Player.Run(1);
+            return Singleton<GuildView>.Instance.gameObject.transform;
+        }
+
+        private static Transform OpenBenefits(Transform guild)
+        {
+            Player.Click(guild.Find("function/ckb_benefit").gameObject);
+            GameFixture.Receive(31, 45, ms =>
+            {
+                ms.writeUByte(0); ms.writeUByte(2); ms.writeUByte(3); ms.writeUByte(1); ms.writeUByte(5);
+                ms.writeUByte(2); ms.writeUByte(4); ms.writeUInt(300);
+            });
+            return guild.Find("benefit/ScrolView/grid");
         }
 
         [Fact]
@@ -121,6 +143,81 @@ namespace Game.Tests
             disbanded.writeUShort(0); disbanded.writeUInt(103);
             GameFixture.Receive(31 * 256 + 2, disbanded);
             Assert.Equal(0u, MeVo.instance.guildId);
+        }
+    
+        [Fact]
+        public void ACreatedGuildTurnsTheJoinListIntoTheGuildWindowWithTheGuildsInfo()
+        {
+            OpenJoin();
+            GameFixture.Receive(31, 1, ms => { ms.writeUShort(0); ms.writeUInt(103); });
+            Player.Run(1);
+            Assert.False(Singleton<GuildJoinView>.Instance.IsOpened);
+            Assert.True(Singleton<GuildView>.Instance.IsOpened);
+
+            GameFixture.Receive(31, 6, ms =>
+            {
+                ms.writeUShort(0);
+                Guild(ms, 103, "Oaks", 1, 1, "Hero", "Welcome.");
+                ms.writeString("Hero"); ms.writeUInt(500); ms.writeUByte(10); ms.writeUByte(0); ms.writeUShort(0);
+                ms.writeUByte(0); ms.writeUInt(20); ms.writeUByte(0); ms.writeUByte(0); ms.writeUByte(100); ms.writeUShort(1);
+            });
+            Transform view = Singleton<GuildView>.Instance.gameObject.transform;
+            Assert.Equal("Oaks", Text(view, "info/info/guildname/value"));
+            Assert.Equal("103", Text(view, "info/info/guildid/value"));
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheBenefitTabShowsTheWeeksGiftsAndClaimingOneGoesOutAs31_46()
+        {
+            Transform grid = OpenBenefits(OpenGuild());
+            Assert.Equal("Weekly gift", Text(grid, "0001_1/name"));
+            Assert.EndsWith("2/3[-]", Text(grid, "0001_1/ext"));
+
+            Player.Click(grid.Find("0001_1/btn_open").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 31, 46 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(31, 46, ms => { ms.writeUShort(0); ms.writeUByte(1); ms.writeUShort(0); });
+            Assert.EndsWith("1/3[-]", Text(grid, "0001_1/ext"));
+            Assert.False(grid.Find("0001_1/btn_open").GetComponent<Button>().isEnabled);
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void AGiftErrorLeavesTheCountAndNoGiftsLeftDisablesTheClaim()
+        {
+            Transform grid = OpenBenefits(OpenGuild());
+            GameFixture.Receive(31, 46, ms => { ms.writeUShort(1); ms.writeUByte(0); ms.writeUShort(0); });
+            Assert.EndsWith("2/3[-]", Text(grid, "0001_1/ext"));
+            Assert.True(grid.Find("0001_1/btn_open").GetComponent<Button>().isEnabled);
+
+            GameFixture.Receive(31, 45, ms =>
+            {
+                ms.writeUByte(0); ms.writeUByte(0); ms.writeUByte(3); ms.writeUByte(1); ms.writeUByte(5);
+                ms.writeUByte(2); ms.writeUByte(4); ms.writeUInt(300);
+            });
+            Assert.EndsWith("0/3[-]", Text(grid, "0001_1/ext"));
+            Assert.False(grid.Find("0001_1/btn_open").GetComponent<Button>().isEnabled);
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheSkillsRowOpensTheGuildSkillsWhichListTheServersSkillsAndLearnGoesOutAs31_37()
+        {
+            Transform grid = OpenBenefits(OpenGuild());
+            Player.Click(grid.Find("0004_4/btn_open").gameObject);
+            Player.Run(1);
+            Assert.True(Singleton<GuildSkillView>.Instance.IsOpened);
+            Assert.Equal(new byte[] { 31, 36 }, socket.frames[socket.frames.Count - 1]);
+
+            GameFixture.Receive(31, 36, ms => { ms.writeUShort(2); ms.writeUInt(71001); ms.writeUInt(70001); });
+            Transform skills = Singleton<GuildSkillView>.Instance.gameObject.transform.Find("list/grid");
+            Assert.Equal("Guild vigour", Text(skills, "0000/name"));
+            Assert.Equal("Guild might", Text(skills, "0001/name"));
+            Player.Click(skills.Find("0001/btn_learn").gameObject);
+            Assert.Equal(new byte[] { 31, 37, 0, 1, 0x15, 0x59 }, socket.frames[socket.frames.Count - 1]);
+            Singleton<GuildSkillView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
         }
     }
 }

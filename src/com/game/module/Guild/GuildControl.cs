@@ -68,6 +68,7 @@ namespace Com.Game.Module.Guild
 			}
 			MeVo.instance.guildId = msg.guildId;
 			Singleton<GuildMode>.Instance.GetGuildBaseInfo(msg.guildId);
+			Singleton<GuildMode>.Instance.NotifyGuildIdChanged();
 		}
 
 		private void Fun_31_2(INetData data)

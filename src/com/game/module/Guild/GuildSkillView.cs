@@ -30,6 +30,12 @@ namespace Com.Game.Module.Guild
             get { return ViewLayer.MiddleLayer; }
         }
 
+        // The guild skill function's id (71), which the benefit row's direction opens.
+        public override int panelID
+        {
+            get { return 71; }
+        }
+
         protected override void Init()
         {
             grid = FindInChild<UIGrid>("list/grid");
