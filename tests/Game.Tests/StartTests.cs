@@ -419,4 +419,53 @@ public class StartTests : IDisposable
 		Singleton<Com.Game.Module.SystemSetting.SystemSettingNewView>.Instance.CloseView();
 		Singleton<MainView>.Instance.CloseView();
 	}
+	[Fact]
+	public void TheSettingsOpenOnTheSystemTabAskTheMapsLinesAndSendTheFriendLimitOnlyWhenChanged()
+	{
+		SentFrames sent = new SentFrames();
+		AppNet.gameNet = sent;
+		var love = Singleton<Assets.Scripts.com.game.module.Love.LoveMode>.Instance;
+		var settings = Singleton<Com.Game.Module.SystemSetting.SystemSettingNewView>.Instance;
+		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
+		com.game.vo.MeVo.instance.job = 1;
+		Singleton<LoginView>.Instance.CloseView();
+		Singleton<MainView>.Instance.OpenView();
+		Player.Run(2);
+		Transform main = Singleton<MainView>.Instance.gameObject.transform;
+		Player.Click(main.Find("topright/gongneng").gameObject);
+		Player.Click(main.Find("topright/gongneng/function/nodes/grid/btn_setting").gameObject);
+		Player.Run(2);
+
+		// the window opens on its system tab, which asks the map's lines (4_32); the reply fills the mode
+		Transform view = settings.gameObject.transform;
+		Assert.Equal("System", GameFixture.Text(view, "diban/title_bg/label"));
+		Assert.False(view.Find("onhook").gameObject.activeSelf);
+		Assert.Contains(sent.frames, f => f.SequenceEqual(new byte[] { 4, 32 }));
+		GameFixture.Receive(4, 32, ms => { Proto.proto_util.writeUInt(ms, 2); Proto.proto_util.writeShort(ms, 3); Proto.proto_util.writeUInt(ms, 1); Proto.proto_util.writeUInt(ms, 2); Proto.proto_util.writeUInt(ms, 3); });
+		var mode = Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance;
+		Assert.Equal(2, mode.getListNum(mode.My_instance));
+
+		// closing unchanged sends nothing; the friends-only toggle changed is sent on closing (76_10)
+		sent.frames.Clear();
+		settings.CloseView();
+		Assert.DoesNotContain(sent.frames, f => f[0] == 76);
+		Player.Click(main.Find("topright/gongneng/function/nodes/grid/btn_setting").gameObject);
+		Player.Run(2);
+		Player.Click(settings.gameObject.transform.Find("window/window/ckbFriLimit").gameObject);
+		settings.CloseView();
+		Assert.Contains(sent.frames, f => f.SequenceEqual(new byte[] { 76, 10, 1 }));
+
+		// a refusal keeps the old setting; the reply of the new one shows on the next opening
+		GameFixture.Receive(76, 10, ms => { Proto.proto_util.writeUShort(ms, 1); Proto.proto_util.writeUByte(ms, 1); });
+		Assert.False(love.IsFriLimit);
+		GameFixture.Receive(76, 10, ms => { Proto.proto_util.writeUShort(ms, 0); Proto.proto_util.writeUByte(ms, 1); });
+		Player.Click(main.Find("topright/gongneng/function/nodes/grid/btn_setting").gameObject);
+		Player.Run(2);
+		Assert.True(settings.gameObject.transform.Find("window/window/ckbFriLimit").GetComponent<UIToggle>().value);
+
+		love.IsFriLimit = false;
+		settings.CloseView();
+		Singleton<MainView>.Instance.CloseView();
+		AppNet.gameNet = fixture.Socket;
+	}
 }

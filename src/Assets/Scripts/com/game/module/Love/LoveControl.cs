@@ -54,6 +54,7 @@ namespace Assets.Scripts.com.game.module.Love
 			AppNet.main.addCMD(19735u, Fun_77_23);
 			AppNet.main.addCMD(19740u, Fun_77_28);
 			AppNet.main.addCMD(16899u, Fun_66_3);
+			AppNet.main.addCMD(19466u, Fun_76_10);
 			Singleton<RoleMode>.Instance.dataUpdatedWithParam += OnRoleModeListener;
 			Singleton<MapMode>.Instance.dataUpdated += OnMapData;
 		}
