@@ -87,6 +87,53 @@ namespace Game.Tests
             proto_util.writeShort(ms, 0);
         }
 
+        /// <summary>
+        /// Another role's look (3_3): role 2002 of level 35, its partner, and the worn weapon
+        /// (goods 21001 at pos 1) when weapon is not 0.
+        /// </summary>
+        private static void OtherRole(MemoryStream ms, string name, string loveName, uint weapon)
+        {
+            proto_util.writeUShort(ms, 0);
+            proto_util.writeShort(ms, 1);
+            proto_util.writeULong(ms, 2002);
+            proto_util.writeString(ms, name);
+            proto_util.writeUByte(ms, 2);
+            proto_util.writeUShort(ms, 35);
+            proto_util.writeUByte(ms, 1);
+            proto_util.writeULong(ms, 0);
+            proto_util.writeULong(ms, 0);
+            proto_util.writeUInt(ms, 21001);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeString(ms, "");
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeString(ms, "");
+            proto_util.writeString(ms, loveName);
+            proto_util.writeUInt(ms, 10);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeUInt(ms, 1);
+            for (int i = 0; i < 25; i++)
+            {
+                proto_util.writeUInt(ms, 0);
+            }
+            proto_util.writeULong(ms, 0);
+            proto_util.writeUInt(ms, 0);
+            proto_util.writeULong(ms, 4200);
+            if (weapon == 0)
+            {
+                proto_util.writeShort(ms, 0);
+            }
+            else
+            {
+                proto_util.writeShort(ms, 1);
+                Goods(ms, 20, weapon, 1);
+            }
+            proto_util.writeShort(ms, 0);
+        }
+
         private static string Sprite(Transform root, string path)
         {
             return root.Find(path).GetComponent<UISprite>().spriteName;
@@ -187,40 +234,7 @@ namespace Game.Tests
             mode.otherAttr.Clear();
             mode.isOpenOtherInfo = false;
 
-            Receive(3, 3, ms =>
-            {
-                proto_util.writeUShort(ms, 0);
-                proto_util.writeShort(ms, 1);
-                proto_util.writeULong(ms, 2002);
-                proto_util.writeString(ms, "Partner");
-                proto_util.writeUByte(ms, 2);
-                proto_util.writeUShort(ms, 35);
-                proto_util.writeUByte(ms, 1);
-                proto_util.writeULong(ms, 0);
-                proto_util.writeULong(ms, 0);
-                proto_util.writeUInt(ms, 21001);
-                proto_util.writeUByte(ms, 0);
-                proto_util.writeUInt(ms, 0);
-                proto_util.writeUByte(ms, 0);
-                proto_util.writeUInt(ms, 0);
-                proto_util.writeUByte(ms, 0);
-                proto_util.writeString(ms, "");
-                proto_util.writeUInt(ms, 0);
-                proto_util.writeString(ms, "");
-                proto_util.writeString(ms, "Hero");
-                proto_util.writeUInt(ms, 10);
-                proto_util.writeUInt(ms, 0);
-                proto_util.writeUInt(ms, 1);
-                for (int i = 0; i < 25; i++)
-                {
-                    proto_util.writeUInt(ms, 0);
-                }
-                proto_util.writeULong(ms, 0);
-                proto_util.writeUInt(ms, 0);
-                proto_util.writeULong(ms, 0);
-                proto_util.writeShort(ms, 0);
-                proto_util.writeShort(ms, 0);
-            });
+            Receive(3, 3, ms => OtherRole(ms, "Partner", "Hero", 0));
 
             Assert.Equal("Partner", mode.otherAttrLove[0].name);
             Assert.Empty(mode.otherAttr);
@@ -402,6 +416,26 @@ namespace Game.Tests
             Assert.Equal("背包已满", message.GetComponent<UILabel>().text);
             CloseBag();
             EmptyBag();
+        }
+        [Fact]
+        public void AnotherPlayersInfoIsAskedForAndItsReplyOpensTheirScreenWithTheirGear()
+        {
+            SentFrames socket = Start();
+            // a team member's info button asks for the role's look
+            Singleton<OtherInfoView>.Instance.OpenView(2002);
+            Assert.Equal(new byte[] { 3, 3, 0, 0, 0, 0, 0, 0, 7, 210 }, socket.frames[socket.frames.Count - 1]);
+            Assert.False(Singleton<OtherInfoView>.Instance.IsOpened);
+
+            Receive(3, 3, ms => OtherRole(ms, "Rival", "", 21001));
+            Transform view = Singleton<OtherInfoView>.Instance.gameObject.transform;
+            Assert.Equal("Rival", Text(view, "EquipList/Background/rname"));
+            Assert.Equal("4200", Text(view, "EquipList/Background/zl"));
+            Assert.Equal("21001", Sprite(view, "EquipList/Background/left/1/icon"));
+            // the parts of the own role's screen stay hidden
+            Assert.False(view.Find("Lucky").gameObject.activeSelf);
+            Assert.False(view.Find("left/ckb_Title").gameObject.activeSelf);
+            Singleton<OtherInfoView>.Instance.CloseView();
+            Assert.Empty(Singleton<RoleMode>.Instance.otherAttr);
         }
     }
 }
