@@ -6,6 +6,7 @@ using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Flower;
 using Assets.Scripts.com.game.module.Love;
 using com.game;
+using com.game.module.Baby;
 using com.game.module.Love;
 using com.game.module.Mail;
 using com.game.module.Meditation;
@@ -589,6 +590,38 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 77, 26, 2 }, socket.frames[0]);
             Singleton<LoveView>.Instance.CloseView();
             MeVo.instance.job = job;
+        }
+    
+
+        [Fact]
+        public void TheLoveTaskTabListsTheTasksAndItsButtonTakesTheRewardsOfTheDoneOnes()
+        {
+            SentFrames socket = Capture();
+            Action<MemoryStream> tasks = ms =>
+            {
+                proto_util.writeBool(ms, false);
+                proto_util.writeShort(ms, 2);
+                ms.WriteByte(1); ms.WriteByte(1); proto_util.writeShort(ms, 2); proto_util.writeULong(ms, 1001); proto_util.writeULong(ms, 2003);
+                ms.WriteByte(2); ms.WriteByte(0); proto_util.writeShort(ms, 0);
+            };
+            GameFixture.Receive(77, 11, tasks);
+            Assert.True(Singleton<LoveMissionMode>.Instance.HaveTaskReward());
+
+            Singleton<LoveView>.Instance.OpenView(LoveViewType.LoveTask);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 77, 11 }, socket.frames);
+            GameFixture.Receive(77, 11, tasks);
+            Transform view = Singleton<LoveMissionView>.Instance.gameObject.transform;
+            Assert.Equal("[ba926e]Team up with your love[-][1aba00](+10)[-]", GameFixture.Text(view, "list/Grid/1/label"));
+            Assert.Equal("0", GameFixture.Text(view, "reward"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_reward").gameObject);
+            Assert.Equal(new byte[] { 77, 30, 0, 1, 1 }, socket.frames[0]);
+            GameFixture.Receive(77, 30, ms => { proto_util.writeUShort(ms, 0); proto_util.writeShort(ms, 1); ms.WriteByte(1); });
+            Assert.Equal("10", GameFixture.Text(view, "reward"));
+            Assert.False(Singleton<LoveMissionMode>.Instance.HaveTaskReward());
+            Singleton<LoveView>.Instance.CloseView();
         }
     }
 }
