@@ -9,6 +9,7 @@ using com.game.module.test;
 using com.net;
 using Com.Game.Module.Closet;
 using Com.Game.Module.Maid;
+using Com.Game.Module.Spirit;
 using Com.Game.Module.Trump;
 using GameServer;
 using Proto;
@@ -99,6 +100,41 @@ namespace Game.Tests
             Receive("120_2 u16 6 u8 1 u8 9 u32 0 u8 0 u32 0");
             Assert.Equal(3, Singleton<MaidMode>.Instance.Infomaction.star);
             Assert.Equal("10/150", Text(maid, "right/train/slider/value"));
+
+            Singleton<CommonGetTreasureView>.Instance.CloseView();
+            outlook.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheSpiritTabShowsTheServersSpiritAndTrainsIt()
+        {
+            UIGuideConst.openByUIGuideID(293);
+            Frames(2);
+            OutLookView outlook = Singleton<OutLookView>.Instance;
+            Assert.True(outlook.ckb_spirit.value);
+            Assert.Contains(socket.frames, f => f.Length == 2 && f[0] == 114 && f[1] == 1);
+
+            // Pixie (10000) owned and following, grade 1, star 2 with 30 exp
+            Receive("114_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2");
+            GameObject spirit = Singleton<SpiritView>.Instance.gameObject;
+            Assert.Equal("Pixie", Text(spirit, "left/ScrollView/Grid/10000/name"));
+            Assert.Equal("Wisp", Text(spirit, "left/ScrollView/Grid/10001/name"));
+            Assert.Equal("30/120", Text(spirit, "right/train/slider/value"));
+
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            socket.frames.Clear();
+            Player.Click(spirit.transform.Find("right/train/btn_Train").gameObject);
+            Assert.Equal(new byte[] { 114, 2, 0 }, socket.frames[0]);
+
+            Receive("114_2 u16 0 u8 1 u8 3 u32 10 u8 2 u32 20");
+            Assert.Equal(3, Singleton<SpiritMode>.Instance.Infomaction.star);
+            Assert.Equal("10/150", Text(spirit, "right/train/slider/value"));
+
+            // a refused train leaves the stars as they were
+            Receive("114_2 u16 6 u8 1 u8 9 u32 0 u8 0 u32 0");
+            Assert.Equal(3, Singleton<SpiritMode>.Instance.Infomaction.star);
 
             Singleton<CommonGetTreasureView>.Instance.CloseView();
             outlook.CloseView();
