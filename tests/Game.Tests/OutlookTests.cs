@@ -5,6 +5,7 @@ using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.GetTrumpEffectView;
 using com.game.module.GuardSprite;
+using com.game.module.Relic;
 using com.game.module.test;
 using com.net;
 using Com.Game.Module.Closet;
@@ -138,6 +139,41 @@ namespace Game.Tests
 
             Singleton<CommonGetTreasureView>.Instance.CloseView();
             outlook.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheRelicTabShowsTheServersRelicAndTrainsIt()
+        {
+            // the moon shard (relic 1) at grade 1, star 2 with 30 exp, as the server pushes it on entering
+            byte job = com.game.vo.MeVo.instance.job;
+            com.game.vo.MeVo.instance.job = 1;
+            Receive("118_1 list:1 u32 1 u8 1 u8 2 u32 30 u32 0 u32 5001 u8 1 u8 1");
+            UIGuideConst.openByUIGuideID(314);
+            Frames(2);
+            OutLookView outlook = Singleton<OutLookView>.Instance;
+            Assert.True(outlook.ckb_relic.value);
+            GameObject relic = RelicView.Instance.gameObject;
+            Assert.Equal("RelicView_300RelicView_1600Moon Shard", Text(relic, "Modelname"));
+            Assert.Equal("30/120", Text(relic, "right/train/slider/value"));
+            Assert.Equal("star07", relic.transform.Find("right/train/stars/2").GetComponent<UISprite>().spriteName);
+
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            socket.frames.Clear();
+            Player.Click(relic.transform.Find("right/train/btn_Train").gameObject);
+            Assert.Equal(new byte[] { 118, 3, 0, 0, 0, 1, 0 }, socket.frames[0]);
+
+            // a refused train leaves the star as it was
+            Receive("118_3 u16 6 u32 1 u8 9 u32 0 u32 0 u8 0");
+            Assert.Equal(2, RelicMode.Instance.GetPrelicByID(1).star);
+
+            Receive("118_3 u16 0 u32 1 u8 3 u32 10 u32 20 u8 2");
+            Assert.Equal(3, RelicMode.Instance.GetPrelicByID(1).star);
+            Assert.Equal("10/150", Text(relic, "right/train/slider/value"));
+
+            outlook.CloseView();
+            com.game.vo.MeVo.instance.job = job;
             Frames(1);
         }
 
