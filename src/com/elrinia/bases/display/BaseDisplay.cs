@@ -168,7 +168,20 @@ namespace com.elrinia.bases.display
             addOthersAfterLoadModel();
             if (Vo.ModelLoadCallBack != null)
             {
-                Vo.ModelLoadCallBack(this);
+                CoroutineManager.StartCoroutine(ModelLoadCallBackLater(Vo));
+            }
+        }
+
+        /// <summary>
+        /// The vo's callback runs a frame later, when the parts the figure adds over frames (its
+        /// controller) are there, as a reused monster display calls it.
+        /// </summary>
+        private System.Collections.IEnumerator ModelLoadCallBackLater(DisplayVo vo)
+        {
+            yield return 0;
+            if (vo.ModelLoadCallBack != null)
+            {
+                vo.ModelLoadCallBack(this);
             }
         }
 
