@@ -15,6 +15,8 @@ using com.game.module.SurviveDungeon;
 using com.game.module.StarWar;
 using com.game.module.StarMaze;
 using com.game.module.Experience;
+using Assets.Scripts.com.game.module.RedTower;
+using Assets.Scripts.com.game.module.Role.Goods;
 using com.net;
 using Proto;
 using UnityEngine;
@@ -330,6 +332,33 @@ namespace Game.Tests
             Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
             Assert.Equal(new byte[] { 47, 2, 0, 1, 1, 0, 1, 0, 0, 0x75, 0x32 }, socket.frames[0]);
             Singleton<AllBossView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheRedTowerHintOpensTheTowerWithItsTimeEntriesAndPreviewAndJoinWithoutATicketShowsWhereToGetOne()
+        {
+            // the liveness: the red tower (189) entered once today
+            Receive(53, 1, ms => { ms.writeUShort(40); ms.writeUShort(1); ms.writeUInt(189); ms.writeUShort(1); ms.writeUInt(10); ms.writeUByte(0); ms.writeUShort(0); });
+            Singleton<ActivityOpenHintView>.Instance.CloseView();
+            Receive(88, 1, ms => { ms.writeUByte(0); ms.writeUInt(1200); });
+            Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
+            Assert.Equal("赤焰塔", Text(hint, "item/name"));
+            Player.Click(hint.Find("btn_queding").gameObject);
+
+            RedTowerView view = Singleton<RedTowerView>.Instance;
+            Assert.Contains(new byte[] { 88, 1 }, socket.frames);
+            Receive(88, 1, ms => { ms.writeUByte(0); ms.writeUInt(1150); });
+            Player.Run(31);
+            Transform item = view.gameObject.transform.Find("item");
+            Assert.EndsWith("0h19m[-]", Text(item, "time"));
+            Assert.Equal("1/3", Text(item, "count"));
+            Assert.Equal("0/1", Text(item, "itemcount"));
+            // the dragon's preview stands in its container, without its AI
+            Assert.Equal(1, view.gameObject.transform.Find("modelContianer").childCount);
+            Player.Click(item.Find("btn_join").gameObject);
+            Assert.True(Singleton<GoodsGuideToGetView>.Instance.IsOpened);
+            Singleton<GoodsGuideToGetView>.Instance.CloseView();
+            view.CloseView();
         }
 
         [Fact]
