@@ -2,6 +2,7 @@ using System.IO;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Identify;
+using Assets.Scripts.com.game.module.Role.Goods;
 using com.game;
 using com.game.module.Alchemy.Gem;
 using com.game.module.test;
@@ -86,8 +87,8 @@ namespace Game.Tests
             GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101));
         }
 
-        /// <summary>The worn sword (5_1, bag 2) with its temper slot 1 at the given value.</summary>
-        private static MemoryStream Worn(uint sword, uint temper)
+        /// <summary>The worn sword (5_1, bag 2) with its temper slot 1 at the given value, appraised or not (life +50).</summary>
+        private static MemoryStream Worn(uint sword, uint temper, bool appraised = false)
         {
             return Body(ms =>
             {
@@ -95,7 +96,9 @@ namespace Game.Tests
                 ms.writeUInt(10); ms.writeUInt(sword); ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1);
                 ms.writeUInt(0); ms.writeUShort(1); ms.writeUInt(0); ms.writeUInt(0);
                 ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeUInt(0); ms.writeUInt(300);
-                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
+                ms.writeUShort((ushort)(appraised ? 1 : 0));
+                if (appraised) { ms.writeUByte(4); ms.writeUInt(50); ms.writeUByte(3); ms.writeBool(false); }
+                ms.writeUShort(0); ms.writeUShort(0);
                 ms.writeUShort(1); ms.writeUByte(1); ms.writeBool(true); ms.writeUInt(temper);
             });
         }
@@ -234,6 +237,38 @@ namespace Game.Tests
             GameFixture.Receive(16, 2, ms => { ms.writeUShort(1); ms.writeUShort(1); ms.writeUShort(1); });
             Player.Run(1);
             Assert.Equal(2, Singleton<ExchangeMode>.Instance.ActExchanges[0].count);
+            Singleton<IdentifyMainView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void AFirstAppraisalOfTheWornSwordGoesOutAs14_20OnlyWithAHerbAndShowsTheAppraisedAttribute()
+        {
+            uint gold = MeVo.instance.gold;
+            Wear(21004);
+            Singleton<IdentifyMainView>.Instance.OpenIdentifyView(IdentifyView.IdentifyViewType.first, 10);
+            Player.Run(3);
+            Transform left = Singleton<IdentifyMainView>.Instance.gameObject.transform.Find("identify/left");
+            Assert.Equal("21004", left.Find("equip/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("2000", Text(left, "gold/num"));
+            Assert.Equal("0/1", Text(left, "item/num"));
+
+            // no appraisal herb in the bag: the way to get one opens and nothing is sent
+            MeVo.instance.gold = 2000;
+            socket.frames.Clear();
+            Player.Click(left.Find("btn").gameObject);
+            Assert.Empty(socket.frames);
+            Singleton<GoodsGuideToGetView>.Instance.CloseView();
+
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 9, 100019, 2, 5); }));
+            Assert.Equal("2/1", Text(left, "item/num"));
+            Player.Click(left.Find("btn").gameObject);
+            MeVo.instance.gold = gold;
+            Assert.Equal(new byte[] { 14, 20, 2, 0, 0, 0, 10, 1, 1 }, socket.frames[0]);
+
+            GameFixture.Receive(5 * 256 + 1, Worn(21004, 0, true));
+            GameFixture.Receive(14, 20, ms => { ms.writeUShort(0); ms.writeUInt(10); ms.writeUByte(2); ms.writeUShort(0); });
+            Player.Run(45);
+            Assert.Equal("[0ea4cf][9c8775]PlayerConst_400：[-]50[-]\n", Text(left, "identifyAttr/label"));
             Singleton<IdentifyMainView>.Instance.CloseView();
         }
     }
