@@ -8,6 +8,7 @@ using com.game.module.GuardSprite;
 using com.game.module.Relic;
 using com.game.module.test;
 using com.net;
+using Com.Game.Module.Charger;
 using Com.Game.Module.Closet;
 using Com.Game.Module.Maid;
 using Com.Game.Module.Spirit;
@@ -174,6 +175,41 @@ namespace Game.Tests
 
             outlook.CloseView();
             com.game.vo.MeVo.instance.job = job;
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheChargerTabShowsTheServersChargerAndAutoTrainsIt()
+        {
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            UIGuideConst.openByUIGuideID(363);
+            Frames(2);
+            OutLookView outlook = Singleton<OutLookView>.Instance;
+            Assert.True(outlook.ckb_hole.value);
+            Assert.Contains(socket.frames, f => f.Length == 2 && f[0] == 124 && f[1] == 1);
+
+            // the war steed (charger 1) at grade 1, star 2 with 30 exp
+            Receive("124_1 list:1 u32 1 u8 1 u8 2 u32 30 u32 0 u32 80001");
+            GameObject charger = Singleton<ChargerView>.Instance.gameObject;
+            Assert.Equal("War Steed", Text(charger, "Modelname"));
+            Assert.Equal("30/120", Text(charger, "right/train/slider/value"));
+
+            socket.frames.Clear();
+            Player.Click(charger.transform.Find("right/train/btn_AutoTrain").gameObject);
+            Assert.Equal(new byte[] { 124, 3, 0, 0, 0, 1, 0 }, socket.frames[0]);
+
+            // a refused train leaves the star as it was
+            Receive("124_3 u16 6 u32 1 u8 9 u32 0 u32 0 u8 0");
+            Assert.Equal(2, Singleton<ChargerMode>.Instance.GetChargerById(1).star);
+
+            Receive("124_3 u16 0 u32 1 u8 3 u32 10 u32 20 u8 2");
+            Assert.Equal(3, Singleton<ChargerMode>.Instance.GetChargerById(1).star);
+            Assert.Equal("10/150", Text(charger, "right/train/slider/value"));
+
+            Player.Click(charger.transform.Find("right/train/btn_StopTrain").gameObject);
+            Assert.False(Singleton<ChargerMode>.Instance.isAutoTrain);
+            outlook.CloseView();
             Frames(1);
         }
 
