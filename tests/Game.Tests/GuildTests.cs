@@ -2,6 +2,8 @@ using System.IO;
 using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.test;
+using com.game.module.GuildSiege;
+using com.game.module.GuildSlay;
 using com.game.vo;
 using com.net;
 using Com.Game.Module.Guild;
@@ -69,6 +71,26 @@ namespace Game.Tests
             Singleton<GuildView>.Instance.OpenView();
             Player.Run(1);
             return Singleton<GuildView>.Instance.gameObject.transform;
+        }
+
+        /// <summary>31_6: guild 103 "Oaks" at the level given, then its other info.</summary>
+        private static void GuildInfo(byte lvl)
+        {
+            GameFixture.Receive(31, 6, ms =>
+            {
+                ms.writeUShort(0);
+                Guild(ms, 103, "Oaks", lvl, 1, "Hero", "Welcome.");
+                ms.writeString("Hero"); ms.writeUInt(500); ms.writeUByte(10); ms.writeUByte(0); ms.writeUShort(0);
+                ms.writeUByte(0); ms.writeUInt(20); ms.writeUByte(0); ms.writeUByte(0); ms.writeUByte(100); ms.writeUShort(1);
+            });
+        }
+
+        /// <summary>Clicks the open button of an activity tab row (named reorder_id, e.g. 0003_16).</summary>
+        private static void OpenActivity(Transform guild, string row)
+        {
+            Player.Click(guild.Find("function/ckb_activity").gameObject);
+            Player.Click(guild.Find("activity/ScrolView/grid/" + row + "/btn_open").gameObject);
+            Player.Run(1);
         }
 
         private static Transform OpenBenefits(Transform guild)
@@ -154,13 +176,7 @@ namespace Game.Tests
             Assert.False(Singleton<GuildJoinView>.Instance.IsOpened);
             Assert.True(Singleton<GuildView>.Instance.IsOpened);
 
-            GameFixture.Receive(31, 6, ms =>
-            {
-                ms.writeUShort(0);
-                Guild(ms, 103, "Oaks", 1, 1, "Hero", "Welcome.");
-                ms.writeString("Hero"); ms.writeUInt(500); ms.writeUByte(10); ms.writeUByte(0); ms.writeUShort(0);
-                ms.writeUByte(0); ms.writeUInt(20); ms.writeUByte(0); ms.writeUByte(0); ms.writeUByte(100); ms.writeUShort(1);
-            });
+            GuildInfo(1);
             Transform view = Singleton<GuildView>.Instance.gameObject.transform;
             Assert.Equal("Oaks", Text(view, "info/info/guildname/value"));
             Assert.Equal("103", Text(view, "info/info/guildid/value"));
@@ -218,6 +234,146 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 31, 37, 0, 1, 0x15, 0x59 }, socket.frames[socket.frames.Count - 1]);
             Singleton<GuildSkillView>.Instance.CloseView();
             Singleton<GuildView>.Instance.CloseView();
+        }
+    
+        [Fact]
+        public void TheSlayRowOpensGuildSlayWhichShowsTheRoundsTheBossesHealthAndTheGuildRanks()
+        {
+            OpenActivity(OpenGuild(), "0003_16");
+            Assert.True(Singleton<GuildSlayView>.Instance.IsOpened);
+            Assert.Contains(socket.frames, f => f.Length == 2 && f[0] == 98 && f[1] == 6);
+            Assert.Contains(socket.frames, f => f.Length == 2 && f[0] == 98 && f[1] == 4);
+
+            Transform view = Singleton<GuildSlayView>.Instance.gameObject.transform;
+            GameFixture.Receive(98, 2, ms => { ms.writeUShort(3); ms.writeUInt(0); ms.writeUShort(0); });
+            GameFixture.Receive(98, 4, ms => { ms.writeUInt(7500); ms.writeUInt(10000); });
+            Assert.Equal("3/10", Text(view, "fight/ready/count"));
+            Assert.Equal("75%", Text(view, "fight/ready/hp/value"));
+
+            Player.Click(view.Find("function/ckb_rank").gameObject);
+            Assert.Equal(new byte[] { 98, 9, 1 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(98, 9, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeUShort(1); ms.writeString("Red Lotus"); ms.writeULong(12000);
+            });
+            Assert.Equal("Red Lotus", Text(view, "rank/list/grid/0000/name"));
+            Assert.Equal("12000", Text(view, "rank/list/grid/0000/damage"));
+            Singleton<GuildSlayView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ABossWithNoFullHealthShowsAFullBar()
+        {
+            OpenActivity(OpenGuild(), "0003_16");
+            GameFixture.Receive(98, 4, ms => { ms.writeUInt(0); ms.writeUInt(0); });
+            Assert.Equal("100%", Text(Singleton<GuildSlayView>.Instance.gameObject.transform, "fight/ready/hp/value"));
+            Singleton<GuildSlayView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
+        private static Transform OpenInvasion()
+        {
+            Transform guild = OpenGuild();
+            GuildInfo(2);
+            OpenActivity(guild, "0006_20");
+            Assert.Equal(new byte[] { 125, 1 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(125, 1, ms => { ms.writeUByte(1); ms.writeUInt(0); ms.writeUShort(2030); });
+            return Singleton<GuildMonsterInvadeView>.Instance.gameObject.transform;
+        }
+
+        [Fact]
+        public void TheInvasionRowShowsTheStartTimeAndAPickedTimeGoesOutAs125_2()
+        {
+            Transform view = OpenInvasion();
+            Assert.Equal("20:30", Text(view, "info/selectTime"));
+
+            Player.Click(view.Find("info/btn_ChangeTime").gameObject);
+            Player.Run(1);
+            Transform times = view.Find("TimeView/info/timeList/grid");
+            Assert.Equal("20:00", Text(times, "0/time"));
+            Player.Click(times.Find("0").gameObject);
+            Player.Click(view.Find("TimeView/info/btn_OK").gameObject);
+            Assert.Equal(new byte[] { 125, 2, 0x07, 0xD0 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(125, 2, ms => { ms.writeUShort(0); ms.writeUShort(2000); });
+            Assert.Equal("20:00", Text(view, "info/selectTime"));
+            Singleton<GuildMonsterInvadeView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ALevelOneGuildGetsNoInvasionAndARefusedTimeKeepsTheOldOne()
+        {
+            Transform guild = OpenGuild();
+            GuildInfo(1);
+            OpenActivity(guild, "0006_20");
+            Assert.False(Singleton<GuildMonsterInvadeView>.Instance.IsOpened);
+            Singleton<GuildView>.Instance.CloseView();
+
+            Transform view = OpenInvasion();
+            GameFixture.Receive(125, 2, ms => { ms.writeUShort(1); ms.writeUShort(2100); });
+            Assert.Equal("20:30", Text(view, "info/selectTime"));
+            Singleton<GuildMonsterInvadeView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+        }
+    
+        /// <summary>The siege window in the hand-in phase (113_1 state 0), with the depot (31_51) holding the tokens given.</summary>
+        private static Transform OpenSiege(uint tokens)
+        {
+            GameFixture.Receive(113, 1, ms => { ms.writeUByte(0); ms.writeUByte(1); ms.writeUShort(0); ms.writeUInt(0); });
+            OpenActivity(OpenGuild(), "0005_19");
+            Assert.Contains(socket.frames, f => f.Length == 2 && f[0] == 113 && f[1] == 2);
+            GameFixture.Receive(31, 51, ms =>
+            {
+                ms.writeUShort(1);
+                ms.writeUInt(1); ms.writeUInt(100066); ms.writeUInt(tokens); ms.writeUByte(0); ms.writeUInt(0); ms.writeUShort(0);
+            });
+            return Singleton<GuildSiegeView>.Instance.gameObject.transform;
+        }
+
+        private static void CloseSiege()
+        {
+            Singleton<GuildSiegeView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+            GuildSiegeMode.ActState = GuildSiegeMode.ActStateType.End;
+        }
+
+        /// <summary>
+        /// One open only: the view is destroyed on close but keeps its row list (BaseView.Destroy
+        /// clears nothing), so a second open in the same process would show the rows shifted.
+        /// </summary>
+        [Fact]
+        public void TheSiegeRowShowsTheHandInRankingTheTokensGoOutAs113_3AndNoneLeftDisablesTheHandIn()
+        {
+            Transform view = OpenSiege(5);
+            GameFixture.Receive(113, 2, ms =>
+            {
+                ms.writeString("Red Lotus"); ms.writeUByte(1); ms.writeString("Ayla"); ms.writeUShort(45); ms.writeUByte(3);
+                ms.writeUShort(2); ms.writeUInt(3); ms.writeUInt(30); ms.writeUShort(2);
+                ms.writeUShort(1); ms.writeString("Red Lotus"); ms.writeUInt(8); ms.writeUInt(80);
+                ms.writeUShort(2); ms.writeString("Oaks"); ms.writeUInt(3); ms.writeUInt(30);
+            });
+            Assert.True(view.gameObject.activeSelf);
+            Assert.Equal("Ayla", Text(view, "left/rname"));
+            Assert.Equal("Red Lotus", Text(view, "right/panel/rankGrid/rankItem/lab_name"));
+            Assert.Equal("2", Text(view, "right/MyRankItem/lab_rank"));
+            Assert.Equal("5", Text(view, "right/commitNum/btn_multiple/label"));
+
+            Player.Click(view.Find("right/btn_commit").gameObject);
+            Assert.Equal(new byte[] { 113, 3, 0, 0, 0, 5 }, socket.frames[socket.frames.Count - 1]);
+
+            GameFixture.Receive(31, 51, ms => ms.writeUShort(0));
+            GameFixture.Receive(113, 2, ms =>
+            {
+                ms.writeString(""); ms.writeUByte(0); ms.writeString(""); ms.writeUShort(0); ms.writeUByte(0);
+                ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0); ms.writeUShort(0);
+            });
+            Assert.True(view.Find("right/RankNone").gameObject.activeSelf);
+            Assert.False(view.Find("right/panel/rankGrid/rankItem").gameObject.activeSelf);
+            Assert.Equal("0", Text(view, "right/commitNum/btn_multiple/label"));
+            Assert.False(view.Find("right/btn_commit").GetComponent<Button>().isEnabled);
+            CloseSiege();
         }
     }
 }
