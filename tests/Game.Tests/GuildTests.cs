@@ -375,5 +375,53 @@ namespace Game.Tests
             Assert.False(view.Find("right/btn_commit").GetComponent<Button>().isEnabled);
             CloseSiege();
         }
+    
+        /// <summary>121_1: the personal slay boss's hp of 10000, three attacks left, the twelve board cells (element ids 1 2 1 3 / 1 2 2 3 / 1 3 3 2).</summary>
+        private static Transform OpenPersonalSlay(uint hp)
+        {
+            OpenActivity(OpenGuild(), "0004_17");
+            Assert.Equal(new byte[] { 121, 1 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(121, 1, ms =>
+            {
+                ms.writeUInt(hp); ms.writeUInt(10000); ms.writeUInt(3); ms.writeUInt(0); ms.writeUInt(4000);
+                ms.writeUByte(0); ms.writeBool(false); ms.writeUByte(0); ms.writeUShort(0); ms.writeUShort(12);
+                foreach (uint id in new uint[] { 1, 2, 1, 3, 1, 2, 2, 3, 1, 3, 3, 2 })
+                {
+                    ms.writeUInt(id);
+                }
+            });
+            return Singleton<GuildNewSlayView>.Instance.gameObject.transform.Find("fight/start");
+        }
+
+        [Fact]
+        public void ThePersonalSlayRowShowsTheBossAndTwoLinkedCellsGoOutAs121_2()
+        {
+            Transform start = OpenPersonalSlay(6000);
+            Assert.EndsWith("60%[-]", Text(start, "hp/value"));
+            Assert.Equal("3", Text(start, "attCount"));
+
+            Player.Click(start.Find("skills/11").gameObject);
+            Player.Click(start.Find("skills/13").gameObject);
+            Player.Click(start.Find("btn_att").gameObject);
+            Assert.Equal(new byte[] { 121, 2, 0, 2, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
+            Singleton<GuildNewSlayView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ADeadPersonalBossOffersTheReviveAndSendsNoAttack()
+        {
+            Transform start = OpenPersonalSlay(0);
+            Assert.True(start.Find("Dead").gameObject.activeSelf);
+            Assert.True(start.Find("btn_Recive").gameObject.activeSelf);
+            Assert.Equal("0", Text(start, "btn_Recive/Cost"));
+
+            int sent = socket.frames.Count;
+            Player.Click(start.Find("skills/11").gameObject);
+            Player.Click(start.Find("btn_att").gameObject);
+            Assert.Equal(sent, socket.frames.Count);
+            Singleton<GuildNewSlayView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+        }
     }
 }

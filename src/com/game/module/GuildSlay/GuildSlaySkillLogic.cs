@@ -10,7 +10,7 @@ namespace com.game.module.GuildSlay
 
 	/// <summary>
 	/// The element board of the guild slay fights (guild 98 and personal 121): the cells under
-	/// "skills" (children "0", "1", ...) show the board the server sends; clicking cells of one
+	/// "skills" (in child order) show the board the server sends; clicking cells of one
 	/// element kind links them (a click on a linked cell unlinks it), "link" shows while any cell
 	/// is linked, and each change calls back with the hurt of the link: the kind's hurt times the
 	/// number of linked cells. GetLink gives the linked cells (key: cell index, val: element id)
@@ -83,8 +83,14 @@ namespace com.game.module.GuildSlay
 
 		private void OnCellClick(GameObject go)
 		{
-			int index;
-			if (!int.TryParse(go.name, out index) || index >= map.Count)
+			// The cell's place under "skills": the guild board names its cells 0-8, the personal
+			// board by row and column (11-33).
+			int index = 0;
+			while (index < skills.transform.childCount && skills.transform.GetChild(index).gameObject != go)
+			{
+				index++;
+			}
+			if (index >= map.Count)
 			{
 				return;
 			}
