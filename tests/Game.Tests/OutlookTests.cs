@@ -8,6 +8,7 @@ using com.game.module.GuardSprite;
 using com.game.module.Relic;
 using com.game.module.test;
 using com.net;
+using Com.Game.Module.ActivitySystem;
 using Com.Game.Module.Charger;
 using Com.Game.Module.Closet;
 using Com.Game.Module.Maid;
@@ -209,6 +210,38 @@ namespace Game.Tests
 
             Player.Click(charger.transform.Find("right/train/btn_StopTrain").gameObject);
             Assert.False(Singleton<ChargerMode>.Instance.isAutoTrain);
+            outlook.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheGamiTabShowsTheServersGamiAndTrainsItWithActivityPoints()
+        {
+            // level 1 with 30 exp, 100 activity points (a train takes 80), as the server pushes them on entering
+            Receive("117_4 u16 1 u32 30 list:1 u32 90001");
+            Receive("117_1 u32 100");
+            UIGuideConst.openByUIGuideID(305);
+            Frames(2);
+            OutLookView outlook = Singleton<OutLookView>.Instance;
+            Assert.True(outlook.ckb_activity.value);
+            GameObject gami = Singleton<GamiView>.Instance.gameObject;
+            Assert.Equal("Gami", Text(gami, "GamiName"));
+            Assert.Equal("30/100", Text(gami, "slider/value"));
+            Assert.Equal("100 / 80", Text(gami, "CostLabel"));
+
+            socket.frames.Clear();
+            Player.Click(gami.transform.Find("btn_Train").gameObject);
+            Assert.Equal(new byte[] { 117, 5, 0, 0 }, socket.frames[0]);
+
+            // a refused train leaves the exp as it was
+            Receive("117_5 u16 6 bool false bool false u32 0 u8 0 u32 0 u16 9 u32 0 list:0 u32 0");
+            Assert.Equal(30u, Singleton<GamiMode>.Instance.GamiExp);
+
+            Receive("117_5 u16 0 bool false bool false u32 20 u8 1 u32 40 u16 1 u32 50 list:1 u32 90001 u32 0");
+            Assert.Equal(50u, Singleton<GamiMode>.Instance.GamiExp);
+            Assert.Equal("50/100", Text(gami, "slider/value"));
+            Assert.Equal("40 / 80", Text(gami, "CostLabel"));
+
             outlook.CloseView();
             Frames(1);
         }
