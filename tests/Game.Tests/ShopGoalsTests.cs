@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.Divination;
 using Assets.Scripts.com.game.module.RedPacket;
 using com.game;
 using Com.Game.Module.StormDay;
@@ -148,6 +149,44 @@ namespace Game.Tests
             Assert.Equal("2", rewards.Find("icon/1/num").GetComponent<UILabel>().text);
             Singleton<HunXiaRewardView>.Instance.CloseView();
             Singleton<LuckDrawView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheCardDrawDealsItsBoardAndADrawnCardTurnsToItsGoods()
+        {
+            UIGuideConst.openByUIGuideID(170);
+            Assert.Contains(new byte[] { 79, 1 }, socket.frames);
+            List<object> info = new List<object> { 5000u, (ushort)12 };
+            for (uint i = 1; i <= 12; i++)
+            {
+                info.AddRange(new object[] { (byte)0, 100000u + i % 3 + 1, i });
+            }
+            info.AddRange(new object[] { (ushort)1, "Lucky", 900001u, 3000u, (ushort)0, (byte)1, (ushort)5 });
+            GameFixture.Receive(79 * 256 + 1, Frame(info.ToArray()));
+            Transform view = Singleton<DivinationView>.Instance.gameObject.transform;
+            Assert.True(view.gameObject.activeSelf);
+            // The bonus pool counts up from the layout's 0 over thirty frames.
+            Player.Run(31);
+            Assert.Equal("5000", GameFixture.Text(view, "left/num"));
+            Assert.Contains("Lucky", GameFixture.Text(view, "left/maxRewardBg/desc"));
+
+            // Dealing turns the cards over and shows the first draw's cost.
+            Player.Click(view.Find("right/btn_start").gameObject);
+            Player.Run(70);
+            Assert.False(view.Find("right/btn_start").gameObject.activeSelf);
+            Assert.Equal("Free", GameFixture.Text(view, "right/icon/num"));
+            socket.frames.Clear();
+            Player.Click(view.Find("scrollview/cards/3/Beimian").gameObject);
+            Assert.Equal(new byte[] { 79, 2, 3 }, socket.frames[0]);
+
+            // A refused draw leaves the card face down; a done one turns it to its goods.
+            GameFixture.Receive(79 * 256 + 2, Body((ushort)4, (ushort)0, (ushort)0));
+            Assert.True(view.Find("scrollview/cards/3/Beimian").gameObject.activeSelf);
+            GameFixture.Receive(79 * 256 + 2, Body((ushort)0, (ushort)1, (byte)3, 100003u, 3u, (ushort)0));
+            Player.Run(30);
+            Assert.False(view.Find("scrollview/cards/3/Beimian").gameObject.activeSelf);
+            Assert.Equal("100003", view.Find("scrollview/cards/3/item/icon").GetComponent<UISprite>().spriteName);
+            Singleton<DivinationView>.Instance.CloseView();
         }
 
         private static object[] Packet(uint id, string name, byte state)
