@@ -23,14 +23,21 @@ namespace Game.Tests
     /// their messages into the modes, and the rules the views rest on.
     /// </summary>
     [Collection("Game")]
-    public class ShopGoalsTests
+    public class ShopGoalsTests : System.IDisposable
     {
         private static readonly SentFrames socket = new SentFrames();
+        private readonly GameFixture fixture;
 
         public ShopGoalsTests(GameFixture fixture)
         {
+            this.fixture = fixture;
             socket.frames.Clear();
             AppNet.gameNet = socket;
+        }
+
+        public void Dispose()
+        {
+            AppNet.gameNet = fixture.Socket;
         }
 
         private static MemoryStream Body(params object[] fields)

@@ -32,15 +32,22 @@ namespace Game.Tests
     /// error reply changes nothing, limited goods count down, a page held is not asked for again).
     /// </summary>
     [Collection("Game")]
-    public class ShopTests
+    public class ShopTests : System.IDisposable
     {
         private static readonly SentFrames socket = new SentFrames();
+        private readonly GameFixture fixture;
 
         public ShopTests(GameFixture fixture)
         {
+            this.fixture = fixture;
             // Main's controls registered their handlers at start; the requests go to this socket.
             socket.frames.Clear();
             AppNet.gameNet = socket;
+        }
+
+        public void Dispose()
+        {
+            AppNet.gameNet = fixture.Socket;
         }
 
         private static string ShownMessage()
