@@ -7,6 +7,7 @@ using com.game.module.GuildSlay;
 using com.game.vo;
 using com.net;
 using Com.Game.Module.Guild;
+using Com.Game.Module.Guild.GuildBoss;
 using Proto;
 using UnityEngine;
 using Xunit;
@@ -421,6 +422,20 @@ namespace Game.Tests
             Player.Click(start.Find("btn_att").gameObject);
             Assert.Equal(sent, socket.frames.Count);
             Singleton<GuildNewSlayView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+        }
+    
+        /// <summary>The boss cards and rank rows read SysGuildBossVo and SysGuildBossRewardVo, which the data blob has no table for, so no boss reply is given here.</summary>
+        [Fact]
+        public void TheBossRowOpensTheGuildBossOnItsBossTabAndAsksForTheBoss()
+        {
+            OpenActivity(OpenGuild(), "0002_15");
+            Assert.True(Singleton<GuildBossView>.Instance.IsOpened);
+            Assert.Equal(new byte[] { 31, 27 }, socket.frames[socket.frames.Count - 1]);
+            Transform view = Singleton<GuildBossView>.Instance.gameObject.transform;
+            Assert.True(view.Find("function/Boss").GetComponent<UIToggle>().value);
+            Assert.True(view.Find("boss").gameObject.activeSelf);
+            Singleton<GuildBossView>.Instance.CloseView();
             Singleton<GuildView>.Instance.CloseView();
         }
     }
