@@ -623,5 +623,43 @@ namespace Game.Tests
             Assert.False(Singleton<LoveMissionMode>.Instance.HaveTaskReward());
             Singleton<LoveView>.Instance.CloseView();
         }
+    
+
+        [Fact]
+        public void TheBabyTabShowsTheBabysGrowthAndACharmFromTheBagFeedsItTillStoppedWithoutOneNothingGoesOut()
+        {
+            SentFrames socket = Capture();
+            GameFixture.Receive(77, 6, ms => { ms.WriteByte(1); proto_util.writeUInt(ms, 40); });
+            Singleton<LoveView>.Instance.OpenView(LoveViewType.baby);
+            Player.Run(1);
+            Transform view = Singleton<BabyView>.Instance.gameObject.transform;
+            Assert.Equal("40/200", GameFixture.Text(view, "right/needHide/exp/label"));
+            Assert.Equal("0/1", GameFixture.Text(view, "right/needHide/itemCount"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("right/needHide/btn_Train_one").gameObject);
+            Assert.Empty(socket.frames);
+
+            uint map = MeVo.instance.mapId;
+            MeVo.instance.mapId = 10000;
+            GameFixture.Receive(5, 1, ms =>
+            {
+                ms.WriteByte(1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 9017); proto_util.writeUInt(ms, 100242); proto_util.writeUShort(ms, 3); ms.WriteByte(1); ms.WriteByte(0);
+                proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0);
+            });
+            Player.Click(view.Find("right/needHide/btn_Train_one").gameObject);
+            Assert.Equal(new byte[] { 77, 7, 0 }, socket.frames[0]);
+            GameFixture.Receive(77, 7, ms => { proto_util.writeUShort(ms, 0); proto_util.writeBool(ms, false); ms.WriteByte(1); proto_util.writeUInt(ms, 50); });
+            Assert.Equal("50/200", GameFixture.Text(view, "right/needHide/exp/label"));
+            Player.Run(12);
+            Assert.Equal(2, socket.frames.Count);
+
+            Player.Click(view.Find("right/needHide/btn_Train_Stop").gameObject);
+            GameFixture.Receive(5, 2, ms => { ms.WriteByte(1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 9017); });
+            MeVo.instance.mapId = map;
+            Singleton<LoveView>.Instance.CloseView();
+        }
     }
 }
