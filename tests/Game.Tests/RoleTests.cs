@@ -437,5 +437,36 @@ namespace Game.Tests
             Singleton<OtherInfoView>.Instance.CloseView();
             Assert.Empty(Singleton<RoleMode>.Instance.otherAttr);
         }
+        [Fact]
+        public void TheBagsStoreTabOpensTheWarehouseAtVipThreeAndABagStackClickedThereGoesIn()
+        {
+            SentFrames socket = Start();
+            FillBag();
+            Receive(5, 1, ms => { proto_util.writeUByte(ms, 3); proto_util.writeShort(ms, 1); Item(ms, 4, 100001, 10, 1); });
+            com.game.vo.MeVo.instance.vip = 3;
+            UIGuideConst.openByUIGuideID(1);
+            Player.Run(2);
+            Transform bag = Singleton<GoodsView>.Instance.gameObject.transform;
+
+            Player.Click(bag.Find("function/ckb_store").gameObject);
+            Transform store = Singleton<com.game.module.Warehouse.WarehouseView>.Instance.gameObject.transform;
+            Assert.Equal("100001", Sprite(store, "left/content/PageView/0/0/icon"));
+            Assert.Equal("1/20", Text(store, "left/lab_capacity"));
+            Assert.Equal("100017", Sprite(store, "right/content/PageView/0/0/icon"));
+            // the bag tab stays the one on
+            Assert.True(bag.Find("function/ckb_item").GetComponent<UIToggle>().value);
+
+            Player.Click(store.Find("right/content/PageView/0/0").gameObject);
+            Assert.Equal(new byte[] { 5, 22, 0, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
+            Receive(5, 22, ms => proto_util.writeUShort(ms, 5));
+            Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
+            Assert.Equal("背包已满", message.GetComponent<UILabel>().text);
+
+            Singleton<com.game.module.Warehouse.WarehouseView>.Instance.CloseView();
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 3); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 4); });
+            com.game.vo.MeVo.instance.vip = 0;
+            CloseBag();
+            EmptyBag();
+        }
     }
 }
