@@ -402,13 +402,35 @@ public class StartTests : IDisposable
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 
-		// a buff icon opens the list of the server-wide buffs, the blood moon's from its row
+		// the server's buffs (3_2) bring a server-wide blessing (type 11, one hour) into the row
+		GameFixture.Receive(3, 2, ms =>
+		{
+			Proto.proto_util.writeShort(ms, 1);
+			Proto.proto_util.writeUInt(ms, 100110);
+			Proto.proto_util.writeUByte(ms, 1);
+			Proto.proto_util.writeUByte(ms, 2);
+			Proto.proto_util.writeUInt(ms, 3600);
+			Proto.proto_util.writeUByte(ms, 1);
+			Proto.proto_util.writeUByte(ms, 0);
+			Proto.proto_util.writeUInt(ms, 0);
+		});
+		Player.Run(2);
+		Transform grid = main.Find("globalbuff/grid");
+		Assert.Contains(grid.GetComponentsInChildren<UISprite>(), s => s.spriteName == "100110");
+
+		// a buff icon opens the list of the server-wide buffs: the blessing's, the blood moon's from its row
 		Player.Click(main.Find("globalbuff/grid/buffIcon").gameObject);
 		Transform list = main.Find("globalbuff/list");
 		Assert.True(list.gameObject.activeSelf);
 		Assert.Contains(list.GetComponentsInChildren<UILabel>(), l => l.text == "[35b1ff]血月[-]");
+		Assert.Contains(list.GetComponentsInChildren<UILabel>(), l => l.text == "[35b1ff]强化祝福[-]");
 		Player.Click(list.Find("btn_close").gameObject);
 		Assert.False(list.gameObject.activeSelf);
+
+		// an empty buff list takes the blessing away again
+		GameFixture.Receive(3, 2, ms => Proto.proto_util.writeShort(ms, 0));
+		Player.Run(2);
+		Assert.DoesNotContain(grid.GetComponentsInChildren<UISprite>(), s => s.spriteName == "100110");
 
 		// the function menu unfolds; its settings button opens the settings
 		Player.Click(main.Find("topright/gongneng").gameObject);
@@ -465,6 +487,53 @@ public class StartTests : IDisposable
 
 		love.IsFriLimit = false;
 		settings.CloseView();
+		Singleton<MainView>.Instance.CloseView();
+		AppNet.gameNet = fixture.Socket;
+	}
+	[Fact]
+	public void HandingInTheTaskThatOpensAFunctionFliesItsIconToItsButton()
+	{
+		SentFrames sent = new SentFrames();
+		AppNet.gameNet = sent;
+		// the first main task under way (6_1), none handed in: the idle button (guide limit 289: task 100001) is shut
+		var tasks = Singleton<com.game.module.Task.TaskModel>.Instance;
+		var done = new Dictionary<int, uint>(tasks.DoneDic);
+		tasks.DoneDic.Remove(1);
+		GameFixture.Receive(6, 1, ms => { Proto.proto_util.writeUShort(ms, 0); Proto.proto_util.writeUInt(ms, 100001); Proto.proto_util.writeUShort(ms, 0); Proto.proto_util.writeUShort(ms, 0); });
+		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
+		com.game.vo.MeVo.instance.job = 1;
+		Singleton<LoginView>.Instance.CloseView();
+		Singleton<MainView>.Instance.OpenView();
+		Player.Run(2);
+		Singleton<MainView>.Instance.skillView.ResetFunOpenState();
+		Assets.Scripts.com.game.module.main.FunOpenMgr.Instance.IsInited = false;
+		Assert.False(Assets.Scripts.com.game.module.main.FunOpenMgr.Instance.IsRunning);
+		Player.Run(30);
+		Transform main = Singleton<MainView>.Instance.gameObject.transform;
+		GameObject hook = main.Find("skill/container/btn_hook").gameObject;
+		Assert.False(hook.activeSelf);
+
+		// handing it in (6_4) opens the function: its icon and title show mid-screen, then fly to the button
+		GameFixture.Receive(6, 4, ms => { Proto.proto_util.writeUShort(ms, 0); Proto.proto_util.writeUInt(ms, 100001); Proto.proto_util.writeUInt(ms, 100002); Proto.proto_util.writeUShort(ms, 0); });
+		for (int i = 0; i < 60 && !main.Find("funFly").gameObject.activeSelf; i++)
+		{
+			Player.Run(1);
+		}
+		Assert.Equal("icon_hook", main.Find("funFly/icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("挂机", GameFixture.Text(main, "funFly/name"));
+		Assert.False(hook.activeSelf);
+		for (int i = 0; i < 120 && !hook.activeSelf; i++)
+		{
+			Player.Run(1);
+		}
+		Assert.True(hook.activeSelf);
+		Assert.False(main.Find("funFly").gameObject.activeSelf);
+
+		tasks.DoneDic.Clear();
+		foreach (var pair in done)
+		{
+			tasks.DoneDic.Add(pair.Key, pair.Value);
+		}
 		Singleton<MainView>.Instance.CloseView();
 		AppNet.gameNet = fixture.Socket;
 	}
