@@ -361,6 +361,111 @@ namespace Game.Tests
             view.CloseView();
         }
 
+        /// <summary>Opens the copy screen on a tab (its challenge tab walks the tower from the floor last cleared).</summary>
+        private static Transform OpenCopyTab(int id)
+        {
+            TowerInfo(30001, 0);
+            UIGuideConst.openByUIGuideID(id);
+            Player.Run(2);
+            return Singleton<OtherCopyView>.Instance.gameObject.transform;
+        }
+
+        /// <summary>The daily copies of type 5: entries left, map 21001 with three stars.</summary>
+        private static void DailyCopies(byte left)
+        {
+            Receive(8, 51, ms => { ms.writeUShort(1); ms.writeUByte(5); ms.writeUByte(left); ms.writeUShort(1); ms.writeUInt(21001); ms.writeUByte(3); });
+        }
+
+        [Fact]
+        public void TheDailyCopyTabShowsItsEntriesLeftAndASweepGoesOutAs8_15()
+        {
+            DailyCopies(2);
+            Transform daily = OpenCopyTab(318).Find("Material/Daily");
+            Assert.Equal("2/2", Text(daily, "Time"));
+
+            socket.frames.Clear();
+            Player.Click(daily.Find("btn_Sweep").gameObject);
+            Assert.Equal(new byte[] { 8, 15, 0, 0, 0x52, 0x0A, 1, 0 }, socket.frames[0]);
+            DailyCopies(1);
+            Assert.Equal("1/2", Text(daily, "Time"));
+            Singleton<OtherCopyView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheGuardTabShowsItsTriesAndStartingWithNoFriendsChosenSends8_35WithThreeEmptyPlaces()
+        {
+            Transform view = OpenCopyTab(406);
+            Assert.Contains(new byte[] { 8, 33 }, socket.frames);
+            Receive(8, 33, ms => { ms.writeUByte(0); ms.writeUByte(1); });
+            // a page of friends who may help: Rival, not asked yet
+            Receive(8, 34, ms =>
+            {
+                ms.writeUShort(0); ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeULong(2002); ms.writeString("Rival"); ms.writeUByte(2); ms.writeUByte(1); ms.writeUShort(35); ms.writeUByte(3); ms.writeUInt(4200); ms.writeUByte(0);
+                ms.writeUInt(0); ms.writeUByte(0); ms.writeUInt(0); ms.writeUByte(0); ms.writeUInt(0); ms.writeUByte(0); ms.writeUShort(0);
+            });
+            Player.Run(3);
+            Transform all = view.Find("Challenge/DaMing/all");
+            Assert.EndsWith("[00EBFF]1/1[-]", Text(all, "time"));
+
+            socket.frames.Clear();
+            Player.Click(all.Find("btn_kaisi").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 8, 35, 0, 3 }, socket.frames[0][..4]);
+            Assert.Equal(28, socket.frames[0].Length);
+            Singleton<OtherCopyView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheRefineTabListsTheFiveCopiesWithTheirWavesAndStartEntersTheChosenOne()
+        {
+            Transform material = OpenCopyTab(318).Find("Material");
+            socket.frames.Clear();
+            Player.Click(material.Find("function/53").gameObject);
+            Assert.Contains(new byte[] { 8, 41 }, socket.frames);
+            // five copies: the first cleared (3 of 3 waves), the second at wave 2, the rest not begun
+            Receive(8, 41, ms =>
+            {
+                ms.writeUShort(5);
+                for (uint i = 0; i < 5; i++)
+                {
+                    ms.writeUInt(93001 + i); ms.writeUByte((byte)(i == 0 ? 3 : i == 1 ? 1 : 0)); ms.writeUShort((ushort)(i < 3 ? 3 - i : 0)); ms.writeUShort(3); ms.writeUInt(10);
+                }
+            });
+            Player.Run(2);
+            Transform rows = material.Find("Stren/Items/Grid");
+            Assert.Equal("金之试炼", Text(rows, "0/lab_name"));
+            Assert.Equal("FiveRefineItem_2003/3", Text(rows, "0/sldWave/wave"));
+            Assert.Equal("FiveRefineItem_2000/3", Text(rows, "4/sldWave/wave"));
+            // the last copy opens only after the one before it is cleared
+            Assert.Equal("[ff0000]FiveRefineItem_400火之试炼[-]", Text(rows, "4/lab_desc"));
+
+            socket.frames.Clear();
+            Player.Click(material.Find("Stren/btn_Start").gameObject);
+            Assert.Equal(new byte[] { 4, 1, 0, 1, 0x6B, 0x49 }, socket.frames[0][..6]);
+            Singleton<OtherCopyView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheOpenBattlefieldAsksIfItWasPassedItsScreenShowsTheRewardsAndGoAsksToEnterARefusalShowsItsError()
+        {
+            // open (state 1) for 1200 s: the pass state is asked at once
+            Receive(126, 1, ms => { ms.writeUByte(1); ms.writeUInt(1200); });
+            Assert.Contains(new byte[] { 126, 2 }, socket.frames);
+            Receive(126, 2, ms => ms.writeBool(false));
+
+            UIGuideConst.openByUIGuideID(365);
+            Transform main = Singleton<MemoryStreamView>.Instance.gameObject.transform.Find("MainView");
+            Assert.Equal("100001", main.Find("Grid/item/icon").GetComponent<UISprite>().spriteName);
+            socket.frames.Clear();
+            Player.Click(main.Find("btn_go").gameObject);
+            Assert.Equal(new byte[] { 126, 4 }, socket.frames[0]);
+            Receive(126, 4, ms => ms.writeUShort(3));
+            Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
+            Assert.Equal("金币不足", message.GetComponent<UILabel>().text);
+            Singleton<MemoryStreamView>.Instance.CloseView();
+        }
+
         [Fact]
         public void ARefusedSweepOrResetChangesNoCopyAndShowsItsError()
         {
