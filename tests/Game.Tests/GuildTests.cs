@@ -181,7 +181,9 @@ namespace Game.Tests
             Transform view = Singleton<GuildView>.Instance.gameObject.transform;
             Assert.Equal("Oaks", Text(view, "info/info/guildname/value"));
             Assert.Equal("103", Text(view, "info/info/guildid/value"));
+            Assert.Equal("Oaks", MeVo.instance.guildName);
             Singleton<GuildView>.Instance.CloseView();
+            MeVo.instance.guildName = string.Empty;
         }
 
         [Fact]

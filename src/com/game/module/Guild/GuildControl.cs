@@ -108,6 +108,10 @@ namespace Com.Game.Module.Guild
 				ErrorCodeManager.ShowError(msg.code);
 				return;
 			}
+			if (msg.info.id == MeVo.instance.guildId)
+			{
+				MeVo.instance.guildName = msg.info.name;
+			}
 			Singleton<GuildMode>.Instance.SetGuildItem(msg);
 		}
 
