@@ -35,6 +35,10 @@ namespace Assets.Scripts.com.game.consts
 				case 305:
 					global::com.game.module.test.Singleton<OutLookView>.Instance.OpenActivity();
 					return;
+				// The fight awake screen shares its panel id with its first-time guide window.
+				case 234:
+					global::com.game.module.test.Singleton<global::com.game.module.FightAwake.FightAwakeView>.Instance.OpenView();
+					return;
 				// The daily copies' tabs open the daily copy screen on their tab, the bosses' the boss screen.
 				case 320:
 				case 326:
