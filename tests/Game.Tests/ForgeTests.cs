@@ -271,5 +271,37 @@ namespace Game.Tests
             Assert.Equal("[0ea4cf][9c8775]PlayerConst_400：[-]50[-]\n", Text(left, "identifyAttr/label"));
             Singleton<IdentifyMainView>.Instance.CloseView();
         }
+
+        [Fact]
+        public void ARecastOfTheWornSwordGoesOutAs14_32AndItsTipsShowTheSwordItBecame()
+        {
+            uint gold = MeVo.instance.gold;
+            Wear(21004);
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 11, 100062, 1, 6); }));
+            Singleton<IdentifyMainView>.Instance.OpenIdentifyView(IdentifyView.IdentifyViewType.again, 0);
+            Player.Run(3);
+            Transform main = Singleton<IdentifyMainView>.Instance.gameObject.transform;
+            Player.Click(main.Find("function/chb_menu_zhuanxi").gameObject);
+            Player.Run(1);
+            Transform view = main.Find("changejob");
+            Player.Click(view.Find("SimpleBag/equipList/0").gameObject);
+            Assert.Equal("1/1", Text(view, "left/item/num"));
+            Assert.Equal("3000", Text(view, "left/gold/num"));
+
+            MeVo.instance.gold = 3000;
+            socket.frames.Clear();
+            Player.Click(view.Find("left/btn").gameObject);
+            MeVo.instance.gold = gold;
+            Assert.Equal(new byte[] { 14, 32, 2, 0, 0, 0, 10 }, socket.frames[0]);
+
+            GameFixture.Receive(5 * 256 + 1, Worn(21005, 0));
+            GameFixture.Receive(14, 32, ms => { ms.writeUShort(0); ms.writeUByte(2); ms.writeUInt(10); ms.writeUInt(21005); });
+            Player.Run(45);
+            Assert.Equal("21005", view.Find("left/equip/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("[c400e1]青锋剑[-]", Text(EquiptTipsView.Instance.gameObject.transform, "lab_name"));
+            EquiptTipsView.Instance.CloseView();
+            Singleton<IdentifyMainView>.Instance.CloseView();
+            GameFixture.Receive(5 * 256 + 1, Worn(21004, 0));
+        }
     }
 }
