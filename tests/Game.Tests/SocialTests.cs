@@ -661,5 +661,31 @@ namespace Game.Tests
             MeVo.instance.mapId = map;
             Singleton<LoveView>.Instance.CloseView();
         }
+    
+
+        [Fact]
+        public void TheSeekingTabListsTheBoardsNotesAndFollowingOnePostingANoteGoOut()
+        {
+            SentFrames socket = Capture();
+            Singleton<LoveView>.Instance.OpenView(LoveViewType.seeking);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 122, 1, 1, 0, 0, 0, 1 }, socket.frames);
+            GameFixture.Receive(122, 1, ms =>
+            {
+                proto_util.writeUInt(ms, 3); proto_util.writeBool(ms, false); ms.WriteByte(1); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 2002); proto_util.writeString(ms, "Lily"); ms.WriteByte(2); proto_util.writeUShort(ms, 35);
+                proto_util.writeString(ms, "Looking for a quiet partner"); ms.WriteByte(0);
+            });
+            Player.Run(1);
+            Transform view = Singleton<LoveSeekingView>.Instance.gameObject.transform;
+            Assert.Equal("Lily", GameFixture.Text(view, "list/grid/0000/name"));
+            Assert.Equal("Looking for a quiet partner", GameFixture.Text(view, "list/grid/0000/note"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("list/grid/0000/btn_follow").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(122); ms.WriteByte(3); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[0]);
+            Singleton<LoveView>.Instance.CloseView();
+        }
     }
 }
