@@ -8,6 +8,8 @@ using Com.Game.Module.StormDay;
 using com.game.module.DailyGoal;
 using com.game.module.GiftLuckyRoulette;
 using Com.Game.Module.LuckDraw;
+using Com.Game.Module.ZeroGift;
+using com.game.module.Experience;
 using com.game.module.test;
 using PCustomDataType;
 using Proto;
@@ -69,6 +71,37 @@ namespace Game.Tests
             GameFixture.Receive(48 * 256 + 2, Body((ushort)1, 1u, (byte)2, 3u));
             Assert.False(view.Find("contents/grid/item(Clone)/btn_join").gameObject.activeSelf);
             Singleton<DailyGoalView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheNewcomerGiftsShowTheFreeGiftsGoodsAndATakenGiftTurnsToItsRebateDays()
+        {
+            GameFixture.Receive(29 * 256 + 76, Body((ushort)0, (ushort)3,
+                (ushort)10001, (byte)1, 86400u, (ushort)2, 100001u, 5u, (byte)1, 100002u, 2u, (byte)1, (ushort)1, 900001u, 100u, (byte)0,
+                (ushort)20001, (byte)0, 86400u, (ushort)1, 100003u, 1u, (byte)1, (ushort)1, 900001u, 300u, (byte)0,
+                (ushort)20002, (byte)0, 86400u, (ushort)1, 100003u, 2u, (byte)1, (ushort)1, 900001u, 600u, (byte)0));
+            foreach (ushort id in new ushort[] { 20001, 20002, 10001 })
+            {
+                GameFixture.Receive(29 * 256 + 77, Body((ushort)0, id, (ushort)2, (ushort)1, 900001u, 50u, (byte)0, (ushort)2, 900001u, 50u, (byte)0));
+            }
+            Singleton<ExperienceMode>.Instance.OpenExperieItem(310);
+            Player.Run(1);
+            Transform view = Singleton<ZeroGiftView>.Instance.gameObject.transform;
+            Assert.Contains(new byte[] { 29, 77, 0x27, 0x11 }, socket.frames);
+            Assert.Equal("100001", view.Find("rightScrollerView1/Grid/1/itemGrid/item/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("2", GameFixture.Text(view, "rightScrollerView1/Grid/1/itemGrid/item(Clone)/num"));
+            Assert.False(view.Find("rightObj").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("bottom_btn_get").gameObject);
+            Assert.Equal(new byte[] { 29, 79, 0x27, 0x11 }, socket.frames[0]);
+            GameFixture.Receive(29 * 256 + 79, Body((ushort)0, (ushort)10001));
+            Assert.Equal(2, Singleton<ZeroGiftMode>.Instance.giftInfo.Find(o => o.id == 10001).state);
+            Assert.True(view.Find("rightObj").gameObject.activeSelf);
+            Assert.Equal("50", GameFixture.Text(view, "rightObj/rightScrollerView2/Grid/1/nameLabel"));
+            Singleton<ZeroGiftView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
         }
 
         [Fact]
