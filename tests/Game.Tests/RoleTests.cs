@@ -468,5 +468,46 @@ namespace Game.Tests
             CloseBag();
             EmptyBag();
         }
+        private static void Achievements(MemoryStream ms, bool done)
+        {
+            proto_util.writeShort(ms, 1);
+            proto_util.writeUByte(ms, 1);
+            proto_util.writeUByte(ms, 1);
+            proto_util.writeUInt(ms, 3);
+            proto_util.writeShort(ms, (short)(done ? 1 : 0));
+            if (done)
+            {
+                proto_util.writeUInt(ms, 101);
+            }
+            proto_util.writeShort(ms, 0);
+        }
+
+        [Fact]
+        public void TheAchievementsListTheirProgressAndAClaimedOneGoesBelowTheOthers()
+        {
+            SentFrames socket = Start();
+            com.game.vo.MeVo.instance.Level = 30;
+            Receive(37, 1, ms => Achievements(ms, true));
+            Receive(37, 10, ms => proto_util.writeUInt(ms, 30));
+            // the main screen's achievement icon opens panel 283
+            UIGuideConst.openByUIGuideID(283);
+            Player.Run(2);
+            Transform view = Singleton<com.game.module.Achievement.AchievementView>.Instance.gameObject.transform;
+            Player.Click(view.Find("menu/tog_view").gameObject);
+            Player.Run(1);
+            Assert.Equal("30", Text(view, "overview/nowAchievementPoint/nowAchievementPointLabel"));
+            Assert.Equal("初出茅庐", Text(view, "overview/right/grid/0/name"));
+            Assert.Equal("3/3", Text(view, "overview/right/grid/0/slider/label"));
+            Assert.Equal("3/10", Text(view, "overview/right/grid/1/slider/label"));
+
+            Player.Click(view.Find("overview/right/grid/0/btnGet").gameObject);
+            Assert.Equal(new byte[] { 37, 2, 0, 101 }, socket.frames[socket.frames.Count - 1]);
+            Receive(37, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 101); });
+            Assert.Equal("小有所成", Text(view, "overview/right/grid/0/name"));
+            Assert.Equal("初出茅庐", Text(view, "overview/right/grid/1/name"));
+            Assert.False(view.Find("overview/right/grid/1/btnGet").gameObject.activeSelf);
+            Singleton<com.game.module.Achievement.AchievementView>.Instance.CloseView();
+            Receive(37, 1, ms => Achievements(ms, false));
+        }
     }
 }
