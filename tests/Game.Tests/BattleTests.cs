@@ -183,7 +183,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The skill screen: the learned skills are listed by position; upgrading the chosen one
+        /// The skill screen, opened from the skill bar's "become strong" bubble: the learned skills are listed by position; upgrading the chosen one
         /// asks 13_4 for it, and the learned list that answers shows its new level. Without the
         /// gold the next level costs, nothing is asked.
         /// </summary>
@@ -193,10 +193,16 @@ namespace Game.Tests
             MeVo me = MeVo.instance;
             int level = me.Level;
             uint gold = me.gold;
-            me.Level = 5;
+            me.Level = 20;
             me.gold = 5000;
             Skills(1101, 1102);
-            Singleton<SkillNewView>.Instance.OpenView(SkillViewType.Normal);
+            // from level 20 a skill that can go up lights "become strong" on the skill bar; its
+            // bubble leads to the skill screen
+            EnterMap(20001, 501);
+            Transform main = Singleton<MainView>.Instance.gameObject.transform;
+            Player.Click(main.Find("skill/container/jineng/btn_Strong").gameObject);
+            Player.Run(2);
+            Player.Click(Singleton<MainBubbleView>.Instance.gameObject.transform.Find("ScrollView/Grid/Go_NormalSkill").gameObject);
             Player.Run(3);
             Transform view = Singleton<SkillNewView>.Instance.gameObject.transform;
             List<string> names = new List<string>();
@@ -226,6 +232,8 @@ namespace Game.Tests
             Assert.Empty(socket.frames);
 
             Singleton<SkillNewView>.Instance.CloseView();
+            EnterMap(10000);
+            Singleton<MainView>.Instance.CloseView();
             me.Level = level;
             me.gold = gold;
         }
