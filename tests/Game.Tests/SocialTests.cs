@@ -54,24 +54,6 @@ namespace Game.Tests
             handler.Invoke(control, new object[] { data });
         }
 
-        /// <summary>A frame from the server as Main receives it: through its command table.</summary>
-        private static void Arrive(byte module, byte sub, Action<MemoryStream> body)
-        {
-            MemoryStream ms = new MemoryStream();
-            ms.WriteByte(module);
-            ms.WriteByte(sub);
-            body(ms);
-            byte[] bytes = ms.ToArray();
-            NetData data = new NetData(bytes.Length);
-            Array.Copy(bytes, data.GetBuffer(), bytes.Length);
-            typeof(Main).GetMethod("OnNetMsg", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AppNet.main, new object[] { data });
-        }
-
-        private static string Text(GameObject view, string path)
-        {
-            return view.transform.Find(path).GetComponent<UILabel>().text;
-        }
-
         private static byte[] Frame(params Action<MemoryStream>[] fields)
         {
             MemoryStream ms = new MemoryStream();
@@ -269,7 +251,7 @@ namespace Game.Tests
         {
             SentFrames socket = Capture();
             Singleton<ChatMode>.Instance.remCd = 0;
-            Arrive(10, 21, ms =>
+            GameFixture.Receive(10, 21, ms =>
             {
                 proto_util.writeUShort(ms, 0);
                 proto_util.writeUByte(ms, (byte)ChatType.World);
@@ -309,15 +291,15 @@ namespace Game.Tests
             Player.Run(1);
             Assert.Equal(new byte[] { 12, 1 }, socket.frames[0][..2]);
 
-            Arrive(12, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 3); proto_util.writeShort(ms, 0); });
+            GameFixture.Receive(12, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 3); proto_util.writeShort(ms, 0); });
             GameObject view = Singleton<MailView>.Instance.gameObject;
-            Assert.Equal("3", Text(view, "count"));
+            Assert.Equal("3", GameFixture.Text(view.transform, "count"));
 
             socket.frames.Clear();
             Player.Click(view.transform.Find("btn_takeAll").gameObject);
             byte sort = Singleton<MailMode>.Instance.sort;
             Assert.Equal(new byte[] { 12, 8, sort }, socket.frames[0]);
-            Arrive(12, 8, ms =>
+            GameFixture.Receive(12, 8, ms =>
             {
                 proto_util.writeUShort(ms, 0);
                 proto_util.writeUByte(ms, sort);
@@ -340,7 +322,7 @@ namespace Game.Tests
             Player.Click(list.transform.Find("btn_flash").gameObject);
             Assert.Equal(new byte[] { 50, 15 }, socket.frames[0][..2]);
 
-            Arrive(50, 15, ms =>
+            GameFixture.Receive(50, 15, ms =>
             {
                 proto_util.writeShort(ms, 1);
                 proto_util.writeUInt(ms, 31);
@@ -350,8 +332,8 @@ namespace Game.Tests
                 proto_util.writeUByte(ms, 2);
                 proto_util.writeUByte(ms, 3);
             });
-            Assert.Equal("Lily", Text(list, "teamlist/grid/0/name"));
-            Assert.Equal("/3", Text(list, "teamlist/grid/0/num/num"));
+            Assert.Equal("Lily", GameFixture.Text(list.transform, "teamlist/grid/0/name"));
+            Assert.Equal("/3", GameFixture.Text(list.transform, "teamlist/grid/0/num/num"));
 
             socket.frames.Clear();
             Player.Click(list.transform.Find("btn_create").gameObject);
@@ -366,7 +348,7 @@ namespace Game.Tests
                 proto_util.writeUByte(ms, 1);
                 proto_util.writeUShort(ms, 30);
             };
-            Arrive(50, 2, ms =>
+            GameFixture.Receive(50, 2, ms =>
             {
                 proto_util.writeUInt(ms, 32);
                 proto_util.writeUInt(ms, 10000);
@@ -379,12 +361,12 @@ namespace Game.Tests
                 member(ms, 2, 2002, "Lily");
                 proto_util.writeBool(ms, false);
             });
-            Arrive(50, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10000); });
+            GameFixture.Receive(50, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10000); });
             Player.Run(1);
 
             GameObject team = Singleton<TeamInfoView>.Instance.gameObject;
-            Assert.Equal("Hero", Text(team, "teamlist/grid/0/name"));
-            Assert.Equal("Lily", Text(team, "teamlist/grid/0(Clone)/name"));
+            Assert.Equal("Hero", GameFixture.Text(team.transform, "teamlist/grid/0/name"));
+            Assert.Equal("Lily", GameFixture.Text(team.transform, "teamlist/grid/0(Clone)/name"));
 
             socket.frames.Clear();
             Player.Click(team.transform.Find("teamlist/grid/0(Clone)/item").gameObject);
@@ -402,7 +384,7 @@ namespace Game.Tests
             SentFrames socket = Capture();
             Singleton<ChatMode>.Instance.remCd = 0;
             Singleton<ChatMode>.Instance.isOpenFriendView = true;
-            Arrive(10, 2, ms =>
+            GameFixture.Receive(10, 2, ms =>
             {
                 proto_util.writeUShort(ms, 0);
                 proto_util.writeULong(ms, 2002);
@@ -411,7 +393,7 @@ namespace Game.Tests
                 proto_util.writeString(ms, "");
                 proto_util.writeUByte(ms, 0);
             });
-            Arrive(10, 10, ms =>
+            GameFixture.Receive(10, 10, ms =>
             {
                 proto_util.writeUShort(ms, 0);
                 proto_util.writeULong(ms, 2002);
@@ -428,7 +410,7 @@ namespace Game.Tests
             Player.Run(1);
 
             GameObject view = Singleton<FriendView>.Instance.gameObject;
-            Assert.Contains("Lily", Text(view, "friend/right/name"));
+            Assert.Contains("Lily", GameFixture.Text(view.transform, "friend/right/name"));
             List<string> talk = new List<string>();
             foreach (UILabel label in view.transform.Find("friend/right/TXT").GetComponentsInChildren<UILabel>())
                 talk.Add(label.text);
@@ -457,22 +439,22 @@ namespace Game.Tests
         public void FlowersGotLightTheTipTheReadOpensTheirPopUpAndAnsweringShowsTheSendersFlowers()
         {
             SentFrames socket = Capture();
-            Arrive(52, 6, WriteFlowerRead);
+            GameFixture.Receive(52, 6, WriteFlowerRead);
             Assert.True(Singleton<FlowerMode>.Instance.ShowMainViewTips);
             Assert.False(Singleton<FlowerAlertView>.Instance.IsOpened);
 
             Singleton<FlowerAlertView>.Instance.OpenView(true);
             Assert.Equal(new byte[] { 52, 6 }, socket.frames[0]);
-            Arrive(52, 6, WriteFlowerRead);
+            GameFixture.Receive(52, 6, WriteFlowerRead);
             Player.Run(1);
             GameObject alert = Singleton<FlowerAlertView>.Instance.gameObject;
-            Assert.Equal("Lily", Text(alert, "name"));
+            Assert.Equal("Lily", GameFixture.Text(alert.transform, "name"));
             Assert.False(Singleton<FlowerMode>.Instance.ShowMainViewTips);
 
             socket.frames.Clear();
             Player.Click(alert.transform.Find("btn_flower").gameObject);
             Assert.Equal(Frame(ms => { ms.WriteByte(52); ms.WriteByte(4); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[0]);
-            Arrive(52, 4, ms =>
+            GameFixture.Receive(52, 4, ms =>
             {
                 proto_util.writeUShort(ms, 0);
                 proto_util.writeULong(ms, 2002);
@@ -482,8 +464,8 @@ namespace Game.Tests
             });
             Player.Run(1);
             GameObject view = Singleton<FlowerView>.Instance.gameObject;
-            Assert.Equal("Lily", Text(view, "left/name"));
-            Assert.Equal("15", Text(view, "left/num"));
+            Assert.Equal("Lily", GameFixture.Text(view.transform, "left/name"));
+            Assert.Equal("15", GameFixture.Text(view.transform, "left/num"));
             Singleton<FlowerView>.Instance.CloseView();
         }
 
@@ -491,20 +473,20 @@ namespace Game.Tests
         public void AFullMeditationShowsItsGainsAndTheFreeButtonClaimsThemARefusedStartChangesNothing()
         {
             SentFrames socket = Capture();
-            Arrive(83, 1, ms => { proto_util.writeUInt(ms, 43200); proto_util.writeUInt(ms, 5000); proto_util.writeUInt(ms, 30); });
+            GameFixture.Receive(83, 1, ms => { proto_util.writeUInt(ms, 43200); proto_util.writeUInt(ms, 5000); proto_util.writeUInt(ms, 30); });
             Assert.True(Singleton<MeditationMode>.Instance.ShowTips);
 
             Singleton<MeditationView>.Instance.OpenView();
             Player.Run(1);
             GameObject view = Singleton<MeditationView>.Instance.gameObject;
-            Assert.Equal("12:00", Text(view, "big/slider/time"));
-            Assert.Equal("30", Text(view, "big/item"));
+            Assert.Equal("12:00", GameFixture.Text(view.transform, "big/slider/time"));
+            Assert.Equal("30", GameFixture.Text(view.transform, "big/item"));
 
             socket.frames.Clear();
             Player.Click(view.transform.Find("big/btnFree").gameObject);
             Assert.Equal(new byte[] { 83, 4, 1 }, socket.frames[0]);
 
-            Arrive(83, 2, ms => proto_util.writeUShort(ms, 5));
+            GameFixture.Receive(83, 2, ms => proto_util.writeUShort(ms, 5));
             Assert.False(Singleton<MeditationMode>.Instance.IsOnMeditation);
             Singleton<MeditationView>.Instance.CloseView();
         }
@@ -513,7 +495,7 @@ namespace Game.Tests
         public void AConfessionWaitsBehindTheLoveTipAndAcceptingItAnswersTheConfessor()
         {
             SentFrames socket = Capture();
-            Arrive(77, 4, ms => { proto_util.writeUByte(ms, 1); proto_util.writeULong(ms, 2003); proto_util.writeString(ms, "Rowan"); });
+            GameFixture.Receive(77, 4, ms => { proto_util.writeUByte(ms, 1); proto_util.writeULong(ms, 2003); proto_util.writeString(ms, "Rowan"); });
             Assert.True(Singleton<LoveMode>.Instance.IsShowIcon);
 
             Singleton<LoveMode>.Instance.ShowLoveReq();
@@ -532,7 +514,7 @@ namespace Game.Tests
             Player.Run(1);
             Assert.Contains(new byte[] { 20, 1, 0, 5, 0, 1 }, socket.frames);
 
-            Arrive(20, 1, ms =>
+            GameFixture.Receive(20, 1, ms =>
             {
                 proto_util.writeUShort(ms, 5);
                 proto_util.writeUShort(ms, 1);
@@ -558,9 +540,9 @@ namespace Game.Tests
             });
             Player.Run(1);
             GameObject view = Singleton<TopListView>.Instance.gameObject;
-            Assert.Equal("Lily", Text(view, "role/left/rname"));
-            Assert.Equal("3", Text(view, "role/right/self/numvalue"));
-            Assert.Equal("80", Text(view, "role/right/container/oncenter/0000/zhanli"));
+            Assert.Equal("Lily", GameFixture.Text(view.transform, "role/left/rname"));
+            Assert.Equal("3", GameFixture.Text(view.transform, "role/right/self/numvalue"));
+            Assert.Equal("80", GameFixture.Text(view.transform, "role/right/container/oncenter/0000/zhanli"));
             Singleton<TopListView>.Instance.CloseView();
         }
     
