@@ -60,11 +60,6 @@ namespace Game.Tests
             }
         }
 
-        private static string Text(GameObject root, string path)
-        {
-            return root.transform.Find(path).GetComponent<UILabel>().text;
-        }
-
         // Foxy, a level 12 fox (kind 1001) at evolution 2, as the server lists it on entering the game.
         private const string Companions = "38_1 bool false list:1 u32 501 u32 1001 str \"Foxy\" u16 12 u16 1 u8 2 u64 3456 list:0 list:0 list:0";
 
@@ -84,9 +79,9 @@ namespace Game.Tests
             Receive("120_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2 u8 1");
             GameObject maid = Singleton<MaidView>.Instance.gameObject;
             Assert.Equal(1, Singleton<MaidMode>.Instance.Infomaction.grade);
-            Assert.Equal("Lily", Text(maid, "left/ScrollView/Grid/10000/name"));
-            Assert.Equal("Lily", Text(maid, "spiritName"));
-            Assert.Equal("30/120", Text(maid, "right/train/slider/value"));
+            Assert.Equal("Lily", GameFixture.Text(maid.transform, "left/ScrollView/Grid/10000/name"));
+            Assert.Equal("Lily", GameFixture.Text(maid.transform, "spiritName"));
+            Assert.Equal("30/120", GameFixture.Text(maid.transform, "right/train/slider/value"));
 
             // ten stones in the bag, as the role in the city gets them
             com.game.vo.MeVo.instance.mapId = 10000;
@@ -97,12 +92,12 @@ namespace Game.Tests
 
             Receive("120_2 u16 0 u8 1 u8 3 u32 10 u8 2 u32 20");
             Assert.Equal(3, Singleton<MaidMode>.Instance.Infomaction.star);
-            Assert.Equal("10/150", Text(maid, "right/train/slider/value"));
+            Assert.Equal("10/150", GameFixture.Text(maid.transform, "right/train/slider/value"));
 
             // a refused train leaves the stars as they were
             Receive("120_2 u16 6 u8 1 u8 9 u32 0 u8 0 u32 0");
             Assert.Equal(3, Singleton<MaidMode>.Instance.Infomaction.star);
-            Assert.Equal("10/150", Text(maid, "right/train/slider/value"));
+            Assert.Equal("10/150", GameFixture.Text(maid.transform, "right/train/slider/value"));
 
             Singleton<CommonGetTreasureView>.Instance.CloseView();
             outlook.CloseView();
@@ -121,9 +116,9 @@ namespace Game.Tests
             // Pixie (10000) owned and following, grade 1, star 2 with 30 exp
             Receive("114_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2");
             GameObject spirit = Singleton<SpiritView>.Instance.gameObject;
-            Assert.Equal("Pixie", Text(spirit, "left/ScrollView/Grid/10000/name"));
-            Assert.Equal("Wisp", Text(spirit, "left/ScrollView/Grid/10001/name"));
-            Assert.Equal("30/120", Text(spirit, "right/train/slider/value"));
+            Assert.Equal("Pixie", GameFixture.Text(spirit.transform, "left/ScrollView/Grid/10000/name"));
+            Assert.Equal("Wisp", GameFixture.Text(spirit.transform, "left/ScrollView/Grid/10001/name"));
+            Assert.Equal("30/120", GameFixture.Text(spirit.transform, "right/train/slider/value"));
 
             com.game.vo.MeVo.instance.mapId = 10000;
             Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
@@ -133,7 +128,7 @@ namespace Game.Tests
 
             Receive("114_2 u16 0 u8 1 u8 3 u32 10 u8 2 u32 20");
             Assert.Equal(3, Singleton<SpiritMode>.Instance.Infomaction.star);
-            Assert.Equal("10/150", Text(spirit, "right/train/slider/value"));
+            Assert.Equal("10/150", GameFixture.Text(spirit.transform, "right/train/slider/value"));
 
             // a refused train leaves the stars as they were
             Receive("114_2 u16 6 u8 1 u8 9 u32 0 u8 0 u32 0");
@@ -156,8 +151,8 @@ namespace Game.Tests
             OutLookView outlook = Singleton<OutLookView>.Instance;
             Assert.True(outlook.ckb_relic.value);
             GameObject relic = RelicView.Instance.gameObject;
-            Assert.Equal("RelicView_300RelicView_1600Moon Shard", Text(relic, "Modelname"));
-            Assert.Equal("30/120", Text(relic, "right/train/slider/value"));
+            Assert.Equal("RelicView_300RelicView_1600Moon Shard", GameFixture.Text(relic.transform, "Modelname"));
+            Assert.Equal("30/120", GameFixture.Text(relic.transform, "right/train/slider/value"));
             Assert.Equal("star07", relic.transform.Find("right/train/stars/2").GetComponent<UISprite>().spriteName);
 
             com.game.vo.MeVo.instance.mapId = 10000;
@@ -172,7 +167,7 @@ namespace Game.Tests
 
             Receive("118_3 u16 0 u32 1 u8 3 u32 10 u32 20 u8 2");
             Assert.Equal(3, RelicMode.Instance.GetPrelicByID(1).star);
-            Assert.Equal("10/150", Text(relic, "right/train/slider/value"));
+            Assert.Equal("10/150", GameFixture.Text(relic.transform, "right/train/slider/value"));
 
             outlook.CloseView();
             com.game.vo.MeVo.instance.job = job;
@@ -193,8 +188,8 @@ namespace Game.Tests
             // the war steed (charger 1) at grade 1, star 2 with 30 exp
             Receive("124_1 list:1 u32 1 u8 1 u8 2 u32 30 u32 0 u32 80001");
             GameObject charger = Singleton<ChargerView>.Instance.gameObject;
-            Assert.Equal("War Steed", Text(charger, "Modelname"));
-            Assert.Equal("30/120", Text(charger, "right/train/slider/value"));
+            Assert.Equal("War Steed", GameFixture.Text(charger.transform, "Modelname"));
+            Assert.Equal("30/120", GameFixture.Text(charger.transform, "right/train/slider/value"));
 
             socket.frames.Clear();
             Player.Click(charger.transform.Find("right/train/btn_AutoTrain").gameObject);
@@ -206,7 +201,7 @@ namespace Game.Tests
 
             Receive("124_3 u16 0 u32 1 u8 3 u32 10 u32 20 u8 2");
             Assert.Equal(3, Singleton<ChargerMode>.Instance.GetChargerById(1).star);
-            Assert.Equal("10/150", Text(charger, "right/train/slider/value"));
+            Assert.Equal("10/150", GameFixture.Text(charger.transform, "right/train/slider/value"));
 
             Player.Click(charger.transform.Find("right/train/btn_StopTrain").gameObject);
             Assert.False(Singleton<ChargerMode>.Instance.isAutoTrain);
@@ -225,9 +220,9 @@ namespace Game.Tests
             OutLookView outlook = Singleton<OutLookView>.Instance;
             Assert.True(outlook.ckb_activity.value);
             GameObject gami = Singleton<GamiView>.Instance.gameObject;
-            Assert.Equal("Gami", Text(gami, "GamiName"));
-            Assert.Equal("30/100", Text(gami, "slider/value"));
-            Assert.Equal("100 / 80", Text(gami, "CostLabel"));
+            Assert.Equal("Gami", GameFixture.Text(gami.transform, "GamiName"));
+            Assert.Equal("30/100", GameFixture.Text(gami.transform, "slider/value"));
+            Assert.Equal("100 / 80", GameFixture.Text(gami.transform, "CostLabel"));
 
             socket.frames.Clear();
             Player.Click(gami.transform.Find("btn_Train").gameObject);
@@ -239,8 +234,8 @@ namespace Game.Tests
 
             Receive("117_5 u16 0 bool false bool false u32 20 u8 1 u32 40 u16 1 u32 50 list:1 u32 90001 u32 0");
             Assert.Equal(50u, Singleton<GamiMode>.Instance.GamiExp);
-            Assert.Equal("50/100", Text(gami, "slider/value"));
-            Assert.Equal("40 / 80", Text(gami, "CostLabel"));
+            Assert.Equal("50/100", GameFixture.Text(gami.transform, "slider/value"));
+            Assert.Equal("40 / 80", GameFixture.Text(gami.transform, "CostLabel"));
 
             outlook.CloseView();
             Frames(1);
@@ -256,10 +251,10 @@ namespace Game.Tests
             Frames(2);
             GameObject view = Singleton<TrumpView>.Instance.gameObject;
             Player.Click(view.transform.Find("trumplist/panel/tab/btn_all").gameObject);
-            Assert.Equal("12TrumpMode_1000", Text(view, "trumplist/panel/right/container/grid/1001/level/label"));
+            Assert.Equal("12TrumpMode_1000", GameFixture.Text(view.transform, "trumplist/panel/right/container/grid/1001/level/label"));
             // the owl is not owned: its soul stones towards summoning it
-            Assert.Equal("0/30", Text(view, "trumplist/panel/right/container/grid/1002/stone/num"));
-            Assert.Equal("[1aba00]Foxy+2[-]", Text(view, "trumplist/panel/left_1/top/name"));
+            Assert.Equal("0/30", GameFixture.Text(view.transform, "trumplist/panel/right/container/grid/1002/stone/num"));
+            Assert.Equal("[1aba00]Foxy+2[-]", GameFixture.Text(view.transform, "trumplist/panel/left_1/top/name"));
 
             socket.frames.Clear();
             Player.Click(view.transform.Find("trumplist/panel/left_1/btn_Set").gameObject);
@@ -271,7 +266,7 @@ namespace Game.Tests
 
             Receive(FoxyFights);
             Assert.Equal(501u, Singleton<TrumpMode>.Instance.NowMainTrumpID);
-            Assert.Equal("TrumpListView_1700", Text(view, "trumplist/panel/left_1/btn_Set/label"));
+            Assert.Equal("TrumpListView_1700", GameFixture.Text(view.transform, "trumplist/panel/left_1/btn_Set/label"));
 
             Singleton<TrumpView>.Instance.CloseView();
             Frames(1);
@@ -296,9 +291,9 @@ namespace Game.Tests
                 + " list:4 u32 4 u32 150 u32 5 u32 120 u32 8 u32 20 u32 9 u32 15 list:0 u8 0");
             GameObject single = view.transform.Find("MountView/single").gameObject;
             Assert.True(single.activeSelf);
-            Assert.Equal("White Horse", Text(single, "left/grid/0/name"));
-            Assert.Equal("Black Wolf", Text(single, "left/grid/1/name"));
-            Assert.Equal("SingleMountView_300: 26", Text(single, "left/grid/0/fightPoint"));
+            Assert.Equal("White Horse", GameFixture.Text(single.transform, "left/grid/0/name"));
+            Assert.Equal("Black Wolf", GameFixture.Text(single.transform, "left/grid/1/name"));
+            Assert.Equal("SingleMountView_300: 26", GameFixture.Text(single.transform, "left/grid/0/fightPoint"));
 
             // a refused ride keeps the mount as it was
             MountMode.Instance.OrgMountID = 0;
@@ -326,10 +321,10 @@ namespace Game.Tests
             Singleton<ClosetView>.Instance.OpenView(ClosetSubViewType.huanhua);
             Frames(2);
             GameObject panel = Singleton<ClosetView>.Instance.gameObject.transform.Find("1/panel").gameObject;
-            Assert.Equal("Azure Wings", Text(panel, "right/body/ScrollView/Grid/300001/name"));
-            Assert.Equal("[ee0001]ClosetView_3400[-]", Text(panel, "right/body/ScrollView/Grid/300002/status"));
-            Assert.Equal("[5e4641]Azure Wings[-]", Text(panel, "huanhua/bottom/equipname"));
-            Assert.Equal("ClosetChangeView_700", Text(panel, "huanhua/bottom/btn/label"));
+            Assert.Equal("Azure Wings", GameFixture.Text(panel.transform, "right/body/ScrollView/Grid/300001/name"));
+            Assert.Equal("[ee0001]ClosetView_3400[-]", GameFixture.Text(panel.transform, "right/body/ScrollView/Grid/300002/status"));
+            Assert.Equal("[5e4641]Azure Wings[-]", GameFixture.Text(panel.transform, "huanhua/bottom/equipname"));
+            Assert.Equal("ClosetChangeView_700", GameFixture.Text(panel.transform, "huanhua/bottom/btn/label"));
 
             socket.frames.Clear();
             Player.Click(panel.transform.Find("huanhua/bottom/btn").gameObject);
@@ -340,7 +335,7 @@ namespace Game.Tests
             Assert.False(Singleton<ClosetMode>.Instance.getMyWardrobe(300001).isEquip);
             Receive("72_2 u16 0 u32 300001");
             Assert.True(Singleton<ClosetMode>.Instance.getMyWardrobe(300001).isEquip);
-            Assert.Equal("ClosetChangeView_800", Text(panel, "huanhua/bottom/btn/label"));
+            Assert.Equal("ClosetChangeView_800", GameFixture.Text(panel.transform, "huanhua/bottom/btn/label"));
 
             Singleton<ClosetView>.Instance.CloseView();
             Receive("72_1 u8 0 list:0");
