@@ -7,6 +7,7 @@ using com.game;
 using Com.Game.Module.StormDay;
 using com.game.module.DailyGoal;
 using com.game.module.GiftLuckyRoulette;
+using com.game.module.GiftSevenDay;
 using Com.Game.Module.LuckDraw;
 using Com.Game.Module.ZeroGift;
 using com.game.module.Experience;
@@ -100,6 +101,47 @@ namespace Game.Tests
             Assert.True(view.Find("rightObj").gameObject.activeSelf);
             Assert.Equal("50", GameFixture.Text(view, "rightObj/rightScrollerView2/Grid/1/nameLabel"));
             Singleton<ZeroGiftView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+        }
+
+        [Fact]
+        public void TheSevenDayTargetsListTheDaysTargetsAndATakenOneMovesDownMarkedTaken()
+        {
+            // Day 2 of the seven: target 101 of day 1 is reached, day 1's reward can be taken.
+            com.game.vo.MeVo.instance.job = 1;
+            GameFixture.Receive(29 * 256 + 63, Body((byte)2, (ushort)3,
+                (byte)1, (byte)1, 10u, (ushort)1, 101u, (ushort)0,
+                (byte)1, (byte)2, 0u, (ushort)0, (ushort)0,
+                (byte)2, (byte)1, 10u, (ushort)0, (ushort)0,
+                (ushort)3, (byte)1, 3u, 3u, (byte)1, (byte)2, 1u, 3u, (byte)0, (byte)8, 0u, 21u, (byte)0));
+            UIGuideConst.openByUIGuideID(286);
+            Player.Run(10);
+            Transform view = Singleton<GiftSevenDayView>.Instance.gameObject.transform;
+            Assert.Equal("Reach level 10", GameFixture.Text(view, "list/grid/0/name"));
+            Assert.Equal("10/40", GameFixture.Text(view, "list/grid/0(Clone)/progress"));
+            Assert.Equal("(3/3)", GameFixture.Text(view, "reachs/grid/1/reach"));
+
+            Player.Click(view.Find("list/grid/0/btn_get").gameObject);
+            Assert.Equal(new byte[] { 29, 64, 0, 101 }, socket.frames[0]);
+            // A refused take leaves the target to take; a done one moves it last, marked taken.
+            GameFixture.Receive(29 * 256 + 64, Body((ushort)4, (ushort)101));
+            Assert.Equal("Reach level 10", GameFixture.Text(view, "list/grid/0/name"));
+            GameFixture.Receive(29 * 256 + 64, Body((ushort)0, (ushort)101));
+            Assert.Equal("Reach level 10", GameFixture.Text(view, "list/grid/0(Clone)/name"));
+            Assert.True(view.Find("list/grid/0(Clone)/isget").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("reachs/grid/1").gameObject);
+            Assert.Equal(new byte[] { 29, 66, 1 }, socket.frames[0]);
+            GameFixture.Receive(29 * 256 + 66, Body((ushort)0, (byte)1));
+            Assert.True(view.Find("reachs/grid/1/hasGet").gameObject.activeSelf);
+
+            // Day 3 is not open on day 2: its tab gives the choice back to day 1.
+            Player.Click(view.Find("left/panel/grid/3").gameObject);
+            Assert.True(view.Find("left/panel/grid/1").GetComponent<UIToggle>().value);
+            Assert.Equal(1u, Singleton<GiftSevenDayView>.Instance.CurDay);
+            Singleton<GiftSevenDayView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
         }
