@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.VIP;
 using com.game;
+using com.game.module.Mall;
 using com.game.module.test;
 using com.net;
+using com.game.vo;
 using Proto;
 using UnityEngine;
 using Xunit;
@@ -13,7 +16,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The role's growth screens (issue 13, second helper): the constellation hub with its soul and
-    /// elixir tabs, filled by what the server pushes at entry.
+    /// elixir tabs, filled by what the server pushes at entry; the VIP screen with its level's shop offer.
     /// </summary>
     [Collection("Game")]
     public class RoleGrowthTests
@@ -75,6 +78,79 @@ namespace Game.Tests
             Singleton<ConstellationMainView>.Instance.CloseView();
             Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 2); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 2); });
             Receive(81, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 3); });
+            AppNet.gameNet = net;
+        }
+
+        private static void VipInfo(byte vip, uint exp)
+        {
+            Receive(32, 1, ms => { proto_util.writeUByte(ms, vip); proto_util.writeUInt(ms, exp); proto_util.writeShort(ms, 0); });
+        }
+
+        private static void Bought(ushort code)
+        {
+            Receive(15, 1, ms =>
+            {
+                proto_util.writeUShort(ms, code); proto_util.writeUByte(ms, 3); proto_util.writeUInt(ms, 303); proto_util.writeUInt(ms, 1);
+                proto_util.writeBool(ms, false);
+            });
+        }
+
+        [Fact]
+        public void TheVipScreenShowsTheLevelsProgressAndOfferAndABoughtOfferIsSoldOut()
+        {
+            SentFrames socket = new SentFrames();
+            var net = AppNet.gameNet;
+            AppNet.gameNet = socket;
+            uint vip = VIPModel.Instance.vipLevel, exp = VIPModel.Instance.exp;
+            // the level's gift lists its items by job
+            byte job = MeVo.instance.job;
+            MeVo.instance.job = 1;
+            VipInfo(3, 1500);
+            // the VIP shop page: one offer a level (ids 301-304, level 3's: 88 for 388, 1 left of 1)
+            Receive(15, 2, ms =>
+            {
+                proto_util.writeUByte(ms, 3);
+                proto_util.writeShort(ms, 0);
+                proto_util.writeShort(ms, 4);
+                for (byte level = 1; level <= 4; level++)
+                {
+                    proto_util.writeUInt(ms, 300u + level); proto_util.writeString(ms, "VIP" + level); proto_util.writeString(ms, "");
+                    proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 100010); proto_util.writeUInt(ms, 1); proto_util.writeUByte(ms, 0);
+                    proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, level == 3 ? 88u : 50u); proto_util.writeUInt(ms, level == 3 ? 388u : 200u);
+                    proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 1); proto_util.writeUByte(ms, level); proto_util.writeUInt(ms, 0);
+                    proto_util.writeUByte(ms, 0); proto_util.writeUByte(ms, 0); proto_util.writeUShort(ms, level); proto_util.writeUByte(ms, 0);
+                    proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
+                }
+            });
+
+            UIGuideConst.openByUIGuideID(10);
+            Player.Run(3);
+            Transform view = VIPView.Instance.gameObject.transform;
+            Assert.Equal("1500/3000", Text(view, "vip_exp_panel/exp_progress_bar/progress_value"));
+            Assert.Equal("扫荡+3", Text(view, "right/bg/bg_desc"));
+            Assert.Equal("88", Text(view, "right/price/cur_price"));
+            Assert.Equal("100001", view.Find("right/items/item1/icon").GetComponent<UISprite>().spriteName);
+
+            Player.Click(view.Find("right/btn_pay").gameObject);
+            Assert.Equal(new byte[] { 15, 1, 3, 0, 0, 1, 47, 0, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
+            // a refused buy leaves the offer on sale; a bought one is sold out
+            Bought(1);
+            Assert.True(view.Find("right/btn_pay").gameObject.activeSelf);
+            Bought(0);
+            Assert.False(view.Find("right/btn_pay").gameObject.activeSelf);
+            Assert.True(view.Find("right/buy").gameObject.activeSelf);
+
+            // level 4's offer is above the player's level: its button shows, but a click sends nothing
+            Player.Click(view.Find("btn_right_arrow").gameObject);
+            Assert.Equal("200", Text(view, "right/price/old_price"));
+            int sent = socket.frames.Count;
+            Player.Click(view.Find("right/btn_pay").gameObject);
+            Assert.Equal(sent, socket.frames.Count);
+
+            VIPView.Instance.CloseView();
+            MallMode.Instance.limit.Remove(3);
+            VipInfo((byte)vip, exp);
+            MeVo.instance.job = job;
             AppNet.gameNet = net;
         }
     }
