@@ -408,6 +408,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AJoinReplyOpensTheRoomAndAKickOfThePlayerTakesHimToTheHall()
+        {
+            var mode = Singleton<com.game.module.RedPacketReplay.RedPacketReplayMode>.Instance;
+            var room = Singleton<Assets.Scripts.com.game.module.RedPacketReplay.RedPacketReplayRoomView>.Instance;
+            var hall = Singleton<Assets.Scripts.com.game.module.RedPacketReplay.RedPacketReplayEnterView>.Instance;
+            ulong me = com.game.vo.MeVo.instance.Id;
+            // A refused join opens nothing.
+            GameFixture.Receive(91 * 256 + 4, Body((ushort)4, (ushort)7, (ushort)0));
+            Assert.False(room.IsOpened);
+            GameFixture.Receive(91 * 256 + 4, Body((ushort)0, (ushort)7, (ushort)2, me, (byte)0, me + 1, (byte)1));
+            Assert.True(room.IsOpened);
+            Assert.True(mode.IsInRoom());
+            Assert.Equal(2, mode.Players.Count);
+
+            // Another player kicked leaves the room open; the player kicked goes to the hall.
+            GameFixture.Receive(91 * 256 + 15, Body((ushort)0, me + 1));
+            Assert.True(room.IsOpened);
+            GameFixture.Receive(91 * 256 + 15, Body((ushort)0, me));
+            Assert.False(room.IsOpened);
+            Assert.True(hall.IsOpened);
+            hall.CloseView();
+            mode.QuitSuccess();
+        }
+
+        [Fact]
         public void JoiningARoomPutsThePlayerInItAndQuittingTakesHimOut()
         {
             com.game.module.RedPacketReplay.RedPacketReplayMode mode = new com.game.module.RedPacketReplay.RedPacketReplayMode();
