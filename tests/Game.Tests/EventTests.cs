@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.SilkRoad;
 using Assets.Scripts.com.game.module.ZiFu;
 using com.game;
 using com.game.module.Convoy;
@@ -248,6 +249,62 @@ namespace Game.Tests
             Receive(0x5503, fairy);
             Assert.Equal("diban07", view.Find("items/1").GetComponent<UISprite>().spriteName);
             Singleton<ConvoyView>.Instance.CloseView();
+        }
+
+        private static MemoryStream Caravan(byte status, int full)
+        {
+            MemoryStream s = new MemoryStream();
+            s.writeULong(MeVo.instance.Id); s.writeUByte(status);
+            s.writeUShort(8);
+            for (int i = 1; i <= 8; i++)
+            {
+                s.writeUByte((byte)i); s.writeUInt(100021); s.writeUInt(3); s.writeUInt(i <= full ? 3u : 0u); s.writeUByte(0);
+                s.writeUInt(100022); s.writeUInt(1); s.writeUByte(1);
+            }
+            s.writeUByte(1);
+            return s;
+        }
+
+        [Fact]
+        public void ARunningCaravanOpensItsBoxesAndFiveFullBoxesLetItSetOff()
+        {
+            AppNet.gameNet = socket;
+            Singleton<SilkRoadControl>.Instance.ToString();
+            Receive(0x4901, Caravan(2, 5));
+            Player.Run(1);
+            Assert.True(Singleton<SilkRoadView>.Instance.IsOpened);
+            Transform view = Singleton<SilkRoadView>.Instance.gameObject.transform;
+            Assert.Equal("sczl_box1-1", view.Find("items/1").GetComponent<UISprite>().spriteName);
+            Assert.Equal("0/3", Text(view, "items/6/num"));
+            Assert.Equal(5, Singleton<SilkRoadMode>.Instance.LoadItemCount1);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btnGo").gameObject);
+            Assert.Equal(new byte[] { 73, 3 }, socket.frames[0]);
+            MemoryStream refused = new MemoryStream();
+            refused.writeUShort(5);
+            Receive(0x4903, refused);
+            Assert.True(Singleton<SilkRoadView>.Instance.IsOpened);
+            Singleton<SilkRoadView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ACaravanInItsCooldownOpensTheStartScreenWithItsButtonOffAndARefusedStartAsksNothing()
+        {
+            AppNet.gameNet = socket;
+            Singleton<SilkRoadControl>.Instance.ToString();
+            Receive(0x4901, Caravan((byte)SilkRoadMode.Status.Cd, 0));
+            Player.Run(1);
+            Assert.True(Singleton<SilkRoadBeginView>.Instance.IsOpened);
+            Transform view = Singleton<SilkRoadBeginView>.Instance.gameObject.transform;
+            Assert.False(view.Find("btnOK").GetComponent<Button>().isEnabled);
+            Singleton<SilkRoadBeginView>.Instance.CloseView();
+
+            socket.frames.Clear();
+            MemoryStream refused = new MemoryStream();
+            refused.writeUShort(5);
+            Receive(0x4905, refused);
+            Assert.Empty(socket.frames);
         }
     }
 }
