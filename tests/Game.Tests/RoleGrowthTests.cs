@@ -7,6 +7,7 @@ using com.game.module.Mall;
 using com.game.module.test;
 using com.net;
 using com.game.vo;
+using Com.Game.Module.Soul;
 using Proto;
 using UnityEngine;
 using Xunit;
@@ -78,6 +79,46 @@ namespace Game.Tests
             Singleton<ConstellationMainView>.Instance.CloseView();
             Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 2); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 2); });
             Receive(81, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 3); });
+            AppNet.gameNet = net;
+        }
+
+        [Fact]
+        public void TheSoulTabsHuntButtonOpensTheHuntAndAHuntLightsTheNextMonsterAndBringsTheCaughtSoul()
+        {
+            SentFrames socket = new SentFrames();
+            var net = AppNet.gameNet;
+            AppNet.gameNet = socket;
+            Souls(0, 1, 1001, 1);
+            Receive(81, 10, ms => proto_util.writeUByte(ms, 1));
+            Receive(81, 8, ms => proto_util.writeUInt(ms, 1000));
+            UIGuideConst.openByUIGuideID(177);
+            Player.Run(3);
+            Player.Click(Singleton<ConstellationMainView>.Instance.gameObject.transform.Find("Soul/right/btn_getSoul").gameObject);
+            Player.Run(3);
+            Transform hunt = Singleton<SoulHuntView>.Instance.gameObject.transform;
+            // the lit monster (colour 1) carries its cost; the crystals held
+            Assert.Equal("100", Text(hunt, "left/monster/1/lab_soulcry"));
+            Assert.Equal("1000", Text(hunt, "left/soulcost/lab_soulcost"));
+
+            Player.Click(hunt.Find("btn_hunt").gameObject);
+            Assert.Equal(new byte[] { 81, 6 }, socket.frames[socket.frames.Count - 1]);
+            // a refused hunt changes nothing
+            Receive(81, 6, ms => proto_util.writeUShort(ms, 1));
+            Assert.Equal("1000", Text(hunt, "left/soulcost/lab_soulcost"));
+            Receive(81, 6, ms => proto_util.writeUShort(ms, 0));
+            Receive(81, 10, ms => proto_util.writeUByte(ms, 2));
+            Receive(81, 8, ms => proto_util.writeUInt(ms, 900));
+            Souls(0, 4, 1002, 1);
+            Player.Run(2);
+            Assert.Equal("200", Text(hunt, "left/monster/2/lab_soulcry"));
+            Assert.Equal("900", Text(hunt, "left/soulcost/lab_soulcost"));
+            Assert.Equal("Lv.1", Text(hunt.Find("right/pageView/grid").GetChild(1), "icon/lv"));
+
+            Singleton<SoulHuntView>.Instance.CloseView();
+            Singleton<ConstellationMainView>.Instance.CloseView();
+            Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 2); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 4); });
+            Receive(81, 10, ms => proto_util.writeUByte(ms, 0));
+            Receive(81, 8, ms => proto_util.writeUInt(ms, 0));
             AppNet.gameNet = net;
         }
 
