@@ -70,6 +70,13 @@ namespace Assets.Scripts.com.game.consts
 				case 288:
 					global::com.game.module.test.Singleton<global::com.game.module.ContendBoss.AllBossView>.Instance.OpenView(global::com.game.module.ContendBoss.AllBossView.BossViewType.CONTEND_BOSS);
 					return;
+				// The lucky cat's gold and diamond pages are parts of its window, which opens on the page.
+				case 327:
+					global::com.game.module.test.Singleton<global::com.game.module.Fortunecat.Fortunecatview>.Instance.OpenView(global::com.game.module.Fortunecat.Fortunecatview.SubType.Gold);
+					return;
+				case 299:
+					global::com.game.module.test.Singleton<global::com.game.module.Fortunecat.Fortunecatview>.Instance.OpenView(global::com.game.module.Fortunecat.Fortunecatview.SubType.Diam);
+					return;
 			}
 			global::com.game.module.test.IView view = GetViewByPanelId(id);
 			if (view == null)
