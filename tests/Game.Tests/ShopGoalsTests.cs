@@ -8,6 +8,7 @@ using Com.Game.Module.StormDay;
 using com.game.module.DailyGoal;
 using com.game.module.GiftLuckyRoulette;
 using com.game.module.GiftSevenDay;
+using com.game.module.Fortunecat;
 using Com.Game.Module.LuckDraw;
 using Com.Game.Module.ZeroGift;
 using com.game.module.Experience;
@@ -144,6 +145,45 @@ namespace Game.Tests
             Singleton<GiftSevenDayView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+        }
+
+        [Fact]
+        public void TheLuckyCatsGoldWheelShowsItsRatesAndAFreeDrawTurnsToItsGold()
+        {
+            // One wheel: 1 free draw, 2 at the first price, 5 paid, 8 a day; rates 1x..10x; a pool of 5000.
+            List<object> wheel = new List<object> { (ushort)1, 1u, (byte)1, 20u, (byte)11, 10u, (ushort)1, (ushort)2, (ushort)5, (ushort)8, (ushort)10, 5000u, (ushort)8 };
+            uint[] rates = { 10000, 12000, 15000, 20000, 30000, 50000, 80000, 100000 };
+            for (uint i = 0; i < 8; i++)
+            {
+                wheel.AddRange(new object[] { i + 1, rates[i] });
+            }
+            wheel.AddRange(new object[] { (ushort)1, "Lucky", 900003u, 100000u, 3000u, (ushort)0 });
+            GameFixture.Receive(79 * 256 + 5, Frame(wheel.ToArray()));
+            UIGuideConst.openByUIGuideID(327);
+            Player.Run(2);
+            Assert.Contains(new byte[] { 79, 5 }, socket.frames);
+            Transform gold = Singleton<Fortunecatview>.Instance.gameObject.transform.Find("gold");
+            Assert.Equal("2 times", GameFixture.Text(gold, "choujiang/items/3/desc"));
+            Assert.Equal("Lucky won 3000 gold", GameFixture.Text(gold, "bg/lab_txt"));
+            Assert.Equal("Free", GameFixture.Text(gold, "choujiang/btn_one/label"));
+            Assert.Equal("8/8", GameFixture.Text(gold, "choujiang/Times/Value"));
+
+            socket.frames.Clear();
+            Player.Click(gold.Find("choujiang/btn_one").gameObject);
+            Assert.Equal(new byte[] { 79, 6, 0, 0, 0, 1, 1 }, socket.frames[0]);
+            // A refused draw changes nothing; a done one counts the free draw off and the wheel stops on 2x.
+            GameFixture.Receive(79 * 256 + 6, Body((ushort)4, 1u, (byte)1, (ushort)0, (ushort)0, (ushort)0, 0u, 0u, (ushort)0, (ushort)0, (ushort)0, (ushort)0, (ushort)0));
+            Assert.Equal("8/8", GameFixture.Text(gold, "choujiang/Times/Value"));
+            GameFixture.Receive(79 * 256 + 6, Body((ushort)0, 1u, (byte)1, (ushort)0, (ushort)2, (ushort)5, 20000u, 5100u,
+                (ushort)1, 900003u, 2000u, (byte)1, (ushort)0, (ushort)0, (ushort)0, (ushort)1, "Hero", 900003u, 20000u, 2000u));
+            Assert.Equal("7/8", GameFixture.Text(gold, "choujiang/Times/Value"));
+            Player.Run(160);
+            Assert.Contains("Hero", GameFixture.Text(gold, "record/ScrollView/Table/0"));
+            Assert.True(Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.IsOpened);
+            Singleton<Fortunecatview>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+            Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist = new List<PGoldRoulette>();
         }
 
         [Fact]
