@@ -374,6 +374,7 @@ public class StartTests : IDisposable
 			map.IsChangingScene = false;
 			GameFixture.Receive(1301, Reward(0, 2));
 			WaitUntil(() => alert.IsOpened);
+			Assert.Equal("3006", com.game.sound.SoundMgr.Instance.lastPlayed);
 			Assert.Equal("小还丹", alert.gameObject.transform.Find("grid/1/item_name_1").GetComponent<UILabel>().text);
 			Assert.Equal("2", alert.gameObject.transform.Find("grid/1/num").GetComponent<UILabel>().text);
 			Player.Run(10);
@@ -490,6 +491,34 @@ public class StartTests : IDisposable
 		Singleton<MainView>.Instance.CloseView();
 		AppNet.gameNet = fixture.Socket;
 	}
+	[Fact]
+	public void TheMusicSwitchSilencesTheMusicAndTurnedBackOnTakesTheSlidersVolume()
+	{
+		var settings = Singleton<Com.Game.Module.SystemSetting.SystemSettingNewView>.Instance;
+		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
+		com.game.vo.MeVo.instance.job = 1;
+		Singleton<LoginView>.Instance.CloseView();
+		Singleton<MainView>.Instance.OpenView();
+		Player.Run(2);
+		Transform main = Singleton<MainView>.Instance.gameObject.transform;
+		Player.Click(main.Find("topright/gongneng").gameObject);
+		Player.Click(main.Find("topright/gongneng/function/nodes/grid/btn_setting").gameObject);
+		Player.Run(2);
+
+		Transform music = settings.gameObject.transform.Find("window/window/chkMusic");
+		Assert.True(music.GetComponent<UIToggle>().value);
+		Player.Click(music.gameObject);
+		Assert.Equal(0f, com.game.sound.SoundMgr.Instance.SceneVolumn);
+		music.Find("musicValue").GetComponent<UISlider>().value = 0.5f;
+		Assert.Equal(0f, com.game.sound.SoundMgr.Instance.SceneVolumn);
+		Player.Click(music.gameObject);
+		Assert.Equal(0.5f, com.game.sound.SoundMgr.Instance.SceneVolumn);
+
+		com.game.sound.SoundMgr.Instance.SceneVolumn = 1f;
+		settings.CloseView();
+		Singleton<MainView>.Instance.CloseView();
+	}
+
 	[Fact]
 	public void HandingInTheTaskThatOpensAFunctionFliesItsIconToItsButton()
 	{
