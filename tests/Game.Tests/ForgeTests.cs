@@ -57,15 +57,20 @@ namespace Game.Tests
         /// <summary>The weapon slot (14_2): strengthen level, the gems set in it, polish slot 1 with its rolls.</summary>
         private static MemoryStream WeaponSlot(ushort stren, params uint[] gems)
         {
-            return WeaponSlot(stren, new uint[0], gems);
+            return WeaponSlot(stren, 0, new uint[0], gems);
         }
 
         private static MemoryStream WeaponSlot(ushort stren, uint[] polishTmp, params uint[] gems)
         {
+            return WeaponSlot(stren, 0, polishTmp, gems);
+        }
+
+        private static MemoryStream WeaponSlot(ushort stren, uint refine, uint[] polishTmp, params uint[] gems)
+        {
             return Body(ms =>
             {
                 ms.writeUShort(1);
-                ms.writeUByte(1); ms.writeUShort(stren); ms.writeUByte(0); ms.writeUByte(0); ms.writeUInt(0);
+                ms.writeUByte(1); ms.writeUShort(stren); ms.writeUByte(0); ms.writeUByte(0); ms.writeUInt(refine);
                 ms.writeUByte(0); ms.writeUByte(0); ms.writeUInt(0);
                 ms.writeUShort((ushort)gems.Length);
                 foreach (uint gem in gems) ms.writeUInt(gem);
@@ -180,6 +185,41 @@ namespace Game.Tests
             Singleton<AlchemyView>.Instance.CloseView();
         }
     
+
+        [Fact]
+        public void TheRefineTabShowsTheNextStarsCostAndARefineGoesOutAs14_3OnlyWithStonesEnough()
+        {
+            uint gold = MeVo.instance.gold;
+            Transform forge = OpenForge(21004);
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_refine").gameObject);
+            Player.Run(1);
+            Transform refine = forge.Find("Refine");
+            Assert.Equal("[5e4641]80%[-]", Text(refine, "showItem/rate"));
+            Assert.Equal("0/2", Text(refine, "showItem/useit/items/0/num"));
+
+            // no refine stone in the bag: the way to get one opens and nothing is sent
+            MeVo.instance.gold = 1000;
+            Player.Click(refine.Find("btn").gameObject);
+            Assert.Empty(socket.frames);
+            Singleton<GoodsGuideToGetView>.Instance.CloseView();
+
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 14, 100015, 5, 9); }));
+            Player.Click(refine.Find("btn").gameObject);
+            MeVo.instance.gold = gold;
+            Assert.Equal(new byte[] { 14, 3, 1, 0, 0, 0, 0 }, socket.frames[0]);
+
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 1, new uint[0], 110101));
+            GameFixture.Receive(14, 3, ms => { ms.writeUShort(0); ms.writeUInt(1); ms.writeUShort(1); ms.writeUByte(1); ms.writeUInt(0); });
+            Player.Run(1);
+            Assert.Equal("star07", refine.Find("stars/0").GetComponent<UISprite>().spriteName);
+            Assert.Equal("[5e4641]60%[-]", Text(refine, "showItem/rate"));
+            Assert.Equal("5/3", Text(refine, "showItem/useit/items/0/num"));
+            Assert.Equal("[ee0001]2000[-]", Text(refine, "showItem/gold"));
+            Singleton<AlchemyView>.Instance.CloseView();
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 14, 100015, 0, 9); }));
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101));
+        }
 
         [Fact]
         public void TheTemperTabShowsAPurpleSwordsSlotsAndATemperGoesOutAs14_50()
