@@ -669,5 +669,37 @@ namespace Game.Tests
             Assert.Equal(Frame(ms => { ms.WriteByte(122); ms.WriteByte(3); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[0]);
             Singleton<LoveView>.Instance.CloseView();
         }
+    
+        [Fact]
+        public void TheMarryTabWaitsForTheBookedThemesAndClaimedRewardsThenClaimsAReachedTierARefusalClaimsNothing()
+        {
+            SentFrames socket = Capture();
+            byte title = MeVo.instance.MarryTitleId;
+            Singleton<LoveView>.Instance.OpenView(LoveViewType.Marry);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 61, 22 }, socket.frames);
+            Assert.Contains(new byte[] { 77, 12 }, socket.frames);
+            GameObject view = Singleton<MarryOrderView>.Instance.gameObject;
+            GameFixture.Receive(61, 22, ms => { proto_util.writeShort(ms, 1); ms.WriteByte(1); proto_util.writeUInt(ms, 1700000000); });
+            Assert.False(view.activeSelf);
+            GameFixture.Receive(77, 12, ms => proto_util.writeShort(ms, 0));
+            Assert.True(view.activeSelf);
+            Assert.Equal("Title: Sweethearts", GameFixture.Text(view.transform, "reward/txt"));
+            Assert.Equal("MarryOrderView_700", GameFixture.Text(view.transform, "btn/label"));
+
+            Player.Click(view.transform.Find("btn_last").gameObject);
+            Assert.Equal("100242", view.transform.Find("grid/1/icon").GetComponent<UISprite>().spriteName);
+            socket.frames.Clear();
+            Player.Click(view.transform.Find("btn").gameObject);
+            Assert.Equal(new byte[] { 77, 13, 1 }, socket.frames[0]);
+            GameFixture.Receive(77, 13, ms => { proto_util.writeUInt(ms, 1); ms.WriteByte(1); });
+            Assert.False(Singleton<LoveMode>.Instance.IsGetReward(1));
+            GameFixture.Receive(77, 13, ms => { proto_util.writeUInt(ms, 0); ms.WriteByte(1); });
+            Assert.True(Singleton<LoveMode>.Instance.IsGetReward(1));
+            Assert.Equal("Title: Sweethearts", GameFixture.Text(view.transform, "reward/txt"));
+            Singleton<LoveView>.Instance.CloseView();
+            GameFixture.Receive(77, 12, ms => proto_util.writeShort(ms, 0));
+            MeVo.instance.MarryTitleId = title;
+        }
     }
 }
