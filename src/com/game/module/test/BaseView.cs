@@ -232,6 +232,8 @@ namespace com.game.module.test
 			}
 			if (isDestroy)
 			{
+				// what its Init listened to goes with it (the bag listens there and on opening)
+				CancelUpdateHandler();
 				Destroy();
 			}
 		}
