@@ -9,6 +9,7 @@ using com.game.module.DailyGoal;
 using com.game.module.GiftLuckyRoulette;
 using com.game.module.GiftSevenDay;
 using com.game.module.Fortunecat;
+using com.game.module.InvestPlan;
 using Com.Game.Module.LuckDraw;
 using Com.Game.Module.ZeroGift;
 using com.game.module.Experience;
@@ -184,6 +185,38 @@ namespace Game.Tests
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
             Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist = new List<PGoldRoulette>();
+        }
+
+        [Fact]
+        public void ARechargeActivityListsItsGoalsOnItsTabAndAReachedGoalIsTaken()
+        {
+            InvestPlanMode mode = Singleton<InvestPlanMode>.Instance;
+            List<PPayActivityInfo> before = mode.ActivitiesData;
+            // Activity 101, recharge in total: 300 so far; the goal of 100 can be taken, the goal of 500 not yet.
+            GameFixture.Receive(29 * 256 + 14, Body((ushort)1, 101u, (byte)1, "Recharge gifts", "Recharge to take the gifts", 300u, 1700000000u, 1800000000u,
+                (ushort)2, (byte)1, 100u, 0u, 0u, (byte)1, (ushort)1, 100001u, 5u, (byte)1,
+                           (byte)2, 500u, 0u, 0u, (byte)0, (ushort)1, 100003u, 1u, (byte)1));
+            UIGuideConst.openByUIGuideID(44);
+            Player.Run(2);
+            Assert.Contains(new byte[] { 29, 11 }, socket.frames);
+            Transform view = Singleton<InvestPlanMainView>.Instance.gameObject.transform;
+            Assert.Equal("Recharge gifts", GameFixture.Text(view, "function/grid/101/background/name"));
+            Assert.Equal("Recharged so far: 300", GameFixture.Text(view, "activities/value"));
+            Transform goal = view.Find("activities/items/grid/0");
+            Assert.Equal("100 diamonds", GameFixture.Text(goal, "value"));
+            Assert.False(view.Find("activities/items/grid/1/btn_get").GetComponent<Button>().isEnabled);
+
+            socket.frames.Clear();
+            Player.Click(goal.Find("btn_get").gameObject);
+            Assert.Equal(new byte[] { 29, 16, 0, 0, 0, 101, 1 }, socket.frames[0]);
+            // A refused take leaves the goal to take; a done one marks it taken.
+            GameFixture.Receive(29 * 256 + 16, Body((ushort)4, 101u, (byte)1));
+            Assert.False(goal.Find("hasget").gameObject.activeSelf);
+            GameFixture.Receive(29 * 256 + 16, Body((ushort)0, 101u, (byte)1));
+            Assert.True(goal.Find("hasget").gameObject.activeSelf);
+            Assert.False(goal.Find("btn_get").gameObject.activeSelf);
+            Singleton<InvestPlanMainView>.Instance.CloseView();
+            mode.SetPayActivityInfo(before);
         }
 
         [Fact]
