@@ -220,6 +220,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGrowthFundIsBoughtWithDiamondsAndAReachedLevelsDiamondsAreTaken()
+        {
+            UIGuideConst.openByUIGuideID(312);
+            Player.Run(2);
+            Assert.Contains(new byte[] { 29, 11 }, socket.frames);
+            Transform plan = Singleton<InvestPlanViewTouzi>.Instance.gameObject.transform.Find("investplan");
+            Transform rows = plan.Find("scrollView/grid");
+            Assert.Equal("1000", GameFixture.Text(plan, "head/lingshi"));
+            Assert.Equal("Buy", GameFixture.Text(plan, "head/btn_queding/label"));
+            Assert.Equal("Reach level 10", GameFixture.Text(rows.GetChild(0), "condition"));
+            Assert.False(rows.GetChild(0).Find("btn_quxiao").GetComponent<Button>().isEnabled);
+
+            socket.frames.Clear();
+            Player.Click(plan.Find("head/btn_queding").gameObject);
+            Assert.Equal(new byte[] { 29, 12, 3, 233 }, socket.frames[0]);
+            // Bought at level 30: the goals of levels 10 and 20 can be taken, 40 not yet.
+            GameFixture.Receive(29 * 256 + 12, Body((ushort)0));
+            GameFixture.Receive(29 * 256 + 11, Body((byte)1, (ushort)3, (ushort)1001, (ushort)30, (byte)1, (ushort)1002, (ushort)30, (byte)1, (ushort)1003, (ushort)30, (byte)0));
+            Assert.Equal("Bought", GameFixture.Text(plan, "head/btn_queding/label"));
+            Assert.Equal("Reach level 40[FED600](30/40)[-]", GameFixture.Text(rows.GetChild(2), "condition"));
+
+            socket.frames.Clear();
+            Player.Click(rows.GetChild(0).Find("btn_quxiao").gameObject);
+            Assert.Equal(new byte[] { 29, 13, 3, 233 }, socket.frames[0]);
+            // A refused take leaves the goal to take; a done one moves it last, marked taken.
+            GameFixture.Receive(29 * 256 + 13, Body((ushort)4, (ushort)1001));
+            Assert.Equal("Reach level 10", GameFixture.Text(rows.GetChild(0), "condition"));
+            GameFixture.Receive(29 * 256 + 13, Body((ushort)0, (ushort)1001));
+            Assert.Equal("Reach level 10", GameFixture.Text(rows.GetChild(2), "condition"));
+            Assert.True(rows.GetChild(2).Find("hasget").gameObject.activeSelf);
+            Singleton<InvestPlanViewTouzi>.Instance.CloseView();
+            Singleton<InvestPlanMode>.Instance.investItems.Clear();
+        }
+
+        [Fact]
         public void AStormDayEventShowsItsGoalsAndATakenRewardLeavesTheList()
         {
             UIGuideConst.openByUIGuideID(370);
