@@ -255,6 +255,53 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLuckyCatsDiamondWheelDrawsAtTheChosenPriceUntilTheDaysDrawsAreUsed()
+        {
+            FortunecatMode mode = Singleton<FortunecatMode>.Instance;
+            // Wheel 1: 1 of 3 draws done today, rates 1x..10x in diamonds, prices 100/200/500.
+            List<object> info = new List<object> { 1u, (byte)3, (byte)1, 1800000000u, (ushort)8 };
+            uint[] rates = { 10000, 12000, 15000, 20000, 30000, 50000, 80000, 100000 };
+            foreach (uint rate in rates)
+            {
+                info.AddRange(new object[] { 900001u, rate });
+            }
+            info.AddRange(new object[] { (ushort)3, 100u, 200u, 500u });
+            GameFixture.Receive(29 * 256 + 68, Frame(info.ToArray()));
+            GameFixture.Receive(29 * 256 + 70, Body((ushort)1, "Rich", 500u, 30000u, 900001u, 1500u));
+            UIGuideConst.openByUIGuideID(299);
+            Player.Run(2);
+            Assert.Contains(new byte[] { 29, 68 }, socket.frames);
+            Transform cat = Singleton<Fortunecatview>.Instance.gameObject.transform;
+            Assert.Equal("2 times", GameFixture.Text(cat, "diam/choujiang/items/3/desc"));
+            Assert.EndsWith("[29d41d]2[-]", GameFixture.Text(cat, "diam/choujiang/times"));
+            Assert.Contains("Rich", GameFixture.Text(cat, "diam/record/ScrollView/Table/0"));
+
+            Player.Click(cat.Find("diam/choujiang/btn_choice").gameObject);
+            Assert.True(cat.Find("tips").gameObject.activeSelf);
+            Player.Click(cat.Find("tips/conditions1/2").gameObject);
+            socket.frames.Clear();
+            Player.Click(cat.Find("tips/btn_yes").gameObject);
+            Assert.Equal(new byte[] { 29, 69, 0, 0, 0, 1, 0, 0, 0, 200 }, socket.frames[0]);
+            // A refused draw counts nothing; a done one counts the draw and the wheel stops on 2x.
+            GameFixture.Receive(29 * 256 + 69, Body((ushort)4, 0u, 0u, 0u));
+            Assert.Equal(1, mode.pLuckyVo.times);
+            GameFixture.Receive(29 * 256 + 69, Body((ushort)0, 20000u, 900001u, 400u));
+            Player.Run(160);
+            Assert.EndsWith("[29d41d]1[-]", GameFixture.Text(cat, "diam/choujiang/times"));
+            Assert.True(Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.IsOpened);
+
+            // With the day's draws used up the draw button only says so.
+            mode.pLuckyVo.times = 3;
+            Player.Click(cat.Find("diam/choujiang/btn_choice").gameObject);
+            Assert.False(cat.Find("tips").gameObject.activeSelf);
+            Singleton<Fortunecatview>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+            mode.pLuckyVo = null;
+            mode.PLuckyCatLoglist = new List<PLuckyCatLog>();
+        }
+
+        [Fact]
         public void AStormDayEventShowsItsGoalsAndATakenRewardLeavesTheList()
         {
             UIGuideConst.openByUIGuideID(370);
