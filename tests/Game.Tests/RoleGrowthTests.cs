@@ -89,6 +89,7 @@ namespace Game.Tests
             var net = AppNet.gameNet;
             AppNet.gameNet = socket;
             Souls(0, 1, 1001, 1);
+            Souls(1, 3, 1001, 2);
             Receive(81, 10, ms => proto_util.writeUByte(ms, 1));
             Receive(81, 8, ms => proto_util.writeUInt(ms, 1000));
             UIGuideConst.openByUIGuideID(177);
@@ -117,8 +118,72 @@ namespace Game.Tests
             Singleton<SoulHuntView>.Instance.CloseView();
             Singleton<ConstellationMainView>.Instance.CloseView();
             Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 2); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 4); });
+            Receive(81, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 3); });
             Receive(81, 10, ms => proto_util.writeUByte(ms, 0));
             Receive(81, 8, ms => proto_util.writeUInt(ms, 0));
+            AppNet.gameNet = net;
+        }
+
+        private static void Elixirs(uint fightPoint, params ushort[] typeLvlExp)
+        {
+            Receive(39, 1, ms =>
+            {
+                proto_util.writeUInt(ms, fightPoint);
+                proto_util.writeShort(ms, (short)(typeLvlExp.Length / 3));
+                for (int i = 0; i < typeLvlExp.Length; i += 3)
+                {
+                    proto_util.writeUByte(ms, (byte)typeLvlExp[i]); proto_util.writeUShort(ms, typeLvlExp[i + 1]);
+                    proto_util.writeUInt(ms, typeLvlExp[i + 2]); proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheElixirTabListsTheElixirsAndTheBagsOnesAndAbsorbingThemUpgradesTheElixir()
+        {
+            SentFrames socket = new SentFrames();
+            var net = AppNet.gameNet;
+            AppNet.gameNet = socket;
+            uint map = MeVo.instance.mapId;
+            MeVo.instance.mapId = 10000;
+            // the role stands in the city; three attack elixirs (goods 100400) in the bag; the attack elixir at Lv.2 with 30 exp, the life one at Lv.1
+            Receive(5, 1, ms =>
+            {
+                proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 50); proto_util.writeUInt(ms, 100400); proto_util.writeUShort(ms, 3); proto_util.writeUByte(ms, 9);
+                proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0);
+            });
+            Elixirs(1200, 1, 2, 30, 3, 1, 0);
+            UIGuideConst.openByUIGuideID(177);
+            Player.Run(3);
+            Transform hub = Singleton<ConstellationMainView>.Instance.gameObject.transform;
+            Player.Click(hub.Find("function/ckb_Medicine").gameObject);
+            Player.Run(2);
+            Transform attack = hub.Find("Medicine/left/content/grid").GetChild(1);
+            Assert.StartsWith("攻击丹    Lv. 2/", Text(attack, "lable_name"));
+            Assert.Equal("30/300", Text(attack, "progress/Label"));
+            Assert.Equal("攻击丹", Text(hub.Find("Medicine/right/content/grid").GetChild(1), "name"));
+
+            Player.Click(hub.Find("Medicine/right/btn_absorb").gameObject);
+            Assert.Equal(new byte[] { 39, 3 }, socket.frames[socket.frames.Count - 1]);
+            Receive(39, 3, ms =>
+            {
+                proto_util.writeUInt(ms, 1500); proto_util.writeShort(ms, 1);
+                proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 50); proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0);
+            });
+            // the eaten elixirs leave the bag: the tab then shows none to absorb
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 50); });
+            Player.Run(10);
+            Assert.StartsWith("攻击丹    Lv. 3/", Text(attack, "lable_name"));
+            Assert.Equal("50/400", Text(attack, "progress/Label"));
+            Assert.EndsWith("1500", Text(hub, "Medicine/right/txt1"));
+            Assert.True(hub.Find("Medicine/right/noneTip").gameObject.activeSelf);
+
+            Singleton<ConstellationMainView>.Instance.CloseView();
+            Singleton<GetItemView>.Instance.CloseView();
+            Elixirs(0);
+            MeVo.instance.mapId = map;
             AppNet.gameNet = net;
         }
 
