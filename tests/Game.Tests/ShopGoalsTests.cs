@@ -188,7 +188,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARechargeActivityListsItsGoalsOnItsTabAndAReachedGoalIsTaken()
+        public void TheRechargeRewardsShowAnActivityAndGiftPacksOnTheirTabsAReachedGoalIsTakenAndAPackBought()
         {
             InvestPlanMode mode = Singleton<InvestPlanMode>.Instance;
             List<PPayActivityInfo> before = mode.ActivitiesData;
@@ -196,6 +196,10 @@ namespace Game.Tests
             GameFixture.Receive(29 * 256 + 14, Body((ushort)1, 101u, (byte)1, "Recharge gifts", "Recharge to take the gifts", 300u, 1700000000u, 1800000000u,
                 (ushort)2, (byte)1, 100u, 0u, 0u, (byte)1, (ushort)1, 100001u, 5u, (byte)1,
                            (byte)2, 500u, 0u, 0u, (byte)0, (ushort)1, 100003u, 1u, (byte)1));
+            // Packs 201 for diamonds: the small one 3 a day, the big one once.
+            GameFixture.Receive(29 * 256 + 30, Body((ushort)1, 201u, (byte)1, "Value packs", "Diamond packs, a few a day", "Small pack|Big pack", 1800000000u,
+                (ushort)2, (byte)1, 60u, (byte)0, (byte)3, (byte)0, (byte)0, (ushort)1, 100001u, 10u, (byte)1,
+                           (byte)2, 300u, (byte)0, (byte)1, (byte)0, (byte)0, (ushort)1, 100003u, 5u, (byte)1));
             UIGuideConst.openByUIGuideID(44);
             Player.Run(2);
             Assert.Contains(new byte[] { 29, 11 }, socket.frames);
@@ -215,8 +219,27 @@ namespace Game.Tests
             GameFixture.Receive(29 * 256 + 16, Body((ushort)0, 101u, (byte)1));
             Assert.True(goal.Find("hasget").gameObject.activeSelf);
             Assert.False(goal.Find("btn_get").gameObject.activeSelf);
+
+            Player.Click(view.Find("function/grid/201").gameObject);
+            Transform packs = view.Find("haoli/items/grid");
+            Assert.Equal("Small pack", GameFixture.Text(packs.GetChild(0), "name"));
+            Assert.Equal("VIP0: 3 of 3 left", GameFixture.Text(packs.GetChild(0), "numtip"));
+            socket.frames.Clear();
+            Player.Click(packs.GetChild(0).Find("btn_get").gameObject);
+            Assert.Equal(new byte[] { 29, 32, 0, 0, 0, 201, 0, 0, 0, 1 }, socket.frames[0]);
+            // A refused buy counts nothing; a done one counts the pack; the big pack's one buy closes it.
+            GameFixture.Receive(29 * 256 + 32, Body((ushort)4, 201u, (byte)1));
+            Assert.Equal("VIP0: 3 of 3 left", GameFixture.Text(packs.GetChild(0), "numtip"));
+            GameFixture.Receive(29 * 256 + 32, Body((ushort)0, 201u, (byte)1));
+            Assert.Equal("VIP0: 2 of 3 left", GameFixture.Text(packs.GetChild(0), "numtip"));
+            Assert.True(Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.IsOpened);
+            GameFixture.Receive(29 * 256 + 32, Body((ushort)0, 201u, (byte)2));
+            Assert.False(packs.GetChild(1).Find("btn_get").GetComponent<Button>().isEnabled);
             Singleton<InvestPlanMainView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
             mode.SetPayActivityInfo(before);
+            mode.UpdateHaoliList(new List<PSuperGift>());
         }
 
         [Fact]
