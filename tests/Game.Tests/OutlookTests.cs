@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.Alchemy.Wing;
 using com.game;
 using com.game.module.GetTrumpEffectView;
 using com.game.module.GuardSprite;
@@ -306,6 +307,48 @@ namespace Game.Tests
 
             Singleton<TrumpView>.Instance.CloseView();
             com.game.vo.MeVo.instance.Level = level;
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheWingTabShowsTheServersWingAndTrainsItWithFeathers()
+        {
+            UIGuideConst.openByUIGuideID(65);
+            Frames(2);
+            OutLookView outlook = Singleton<OutLookView>.Instance;
+            Assert.True(outlook.ckb_wing.value);
+            Assert.Contains(socket.frames, f => f.Length == 2 && f[0] == 51 && f[1] == 2);
+
+            // grow level 1, the dawn wings (60001) grown, attack 40 and defences 20 of 100/60/60
+            Receive("51_2 u16 1 list:1 u32 60001 u32 0 list:3 u32 40 u32 20 u32 20 list:0 list:0 list:0 list:0 list:0");
+            GameObject wing = Singleton<WingView>.Instance.gameObject;
+            Assert.Equal("[0ea4cf]Dawn Wings[-]", GameFixture.Text(wing.transform, "list/ScrollView/Grid/60001/name"));
+            Assert.Equal("[ee0001]WingView_700[-]", GameFixture.Text(wing.transform, "list/ScrollView/Grid/60002/name"));
+            Assert.Equal("40/100", GameFixture.Text(wing.transform, "advanced/train/0/slider/hh"));
+            Assert.Equal("20/60", GameFixture.Text(wing.transform, "advanced/train/1/slider/hh"));
+
+            // ten feathers in the bag and gold (a train takes 2 and 500 gold)
+            uint gold = com.game.vo.MeVo.instance.gold;
+            com.game.vo.MeVo.instance.gold = 50000;
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 2 u32 100021 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            Assert.Equal("[5e4641]10/2[-]", GameFixture.Text(wing.transform, "advanced/train/consume/needitem/itemName"));
+            socket.frames.Clear();
+            Player.Click(wing.transform.Find("advanced/train/btn_train").gameObject);
+            Assert.Equal(new byte[] { 51, 3, 0, 1 }, socket.frames[0]);
+
+            // a refused train keeps no change
+            Receive("51_3 u16 6 list:0");
+            Assert.Empty(Singleton<WingMode>.Instance.list_TrainValue);
+
+            Receive("51_3 u16 0 list:3 u32 0 u32 5 u32 0 u32 3 u32 1 u32 2");
+            Assert.Equal(3, Singleton<WingMode>.Instance.list_TrainValue.Count);
+            Receive("51_2 u16 1 list:1 u32 60001 u32 0 list:3 u32 45 u32 23 u32 18 list:0 list:0 list:0 list:0 list:0");
+            Assert.Equal("45/100", GameFixture.Text(wing.transform, "advanced/train/0/slider/hh"));
+            Assert.Equal("18/60", GameFixture.Text(wing.transform, "advanced/train/2/slider/hh"));
+
+            com.game.vo.MeVo.instance.gold = gold;
+            outlook.CloseView();
             Frames(1);
         }
 

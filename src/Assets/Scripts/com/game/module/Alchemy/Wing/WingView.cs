@@ -417,8 +417,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                     }
                     else
                     {
-                        Singleton<WingAdvancedView>.Instance.ckbAutoBuyItem.value = false;
                         Singleton<WingAdvancedView>.Instance.OpenView();
+                        Singleton<WingAdvancedView>.Instance.ckbAutoBuyItem.value = false;
                     }
                 }
             }
