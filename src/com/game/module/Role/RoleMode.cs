@@ -86,8 +86,24 @@ namespace Com.Game.Module.Role
         {
             foreach (PEquipPos pos in list)
             {
-                equipPos.RemoveAll(p => p.pos == pos.pos);
-                equipPos.Add(pos);
+                // Views keep the slot they show (PolishView's curSelectEquipPos), so a known slot
+                // takes the new values in place.
+                PEquipPos old = GetEquipPos(pos.pos);
+                if (old == null)
+                {
+                    equipPos.Add(pos);
+                    continue;
+                }
+                old.stren = pos.stren;
+                old.strenRate = pos.strenRate;
+                old.grade = pos.grade;
+                old.refine = pos.refine;
+                old.refineGrade = pos.refineGrade;
+                old.luck = pos.luck;
+                old.luckExp = pos.luckExp;
+                old.gemList = pos.gemList;
+                old.polishAttrs = pos.polishAttrs;
+                old.marks = pos.marks;
             }
             DataUpdate(UPDATE_EQUIP);
         }
