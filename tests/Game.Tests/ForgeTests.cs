@@ -180,9 +180,15 @@ namespace Game.Tests
             GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, new uint[] { 1003, 1002 }, 110101));
             GameFixture.Receive(14 * 256 + 11, Body(ms => ms.writeUShort(0)));
             Player.Run(1);
-            Assert.True(rows.Find("lock0/attribute2").gameObject.activeSelf);
+            Assert.Equal("[c400e1]PlayerConst_4100：+120[-] (6 stars)", Text(rows, "lock0/attribute2"));
             Assert.Equal(new uint[] { 1003, 1002 }, Singleton<RoleMode>.Instance.GetEquipPos(1).polishAttrs[0].polishTmp);
+
+            // keeping the new rolls of slot 1
+            Player.Click(forge.Find("Polish/left/btnxl/btn_polish_save").gameObject);
+            Assert.Equal(new byte[] { 14, 12, 1, 1 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(14 * 256 + 12, Body(ms => ms.writeUShort(0)));
             Singleton<AlchemyView>.Instance.CloseView();
+            Singleton<GoodsMode>.Instance.isShowEquipPolish = false;
         }
     
 
