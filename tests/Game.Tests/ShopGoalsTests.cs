@@ -325,6 +325,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGiftPacksWindowOpensOnItsFirstPackSet()
+        {
+            InvestPlanMode mode = Singleton<InvestPlanMode>.Instance;
+            GameFixture.Receive(29 * 256 + 30, Body((ushort)1, 201u, (byte)1, "Value packs", "Diamond packs, a few a day", "Small pack", 1800000000u,
+                (ushort)1, (byte)1, 60u, (byte)0, (byte)3, (byte)1, (byte)0, (ushort)1, 100001u, 10u, (byte)1));
+            UIGuideConst.openByUIGuideID(313);
+            Player.Run(2);
+            Transform view = Singleton<InvestPlanViewHaoLi>.Instance.gameObject.transform;
+            Assert.Equal("Value packs", GameFixture.Text(view, "bg/biaoti/title_bg/title"));
+            Assert.True(view.Find("function/grid/201").GetComponent<UIToggle>().value);
+            Assert.Equal("Value packs", GameFixture.Text(view, "function/grid/201/background/name"));
+            Assert.Equal("Diamond packs, a few a day", GameFixture.Text(view, "haoli/info"));
+            Singleton<InvestPlanViewHaoLi>.Instance.CloseView();
+            mode.UpdateHaoliList(new List<PSuperGift>());
+        }
+
+        [Fact]
         public void AStormDayEventShowsItsGoalsAndATakenRewardLeavesTheList()
         {
             UIGuideConst.openByUIGuideID(370);
