@@ -31,11 +31,12 @@ public class Button : UIWidgetContainer
 	public object parameter;
 
 	private bool _isEnabled = true;
-	private bool partsFound;
-	private UILabel _label;
-	private UISprite _background;
-	private UISprite _highLight;
-	private GameObject _disable;
+	// The parts are kept as a prefab keeps them, so a clone of a button has its own copies.
+	[SerializeField] private bool partsFound;
+	[SerializeField] private UILabel _label;
+	[SerializeField] private UISprite _background;
+	[SerializeField] private UISprite _highLight;
+	[SerializeField] private GameObject _disable;
 
 	public UILabel label
 	{
