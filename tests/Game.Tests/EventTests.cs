@@ -3,10 +3,17 @@ using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.SilkRoad;
+using Assets.Scripts.com.game.module.WaBao;
+using Com.Game.Module.CommonNewItemsAlert;
 using Assets.Scripts.com.game.module.ZiFu;
 using com.game;
 using com.game.module.Convoy;
 using com.game.module.Experience;
+using com.game.module.IWantStrong;
+using com.game.module.Quiz;
+using com.game.module.ResourceFight;
+using com.game.Public.View;
+using Com.Game.Module.BloodMoon;
 using Com.Game.Module.OffHook;
 using com.game.module.ResourceDomain;
 using com.game.Public.Confirm;
@@ -305,6 +312,175 @@ namespace Game.Tests
             refused.writeUShort(5);
             Receive(0x4905, refused);
             Assert.Empty(socket.frames);
+        }
+
+        private static MemoryStream DigResult(ushort code)
+        {
+            MemoryStream s = new MemoryStream();
+            s.writeUShort(code); s.writeUInt(100022);
+            s.writeUShort(1); s.writeUByte(1); s.writeUInt(100021); s.writeUInt(2);
+            return s;
+        }
+
+        [Fact]
+        public void ADigResultSpinsTheWheelOverTheShownPrizesAndClosingItCollectsThePrize()
+        {
+            AppNet.gameNet = socket;
+            Singleton<DiggerControl>.Instance.ToString();
+            // Standing on the map's dig site sets the shovel in use (ActionControler).
+            Singleton<DiggerModle>.Instance.goodsId = 100022;
+            Receive(0x4302, DigResult(0));
+            Player.Run(1);
+            Assert.True(Singleton<DiggerView>.Instance.IsOpened);
+            Assert.Equal(18, Singleton<DiggerModle>.Instance.listDiggerResult.Count);
+            Transform grid = Singleton<DiggerView>.Instance.gameObject.transform.Find("content/grid");
+            List<string> names = new List<string>();
+            foreach (Transform cell in grid)
+            {
+                if (cell.gameObject.activeSelf)
+                {
+                    names.Add(cell.Find("name").GetComponent<UILabel>().text);
+                }
+            }
+            Assert.Equal(18, names.Count);
+            Assert.Contains("羽毛", names);
+
+            socket.frames.Clear();
+            Player.Click(Singleton<DiggerView>.Instance.gameObject.transform.Find("btn_get").gameObject);
+            Assert.False(Singleton<DiggerView>.Instance.IsOpened);
+            Assert.Equal(new byte[] { 67, 4 }, socket.frames[0]);
+            MemoryStream got = new MemoryStream();
+            got.writeUShort(0);
+            Receive(0x4304, got);
+            Player.Run(1);
+            Assert.True(Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
+            Singleton<CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<CommonNewItemsAlertView>.Instance.resetGoods();
+
+            Receive(0x4302, DigResult(5));
+            Player.Run(1);
+            Assert.False(Singleton<DiggerView>.Instance.IsOpened);
+            Singleton<DiggerModle>.Instance.goodsId = 0;
+        }
+
+        [Fact]
+        public void TheStrengthGuideListsTheLevellingWaysByStarsAndAGoOpensTheirScreenPastTheirLevelsItListsNone()
+        {
+            AppNet.gameNet = socket;
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 1;
+            if (MountMode.Instance.MountList == null)
+            {
+                // the mounts the role owns (none), which the guide's fight points read,
+                Receive(66, 1, s => s.writeUShort(0));
+            }
+            if (Singleton<Assets.Scripts.com.game.module.BossBook.BossBookMode>.Instance.ListBossBooks == null)
+            {
+                // and the boss cards (none)
+                Receive(87, 1, s => s.writeUShort(0));
+            }
+            Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.level);
+            Player.Run(1);
+            Transform view = Singleton<IWantStrongView>.Instance.gameObject.transform;
+            Assert.Equal("每日活动", Text(view, "strongGO/5/grid/0/name"));
+            Assert.Equal("神魔殿", Text(view, "strongGO/4/grid/0/name"));
+            Assert.Equal("符文争夺", Text(view, "strongGO/3/grid/0/name"));
+
+            Player.Click(view.Find("strongGO/5/grid/0/btn_ok").gameObject);
+            Player.Run(1);
+            Assert.False(Singleton<IWantStrongView>.Instance.IsOpened);
+            Assert.True(Singleton<ExperienceView>.Instance.IsOpened);
+            Singleton<ExperienceView>.Instance.CloseView();
+
+            MeVo.instance.Level = 250;
+            Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.level);
+            Player.Run(1);
+            view = Singleton<IWantStrongView>.Instance.gameObject.transform;
+            Assert.False(view.Find("strongGO/5").gameObject.activeSelf);
+            Assert.False(view.Find("strongGO/3").gameObject.activeSelf);
+            Singleton<IWantStrongView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+        }
+
+        [Fact]
+        public void TheBloodMoonPanelAsksForItsTaskShowsItsProgressAndClaimsADoneTaskNoTaskClosesIt()
+        {
+            AppNet.gameNet = socket;
+            Singleton<BloodMoonControl>.Instance.ToString();
+            byte job = MeVo.instance.job;
+            MeVo.instance.job = 1;
+            socket.frames.Clear();
+            UIGuideConst.openByUIGuideID(404);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 29, 73 }, socket.frames);
+            Receive(29, 73, s => { s.writeUByte(2); s.writeUByte(1); s.writeUByte(5); });
+            Transform view = Singleton<BloodMoonView>.Instance.gameObject.transform;
+            Assert.EndsWith("(5/5)", Text(view, "view/message"));
+            Assert.True(view.Find("view/btn_Get").gameObject.activeSelf);
+            Assert.False(view.Find("view/btn_Go").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("view/btn_Get").gameObject);
+            Assert.Equal(new byte[] { 29, 74, 2 }, socket.frames[0]);
+            Receive(29, 73, s => { s.writeUByte(0); s.writeUByte(0); s.writeUByte(0); });
+            Assert.False(Singleton<BloodMoonView>.Instance.IsOpened);
+            MeVo.instance.job = job;
+        }
+
+        [Fact]
+        public void TheQuizGetsReadyStartsCountsTheAnswersTheServerJudgesAndEnds()
+        {
+            AppNet.gameNet = socket;
+            Singleton<QuizControl>.Instance.ToString();
+            QuizMode mode = Singleton<QuizMode>.Instance;
+            Receive(46, 10, s => s.writeUShort(30));
+            Assert.True(mode.IsReady);
+            Assert.True(mode.IsQuizState());
+            Receive(46, 11, s => s.writeUShort(600));
+            Assert.False(mode.IsReady);
+            Assert.True(mode.IsStart);
+
+            Receive(46, 1, s => { s.writeUByte(1); s.writeUInt(1); s.writeUShort(20); });
+            Assert.Equal(1, mode.curQuizIndex);
+            Receive(46, 2, s => { s.writeBool(true); s.writeUInt(200); });
+            Receive(46, 2, s => { s.writeBool(false); s.writeUInt(50); });
+            Assert.Equal(1, mode.bingoNum);
+            Assert.Equal(1, mode.wrongNum);
+            Assert.Equal(250, mode.totalGold);
+
+            socket.frames.Clear();
+            Singleton<QuizControl>.Instance.QuizAnswer(2);
+            Assert.Equal(new byte[] { 46, 2, 2 }, socket.frames[0]);
+
+            Receive(46, 12, s => { });
+            Assert.False(mode.IsQuizState());
+        }
+
+        [Fact]
+        public void TheDrawInfoOpensTheDrawWindowADrawSpendsOneOfEachResourceARefusalSpendsNothing()
+        {
+            AppNet.gameNet = socket;
+            Singleton<ResourceFightControl>.Instance.ToString();
+            Receive(80, 1, s => { s.writeUShort(1); s.writeUByte(3); s.writeUShort(1); s.writeUInt(100021); s.writeUInt(2); });
+            Player.Run(1);
+            Assert.True(Singleton<ResourceFightView>.Instance.IsOpened);
+            Transform view = Singleton<ResourceFightView>.Instance.gameObject.transform;
+            Assert.Equal("3", Text(view, "count"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_resource").gameObject);
+            Assert.Equal(new byte[] { 80, 2, 1, 1 }, socket.frames[0]);
+            Receive(80, 2, s => { s.writeUShort(5); s.writeUShort(0); s.writeUByte(2); });
+            Assert.Equal(2u, Singleton<ResourceFightMode>.Instance.InfoVo.needResource[0].num);
+            Receive(80, 2, s => { s.writeUShort(0); s.writeUShort(1); s.writeUInt(100022); s.writeUInt(1); s.writeUByte(1); s.writeUByte(2); });
+            Assert.Equal(1u, Singleton<ResourceFightMode>.Instance.InfoVo.needResource[0].num);
+            Assert.True(Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
+            Singleton<CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<CommonNewItemsAlertView>.Instance.resetGoods();
+
+            socket.frames.Clear();
+            Singleton<ResourceFightView>.Instance.CloseView();
+            Assert.Equal(new byte[] { 80, 3 }, socket.frames[0]);
         }
     }
 }

@@ -213,7 +213,6 @@ namespace Assets.Scripts.com.game.module.WaBao
         /// <param name="message"></param>
         public void GetListDiggerResult(DiggerDoMsg_67_2 message)
         {
-            Singleton<DiggerView>.Instance.OpenView();
             listDiggerResult = message.list;
             // This assumes the server list is non-empty. The first entry is the real reward that
             // getRewardAfter uses later.
@@ -224,6 +223,8 @@ namespace Assets.Scripts.com.game.module.WaBao
             // so they mix with the real reward.
             addShowItemToList();
             listDiggerResult = listSort(message.list);
+            // Opened once the prizes are in: a view that loads at once fills its wheel from them.
+            Singleton<DiggerView>.Instance.OpenView();
             // Any goods other than 100021 clears the high path.
             if (message.goods == 100021)
             {
