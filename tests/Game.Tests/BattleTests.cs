@@ -108,6 +108,12 @@ namespace Game.Tests
             me.Level = 5;
             me.job = 1;
             Skills(1101, 1102);
+            // the role's figure is made anew on entering, as after logging in: its skills show once its model is there
+            if (AppMap.Instance.me != null)
+            {
+                AppMap.Instance.me.Dispose();
+                AppMap.Instance.me = null;
+            }
             EnterMap(20001, 501);
             Transform main = Singleton<MainView>.Instance.gameObject.transform;
             Transform button = main.Find("skill/container/jineng/btn_jineng1");

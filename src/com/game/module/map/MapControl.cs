@@ -133,6 +133,12 @@ namespace com.game.module.map
             {
                 // The look (model, outfit, a body changed by a buff) goes by the map entered.
                 DisplayCreater.InitMeVoChange(me);
+                // the skill bar reads the figure's controller, which comes with its model
+                me.ModelLoadCallBack = delegate
+                {
+                    me.ModelLoadCallBack = null;
+                    Singleton<MainView>.Instance.ShowViewByMap();
+                };
                 DisplayCreater.CreateMe(me);
             }
             else if (AppMap.Instance.me.GoBase != null)
