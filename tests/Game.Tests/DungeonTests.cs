@@ -18,6 +18,11 @@ using com.game.module.Experience;
 using Assets.Scripts.com.game.module.RedTower;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.net;
+using com.game.module.map;
+using com.game.sound;
+using com.game.module.Task;
+using com.game.module.TeamDungeon;
+using Com.Game.Module.TeamCopy;
 using Proto;
 using UnityEngine;
 using Xunit;
@@ -84,6 +89,7 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(main.Find("btn_start").gameObject);
             Assert.Equal(new byte[] { 4, 1, 0, 0, 0x75, 0x33 }, socket.frames[0][..6]);
+            Singleton<ClimbTowerView>.Instance.CloseView();
         }
 
         [Fact]
@@ -175,6 +181,8 @@ namespace Game.Tests
         [Fact]
         public void TheStarMazeHintOpensTheMazeListAndGoEntersAMazeAs74_1()
         {
+            // the hint shows on a map
+            EnterMap(10000);
             Singleton<ActivityOpenHintView>.Instance.CloseView();
             Receive(74, 7, ms => ms.writeUByte(1));
             Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
@@ -337,6 +345,7 @@ namespace Game.Tests
         [Fact]
         public void TheRedTowerHintOpensTheTowerWithItsTimeEntriesAndPreviewAndJoinWithoutATicketShowsWhereToGetOne()
         {
+            EnterMap(10000);
             // the liveness: the red tower (189) entered once today
             Receive(53, 1, ms => { ms.writeUShort(40); ms.writeUShort(1); ms.writeUInt(189); ms.writeUShort(1); ms.writeUInt(10); ms.writeUByte(0); ms.writeUShort(0); });
             Singleton<ActivityOpenHintView>.Instance.CloseView();
@@ -464,6 +473,135 @@ namespace Game.Tests
             Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
             Assert.Equal("金币不足", message.GetComponent<UILabel>().text);
             Singleton<MemoryStreamView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheTeamCopyTabListsItsCopiesAndASingleMatchGoesOutAs49_2ARefusalOpensNoMatching()
+        {
+            UIGuideConst.openByUIGuideID(62);
+            Player.Run(2);
+            Transform team = Singleton<OtherCopyView>.Instance.gameObject.transform.Find("Team/Team");
+            Assert.Contains(new byte[] { 49, 1 }, socket.frames);
+            // copy 50001: none used of 2, no stars; 1 of today's 3 entries used
+            Receive(49, 1, ms => { ms.writeUShort(1); ms.writeUInt(50001); ms.writeUByte(0); ms.writeUByte(2); ms.writeUByte(0); ms.writeUByte(3); ms.writeUByte(1); });
+            Player.Run(2);
+            Assert.Equal("幽冥古道", Text(team, "scrollView/grid/item(Clone)/mapname"));
+            Assert.Equal("幽冥", Text(team, "left/panel/grid/1/hightlight/label"));
+            Assert.EndsWith("2/3[-]", Text(team, "num"));
+
+            socket.frames.Clear();
+            Player.Click(team.Find("btn_SingleMatch").gameObject);
+            Assert.Equal(new byte[] { 49, 2, 1, 0, 0, 0xC3, 0x51 }, socket.frames[0]);
+            Receive(49, 2, ms => { ms.writeUShort(3); ms.writeUInt(50001); ms.writeUByte(1); });
+            Assert.Equal("金币不足", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.False(Singleton<MatchingView>.Instance.IsOpened);
+            Receive(49, 2, ms => { ms.writeUShort(0); ms.writeUInt(50001); ms.writeUByte(1); });
+            Assert.True(Singleton<MatchingView>.Instance.IsOpened);
+
+            socket.frames.Clear();
+            Player.Click(Singleton<MatchingView>.Instance.gameObject.transform.Find("btn_cancel").gameObject);
+            Assert.Equal(new byte[] { 49, 3 }, socket.frames[0]);
+            Receive(49, 3, ms => ms.writeUShort(0));
+            Assert.False(Singleton<MatchingView>.Instance.IsOpened);
+            Singleton<OtherCopyView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheHookTabShowsItsRunsLeftAndGoEntersTheHookCopyUntilTheRunsAreUsedUp()
+        {
+            // 1 of 3 runs used today
+            Receive(49, 30, ms => { ms.writeUByte(1); ms.writeUByte(3); });
+            UIGuideConst.openByUIGuideID(62);
+            Player.Run(2);
+            Transform view = Singleton<OtherCopyView>.Instance.gameObject.transform;
+            Player.Click(view.Find("Team/function/332").gameObject);
+            Transform hook = view.Find("Team/Hook");
+            Assert.Equal("[1ABA00]2[-][5e4641]/3", Text(hook, "lab_time"));
+            Assert.Equal("挂机秘境", Text(hook, "scrollview/grid/item(Clone)/lab_name"));
+
+            socket.frames.Clear();
+            Player.Click(hook.Find("btn_go").gameObject);
+            Assert.Equal(new byte[] { 49, 22, 0, 0, 0xC3, 0xB5 }, socket.frames[0]);
+
+            // every run used: go sends nothing
+            Receive(49, 30, ms => { ms.writeUByte(3); ms.writeUByte(3); });
+            UIGuideConst.openByUIGuideID(62);
+            Player.Run(2);
+            view = Singleton<OtherCopyView>.Instance.gameObject.transform;
+            Player.Click(view.Find("Team/function/332").gameObject);
+            hook = view.Find("Team/Hook");
+            socket.frames.Clear();
+            Player.Click(hook.Find("btn_go").gameObject);
+            Assert.DoesNotContain(socket.frames, f => f[0] == 49 && f[1] == 22);
+            Singleton<OtherCopyView>.Instance.CloseView();
+
+            // the hook screen of its own (panel 332) lists the same maps and runs
+            UIGuideConst.openByUIGuideID(332);
+            Player.Run(2);
+            Transform screen = Singleton<TeamDungeonHookView>.Instance.gameObject.transform;
+            Assert.Equal("[1ABA00]0[-][5e4641]/3", Text(screen, "lab_time"));
+            Assert.Equal("挂机秘境", Text(screen, "scrollview/grid/item(Clone)/lab_name"));
+            Singleton<TeamDungeonHookView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheTeamDungeonTaskShowsOnTheTaskScreenWithItsTargetAndItsRewardsAreAskedAs49_28()
+        {
+            TaskType type = Singleton<TaskModel>.Instance.CurTaskType;
+            // 2 of today's 10 team tasks done; task 1 held, cycle 1 of 5, 1 of 3 wolves beaten
+            Receive(49, 27, ms => { ms.writeUInt(2); ms.writeUInt(10); });
+            Receive(49, 23, ms => { ms.writeUInt(1); ms.writeUInt(1); ms.writeUInt(5); ms.writeUShort(1); ms.writeUInt(30001); ms.writeUInt(1); ms.writeUInt(3); ms.writeUShort(0); });
+            Singleton<TaskView>.Instance.OpenView(TaskView.TaskTogView.taken);
+            Player.Run(2);
+            Transform window = Singleton<TaskView>.Instance.gameObject.transform.Find("window");
+            Assert.Equal("组队任务(2/10)", Text(window, "left/body/ScrollView/Grid/16/txt"));
+            socket.frames.Clear();
+            Player.Click(window.Find("left/body/ScrollView/Grid/16").gameObject);
+            Assert.StartsWith("[5e4641]击败幽冥古道的守卫", Text(window, "right/txt1"));
+            Assert.Contains(new byte[] { 49, 28 }, socket.frames);
+            Receive(49, 28, ms => { ms.writeUShort(2); ms.writeUInt(100001); ms.writeUInt(2); ms.writeUByte(1); ms.writeUInt(900003); ms.writeUInt(1000); ms.writeUByte(0); });
+            Assert.Equal("1000", Text(window, "right/reward/items/0(Clone)/num"));
+
+            Singleton<TaskView>.Instance.CloseView();
+            Singleton<TeamDungeonModel>.Instance.taskInfo = null;
+            Singleton<TaskModel>.Instance.CurTaskType = type;
+        }
+
+        /// <summary>Entering a map (4_1) and waiting until the scene has changed.</summary>
+        private static void EnterMap(uint mapId)
+        {
+            Receive(4, 1, ms => { ms.writeUShort(0); ms.writeUInt(mapId); ms.writeUInt(1); ms.writeUShort(2400); ms.writeUShort(2000); });
+            for (int i = 0; i < 300 && (Singleton<MapMode>.Instance.IsChangingScene || MapParser.Instance.MapId != mapId || AppMap.Instance.me == null); i++)
+            {
+                Player.Run(1);
+            }
+            Player.Run(2);
+        }
+
+        [Fact]
+        public void AWonCopysResultShowsItsTimeAndDropsOnceTheWinActionEndsAndCloseTakesTheRewardAndLeaves()
+        {
+            EnterMap(20001);
+            // the result of the wolf den: 3 stars in 95 s, first pass, 500 gold dropped, no cards
+            Receive(8, 5, ms => { ms.writeUByte(3); ms.writeUInt(95); ms.writeUByte(1); ms.writeUByte(0); ms.writeUByte(0);
+                ms.writeUShort(1); ms.writeUInt(900003); ms.writeUInt(500); ms.writeUByte(1); ms.writeUShort(0); });
+            Assert.Equal(3, Singleton<AwardMode>.Instance.award.grade);
+            // the hero's win action ends with its animation event
+            AppMap.Instance.me.Controller.ActionEventController.gameObject.SendMessage("WinCallBack", SendMessageOptions.RequireReceiver);
+            Player.Run(150);
+
+            Transform win = Singleton<CopyAwardView>.Instance.gameObject.transform.Find("win");
+            Assert.EndsWith("01:35", Text(win, "top/time"));
+            Assert.True(win.Find("bottom").gameObject.activeSelf);
+            // the drops with the map's own reward: experience 100, gold 500 + 50
+            Assert.Equal("100", Text(win, "awardItems/drogScrollView/grid/900000/num"));
+            Assert.Equal("550", Text(win, "awardItems/drogScrollView/grid/900003/num"));
+            socket.frames.Clear();
+            Player.Click(win.Find("bottom/btn_close").gameObject);
+            Assert.Equal(new byte[] { 8, 24, 0 }, socket.frames[0]);
+            Assert.Equal(new byte[] { 8, 4 }, socket.frames[1]);
+            Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
+            EnterMap(10000);
         }
 
         [Fact]
