@@ -7,6 +7,7 @@ using Assets.Scripts.com.game.module.Flower;
 using Assets.Scripts.com.game.module.Love;
 using com.game;
 using com.game.module.Baby;
+using com.game.module.Community;
 using com.game.module.Love;
 using com.game.module.Mail;
 using com.game.module.Meditation;
@@ -700,6 +701,50 @@ namespace Game.Tests
             Singleton<LoveView>.Instance.CloseView();
             GameFixture.Receive(77, 12, ms => proto_util.writeShort(ms, 0));
             MeVo.instance.MarryTitleId = title;
+        }
+    
+        [Fact]
+        public void ARolesZoneShowsHerCardMomentsAndBoardAndALikeRaisesItsHotARefusedLikeDoesNot()
+        {
+            SentFrames socket = Capture();
+            Singleton<CommunityView>.Instance.OpenView(2002, false);
+            Player.Run(1);
+            Assert.Equal(Frame(ms => { ms.WriteByte(76); ms.WriteByte(1); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(76, 1, ms =>
+            {
+                proto_util.writeULong(ms, 2002); proto_util.writeString(ms, "Lily"); proto_util.writeUShort(ms, 35); ms.WriteByte(2); ms.WriteByte(2);
+                proto_util.writeString(ms, "Moonlit Lotus"); proto_util.writeUInt(ms, 120); proto_util.writeUInt(ms, 15); proto_util.writeString(ms, "Tea and long walks");
+                proto_util.writeUInt(ms, 3); ms.WriteByte(0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0); ms.WriteByte(0);
+            });
+            Transform view = Singleton<CommunityView>.Instance.gameObject.transform;
+            Assert.Equal("Lily", GameFixture.Text(view, "InfoObj/name"));
+            Assert.Equal("Tea and long walks", GameFixture.Text(view, "InfoObj/desc"));
+            Assert.Contains(Frame(ms => { ms.WriteByte(76); ms.WriteByte(28); }, ms => proto_util.writeULong(ms, 2002), ms => proto_util.writeUShort(ms, 1)), socket.frames);
+            GameFixture.Receive(76, 28, ms =>
+            {
+                proto_util.writeULong(ms, 2002); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 1); proto_util.writeUShort(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 501); proto_util.writeULong(ms, 2002); proto_util.writeString(ms, "Lily"); proto_util.writeUShort(ms, 0); ms.WriteByte(2); ms.WriteByte(2);
+                proto_util.writeUInt(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 1700000000); proto_util.writeString(ms, "Picnic by the lake today");
+                proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 500); proto_util.writeULong(ms, 2003); proto_util.writeString(ms, "Rowan"); proto_util.writeUShort(ms, 0); ms.WriteByte(1); ms.WriteByte(1);
+                proto_util.writeUInt(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 1699990000); proto_util.writeString(ms, "Dice night at the tavern"); proto_util.writeShort(ms, 0);
+            });
+            Assert.Equal("[5e4641]Picnic by the lake today", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
+            Assert.Equal("[5e4641]Dice night at the tavern", GameFixture.Text(view, "dongtai/dynamics/panel/0/quote/base/desc"));
+
+            Player.Click(view.Find("left/ckb_liuyan").gameObject);
+            Assert.Equal("120", GameFixture.Text(view, "liuyan/top/xin"));
+            socket.frames.Clear();
+            Player.Click(view.Find("liuyan/top_def/btn_dianzan").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(76); ms.WriteByte(5); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[0]);
+            GameFixture.Receive(76, 5, ms => { proto_util.writeUShort(ms, 5); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); });
+            Assert.Equal("120", GameFixture.Text(view, "liuyan/top/xin"));
+            GameFixture.Receive(76, 5, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 121); proto_util.writeUInt(ms, 3); });
+            Assert.Equal("121", GameFixture.Text(view, "liuyan/top/xin"));
+            Singleton<CommunityView>.Instance.CloseView();
         }
     }
 }
