@@ -509,5 +509,87 @@ namespace Game.Tests
             Singleton<com.game.module.Achievement.AchievementView>.Instance.CloseView();
             Receive(37, 1, ms => Achievements(ms, false));
         }
+            [Fact]
+        public void TheBlessingOilsGuideListsItsSourcesByStarsAndItsDropRowShowsTheItemsUse()
+        {
+            Start();
+            Assert.Equal(0, Singleton<GoodsMode>.Instance.getGoodsCountInBag(100017, -1));
+            // the sources are open from level 1
+            int level = com.game.vo.MeVo.instance.Level;
+            com.game.vo.MeVo.instance.Level = 30;
+            // the lucky tab's use button with no oil in the bag (run in the player)
+            Singleton<GoodsGuideToGetView>.Instance.OpenTheView(100017, true);
+
+            // the oil's sources, one row each in the order of its guide row: synthesis (4 stars), dungeon drops (3)
+            Transform guide = Singleton<GoodsGuideToGetView>.Instance.gameObject.transform;
+            Assert.Equal("[5e4641]缺少[-][1aba00]祝福油[-][5e4641]，可从以下途径获得[-]", Text(guide, "msg"));
+            Transform synthesis = guide.Find("main").GetChild(1);
+            Transform drops = guide.Find("main").GetChild(2);
+            Assert.Equal("合成", Text(synthesis, "name"));
+            Assert.Equal("star02", Sprite(synthesis, "stars/4"));
+            Assert.Equal("star01", Sprite(synthesis, "stars/5"));
+            Assert.Equal("副本掉落", Text(drops, "name"));
+            Assert.Equal("star01", Sprite(drops, "stars/4"));
+
+            // no dungeon drops the oil: its source view shows how it is used
+            Player.Click(drops.Find("btn_go").gameObject);
+            Assert.False(Singleton<GoodsGuideToGetView>.Instance.IsOpened);
+            Transform source = Singleton<com.game.module.Bag.GoodsSourceView>.Instance.gameObject.transform;
+            Assert.Equal("[1aba00]祝福油[-]", Text(source, "lab_goodsName"));
+            Assert.Equal("在角色界面的幸运页给武器使用", Text(source, "panel/lab_desc"));
+            Singleton<com.game.module.Bag.GoodsSourceView>.Instance.CloseView();
+
+            // an item that names no source shows "none"
+            Singleton<GoodsGuideToGetView>.Instance.OpenTheView(100001);
+            guide = Singleton<GoodsGuideToGetView>.Instance.gameObject.transform;
+            Assert.True(guide.Find("none").gameObject.activeSelf);
+            Assert.Equal(1, guide.Find("main").childCount);
+            Singleton<GoodsGuideToGetView>.Instance.CloseView();
+            com.game.vo.MeVo.instance.Level = level;
+        }
+
+        [Fact]
+        public void TheGuidesSynthesisRowOpensSynthesisWhoseRecipeCountsTheBagsPillsAndIsSentAs5_27()
+        {
+            SentFrames socket = Start();
+            FillBag();
+            // the synthesis source is open from level 1
+            int level = com.game.vo.MeVo.instance.Level;
+            com.game.vo.MeVo.instance.Level = 30;
+            Singleton<GoodsGuideToGetView>.Instance.OpenTheView(100017);
+            Transform row = Singleton<GoodsGuideToGetView>.Instance.gameObject.transform.Find("main").GetChild(1);
+            Player.Click(row.Find("btn_go").gameObject);
+            Player.Run(1);
+            Transform view = Singleton<com.game.module.Synthesis.SynthesisView>.Instance.gameObject.transform;
+            Assert.Equal("道具合成", Text(view, "left/grid/0/name"));
+            // nothing to make before a kind is chosen
+            Player.Click(view.Find("btn_ok").gameObject);
+            Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
+            Assert.Equal("请先选择要合成的物品", message.GetComponent<UILabel>().text);
+
+            // the kind's first recipe is chosen: 5 pills (20 in the bag) make an oil for 1000 gold at 80%
+            Player.Click(view.Find("left/grid/0").gameObject);
+            Assert.Equal("[1aba00]祝福油[-]", Text(view, "right/grid/0/name"));
+            Assert.False(view.Find("right/grid/1").gameObject.activeSelf);
+            Assert.Equal("1/1", Text(view, "right/page/page"));
+            Assert.Equal("[FFFFFF]20/5[-]", Text(view, "0/num"));
+            Assert.Equal("1000", Text(view, "gold"));
+            Assert.Equal("80%", Text(view, "rate"));
+            Player.Click(view.Find("btn_ok").gameObject);
+            // recipe 1, one, bound materials not first
+            Assert.Equal(new byte[] { 5, 27, 0, 1, 0, 1, 0 }, socket.frames[socket.frames.Count - 1]);
+
+            // a failed roll says so; the pills it took come as the stack left
+            Receive(5, 27, ms => { proto_util.writeUShort(ms, 0); proto_util.writeBool(ms, false); });
+            Assert.Equal("合成失败", message.GetComponent<UILabel>().text);
+            Receive(5, 1, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); Item(ms, 2, 100001, 3, 2); });
+            Assert.Equal("[ee0001]3/5[-]", Text(view, "0/num"));
+            // a refusal shows the server's reason (5: the bag is full)
+            Receive(5, 27, ms => { proto_util.writeUShort(ms, 5); proto_util.writeBool(ms, false); });
+            Assert.Equal("背包已满", message.GetComponent<UILabel>().text);
+            Singleton<com.game.module.Synthesis.SynthesisView>.Instance.CloseView();
+            com.game.vo.MeVo.instance.Level = level;
+            EmptyBag();
+        }
     }
 }
