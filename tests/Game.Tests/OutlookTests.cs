@@ -4,6 +4,7 @@ using System.Reflection;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
 using com.game;
+using com.game.module.FightAwake;
 using com.game.module.GetTrumpEffectView;
 using com.game.module.GuardSprite;
 using com.game.module.Relic;
@@ -349,6 +350,43 @@ namespace Game.Tests
 
             com.game.vo.MeVo.instance.gold = gold;
             outlook.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheFightAwakeIconShowsTheServersFightSpiritWithItsSkillsAndTrainsIt()
+        {
+            // Blaze (spirit 1) at grade 1, star 2 with 30 exp, working, as the server pushes it on entering
+            byte job = com.game.vo.MeVo.instance.job;
+            com.game.vo.MeVo.instance.job = 1;
+            Receive("108_1 list:1 u32 1 u8 1 u32 0 u8 2 u32 30 u8 1 list:0 list:0");
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            UIGuideConst.openByUIGuideID(234);
+            Frames(2);
+            FightAwakeView view = Singleton<FightAwakeView>.Instance;
+            Assert.True(view.IsOpened);
+            Transform fight = view.gameObject.transform.Find("fightAwake");
+            Assert.Equal("Blaze", GameFixture.Text(fight, "left/grid/1/name"));
+            Assert.Equal("30/120", GameFixture.Text(fight, "right/train/slider/value"));
+            // the grade 10 skills, the second not yet open
+            Assert.Equal("1102", fight.Find("Grid/skillIcon1/talent").GetComponent<UISprite>().spriteName);
+            Assert.Equal("FightAwakeView_3100", GameFixture.Text(fight, "Grid/skillIcon1/Open"));
+
+            socket.frames.Clear();
+            Player.Click(fight.Find("right/train/btn_Train").gameObject);
+            Assert.Equal(new byte[] { 108, 5, 0, 0, 0, 1, 0, 0, 0, 0, 1 }, socket.frames[0]);
+
+            // a reply for a spirit the player has not got changes nothing
+            Receive("108_5 u16 0 u32 9 u8 9 u32 0 u32 0 u8 0");
+            Assert.Equal(2, Singleton<FightAwakeMode>.Instance.GetPFight(1).star);
+
+            Receive("108_5 u16 0 u32 1 u8 3 u32 10 u32 20 u8 2");
+            Assert.Equal("star07", fight.Find("right/train/stars/3").GetComponent<UISprite>().spriteName);
+            Assert.Equal("10/150", GameFixture.Text(fight, "right/train/slider/value"));
+
+            view.CloseView();
+            com.game.vo.MeVo.instance.job = job;
             Frames(1);
         }
 
