@@ -8,6 +8,8 @@ using com.game.module.test;
 using com.net;
 using com.game.vo;
 using Com.Game.Module.Soul;
+using Com.Game.Module.Role;
+using com.game.module.Constellation;
 using Proto;
 using UnityEngine;
 using Xunit;
@@ -184,6 +186,64 @@ namespace Game.Tests
             Singleton<GetItemView>.Instance.CloseView();
             Elixirs(0);
             MeVo.instance.mapId = map;
+            AppNet.gameNet = net;
+        }
+
+        private static void Piece(byte repos, uint id, uint goodsId)
+        {
+            Receive(5, 1, ms =>
+            {
+                proto_util.writeUByte(ms, repos); proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, id); proto_util.writeUInt(ms, goodsId); proto_util.writeUShort(ms, 1); proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
+                PCustomDataType.PEquip.writeLoop(ms, new List<PCustomDataType.PEquip> { new PCustomDataType.PEquip() });
+            });
+        }
+
+        [Fact]
+        public void AStarStoneFromTheConstellationsBagIsInlaidIntoTheFirstOpenStar()
+        {
+            SentFrames socket = new SentFrames();
+            var net = AppNet.gameNet;
+            AppNet.gameNet = socket;
+            uint map = MeVo.instance.mapId;
+            byte job = MeVo.instance.job;
+            int level = MeVo.instance.Level;
+            MeVo.instance.mapId = 10000;
+            MeVo.instance.job = 1;
+            MeVo.instance.Level = 30;
+            // the worn sword (its tips compare the stone with it) and the star stone 23001 in the bag
+            Piece(2, 61, 21001);
+            Piece(1, 60, 23001);
+            // the strengthen bubble's constellation row opens guide id 142
+            UIGuideConst.openByUIGuideID(142);
+            Player.Run(3);
+            Transform view = ConstellationView.Instance.gameObject.transform;
+            Assert.Equal("白羊", Text(view, "svGrid/grid/0/0/name"));
+            Assert.Equal("23001", view.Find("SimpleBag/equipList/0/icon").GetComponent<UISprite>().spriteName);
+
+            Player.Click(view.Find("SimpleBag/equipList/0").gameObject);
+            Player.Run(2);
+            Player.Click(Player.Find("UIRoot/TopUILabyer/EquiptTipsView/right_background/btnGrid/btn_temp(Clone)"));
+            Assert.Equal(new byte[] { 5, 20, 1, 0, 0, 0, 60, 1 }, socket.frames[socket.frames.Count - 1]);
+            // a refused inlay leaves the star empty; an inlaid stone sits in it and adds its power
+            Receive(5, 20, ms => proto_util.writeUShort(ms, 1));
+            Assert.Equal("", view.Find("svGrid/grid/0/0/icon").GetComponent<UISprite>().spriteName);
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 60); });
+            Piece(9, 60, 23001);
+            Receive(5, 20, ms => proto_util.writeUShort(ms, 0));
+            Player.Run(2);
+            Assert.Equal("23001", view.Find("svGrid/grid/0/0/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("60", Text(view, "fightpower/fightTitle/fightpowertxt"));
+
+            ConstellationView.Instance.CloseView();
+            Singleton<GetItemView>.Instance.CloseView();
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 9); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 60); });
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 2); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 61); });
+            Singleton<RoleMode>.Instance.DeleteEquip(new List<uint> { 61 });
+            MeVo.instance.mapId = map;
+            MeVo.instance.job = job;
+            MeVo.instance.Level = level;
             AppNet.gameNet = net;
         }
 
