@@ -228,6 +228,58 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARebirthFeedsTheBagsAppraisedSwordIntoTheWornOneAndGoesOutAs14_19()
+        {
+            // a second appraised purple sword (id 15: life +80, 100 transfer exp) in the bag, count 1 or 0
+            System.Action<MemoryStream, ushort> feed = (ms, count) =>
+            {
+                ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeUInt(15); ms.writeUInt(21004); ms.writeUShort(count); ms.writeUByte(10); ms.writeUByte(1);
+                ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeUInt(100); ms.writeUInt(280);
+                ms.writeUShort(1); ms.writeUByte(4); ms.writeUInt(80); ms.writeUByte(4); ms.writeBool(false);
+                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
+            };
+            Wear(21004);
+            GameFixture.Receive(5 * 256 + 1, Worn(21004, 0, true));
+            GameFixture.Receive(5, 1, ms => feed(ms, 1));
+            Singleton<AlchemyView>.Instance.currentClickNavID = AlchemyView.NAVIGATION_TYPE.NAV_ALCHEMY;
+            UIGuideConst.openByUIGuideID(2);
+            Player.Run(3);
+            Transform forge = Singleton<AlchemyView>.Instance.gameObject.transform;
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_reborn").gameObject);
+            Player.Run(3);
+            Transform reborn = forge.Find("Reborn");
+            Player.Click(reborn.Find("SimpleBag/equipList/0").gameObject);
+            Assert.Equal("21004", reborn.Find("items/item0/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("100/300", Text(reborn, "expinfo/exp/label"));
+
+            Player.Click(reborn.Find("btn_up").gameObject);
+            Assert.Equal(new byte[] { 14, 19, 0, 0, 0, 10, 0, 1, 0, 0, 0, 15, 0, 0, 0, 15 }, socket.frames[socket.frames.Count - 1]);
+
+            GameFixture.Receive(5, 1, ms => feed(ms, 0));
+            GameFixture.Receive(5 * 256 + 1, Body(ms =>
+            {
+                ms.writeUByte(2); ms.writeUShort(1);
+                ms.writeUInt(10); ms.writeUInt(21006); ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1);
+                ms.writeUInt(0); ms.writeUShort(1); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1); ms.writeUInt(100); ms.writeUInt(300);
+                ms.writeUShort(1); ms.writeUByte(4); ms.writeUInt(80); ms.writeUByte(4); ms.writeBool(false);
+                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
+            }));
+            GameFixture.Receive(14, 19, ms => { ms.writeUShort(0); ms.writeUInt(10); ms.writeUByte(1); ms.writeUInt(100); });
+            Player.Run(3);
+            // nothing left to feed it: the screen clears; picking the sword again shows what it became
+            Assert.Equal("0/0", Text(reborn, "expinfo/exp/label"));
+            Player.Click(reborn.Find("SimpleBag/equipList/0").gameObject);
+            Assert.Equal("21006", reborn.Find("item1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("[c400e1][9c8775]PlayerConst_400：[-]80[-]\n", Text(reborn, "attrs/attr0/label"));
+            Singleton<AlchemyView>.Instance.CloseView();
+            GameFixture.Receive(5 * 256 + 1, Worn(21004, 0));
+        }
+
+        [Fact]
         public void TheTemperTabShowsAPurpleSwordsSlotsAndATemperGoesOutAs14_50()
         {
             Transform forge = OpenForge(21004);
