@@ -235,6 +235,13 @@ namespace Game.Tests
             Player.Run(2);
             Assert.Equal("23001", view.Find("svGrid/grid/0/0/icon").GetComponent<UISprite>().spriteName);
             Assert.Equal("60", Text(view, "fightpower/fightTitle/fightpowertxt"));
+            // the star soul tips count the inlaid stones toward the first set bonus
+            Player.Click(view.Find("starhun").gameObject);
+            Player.Run(2);
+            string next = Text(Singleton<StarhunView>.Instance.gameObject.transform, "panel/Table/attnext");
+            Assert.Contains("1[-]/12)", next);
+            Assert.Contains("0-500", next);
+            Singleton<StarhunView>.Instance.CloseView();
 
             ConstellationView.Instance.CloseView();
             Singleton<GetItemView>.Instance.CloseView();
