@@ -591,5 +591,40 @@ namespace Game.Tests
             com.game.vo.MeVo.instance.Level = level;
             EmptyBag();
         }
+            [Fact]
+        public void TheCopyScreensRebirthTabShowsTheNextTiersBonusesAndItsCostAndOnlyADoneRebirthIsAnnounced()
+        {
+            Start();
+            uint gold = com.game.vo.MeVo.instance.gold;
+            com.game.vo.MeVo.instance.gold = 50000;
+            Singleton<Com.Game.Module.Copy.MainCopyView>.Instance.OpenView(Com.Game.Module.Copy.MainCopyView.MainCopyType.reborn);
+            Player.Run(1);
+            Transform view = Singleton<Com.Game.Module.Copy.MainCopyView>.Instance.gameObject.transform.Find("RoleRebornView");
+            // tier 0 gives nothing; tier 1 life +5000, physical defence +300, for 100000 gold (short: red)
+            Assert.False(view.Find("attrsCur/0").gameObject.activeSelf);
+            Assert.EndsWith(":  +5000", Text(view, "attrsReborn/0"));
+            Assert.EndsWith(":  +300", Text(view, "attrsReborn/1"));
+            Assert.False(view.Find("attrsReborn/2").gameObject.activeSelf);
+            Assert.Equal("900003", Sprite(view, "cost/item/icon"));
+            Assert.Equal("[ee0001]100000[-]", Text(view, "cost/item/num"));
+
+            List<int> codes = new List<int>();
+            DataUpateHandler listener = (sender, code) => codes.Add(code);
+            Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.dataUpdated += listener;
+            // the reply: code, the new tier
+            Receive(3, 54, ms => { proto_util.writeUShort(ms, 5); proto_util.writeUShort(ms, 0); });
+            Assert.Equal("背包已满", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Empty(codes);
+            Receive(3, 54, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 1); });
+            Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.dataUpdated -= listener;
+            Assert.Equal(new List<int> { com.game.module.RoleReborn.RoleRebornMode.UPDATE_REBORN }, codes);
+            // tier 1 is the last: no cost, no next bonuses
+            Assert.Equal(1, Singleton<RoleMode>.Instance.CollegeLv);
+            Assert.False(view.Find("cost").gameObject.activeSelf);
+            Assert.False(view.Find("attrsReborn/0").gameObject.activeSelf);
+            Singleton<Com.Game.Module.Copy.MainCopyView>.Instance.CloseView();
+            Singleton<RoleMode>.Instance.UpdateCollegeLv(0);
+            com.game.vo.MeVo.instance.gold = gold;
+        }
     }
 }
