@@ -11,6 +11,7 @@ using com.game.module.Community;
 using com.game.module.Love;
 using com.game.module.Mail;
 using com.game.module.Meditation;
+using com.game.module.marry;
 using com.game.module.Team;
 using com.game.vo;
 using com.game.module.test;
@@ -745,6 +746,38 @@ namespace Game.Tests
             GameFixture.Receive(76, 5, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 121); proto_util.writeUInt(ms, 3); });
             Assert.Equal("121", GameFixture.Text(view, "liuyan/top/xin"));
             Singleton<CommunityView>.Instance.CloseView();
+        }
+    
+        [Fact]
+        public void TheLoveRoadPanelShowsItsStagesRewardAndGetClaimsItThenTheNextStageShowsARefusalChangesNothing()
+        {
+            SentFrames socket = Capture();
+            int level = MeVo.instance.Level;
+            var job = MeVo.instance.job;
+            MeVo.instance.Level = 30;
+            MeVo.instance.job = 1;
+            GameFixture.Receive(29, 72, ms => { ms.WriteByte(2); ms.WriteByte(1); });
+            Assert.True(Singleton<RingProgressMode>.Instance.isShowRedPoint);
+
+            UIGuideConst.openByUIGuideID(301);
+            Player.Run(1);
+            Transform view = Singleton<RingProgressView>.Instance.gameObject.transform;
+            Assert.Equal("RingProgressView_100[4958c5](1/1)[-]", GameFixture.Text(view, "view/Second/message"));
+            Assert.Equal("110101", view.Find("view/Item1/icon").GetComponent<UISprite>().spriteName);
+            Assert.True(view.Find("view/btn_Get").gameObject.activeSelf);
+
+            Player.Click(view.Find("view/btn_Get").gameObject);
+            Assert.Equal(new byte[] { 29, 71, 2 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(29, 71, ms => proto_util.writeUShort(ms, 5));
+            Assert.Equal(2, Singleton<RingProgressMode>.Instance.nowID);
+            GameFixture.Receive(29, 71, ms => proto_util.writeUShort(ms, 0));
+            GameFixture.Receive(29, 72, ms => { ms.WriteByte(3); ms.WriteByte(0); });
+            Assert.Equal("100242", view.Find("view/Item1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("5", GameFixture.Text(view, "view/Item1/num"));
+            Singleton<RingProgressView>.Instance.CloseView();
+            GameFixture.Receive(29, 72, ms => { ms.WriteByte(0); ms.WriteByte(0); });
+            MeVo.instance.Level = level;
+            MeVo.instance.job = job;
         }
     }
 }
