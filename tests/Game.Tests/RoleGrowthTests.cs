@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSoulTabsHuntButtonOpensTheHuntAndAHuntLightsTheNextMonsterAndBringsTheCaughtSoul()
+        public void TheSoulTabsHuntButtonOpensTheHuntWhereAHuntBringsTheCaughtSoulAndChipsBuyASoulInTheExchange()
         {
             SentFrames socket = new SentFrames();
             var net = AppNet.gameNet;
@@ -117,12 +117,32 @@ namespace Game.Tests
             Assert.Equal("900", Text(hunt, "left/soulcost/lab_soulcost"));
             Assert.Equal("Lv.1", Text(hunt.Find("right/pageView/grid").GetChild(1), "icon/lv"));
 
+            // the exchange lists the souls sold for chips; one bought with the chips held is asked for after a confirm
+            Receive(81, 9, ms => proto_util.writeUInt(ms, 5));
+            Player.Click(hunt.Find("right/btn_duihuan").gameObject);
+            Player.Run(2);
+            Transform exchange = Singleton<SoulExchangeView>.Instance.gameObject.transform;
+            Assert.EndsWith("5[-]", Text(exchange, "count"));
+            Assert.Equal("[1aba00]青魂[-]", Text(exchange, "right/ScrollView/grid/1001/name"));
+            Player.Click(exchange.Find("right/ScrollView/grid/1001").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 81, 7, 0, 0, 3, 233 }, socket.frames[socket.frames.Count - 1]);
+            Receive(81, 9, ms => proto_util.writeUInt(ms, 2));
+            Receive(81, 7, ms => proto_util.writeUShort(ms, 0));
+            Assert.EndsWith("2[-]", Text(exchange, "count"));
+            // a soul dearer than the chips left is not asked for
+            int sent = socket.frames.Count;
+            Player.Click(exchange.Find("right/ScrollView/grid/1002").gameObject);
+            Assert.Equal(sent, socket.frames.Count);
+            Singleton<SoulExchangeView>.Instance.CloseView();
+
             Singleton<SoulHuntView>.Instance.CloseView();
             Singleton<ConstellationMainView>.Instance.CloseView();
             Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 2); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 4); });
             Receive(81, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 3); });
             Receive(81, 10, ms => proto_util.writeUByte(ms, 0));
             Receive(81, 8, ms => proto_util.writeUInt(ms, 0));
+            Receive(81, 9, ms => proto_util.writeUInt(ms, 0));
             AppNet.gameNet = net;
         }
 
