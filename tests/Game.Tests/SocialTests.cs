@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Flower;
+using Assets.Scripts.com.game.module.GodnessLight;
 using Assets.Scripts.com.game.module.Love;
 using com.game;
 using com.game.module.Baby;
@@ -778,6 +779,33 @@ namespace Game.Tests
             GameFixture.Receive(29, 72, ms => { ms.WriteByte(0); ms.WriteByte(0); });
             MeVo.instance.Level = level;
             MeVo.instance.job = job;
+        }
+    
+        [Fact]
+        public void AQuizResultOpensTheGoddessLightWithItsExpAndTimeAndBeginPraysOnceTillAnswered()
+        {
+            SentFrames socket = Capture();
+            Action<byte> light = state => GameFixture.Receive(75, 2, ms => { ms.WriteByte(1); proto_util.writeUInt(ms, 600); proto_util.writeUInt(ms, 1200); ms.WriteByte(state); ms.WriteByte(1); });
+            light(0);
+            GameFixture.Receive(46, 3, ms => { ms.WriteByte(8); proto_util.writeUInt(ms, 500); });
+            Player.Run(1);
+            Assert.True(Singleton<GoddessLightView>.Instance.IsOpened);
+            Transform view = Singleton<GoddessLightView>.Instance.gameObject.transform;
+            Assert.Equal("1200", GameFixture.Text(view, "exp"));
+            Assert.Equal("10:00", GameFixture.Text(view, "time"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_begin").gameObject);
+            Assert.Equal(new byte[] { 75, 3 }, socket.frames[0]);
+            GameFixture.Receive(75, 3, ms => proto_util.writeUShort(ms, 5));
+            Player.Click(view.Find("btn_begin").gameObject);
+            Assert.Single(socket.frames);
+            GameFixture.Receive(75, 3, ms => proto_util.writeUShort(ms, 0));
+            light(1);
+            Assert.True(view.Find("btn_end").gameObject.activeSelf);
+            Assert.False(view.Find("btn_begin").gameObject.activeSelf);
+            light(0);
+            Singleton<GoddessLightView>.Instance.CloseView();
         }
     }
 }
