@@ -126,9 +126,14 @@ namespace com.game.module.main
 		/// <summary>
 		/// isOpen: the returned-materials function is open; noNeed: nothing is waiting for
 		/// materials. The button reads "materials needed" only when both allow it, else "notice".
+		/// The list may come before the main screen is built; its label then waits for the next one.
 		/// </summary>
 		public void setBackMaterialsName(bool isOpen, bool noNeed)
 		{
+			if (labBackMaterials == null)
+			{
+				return;
+			}
 			labBackMaterials.text = LanguageManager.GetWord(isOpen && !noNeed ? "MainTopLeftView_200" : "MainTopLeftView_100");
 		}
 
