@@ -72,10 +72,8 @@ namespace Assets.Scripts.com.game.consts
 					return;
 				// The lucky cat's gold and diamond pages are parts of its window, which opens on the page.
 				case 327:
-					global::com.game.module.test.Singleton<global::com.game.module.Fortunecat.Fortunecatview>.Instance.OpenView(global::com.game.module.Fortunecat.Fortunecatview.SubType.Gold);
-					return;
 				case 299:
-					global::com.game.module.test.Singleton<global::com.game.module.Fortunecat.Fortunecatview>.Instance.OpenView(global::com.game.module.Fortunecat.Fortunecatview.SubType.Diam);
+					global::com.game.module.test.Singleton<global::com.game.module.Fortunecat.Fortunecatview>.Instance.OpenView(id == 327 ? global::com.game.module.Fortunecat.Fortunecatview.SubType.Gold : global::com.game.module.Fortunecat.Fortunecatview.SubType.Diam);
 					return;
 			}
 			global::com.game.module.test.IView view = GetViewByPanelId(id);
