@@ -9,6 +9,7 @@ using com.game.module.test;
 using com.game.vo;
 using com.net;
 using Com.Game.Module.Exchange;
+using Com.Game.Module.GoodsSend;
 using Com.Game.Module.Role;
 using Proto;
 using UnityEngine;
@@ -400,6 +401,37 @@ namespace Game.Tests
             EquiptTipsView.Instance.CloseView();
             Singleton<IdentifyMainView>.Instance.CloseView();
             GameFixture.Receive(5 * 256 + 1, Worn(21004, 0));
+        }
+            [Fact]
+        public void TheReturnedMaterialsListShowsTheWingsReadyRowAndAClaimGoesOutAs78_4WhileAnErrorLeavesItReady()
+        {
+            var job = MeVo.instance.job;
+            MeVo.instance.job = 1;
+            GameFixture.Receive(78, 3, ms => { ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1); ms.writeUByte(2); });
+            UIGuideConst.openByUIGuideID(290);
+            Player.Run(3);
+            Transform view = Singleton<BackMaterialsView>.Instance.gameObject.transform;
+            Assert.Equal("翅膀返还", Text(view, "left/grid/1_1/title"));
+            Assert.Equal("BackMaterialsView.102", Text(view, "left/grid/1_1/content"));
+            Assert.Equal("200001", view.Find("left/grid/1_1/head/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("翅膀升级消耗的材料返还", Text(view, "lbExplain"));
+
+            Player.Click(view.Find("btn_get").gameObject);
+            Assert.Equal(new byte[] { 78, 4, 1, 1 }, socket.frames[0]);
+
+            // an error code: the row stays ready to claim
+            GameFixture.Receive(78, 4, ms => { ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1); });
+            Assert.Equal("BackMaterialsView.102", Text(view, "left/grid/1_1/content"));
+            Assert.True(view.Find("btn_get").gameObject.activeSelf);
+
+            GameFixture.Receive(78, 3, ms => { ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1); ms.writeUByte(3); });
+            GameFixture.Receive(78, 4, ms => { ms.writeUShort(0); ms.writeUByte(1); ms.writeUByte(1); });
+            Assert.Equal("[1aba00]可领取[-]", Text(view, "left/grid/1_1/content"));
+            Assert.False(view.Find("btn_get").gameObject.activeSelf);
+            Singleton<BackMaterialsView>.Instance.CloseView();
+            Singleton<GoodsSendMode>.Instance.UpdateBackInfo(new System.Collections.Generic.List<PCustomDataType.PMaterialBack>());
+            Singleton<GoodsSendMode>.Instance.isShowBackMaterialsView = true;
+            MeVo.instance.job = job;
         }
     }
 }
