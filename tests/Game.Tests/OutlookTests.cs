@@ -391,6 +391,49 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheImprintTabShowsTheFightSpiritsImprintAndLevelsItUpWithEssence()
+        {
+            // Blaze wears the Ember imprint (attack +20, 50 essence to level 2) in slot 1; 80 essence
+            byte job = com.game.vo.MeVo.instance.job;
+            com.game.vo.MeVo.instance.job = 1;
+            Receive("108_1 list:1 u32 1 u8 1 u32 0 u8 2 u32 30 u8 1 list:0 list:1 u8 1 u32 700001 u16 1");
+            Receive("119_1 u32 80");
+            UIGuideConst.openByUIGuideID(234);
+            Frames(2);
+            FightAwakeView view = Singleton<FightAwakeView>.Instance;
+            Player.Click(view.gameObject.transform.Find("function/chb_impress").gameObject);
+            Frames(2);
+            Assert.True(Singleton<ImpressView>.Instance.IsOpened);
+            Transform imprint = view.gameObject.transform.Find("MainImpressView/ImpressView");
+            Assert.Equal("Blaze", GameFixture.Text(imprint, "left/grid/1/name"));
+            Assert.Equal("Lv1", GameFixture.Text(imprint, "ItemAll/1/lvl"));
+            Assert.Equal("700001", imprint.Find("ItemAll/1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("Role.Attr4 +20", GameFixture.Text(imprint, "showRight/bottom/Curproperty"));
+            Assert.Equal("[1aba00]80/50[-]", GameFixture.Text(imprint, "showRight/bottom/needExpLabel"));
+
+            socket.frames.Clear();
+            Player.Click(imprint.Find("btn_Up").gameObject);
+            Assert.Equal(new byte[] { 119, 4, 0, 0, 0, 1, 1 }, socket.frames[0]);
+
+            // a refused level-up keeps the level
+            Receive("119_4 u16 1 u32 1 u8 1 u16 2");
+            Assert.Equal("Lv1", GameFixture.Text(imprint, "ItemAll/1/lvl"));
+
+            Receive("119_1 u32 30");
+            Receive("119_4 u16 0 u32 1 u8 1 u16 2");
+            Assert.Equal("Lv2", GameFixture.Text(imprint, "ItemAll/1/lvl"));
+            Assert.Equal("Role.Attr4 +40", GameFixture.Text(imprint, "showRight/bottom/Curproperty"));
+            Assert.Equal("[ee0001]30/100[-]", GameFixture.Text(imprint, "showRight/bottom/needExpLabel"));
+
+            Player.Click(view.gameObject.transform.Find("function/chb_train").gameObject);
+            Singleton<ImpressView>.Instance.CloseView();
+            view.CloseView();
+            Receive("119_1 u32 0");
+            com.game.vo.MeVo.instance.job = job;
+            Frames(1);
+        }
+
+        [Fact]
         public void TheWingsClosetListsTheServersLooksAndWearsTheShownOne()
         {
             // the wardrobe the server pushes on entering: the azure wings (300001), kept for good
