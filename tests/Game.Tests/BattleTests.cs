@@ -43,28 +43,6 @@ namespace Game.Tests
             AppNet.gameNet = fixture.Socket;
         }
 
-        private static void EnterMap(uint mapId, params uint[] monsters)
-        {
-            Receive(4, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, mapId); proto_util.writeUInt(ms, 1); proto_util.writeUShort(ms, 2400); proto_util.writeUShort(ms, 2000); });
-            Receive(4, 8, ms =>
-            {
-                proto_util.writeShort(ms, (short)monsters.Length);
-                foreach (uint id in monsters)
-                {
-                    proto_util.writeUInt(ms, id);
-                    proto_util.writeUInt(ms, 30001);
-                    proto_util.writeUShort(ms, 2800);
-                    proto_util.writeUShort(ms, 2200);
-                }
-            });
-            for (int i = 0; i < 300 && (Singleton<MapMode>.Instance.IsChangingScene || MapParser.Instance.MapId != mapId || AppMap.Instance.me == null); i++)
-            {
-                Player.Run(1);
-            }
-            Player.Run(2);
-            Assert.Equal(mapId, MapParser.Instance.MapId);
-        }
-
         private static void Skills(params uint[] ids)
         {
             Receive(13, 6, ms =>

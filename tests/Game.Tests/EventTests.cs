@@ -237,6 +237,7 @@ namespace Game.Tests
         [Fact]
         public void TheConvoyScreenShowsItsFairiesAndARefreshPicksTheFairyTheServerGives()
         {
+            EnterMap(10000);
             AppNet.gameNet = socket;
             MemoryStream info = new MemoryStream();
             info.writeUByte(0); info.writeUInt(0); info.writeUByte(3); info.writeUByte(2); info.writeUByte(4); info.writeUByte(1); info.writeUInt(0);

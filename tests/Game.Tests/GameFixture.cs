@@ -4,11 +4,14 @@ using System.IO;
 using System.Reflection;
 using com.game;
 using com.game.module.login;
+using com.game.module.map;
 using com.game.module.test;
 using com.game.start;
+using com.game.vo;
 using com.net;
 using com.net.interfaces;
 using GameServer;
+using Proto;
 using UnityEngine;
 using Xunit;
 
@@ -106,6 +109,37 @@ return {
 		MemoryStream ms = new MemoryStream();
 		fields(ms);
 		Receive((uint)(module * 256 + sub), ms);
+	}
+
+	/// <summary>
+	/// Entering a map (4_1) at (24, 20) with these monsters (4_8, wolves 30001 at (28, 22)),
+	/// then waiting until the scene has changed.
+	/// </summary>
+	public static void EnterMap(uint mapId, params uint[] monsters)
+	{
+		// the figure is made from the job's model; a role has a job before it enters a map
+		if (MeVo.instance.job == 0)
+		{
+			MeVo.instance.job = 1;
+		}
+		Receive(4, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, mapId); proto_util.writeUInt(ms, 1); proto_util.writeUShort(ms, 2400); proto_util.writeUShort(ms, 2000); });
+		Receive(4, 8, ms =>
+		{
+			proto_util.writeShort(ms, (short)monsters.Length);
+			foreach (uint id in monsters)
+			{
+				proto_util.writeUInt(ms, id);
+				proto_util.writeUInt(ms, 30001);
+				proto_util.writeUShort(ms, 2800);
+				proto_util.writeUShort(ms, 2200);
+			}
+		});
+		for (int i = 0; i < 300 && (Singleton<MapMode>.Instance.IsChangingScene || MapParser.Instance.MapId != mapId || AppMap.Instance.me == null); i++)
+		{
+			Player.Run(1);
+		}
+		Player.Run(2);
+		Assert.Equal(mapId, MapParser.Instance.MapId);
 	}
 
 	/// <summary>The text of the label at that path under root.</summary>
