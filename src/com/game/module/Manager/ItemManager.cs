@@ -50,7 +50,7 @@ namespace Com.Game.Module.Manager
 
 		/// <summary>
 		/// Shows the icon of the goods, equipment or companion id on the cell's "icon" sprite;
-		/// EMPTY_ICON clears it and LOCK_ICON shows the lock.
+		/// EMPTY_ICON clears it and the cell's count and LOCK_ICON shows the lock.
 		/// </summary>
 		public void InitItem(GameObject cell, uint id, ItemType type, bool showJobIcon = true, bool noPool = false)
 		{
@@ -63,6 +63,11 @@ namespace Com.Game.Module.Manager
 			if (id == EMPTY_ICON)
 			{
 				icon.spriteName = string.Empty;
+				UILabel num = NGUITools.FindInChild<UILabel>(cell, ItemContainer.IC_NUM);
+				if (num != null)
+				{
+					num.text = string.Empty;
+				}
 			}
 			else if (id == LOCK_ICON)
 			{
