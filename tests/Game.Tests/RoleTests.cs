@@ -418,6 +418,48 @@ namespace Game.Tests
             EmptyBag();
         }
         [Fact]
+        public void TheBagsForgeButtonSmeltsTheGreenPiecesItPicksAndTheSmeltedOnesLeaveTheList()
+        {
+            SentFrames socket = Start();
+            FillBag();
+            UIGuideConst.openByUIGuideID(1);
+            Player.Run(2);
+            Player.Click(Singleton<GoodsView>.Instance.gameObject.transform.Find("btn_forge").gameObject);
+            Com.Game.Module.Equip.EquipDestroyView smelt = Singleton<Com.Game.Module.Equip.EquipDestroyView>.Instance;
+            Transform view = smelt.gameObject.transform.Find("window");
+            Assert.False(Singleton<GoodsView>.Instance.IsOpened);
+            // the green helmet (it smelts into refining stones) is picked on opening, the stacks are no equipment
+            Assert.Equal("22001", Sprite(view, "part1/ScrollView/grid/0000/icon"));
+            Assert.Equal("1/1", Text(view, "part1/ScrollView/grid/0000/num"));
+            Assert.Equal("已选择1件", Text(view, "bottom/count/txt"));
+            Assert.Equal(string.Empty, Sprite(view, "part1/ScrollView/grid/0001/icon"));
+
+            // the picked stack's id and count
+            Player.Click(view.Find("bottom/btn_destory").gameObject);
+            Assert.Equal(new byte[] { 14, 5, 0, 1, 0, 0, 0, 3, 0, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
+            // a refused smelt shows the server's reason (5: the bag is full) and keeps the pick
+            Receive(14, 5, ms => { proto_util.writeUShort(ms, 5); proto_util.writeShort(ms, 0); });
+            Assert.Equal("背包已满", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal("已选择1件", Text(view, "bottom/count/txt"));
+
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 3); });
+            Receive(14, 5, ms => { proto_util.writeUShort(ms, 0); proto_util.writeShort(ms, 0); });
+            Assert.Equal(string.Empty, Sprite(view, "part1/ScrollView/grid/0000/icon"));
+            Assert.Equal(string.Empty, Text(view, "part1/ScrollView/grid/0000/num"));
+            Assert.Equal("已选择0件", Text(view, "bottom/count/txt"));
+            // nothing picked: a message, no request
+            int sent = socket.frames.Count;
+            Player.Click(view.Find("bottom/btn_destory").gameObject);
+            Assert.Equal(sent, socket.frames.Count);
+            Assert.Equal("请先选择装备后再进行分解。", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+
+            // closing it brings the bag back
+            Player.Click(view.Find("btn_close").gameObject);
+            Assert.True(Singleton<GoodsView>.Instance.IsOpened);
+            CloseBag();
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 2); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 2); });
+        }
+        [Fact]
         public void AnotherPlayersInfoIsAskedForAndItsReplyOpensTheirScreenWithTheirGear()
         {
             SentFrames socket = Start();
