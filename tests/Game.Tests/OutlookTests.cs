@@ -434,6 +434,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheImprintBagSendsNothingForAnImprintTheSpiritWearsAndResolvingNeedsAChoice()
+        {
+            // Blaze wears the Ember imprint; the imprint bag holds another Ember imprint
+            byte job = com.game.vo.MeVo.instance.job;
+            com.game.vo.MeVo.instance.job = 1;
+            Receive("108_1 list:1 u32 1 u8 1 u32 0 u8 2 u32 30 u8 1 list:0 list:1 u8 1 u32 700001 u16 1");
+            Receive("5_1 u8 13 list:1 u32 605 u32 700001 u16 1 u8 0 u8 0 u32 0 u16 1 u32 0 u32 0 list:0");
+            UIGuideConst.openByUIGuideID(234);
+            Frames(2);
+            FightAwakeView view = Singleton<FightAwakeView>.Instance;
+            Player.Click(view.gameObject.transform.Find("function/chb_impress").gameObject);
+            Frames(2);
+            Transform main = view.gameObject.transform.Find("MainImpressView");
+            Player.Click(main.Find("ImpressView/btn_Replace").gameObject);
+            ImpressBagView bag = Singleton<ImpressBagView>.Instance;
+            Assert.True(bag.IsOpened);
+            Assert.Equal("Ember Imprint", GameFixture.Text(bag.transform, "bagScrollView/Grid/bagItem/name"));
+
+            socket.frames.Clear();
+            Player.Click(bag.transform.Find("bagScrollView/Grid/bagItem").gameObject);
+            Assert.Empty(socket.frames);
+            Assert.True(bag.IsOpened);
+            bag.CloseView();
+
+            Player.Click(main.Find("function/chb_resolve").gameObject);
+            Frames(1);
+            Assert.True(Singleton<ImpressResolveView>.Instance.IsOpened);
+            Player.Click(main.Find("ImpressResolveView/btn_AllResolve").gameObject);
+            Assert.Empty(socket.frames);
+
+            Player.Click(main.Find("function/chb_impress").gameObject);
+            Player.Click(view.gameObject.transform.Find("function/chb_train").gameObject);
+            Singleton<ImpressView>.Instance.CloseView();
+            view.CloseView();
+            Receive("5_1 u8 13 list:1 u32 605 u32 700001 u16 0 u8 0 u8 0 u32 0 u16 1 u32 0 u32 0 list:0");
+            com.game.vo.MeVo.instance.job = job;
+            Frames(1);
+        }
+
+        [Fact]
         public void TheWingsClosetListsTheServersLooksAndWearsTheShownOne()
         {
             // the wardrobe the server pushes on entering: the azure wings (300001), kept for good
