@@ -232,8 +232,10 @@ namespace com.game.module.test
 			}
 			if (isDestroy)
 			{
-				// what its Init listened to goes with it (the bag listens there and on opening)
+				// what its Init listened to goes with it (the bag listens there and on opening); its
+				// Clear lets go of what it docked into its root (the bag's equipment list) first
 				CancelUpdateHandler();
+				Clear();
 				Destroy();
 			}
 		}
