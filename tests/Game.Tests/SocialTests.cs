@@ -6,12 +6,16 @@ using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Flower;
 using Assets.Scripts.com.game.module.GodnessLight;
 using Assets.Scripts.com.game.module.Love;
+using com.elrinia.bases.display;
+using com.elrinia.bases.display.character;
+using com.elrinia.bases.display.controler;
 using com.game;
 using com.game.module.Baby;
 using com.game.module.Community;
 using com.game.module.Love;
 using com.game.module.Mail;
 using com.game.module.Meditation;
+using com.game.module.map;
 using com.game.module.marry;
 using com.game.module.Team;
 using com.game.vo;
@@ -20,6 +24,7 @@ using com.net;
 using com.net.interfaces;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Friend;
+using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
 using PCustomDataType;
 using Proto;
@@ -806,6 +811,69 @@ namespace Game.Tests
             Assert.False(view.Find("btn_begin").gameObject.activeSelf);
             light(0);
             Singleton<GoddessLightView>.Instance.CloseView();
+        }
+
+        /// <summary>The worship info 3_62: Lily's statue (type 1) and Rowan's (type 2), then the types worshipped today.</summary>
+        private static void WorshipInfo(params byte[] worshipped)
+        {
+            GameFixture.Receive(3, 62, ms =>
+            {
+                proto_util.writeShort(ms, 2);
+                foreach (PMonument monument in new[] { new PMonument { type = 1, id = 2002, name = "Lily", sex = 2, level = 35, job = 2 },
+                    new PMonument { type = 2, id = 2003, name = "Rowan", sex = 1, level = 28, job = 1 } })
+                {
+                    monument.write(ms);
+                }
+                proto_util.writeShort(ms, (short)worshipped.Length);
+                foreach (byte type in worshipped)
+                {
+                    ms.WriteByte(type);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheWorshipInfoRaisesTheStatuesInTheCityATapOpensTheWorshipOnItsSideAndAWorshippedSideIsShut()
+        {
+            SentFrames socket = Capture();
+            GameFixture.EnterMap(10000);
+            WorshipInfo();
+            WorshipInfo();
+            Assert.Equal(2, AppMap.Instance.MonumentList.Count);
+            BaseDisplay lily = AppMap.Instance.GetDisplay("2002", 800);
+            Assert.Equal(new Vector3(47.8f, 0f, 72.7f), lily.GoBase.transform.position);
+            Assert.Equal(2, Singleton<MapMode>.Instance.GetWorshipType(2003));
+
+            // a tap on Lily's statue, as the hero's controller hands it on when its ray hits her
+            socket.frames.Clear();
+            ClickEventHandler.Call(lily);
+            Player.Run(1);
+            Assert.Equal(new byte[] { 3, 62 }, socket.frames[0]);
+            WorshipInfo();
+            Transform view = Singleton<Worship>.Instance.gameObject.transform;
+            Assert.Equal("Lily", GameFixture.Text(view, "model1/labname"));
+            Assert.Equal("Rowan", GameFixture.Text(view, "model2/labname"));
+            Assert.Equal("10000", GameFixture.Text(view, "btn_ok1/label"));
+            Assert.Equal("jinbi", view.Find("btn_ok1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("50", GameFixture.Text(view, "btn_ok3/label"));
+            Assert.True(view.Find("btn_ok1").GetComponent<Button>().isEnabled);
+
+            Player.Click(view.Find("btn_ok1").gameObject);
+            Assert.Equal(new byte[] { 3, 63, 1, 1 }, socket.frames[socket.frames.Count - 1]);
+            WorshipInfo(1);
+            Assert.False(view.Find("btn_ok1").GetComponent<Button>().isEnabled);
+            Assert.False(view.Find("btn_ok3").GetComponent<Button>().isEnabled);
+            // Rowan is not worshipped yet: his side opens the buttons again
+            Player.Click(view.Find("model2").gameObject);
+            Assert.True(view.Find("btn_ok2").GetComponent<Button>().isEnabled);
+
+            Singleton<Worship>.Instance.CloseView();
+            foreach (MonumentDisplay statue in AppMap.Instance.MonumentList.ToArray())
+            {
+                AppMap.Instance.remove(statue);
+            }
+            Singleton<MapMode>.Instance.m_Worship = null;
+            Singleton<RoleMode>.Instance.m_WorshipInfo = null;
         }
     }
 }

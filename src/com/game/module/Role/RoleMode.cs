@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
+using com.elrinia.bases.display.character;
 using com.game;
 using com.game.module.login;
+using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
 using PCustomDataType;
@@ -197,6 +199,21 @@ namespace Com.Game.Module.Role
         public void UpdateWorshipInfo(RoleWorshipInfoMsg_3_62 msg)
         {
             m_WorshipInfo = msg;
+            // In the main city the monuments stand as statues (each on its type's spot); a tap on one
+            // opens Worship on its side.
+            if (MapControl.isCityMap)
+            {
+                foreach (MonumentDisplay statue in AppMap.Instance.MonumentList.ToArray())
+                {
+                    AppMap.Instance.remove(statue);
+                }
+                Singleton<MapMode>.Instance.m_Worship = new Dictionary<ulong, int>();
+                foreach (PMonument monument in msg.monumentList)
+                {
+                    Singleton<MapMode>.Instance.m_Worship[monument.id] = monument.type;
+                    DisplayCreater.CreateMonumentDisplay(monument);
+                }
+            }
             DataUpdate(UPDATE_WORSHIP);
         }
 
