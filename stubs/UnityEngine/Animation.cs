@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine: animation, particles and audio. They keep their values and the state
-// they are told (playing, speed) but move, draw and sound nothing.
+// they are told (playing, speed) but move, draw and sound nothing; a playing clip's time runs on and
+// its animation events call their functions as it passes them.
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -43,6 +45,7 @@ namespace UnityEngine
 	// present (1 s long), as a model's clips would be
 	public sealed class Animation : Behaviour, IEnumerable
 	{
+		static readonly List<Animation> played = new List<Animation>();
 		readonly List<AnimationState> states = new List<AnimationState>();
 
 		public AnimationCullingType cullingType { get; set; }
@@ -53,6 +56,10 @@ namespace UnityEngine
 			if (this[name] == null) states.Add(new AnimationState { name = name, clip = new AnimationClip() });
 			return this[name].clip;
 		}
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			if (this[newName] == null) states.Add(new AnimationState { name = newName, clip = clip });
+		}
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		public bool Play(string animation)
@@ -62,10 +69,45 @@ namespace UnityEngine
 			foreach (AnimationState o in states) o.enabled = false;
 			s.enabled = true;
 			s.time = 0f;
+			if (!played.Contains(this)) played.Add(this);
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
+
+		// a frame of the playing clips (the frame loop calls it after Update): each runs on to its end,
+		// where it stays, and calls the events it passes
+		internal static void Advance(float deltaTime)
+		{
+			played.RemoveAll(a => a.m_Destroyed);
+			foreach (Animation a in played.ToArray())
+			{
+				if (a.m_Destroyed || !a.enabled || !a.gameObject.activeInHierarchy) continue;
+				foreach (AnimationState s in a.states.ToArray())
+				{
+					if (!s.enabled || s.time >= s.length) continue;
+					float from = s.time;
+					s.time = Mathf.Min(from + deltaTime * s.speed, s.length);
+					foreach (AnimationEvent e in s.clip.events)
+						if (s.enabled && !a.m_Destroyed && (e.time > from || e.time == 0f && from == 0f) && e.time <= s.time) a.Call(e);
+				}
+			}
+		}
+
+		// an event calls its function on the object's scripts, with the parameter the function takes
+		void Call(AnimationEvent e)
+		{
+			foreach (Component c in gameObject.m_Components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb == null || mb.m_Destroyed) continue;
+				MethodInfo m = EngineLoop.FindMessage(mb.GetType(), e.functionName, e);
+				if (m == null) continue;
+				ParameterInfo[] p = m.GetParameters();
+				object value = p.Length == 0 ? null : p[0].ParameterType == typeof(int) ? e.intParameter : p[0].ParameterType == typeof(string) ? e.stringParameter : (object)e;
+				EngineLoop.Call(mb, m, p.Length == 0 ? null : new object[] { value });
+			}
+		}
 	}
 
 	public class Animator : Behaviour

@@ -35,6 +35,7 @@ namespace UnityEngine
 			RunStarts();
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (Running(mb)) Call(mb, Info(mb).Update);
+			Animation.Advance(Time.deltaTime);
 			RunInvokes();
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!c.m_Done && !(c.m_Wait is WaitForEndOfFrame) && c.m_LastStepFrame != Time.frameCount && Ready(c)) Step(c);
@@ -169,7 +170,7 @@ namespace UnityEngine
 			return m;
 		}
 
-		static object Call(MonoBehaviour mb, MethodInfo m, object[] args = null)
+		internal static object Call(MonoBehaviour mb, MethodInfo m, object[] args = null)
 		{
 			if (m == null) return null;
 			try
