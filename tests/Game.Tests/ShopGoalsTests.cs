@@ -301,6 +301,7 @@ namespace Game.Tests
 
             Player.Click(cat.Find("diam/choujiang/btn_choice").gameObject);
             Assert.True(cat.Find("tips").gameObject.activeSelf);
+            Player.Run(1);
             Player.Click(cat.Find("tips/conditions1/2").gameObject);
             socket.frames.Clear();
             Player.Click(cat.Find("tips/btn_yes").gameObject);
