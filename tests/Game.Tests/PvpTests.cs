@@ -177,8 +177,8 @@ namespace Game.Tests
         /// <summary>
         /// The duel, from its activity row (61): the screen asks the role's duel panel (36_1) and
         /// shows the score, the rank and the dragon ranking's rows; the cross-server ranking button
-        /// asks page 1 (36_13). Unranked (rank 0) shows the word for it and an empty top list shows
-        /// no rows.
+        /// asks page 1 (36_13), whose reply opens the cross ranking with its rows. Unranked (rank 0)
+        /// shows the word for it and an empty top list shows no rows.
         /// </summary>
         [Fact]
         public void TheDuelScreenShowsTheRolesScoreRankAndTopRowsAndAsksTheCrossRanking()
@@ -212,11 +212,29 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(view.Find("longhu/btn_kfph").gameObject);
             Assert.Contains(new byte[] { 36, 13, 1 }, socket.frames);
+            Receive(36, 13, ms =>
+            {
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 1);
+                proto_util.writeULong(ms, 2001);
+                proto_util.writeString(ms, "Rival");
+                proto_util.writeUInt(ms, 300);
+                proto_util.writeUShort(ms, 2);
+            });
+            Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+            Assert.True(Singleton<PVPDuelRankCrossView>.Instance.IsOpened);
+            Transform cross = Singleton<PVPDuelRankCrossView>.Instance.gameObject.transform;
+            Assert.Equal("Rival", Text(cross, "panel/grid/001/name"));
+            Assert.Equal("300", Text(cross, "panel/grid/001/jifen"));
+            Assert.Contains(LanguageManager.GetWord("PVPDuelRankView_100"), Text(cross, "desclbls/lab_myRank"));
+            Singleton<PVPDuelRankCrossView>.Instance.CloseView();
 
             Receive(36, 1, ms => { proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeInt(ms, 0); proto_util.writeShort(ms, 0); });
             Assert.Equal(LanguageManager.GetWord("PVPDuelView_200"), Text(view, "longhu/mypm"));
             Assert.False(view.Find("longhu/panel/list/01").gameObject.activeSelf);
-            Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
             Singleton<PVPDuelView>.Instance.CloseView();
         }
 

@@ -47,7 +47,14 @@ namespace Com.Game.Module.PvpDuel
         {
             PvpDuelCrossRankMsg_36_13 msg = new PvpDuelCrossRankMsg_36_13();
             msg.read(data.GetMemoryStream());
+            // The duel screen's cross-ranking button waits for this page; the ranking screen reads it
+            // when it opens and takes the next pages itself.
+            Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
             PVPDuelMode.Instance.UpdateRankCross(msg);
+            if (!PVPDuelRankCrossView.Instance.IsOpened)
+            {
+                PVPDuelRankCrossView.Instance.OpenView();
+            }
         }
 
         /// <summary>The sweep button: asks the server to sweep the duel.</summary>
