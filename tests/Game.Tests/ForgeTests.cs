@@ -1,6 +1,7 @@
 using System.IO;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Alchemy;
+using Assets.Scripts.com.game.module.Equip.MarryRing;
 using Assets.Scripts.com.game.module.Identify;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game;
@@ -431,6 +432,53 @@ namespace Game.Tests
             Singleton<BackMaterialsView>.Instance.CloseView();
             Singleton<GoodsSendMode>.Instance.UpdateBackInfo(new System.Collections.Generic.List<PCustomDataType.PMaterialBack>());
             Singleton<GoodsSendMode>.Instance.isShowBackMaterialsView = true;
+            MeVo.instance.job = job;
+        }
+            /// <summary>The wedding ring 60003 (id 20) in a bag: in the ring bag (10) or worn in slot 13 (2); its ring attribute life +100.</summary>
+        private static MemoryStream Ring(byte repos, byte pos)
+        {
+            return Body(ms =>
+            {
+                ms.writeUByte(repos); ms.writeUShort(1);
+                ms.writeUInt(20); ms.writeUInt(60003); ms.writeUShort(1); ms.writeUByte(pos); ms.writeUByte(1);
+                ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(1); ms.writeUByte(13); ms.writeUByte(0); ms.writeUInt(0); ms.writeUInt(150);
+                ms.writeUShort(0); ms.writeUShort(1); ms.writeUInt(4); ms.writeUInt(100); ms.writeUInt(0);
+                ms.writeUShort(0); ms.writeUShort(0);
+            });
+        }
+
+        [Fact]
+        public void TheBagsRingSlotListsTheRingsAndPuttingOnTheOwnedOneGoesOutAs5_6WhileAnUnownedOneSendsNothing()
+        {
+            byte job = MeVo.instance.job;
+            MeVo.instance.job = 1;
+            MeVo.instance.Level = 30;
+            GameFixture.Receive(5 * 256 + 1, Ring(10, 1));
+            UIGuideConst.openByUIGuideID(1);
+            Player.Run(2);
+            Transform bag = Singleton<GoodsView>.Instance.gameObject.transform;
+            Player.Click(bag.Find("EquipList/Background/left/13").gameObject);
+            Player.Run(1);
+            Transform rings = Singleton<MarryRingView>.Instance.gameObject.transform.Find("window/ScrollView/Grid");
+            Assert.Equal("同心戒", Text(rings, "60003/name"));
+            Assert.Equal("MarryRingView_100", Text(rings, "60003/jihuo"));
+            Assert.Equal("MarryRingView_200", Text(rings, "60004/jihuo"));
+
+            socket.frames.Clear();
+            Player.Click(rings.Find("60004").gameObject);
+            Assert.Empty(socket.frames);
+            Player.Click(rings.Find("60003").gameObject);
+            Assert.Equal(new byte[] { 5, 6, 0, 0, 0, 20, 10, 1 }, socket.frames[0]);
+            Assert.False(Singleton<MarryRingView>.Instance.IsOpened);
+
+            GameFixture.Receive(5 * 256 + 1, Ring(2, 13));
+            GameFixture.Receive(5, 6, ms => ms.writeUShort(0));
+            Assert.Equal("60003", bag.Find("EquipList/Background/left/13/icon").GetComponent<UISprite>().spriteName);
+            Singleton<GoodsView>.Instance.CloseView();
+            Singleton<GoodsDetailView>.Instance.CancelUpdateHandler();
+            GameFixture.Receive(5, 2, ms => { ms.writeUByte(10); ms.writeUShort(1); ms.writeUInt(20); });
+            Singleton<RoleMode>.Instance.DeleteEquip(new System.Collections.Generic.List<uint> { 20 });
             MeVo.instance.job = job;
         }
     }
