@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.Contract;
+using com.game.module.test;
+using Com.Game.Module.Trump;
+using PCustomDataType;
+using Proto;
+using UnityEngine;
+using Xunit;
+using static GameFixture;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Companion equipment, rebirth and contracts (issue 14): the companion screen opened as the
+    /// main screen's icon opens it, the owl shown, its equipment panel or rebirth window opened by
+    /// their buttons; a click and the request frame out; the server's reply in and the widgets.
+    /// </summary>
+    [Collection("Game")]
+    public class PetTests : IDisposable
+    {
+        private readonly GameFixture fixture;
+        private readonly SentFrames socket = new SentFrames();
+        private readonly List<PTrump> companions;
+
+        public PetTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+            AppNet.gameNet = socket;
+            companions = Singleton<TrumpMode>.Instance.AllTrumps.Select(vo => vo.pTrump).ToList();
+        }
+
+        public void Dispose()
+        {
+            // the companions as the test found them
+            Receive(38, 1, ms =>
+            {
+                proto_util.writeBool(ms, false);
+                proto_util.writeShort(ms, (short)companions.Count);
+                foreach (PTrump t in companions)
+                {
+                    WriteCompanion(ms, t.id, t.trumpId, t.name, t.level, t.quality, t.evolution, t.fightPoint, t.equips.ToArray());
+                }
+            });
+            AppNet.gameNet = fixture.Socket;
+        }
+
+        private static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                EngineLoop.RunFrame(1f / 30f);
+            }
+        }
+
+        private static void WriteCompanion(System.IO.MemoryStream ms, uint id, uint kind, string name, ushort level, ushort quality, byte evolution, ulong fightPoint, params uint[] equips)
+        {
+            proto_util.writeUInt(ms, id);
+            proto_util.writeUInt(ms, kind);
+            proto_util.writeString(ms, name);
+            proto_util.writeUShort(ms, level);
+            proto_util.writeUShort(ms, quality);
+            proto_util.writeUByte(ms, evolution);
+            proto_util.writeULong(ms, fightPoint);
+            proto_util.writeShort(ms, 0);
+            proto_util.writeShort(ms, 0);
+            proto_util.writeShort(ms, (short)equips.Length);
+            foreach (uint e in equips)
+            {
+                proto_util.writeUInt(ms, e);
+            }
+        }
+
+        /// <summary>Foxy (level 12) and the owl Hooty (id 502, kind 1002) at the given level, wearing the given equipment.</summary>
+        private static void ReceiveCompanions(ushort owlLevel, params uint[] owlEquips)
+        {
+            Receive(38, 1, ms =>
+            {
+                proto_util.writeBool(ms, false);
+                proto_util.writeShort(ms, 2);
+                WriteCompanion(ms, 501, 1001, "Foxy", 12, 1, 2, 3456);
+                WriteCompanion(ms, 502, 1002, "Hooty", owlLevel, 15, 2, 9000, owlEquips);
+            });
+        }
+
+        private static void ReceiveOwlUpdate(ushort level, params uint[] equips)
+        {
+            Receive(38, 1, ms =>
+            {
+                proto_util.writeBool(ms, true);
+                proto_util.writeShort(ms, 1);
+                WriteCompanion(ms, 502, 1002, "Hooty", level, 15, 2, 9300, equips);
+            });
+        }
+
+        /// <summary>The companion equipment bag (repos 11): one line of the given count.</summary>
+        private static void ReceiveEquipmentBag(uint id, uint goodsId, ushort count)
+        {
+            Receive(5, 1, ms =>
+            {
+                proto_util.writeUByte(ms, 11);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, id);
+                proto_util.writeUInt(ms, goodsId);
+                proto_util.writeUShort(ms, count);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeShort(ms, 0);
+            });
+        }
+
+        /// <summary>The companion screen on the owl.</summary>
+        private static Transform OpenOnTheOwl()
+        {
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Player.Click(view.Find("trumplist/panel/tab/btn_all").gameObject);
+            Player.Click(view.Find("trumplist/panel/right/container/grid/1002").gameObject);
+            Frames(2);
+            Assert.Equal("[0ea4cf]Hooty+2[-]", Text(view, "trumplist/panel/left_1/top/name"));
+            return view;
+        }
+
+        private static string Sprite(Transform root, string path)
+        {
+            return root.Find(path).GetComponent<UISprite>().spriteName;
+        }
+
+        [Fact]
+        public void TheOwlsEquipmentPanelWearsTheChosenPieceFromTheCompanionBag()
+        {
+            ReceiveCompanions(150, 720001);
+            ReceiveEquipmentBag(11, 720002, 1);
+            Transform view = OpenOnTheOwl();
+            Player.Click(view.Find("trumplist/panel/left_1/top/btn_Equip").gameObject);
+            Frames(2);
+            Transform equip = view.Find("trumplist/equip");
+            Assert.True(equip.gameObject.activeSelf);
+            Assert.Equal("[8b7560]TrumpInfoView_100[-][5e4641]150[-]", Text(equip, "left/topleft/dengji"));
+            Assert.Equal("720001", Sprite(equip, "left/1/icon"));
+            Assert.StartsWith("PlayerConst_400：+300", Text(equip, "left/att/attDesc1"));
+            // the charm in the bag fits the empty second slot
+            Assert.True(equip.Find("left/2/add").gameObject.activeSelf);
+            Assert.Equal("720002", Sprite(equip, "right/content/PageView/0/0/icon"));
+            Assert.Equal("1/50", Text(equip, "right/lab_capacity"));
+
+            socket.frames.Clear();
+            Player.Click(equip.Find("left/2").gameObject);
+            Assert.Equal(new byte[] { 38, 35, 0, 0, 1, 246, 0, 0, 0, 11 }, socket.frames[0]);
+
+            // a refusal leaves the slot empty
+            Receive(38, 35, ms => { proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 502); });
+            Frames(10);
+            Assert.Equal("", Sprite(equip, "left/2/icon"));
+            Assert.Equal("1/50", Text(equip, "right/lab_capacity"));
+
+            ReceiveOwlUpdate(150, 720001, 720002);
+            ReceiveEquipmentBag(11, 720002, 0);
+            Receive(38, 35, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 502); });
+            Frames(10);
+            Assert.Equal("720002", Sprite(equip, "left/2/icon"));
+            Assert.Equal("0/50", Text(equip, "right/lab_capacity"));
+            Assert.Equal("", Sprite(equip, "right/content/PageView/0/0/icon"));
+
+            Singleton<GetItemView>.Instance.CloseView();
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheOwlAtLevel150IsRebornAndTheWindowMovesOnToTheNextStage()
+        {
+            ReceiveCompanions(150);
+            Transform view = OpenOnTheOwl();
+            // at level 150 the rebirth block stands in for the level-up block
+            Assert.True(view.Find("trumplist/panel/attr/bottom/reborn").gameObject.activeSelf);
+            Assert.False(view.Find("trumplist/panel/attr/bottom/upgrade").gameObject.activeSelf);
+            Player.Click(view.Find("trumplist/panel/attr/bottom/reborn/btn_Reborn").gameObject);
+            Transform reborn = Singleton<TrumpRebornView>.Instance.gameObject.transform;
+            Assert.Equal("0TrumpRebornView_200", Text(reborn, "rebornCur"));
+            Assert.Equal("[1aba00]1ColorUtils_900[-]", Text(reborn, "rebornNext"));
+            Assert.Equal("10000", Text(reborn, "cost"));
+            Assert.Equal("2", Text(reborn, "needEvoLv"));
+            Assert.EndsWith("[1aba00]500[-]", Text(reborn, "attrsReborn/0"));
+
+            socket.frames.Clear();
+            Player.Click(reborn.Find("btnReborn").gameObject);
+            Assert.Equal(new byte[] { 38, 40, 0, 0, 1, 246 }, socket.frames[0]);
+
+            // a refusal keeps the stage
+            Receive(38, 40, ms => { proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 502); proto_util.writeUShort(ms, 150); });
+            Assert.Equal("0TrumpRebornView_200", Text(reborn, "rebornCur"));
+
+            ReceiveOwlUpdate(151);
+            Receive(38, 40, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 502); proto_util.writeUShort(ms, 151); });
+            Assert.Equal("1TrumpRebornView_100", Text(reborn, "rebornCur"));
+            Assert.Equal("[ee0001]2ColorUtils_900[-]", Text(reborn, "rebornNext"));
+            Assert.Equal("20000", Text(reborn, "cost"));
+            Assert.Equal("3", Text(reborn, "needEvoLv"));
+            Assert.EndsWith("[1aba00]1000[-]", Text(reborn, "attrsReborn/0"));
+
+            Singleton<TrumpRebornView>.Instance.CloseView();
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheServersContractListReplacesTheOldOneAndASigningRaisesOneLine()
+        {
+            ContractMode mode = Singleton<ContractMode>.Instance;
+            Receive(86, 1, ms =>
+            {
+                proto_util.writeShort(ms, 2);
+                proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 1);
+                proto_util.writeUByte(ms, 2); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 3);
+            });
+            Assert.Equal(1, mode.dic[ContractType.TYPE_HP][1].n);
+            Assert.Equal(3, mode.dic[ContractType.TYPE_ATK][1].n);
+
+            socket.frames.Clear();
+            Singleton<ContractControl>.Instance.ReqContractDo(true, 1, 1);
+            Assert.Equal(new byte[] { 86, 2, 1, 1, 1 }, socket.frames[0]);
+
+            // a refusal changes nothing; a signing sets the line's count
+            Receive(86, 2, ms => { proto_util.writeUShort(ms, 5); proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 2); });
+            Assert.Equal(1, mode.dic[ContractType.TYPE_HP][1].n);
+            Receive(86, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 2); });
+            Assert.Equal(2, mode.dic[ContractType.TYPE_HP][1].n);
+            Assert.Equal(3, mode.dic[ContractType.TYPE_ATK][1].n);
+
+            // a new list drops the lines it no longer holds
+            Receive(86, 1, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUByte(ms, 4); proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 1);
+            });
+            Assert.Equal(new[] { ContractType.TYPE_DEF_P }, mode.dic.Keys.ToArray());
+
+            Receive(86, 1, ms => proto_util.writeShort(ms, 0));
+            Assert.Empty(mode.dic);
+        }
+    }
+}
