@@ -636,7 +636,7 @@ namespace Game.Tests
             [Fact]
         public void TheCopyScreensRebirthTabShowsTheNextTiersBonusesAndItsCostAndOnlyADoneRebirthIsAnnounced()
         {
-            Start();
+            SentFrames socket = Start();
             uint gold = com.game.vo.MeVo.instance.gold;
             com.game.vo.MeVo.instance.gold = 50000;
             Singleton<Com.Game.Module.Copy.MainCopyView>.Instance.OpenView(Com.Game.Module.Copy.MainCopyView.MainCopyType.reborn);
@@ -649,6 +649,14 @@ namespace Game.Tests
             Assert.False(view.Find("attrsReborn/2").gameObject.activeSelf);
             Assert.Equal("900003", Sprite(view, "cost/item/icon"));
             Assert.Equal("[ee0001]100000[-]", Text(view, "cost/item/num"));
+            // at level 101 and up, with the trial copy (20001) starred and the gold, the button asks for it
+            int level = com.game.vo.MeVo.instance.Level;
+            com.game.vo.MeVo.instance.Level = 110;
+            com.game.vo.MeVo.instance.gold = 150000;
+            Receive(8, 2, ms => { proto_util.writeUInt(ms, 20001); proto_util.writeUByte(ms, 3); proto_util.writeUByte(ms, 0); proto_util.writeUByte(ms, 0); });
+            Player.Click(view.Find("btnReborn").gameObject);
+            Assert.Equal(new byte[] { 3, 54 }, socket.frames[socket.frames.Count - 1]);
+            com.game.vo.MeVo.instance.Level = level;
 
             List<int> codes = new List<int>();
             DataUpateHandler listener = (sender, code) => codes.Add(code);
