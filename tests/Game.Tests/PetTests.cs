@@ -213,6 +213,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFreeAssistSlotOfTheOwlTakesTheCompanionChosenInThePickList()
+        {
+            ReceiveCompanions(150);
+            Transform view = OpenOnTheOwl();
+            // the owl at evolution 2 has two open assist slots, both empty (named 0)
+            Player.Click(view.Find("trumplist/panel/Team/ScrollView/Grid/0").gameObject);
+            Transform choose = Singleton<ChooseTrumpView>.Instance.gameObject.transform;
+            Assert.Equal("ChooseTrumpView_1003456", Text(choose, "ScrollView/Grid/501/name"));
+            Assert.Equal("1001", Sprite(choose, "ScrollView/Grid/501/icon"));
+
+            socket.frames.Clear();
+            Player.Click(choose.Find("ScrollView/Grid/501").gameObject);
+            Assert.Equal(new byte[] { 38, 7, 0, 0, 1, 246, 0, 1, 0, 0, 1, 245 }, socket.frames[0]);
+            Assert.False(Singleton<ChooseTrumpView>.Instance.IsOpened);
+
+            Receive(38, 7, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 502); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 501); });
+            Assert.Equal(new uint[] { 501 }, Singleton<TrumpMode>.Instance.GetTrumpById(502).assist);
+            Transform slot = view.Find("trumplist/panel/Team/ScrollView/Grid").GetChild(0);
+            Assert.Equal("501", slot.name);
+            Assert.Equal("1001", Sprite(slot, "icon"));
+
+            // the reply's list is the team, whatever its code
+            Receive(38, 7, ms => { proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 502); proto_util.writeShort(ms, 0); });
+            Assert.Empty(Singleton<TrumpMode>.Instance.GetTrumpById(502).assist);
+            Assert.Equal("0", slot.name);
+
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
         public void TheServersContractListReplacesTheOldOneAndASigningRaisesOneLine()
         {
             ContractMode mode = Singleton<ContractMode>.Instance;

@@ -252,6 +252,8 @@ namespace Com.Game.Module.Trump
             this.btn_ShowGuide.onClick = this.OnGuideClcik;
             this.lbl_GuideMsg = NGUITools.FindInChild<UILabel>(this.GuideMsg, "desc");
             this.TrumpGrid = NGUITools.FindInChild<UIGrid>(this.TrumpTeam, "ScrollView/Grid");
+            // a reopened screen's slots replace those of the destroyed one
+            this.TeamList.Clear();
             // The six team slots are children named "0" to "5". Each one gets a UI effect, which
             // is attached in CreateEffectCallBack once it loads.
             for (int i = 0; i < 6; i++)
