@@ -94,12 +94,14 @@ namespace com.game.module.Team
             mapListTable = FindInChild<UITable>("maplist/grid");
             mapListMode = FindChild("maplist/grid/0");
             mapListMode.SetActive(false);
+            mapListObj.Clear();
             mapListObj.Add(mapListMode);
             //获取我的队伍列表
             teamListGrid = FindInChild<UIGrid>("teamlist/grid");
             teamListGrid.onReposition = FindInChild<UIScrollView>("teamlist").ResetPosition;
             teamListMode = FindChild("teamlist/grid/0");
             teamListMode.SetActive(false);
+            teamListObj.Clear();
             teamListObj.Add(teamListMode);
 
             //刷新按钮
