@@ -341,6 +341,49 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 59, 12, 0, 2, 0, 100, 1, 44 }, Module_59.write_59_12(new List<ushort> { 100, 300 }).ToArray());
         }
 
+        /// <summary>
+        /// The cross team duel, from the team screen's row for its map (96203): a match asks 49_2
+        /// alone (1) for that map; the match answer for it goes to the duel's mode, and the teams
+        /// matched (93_6) open the screen with both sides' heads, a side of one showing one.
+        /// </summary>
+        [Fact]
+        public void TheCrossTeamDuelsMapMatchesFromTheTeamScreenAndTheMatchedTeamsShowTheirHeads()
+        {
+            Singleton<com.game.module.Team.TeamView>.Instance.OpenView();
+            Player.Run(1);
+            Transform team = Singleton<com.game.module.Team.TeamView>.Instance.gameObject.transform;
+            Player.Click(team.Find("maplist/grid/魔兽战场").gameObject);
+            socket.frames.Clear();
+            Player.Click(team.Find("btn_match").gameObject);
+            Assert.Equal(new byte[] { 49, 2, 1, 0, 1, 0x77, 0xCB }, socket.frames[0]);
+
+            Receive(49, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 96203); proto_util.writeUByte(ms, 1); });
+            Assert.Equal(1, CrossTeamDuelMode.Instance.matchType);
+            Action<MemoryStream, byte, ulong, string, byte> player = (ms, pos, id, name, job) =>
+            {
+                proto_util.writeUByte(ms, pos);
+                proto_util.writeULong(ms, id);
+                proto_util.writeString(ms, name);
+                proto_util.writeUByte(ms, job);
+            };
+            Receive(93, 6, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                player(ms, 1, 1001, "Hero", 1);
+                proto_util.writeShort(ms, 2);
+                player(ms, 1, 2001, "Rival", 2);
+                player(ms, 2, 2002, "Lily", 3);
+            });
+            Transform heads = Singleton<CrossTeamDuelMatchOkView>.Instance.gameObject.transform;
+            Assert.Equal("Hero", Text(heads, "headMy/0/name"));
+            Assert.False(heads.Find("headMy/1").gameObject.activeSelf);
+            Assert.Equal("Rival", Text(heads, "headEnemy/0/name"));
+            Assert.Equal("Lily", Text(heads, "headEnemy/1/name"));
+            Assert.False(heads.Find("headEnemy/2").gameObject.activeSelf);
+            Singleton<CrossTeamDuelMatchOkView>.Instance.CloseView();
+            Singleton<com.game.module.Team.TeamView>.Instance.CloseView();
+        }
+
         [Fact]
         public void CrossCoinsGoToTheRoleAndTellTheShop()
         {
