@@ -166,16 +166,34 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGuideScriptPointsWithItsWordsAfterItsWaitAndClosesAfterItsAutoTime()
+        public void AGuideTaskRowStartsItsScriptWhichPointsWithItsWordsAndClosesAfterItsAutoTime()
         {
             EnterCity();
-            // script 42 (as the level-up panel starts it the first time): wait 0.3 s, then say
-            GuideScriptManager.Instance.BeginScript(42, 0f);
-            RunUntil(() => Singleton<GuideView>.Instance.IsOpened);
-            Assert.Equal("完成日常任务和副本可以获得大量经验。", Singleton<GuideView>.Instance.gameObject.transform.Find("arrow/tip").GetComponent<UILabel>().text);
-            Assert.True(GuideScriptManager.Instance.IsInGuide());
-            // auto="5": the pointer goes after five seconds
-            RunUntil(() => !Singleton<GuideView>.Instance.IsOpened, 200);
+            TaskModel tasks = Singleton<TaskModel>.Instance;
+            TaskType type = tasks.CurTaskType;
+            uint taskId = tasks.CurTaskId;
+            try
+            {
+                // 6_1 with the branch task 300001 under way, whose trace "gd.42" names guide script 42
+                Receive(6, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 300001); proto_util.writeUByte(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); });
+                Transform grid = Singleton<MainView>.Instance.gameObject.transform.Find("left/panel/task/ScrollView/Grid");
+                RunUntil(() => grid.Find("9") != null && grid.Find("9/tips/tips").GetComponent<UILabel>().text == "升级之道");
+                Transform row = grid.Find("9");
+
+                // clicking its row starts the script at once: wait 0.3 s, then say
+                Player.Click(row.Find("btn_renwu").gameObject);
+                RunUntil(() => Singleton<GuideView>.Instance.IsOpened);
+                Assert.Equal("完成日常任务和副本可以获得大量经验。", Singleton<GuideView>.Instance.gameObject.transform.Find("arrow/tip").GetComponent<UILabel>().text);
+                Assert.True(GuideScriptManager.Instance.IsInGuide());
+                // auto="5": the pointer goes after five seconds
+                RunUntil(() => !Singleton<GuideView>.Instance.IsOpened, 200);
+            }
+            finally
+            {
+                Receive(6, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); });
+                tasks.CurTaskType = type;
+                tasks.CurTaskId = taskId;
+            }
         }
 
         [Fact]
