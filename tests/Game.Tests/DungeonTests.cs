@@ -581,14 +581,18 @@ namespace Game.Tests
         [Fact]
         public void AWonCopysResultShowsItsTimeAndDropsOnceTheWinActionEndsAndCloseTakesTheRewardAndLeaves()
         {
+            ulong hp = MeVo.instance.CurHp;
+            MeVo.instance.CurHp = 1000;
             EnterMap(20001);
             // the result of the wolf den: 3 stars in 95 s, first pass, 500 gold dropped, no cards
             Receive(8, 5, ms => { ms.writeUByte(3); ms.writeUInt(95); ms.writeUByte(1); ms.writeUByte(0); ms.writeUByte(0);
                 ms.writeUShort(1); ms.writeUInt(900003); ms.writeUInt(500); ms.writeUByte(1); ms.writeUShort(0); });
             Assert.Equal(3, Singleton<AwardMode>.Instance.award.grade);
-            // the hero's win action ends with its animation event
-            AppMap.Instance.me.Controller.ActionEventController.gameObject.SendMessage("WinCallBack", SendMessageOptions.RequireReceiver);
+            // the hero plays its win action; the award screen opens when it ends (its clip's event)
+            Assert.Equal(ActionState.NAME_Win, AppMap.Instance.me.Controller.ACTControler.CurClipName);
+            Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
             Player.Run(150);
+            Assert.True(Singleton<CopyAwardView>.Instance.IsOpened);
 
             Transform win = Singleton<CopyAwardView>.Instance.gameObject.transform.Find("win");
             Assert.EndsWith("01:35", Text(win, "top/time"));
@@ -602,6 +606,7 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 8, 4 }, socket.frames[1]);
             Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
             EnterMap(10000);
+            MeVo.instance.CurHp = hp;
         }
 
         [Fact]

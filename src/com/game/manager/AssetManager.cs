@@ -112,14 +112,18 @@ namespace com.game.manager
             {
                 go = new GameObject(Path.GetFileNameWithoutExtension(url));
                 go.SetActive(false);
-                // an effect carries its controller and a model its animation, as their callers read them
+                // an effect carries its controller and a model its animation, as their callers read them;
+                // the animation has the clips whose end events the game waits for (the fall, the win),
+                // so the action table gives them their events
                 if (url.StartsWith("Effect/"))
                 {
                     go.AddComponent<com.game.module.effect.EffectControler>();
                 }
                 else if (url.StartsWith("Model/"))
                 {
-                    go.AddComponent<Animation>();
+                    Animation animation = go.AddComponent<Animation>();
+                    animation.AddClip(new AnimationClip(), ActionState.NAME_DEATH);
+                    animation.AddClip(new AnimationClip(), ActionState.NAME_Win);
                 }
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 placeholders[url] = go;

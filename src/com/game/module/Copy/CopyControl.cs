@@ -72,12 +72,13 @@ namespace Com.Game.Module.Copy
 			}
 		}
 
-		//通关奖励
+		//通关奖励: the hero plays its win action, whose end (WinCallBack) opens the award screen
 		private void Fun_8_5(INetData data)
 		{
 			DungeonRewardMsg_8_5 msg = new DungeonRewardMsg_8_5();
 			msg.read(data.GetMemoryStream());
 			Singleton<AwardMode>.Instance.UpdateAwardData(msg);
+			AppMap.Instance.me.Controller.ACTControler.SetImmediately(ActionState.NAME_Win);
 		}
 
 		//今日剩余次数
