@@ -344,10 +344,11 @@ namespace Game.Tests
         /// <summary>
         /// The cross team duel, from the team screen's row for its map (96203): a match asks 49_2
         /// alone (1) for that map; the match answer for it goes to the duel's mode, and the teams
-        /// matched (93_6) open the screen with both sides' heads, a side of one showing one.
+        /// matched (93_6) open the screen with both sides' heads, a side of one showing one; the
+        /// fight's result (93_8) shows won and each fighter's kills, deaths and coins.
         /// </summary>
         [Fact]
-        public void TheCrossTeamDuelsMapMatchesFromTheTeamScreenAndTheMatchedTeamsShowTheirHeads()
+        public void TheCrossTeamDuelsMapMatchesFromTheTeamScreenTheMatchedTeamsShowTheirHeadsAndTheResultItsFighters()
         {
             Singleton<com.game.module.Team.TeamView>.Instance.OpenView();
             Player.Run(1);
@@ -380,6 +381,25 @@ namespace Game.Tests
             Assert.Equal("Rival", Text(heads, "headEnemy/0/name"));
             Assert.Equal("Lily", Text(heads, "headEnemy/1/name"));
             Assert.False(heads.Find("headEnemy/2").gameObject.activeSelf);
+
+            Receive(93, 8, ms =>
+            {
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 1001);
+                proto_util.writeString(ms, "Hero");
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 101);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 30);
+                proto_util.writeUByte(ms, 1);
+            });
+            Transform result = Singleton<CrossTeamDuelResultView>.Instance.gameObject.transform;
+            Assert.True(result.Find("win").gameObject.activeSelf);
+            Assert.False(result.Find("lose").gameObject.activeSelf);
+            Assert.Equal("Hero 2/0 +30\n", Text(result, "list"));
+            Singleton<CrossTeamDuelResultView>.Instance.CloseView();
             Singleton<CrossTeamDuelMatchOkView>.Instance.CloseView();
             Singleton<com.game.module.Team.TeamView>.Instance.CloseView();
         }
