@@ -167,6 +167,7 @@ namespace Game.Tests
             Receive(38, 35, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 502); });
             Frames(10);
             Assert.Equal("720002", Sprite(equip, "left/2/icon"));
+            Assert.Equal("PlayerConst_400：+300\nPlayerConst_4500：+30\n", Text(equip, "left/att/attDesc1"));
             Assert.Equal("0/50", Text(equip, "right/lab_capacity"));
             Assert.Equal("", Sprite(equip, "right/content/PageView/0/0/icon"));
 
