@@ -12,6 +12,7 @@ namespace com.game.consts
         BagShowCompare,
         EquipListShow,
         OtherShow,
-        Wear
+        // a worn piece, as the companion equipment panel names it: the tip shows it as on the equipment list (take off)
+        Wear = EquipListShow
     }
 }
