@@ -171,6 +171,18 @@ namespace Game.Tests
             Assert.Equal("0/50", Text(equip, "right/lab_capacity"));
             Assert.Equal("", Sprite(equip, "right/content/PageView/0/0/icon"));
 
+            // a worn piece's tip takes it off; the wear-all button asks for the one-key wear
+            Player.Click(equip.Find("left/1").gameObject);
+            Transform tip = Singleton<PetEquipTipsView>.Instance.gameObject.transform;
+            Assert.True(tip.Find("btnGrid/btn_remove").gameObject.activeSelf);
+            Assert.False(tip.Find("btnGrid/btn_equip").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(tip.Find("btnGrid/btn_remove").gameObject);
+            Assert.Equal(new byte[] { 38, 36, 0, 0, 1, 246, 0, 10, 252, 129 }, socket.frames[0]);
+            Assert.False(Singleton<PetEquipTipsView>.Instance.IsOpened);
+            Player.Click(equip.Find("right/btn_WearAll").gameObject);
+            Assert.Equal(new byte[] { 38, 37, 0, 0, 1, 246, 1 }, socket.frames[1]);
+
             Singleton<GetItemView>.Instance.CloseView();
             Singleton<TrumpView>.Instance.CloseView();
             Frames(1);
