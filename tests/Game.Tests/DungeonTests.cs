@@ -19,6 +19,8 @@ using Assets.Scripts.com.game.module.RedTower;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.net;
 using com.game.module.map;
+using com.game.Public.Revive;
+using com.elrinia.bases.display.character;
 using com.game.sound;
 using com.game.module.Task;
 using com.game.module.TeamDungeon;
@@ -605,6 +607,33 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 8, 24, 0 }, socket.frames[0]);
             Assert.Equal(new byte[] { 8, 4 }, socket.frames[1]);
             Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
+            EnterMap(10000);
+            MeVo.instance.CurHp = hp;
+        }
+
+        [Fact]
+        public void AHeroKilledInTheStarMazeFallsAndItsFallsEndOpensTheReviveScreenWhoseFreeReviveGoesOutAs3_20()
+        {
+            ulong hp = MeVo.instance.CurHp;
+            MeVo.instance.CurHp = 1000;
+            EnterMap(74001);
+            MeVo.instance.CurHp = 0;
+            Player.Run(2);
+            Assert.Equal(ActionState.NAME_DEATH, AppMap.Instance.me.Controller.ACTControler.CurClipName);
+            Assert.False(Singleton<ReviveView>.Instance.IsOpened);
+            // the fall's clip ends (1 s) with its event: the maze's revive screen, free and counting down
+            Player.Run(40);
+            Assert.True(Singleton<ReviveView>.Instance.IsOpened);
+            Transform view = Singleton<ReviveView>.Instance.gameObject.transform;
+            Assert.True(view.Find("btn_queding2").gameObject.activeSelf);
+            Assert.False(view.Find("btn_queding").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_queding2").gameObject);
+            Assert.Equal(new byte[] { 3, 20, 1 }, socket.frames[0]);
+
+            Singleton<ReviveView>.Instance.CloseView();
+            MeVo.instance.CurHp = 1000;
+            ((PlayerDisplay)AppMap.Instance.me).Relive();
             EnterMap(10000);
             MeVo.instance.CurHp = hp;
         }
