@@ -176,7 +176,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The duel, from its activity row (61): the screen asks the role's duel panel (36_1) and
-        /// shows the score, the rank and the dragon ranking's rows; the cross-server ranking button
+        /// shows the score, the rank and the dragon ranking's rows; the rewards button lists the rank
+        /// rewards of the role's power bracket with its rank's row marked; the cross-server ranking button
         /// asks page 1 (36_13), whose reply opens the cross ranking with its rows. Unranked (rank 0)
         /// shows the word for it and an empty top list shows no rows.
         /// </summary>
@@ -208,6 +209,17 @@ namespace Game.Tests
             Assert.Equal("300", Text(view, "longhu/panel/list/01/fen"));
             Assert.Equal("Hero", Text(view, "longhu/panel/list/02/name"));
             Assert.False(view.Find("longhu/panel/list/03").gameObject.activeSelf);
+
+            Player.Click(view.Find("longhu/btn_jl").gameObject);
+            Player.Run(1);
+            Transform rewards = Singleton<PVPDuelRankView>.Instance.gameObject.transform;
+            Assert.True(rewards.Find("menu_grid/0").GetComponent<UIToggle>().value);
+            Assert.Contains("3", Text(rewards, "lab_myRank"));
+            Transform grid = rewards.Find("panel/grid");
+            Assert.False(grid.GetChild(1).Find("select").gameObject.activeSelf);
+            Assert.True(grid.GetChild(2).Find("select").gameObject.activeSelf);
+            Assert.Equal("Ranks 4-10", Text(grid.GetChild(3), "label"));
+            Singleton<PVPDuelRankView>.Instance.CloseView();
 
             socket.frames.Clear();
             Player.Click(view.Find("longhu/btn_kfph").gameObject);
