@@ -21,8 +21,7 @@ namespace Com.Game.Module.TeamCopy
     public class TeamCopyControl : BaseControl<TeamCopyControl>
     {
         /// <summary>
-        /// Only the handlers registered here receive replies; Fun_49_4, CMD_49_5, CMD_49_6 and
-        /// CMD_49_8 to CMD_49_10, CMD_49_12 and CMD_49_18 are never registered in this method.
+        /// Only the handlers registered here receive replies.
         /// </summary>
         protected override void NetListener()
         {
@@ -32,10 +31,17 @@ namespace Com.Game.Module.TeamCopy
             com.game.AppNet.main.addCMD(12545u, Fun_49_1);  
             com.game.AppNet.main.addCMD(12546u, Fun_49_2);
             com.game.AppNet.main.addCMD(12547u, Fun_49_3);
+            com.game.AppNet.main.addCMD(12548u, Fun_49_4);
+            com.game.AppNet.main.addCMD(12549u, CMD_49_5);
+            com.game.AppNet.main.addCMD(12550u, CMD_49_6);
 
             com.game.AppNet.main.addCMD(12551u, CMD_49_7);
+            com.game.AppNet.main.addCMD(12552u, CMD_49_8);
+            com.game.AppNet.main.addCMD(12553u, CMD_49_9);
+            com.game.AppNet.main.addCMD(12554u, CMD_49_10);
 
             com.game.AppNet.main.addCMD(12555u, CMD_49_11);
+            com.game.AppNet.main.addCMD(12556u, CMD_49_12);
 
             com.game.AppNet.main.addCMD(12557u, CMD_49_13);
 
@@ -43,6 +49,7 @@ namespace Com.Game.Module.TeamCopy
             com.game.AppNet.main.addCMD(12559u, CMD_49_15);
             com.game.AppNet.main.addCMD(12560u, CMD_49_16);
             com.game.AppNet.main.addCMD(12561u, CMD_49_17);
+            com.game.AppNet.main.addCMD(12562u, CMD_49_18);
             com.game.AppNet.main.addCMD(12563u, Fun_49_19);
             com.game.AppNet.main.addCMD(12564u, Fun_49_20);
             com.game.AppNet.main.addCMD(12565u, Fun_49_21);
