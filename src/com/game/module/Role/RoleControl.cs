@@ -3,6 +3,7 @@ using Assets.Scripts.com.game.module.Tips;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.Public.Revive;
 using com.game.vo;
 using com.net.interfaces;
 using Com.Game.Module.Bag;
@@ -93,6 +94,16 @@ namespace Com.Game.Module.Role
                 Singleton<WaitingView>.Instance.CloseView();
                 ErrorCodeManager.ShowError(msg.code);
                 return;
+            }
+            // the role that lives again is this player: the revive screen goes and the figure stands
+            // up on the spot the server gives
+            if (msg.id == MeVo.instance.Id)
+            {
+                Singleton<ReviveView>.Instance.CloseView();
+                MeVo.instance.X = msg.x / 100f;
+                MeVo.instance.Y = msg.y / 100f;
+                AppMap.Instance.me.GoBase.transform.position = new Vector3(MeVo.instance.X, 0, MeVo.instance.Y);
+                AppMap.Instance.me.Relive();
             }
             Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_ROLE_RELIFE);
         }
