@@ -15,6 +15,7 @@ using com.game.module.NpcDialog;
 using com.game.module.Task;
 using com.game.module.test;
 using com.game.Public.LocalVar;
+using com.game.Public.Revive;
 using com.game.vo;
 using Com.Game.Module.Story;
 using com.net.interfaces;
@@ -71,16 +72,7 @@ namespace Game.Tests
             me.Name = "Hero";
             me.job = 1;
             me.Level = 1;
-            Receive(1, 6, ms =>
-            {
-                for (int i = 0; i < 25; i++)
-                {
-                    proto_util.writeUInt(ms, i == 0 ? 1000u : 0u);
-                }
-                proto_util.writeULong(ms, 1000);
-                proto_util.writeUInt(ms, 0);
-                proto_util.writeULong(ms, 0);
-            });
+            Attributes(1000);
             Receive(4, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10000); proto_util.writeUInt(ms, 1); proto_util.writeUShort(ms, 2400); proto_util.writeUShort(ms, 2000); });
             Receive(4, 8, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 501); proto_util.writeUInt(ms, 30001); proto_util.writeUShort(ms, 4000); proto_util.writeUShort(ms, 3000); });
             Receive(6, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); });
@@ -213,6 +205,62 @@ namespace Game.Tests
             me.Relive();
             Player.Run(2);
             Assert.True((me.Controller as ActionControler).isCanMove());
+        }
+
+        /// <summary>
+        /// The role's attributes (1_6): HP 1000 in full, hpCur left now.
+        /// </summary>
+        private static void Attributes(ulong hpCur)
+        {
+            Receive(1, 6, ms =>
+            {
+                for (int i = 0; i < 25; i++)
+                {
+                    proto_util.writeUInt(ms, i == 0 ? 1000u : 0u);
+                }
+                proto_util.writeULong(ms, hpCur);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeULong(ms, 0);
+            });
+        }
+
+        [Fact]
+        public void DyingOnTheWildBossMapOpensTheReviveScreenWhoseButtonAsksTheReviveAndItsReplyStandsTheHeroUp()
+        {
+            EnterCity();
+            EnterMap(10001);
+            Assert.True(MapParser.Instance.IsWildBoss);
+            int reviveNum = Singleton<MapMode>.Instance.reviveNum;
+            ISocket saved = AppNet.gameNet;
+            SentFrames socket = new SentFrames();
+            AppNet.gameNet = socket;
+            try
+            {
+                // no HP left: the hero falls, and the fall's end opens the revive screen, free here
+                Attributes(0);
+                RunUntil(() => Singleton<ReviveView>.Instance.IsOpened);
+                Transform view = Singleton<ReviveView>.Instance.gameObject.transform;
+                Assert.True(view.Find("btn_queding2").gameObject.activeSelf);
+                Player.Click(view.Find("btn_queding2").gameObject);
+                Assert.Equal(new byte[] { 3, 20, 1 }, socket.frames[socket.frames.Count - 1]);
+
+                // a refused revive leaves the screen; the granted one closes it and stands the
+                // hero up where the reply puts it
+                Receive(3, 20, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeULong(ms, 1001); proto_util.writeUShort(ms, 2800); proto_util.writeUShort(ms, 2200); });
+                Assert.True(Singleton<ReviveView>.Instance.IsOpened);
+                Attributes(1000);
+                Receive(3, 20, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 1); proto_util.writeULong(ms, 1001); proto_util.writeUShort(ms, 2800); proto_util.writeUShort(ms, 2200); });
+                Player.Run(2);
+                Assert.False(Singleton<ReviveView>.Instance.IsOpened);
+                Assert.Equal(new Vector3(28, 0, 22), AppMap.Instance.me.GoBase.transform.position);
+                Assert.True((AppMap.Instance.me.Controller as ActionControler).isCanMove());
+            }
+            finally
+            {
+                AppNet.gameNet = saved;
+                Singleton<MapMode>.Instance.reviveNum = reviveNum;
+            }
+            EnterCity();
         }
         // 1 = walkable (bit 1), 0 = blocked; rows are y, columns x.
         private static AStar Grid(params string[] rows)
