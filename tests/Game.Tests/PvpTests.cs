@@ -355,13 +355,17 @@ namespace Game.Tests
 
         /// <summary>
         /// The cross team duel, from the team screen's row for its map (96203): a match asks 49_2
-        /// alone (1) for that map; the match answer for it goes to the duel's mode, and the teams
-        /// matched (93_6) open the screen with both sides' heads, a side of one showing one; the
-        /// fight's result (93_8) shows won and each fighter's kills, deaths and coins.
+        /// alone (1) for that map; the match answer for it goes to the duel's mode; the team formed
+        /// for that map (49_5), in the city, opens the duel's panel (fights left and cross coins of
+        /// 93_1) and its start screen (open and seconds of 93_3); the teams matched (93_6) open the
+        /// screen with both sides' heads, a side of one showing one; the fight's result (93_8) shows
+        /// won and each fighter's kills, deaths and coins.
         /// </summary>
         [Fact]
         public void TheCrossTeamDuelsMapMatchesFromTheTeamScreenTheMatchedTeamsShowTheirHeadsAndTheResultItsFighters()
         {
+            uint coins = MeVo.instance.ctdCoin;
+            EnterMap(10000);
             Singleton<com.game.module.Team.TeamView>.Instance.OpenView();
             Player.Run(1);
             Transform team = Singleton<com.game.module.Team.TeamView>.Instance.gameObject.transform;
@@ -372,6 +376,20 @@ namespace Game.Tests
 
             Receive(49, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 96203); proto_util.writeUByte(ms, 1); });
             Assert.Equal(1, CrossTeamDuelMode.Instance.matchType);
+            Receive(93, 3, ms => { proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 1800); });
+            Receive(93, 1, ms => { proto_util.writeUByte(ms, 3); proto_util.writeUInt(ms, 120); });
+            Receive(49, 5, ms =>
+            {
+                proto_util.writeUInt(ms, 1);
+                proto_util.writeUInt(ms, 96203);
+                PTeamMember.writeLoop(ms, new List<PTeamMember> { new PTeamMember { pos = 1, id = MeVo.instance.Id, name = "Hero", mapId = 10000, sex = 1, job = 1, lvl = 101 } });
+            });
+            Transform panel = Singleton<CrossTeamDuelView>.Instance.gameObject.transform;
+            Assert.Equal("3", Text(panel, "times"));
+            Assert.Equal("120", Text(panel, "coin"));
+            Transform start = Singleton<CrossTeamDuelStartView>.Instance.gameObject.transform;
+            Assert.True(start.Find("open").gameObject.activeSelf);
+            Assert.Equal("1800", Text(start, "time"));
             Action<MemoryStream, byte, ulong, string, byte> player = (ms, pos, id, name, job) =>
             {
                 proto_util.writeUByte(ms, pos);
@@ -413,7 +431,12 @@ namespace Game.Tests
             Assert.Equal("Hero 2/0 +30\n", Text(result, "list"));
             Singleton<CrossTeamDuelResultView>.Instance.CloseView();
             Singleton<CrossTeamDuelMatchOkView>.Instance.CloseView();
+            Singleton<CrossTeamDuelStartView>.Instance.CloseView();
+            Singleton<CrossTeamDuelView>.Instance.CloseView();
             Singleton<com.game.module.Team.TeamView>.Instance.CloseView();
+            Receive(49, 6, ms => proto_util.writeUByte(ms, 0));
+            Com.Game.Module.TeamCopy.TeamCopyMode.Instance.IsLeader = false;
+            MeVo.instance.ctdCoin = coins;
         }
 
         [Fact]
