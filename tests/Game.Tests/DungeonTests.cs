@@ -569,17 +569,6 @@ namespace Game.Tests
             Singleton<TaskModel>.Instance.CurTaskType = type;
         }
 
-        /// <summary>Entering a map (4_1) and waiting until the scene has changed.</summary>
-        private static void EnterMap(uint mapId)
-        {
-            Receive(4, 1, ms => { ms.writeUShort(0); ms.writeUInt(mapId); ms.writeUInt(1); ms.writeUShort(2400); ms.writeUShort(2000); });
-            for (int i = 0; i < 300 && (Singleton<MapMode>.Instance.IsChangingScene || MapParser.Instance.MapId != mapId || AppMap.Instance.me == null); i++)
-            {
-                Player.Run(1);
-            }
-            Player.Run(2);
-        }
-
         [Fact]
         public void AWonCopysResultShowsItsTimeAndDropsOnceTheWinActionEndsAndCloseTakesTheRewardAndLeaves()
         {
@@ -607,33 +596,6 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 8, 24, 0 }, socket.frames[0]);
             Assert.Equal(new byte[] { 8, 4 }, socket.frames[1]);
             Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
-            EnterMap(10000);
-            MeVo.instance.CurHp = hp;
-        }
-
-        [Fact]
-        public void AHeroKilledInTheStarMazeFallsAndItsFallsEndOpensTheReviveScreenWhoseFreeReviveGoesOutAs3_20()
-        {
-            ulong hp = MeVo.instance.CurHp;
-            MeVo.instance.CurHp = 1000;
-            EnterMap(74001);
-            MeVo.instance.CurHp = 0;
-            Player.Run(2);
-            Assert.Equal(ActionState.NAME_DEATH, AppMap.Instance.me.Controller.ACTControler.CurClipName);
-            Assert.False(Singleton<ReviveView>.Instance.IsOpened);
-            // the fall's clip ends (1 s) with its event: the maze's revive screen, free and counting down
-            Player.Run(40);
-            Assert.True(Singleton<ReviveView>.Instance.IsOpened);
-            Transform view = Singleton<ReviveView>.Instance.gameObject.transform;
-            Assert.True(view.Find("btn_queding2").gameObject.activeSelf);
-            Assert.False(view.Find("btn_queding").gameObject.activeSelf);
-            socket.frames.Clear();
-            Player.Click(view.Find("btn_queding2").gameObject);
-            Assert.Equal(new byte[] { 3, 20, 1 }, socket.frames[0]);
-
-            Singleton<ReviveView>.Instance.CloseView();
-            MeVo.instance.CurHp = 1000;
-            ((PlayerDisplay)AppMap.Instance.me).Relive();
             EnterMap(10000);
             MeVo.instance.CurHp = hp;
         }

@@ -277,6 +277,8 @@ namespace Game.Tests
         [Fact]
         public void TheMountTabListsTheServersMountsAndRidesTheShownOne()
         {
+            // the mount is ridden by the role's figure on a map
+            GameFixture.EnterMap(10000);
             // mounts open at level 10 (guide limit row 125)
             int level = com.game.vo.MeVo.instance.Level;
             com.game.vo.MeVo.instance.Level = 10;
