@@ -254,6 +254,8 @@ namespace Game.Tests
                 Assert.False(Singleton<ReviveView>.Instance.IsOpened);
                 Assert.Equal(new Vector3(28, 0, 22), AppMap.Instance.me.GoBase.transform.position);
                 Assert.True((AppMap.Instance.me.Controller as ActionControler).isCanMove());
+                // the main screen the revive screen hid comes back
+                Assert.True(Singleton<MainView>.Instance.IsOpened && Singleton<MainView>.Instance.gameObject.activeSelf);
             }
             finally
             {

@@ -7,7 +7,8 @@ namespace com.game.module.test
 	/// <summary>
 	/// Keeps the open views in opening order, runs their Update every frame (Main calls Update),
 	/// shows the money bar while a view that wants it is open, and hides or shows groups of views.
-	/// The HUD is the views of ViewLayer.BaseLayer; the screens are those of LowLayer to TopLayer.
+	/// The HUD is the views of ViewLayer.BaseLayer and LowLayer (the main screen); the screens are those of
+	/// MiddleLayer to TopLayer.
 	/// </summary>
 	public class ViewManager
 	{
@@ -84,9 +85,14 @@ namespace com.game.module.test
 			hasOpen = openViewList.Exists(IsScreen);
 		}
 
+		private static bool IsHud(IView view)
+		{
+			return view.layerType == ViewLayer.BaseLayer || view.layerType == ViewLayer.LowLayer;
+		}
+
 		private static bool IsScreen(IView view)
 		{
-			return view.layerType >= ViewLayer.LowLayer && view.layerType <= ViewLayer.TopLayer;
+			return view.layerType >= ViewLayer.MiddleLayer && view.layerType <= ViewLayer.TopLayer;
 		}
 
 		/// <summary>
@@ -97,7 +103,7 @@ namespace com.game.module.test
 		{
 			foreach (IView view in openViewList.ToArray())
 			{
-				if (view != exceptView && view.layerType != ViewLayer.BaseLayer && view.layerType != ViewLayer.NoneLayer && view.IsOpened)
+				if (view != exceptView && !IsHud(view) && view.layerType != ViewLayer.NoneLayer && view.IsOpened)
 				{
 					view.CloseView();
 				}
@@ -146,7 +152,7 @@ namespace com.game.module.test
 			showHudWhenFree = false;
 			foreach (IView view in openViewList.ToArray())
 			{
-				if (view.layerType == ViewLayer.BaseLayer)
+				if (IsHud(view))
 				{
 					Hide(view, hudHiddenList);
 				}
