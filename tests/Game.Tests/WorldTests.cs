@@ -228,7 +228,12 @@ namespace Game.Tests
         public void DyingOnTheWildBossMapOpensTheReviveScreenWhoseButtonAsksTheReviveAndItsReplyStandsTheHeroUp()
         {
             EnterCity();
-            EnterMap(10001);
+            // the city's NPC figures go with it, their controllers still updating to the frame's end
+            TextWriter console = Console.Error;
+            StringWriter errors = new StringWriter();
+            Console.SetError(errors);
+            try { EnterMap(10001); } finally { Console.SetError(console); }
+            Assert.DoesNotContain("Exception", errors.ToString());
             Assert.True(MapParser.Instance.IsWildBoss);
             int reviveNum = Singleton<MapMode>.Instance.reviveNum;
             ISocket saved = AppNet.gameNet;

@@ -148,9 +148,12 @@ namespace com.elrinia.bases.display.controler
             }
         }
 
+        /// <summary>
+        /// Me stays: the figure's root goes only at the frame's end, and until then Update sees
+        /// its display without a vo (as CheackAlpha expects).
+        /// </summary>
         public virtual void Dispose()
         {
-            Me = null;
         }
     }
 }
