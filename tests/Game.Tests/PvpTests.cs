@@ -7,7 +7,6 @@ using com.game.module.BraveDuel;
 using com.game.module.CrossTeamDuel;
 using com.game.module.Experience;
 using com.game.module.main;
-using com.game.module.map;
 using com.game.module.PVPLd;
 using com.game.module.test;
 using com.game.vo;
@@ -54,12 +53,7 @@ namespace Game.Tests
             {
                 return;
             }
-            Receive(4, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10000); proto_util.writeUInt(ms, 1); proto_util.writeUShort(ms, 2400); proto_util.writeUShort(ms, 2000); });
-            Receive(4, 8, ms => proto_util.writeShort(ms, 0));
-            for (int i = 0; i < 300 && (Singleton<MapMode>.Instance.IsChangingScene || MapParser.Instance.MapId != 10000); i++)
-            {
-                Player.Run(1);
-            }
+            EnterMap(10000);
             Singleton<MainView>.Instance.CloseView();
         }
 
