@@ -439,6 +439,22 @@ namespace com.game.data {
             key = proto_util.readString(ms);
             value = new Dictionary<uint, object>();
             tlv.Add(key, value);
+            //SysColorVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysColorVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.item = proto_util.readInt(ms);
+                vo.number = proto_util.readInt(ms);
+                vo.need_lvl = proto_util.readInt(ms);
+                vo.effect = proto_util.readInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
             //SysCombineTypeVo
             ///////////////////////////////////////////////////////////////////////////
             count = proto_util.readUShort(ms);
@@ -469,6 +485,25 @@ namespace com.game.data {
                 vo.formula = DataRead_Ex.readLoopUInt2(ms);
                 vo.cost = DataRead_Ex.readLoopUInt(ms);
                 vo.chance = proto_util.readUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysContractVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysContractVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.type = proto_util.readUInt(ms);
+                vo.lvl = proto_util.readUInt(ms);
+                vo.att = DataRead_Ex.readLoopUInt(ms);
+                vo.goods = DataRead_Ex.readLoopUInt(ms);
+                vo.number = proto_util.readUInt(ms);
+                vo.diam = proto_util.readUInt(ms);
+                vo.vip_lvl = proto_util.readUInt(ms);
                 value.Add(vo.unikey, vo);
             }
 
@@ -704,6 +739,34 @@ namespace com.game.data {
             key = proto_util.readString(ms);
             value = new Dictionary<uint, object>();
             tlv.Add(key, value);
+            //SysEquipPolishTargetVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysEquipPolishTargetVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.att = DataRead_Ex.readLoopUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysEquipStrTargetVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysEquipStrTargetVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.att = DataRead_Ex.readLoopUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
             //SysEquipTransVo
             ///////////////////////////////////////////////////////////////////////////
             count = proto_util.readUShort(ms);
@@ -818,6 +881,21 @@ namespace com.game.data {
             key = proto_util.readString(ms);
             value = new Dictionary<uint, object>();
             tlv.Add(key, value);
+            //SysExchangeCrystalTypeVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysExchangeCrystalTypeVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.type = proto_util.readUInt(ms);
+                vo.icon = proto_util.readInt(ms);
+                vo.name = proto_util.readString(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
             //SysExchangeVo
             ///////////////////////////////////////////////////////////////////////////
             count = proto_util.readUShort(ms);
@@ -826,6 +904,24 @@ namespace com.game.data {
                 vo.unikey = proto_util.readUInt(ms);
                 vo.id = proto_util.readUInt(ms);
                 vo.type = DataRead_Ex.readLoopUInt2(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysExploration
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysExploration();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.desc = proto_util.readString(ms);
+                vo.res_id = proto_util.readInt(ms);
+                vo.star = proto_util.readInt(ms);
+                vo.reward_show = proto_util.readString(ms);
+                vo.map_id = proto_util.readInt(ms);
                 value.Add(vo.unikey, vo);
             }
 
@@ -995,6 +1091,19 @@ namespace com.game.data {
             key = proto_util.readString(ms);
             value = new Dictionary<uint, object>();
             tlv.Add(key, value);
+            //SysGemCarve
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysGemCarve();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.goods = DataRead_Ex.readLoopUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
             //SysGemTargetVo
             ///////////////////////////////////////////////////////////////////////////
             count = proto_util.readUShort(ms);
@@ -1127,6 +1236,37 @@ namespace com.game.data {
                 vo.mount_id = proto_util.readUInt(ms);
                 vo.mount_stage = proto_util.readUInt(ms);
                 vo.model_radio = proto_util.readUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysGuildBossRewardVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysGuildBossRewardVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.gold_reward = proto_util.readString(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysGuildBossVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysGuildBossVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.map = proto_util.readInt(ms);
+                vo.boss = proto_util.readInt(ms);
+                vo.active_value = proto_util.readInt(ms);
+                vo.level = proto_util.readInt(ms);
+                vo.show_reward = proto_util.readString(ms);
                 value.Add(vo.unikey, vo);
             }
 
@@ -1446,6 +1586,61 @@ namespace com.game.data {
                 vo.id = proto_util.readUInt(ms);
                 vo.mon_id = DataRead_Ex.readLoopUInt(ms);
                 vo.goods_name = proto_util.readString(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysKingwarFinals
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysKingwarFinals();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.ranking = proto_util.readInt(ms);
+                vo.desc = proto_util.readString(ms);
+                vo.title = proto_util.readInt(ms);
+                vo.server_awards = DataRead_Ex.readLoopInt2(ms);
+                vo.awards = DataRead_Ex.readLoopInt2(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysKingwarRank
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysKingwarRank();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.rank = proto_util.readInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.rank_awards = DataRead_Ex.readLoopInt2(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysLevelVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysLevelVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.spirit = proto_util.readInt(ms);
+                vo.spirit_award = proto_util.readString(ms);
+                vo.equipment = proto_util.readInt(ms);
+                vo.equipment_award = proto_util.readString(ms);
+                vo.medicine = proto_util.readInt(ms);
+                vo.medicine_award = proto_util.readString(ms);
+                vo.trump = proto_util.readInt(ms);
+                vo.trump_award = proto_util.readString(ms);
+                vo.equip = proto_util.readInt(ms);
+                vo.equip_award = proto_util.readString(ms);
+                vo.reward_title = proto_util.readInt(ms);
                 value.Add(vo.unikey, vo);
             }
 
@@ -1794,6 +1989,25 @@ namespace com.game.data {
                 vo.is_take = proto_util.readUInt(ms);
                 // des is the last field of each map row and is a string list.
                 vo.des = DataRead_Ex.readLoopString(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysMarkVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysMarkVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.attr = proto_util.readInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.value = proto_util.readString(ms);
+                vo.lvl_limit = proto_util.readInt(ms);
+                vo.quality = proto_util.readInt(ms);
+                vo.power = proto_util.readInt(ms);
                 value.Add(vo.unikey, vo);
             }
 
@@ -2262,6 +2476,85 @@ namespace com.game.data {
             key = proto_util.readString(ms);
             value = new Dictionary<uint, object>();
             tlv.Add(key, value);
+            //SysPower
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysPower();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.big_icon = proto_util.readInt(ms);
+                vo.down_icon = proto_util.readInt(ms);
+                vo.icon = proto_util.readInt(ms);
+                vo.quality = proto_util.readInt(ms);
+                vo.color = proto_util.readInt(ms);
+                vo.type = proto_util.readInt(ms);
+                vo.attr = proto_util.readString(ms);
+                vo.self_exp = proto_util.readInt(ms);
+                vo.exp_ratio = proto_util.readInt(ms);
+                vo.suit = proto_util.readInt(ms);
+                vo.formula = proto_util.readString(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysPowerOrderVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysPowerOrderVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.order = proto_util.readString(ms);
+                vo.reward = proto_util.readString(ms);
+                vo.desc = proto_util.readString(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysPowerStarVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysPowerStarVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.type = proto_util.readInt(ms);
+                vo.rate = proto_util.readInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.info = proto_util.readString(ms);
+                vo.res = proto_util.readInt(ms);
+                vo.cost = proto_util.readString(ms);
+                vo.reward = proto_util.readString(ms);
+                vo.desc = proto_util.readString(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysPowerSuit
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysPowerSuit();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.group = proto_util.readString(ms);
+                vo.effect = proto_util.readString(ms);
+                vo.fight_point = proto_util.readInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
             //SysPriceVo
             ///////////////////////////////////////////////////////////////////////////
             count = proto_util.readUShort(ms);
@@ -2371,6 +2664,20 @@ namespace com.game.data {
             key = proto_util.readString(ms);
             value = new Dictionary<uint, object>();
             tlv.Add(key, value);
+            //SysRefineryAttVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysRefineryAttVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.refinery = proto_util.readString(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
             //SysRelicBreakVo
             ///////////////////////////////////////////////////////////////////////////
             count = proto_util.readUShort(ms);
@@ -2437,6 +2744,51 @@ namespace com.game.data {
                 vo.condition = DataRead_Ex.readLoopUInt(ms);
                 vo.condition_desc = proto_util.readString(ms);
                 vo.price = DataRead_Ex.readLoopUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysResourceDomainLvlVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysResourceDomainLvlVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.exp = proto_util.readUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysResourceDomainRefreshVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysResourceDomainRefreshVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.add = proto_util.readUInt(ms);
+                vo.cost_time = proto_util.readUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysResourceDomainVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysResourceDomainVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readUByte(ms);
+                vo.type = proto_util.readUByte(ms);
+                vo.goods_reward = DataRead_Ex.readLoopUInt2(ms);
+                vo.build_exp = DataRead_Ex.readLoopUInt(ms);
+                vo.start_lvl = proto_util.readUInt(ms);
+                vo.name = proto_util.readString(ms);
                 value.Add(vo.unikey, vo);
             }
 
@@ -2914,6 +3266,29 @@ namespace com.game.data {
                 vo.model_radio1 = proto_util.readUInt(ms);
                 vo.height1 = proto_util.readInt(ms);
                 vo.show_angle1 = proto_util.readInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysSpiritVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysSpiritVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.level = proto_util.readInt(ms);
+                vo.level_name = proto_util.readString(ms);
+                vo.step = proto_util.readInt(ms);
+                vo.step_name = proto_util.readString(ms);
+                vo.att_name = proto_util.readInt(ms);
+                vo.next = proto_util.readInt(ms);
+                vo.spirit_point = proto_util.readInt(ms);
+                vo.need_item = proto_util.readString(ms);
+                vo.lvl_need = proto_util.readInt(ms);
+                vo.attr = proto_util.readString(ms);
                 value.Add(vo.unikey, vo);
             }
 
@@ -3424,6 +3799,42 @@ namespace com.game.data {
             key = proto_util.readString(ms);
             value = new Dictionary<uint, object>();
             tlv.Add(key, value);
+            //SysTrumpMarkGrowUpVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysTrumpMarkGrowUpVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.level = proto_util.readInt(ms);
+                vo.quality_1 = proto_util.readInt(ms);
+                vo.quality_2 = proto_util.readInt(ms);
+                vo.quality_3 = proto_util.readInt(ms);
+                vo.quality_4 = proto_util.readInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysTrumpMarkVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysTrumpMarkVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.attr = proto_util.readInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.value = proto_util.readString(ms);
+                vo.lvl_limit = proto_util.readInt(ms);
+                vo.quality = proto_util.readInt(ms);
+                vo.power = proto_util.readInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
             //SysTrumpRebirthVo
             ///////////////////////////////////////////////////////////////////////////
             count = proto_util.readUShort(ms);
@@ -3434,6 +3845,24 @@ namespace com.game.data {
                 vo.gold = proto_util.readUInt(ms);
                 vo.level = proto_util.readUInt(ms);
                 vo.evolution = proto_util.readUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysTrumpSuit
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysTrumpSuit();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.icon = proto_util.readInt(ms);
+                vo.intro = proto_util.readString(ms);
+                vo.type = proto_util.readInt(ms);
+                vo.contents = proto_util.readString(ms);
+                vo.effect_skill = proto_util.readInt(ms);
                 value.Add(vo.unikey, vo);
             }
 
@@ -3603,6 +4032,23 @@ namespace com.game.data {
             key = proto_util.readString(ms);
             value = new Dictionary<uint, object>();
             tlv.Add(key, value);
+            //SysWardrobeSuit
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysWardrobeSuit();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readUInt(ms);
+                vo.job = proto_util.readUInt(ms);
+                vo.name = proto_util.readString(ms);
+                vo.form = DataRead_Ex.readLoopUInt(ms);
+                vo.effect = DataRead_Ex.readLoopUInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
             //SysWardrobeVo
             ///////////////////////////////////////////////////////////////////////////
             count = proto_util.readUShort(ms);
@@ -3693,6 +4139,23 @@ namespace com.game.data {
                 vo.fail_add = DataRead_Ex.readLoopInt(ms);
                 vo.add = proto_util.readInt(ms);
                 vo.att = DataRead_Ex.readLoopInt(ms);
+                value.Add(vo.unikey, vo);
+            }
+
+            key = proto_util.readString(ms);
+            value = new Dictionary<uint, object>();
+            tlv.Add(key, value);
+            //SysWingChangeVo
+            ///////////////////////////////////////////////////////////////////////////
+            count = proto_util.readUShort(ms);
+            for (int i = 0; i < count; ++i) {
+                var vo = new SysWingChangeVo();
+                vo.unikey = proto_util.readUInt(ms);
+                vo.id = proto_util.readInt(ms);
+                vo.att = proto_util.readString(ms);
+                vo.desc = proto_util.readString(ms);
+                vo.direction = proto_util.readInt(ms);
+                vo.resolve = proto_util.readString(ms);
                 value.Add(vo.unikey, vo);
             }
 

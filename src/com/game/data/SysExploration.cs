@@ -2,6 +2,7 @@ namespace com.game.data
 {
     public class SysExploration
     {
+        public uint unikey;
         public string name;
         public string desc;
         public int res_id;

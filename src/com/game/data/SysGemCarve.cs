@@ -2,6 +2,7 @@ namespace com.game.data
 {
     public class SysGemCarve
     {
+        public uint unikey;
         public uint[] goods;
     }
 }

@@ -2,6 +2,7 @@ namespace com.game.data
 {
     public class SysGuildBossVo
     {
+        public uint unikey;
         public int id;
         public int map;
         public int boss;

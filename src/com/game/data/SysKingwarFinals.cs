@@ -2,6 +2,7 @@ namespace com.game.data
 {
     public class SysKingwarFinals
     {
+        public uint unikey;
         public int ranking;
         public string desc;
         public int title;

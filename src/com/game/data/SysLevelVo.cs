@@ -2,6 +2,7 @@ namespace com.game.data
 {
     public class SysLevelVo
     {
+        public uint unikey;
         public int spirit;
         public string spirit_award;
         public int equipment;
