@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.Role.Fame;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.StateLevel;
 using com.game;
@@ -675,6 +676,55 @@ namespace Game.Tests
             Singleton<Com.Game.Module.Copy.MainCopyView>.Instance.CloseView();
             Singleton<RoleMode>.Instance.UpdateCollegeLv(0);
             com.game.vo.MeVo.instance.gold = gold;
+        }
+
+        /// <summary>
+        /// Fame points enough for the next fame title (84_1) light the bubble's fame hint; it opens
+        /// the arena screen on page 4, the fame page: points, bar, the titles with their bonuses.
+        /// The up button asks 84_2; the new rank (84_3) and points (84_1) show, a refusal only tells.
+        /// </summary>
+        [Fact]
+        public void FamePointsLightTheBubblesFameHintWhichOpensTheArenasFamePageWhoseUpButtonAsks84_2()
+        {
+            SentFrames socket = Start();
+            com.game.vo.MeVo me = com.game.vo.MeVo.instance;
+            FameModel fame = Singleton<FameModel>.Instance;
+            Receive(84, 1, ms => proto_util.writeUInt(ms, 100));
+            Assert.True(fame.isShowFame);
+            Singleton<com.game.module.main.MainBubbleView>.Instance.OpenView();
+            Transform bubble = Singleton<com.game.module.main.MainBubbleView>.Instance.gameObject.transform;
+            Assert.True(bubble.Find("ScrollView/Grid/Go_Fame").gameObject.activeSelf);
+            Player.Click(bubble.Find("ScrollView/Grid/Go_Fame").gameObject);
+            Player.Run(2);
+            Transform arena = Singleton<Com.Game.Module.Arena.ArenaView>.Instance.gameObject.transform;
+            Transform view = arena.Find("fame");
+            Assert.Equal("4", Text(arena, "page"));
+            Assert.True(view.gameObject.activeSelf);
+            Assert.Equal("100", Text(view, "top/fameValue"));
+            Assert.Equal("100/100", Text(view, "top/exp_progress/value"));
+            Assert.Equal("晋升", Text(view, "top/btn_up/label"));
+            Assert.Equal("3002", Sprite(view, "list/grid/2/txt"));
+            Assert.True(view.Find("list/grid/2/suo").gameObject.activeSelf);
+
+            Player.Click(view.Find("top/btn_up").gameObject);
+            Assert.Equal(new byte[] { 84, 2 }, socket.frames[socket.frames.Count - 1]);
+            Receive(84, 3, ms => { proto_util.writeULong(ms, me.Id); proto_util.writeUByte(ms, 1); });
+            Receive(84, 1, ms => proto_util.writeUInt(ms, 120));
+            Receive(84, 2, ms => proto_util.writeUShort(ms, 0));
+            Assert.Equal("3001", Sprite(view, "top/titleIcon"));
+            Assert.Equal("120/300", Text(view, "top/exp_progress/value"));
+            Assert.Equal("声望不足", Text(view, "top/btn_up/label"));
+            Assert.False(view.Find("top/btn_up").GetComponent<Button>().isEnabled);
+            Assert.False(view.Find("list/grid/2/suo").gameObject.activeSelf);
+            Assert.False(fame.isShowFame);
+            Receive(84, 2, ms => proto_util.writeUShort(ms, 5));
+            Assert.Equal("背包已满", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal("120/300", Text(view, "top/exp_progress/value"));
+
+            Singleton<Com.Game.Module.Arena.ArenaView>.Instance.CloseView();
+            Assert.False(Singleton<FameView>.Instance.IsOpened);
+            me.FameTitleId = 0;
+            Receive(84, 1, ms => proto_util.writeUInt(ms, 0));
         }
     }
 }
