@@ -45,8 +45,8 @@ namespace com.game.vo
 		/// <summary>
 		/// 外观展示用 (王者之战雕像)
 		/// </summary>
-		public byte Job;
-		public byte Sex;
+		public byte Job { get { return job; } set { job = value; } }
+		public byte Sex { get { return sex; } set { sex = value; } }
 		public uint mTypeID;
 		public uint[] EquipIconNew;
 
