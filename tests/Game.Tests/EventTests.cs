@@ -199,6 +199,58 @@ namespace Game.Tests
             Singleton<ResourceDomainView>.Instance.CloseView();
         }
 
+        private static void Tower(MemoryStream s, byte resId, byte state, uint restTime)
+        {
+            s.writeUByte(resId); s.writeUInt(2); s.writeUInt(40); s.writeUByte(state); s.writeUInt(restTime);
+            s.writeUShort(3);
+            for (byte i = 1; i <= 3; i++)
+            {
+                s.writeUByte(i); s.writeUByte((byte)(i + 2));       // task type, stars
+            }
+        }
+
+        [Fact]
+        public void TheTowersShowTheirDomainsAnIdleOnesDetailsStartATaskARefusalKeepsItIdle()
+        {
+            AppNet.gameNet = socket;
+            MemoryStream info = new MemoryStream();
+            info.writeUByte(1); info.writeUByte(3); info.writeUShort(2);
+            Tower(info, 1, 0, 0);
+            Tower(info, 2, 1, 125);
+            Receive(0x5201, info);
+            UIGuideConst.openByUIGuideID(191);
+            Player.Run(1);
+            Transform view = Singleton<ResourceDomainView>.Instance.gameObject.transform;
+            Assert.Equal("Spirit MineLv.2", Text(view, "Panel1/right/1/name"));
+            Assert.False(view.Find("Panel1/right/1/btn").gameObject.activeSelf);
+            Assert.Equal("Herb GardenLv.2", Text(view, "Panel1/right/2/name"));
+            Assert.Equal("00:02:05", Text(view, "Panel1/right/2/time"));
+            Assert.True(view.Find("Panel1/right/2/btn").gameObject.activeSelf);
+
+            Player.Click(view.Find("Panel1/right/1/tower").gameObject);
+            Assert.True(view.Find("Panel2").gameObject.activeSelf);
+            Assert.Equal("40/200", Text(view, "Panel2/panelBG/left/slider/num"));
+            Assert.Equal("10", Text(view, "Panel2/panelBG/right/refresh/price"));
+            Assert.Equal(3, view.Find("Panel2/panelBG/right/Table").childCount);
+            socket.frames.Clear();
+            Player.Click(view.Find("Panel2/panelBG/right/Table/2/btn").gameObject);
+            Assert.Equal(new byte[] { 82, 5, 1, 3 }, socket.frames[0]);
+
+            MemoryStream refused = new MemoryStream();
+            refused.writeUShort(5);
+            Tower(refused, 1, 1, 3600);
+            Receive(0x5205, refused);
+            Assert.True(view.Find("Panel2").gameObject.activeSelf);
+            Assert.Equal(string.Empty, Text(view, "Panel1/right/1/time"));
+            MemoryStream started = new MemoryStream();
+            started.writeUShort(0);
+            Tower(started, 1, 1, 3600);
+            Receive(0x5205, started);
+            Assert.False(view.Find("Panel2").gameObject.activeSelf);
+            Assert.Equal("01:00:00", Text(view, "Panel1/right/1/time"));
+            Singleton<ResourceDomainView>.Instance.CloseView();
+        }
+
         private static MemoryStream OffHookInfo(uint hookTime, uint exp, ushort goods)
         {
             MemoryStream s = new MemoryStream();

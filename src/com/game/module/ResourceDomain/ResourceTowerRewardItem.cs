@@ -34,6 +34,8 @@ namespace com.game.module.ResourceDomain
 
         public void SetData(PResource _data, PResourceStar _starData)
         {
+            this.data = _data;
+            this.starData = _starData;
         }
 
         /// <summary>
