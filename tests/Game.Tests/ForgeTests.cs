@@ -3,6 +3,7 @@ using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Alchemy;
 using Assets.Scripts.com.game.module.Equip.MarryRing;
 using Assets.Scripts.com.game.module.Identify;
+using Assets.Scripts.com.game.module.MagicCrystalExchange;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game;
 using com.game.module.Alchemy.Gem;
@@ -480,6 +481,81 @@ namespace Game.Tests
             GameFixture.Receive(5, 2, ms => { ms.writeUByte(10); ms.writeUShort(1); ms.writeUInt(20); });
             Singleton<RoleMode>.Instance.DeleteEquip(new System.Collections.Generic.List<uint> { 20 });
             MeVo.instance.job = job;
+        }
+
+        /// <summary>A magic crystal's offer (PDailyExchange): id, limit type, count left, the costs (goods id, count), the item got.</summary>
+        private static void Offer(MemoryStream ms, ushort id, byte type, ushort count, uint target, params uint[] costs)
+        {
+            ms.writeUShort(id); ms.writeUByte(type); ms.writeUShort(count);
+            ms.writeUShort((ushort)(costs.Length / 2));
+            for (int i = 0; i < costs.Length; i += 2) { ms.writeUInt(costs[i]); ms.writeUInt(costs[i + 1]); ms.writeUByte(0); }
+            ms.writeUInt(target); ms.writeUInt(1); ms.writeUByte(1);
+        }
+
+        [Fact]
+        public void ACrystalsTipsOpenTheCrystalExchangeWhoseCategoriesAskForTheirOffersAs16_3AndAnExchangeGoesOutAs16_4()
+        {
+            uint map = MeVo.instance.mapId;
+            MeVo.instance.mapId = 10000;
+            // the magic crystal 70001 (id 16) in the bag, with an equip record
+            GameFixture.Receive(5 * 256 + 1, Body(ms =>
+            {
+                ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeUInt(16); ms.writeUInt(70001); ms.writeUShort(1); ms.writeUByte(11); ms.writeUByte(1);
+                ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(1); ms.writeUByte(0); ms.writeUByte(0); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
+            }));
+            UIGuideConst.openByUIGuideID(1);
+            Player.Run(2);
+            Transform page = Singleton<GoodsView>.Instance.gameObject.transform.Find("content/PageView/0");
+            GameObject cell = null;
+            foreach (Transform child in page)
+            {
+                Transform icon = child.Find("icon");
+                if (icon != null && icon.GetComponent<UISprite>().spriteName == "70001") cell = child.gameObject;
+            }
+            Player.Click(cell);
+            Player.Run(1);
+            socket.frames.Clear();
+            Player.Click(EquiptTipsView.Instance.gameObject.transform.Find("right_background/btnGrid/btn_temp(Clone)").gameObject);
+            Player.Run(2);
+            Transform view = Singleton<ExchangeView>.Instance.gameObject.transform;
+            Assert.Equal("装备兑换", Text(view, "left/grid/0/select/label"));
+            Assert.Equal("道具兑换", Text(view, "left/grid/1/select/label"));
+            Assert.True(view.Find("left/grid/0").GetComponent<UIToggle>().value);
+            Assert.Equal(new byte[] { 16, 3, 0, 1 }, socket.frames[0]);
+
+            // category 1: 20 crystals for a lucky charm, 5 a day
+            GameFixture.Receive(16, 3, ms => { ms.writeUShort(1); ms.writeUShort(1); Offer(ms, 11, 1, 5, 100095, 900004, 20); });
+            Transform row = view.Find("right/ScrollView/Grid/0");
+            Assert.Equal("20", Text(row, "item2/num"));
+            Assert.Equal("100095", row.Find("targetItem/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("Today [1aba00]5[-] left", Text(row, "label"));
+
+            // category 2 is asked for when its toggle is first picked; its offer has two costs and no limit
+            socket.frames.Clear();
+            Player.Click(view.Find("left/grid/1").gameObject);
+            Assert.Equal(new byte[] { 16, 3, 0, 2 }, socket.frames[0]);
+            GameFixture.Receive(16, 3, ms => { ms.writeUShort(2); ms.writeUShort(1); Offer(ms, 21, 0, 0, 100015, 900004, 10, 100002, 2); });
+            Assert.True(row.Find("item1").gameObject.activeSelf);
+            Assert.Equal("10", Text(row, "item1/num"));
+            Assert.Equal("", Text(row, "label"));
+
+            // back on category 1 its kept offers show without asking again; an exchange, an error, then done
+            socket.frames.Clear();
+            Player.Click(view.Find("left/grid/0").gameObject);
+            Assert.Empty(socket.frames);
+            Player.Click(row.Find("btn").gameObject);
+            Assert.Equal(new byte[] { 16, 4, 0, 11, 0, 1 }, socket.frames[0]);
+            GameFixture.Receive(16, 4, ms => { ms.writeUShort(1); ms.writeUShort(1); Offer(ms, 11, 1, 4, 100095, 900004, 20); });
+            Assert.Equal("Today [1aba00]5[-] left", Text(row, "label"));
+            GameFixture.Receive(16, 4, ms => { ms.writeUShort(0); ms.writeUShort(1); Offer(ms, 11, 1, 4, 100095, 900004, 20); });
+            Assert.Equal("Today [1aba00]4[-] left", Text(row, "label"));
+            Singleton<ExchangeView>.Instance.CloseView();
+            Assert.Null(Singleton<ExchangeMode>.Instance.GetExchangeInfo(1));
+            GameFixture.Receive(5, 2, ms => { ms.writeUByte(1); ms.writeUShort(1); ms.writeUInt(16); });
+            MeVo.instance.mapId = map;
         }
     }
 }
