@@ -5,6 +5,7 @@ using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.Contract;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.Trump;
 using PCustomDataType;
 using Proto;
@@ -252,6 +253,62 @@ namespace Game.Tests
             Assert.Empty(Singleton<TrumpMode>.Instance.GetTrumpById(502).assist);
             Assert.Equal("0", slot.name);
 
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheOwlsMarkTabShowsTheServersMarkPowerAndSummonStateAndRedrawsOnASummon()
+        {
+            TrumpMarkMode marks = Singleton<TrumpMarkMode>.Instance;
+            uint power = marks.wakan;
+            ushort left = marks.remainTime, price = marks.price;
+            var level = MeVo.instance.Level;
+            MeVo.instance.Level = 20;
+            ReceiveCompanions(150);
+            Receive(38, 32, ms => proto_util.writeUInt(ms, 1200));
+            Receive(38, 27, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUShort(ms, 0); });
+            Transform view = OpenOnTheOwl();
+            Player.Click(view.Find("trumplist/panel/left_1/btn_details").gameObject);
+            Frames(2);
+            Transform detail = Singleton<TrumpOperationView>.Instance.gameObject.transform;
+            Assert.True(detail.Find("trumpOperation/function/mark/hhhd").gameObject.activeSelf);
+            Player.Click(detail.Find("trumpOperation/function/mark").gameObject);
+            Transform mark = detail.Find("trumpOperation/Mark");
+            Assert.True(mark.gameObject.activeSelf);
+            Assert.Equal("Mark power: 1200", Text(mark, "left/linli"));
+            Assert.Equal("[1aba00]Free", Text(mark, "left/summon/useDiam/num"));
+            Assert.Equal("Free summons left: 1", Text(mark, "left/summon/useDiam/desc"));
+            // holes open by the role's level 20 (hole 4 at 15, hole 5 at 25)
+            Assert.Equal("[1aba00]Empty[-]", Text(mark, "right/marks/4/status"));
+            Assert.Equal("[7c7c7c]Opens at level 25[-]", Text(mark, "right/marks/5/status"));
+            Assert.Equal("[7c7c7c]Opens at level 35[-]", Text(mark, "right/marks/6/status"));
+
+            socket.frames.Clear();
+            Button summon = mark.Find("left/summon/btn_summon").GetComponent<Button>();
+            Player.Click(summon.gameObject);
+            Assert.Equal(new byte[] { 38, 28, 0, 0, 1, 246 }, socket.frames[0]);
+            Assert.False(summon.isEnabled);
+
+            // a refusal gives the button back and redraws nothing, though the summon state moved on
+            Receive(38, 27, ms => { proto_util.writeUShort(ms, 5); proto_util.writeUShort(ms, 20); });
+            Receive(38, 28, ms => { proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 502); proto_util.writeUShort(ms, 3001); });
+            Assert.True(summon.isEnabled);
+            Assert.Equal("[1aba00]Free", Text(mark, "left/summon/useDiam/num"));
+
+            Player.Click(summon.gameObject);
+            Receive(38, 28, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 502); proto_util.writeUShort(ms, 3001); });
+            Assert.True(summon.isEnabled);
+            Assert.Equal("20", Text(mark, "left/summon/useDiam/num"));
+            Assert.Equal("Summons left: 5", Text(mark, "left/summon/useDiam/desc"));
+            Assert.False(detail.Find("trumpOperation/function/mark/hhhd").gameObject.activeSelf);
+            Receive(38, 32, ms => proto_util.writeUInt(ms, 1500));
+            Assert.Equal("Mark power: 1500", Text(mark, "left/linli"));
+
+            Receive(38, 32, ms => proto_util.writeUInt(ms, power));
+            Receive(38, 27, ms => { proto_util.writeUShort(ms, left); proto_util.writeUShort(ms, price); });
+            MeVo.instance.Level = level;
+            Singleton<TrumpOperationView>.Instance.CloseView();
             Singleton<TrumpView>.Instance.CloseView();
             Frames(1);
         }
