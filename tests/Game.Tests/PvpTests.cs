@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.com.game.module.KingWar;
+using com.elrinia.bases.display.character;
 using com.game;
 using com.game.module.BraveDuel;
 using com.game.module.CrossTeamDuel;
@@ -12,6 +13,7 @@ using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.MPAutomaticKill;
 using Com.Game.Module.PvpDuel;
+using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
 using UnityEngine;
@@ -23,8 +25,8 @@ namespace Game.Tests
     /// <summary>
     /// PvP (issue 21): the duel, melee and brave duel screens opened as their openers open them
     /// (an activity's opening hint, the activity list), the reply frames in and the widgets, a
-    /// click and the request frame out; the automatic-kill invitation's bubble; the tournament's
-    /// replies read into KingWarMode and raise the codes its views listen for; the live finals
+    /// click and the request frame out; the automatic-kill invitation's bubble; the king war
+    /// result's bubble and alert; the tournament's replies read into KingWarMode and raise the codes its views listen for; the live finals
     /// ranking's row updates; the request bytes of module 65; cross coins.
     /// </summary>
     [Collection("Game")]
@@ -272,6 +274,71 @@ namespace Game.Tests
             Singleton<MainView>.Instance.CloseView();
             MeVo.instance.Level = level;
         }
+        /// <summary>
+        /// The king war's finals result (65_19: the server's placed finalists) makes the first one
+        /// the champion, stands its figure in the city and lights the main screen's king war
+        /// bubble; the bubble opens the result alert: the finalist's name and level, the title of
+        /// the finals row of its place and that row's two server rewards. Its flower button asks
+        /// for the finalist's flowers (52_4) and closes the alert.
+        /// </summary>
+        [Fact]
+        public void TheKingWarResultLightsTheBubbleWhoseAlertShowsTheFinalistWithItsPlacesTitleAndRewards()
+        {
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 30;
+            InTheCity();
+            Singleton<MainView>.Instance.OpenView();
+            Receive(65, 19, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeULong(ms, 3001);
+                proto_util.writeString(ms, "King");
+                proto_util.writeUShort(ms, 120);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUInt(ms, 56000);
+                proto_util.writeULong(ms, 0);
+                proto_util.writeULong(ms, 3001);
+                proto_util.writeString(ms, "King");
+                proto_util.writeUShort(ms, 120);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 2);
+                for (int i = 0; i < 7; i++)
+                {
+                    proto_util.writeUInt(ms, 0);
+                }
+            });
+            Assert.Equal("King", KingWarMode.Instance.TopRole.name);
+            PlayerDisplay figure = AppMap.Instance.GetPlayer("2009");
+            Assert.Equal("KingWarTopRole", figure.GoBase.name);
+            Player.Run(90);
+            Transform bubble = Singleton<MainView>.Instance.gameObject.transform.Find("bottom/container/tips/kingwarTips");
+            Assert.True(bubble.gameObject.activeSelf);
+
+            Player.Click(bubble.gameObject);
+            Transform alert = Singleton<KingWarAlert>.Instance.gameObject.transform;
+            Assert.Equal("King", Text(alert, "window/name"));
+            Assert.Equal("120", Text(alert, "window/head/lv"));
+            Assert.Equal("[FFFFFF]Title: [-][FED600]武道亚军[-]", Text(alert, "window/rank"));
+            Assert.Equal("100001", alert.Find("window/item1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("10", Text(alert, "window/item1/num"));
+            Assert.Equal("110101", alert.Find("window/item2/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("3", Text(alert, "window/item2/num"));
+
+            socket.frames.Clear();
+            Player.Click(alert.Find("window/btn_flower").gameObject);
+            Assert.Equal(new byte[] { 52, 4, 0, 0, 0, 0, 0, 0, 0x0B, 0xB9 }, socket.frames[0]);
+            Assert.False(Singleton<KingWarAlert>.Instance.IsOpened);
+
+            Singleton<WaitingView>.Instance.CloseView();
+            AppMap.Instance.remove(figure);
+            KingWarMode.Instance.UpdateFinalResult(new KingWarFinalResultMsg_65_19());
+            KingWarMode.Instance.TopRole = null;
+            Singleton<MainView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+        }
+
         private static MemoryStream Body(params byte[] bytes)
         {
             return new MemoryStream(bytes);
@@ -319,7 +386,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CheeredRolesCountDoubleCharmAndTheResultNamesTheChampion()
+        public void CheeredRolesCountDoubleCharmAndAnEmptyResultHasNoFinalist()
         {
             KingWarEncourageInfoMsg_65_17 cheers = new KingWarEncourageInfoMsg_65_17();
             cheers.list.Add(5);
@@ -331,11 +398,6 @@ namespace Game.Tests
 
             KingWarMode.Instance.UpdateFinalResult(new KingWarFinalResultMsg_65_19());
             Assert.Null(KingWarMode.Instance.GetKingWarResultTipsRole());
-            KingWarFinalResultMsg_65_19 result = new KingWarFinalResultMsg_65_19();
-            result.serverRoles.Add(new PKwRankRole { rank = 1, role = new PKwFinalRole { name = "King" } });
-            KingWarMode.Instance.UpdateFinalResult(result);
-            Assert.Equal("King", KingWarMode.Instance.TopRole.name);
-            Assert.Equal(1, KingWarMode.Instance.GetKingWarResultTipsRole().rank);
         }
 
         [Fact]
