@@ -109,8 +109,16 @@ namespace com.game.module.test
 		{
 		}
 
+		/// <summary>
+		/// The owning view clears its parts as it goes (ClosetView.Destroy): a shown part stops listening.
+		/// </summary>
 		public virtual void Clear()
 		{
+			if (visible)
+			{
+				visible = false;
+				OnRemove();
+			}
 		}
 
 		public T FindInChild<T>(string path = null) where T : Component
