@@ -564,5 +564,79 @@ namespace Game.Tests
             Assert.False(mode.CheckIsInBattle(13, TRUMP_GROUP_TYPE.ZiFuAttack));
             Assert.Null(mode.GetGroupData(TRUMP_GROUP_TYPE.ZiFuAttack));
         }
+
+        [Fact]
+        public void TheWardrobeSuitCountsOnceEveryPieceIsOwnedAndDropsWhenAPieceRunsOut()
+        {
+            // the azure wings (300001, strengthen 1: 110) and the silk robe (200001: 60) of the azure set (+50)
+            byte job = com.game.vo.MeVo.instance.job;
+            com.game.vo.MeVo.instance.job = 1;
+            Receive("72_1 u8 0 list:2 u32 300001 u8 3 bool false u32 0 u8 1 u32 20 list:0 list:0"
+                + " u32 200001 u8 2 bool false u32 0 u8 0 u32 0 list:0 list:0");
+            Singleton<ClosetView>.Instance.closetTogType = ClosetDataType.wing;
+            Singleton<ClosetView>.Instance.OpenView(ClosetSubViewType.huanhua);
+            Frames(2);
+            Transform closet = Singleton<ClosetView>.Instance.gameObject.transform;
+            Player.Click(closet.Find("1/panel/huanhua/btn_property").gameObject);
+            Assert.Equal("PlayerConst_400：220\n", GameFixture.Text(closet, "propertyTips/window/attr"));
+            Player.Click(closet.Find("propertyTips/window/btn_close").gameObject);
+
+            // the suit page (its button, which ClosetChangeView.Init hides): the active set first, then the others
+            Player.Click(closet.Find("1/panel/huanhua/btn_taozhuang").gameObject);
+            Assert.Equal("[5e4641]Azure Set[-][1aba00]ClosetSuitView_100[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/1/name"));
+            Assert.Equal("[f96900]PlayerConst_400：50[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/1/effect"));
+            Assert.Equal("[5e4641]Ember Set[-][7c7c7c]ClosetSuitView_200[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/2/name"));
+            Assert.True(closet.Find("suitTips/window/ScrollView/Grid/2/items/1/icon").GetComponent<UISprite>().IsGray);
+            Assert.False(closet.Find("suitTips/window/ScrollView/Grid/2/items/2/icon").GetComponent<UISprite>().IsGray);
+            Player.Click(closet.Find("suitTips/window/btn_close").gameObject);
+
+            // the robe ran out a minute ago: no set, and its own value goes too
+            int now = com.game.module.SystemData.ServerTime.Instance.Timestamp;
+            com.game.module.SystemData.ServerTime.Instance.Timestamp = 1700000000;
+            Receive("72_1 u8 2 list:1 u32 200001 u8 2 bool false u32 1699999940 u8 0 u32 0 list:0 list:0");
+            Assert.Empty(Singleton<ClosetMode>.Instance.GetActiveSuit());
+            Player.Click(closet.Find("1/panel/huanhua/btn_property").gameObject);
+            Assert.Equal("PlayerConst_400：110\n", GameFixture.Text(closet, "propertyTips/window/attr"));
+            Player.Click(closet.Find("propertyTips/window/btn_close").gameObject);
+
+            Singleton<ClosetView>.Instance.CloseView();
+            Receive("72_1 u8 0 list:0");
+            com.game.module.SystemData.ServerTime.Instance.Timestamp = now;
+            com.game.vo.MeVo.instance.job = job;
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheWingLookTabListsEveryLookAndWearsAGrownWing()
+        {
+            UIGuideConst.openByUIGuideID(65);
+            Frames(2);
+            // the dawn wings (60001) grown and their look kept; the storm wings not
+            Receive("51_2 u16 1 list:1 u32 60001 u32 0 list:3 u32 40 u32 20 u32 20 list:0 list:0 list:0 list:1 u32 60001 list:0");
+            GameObject wing = Singleton<WingView>.Instance.gameObject;
+            Player.Click(wing.transform.Find("tab/huanhua").gameObject);
+            Frames(3);
+            Transform rows = wing.transform.Find("change/scrollView/Grid");
+            Assert.Equal("[0ea4cf]Dawn Wings[-]", GameFixture.Text(rows, "60001/name"));
+            Assert.Equal("[0ea4cf]Grown on the wing tab[-]", GameFixture.Text(rows, "60001/source"));
+            Assert.False(rows.Find("60001/item/icon").GetComponent<UISprite>().IsGray);
+            Assert.False(rows.Find("60001/btn_go").gameObject.activeSelf);
+            Assert.Equal("[0ea4cf]Sold in the shop[-]", GameFixture.Text(rows, "60002/source"));
+            Assert.True(rows.Find("60002/item/icon").GetComponent<UISprite>().IsGray);
+            Assert.True(rows.Find("60002/btn_go").gameObject.activeSelf);
+
+            // a look not grown can't be worn; the grown one can
+            Player.Click(rows.Find("60002/item").gameObject);
+            Assert.False(wing.transform.Find("left/btn_equip").gameObject.activeSelf);
+            Player.Click(rows.Find("60001/item").gameObject);
+            Assert.True(wing.transform.Find("left/btn_equip").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(wing.transform.Find("left/btn_equip").gameObject);
+            Assert.Contains(socket.frames, f => f.Length == 6 && f[0] == 51 && f[1] == 5 && f[4] == 0xEA && f[5] == 0x61);
+
+            Player.Click(wing.transform.Find("tab/jinjie").gameObject);
+            Singleton<OutLookView>.Instance.CloseView();
+            Frames(1);
+        }
     }
 }
