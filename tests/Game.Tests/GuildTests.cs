@@ -36,6 +36,7 @@ namespace Game.Tests
         {
             MeVo.instance.Level = level;
             MeVo.instance.guildId = 0;
+            MeVo.instance.guildPosition = 0;
         }
 
         private static void Guild(MemoryStream ms, uint id, string name, byte lvl, ushort members, string owner, string notice)
@@ -427,18 +428,138 @@ namespace Game.Tests
             Singleton<GuildView>.Instance.CloseView();
         }
     
-        /// <summary>The boss cards and rank rows read SysGuildBossVo and SysGuildBossRewardVo, which the data blob has no table for, so no boss reply is given here.</summary>
-        [Fact]
-        public void TheBossRowOpensTheGuildBossOnItsBossTabAndAsksForTheBoss()
+        /// <summary>
+        /// The guild boss window from the activity row: the role's own row in its guild's list (31_7) makes it the
+        /// president; the server answers 31_27 with the entries (31_75: 1 of 3 used), last time's rank 2 reward not
+        /// claimed (31_73) and boss 1 (31_27), open or not.
+        /// </summary>
+        private static Transform OpenBoss(byte position, bool open)
         {
-            OpenActivity(OpenGuild(), "0002_15");
-            Assert.True(Singleton<GuildBossView>.Instance.IsOpened);
+            Transform guild = OpenGuild();
+            GameFixture.Receive(31, 7, ms =>
+            {
+                ms.writeUInt(103); ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeULong(MeVo.instance.Id); ms.writeString("Hero"); ms.writeUByte(1); ms.writeUShort(30); ms.writeUByte(0);
+                ms.writeUByte(position); ms.writeUInt(200); ms.writeUInt(900); ms.writeUInt(0); ms.writeUByte(0);
+            });
+            OpenActivity(guild, "0002_15");
             Assert.Equal(new byte[] { 31, 27 }, socket.frames[socket.frames.Count - 1]);
-            Transform view = Singleton<GuildBossView>.Instance.gameObject.transform;
-            Assert.True(view.Find("function/Boss").GetComponent<UIToggle>().value);
-            Assert.True(view.Find("boss").gameObject.activeSelf);
+            GameFixture.Receive(31, 75, ms => { ms.writeUShort(1); ms.writeUShort(3); });
+            GameFixture.Receive(31, 73, ms => { ms.writeUShort(2); ms.writeUByte(0); });
+            BossInfo(open);
+            return Singleton<GuildBossView>.Instance.gameObject.transform;
+        }
+
+        /// <summary>31_27 of boss 1: not open (full health), or open and fought by 3 of 20 with one entry used, 75% health left.</summary>
+        private static void BossInfo(bool open)
+        {
+            GameFixture.Receive(31, 27, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(open ? (byte)1 : (byte)0); ms.writeUByte(open ? (byte)3 : (byte)0); ms.writeUByte(20);
+                ms.writeUByte(open ? (byte)1 : (byte)0); ms.writeUByte(3); ms.writeUInt(open ? 75000u : 100000u); ms.writeUInt(100000);
+            });
+        }
+
+        /// <summary>31_28, page 1 of 1: the rows given as (role id, rank, name, damage).</summary>
+        private static void BossRanks(params (ulong id, ushort rank, string name, ulong damage)[] rows)
+        {
+            GameFixture.Receive(31, 28, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort((ushort)rows.Length);
+                foreach (var row in rows)
+                {
+                    ms.writeULong(row.id); ms.writeUShort(row.rank); ms.writeString(row.name); ms.writeUByte(0); ms.writeULong(row.damage);
+                }
+            });
+        }
+
+        private static void CloseBoss()
+        {
             Singleton<GuildBossView>.Instance.CloseView();
             Singleton<GuildView>.Instance.CloseView();
+            MeVo.instance.guildPosition = 0;
+        }
+
+        [Fact]
+        public void TheBossCardsShowTheBossTableAnOpenGoesOutAs31_29AndTheFightsRewardShowsAfterIt()
+        {
+            Transform cards = OpenBoss(1, false).Find("boss/Items/Grid");
+            Assert.Equal("Entries left [00ff00]2/3[-]", Text(cards.parent.parent, "time"));
+            Assert.Equal("Stone Giant's Hall", Text(cards, "0/name"));
+            Assert.Contains("100", Text(cards, "0/open/condition"));
+            Assert.True(cards.Find("0/open/btn_open").gameObject.activeSelf);
+            Assert.False(cards.Find("1/open/btn_open").GetComponent<Button>().isEnabled);
+
+            Player.Click(cards.Find("0/open/btn_open").gameObject);
+            Assert.Equal(new byte[] { 31, 29, 1 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(31, 29, ms => { ms.writeUShort(0); ms.writeUByte(1); });
+            BossInfo(true);
+            Assert.False(cards.Find("0/open").gameObject.activeSelf);
+            Assert.Equal("75%", Text(cards, "0/enter/sldHp/value"));
+            Assert.EndsWith("3/20[-]", Text(cards, "0/enter/num"));
+            Assert.Equal("Entries left 2/3", Text(cards, "0/enter/time"));
+            // (its enter, 4_1 to map 92001, opens the companion choice first: tried in the player)
+            Assert.True(cards.Find("0/enter/btn_enter").gameObject.activeSelf);
+
+            // the fight's end (on the boss's map) brings its reward
+            GameFixture.Receive(31, 31, ms => { ms.writeUShort(2); ms.writeUInt(1234567); ms.writeUInt(3000); });
+            Transform reward = Singleton<GuildBossRewardView>.Instance.gameObject.transform.Find("window/body");
+            Assert.Equal("1234567", Text(reward, "Damage/Value"));
+            Assert.Equal("2", Text(reward, "RemainTime/Value"));
+            Assert.Equal("3000", Text(reward, "Award/item/num"));
+            Player.Click(reward.parent.parent.Find("mask").gameObject);
+            Assert.False(Singleton<GuildBossRewardView>.Instance.IsOpened);
+            CloseBoss();
+        }
+
+        [Fact]
+        public void TheRankTabListsTheDamageRanksWithTheirRewardsAndTheClaimGoesOutAs31_74()
+        {
+            Transform view = OpenBoss(1, true);
+            Player.Click(view.Find("function/Rank").gameObject);
+            Assert.Equal(new byte[] { 31, 28, 1 }, socket.frames[socket.frames.Count - 1]);
+            BossRanks((9001, 1, "Ayla", 2500000), (MeVo.instance.Id, 2, "Hero", 1234567), (9002, 60, "Brann", 5000));
+            Transform grid = view.Find("rank/ScrollView/Grid");
+            Assert.Equal("Ayla", Text(grid.GetChild(0), "name"));
+            Assert.Equal("2500k", Text(grid.GetChild(0), "hurt"));
+            Assert.Equal("5000", Text(grid.GetChild(0), "reward"));
+            // a rank past 50 takes the rank 50 reward
+            Assert.Equal("60", Text(grid.GetChild(2), "rank"));
+            Assert.Equal("500", Text(grid.GetChild(2), "reward"));
+            Assert.Equal("2", Text(view, "rank/info/rank"));
+            Assert.Equal("1230k", Text(view, "rank/info/hurt"));
+            Assert.Equal("3000", Text(view, "rank/Reward/show/num"));
+            Assert.True(view.Find("function/Rank/hhhd").gameObject.activeSelf);
+
+            Player.Click(view.Find("rank/Reward/btn_GetReward").gameObject);
+            Assert.Equal(new byte[] { 31, 74 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(31, 74, ms => { ms.writeUShort(0); ms.writeUShort(2); ms.writeUByte(1); ms.writeUShort(0); });
+            Assert.False(view.Find("function/Rank/hhhd").gameObject.activeSelf);
+            Assert.False(view.Find("rank/Reward/btn_GetReward").GetComponent<Button>().isEnabled);
+            int sent = socket.frames.Count;
+            Player.Click(view.Find("rank/Reward/btn_GetReward").gameObject);
+            Assert.Equal(sent, socket.frames.Count);
+            CloseBoss();
+        }
+
+        [Fact]
+        public void AMemberWithoutRightsSeesTheLockARefusedOpenShowsItsErrorAndAnEmptyRankingShowsNone()
+        {
+            Transform view = OpenBoss(3, false);
+            Transform card = view.Find("boss/Items/Grid/0/open");
+            Assert.True(card.Find("bg").gameObject.activeSelf);
+            Assert.False(card.Find("btn_open").gameObject.activeSelf);
+
+            GameFixture.Receive(31, 29, ms => { ms.writeUShort(1); ms.writeUByte(1); });
+            Assert.Equal("操作失败", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.True(card.gameObject.activeSelf);
+
+            Player.Click(view.Find("function/Rank").gameObject);
+            BossRanks();
+            Assert.True(view.Find("rank/None").gameObject.activeSelf);
+            Assert.False(view.Find("rank/ScrollView/Grid/item").gameObject.activeSelf);
+            Assert.False(view.Find("rank/ScrollView/Grid/add").gameObject.activeSelf);
+            CloseBoss();
         }
     }
 }

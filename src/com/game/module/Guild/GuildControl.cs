@@ -120,6 +120,17 @@ namespace Com.Game.Module.Guild
 			Singleton<WaitingView>.Instance.CloseView();
 			GuildMemberListMsg_31_7 msg = new GuildMemberListMsg_31_7();
 			msg.read(data.GetMemoryStream());
+			// The role's own row in its guild's list gives its position (the rights the guild's screens check).
+			if (msg.guildId == MeVo.instance.guildId)
+			{
+				for (int i = 0; i < msg.list.Count; i++)
+				{
+					if (msg.list[i].id == MeVo.instance.Id)
+					{
+						MeVo.instance.guildPosition = msg.list[i].position;
+					}
+				}
+			}
 			Singleton<GuildMode>.Instance.SetGuildMembersList(msg);
 		}
 

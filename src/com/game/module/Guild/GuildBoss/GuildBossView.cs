@@ -112,6 +112,8 @@ namespace Com.Game.Module.Guild.GuildBoss
             // are cloned from it.
             menberItem = Sc.gameObject.FindChild("Grid/item").AddMissingComponent<GuildBossMenberItem>();
             menberItem.gameObject.SetActive(false);
+            // The rows of a window built before (destroyed on close) go with it.
+            MenberList.Clear();
             MenberList.Add(menberItem);
             addMore = Sc.gameObject.FindInChild<Button>("Grid/add");
             addMore.SetActive(false);
