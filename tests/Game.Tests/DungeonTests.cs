@@ -26,6 +26,8 @@ using com.game.module.Task;
 using com.game.module.TeamDungeon;
 using Com.Game.Module.TeamCopy;
 using Proto;
+using Com.Game.Module.CommonNewItemsAlert;
+using Com.Game.Module.Waiting;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
@@ -212,23 +214,86 @@ namespace Game.Tests
             Receive(74, 7, ms => ms.writeUByte(0));
         }
 
-        [Fact]
-        public void TheSecretCopiesShowTheirEntriesAndPriceAndOnlyADoneRefreshChangesThePrice()
+        /// <summary>The secret copies' state: entries used, refresh price, cooldown, the copies (SysExploration ids).</summary>
+        private static void SecretCopies(params byte[] ids)
         {
-            Receive(8, 30, ms => { ms.writeUByte(3); ms.writeUInt(50); ms.writeUShort(0); ms.writeUShort(0); });
+            Receive(8, 30, ms => { ms.writeUByte(3); ms.writeUInt(50); ms.writeUShort(0); ms.writeUShort((ushort)ids.Length); foreach (byte id in ids) ms.writeUByte(id); });
+        }
+
+        [Fact]
+        public void TheSecretCopiesShowTheirRowsAndOnlyADoneRefreshChangesThemAndASweepShowsItsGoods()
+        {
+            SecretCopies(1, 2, 3);
             Singleton<ExplorationView>.Instance.OpenView();
             Transform main = Singleton<ExplorationView>.Instance.gameObject.transform.Find("MianView");
             Assert.Equal("3/10", Text(main, "count"));
             Assert.Equal("50", Text(main, "jinbi/num"));
+            Assert.Equal("幽林秘境", Text(main, "copy_1/title"));
+            Assert.Equal("击败林中妖兽", Text(main, "copy_1/desc"));
+            Assert.Equal("110101", main.Find("copy_2/items/2/icon").GetComponent<UISprite>().spriteName);
+            Assert.False(main.Find("copy_2/items/3").gameObject.activeSelf);
+            Assert.True(main.Find("copy_2/stars/2").gameObject.activeSelf);
+            Assert.False(main.Find("copy_2/stars/3").gameObject.activeSelf);
 
             socket.frames.Clear();
             Player.Click(main.Find("btn_refresh").gameObject);
             Assert.Equal(new byte[] { 8, 31 }, socket.frames[0]);
-            Receive(8, 31, ms => { ms.writeUShort(0); ms.writeUInt(80); ms.writeUShort(0); });
+            Receive(8, 31, ms => { ms.writeUShort(0); ms.writeUInt(80); ms.writeUShort(3); ms.writeUByte(3); ms.writeUByte(1); ms.writeUByte(2); });
             Assert.Equal("80", Text(main, "jinbi/num"));
+            Assert.Equal("寒冰秘境", Text(main, "copy_1/title"));
             Receive(8, 31, ms => { ms.writeUShort(3); ms.writeUInt(120); ms.writeUShort(0); });
             Assert.Equal("80", Text(main, "jinbi/num"));
+            Assert.Equal("寒冰秘境", Text(main, "copy_1/title"));
+
+            // a sweep, asked twice (the sweep, then the diamonds for the missing tickets), goes out
+            // as 8_15 for the copy's map; its goods show in the popup
+            socket.frames.Clear();
+            Player.Click(main.Find("copy_1/btn_sd").gameObject);
+            Player.Run(1);
+            Player.Click(Player.Find("UIRoot/ConfirmView2(Clone)/tanchuang1/btn_queding"));
+            Player.Run(1);
+            Player.Click(Player.Find("UIRoot/ConfirmView2(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 8, 15, 0, 1, 0x38, 0x83, 1, 0 }, socket.frames[0]);
+            Receive(8, 15, ms => { ms.writeUShort(0); ms.writeUInt(80003);
+                ms.writeUShort(1); ms.writeUInt(1200); ms.writeUInt(300); ms.writeUShort(1); ms.writeUInt(100001); ms.writeUInt(2); ms.writeUByte(1);
+                ms.writeUShort(1); ms.writeUInt(110101); ms.writeUInt(1); ms.writeUByte(1); });
+            Player.Run(1);
+            Transform popup = Singleton<CommonNewItemsAlertView>.Instance.gameObject.transform;
+            Assert.Equal("小还丹", Text(popup, "grid/1/item_name_1"));
+            Assert.Equal("一级攻击宝石", Text(popup, "grid/2/item_name_2"));
+            Singleton<CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<CommonNewItemsAlertView>.Instance.resetGoods();
+            Singleton<WaitingView>.Instance.CloseView();
             Singleton<ExplorationView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ASecretCopysFightEntersItsMapAndItsResultShowsTheStarsAndCloseTakesTheReward()
+        {
+            ulong hp = MeVo.instance.CurHp;
+            MeVo.instance.CurHp = 1000;
+            SecretCopies(1, 2, 3);
+            Singleton<ExplorationView>.Instance.OpenView();
+            socket.frames.Clear();
+            Player.Click(Singleton<ExplorationView>.Instance.gameObject.transform.Find("MianView/copy_1/btn_fight").gameObject);
+            Assert.Equal(new byte[] { 4, 1, 0, 1, 0x38, 0x81 }, socket.frames[0][..6]);
+            Assert.False(Singleton<ExplorationView>.Instance.IsOpened);
+
+            EnterMap(80001);
+            Receive(8, 5, ms => { ms.writeUByte(2); ms.writeUInt(95); ms.writeUByte(0); ms.writeUByte(0); ms.writeUByte(0);
+                ms.writeUShort(0); ms.writeUShort(0); });
+            Player.Run(150);
+            Transform bottom = Singleton<CopyAwardView>.Instance.gameObject.transform.Find("win/bottom");
+            Assert.Equal("Stars: [1aba00]2[-]", Text(bottom, "labels2/label"));
+            Assert.True(bottom.Find("labels2/2").gameObject.activeSelf);
+            Assert.False(bottom.Find("labels2/3").gameObject.activeSelf);
+            Assert.False(bottom.Find("labels1").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(bottom.Find("btn_close").gameObject);
+            Assert.Equal(new byte[] { 8, 24, 0 }, socket.frames[0]);
+            Assert.Equal(new byte[] { 8, 4 }, socket.frames[1]);
+            EnterMap(10000);
+            MeVo.instance.CurHp = hp;
         }
 
         [Fact]
