@@ -234,6 +234,12 @@ namespace Game.Tests
             Assert.False(main.Find("copy_2/items/3").gameObject.activeSelf);
             Assert.True(main.Find("copy_2/stars/2").gameObject.activeSelf);
             Assert.False(main.Find("copy_2/stars/3").gameObject.activeSelf);
+            // holding the question mark shows the copy's map text
+            GameObject question = main.Find("copy_1/question").gameObject;
+            question.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            Assert.Equal("林中妖兽守着秘宝", Text(main, "copy_1/tips/txt"));
+            question.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            Assert.False(main.Find("copy_1/tips").gameObject.activeSelf);
 
             socket.frames.Clear();
             Player.Click(main.Find("btn_refresh").gameObject);
