@@ -433,6 +433,8 @@ namespace com.game.module.Alchemy.Gem
         public override void Clear()
         {
             SimpleEquipList.Instance.CloseView();
+            // Init adds the new root's five slots again; the destroyed root's go with it.
+            slotList.Clear();
             base.Clear();
         }
     }
