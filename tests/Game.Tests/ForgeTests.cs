@@ -162,6 +162,47 @@ namespace Game.Tests
     
 
         [Fact]
+        public void TheGemTabsCutButtonOpensGemCuttingOnTheWornCuttableGemAndACutGoesOutAs14_40OnlyWithKnivesEnough()
+        {
+            Transform forge = OpenForge(21004);
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101, 110107));
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_Fuwen").gameObject);
+            Player.Run(1);
+            Player.Click(forge.Find("GemView/btnCut").gameObject);
+            Player.Run(2);
+            Transform view = Singleton<GemCuttingView>.Instance.gameObject.transform;
+            Assert.Equal("110107", view.Find("SimpleBag/equipList/0/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("110107", view.Find("itemBefore/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("110108", view.Find("itemAfter/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("Perfect cut chance: 50%", Text(view, "rate"));
+
+            // no carving knife: the count shows red, the way to get one opens and nothing is sent
+            Assert.Equal("[5e4641]雕琢刀 [ee0001]0[-]/2[-]", Text(view, "itemInfo"));
+            socket.frames.Clear();
+            Player.Click(view.Find("btnCut").gameObject);
+            Assert.Empty(socket.frames);
+            Singleton<GoodsGuideToGetView>.Instance.CloseView();
+
+            // three knives come (a gem set in the weapon has no bag record, so the cost line empties)
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 18, 100016, 3, 13); }));
+            Player.Click(view.Find("btnCut").gameObject);
+            Assert.Equal(new byte[] { 14, 40, 0, 0, 0, 10, 0, 1, 0xAE, 0x1B, 0 }, socket.frames[0]);
+
+            // an error code leaves the gem picked; a perfect cut lets it go
+            GameFixture.Receive(14, 40, ms => { ms.writeUShort(1); ms.writeUInt(0); });
+            Assert.Equal("110107", view.Find("itemBefore/icon").GetComponent<UISprite>().spriteName);
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101, 110108));
+            GameFixture.Receive(14, 40, ms => { ms.writeUShort(0); ms.writeUInt(110108); });
+            Player.Run(1);
+            Assert.Equal("", view.Find("itemBefore/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("", Text(view, "rate"));
+            Singleton<GemCuttingView>.Instance.CloseView();
+            GameFixture.Receive(5, 2, ms => { ms.writeUByte(1); ms.writeUShort(1); ms.writeUInt(18); });
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101));
+        }
+
+        [Fact]
         public void ThePolishTabShowsTheSlotsRollsAndARollWithGoldEnoughGoesOutAs14_11()
         {
             Transform forge = OpenForge();
