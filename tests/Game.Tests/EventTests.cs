@@ -509,6 +509,66 @@ namespace Game.Tests
             Assert.False(mode.IsQuizState());
         }
 
+        /// <summary>
+        /// The guild quiz (activity 49) is held on the guild land 42000: without a guild its join opens the
+        /// guild list, outside the quiz it asks nothing; once the quiz is ready it asks for 42000 at (5, 1.5).
+        /// There the start opens QuizFightView, the question shows, and at its time-out the spot the role
+        /// stands on (marker 20000 of the map data) goes out as the answer.
+        /// </summary>
+        [Fact]
+        public void TheGuildQuizTakesAMemberToTheGuildLandWhereTheSpotStoodOnAtTheTimeOutIsTheAnswer()
+        {
+            AppNet.gameNet = socket;
+            Singleton<QuizControl>.Instance.ToString();
+            uint guild = MeVo.instance.guildId;
+            uint map = MapParser.Instance.MapId;
+            Receive(46, 12, s => { });
+            Receive(0x3501, Liveness(40));
+            Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
+            Player.Run(1);
+            Transform join = null;
+            foreach (Transform row in Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/right/Grid"))
+            {
+                if (row.gameObject.activeSelf && Text(row, "title") == "公会妖魔")
+                {
+                    join = row.Find("join");
+                }
+            }
+
+            socket.frames.Clear();
+            MeVo.instance.guildId = 0;
+            Player.Click(join.gameObject);
+            Assert.True(Singleton<Com.Game.Module.Guild.GuildJoinView>.Instance.IsOpened);
+            Singleton<Com.Game.Module.Guild.GuildJoinView>.Instance.CloseView();
+            MeVo.instance.guildId = 103;
+            socket.frames.Clear();
+            Player.Click(join.gameObject);
+            Assert.Empty(socket.frames);
+
+            Receive(46, 10, s => s.writeUShort(30));
+            Player.Click(join.gameObject);
+            Assert.Equal(new byte[] { 4, 1, 0, 0, 0xA4, 0x10, 0x01, 0xF4, 0x00, 0x96 }, socket.frames[0]);
+            EnterMap(42000);
+            Assert.False(Singleton<QuizFightView>.Instance.IsOpened);
+            Receive(46, 11, s => s.writeUShort(600));
+            Receive(46, 1, s => { s.writeUByte(1); s.writeUInt(1); s.writeUShort(20); });
+            Player.Run(2);
+            Assert.True(Singleton<QuizFightView>.Instance.IsOpened);
+            Transform view = Singleton<QuizFightView>.Instance.gameObject.transform;
+            Assert.Equal("1.1+1=?", Text(view, "question/label/desc"));
+            Assert.Equal("2", Text(view, "question/label/a1"));
+
+            socket.frames.Clear();
+            AppMap.Instance.me.GoBase.transform.position = new Vector3(16, 0, 20);
+            Player.Run(30 * 17);
+            Assert.Contains(new byte[] { 46, 2, 1 }, socket.frames);
+            Receive(46, 12, s => { });
+            Assert.False(Singleton<QuizFightView>.Instance.IsOpened);
+
+            MeVo.instance.guildId = guild;
+            EnterMap(map != 0 ? map : 10000);
+        }
+
         [Fact]
         public void TheDrawInfoOpensTheDrawWindowADrawSpendsOneOfEachResourceARefusalSpendsNothing()
         {
