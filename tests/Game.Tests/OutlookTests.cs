@@ -583,9 +583,9 @@ namespace Game.Tests
 
             // the suit page (its button, which ClosetChangeView.Init hides): the active set first, then the others
             Player.Click(closet.Find("1/panel/huanhua/btn_taozhuang").gameObject);
-            Assert.Equal("[5e4641]Azure Set[-][1aba00]ClosetSuitView_100[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/1/name"));
+            Assert.Equal("[5e4641]Azure Set[-][1aba00] (active)[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/1/name"));
             Assert.Equal("[f96900]PlayerConst_400：50[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/1/effect"));
-            Assert.Equal("[5e4641]Ember Set[-][7c7c7c]ClosetSuitView_200[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/2/name"));
+            Assert.Equal("[5e4641]Ember Set[-][7c7c7c] (not active)[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/2/name"));
             Assert.True(closet.Find("suitTips/window/ScrollView/Grid/2/items/1/icon").GetComponent<UISprite>().IsGray);
             Assert.False(closet.Find("suitTips/window/ScrollView/Grid/2/items/2/icon").GetComponent<UISprite>().IsGray);
             Player.Click(closet.Find("suitTips/window/btn_close").gameObject);
