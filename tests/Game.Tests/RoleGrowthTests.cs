@@ -41,6 +41,18 @@ namespace Game.Tests
             });
         }
 
+        // the weapon's body slot (pos 1), as the server sends it at entry
+        private static void WeaponSlot()
+        {
+            Receive(14, 2, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 5); proto_util.writeUByte(ms, 0); proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 0); proto_util.writeUByte(ms, 0); proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0);
+            });
+        }
+
         [Fact]
         public void TheMainScreensSoulIconOpensTheHubOnItsSoulTabWithThePushedSoulsAndTheElixirTabShowsTheirFightPoint()
         {
@@ -51,14 +63,7 @@ namespace Game.Tests
             SentFrames socket = new SentFrames();
             var net = AppNet.gameNet;
             AppNet.gameNet = socket;
-            // the weapon's body slot (pos 1), as the server sends it at entry
-            Receive(14, 2, ms =>
-            {
-                proto_util.writeShort(ms, 1);
-                proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 5); proto_util.writeUByte(ms, 0); proto_util.writeUByte(ms, 0);
-                proto_util.writeUInt(ms, 0); proto_util.writeUByte(ms, 0); proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0);
-                proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0);
-            });
+            WeaponSlot();
             // souls in the bag (1001 Lv.1, 1002 Lv.2) and one on the weapon's first hole (Lv.2); elixirs' fight point
             Souls(0, 1, 1001, 1, 2, 1002, 2);
             Souls(1, 3, 1001, 2);
@@ -143,6 +148,91 @@ namespace Game.Tests
             Receive(81, 10, ms => proto_util.writeUByte(ms, 0));
             Receive(81, 8, ms => proto_util.writeUInt(ms, 0));
             Receive(81, 9, ms => proto_util.writeUInt(ms, 0));
+            AppNet.gameNet = net;
+        }
+
+        [Fact]
+        public void ASoulFromTheHubsBagIsInlaidIntoAHoleTwoLevelTenSoulsMergeAndTheEatScreenFeedsAMainSoul()
+        {
+            SentFrames socket = new SentFrames();
+            var net = AppNet.gameNet;
+            AppNet.gameNet = socket;
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 30;
+            WeaponSlot();
+            // the bag: 7 and 8 (1001 Lv.10, a pair), 1, 6 and 9 (1001 Lv.1); soul 3 in the weapon's first hole
+            Souls(0, 7, 1001, 10, 8, 1001, 10, 1, 1001, 1, 6, 1001, 1, 9, 1001, 1);
+            Souls(1, 3, 1001, 2);
+            Receive(81, 10, ms => proto_util.writeUByte(ms, 1));
+            Receive(81, 8, ms => proto_util.writeUInt(ms, 1000));
+            UIGuideConst.openByUIGuideID(177);
+            Player.Run(3);
+            Transform hub = Singleton<ConstellationMainView>.Instance.gameObject.transform;
+            // the hub opens on the tab used last
+            Player.Click(hub.Find("function/ckb_soul").gameObject);
+            Player.Run(2);
+            Transform bag = hub.Find("Soul/right/grid");
+
+            // inlay: a bag soul's tips send it to the weapon's first empty hole (pos 2)
+            Player.Click(bag.GetChild(2).Find("icon").gameObject);
+            Player.Run(2);
+            Player.Click(Player.Find("UIRoot/TopUILabyer/SoulTipsView/right/btn/btn_Inset"));
+            Assert.Equal(new byte[] { 81, 3, 0, 0, 0, 0, 1, 1, 0, 2 }, socket.frames[socket.frames.Count - 1]);
+            Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 1); });
+            Souls(1, 3, 1001, 2, 1, 1001, 1);
+            Receive(81, 3, ms => proto_util.writeUShort(ms, 0));
+            Assert.Equal("Lv.1", Text(hub, "Soul/left/souls/1/icon/lv"));
+
+            // merge: a Lv.10 soul's tips merge it with its twin after a confirm
+            Player.Click(bag.GetChild(0).Find("icon").gameObject);
+            Player.Run(2);
+            Player.Click(Player.Find("UIRoot/TopUILabyer/SoulTipsView/right/btn/btn_combine"));
+            Player.Click(Player.Find("UIRoot/ConfirmView2(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 81, 14, 0, 0, 0, 0, 7, 0, 0, 0, 0, 8 }, socket.frames[socket.frames.Count - 1]);
+            Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 8); });
+            Souls(0, 7, 1001, 11, 6, 1001, 1, 9, 1001, 1);
+            Receive(81, 14, ms => proto_util.writeUShort(ms, 0));
+            Assert.StartsWith("1", Text(bag.GetChild(0), "icon/lv"));
+
+            // eat: the hunt's eat button opens the eat screen; a soul above Lv.10 can't be the main,
+            // nothing is sent without food; soul 6 eats soul 9
+            Player.Click(hub.Find("Soul/right/btn_getSoul").gameObject);
+            Player.Run(3);
+            Player.Click(Singleton<SoulHuntView>.Instance.gameObject.transform.Find("btn_autoeat").gameObject);
+            Player.Run(3);
+            Transform eat = Singleton<SoulEatView>.Instance.gameObject.transform;
+            Assert.Equal(new byte[] { 81, 1, 99 }, socket.frames[socket.frames.Count - 1]);
+            Transform souls = eat.Find("soulsView/grid");
+            Player.Click(souls.GetChild(0).Find("icon").gameObject);
+            Assert.Equal("", Text(eat, "MainInfo/name"));
+            Player.Click(souls.GetChild(1).Find("icon").gameObject);
+            Assert.Equal("青魂", Text(eat, "MainInfo/name"));
+            int sent = socket.frames.Count;
+            Player.Click(eat.Find("btn_eat").gameObject);
+            Assert.Equal(sent, socket.frames.Count);
+            Player.Click(souls.GetChild(1).Find("icon").gameObject);
+            Assert.Equal("[1aba00]20[-]/100", Text(eat, "MainInfo/Exp/value"));
+            Player.Click(eat.Find("btn_eat").gameObject);
+            Assert.Equal(new byte[] { 81, 15, 0, 0, 0, 0, 6, 0, 1, 0, 0, 0, 9 }, socket.frames[socket.frames.Count - 1]);
+            Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 9); });
+            Receive(81, 1, ms =>
+            {
+                proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 2);
+                proto_util.writeUInt(ms, 6); proto_util.writeUInt(ms, 1001); proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 20); proto_util.writeUByte(ms, 2);
+                proto_util.writeUInt(ms, 7); proto_util.writeUInt(ms, 1001); proto_util.writeUByte(ms, 11); proto_util.writeUInt(ms, 0); proto_util.writeUByte(ms, 1);
+            });
+            Receive(81, 15, ms => proto_util.writeUShort(ms, 0));
+            Assert.Equal("20/100", Text(eat, "MainInfo/Exp/value"));
+            Assert.Equal("", Text(eat.Find("addView/grid").GetChild(0), "icon/lv"));
+
+            Singleton<SoulEatView>.Instance.CloseView();
+            Singleton<SoulHuntView>.Instance.CloseView();
+            Singleton<ConstellationMainView>.Instance.CloseView();
+            Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 2); proto_util.writeUInt(ms, 6); proto_util.writeUInt(ms, 7); });
+            Receive(81, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 2); proto_util.writeUInt(ms, 3); proto_util.writeUInt(ms, 1); });
+            Receive(81, 10, ms => proto_util.writeUByte(ms, 0));
+            Receive(81, 8, ms => proto_util.writeUInt(ms, 0));
+            MeVo.instance.Level = level;
             AppNet.gameNet = net;
         }
 
