@@ -182,6 +182,13 @@ namespace Game.Tests
             Souls(1, 3, 1001, 2, 1, 1001, 1);
             Receive(81, 3, ms => proto_util.writeUShort(ms, 0));
             Assert.Equal("Lv.1", Text(hub, "Soul/left/souls/1/icon/lv"));
+            // take-off: the hole's tips send it to the bag's first cell; refused, it stays in the hole
+            Player.Click(hub.Find("Soul/left/souls/1/icon").gameObject);
+            Player.Run(2);
+            Player.Click(Player.Find("UIRoot/TopUILabyer/SoulTipsView/right/btn/btn_Outset"));
+            Assert.Equal(new byte[] { 81, 3, 1, 0, 0, 0, 1, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
+            Receive(81, 3, ms => proto_util.writeUShort(ms, 1));
+            Assert.Equal("Lv.1", Text(hub, "Soul/left/souls/1/icon/lv"));
 
             // merge: a Lv.10 soul's tips merge it with its twin after a confirm
             Player.Click(bag.GetChild(0).Find("icon").gameObject);
