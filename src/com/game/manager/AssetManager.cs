@@ -110,8 +110,19 @@ namespace com.game.manager
             GameObject go;
             if (!placeholders.TryGetValue(url, out go) || go == null)
             {
-                go = new GameObject(Path.GetFileNameWithoutExtension(url));
-                go.SetActive(false);
+                if (url.StartsWith("Model/"))
+                {
+                    // a model's prefab is active, so its clones start active as a loaded model's do (the
+                    // maid view plays their idle clip through GetComponentInChildren); as a layout asset
+                    // it has no life cycle of its own
+                    go = (GameObject)AssetBundle.LoadFromMemory(System.Text.Encoding.UTF8.GetBytes(".: Animation")).mainAsset;
+                    go.name = Path.GetFileNameWithoutExtension(url);
+                }
+                else
+                {
+                    go = new GameObject(Path.GetFileNameWithoutExtension(url));
+                    go.SetActive(false);
+                }
                 // an effect carries its controller and a model its animation, as their callers read them;
                 // the animation has the clips whose end events the game waits for (the fall, the win),
                 // so the action table gives them their events
@@ -121,7 +132,7 @@ namespace com.game.manager
                 }
                 else if (url.StartsWith("Model/"))
                 {
-                    Animation animation = go.AddComponent<Animation>();
+                    Animation animation = go.GetComponent<Animation>();
                     animation.AddClip(new AnimationClip(), ActionState.NAME_DEATH);
                     animation.AddClip(new AnimationClip(), ActionState.NAME_Win);
                 }
