@@ -84,6 +84,10 @@ namespace Game.Tests
             Assert.Equal("Lily", GameFixture.Text(maid.transform, "left/ScrollView/Grid/10000/name"));
             Assert.Equal("Lily", GameFixture.Text(maid.transform, "spiritName"));
             Assert.Equal("30/120", GameFixture.Text(maid.transform, "right/train/slider/value"));
+            // her figure comes a frame later, shown
+            Frames(2);
+            Transform figure = maid.transform.Find("modelContianer");
+            Assert.True(figure.GetChild(figure.childCount - 1).gameObject.activeInHierarchy);
 
             // ten stones in the bag, as the role in the city gets them
             com.game.vo.MeVo.instance.mapId = 10000;
