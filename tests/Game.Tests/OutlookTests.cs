@@ -248,6 +248,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGamiTabListsTheServersDailyAndGrowthTasksAndClaimsADoneOne()
+        {
+            // the daily activities (53_1) and the gami growth tasks (117_2) as the server pushes them on entering
+            Receive("117_4 u16 1 u32 30 list:1 u32 90001");
+            Receive("53_1 u16 30 list:2 u32 20 u16 1 i32 10 u8 1 u32 121 u16 0 i32 0 u8 0 list:0");
+            Receive("117_2 list:2 u32 1 u16 1 i32 10 u8 1 u32 2 u16 0 i32 0 u8 0");
+            UIGuideConst.openByUIGuideID(305);
+            Frames(5);
+            Transform grid = Singleton<GamiView>.Instance.gameObject.transform.Find("ScrollView/Grid");
+            Assert.Equal("Adventure", GameFixture.Text(grid, "20/name"));
+            Assert.Equal("1/3", GameFixture.Text(grid, "20/time"));
+            Assert.True(grid.Find("20/btn_Get").gameObject.activeSelf);
+            Assert.Equal("0/3", GameFixture.Text(grid, "121/time"));
+
+            socket.frames.Clear();
+            Player.Click(grid.Find("20/btn_Get").gameObject);
+            Assert.Equal(new byte[] { 117, 7, 1, 0, 0, 0, 20 }, socket.frames[0]);
+
+            Player.Click(Singleton<GamiView>.Instance.gameObject.transform.Find("function/ckb_Develop").gameObject);
+            Assert.Equal("Train the gami", GameFixture.Text(grid, "305/name"));
+            Assert.Equal("1/3", GameFixture.Text(grid, "305/time"));
+            Assert.Equal("0/3", GameFixture.Text(grid, "4/time"));
+
+            Singleton<OutLookView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
         public void TheCompanionScreenListsTheServersCompanionsAndSendsTheShownOneToFight()
         {
             Receive(Companions);
