@@ -388,6 +388,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheWingsAutoTrainBuysTheMissingFeathersAtTheMallsPrice()
+        {
+            UIGuideConst.openByUIGuideID(65);
+            Frames(2);
+            Receive("51_2 u16 1 list:1 u32 60001 u32 0 list:3 u32 40 u32 20 u32 20 list:0 list:0 list:0 list:0 list:0");
+            // ten feathers, ten trains take twenty; the mall's page 1 (pushed on entering) sells one for 10 diamonds
+            Receive("5_1 u8 1 list:1 u32 2 u32 100021 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            Receive("15_2 u8 1 list:1 u8 1 str \"Items\" list:1 u32 21 str \"Feather\" str \"Wing feathers\" list:1 u32 100021 u32 1 u8 0"
+                + " u8 1 u32 10 u32 12 u32 0 u32 0 u8 0 u32 0 u8 0 u8 1 u16 1 u8 0 u32 0 u32 0 u32 0");
+            uint gold = com.game.vo.MeVo.instance.gold;
+            com.game.vo.MeVo.instance.gold = 50000;
+            Transform train = Singleton<WingView>.Instance.gameObject.transform.Find("advanced/train");
+            Player.Click(train.Find("ckb_danxuan_gou").gameObject);
+            socket.frames.Clear();
+            Player.Click(train.Find("btn_Autotrain").gameObject);
+            Assert.Empty(socket.frames);
+            Assert.Contains("10", GameFixture.Text(Player.Find("UIRoot/ConfirmView(Clone)").transform, "tanchuang1/tip"));
+
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 51, 3, 1, 10 }, socket.frames[0]);
+
+            // a click while the run goes on stops it and sends nothing
+            socket.frames.Clear();
+            Player.Click(train.Find("btn_train").gameObject);
+            Assert.Empty(socket.frames);
+
+            com.game.module.Mall.MallMode.Instance.limit.Remove(1);
+            com.game.vo.MeVo.instance.gold = gold;
+            Singleton<OutLookView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
         public void TheFightAwakeIconShowsTheServersFightSpiritWithItsSkillsAndTrainsIt()
         {
             // Blaze (spirit 1) at grade 1, star 2 with 30 exp, working, as the server pushes it on entering
