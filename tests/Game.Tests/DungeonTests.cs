@@ -15,6 +15,8 @@ using com.game.module.SurviveDungeon;
 using com.game.module.StarWar;
 using com.game.module.StarMaze;
 using com.game.module.Experience;
+using com.game.module.Tips;
+using com.game.Public.Confirm;
 using Assets.Scripts.com.game.module.RedTower;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.net;
@@ -681,6 +683,26 @@ namespace Game.Tests
             Receive(8, 63, ms => ms.writeUShort(1));
             Assert.Equal("操作失败", message.GetComponent<UILabel>().text);
             Assert.Equal(1, Singleton<CopyPointMode>.Instance.GetPointInfo(20001).enterCount);
+        }
+
+        [Fact]
+        public void TheActivityScreensWeekTabListsTheCalendarAndACellOpensItsActivitysTips()
+        {
+            UIToggle.current = null;
+            Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.Week);
+            Player.Run(1);
+
+            // the week rows (SysWeekActivityVo 12:00 and 20:00): the time column, then Monday..Sunday
+            Transform grid = Singleton<ExperienceView>.Instance.gameObject.transform.Find("week/items/Grid");
+            Assert.Equal("赤焰塔", Text(grid, "item/1/Label"));
+            Assert.Equal("星域争霸", Text(grid, "item/6/Label"));
+            Assert.Equal("公会妖魔", Text(grid, "item(Clone)/1/Label"));
+
+            Player.Click(grid.Find("item/1").gameObject);
+            Assert.True(Singleton<ActivityTipsView>.Instance.IsOpened);
+            Assert.Equal("赤焰塔", Text(Singleton<ActivityTipsView>.Instance.gameObject.transform, "Scroll View/lab_name"));
+            Singleton<ActivityTipsView>.Instance.CloseView();
+            Singleton<ExperienceView>.Instance.CloseView();
         }
     }
 }
