@@ -140,6 +140,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSoulTabShowsTheWeaponsHolesAndTheSoulBagFromTheEnteringSoulInfo()
+        {
+            GameFixture.Receive(81, 1, ms => { ms.writeUByte(0); ms.writeUShort(1); ms.writeUInt(2); ms.writeUInt(1002); ms.writeUByte(2); ms.writeUInt(0); ms.writeUByte(1); });
+            GameFixture.Receive(81, 1, ms => { ms.writeUByte(1); ms.writeUShort(1); ms.writeUInt(3); ms.writeUInt(1001); ms.writeUByte(3); ms.writeUInt(0); ms.writeUByte(1); });
+            Wear(21004);
+            Singleton<AlchemyView>.Instance.currentClickNavID = AlchemyView.NAVIGATION_TYPE.NAV_SOUL;
+            UIGuideConst.openByUIGuideID(2);
+            Player.Run(3);
+            Transform soul = Singleton<AlchemyView>.Instance.gameObject.transform.Find("Soul");
+            Assert.True(soul.gameObject.activeSelf);
+            Assert.Equal("Lv.3", Text(soul, "left/souls/0/icon/lv"));
+            Assert.Equal("Lv.2", Text(soul, "right/grid/0/icon/lv"));
+            Singleton<AlchemyView>.Instance.CloseView();
+            GameFixture.Receive(81, 1, ms => { ms.writeUByte(0); ms.writeUShort(0); });
+            GameFixture.Receive(81, 1, ms => { ms.writeUByte(1); ms.writeUShort(0); });
+        }
+
+        [Fact]
         public void TheGemTabListsTheBagsGemsAndAOneKeySetGoesOutAs14_24()
         {
             Transform forge = OpenForge();
