@@ -575,6 +575,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheClosetStrengthenTabBuysTheMissingStoneAtTheMallsPriceAndShowsTheNewExp()
+        {
+            byte job = com.game.vo.MeVo.instance.job;
+            uint gold = com.game.vo.MeVo.instance.gold;
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.gold = 50000;
+            // the azure wings at strengthen level 1 with 20 exp; the mall's page 1 sells their stone (100004) for 30
+            Receive("72_1 u8 0 list:1 u32 300001 u8 3 bool false u32 0 u8 1 u32 20 list:0 list:0");
+            Receive("15_2 u8 1 list:1 u8 1 str \"Items\" list:1 u32 23 str \"Fine stone\" str \"Strengthens looks further\" list:1 u32 100004 u32 1 u8 0"
+                + " u8 1 u32 30 u32 36 u32 0 u32 0 u8 0 u32 0 u8 0 u8 1 u16 3 u8 0 u32 0 u32 0 u32 0");
+            Singleton<ClosetView>.Instance.closetTogType = ClosetDataType.wing;
+            Singleton<ClosetView>.Instance.OpenView(ClosetSubViewType.huanhua);
+            Frames(2);
+            Transform panel = Singleton<ClosetView>.Instance.gameObject.transform.Find("1/panel");
+            Player.Click(panel.Find("function/qianghua").gameObject);
+            Assert.Equal("Azure Wings", GameFixture.Text(panel, "qianghua/part1/title"));
+            Assert.Equal("20/200", GameFixture.Text(panel, "qianghua/part2/slider/label"));
+
+            Player.Click(panel.Find("qianghua/part2/cost/chkAutoBuy").gameObject);
+            socket.frames.Clear();
+            Player.Click(panel.Find("qianghua/part2/btn_qianghua").gameObject);
+            Assert.Empty(socket.frames);
+            Assert.Contains("30", GameFixture.Text(Player.Find("UIRoot/ConfirmView(Clone)").transform, "tanchuang1/tip"));
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 72, 5, 0, 4, 147, 225, 1, 1 }, socket.frames[0]);
+
+            Receive("72_5 u16 0 u32 300001 u32 0 u8 1 u32 60");
+            Assert.Equal("60/200", GameFixture.Text(panel, "qianghua/part2/slider/label"));
+
+            Player.Click(panel.Find("function/huanhua").gameObject);
+            Singleton<ClosetView>.Instance.SetCurSelectId(0);
+            Singleton<ClosetView>.Instance.CloseView();
+            Receive("72_1 u8 0 list:0");
+            com.game.module.Mall.MallMode.Instance.limit.Remove(1);
+            com.game.vo.MeVo.instance.job = job;
+            com.game.vo.MeVo.instance.gold = gold;
+            Frames(1);
+        }
+
+        [Fact]
         public void TheGuardianSpriteTheServerListsIsEquippedByRequestAndARefusalKeepsTheOldOne()
         {
             Receive("63_1 u8 1 list:2 u8 1 u8 2");
