@@ -258,14 +258,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheElixirTabListsTheElixirsAndTheBagsOnesAndAbsorbingThemUpgradesTheElixir()
+        public void TheElixirTabListsTheElixirsAndTheBagsOnesAbsorbingThemUpgradesTheElixirAndItsPurifyPanelPurifiesIt()
         {
             SentFrames socket = new SentFrames();
             var net = AppNet.gameNet;
             AppNet.gameNet = socket;
             uint map = MeVo.instance.mapId;
+            uint gold = MeVo.instance.gold;
             MeVo.instance.mapId = 10000;
-            // the role stands in the city; three attack elixirs (goods 100400) in the bag; the attack elixir at Lv.2 with 30 exp, the life one at Lv.1
+            MeVo.instance.gold = 5000;
+            // the role stands in the city; five purify stones (goods 100402) in the bag
+            Receive(5, 1, ms =>
+            {
+                proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 51); proto_util.writeUInt(ms, 100402); proto_util.writeUShort(ms, 5); proto_util.writeUByte(ms, 10);
+                proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0);
+            });
+            // three attack elixirs (goods 100400) in the bag; the attack elixir at Lv.2 with 30 exp, the life one at Lv.1
             Receive(5, 1, ms =>
             {
                 proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1);
@@ -299,9 +309,38 @@ namespace Game.Tests
             Assert.EndsWith("1500", Text(hub, "Medicine/right/txt1"));
             Assert.True(hub.Find("Medicine/right/noneTip").gameObject.activeSelf);
 
+            // the purify panel: the attack elixir not yet purified, stage 1 costs a stone and 1000 gold
+            Player.Click(hub.Find("Medicine/right/btn_purification").gameObject);
+            Player.Run(2);
+            Transform pur = hub.Find("Medicine/MedicinePurificationView");
+            Assert.Equal("攻击丹: 未提纯", Text(pur, "right/name"));
+            Assert.Equal("一阶", Text(pur, "right/NeedHideFull/Next/NextStage/Label"));
+            Assert.Equal("5/1", Text(pur, "right/NeedHideFull/consume/item/Label"));
+            Assert.Equal("1000", Text(pur, "right/NeedHideFull/consume/gold/Label"));
+            Assert.Equal("0/100", Text(pur, "right/NeedHideFull/progress/Label"));
+            Player.Click(pur.Find("right/NeedHideFull/btn_one").gameObject);
+            Assert.Equal(new byte[] { 39, 4, 1, 1, 0 }, socket.frames[socket.frames.Count - 1]);
+            // the answer: purify exp 0 -> 60; the gain shows as a rising message
+            Receive(39, 4, ms =>
+            {
+                proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 1560); proto_util.writeShort(ms, 1);
+                proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 50); proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 60);
+            });
+            Player.Run(2);
+            Assert.Equal("60/100", Text(pur, "right/NeedHideFull/progress/Label"));
+            Assert.Contains("60", Text(pur.Find("right/MessagePool").GetChild(1), "MessageInfo"));
+            // without the stage's gold nothing is sent
+            int sent = socket.frames.Count;
+            MeVo.instance.gold = 999;
+            Player.Click(pur.Find("right/NeedHideFull/btn_one").gameObject);
+            Assert.Equal(sent, socket.frames.Count);
+            Player.Click(pur.Find("btn_close").gameObject);
+
             Singleton<ConstellationMainView>.Instance.CloseView();
             Singleton<GetItemView>.Instance.CloseView();
+            Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 51); });
             Elixirs(0);
+            MeVo.instance.gold = gold;
             MeVo.instance.mapId = map;
             AppNet.gameNet = net;
         }
