@@ -615,6 +615,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStrengthenTabsEnchantButtonOpensTheEnchantWindowOnTheLookAndEnchantsWithDiamonds()
+        {
+            byte job = com.game.vo.MeVo.instance.job;
+            com.game.vo.MeVo.instance.job = 1;
+            Receive("72_1 u8 0 list:1 u32 300001 u8 3 bool false u32 0 u8 1 u32 20 list:0 list:0");
+            Singleton<ClosetView>.Instance.closetTogType = ClosetDataType.wing;
+            Singleton<ClosetView>.Instance.OpenView(ClosetSubViewType.huanhua);
+            Frames(2);
+            Transform panel = Singleton<ClosetView>.Instance.gameObject.transform.Find("1/panel");
+            Player.Click(panel.Find("function/qianghua").gameObject);
+            socket.frames.Clear();
+            Player.Click(panel.Find("qianghua/part1/btn_fumo").gameObject);
+            Frames(2);
+            Transform window = Singleton<com.game.module.Closet.ClosetEnhanceView>.Instance.gameObject.transform;
+            Assert.Equal("[5e4641]Azure Wings[-]", GameFixture.Text(window, "fumo/window/left/top/equipname"));
+            Assert.Contains(socket.frames, f => f.Length == 2 && f[0] == 72 && f[1] == 8);
+
+            // the first line locked, paid with diamonds
+            Player.Click(window.Find("fumo/window/left/fumo/1/lock").gameObject);
+            Player.Click(window.Find("fumo/window/bottom/togDiam").gameObject);
+            socket.frames.Clear();
+            Player.Click(window.Find("fumo/window/bottom/btn_fumo").gameObject);
+            Assert.Equal(new byte[] { 72, 6, 0, 4, 147, 225, 0, 1, 1, 0, 0 }, socket.frames[0]);
+
+            Player.Click(window.Find("fumo/window/left/fumo/1/lock").gameObject);
+            Player.Click(window.Find("fumo/window/bottom/togDiam").gameObject);
+            Player.Click(window.Find("btn_close").gameObject);
+            Player.Click(panel.Find("function/huanhua").gameObject);
+            Singleton<ClosetView>.Instance.SetCurSelectId(0);
+            Singleton<ClosetView>.Instance.CloseView();
+            Receive("72_1 u8 0 list:0");
+            com.game.vo.MeVo.instance.job = job;
+            Frames(1);
+        }
+
+        [Fact]
         public void TheGuardianSpriteTheServerListsIsEquippedByRequestAndARefusalKeepsTheOldOne()
         {
             Receive("63_1 u8 1 list:2 u8 1 u8 2");
