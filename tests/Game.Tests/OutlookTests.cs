@@ -641,6 +641,14 @@ namespace Game.Tests
 
             Player.Click(window.Find("fumo/window/left/fumo/1/lock").gameObject);
             Player.Click(window.Find("fumo/window/bottom/togDiam").gameObject);
+
+            // the infuse tab lists the server's costs (gold, bound diamonds, diamonds, feathers)
+            Player.Click(window.Find("function/togInfuse").gameObject);
+            Receive("72_8 list:4 u8 1 u32 0 u32 5000 u32 1 u32 5 u8 2 u32 0 u32 20 u32 2 u32 8 u8 3 u32 0 u32 20 u32 3 u32 10 u8 4 u32 100021 u32 2 u32 1 u32 5");
+            Assert.Equal("5000", GameFixture.Text(window, "infuse/toggles/1/value"));
+            Assert.Equal("20", GameFixture.Text(window, "infuse/toggles/3/value"));
+
+            Player.Click(window.Find("function/togFumo").gameObject);
             Player.Click(window.Find("btn_close").gameObject);
             Player.Click(panel.Find("function/huanhua").gameObject);
             Singleton<ClosetView>.Instance.SetCurSelectId(0);
