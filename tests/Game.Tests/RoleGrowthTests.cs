@@ -345,6 +345,28 @@ namespace Game.Tests
             AppNet.gameNet = net;
         }
 
+        [Fact]
+        public void TheRoleScreensRebornButtonOpensItsGoToTipsWithTheNextSetTier()
+        {
+            // the property tab's reborn button: no slot reborn yet, so no tier now; tier 1's attributes next (SysEquipTransTargetVo 1)
+            WeaponSlot();
+            Singleton<RoleView>.Instance.OpenProView();
+            Player.Run(2);
+            Transform role = Singleton<RoleView>.Instance.gameObject.transform;
+            Player.Click(role.Find("Property/EquipList/Background/btns/btn_5").gameObject);
+            Player.Run(2);
+            Transform tips = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("GotoTips_RebornView");
+            Assert.Equal("GotoTips_RebornView_100", Text(tips, "panel/Table/attnow"));
+            string next = Text(tips, "panel/Table/attnext");
+            Assert.StartsWith("[0ea4cf]", next);
+            Assert.Contains("PlayerConst_400:200", next);
+            Assert.Contains("PlayerConst_500:50", next);
+
+            Player.Click(tips.Find("btn_close").gameObject);
+            Singleton<RolePropView>.Instance.Clear();
+            Singleton<RoleView>.Instance.CloseView();
+        }
+
         private static void Piece(byte repos, uint id, uint goodsId)
         {
             Receive(5, 1, ms =>
