@@ -475,6 +475,39 @@ namespace Game.Tests
             Singleton<OtherCopyView>.Instance.CloseView();
         }
 
+        /// <summary>The liveness 53_1 the activity screen sorts its rows by: 40 points, adventure (20) once of 3.</summary>
+        private static void Liveness()
+        {
+            Receive(53, 1, ms => { ms.writeUShort(40); ms.writeUShort(1); ms.writeUInt(20); ms.writeUShort(1); ms.writeUInt(10); ms.writeUByte(0); ms.writeUShort(0); });
+        }
+
+        [Fact]
+        public void TheActivityScreensDailyCopyRowJoinsTheCopyScreenOnItsTabWithItsEntriesLeft()
+        {
+            UIToggle.current = null;
+            TowerInfo(30001, 0);
+            DailyCopies(2);
+            Liveness();
+            Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
+            Player.Run(1);
+            Transform join = null;
+            foreach (Transform row in Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/right/Grid"))
+            {
+                if (row.gameObject.activeSelf && Text(row, "title") == "法宝副本")
+                {
+                    join = row.Find("join");
+                }
+            }
+
+            Player.Click(join.gameObject);
+            Player.Run(2);
+            Transform daily = Singleton<OtherCopyView>.Instance.gameObject.transform.Find("Material/Daily");
+            Assert.True(daily.gameObject.activeInHierarchy);
+            Assert.Equal("2/2", Text(daily, "Time"));
+            Singleton<OtherCopyView>.Instance.CloseView();
+            Singleton<ExperienceView>.Instance.CloseView();
+        }
+
         [Fact]
         public void TheGuardTabShowsItsTriesAndStartingWithNoFriendsChosenSends8_35WithThreeEmptyPlaces()
         {
@@ -689,6 +722,7 @@ namespace Game.Tests
         public void TheActivityScreensWeekTabListsTheCalendarAndACellOpensItsActivitysTips()
         {
             UIToggle.current = null;
+            Liveness();
             Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.Week);
             Player.Run(1);
 
