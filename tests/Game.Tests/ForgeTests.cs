@@ -255,6 +255,20 @@ namespace Game.Tests
     
 
         [Fact]
+        public void TheRefineTabShowsItsCostAgainWhenTheForgeIsReopened()
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                Transform forge = OpenForge(21004);
+                Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+                Player.Click(forge.Find("function/chb_menu_refine").gameObject);
+                Player.Run(1);
+                Assert.Equal("0/2", Text(forge, "Refine/showItem/useit/items/0/num"));
+                Singleton<AlchemyView>.Instance.CloseView();
+            }
+        }
+
+        [Fact]
         public void TheRefineTabShowsTheNextStarsCostAndARefineGoesOutAs14_3OnlyWithStonesEnough()
         {
             uint gold = MeVo.instance.gold;

@@ -190,6 +190,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheOwlsEquipmentPanelShowsTheOwlAndTheBagAgainWhenTheCompanionScreenIsReopened()
+        {
+            ReceiveCompanions(150, 720001);
+            ReceiveEquipmentBag(11, 720002, 1);
+            for (int i = 0; i < 2; i++)
+            {
+                Transform view = OpenOnTheOwl();
+                Player.Click(view.Find("trumplist/panel/left_1/top/btn_Equip").gameObject);
+                Frames(2);
+                Transform equip = view.Find("trumplist/equip");
+                Assert.Equal("[8b7560]TrumpInfoView_100[-][5e4641]150[-]", Text(equip, "left/topleft/dengji"));
+                Assert.Equal("720002", Sprite(equip, "right/content/PageView/0/0/icon"));
+                Singleton<TrumpView>.Instance.CloseView();
+                Frames(1);
+            }
+        }
+
+        [Fact]
         public void TheOwlAtLevel150IsRebornAndTheWindowMovesOnToTheNextStage()
         {
             ReceiveCompanions(150);

@@ -400,6 +400,8 @@ namespace Com.Game.Module.Trump
         void InitPage()
         {
             posDic.Clear();
+            pageViewDic.Clear();
+            gridInitedDic.Clear();
 
             for (int i = 0; i < 2; i++)
             {

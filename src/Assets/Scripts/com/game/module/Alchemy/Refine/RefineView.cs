@@ -1661,6 +1661,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
         public override void Clear()
         {
             stars.Clear();
+            useItems.Clear();
             base.Clear();
         }
 
