@@ -28,7 +28,7 @@ namespace Game.Tests
     /// Shops, payments and gifts (issue 16): the grocer's shop, the mall, recharge through the
     /// billing stand-in (which answers unpaid) and the first-pay gift, each opened as the player
     /// opens it, a reply frame in and the view's widgets, a click and the request frame out; the
-    /// auction house's replies reach it at module 71's numbers; the rules the mall rests on (an
+    /// auction house's buy page (a page of the first kind's goods, a buy); the rules the mall rests on (an
     /// error reply changes nothing, limited goods count down, a page held is not asked for again).
     /// </summary>
     [Collection("Game")]
@@ -391,24 +391,42 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AuctionRepliesReachTheAuctionHouseAtModule71()
+        public void TheAuctionHousesBuyPageListsTheFirstKindsGoodsAndABuyGoesOutAs71_5()
         {
-            Singleton<AuctionControl>.Instance.ToString();
-            MemoryStream page = new MemoryStream();
-            page.writeUByte(1); page.writeUByte(2);
-            page.writeUShort(1);
-            page.writeUInt(7); page.writeUInt(100001); page.writeUInt(5); page.writeUInt(30);
-            page.writeUInt(0); page.writeUByte(1); page.writeBool(false); page.writeUInt(2);
-            Receive(71 * 256 + 1, page);
+            Singleton<AuctionView>.Instance.OpenView();
+            // The window waits for its four first replies: kinds and filters, the goods that can be
+            // sold, the watched goods (none, so the first kind's page is asked for) and that page.
+            Receive(71, 20, ms =>
+            {
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeString("Items");
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeString("Potions");
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeString("All");
+            });
+            Receive(71, 21, ms => { ms.writeUShort(1); ms.writeUInt(100001); });
+            Receive(71, 22, ms => ms.writeUInt(5000));
+            socket.frames.Clear();
+            Receive(71, 7, ms => ms.writeUShort(0));
+            Assert.Equal(new byte[] { 71, 1, 1, 1, 0, 0, 1, 1 }, socket.frames[0]);
+            Receive(71, 1, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeUInt(7); ms.writeUInt(100001); ms.writeUInt(5); ms.writeUInt(30);
+                ms.writeUInt(0); ms.writeUByte(1); ms.writeBool(false); ms.writeUInt(2);
+            });
+            Player.Run(2);
 
-            AuctionMode mode = Singleton<AuctionMode>.Instance;
-            Assert.Equal(2, mode.pageSum);
-            Assert.Equal(30u, mode.listAuction[0].price);
+            Transform buy = Singleton<AuctionView>.Instance.gameObject.transform.Find("buyView");
+            Assert.Equal("Potions", Text(buy, "itemKindView/subType/1/name"));
+            Assert.Equal("1/1", Text(buy, "page/page"));
+            Assert.Equal("30", Text(buy, "itemView/items/1/0/item/money"));
+            Assert.Equal("2", Text(buy, "itemView/items/1/0/item/attentionNum"));
+            Assert.False(buy.Find("itemView/items/1/1").gameObject.activeSelf);
 
-            MemoryStream limit = new MemoryStream();
-            limit.writeUInt(5000);
-            Receive(71 * 256 + 22, limit);
-            Assert.Equal(5000u, mode.BuyLimit);
+            socket.frames.Clear();
+            Player.Click(buy.Find("itemView/items/1/0/item").gameObject);
+            Player.Click(buy.Find("btnBuy").gameObject);
+            Assert.Equal(new byte[] { 71, 5, 0, 0, 0, 7, 0, 0 }, socket.frames[0]);
+            Singleton<AuctionView>.Instance.CloseView();
         }
     }
 }

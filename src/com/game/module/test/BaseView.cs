@@ -8,7 +8,8 @@ namespace com.game.module.test
 	/// <summary>
 	/// Base of the screens. A view with a url loads its layout through AssetManager, puts it under
 	/// its layer of ViewTree.go and runs Init once per root object; a view without url is a part
-	/// of another view, bound by setting gameObject. OpenView registers the view with ViewManager,
+	/// of another view, bound by setting gameObject, which runs its Init on that root (its host
+	/// may then call it before opening it). OpenView registers the view with ViewManager,
 	/// which calls Update every frame until CloseView.
 	/// </summary>
 	public class BaseView<T> : Singleton<T>, IView where T : new()
@@ -40,7 +41,15 @@ namespace com.game.module.test
 		public GameObject gameObject
 		{
 			get { return _gameObject; }
-			set { _gameObject = value; }
+			set
+			{
+				_gameObject = value;
+				if (value != null && string.IsNullOrEmpty(url) && initedObject != value)
+				{
+					initedObject = value;
+					Init();
+				}
+			}
 		}
 
 		public Transform transform
