@@ -6,11 +6,13 @@ using Assets.Scripts.com.game.module.FastBuy;
 using Com.Game.Module.RechangeAdd;
 using Assets.Scripts.com.game.module.Groupon;
 using Assets.Scripts.com.game.module.Shop;
+using Assets.Scripts.com.game.module.Tips;
 using com.game.manager;
 using com.game.module.login;
 using com.game;
 using com.game.module.Mall;
 using com.game.module.test;
+using com.game.vo;
 using Assets.Scripts.com.game.module.HundredGift;
 using Com.Game.Module.HundredGift;
 using Com.Game.Module.MysteryShop;
@@ -391,7 +393,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheAuctionHousesBuyPageListsTheFirstKindsGoodsAndABuyGoesOutAs71_5()
+        public void TheAuctionHouseListsTheFirstKindsGoodsToBuyAndTheBagsGoodsToSell()
         {
             Singleton<AuctionView>.Instance.OpenView();
             // The window waits for its four first replies: kinds and filters, the goods that can be
@@ -426,6 +428,32 @@ namespace Game.Tests
             Player.Click(buy.Find("itemView/items/1/0/item").gameObject);
             Player.Click(buy.Find("btnBuy").gameObject);
             Assert.Equal(new byte[] { 71, 5, 0, 0, 0, 7, 0, 0 }, socket.frames[0]);
+
+            // the sell page lists the bag's goods of a kind that may be sold (71_21); one listed at
+            // the market's average price goes out as 71_4
+            uint map = MeVo.instance.mapId;
+            MeVo.instance.mapId = 10000;
+            Receive(5, 1, ms =>
+            {
+                ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeUInt(40); ms.writeUInt(100001); ms.writeUShort(10); ms.writeUByte(1); ms.writeUByte(0);
+                ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0); ms.writeUShort(0);
+            });
+            Transform view = Singleton<AuctionView>.Instance.gameObject.transform;
+            Player.Click(view.Find("toggles/sell").gameObject);
+            Assert.Equal("10", Text(view, "sellView/itemsMy/0/num"));
+            Player.Click(view.Find("sellView/itemsMy/0").gameObject);
+            socket.frames.Clear();
+            Player.Click(Singleton<GoodsTipsView>.Instance.gameObject.transform.Find("background/btnFun").gameObject);
+            Assert.Equal(new byte[] { 71, 3, 0, 1, 134, 161 }, socket.frames[0]);
+            Receive(71, 3, ms => { ms.writeUInt(12); ms.writeUInt(20); ms.writeUInt(40); ms.writeUInt(30); ms.writeUInt(10); ms.writeUInt(100); });
+            Transform sell = Singleton<AuctionSellView>.Instance.gameObject.transform;
+            Assert.Equal("30", sell.Find("priceSell").GetComponent<UIInput>().value);
+            Player.Click(sell.Find("btnOK").gameObject);
+            Assert.Equal(new byte[] { 71, 4, 1, 0, 0, 0, 40, 0, 0, 0, 30, 0, 0 }, socket.frames[1]);
+
+            Receive(5, 2, ms => { ms.writeUByte(1); ms.writeUShort(1); ms.writeUInt(40); });
+            MeVo.instance.mapId = map;
             Singleton<AuctionView>.Instance.CloseView();
         }
     }
