@@ -552,8 +552,8 @@ namespace Game.Tests
             Player.Run(2);
             Transform rows = material.Find("Stren/Items/Grid");
             Assert.Equal("金之试炼", Text(rows, "0/lab_name"));
-            Assert.Equal("FiveRefineItem_2003/3", Text(rows, "0/sldWave/wave"));
-            Assert.Equal("FiveRefineItem_2000/3", Text(rows, "4/sldWave/wave"));
+            Assert.Equal("Wave: 3/3", Text(rows, "0/sldWave/wave"));
+            Assert.Equal("Wave: 0/3", Text(rows, "4/sldWave/wave"));
             // the last copy opens only after the one before it is cleared
             Assert.Equal("[ff0000]FiveRefineItem_400火之试炼[-]", Text(rows, "4/lab_desc"));
 

@@ -242,7 +242,7 @@ namespace Game.Tests
             GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, new uint[] { 1003, 1002 }, 110101));
             GameFixture.Receive(14 * 256 + 11, Body(ms => ms.writeUShort(0)));
             Player.Run(1);
-            Assert.Equal("[c400e1]PlayerConst_4100：+120[-] (6 stars)", Text(rows, "lock0/attribute2"));
+            Assert.Equal("[c400e1]Max physical attack：+120[-] (6 stars)", Text(rows, "lock0/attribute2"));
             Assert.Equal(new uint[] { 1003, 1002 }, Singleton<RoleMode>.Instance.GetEquipPos(1).polishAttrs[0].polishTmp);
 
             // keeping the new rolls of slot 1
@@ -350,7 +350,7 @@ namespace Game.Tests
             Assert.Equal("0/0", Text(reborn, "expinfo/exp/label"));
             Player.Click(reborn.Find("SimpleBag/equipList/0").gameObject);
             Assert.Equal("21006", reborn.Find("item1/icon").GetComponent<UISprite>().spriteName);
-            Assert.Equal("[c400e1][9c8775]PlayerConst_400：[-]80[-]\n", Text(reborn, "attrs/attr0/label"));
+            Assert.Equal("[c400e1][9c8775]HP：[-]80[-]\n", Text(reborn, "attrs/attr0/label"));
             Singleton<AlchemyView>.Instance.CloseView();
             GameFixture.Receive(5 * 256 + 1, Worn(21004, 0));
         }
@@ -398,7 +398,7 @@ namespace Game.Tests
             Transform item = Singleton<IdentifyMainView>.Instance.gameObject.transform.Find("ActExchangeView/all/scrollView/grid/item");
             Assert.Equal("Stones for a charm", Text(item, "name"));
             Assert.Equal("10/5", Text(item, "num0"));
-            Assert.Equal("ActExchangeItem_9002/10", Text(item, "btn_exchange/label"));
+            Assert.Equal("Exchange 2/10", Text(item, "btn_exchange/label"));
 
             socket.frames.Clear();
             Player.Click(item.Find("btn_exchange").gameObject);
@@ -442,7 +442,7 @@ namespace Game.Tests
             GameFixture.Receive(5 * 256 + 1, Worn(21004, 0, true));
             GameFixture.Receive(14, 20, ms => { ms.writeUShort(0); ms.writeUInt(10); ms.writeUByte(2); ms.writeUShort(0); });
             Player.Run(45);
-            Assert.Equal("[0ea4cf][9c8775]PlayerConst_400：[-]50[-]\n", Text(left, "identifyAttr/label"));
+            Assert.Equal("[0ea4cf][9c8775]HP：[-]50[-]\n", Text(left, "identifyAttr/label"));
             Singleton<IdentifyMainView>.Instance.CloseView();
         }
 
@@ -487,7 +487,7 @@ namespace Game.Tests
             Player.Run(3);
             Transform view = Singleton<BackMaterialsView>.Instance.gameObject.transform;
             Assert.Equal("翅膀返还", Text(view, "left/grid/1_1/title"));
-            Assert.Equal("BackMaterialsView.102", Text(view, "left/grid/1_1/content"));
+            Assert.Equal("Ready to claim", Text(view, "left/grid/1_1/content"));
             Assert.Equal("200001", view.Find("left/grid/1_1/head/icon").GetComponent<UISprite>().spriteName);
             Assert.Equal("翅膀升级消耗的材料返还", Text(view, "lbExplain"));
 
@@ -496,7 +496,7 @@ namespace Game.Tests
 
             // an error code: the row stays ready to claim
             GameFixture.Receive(78, 4, ms => { ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1); });
-            Assert.Equal("BackMaterialsView.102", Text(view, "left/grid/1_1/content"));
+            Assert.Equal("Ready to claim", Text(view, "left/grid/1_1/content"));
             Assert.True(view.Find("btn_get").gameObject.activeSelf);
 
             GameFixture.Receive(78, 3, ms => { ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1); ms.writeUByte(3); });
@@ -536,8 +536,8 @@ namespace Game.Tests
             Player.Run(1);
             Transform rings = Singleton<MarryRingView>.Instance.gameObject.transform.Find("window/ScrollView/Grid");
             Assert.Equal("同心戒", Text(rings, "60003/name"));
-            Assert.Equal("MarryRingView_100", Text(rings, "60003/jihuo"));
-            Assert.Equal("MarryRingView_200", Text(rings, "60004/jihuo"));
+            Assert.Equal("Active", Text(rings, "60003/jihuo"));
+            Assert.Equal("Not active", Text(rings, "60004/jihuo"));
 
             socket.frames.Clear();
             Player.Click(rings.Find("60004").gameObject);

@@ -285,7 +285,7 @@ namespace Game.Tests
             Frames(2);
             GameObject view = Singleton<TrumpView>.Instance.gameObject;
             Player.Click(view.transform.Find("trumplist/panel/tab/btn_all").gameObject);
-            Assert.Equal("12TrumpMode_1000", GameFixture.Text(view.transform, "trumplist/panel/right/container/grid/1001/level/label"));
+            Assert.Equal("12 lvl", GameFixture.Text(view.transform, "trumplist/panel/right/container/grid/1001/level/label"));
             // the owl is not owned: its soul stones towards summoning it
             Assert.Equal("0/30", GameFixture.Text(view.transform, "trumplist/panel/right/container/grid/1002/stone/num"));
             Assert.Equal("[1aba00]Foxy+2[-]", GameFixture.Text(view.transform, "trumplist/panel/left_1/top/name"));
@@ -300,7 +300,7 @@ namespace Game.Tests
 
             Receive(FoxyFights);
             Assert.Equal(501u, Singleton<TrumpMode>.Instance.NowMainTrumpID);
-            Assert.Equal("TrumpListView_1700", GameFixture.Text(view.transform, "trumplist/panel/left_1/btn_Set/label"));
+            Assert.Equal("Rest", GameFixture.Text(view.transform, "trumplist/panel/left_1/btn_Set/label"));
 
             Singleton<TrumpView>.Instance.CloseView();
             Frames(1);
@@ -329,7 +329,7 @@ namespace Game.Tests
             Assert.True(single.activeSelf);
             Assert.Equal("White Horse", GameFixture.Text(single.transform, "left/grid/0/name"));
             Assert.Equal("Black Wolf", GameFixture.Text(single.transform, "left/grid/1/name"));
-            Assert.Equal("SingleMountView_300: 26", GameFixture.Text(single.transform, "left/grid/0/fightPoint"));
+            Assert.Equal("Power: 26", GameFixture.Text(single.transform, "left/grid/0/fightPoint"));
 
             // a refused ride keeps the mount as it was
             MountMode.Instance.OrgMountID = 0;
@@ -358,7 +358,7 @@ namespace Game.Tests
             Receive("51_2 u16 1 list:1 u32 60001 u32 0 list:3 u32 40 u32 20 u32 20 list:0 list:0 list:0 list:0 list:0");
             GameObject wing = Singleton<WingView>.Instance.gameObject;
             Assert.Equal("[0ea4cf]Dawn Wings[-]", GameFixture.Text(wing.transform, "list/ScrollView/Grid/60001/name"));
-            Assert.Equal("[ee0001]WingView_700[-]", GameFixture.Text(wing.transform, "list/ScrollView/Grid/60002/name"));
+            Assert.Equal("[ee0001]Unlocks at level 30[-]", GameFixture.Text(wing.transform, "list/ScrollView/Grid/60002/name"));
             Assert.Equal("40/100", GameFixture.Text(wing.transform, "advanced/train/0/slider/hh"));
             Assert.Equal("20/60", GameFixture.Text(wing.transform, "advanced/train/1/slider/hh"));
 
@@ -438,7 +438,7 @@ namespace Game.Tests
             Assert.Equal("30/120", GameFixture.Text(fight, "right/train/slider/value"));
             // the grade 10 skills, the second not yet open
             Assert.Equal("1102", fight.Find("Grid/skillIcon1/talent").GetComponent<UISprite>().spriteName);
-            Assert.Equal("FightAwakeView_3100", GameFixture.Text(fight, "Grid/skillIcon1/Open"));
+            Assert.Equal("Locked", GameFixture.Text(fight, "Grid/skillIcon1/Open"));
 
             socket.frames.Clear();
             Player.Click(fight.Find("right/train/btn_Train").gameObject);
@@ -553,9 +553,9 @@ namespace Game.Tests
             Frames(2);
             GameObject panel = Singleton<ClosetView>.Instance.gameObject.transform.Find("1/panel").gameObject;
             Assert.Equal("Azure Wings", GameFixture.Text(panel.transform, "right/body/ScrollView/Grid/300001/name"));
-            Assert.Equal("[ee0001]ClosetView_3400[-]", GameFixture.Text(panel.transform, "right/body/ScrollView/Grid/300002/status"));
+            Assert.Equal("[ee0001]Not owned[-]", GameFixture.Text(panel.transform, "right/body/ScrollView/Grid/300002/status"));
             Assert.Equal("[5e4641]Azure Wings[-]", GameFixture.Text(panel.transform, "huanhua/bottom/equipname"));
-            Assert.Equal("ClosetChangeView_700", GameFixture.Text(panel.transform, "huanhua/bottom/btn/label"));
+            Assert.Equal("Wear", GameFixture.Text(panel.transform, "huanhua/bottom/btn/label"));
 
             socket.frames.Clear();
             Player.Click(panel.transform.Find("huanhua/bottom/btn").gameObject);
@@ -566,7 +566,7 @@ namespace Game.Tests
             Assert.False(Singleton<ClosetMode>.Instance.getMyWardrobe(300001).isEquip);
             Receive("72_2 u16 0 u32 300001");
             Assert.True(Singleton<ClosetMode>.Instance.getMyWardrobe(300001).isEquip);
-            Assert.Equal("ClosetChangeView_800", GameFixture.Text(panel.transform, "huanhua/bottom/btn/label"));
+            Assert.Equal("Take off", GameFixture.Text(panel.transform, "huanhua/bottom/btn/label"));
 
             Singleton<ClosetView>.Instance.CloseView();
             Receive("72_1 u8 0 list:0");
@@ -727,13 +727,13 @@ namespace Game.Tests
             Frames(2);
             Transform closet = Singleton<ClosetView>.Instance.gameObject.transform;
             Player.Click(closet.Find("1/panel/huanhua/btn_property").gameObject);
-            Assert.Equal("PlayerConst_400：220\n", GameFixture.Text(closet, "propertyTips/window/attr"));
+            Assert.Equal("HP：220\n", GameFixture.Text(closet, "propertyTips/window/attr"));
             Player.Click(closet.Find("propertyTips/window/btn_close").gameObject);
 
             // the suit page (its button, which ClosetChangeView.Init hides): the active set first, then the others
             Player.Click(closet.Find("1/panel/huanhua/btn_taozhuang").gameObject);
             Assert.Equal("[5e4641]Azure Set[-][1aba00] (active)[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/1/name"));
-            Assert.Equal("[f96900]PlayerConst_400：50[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/1/effect"));
+            Assert.Equal("[f96900]HP：50[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/1/effect"));
             Assert.Equal("[5e4641]Ember Set[-][7c7c7c] (not active)[-]", GameFixture.Text(closet, "suitTips/window/ScrollView/Grid/2/name"));
             Assert.True(closet.Find("suitTips/window/ScrollView/Grid/2/items/1/icon").GetComponent<UISprite>().IsGray);
             Assert.False(closet.Find("suitTips/window/ScrollView/Grid/2/items/2/icon").GetComponent<UISprite>().IsGray);
@@ -745,7 +745,7 @@ namespace Game.Tests
             Receive("72_1 u8 2 list:1 u32 200001 u8 2 bool false u32 1699999940 u8 0 u32 0 list:0 list:0");
             Assert.Empty(Singleton<ClosetMode>.Instance.GetActiveSuit());
             Player.Click(closet.Find("1/panel/huanhua/btn_property").gameObject);
-            Assert.Equal("PlayerConst_400：110\n", GameFixture.Text(closet, "propertyTips/window/attr"));
+            Assert.Equal("HP：110\n", GameFixture.Text(closet, "propertyTips/window/attr"));
             Player.Click(closet.Find("propertyTips/window/btn_close").gameObject);
 
             Singleton<ClosetView>.Instance.CloseView();

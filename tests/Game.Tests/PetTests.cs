@@ -145,9 +145,9 @@ namespace Game.Tests
             Frames(2);
             Transform equip = view.Find("trumplist/equip");
             Assert.True(equip.gameObject.activeSelf);
-            Assert.Equal("[8b7560]TrumpInfoView_100[-][5e4641]150[-]", Text(equip, "left/topleft/dengji"));
+            Assert.Equal("[8b7560]Level: [-][5e4641]150[-]", Text(equip, "left/topleft/dengji"));
             Assert.Equal("720001", Sprite(equip, "left/1/icon"));
-            Assert.StartsWith("PlayerConst_400：+300", Text(equip, "left/att/attDesc1"));
+            Assert.StartsWith("HP：+300", Text(equip, "left/att/attDesc1"));
             // the charm in the bag fits the empty second slot
             Assert.True(equip.Find("left/2/add").gameObject.activeSelf);
             Assert.Equal("720002", Sprite(equip, "right/content/PageView/0/0/icon"));
@@ -168,7 +168,7 @@ namespace Game.Tests
             Receive(38, 35, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 502); });
             Frames(10);
             Assert.Equal("720002", Sprite(equip, "left/2/icon"));
-            Assert.Equal("PlayerConst_400：+300\nPlayerConst_4500：+30\n", Text(equip, "left/att/attDesc1"));
+            Assert.Equal("HP：+300\nPhysical defence：+30\n", Text(equip, "left/att/attDesc1"));
             Assert.Equal("0/50", Text(equip, "right/lab_capacity"));
             Assert.Equal("", Sprite(equip, "right/content/PageView/0/0/icon"));
 
@@ -200,7 +200,7 @@ namespace Game.Tests
                 Player.Click(view.Find("trumplist/panel/left_1/top/btn_Equip").gameObject);
                 Frames(2);
                 Transform equip = view.Find("trumplist/equip");
-                Assert.Equal("[8b7560]TrumpInfoView_100[-][5e4641]150[-]", Text(equip, "left/topleft/dengji"));
+                Assert.Equal("[8b7560]Level: [-][5e4641]150[-]", Text(equip, "left/topleft/dengji"));
                 Assert.Equal("720002", Sprite(equip, "right/content/PageView/0/0/icon"));
                 Singleton<TrumpView>.Instance.CloseView();
                 Frames(1);
@@ -217,8 +217,8 @@ namespace Game.Tests
             Assert.False(view.Find("trumplist/panel/attr/bottom/upgrade").gameObject.activeSelf);
             Player.Click(view.Find("trumplist/panel/attr/bottom/reborn/btn_Reborn").gameObject);
             Transform reborn = Singleton<TrumpRebornView>.Instance.gameObject.transform;
-            Assert.Equal("0TrumpRebornView_200", Text(reborn, "rebornCur"));
-            Assert.Equal("[1aba00]1ColorUtils_900[-]", Text(reborn, "rebornNext"));
+            Assert.Equal("0 rebirth", Text(reborn, "rebornCur"));
+            Assert.Equal("[1aba00]1 rebirth[-]", Text(reborn, "rebornNext"));
             Assert.Equal("10000", Text(reborn, "cost"));
             Assert.Equal("2", Text(reborn, "needEvoLv"));
             Assert.EndsWith("[1aba00]500[-]", Text(reborn, "attrsReborn/0"));
@@ -229,12 +229,12 @@ namespace Game.Tests
 
             // a refusal keeps the stage
             Receive(38, 40, ms => { proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 502); proto_util.writeUShort(ms, 150); });
-            Assert.Equal("0TrumpRebornView_200", Text(reborn, "rebornCur"));
+            Assert.Equal("0 rebirth", Text(reborn, "rebornCur"));
 
             ReceiveOwlUpdate(151);
             Receive(38, 40, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 502); proto_util.writeUShort(ms, 151); });
-            Assert.Equal("1TrumpRebornView_100", Text(reborn, "rebornCur"));
-            Assert.Equal("[ee0001]2ColorUtils_900[-]", Text(reborn, "rebornNext"));
+            Assert.Equal("1 rebirth", Text(reborn, "rebornCur"));
+            Assert.Equal("[ee0001]2 rebirth[-]", Text(reborn, "rebornNext"));
             Assert.Equal("20000", Text(reborn, "cost"));
             Assert.Equal("3", Text(reborn, "needEvoLv"));
             Assert.EndsWith("[1aba00]1000[-]", Text(reborn, "attrsReborn/0"));
@@ -252,7 +252,7 @@ namespace Game.Tests
             // the owl at evolution 2 has two open assist slots, both empty (named 0)
             Player.Click(view.Find("trumplist/panel/Team/ScrollView/Grid/0").gameObject);
             Transform choose = Singleton<ChooseTrumpView>.Instance.gameObject.transform;
-            Assert.Equal("ChooseTrumpView_1003456", Text(choose, "ScrollView/Grid/501/name"));
+            Assert.Equal("Power: 3456", Text(choose, "ScrollView/Grid/501/name"));
             Assert.Equal("1001", Sprite(choose, "ScrollView/Grid/501/icon"));
 
             socket.frames.Clear();

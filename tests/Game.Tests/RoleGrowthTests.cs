@@ -356,11 +356,11 @@ namespace Game.Tests
             Player.Click(role.Find("Property/EquipList/Background/btns/btn_5").gameObject);
             Player.Run(2);
             Transform tips = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("GotoTips_RebornView");
-            Assert.Equal("GotoTips_RebornView_100", Text(tips, "panel/Table/attnow"));
+            Assert.Equal("Highest tier reached", Text(tips, "panel/Table/attnow"));
             string next = Text(tips, "panel/Table/attnext");
             Assert.StartsWith("[0ea4cf]", next);
-            Assert.Contains("PlayerConst_400:200", next);
-            Assert.Contains("PlayerConst_500:50", next);
+            Assert.Contains("HP:200", next);
+            Assert.Contains("MP:50", next);
 
             Player.Click(tips.Find("btn_close").gameObject);
             Singleton<RolePropView>.Instance.Clear();

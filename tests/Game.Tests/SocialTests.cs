@@ -693,7 +693,7 @@ namespace Game.Tests
             GameFixture.Receive(77, 12, ms => proto_util.writeShort(ms, 0));
             Assert.True(view.activeSelf);
             Assert.Equal("Title: Sweethearts", GameFixture.Text(view.transform, "reward/txt"));
-            Assert.Equal("MarryOrderView_700", GameFixture.Text(view.transform, "btn/label"));
+            Assert.Equal("Book", GameFixture.Text(view.transform, "btn/label"));
 
             Player.Click(view.transform.Find("btn_last").gameObject);
             Assert.Equal("100242", view.transform.Find("grid/1/icon").GetComponent<UISprite>().spriteName);
@@ -768,7 +768,7 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(301);
             Player.Run(1);
             Transform view = Singleton<RingProgressView>.Instance.gameObject.transform;
-            Assert.Equal("RingProgressView_100[4958c5](1/1)[-]", GameFixture.Text(view, "view/Second/message"));
+            Assert.Equal("Make a friend [4958c5](1/1)[-]", GameFixture.Text(view, "view/Second/message"));
             Assert.Equal("110101", view.Find("view/Item1/icon").GetComponent<UISprite>().spriteName);
             Assert.True(view.Find("view/btn_Get").gameObject.activeSelf);
 
