@@ -6,13 +6,19 @@ using Proto;
 namespace PCustomDataType
 {
 /// <summary>
-/// No user reads a field of it yet, so it carries no bytes; a list of it is the count alone.
+/// A notice of the notice box (12_9, 10_54): its id, which asks for its text (12_10), and its title.
+/// Wire order: id, title.
 /// </summary>
 [Serializable]
 public class PMailNotice : BaseProto
 {
+	public uint id;
+	public string title = string.Empty;
+
 	public void read(MemoryStream msdata)
 	{
+		id = proto_util.readUInt(msdata);
+		title = proto_util.readString(msdata);
 	}
 
 	public static void readLoop(MemoryStream msdata, List<PMailNotice> p)
