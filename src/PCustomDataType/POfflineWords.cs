@@ -6,13 +6,24 @@ using Proto;
 namespace PCustomDataType
 {
 /// <summary>
-/// No user reads a field of it yet, so it carries no bytes; a list of it is the count alone.
+/// A private line sent while the player was offline (10_23), as a private talk keeps it
+/// (PrivChatRecord): when, the text, and a voice line's stored key and length.
+/// Wire order: time, content, soundId, soundLen.
 /// </summary>
 [Serializable]
 public class POfflineWords : BaseProto
 {
+	public uint time;
+	public string content = string.Empty;
+	public string soundId = string.Empty;
+	public byte soundLen;
+
 	public void read(MemoryStream msdata)
 	{
+		time = proto_util.readUInt(msdata);
+		content = proto_util.readString(msdata);
+		soundId = proto_util.readString(msdata);
+		soundLen = proto_util.readUByte(msdata);
 	}
 
 	public static void readLoop(MemoryStream msdata, List<POfflineWords> p)

@@ -6,13 +6,16 @@ using Proto;
 namespace PCustomDataType
 {
 /// <summary>
-/// No user reads a field of it yet, so it carries no bytes; a list of it is the count alone.
+/// A piece of a rumour's text (10_7, 10_57); the pieces in order make the chat line.
 /// </summary>
 [Serializable]
 public class PRumor : BaseProto
 {
+	public string text = string.Empty;
+
 	public void read(MemoryStream msdata)
 	{
+		text = proto_util.readString(msdata);
 	}
 
 	public static void readLoop(MemoryStream msdata, List<PRumor> p)

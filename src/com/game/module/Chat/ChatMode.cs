@@ -68,7 +68,7 @@ namespace Com.Game.Module.Chat
             DataUpdateWithParam(UPDATE_CHAT_MSG, vo);
         }
 
-        public void AddMsg(ulong roleId, string name, byte sex, byte job, ushort lvl, byte vip, string content, string customIcon, byte chatType, byte loveState)
+        public void AddMsg(ulong roleId, string name, byte sex, byte job, ushort lvl, byte vip, string content, string customIcon, byte chatType, byte loveState, string soundId = "", byte soundLen = 0)
         {
             ChatVo vo = ChatVoFactory.GetChatVo();
             vo.senderId = roleId;
@@ -81,6 +81,8 @@ namespace Com.Game.Module.Chat
             vo.customIcon = customIcon;
             vo.chatType = chatType;
             vo.senderLoveState = loveState;
+            vo.soundId = soundId;
+            vo.soundLen = soundLen;
             AddChatMsg(vo);
         }
 
