@@ -14,6 +14,7 @@ using com.game.module.Baby;
 using com.game.module.Community;
 using com.game.module.Love;
 using com.game.module.Mail;
+using com.game.module.main;
 using com.game.module.Meditation;
 using com.game.module.map;
 using com.game.module.marry;
@@ -874,6 +875,252 @@ namespace Game.Tests
             }
             Singleton<MapMode>.Instance.m_Worship = null;
             Singleton<RoleMode>.Instance.m_WorshipInfo = null;
+        }
+
+        private static void WriteMail(MemoryStream ms, uint id, string title, bool hasAttach)
+        {
+            proto_util.writeUInt(ms, id);
+            proto_util.writeString(ms, title);
+            proto_util.writeBool(ms, hasAttach);
+        }
+
+        [Fact]
+        public void TheMailScreenListsTheBoxsMailsARowsTakeAndDeleteGoOutAndTheirAnswersChangeTheRows()
+        {
+            SentFrames socket = Capture();
+            UIGuideConst.openByUIGuideID(17);
+            Player.Run(1);
+            GameFixture.Receive(12, 1, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeUByte(ms, 3);
+                proto_util.writeShort(ms, 3);
+                WriteMail(ms, 41, "Guild prize", true);
+                WriteMail(ms, 42, "Daily login", true);
+                WriteMail(ms, 43, "Old news", false);
+            });
+            Transform view = Singleton<MailView>.Instance.gameObject.transform;
+            Assert.Equal("Guild prize", GameFixture.Text(view, "list/grid/0/title"));
+            Assert.Equal("Old news", GameFixture.Text(view, "list/grid/2/title"));
+            Assert.False(view.Find("list/grid/2/btn_take").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("list/grid/0/btn_take").gameObject);
+            Assert.Equal(new byte[] { 12, 4, 0, 0, 0, 41 }, socket.frames[0]);
+            GameFixture.Receive(12, 4, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 41); });
+            Assert.False(view.Find("list/grid/0/btn_take").gameObject.activeSelf);
+            Assert.True(view.Find("list/grid/1/btn_take").gameObject.activeSelf);
+
+            Player.Click(view.Find("list/grid/1/btn_del").gameObject);
+            Assert.Equal(new byte[] { 12, 3, 0, 0, 0, 42 }, socket.frames[1]);
+            GameFixture.Receive(12, 3, ms => { proto_util.writeUShort(ms, 0); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 42); proto_util.writeUByte(ms, 2); });
+            Assert.Equal("2", GameFixture.Text(view, "count"));
+            Assert.Equal("Old news", GameFixture.Text(view, "list/grid/1/title"));
+            Assert.False(view.Find("list/grid/2").gameObject.activeSelf);
+            Singleton<MailView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ARefusedTakeLeavesTheMailsItemsToTake()
+        {
+            Capture();
+            Singleton<MailMode>.Instance.UpdateList((byte)MailType.mail, 1, new List<PMailBasicInfo> { new PMailBasicInfo { id = 51, hasAttach = true } });
+
+            GameFixture.Receive(12, 4, ms => { proto_util.writeUShort(ms, 7); proto_util.writeUInt(ms, 51); });
+
+            Assert.True(Singleton<MailMode>.Instance.mailList[0].hasAttach);
+        }
+
+        [Fact]
+        public void TheNoticeTabListsTheNoticesAndANoticesRowShowsItsText()
+        {
+            SentFrames socket = Capture();
+            UIGuideConst.openByUIGuideID(17);
+            Player.Run(1);
+            Transform view = Singleton<MailView>.Instance.gameObject.transform;
+
+            socket.frames.Clear();
+            Player.Click(view.Find("tabs/notice").gameObject);
+            Assert.Equal(new byte[] { 12, 9 }, socket.frames[0]);
+            GameFixture.Receive(12, 9, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 301); proto_util.writeString(ms, "New dungeon"); });
+            Assert.True(view.Find("notice").gameObject.activeSelf);
+            Assert.Equal("New dungeon", GameFixture.Text(view, "notice/grid/0/title"));
+
+            Player.Click(view.Find("notice/grid/0").gameObject);
+            Assert.Equal(new byte[] { 12, 10, 0, 0, 1, 45 }, socket.frames[1]);
+            GameFixture.Receive(12, 10, ms => { proto_util.writeUInt(ms, 301); proto_util.writeString(ms, "The crypt opens at noon."); });
+            Assert.Equal("The crypt opens at noon.", GameFixture.Text(view, "notice/content"));
+            Player.Click(view.Find("tabs/mail").gameObject);
+            Assert.False(view.Find("notice").gameObject.activeSelf);
+            Singleton<MailView>.Instance.CloseView();
+        }
+
+        private static List<string> ChatLines()
+        {
+            List<string> lines = new List<string>();
+            foreach (UILabel label in Singleton<ChatView>.Instance.gameObject.transform.Find("msgs/grid").GetComponentsInChildren<UILabel>())
+                lines.Add(label.text);
+            return lines;
+        }
+
+        [Fact]
+        public void AWorldLineSentShowsInTheChatAndTheMainScreensChatOnceSentBackAndAnEmptyLineSendsNothing()
+        {
+            SentFrames socket = Capture();
+            Singleton<ChatMode>.Instance.remCd = 0;
+            GameFixture.EnterMap(10000);
+            Singleton<ChatView>.Instance.sendMessage.sendChatType = (byte)ChatType.World;
+            Singleton<ChatView>.Instance.OpenView();
+            Player.Run(1);
+            Transform view = Singleton<ChatView>.Instance.gameObject.transform;
+
+            socket.frames.Clear();
+            view.Find("bottom/input").GetComponent<UIInput>().value = "anyone for the arena?";
+            Player.Click(view.Find("bottom/btn_send").gameObject);
+            Assert.Equal(new byte[] { 10, 1, 1 }, socket.frames[0][..3]);
+            Assert.DoesNotContain("Ash: anyone for the arena?", ChatLines());
+            GameFixture.Receive(10, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 0); });
+            GameFixture.Receive(10, 58, ms =>
+            {
+                proto_util.writeUByte(ms, (byte)ChatType.World);
+                proto_util.writeULong(ms, 1001);
+                proto_util.writeString(ms, "Ash");
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 12);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeString(ms, "");
+                proto_util.writeString(ms, "anyone for the arena?");
+                proto_util.writeString(ms, "");
+                proto_util.writeUByte(ms, 0);
+            });
+            List<string> lines = ChatLines();
+            Assert.Equal("Ash: anyone for the arena?", lines[lines.Count - 1]);
+            Transform main = Singleton<MainView>.Instance.gameObject.transform;
+            Assert.EndsWith("Ash: anyone for the arena?", GameFixture.Text(main, "bottom/container/ChatSmallView/msg"));
+
+            Player.Click(view.Find("bottom/btn_send").gameObject);
+            Assert.Single(socket.frames);
+            Singleton<ChatView>.Instance.CloseView();
+            Singleton<MainView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ARumourPushedShowsAsALineOfItsChannel()
+        {
+            Capture();
+            GameFixture.Receive(10, 7, ms =>
+            {
+                proto_util.writeUByte(ms, (byte)ChatType.World);
+                proto_util.writeUInt(ms, 3);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeShort(ms, 2);
+                proto_util.writeString(ms, "A dragon sleeps ");
+                proto_util.writeString(ms, "under the old bridge.");
+            });
+            Singleton<ChatView>.Instance.sendMessage.sendChatType = (byte)ChatType.World;
+            Singleton<ChatView>.Instance.OpenView();
+            Player.Run(1);
+
+            List<string> lines = ChatLines();
+            Assert.Equal("A dragon sleeps under the old bridge.", lines[lines.Count - 1]);
+            Singleton<ChatView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void WordsSentWhileThePlayerWasOfflineGoUnreadToTheTalkWithTheirSender()
+        {
+            Capture();
+            Singleton<PrivateChatMode>.Instance.PrivChatOpenViewRoleId = 0;
+            GameFixture.Receive(10, 23, ms =>
+            {
+                WriteStranger(ms, 2010, "Mira");
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 1700000500);
+                proto_util.writeString(ms, "Call me back");
+                proto_util.writeString(ms, "");
+                proto_util.writeUByte(ms, 0);
+            });
+
+            PrivChatVo talk = Singleton<PrivateChatMode>.Instance.findPrivChat(2010);
+            Assert.Equal("Call me back", talk.contentList[0].content);
+            Assert.False(talk.contentList[0].isRead);
+        }
+
+        [Fact]
+        public void ARolesRumourAndTheEquipmentItShowsAreLinesFromTheRoleInTheirChannel()
+        {
+            Capture();
+            GameFixture.Receive(10, 57, ms =>
+            {
+                proto_util.writeULong(ms, 2011);
+                proto_util.writeString(ms, "Bram");
+                proto_util.writeUInt(ms, 5000);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 40);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeString(ms, "");
+                proto_util.writeUByte(ms, (byte)ChatType.Guild);
+                proto_util.writeUInt(ms, 9);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeString(ms, "slew the lich!");
+            });
+            GameFixture.Receive(10, 50, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeUByte(ms, (byte)ChatType.Guild);
+                proto_util.writeULong(ms, 2011);
+                proto_util.writeString(ms, "Bram");
+                proto_util.writeUInt(ms, 5000);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 40);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 77);
+                proto_util.writeUInt(ms, 200101);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeString(ms, "");
+            });
+
+            List<ChatVo> guild = Singleton<ChatMode>.Instance.GetChatList((byte)ChatType.Guild);
+            Assert.Equal("Bram", guild[guild.Count - 2].senderName);
+            Assert.Equal("slew the lich!", guild[guild.Count - 2].content);
+            Assert.Equal("青锋剑", guild[guild.Count - 1].content);
+        }
+
+        [Fact]
+        public void AShownEquipmentsDetailsOpenItsTipsAsAChatShow()
+        {
+            Capture();
+            GameFixture.Receive(10, 51, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeShort(ms, 1);
+                // the sword (PGoods) with its equipment record (PEquip) as the bag sends a worn one
+                ms.writeUInt(77); ms.writeUInt(200101); ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1);
+                ms.writeUInt(0); ms.writeUShort(1); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeUInt(0); ms.writeUInt(300);
+                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeBool(true); ms.writeUInt(0);
+                proto_util.writeShort(ms, 0);
+            });
+            Player.Run(3);
+
+            Assert.Equal("[FFFFFF]青锋剑[-]", GameFixture.Text(EquiptTipsView.Instance.gameObject.transform, "lab_name"));
+            EquiptTipsView.Instance.CloseView();
+        }
+
+        [Fact]
+        public void NoticesPushedOnTheChatModuleFillTheNoticeBox()
+        {
+            Capture();
+            GameFixture.Receive(10, 54, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 302); proto_util.writeString(ms, "Double exp weekend"); });
+
+            Assert.Equal("Double exp weekend", Singleton<MailMode>.Instance.noticeList[0].title);
         }
     }
 }
