@@ -555,7 +555,7 @@ namespace Game.Tests
             Assert.Equal("Wave: 3/3", Text(rows, "0/sldWave/wave"));
             Assert.Equal("Wave: 0/3", Text(rows, "4/sldWave/wave"));
             // the last copy opens only after the one before it is cleared
-            Assert.Equal("[ff0000]FiveRefineItem_400火之试炼[-]", Text(rows, "4/lab_desc"));
+            Assert.Equal("[ff0000]Clear first: 火之试炼[-]", Text(rows, "4/lab_desc"));
 
             socket.frames.Clear();
             Player.Click(material.Find("Stren/btn_Start").gameObject);

@@ -157,7 +157,7 @@ namespace Game.Tests
             OutLookView outlook = Singleton<OutLookView>.Instance;
             Assert.True(outlook.ckb_relic.value);
             GameObject relic = RelicView.Instance.gameObject;
-            Assert.Equal("RelicView_300RelicView_1600Moon Shard", GameFixture.Text(relic.transform, "Modelname"));
+            Assert.Equal("Grade 1 Moon Shard", GameFixture.Text(relic.transform, "Modelname"));
             Assert.Equal("30/120", GameFixture.Text(relic.transform, "right/train/slider/value"));
             Assert.Equal("star07", relic.transform.Find("right/train/stars/2").GetComponent<UISprite>().spriteName);
 
@@ -460,7 +460,7 @@ namespace Game.Tests
         [Fact]
         public void TheImprintTabShowsTheFightSpiritsImprintAndLevelsItUpWithEssence()
         {
-            // Blaze wears the Ember imprint (attack +20, 50 essence to level 2) in slot 1; 80 essence
+            // Blaze wears the Ember imprint (HP +20, 50 essence to level 2) in slot 1; 80 essence
             byte job = com.game.vo.MeVo.instance.job;
             com.game.vo.MeVo.instance.job = 1;
             Receive("108_1 list:1 u32 1 u8 1 u32 0 u8 2 u32 30 u8 1 list:0 list:1 u8 1 u32 700001 u16 1");
@@ -475,7 +475,7 @@ namespace Game.Tests
             Assert.Equal("Blaze", GameFixture.Text(imprint, "left/grid/1/name"));
             Assert.Equal("Lv1", GameFixture.Text(imprint, "ItemAll/1/lvl"));
             Assert.Equal("700001", imprint.Find("ItemAll/1/icon").GetComponent<UISprite>().spriteName);
-            Assert.Equal("Role.Attr4 +20", GameFixture.Text(imprint, "showRight/bottom/Curproperty"));
+            Assert.Equal("HP +20", GameFixture.Text(imprint, "showRight/bottom/Curproperty"));
             Assert.Equal("[1aba00]80/50[-]", GameFixture.Text(imprint, "showRight/bottom/needExpLabel"));
 
             socket.frames.Clear();
@@ -489,7 +489,7 @@ namespace Game.Tests
             Receive("119_1 u32 30");
             Receive("119_4 u16 0 u32 1 u8 1 u16 2");
             Assert.Equal("Lv2", GameFixture.Text(imprint, "ItemAll/1/lvl"));
-            Assert.Equal("Role.Attr4 +40", GameFixture.Text(imprint, "showRight/bottom/Curproperty"));
+            Assert.Equal("HP +40", GameFixture.Text(imprint, "showRight/bottom/Curproperty"));
             Assert.Equal("[ee0001]30/100[-]", GameFixture.Text(imprint, "showRight/bottom/needExpLabel"));
 
             Player.Click(view.gameObject.transform.Find("function/chb_train").gameObject);
