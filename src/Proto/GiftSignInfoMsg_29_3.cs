@@ -4,7 +4,8 @@ namespace Proto
 {
     /// <summary>
     /// The month's sign-in: the sign table row reached (times), the days signed, today's state
-    /// (1 can sign, 2 signed with a vip double still to take) and whether the player has paid.
+    /// (1 signed, with a vip double still to take once paid; 2 the next day can be signed) and
+    /// whether the player has paid.
     /// </summary>
     public class GiftSignInfoMsg_29_3 : BaseProto
     {

@@ -3,7 +3,8 @@ using System.IO;
 
 namespace Proto {
     /// <summary>
-    /// Gift requests: first pay and VIP pay rewards, pay activities, the daily gifts.
+    /// Gift requests: the sign-in, codes, the download and login gifts, first pay and VIP pay rewards,
+    /// pay activities, the daily gifts.
     /// Each writer puts the module byte, then the action byte, then its arguments in order.
     /// </summary>
     public class Module_29 {
@@ -12,6 +13,45 @@ namespace Proto {
 			MemoryStream stream = new MemoryStream ();
 			stream.writeUByte (29);
 			stream.writeUByte (3);
+			return stream;
+		}
+		//take today's sign-in reward
+		public static MemoryStream write_29_4() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (4);
+			return stream;
+		}
+		//use an activation code: its kind (1 a gift code) and the code
+		public static MemoryStream write_29_5(byte type, string code) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (5);
+			stream.writeUByte(type);
+			stream.writeString(code);
+			return stream;
+		}
+		//take the download gift
+		public static MemoryStream write_29_6(uint id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (6);
+			stream.writeUInt(id);
+			return stream;
+		}
+		//the login days' gifts
+		public static MemoryStream write_29_7() {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (7);
+			return stream;
+		}
+		//take the login gift
+		public static MemoryStream write_29_8(uint id) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (29);
+			stream.writeUByte (8);
+			stream.writeUInt(id);
 			return stream;
 		}
 		public static MemoryStream write_29_9() {

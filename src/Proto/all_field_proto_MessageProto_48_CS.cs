@@ -51,4 +51,47 @@ namespace Proto
 		[XLua.BlackList] public static new int getCode() { return 12290; }
 	}
 
+	public class DailyGoalInfoMsg_48_4: BaseProto {
+		public List<PDailyGoal> list;
+		public DailyGoalInfoMsg_48_4(): base() { list = new List<PDailyGoal>(); }
+		[XLua.BlackList] public void read(System.IO.MemoryStream msdata) 
+		{ 
+			PDailyGoal.readLoop(msdata, list);
+		}
+		[XLua.BlackList] public static new int getCode() { return 12292; }
+	}
+
+	/// <summary>
+	/// Result of claiming a daily goal's reward: a ushort status code, then the byte id of the goal.
+	/// </summary>
+	public class DailyGoalGetRewardMsg_48_5: BaseProto {
+		public ushort code;
+		public byte id;
+		[XLua.BlackList] public void read(System.IO.MemoryStream msdata) 
+		{ 
+			code = proto_util.readUShort(msdata);
+			id = proto_util.readUByte(msdata);
+		}
+		[XLua.BlackList] public static new int getCode() { return 12293; }
+	}
+
+	/// <summary>
+	/// The missed exp that can be bought back and its gold and diamond prices, sent with entering the
+	/// game and, all 0, as the answer to buying it back; a status code first.
+	/// </summary>
+	public class DailyGoalGetExpMsg_48_6: BaseProto {
+		public ushort code;
+		public uint exp;
+		public uint coin;
+		public uint diam;
+		[XLua.BlackList] public void read(System.IO.MemoryStream msdata) 
+		{ 
+			code = proto_util.readUShort(msdata);
+			exp = proto_util.readUInt(msdata);
+			coin = proto_util.readUInt(msdata);
+			diam = proto_util.readUInt(msdata);
+		}
+		[XLua.BlackList] public static new int getCode() { return 12294; }
+	}
+
 }

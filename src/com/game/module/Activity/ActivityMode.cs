@@ -1,4 +1,7 @@
+using System.IO;
+using com.game;
 using com.game.module.test;
+using Proto;
 
 namespace Com.Game.Module.Activity
 {
@@ -23,12 +26,13 @@ namespace Com.Game.Module.Activity
         }
 
         /// <summary>
-        /// The code names no request for claiming the login gift, so the claim is only marked
-        /// here: the pending gift is cleared and the window closes on the update.
+        /// Asks to take the pending login gift (29_8); the answer sets the next pending gift
+        /// (ActivityControl), and the window closes on the update when there is none.
         /// </summary>
         public void GetLoginReward()
         {
-            SetLoginGift(0, LoginDay);
+            MemoryStream stream = Module_29.write_29_8(LoginRewardId);
+            AppNet.gameNet.send(stream);
         }
     }
 }

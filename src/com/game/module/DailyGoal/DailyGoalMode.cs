@@ -61,19 +61,22 @@ namespace com.game.module.DailyGoal
             return null;
         }
 
-        /// <summary>
-        /// The code names no request for the daily goals; their list comes with UpdateInfo.
-        /// </summary>
         public void GetInfoFromSever()
         {
+            MemoryStream stream = Module_48.write_48_4();
+            AppNet.gameNet.send(stream);
         }
 
         public void GetReward(byte id)
         {
+            MemoryStream stream = Module_48.write_48_5(id);
+            AppNet.gameNet.send(stream);
         }
 
         public void GetExp(byte type)
         {
+            MemoryStream stream = Module_48.write_48_6(type);
+            AppNet.gameNet.send(stream);
         }
 
         public void GetGrowInfoFromSever()

@@ -7,8 +7,9 @@ using Proto;
 namespace com.game.module.LoginAward
 {
     /// <summary>
-    /// Holds the sign-in info (GiftSignInfoMsg_29_3), the goods of a used activation code and the
-    /// download gift's state, and tells the views through DataUpdate.
+    /// Asks for the sign-in info (29_3), today's sign-in reward (29_4), an activation code's goods
+    /// (29_5) and the download gift (29_6); holds the sign-in info, the goods of a used activation
+    /// code and the download gift's state, and tells the views through DataUpdate.
     /// </summary>
     public class LoginAwardMode : BaseMode<LoginAwardMode>
     {
@@ -40,20 +41,22 @@ namespace com.game.module.LoginAward
             AppNet.gameNet.send(stream);
         }
 
-        /// <summary>
-        /// The code names no request for signing, codes or the download gift; their results come
-        /// in through the Update methods.
-        /// </summary>
         public void ApplyGetSignAward()
         {
+            MemoryStream stream = Module_29.write_29_4();
+            AppNet.gameNet.send(stream);
         }
 
         public void ApplyActivationCode(byte type, string code)
         {
+            MemoryStream stream = Module_29.write_29_5(type, code);
+            AppNet.gameNet.send(stream);
         }
 
         public void ApplyDownloadGift(uint id)
         {
+            MemoryStream stream = Module_29.write_29_6(id);
+            AppNet.gameNet.send(stream);
         }
 
         public void UpdateSignInfo(GiftSignInfoMsg_29_3 info)
