@@ -1,11 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.DownloadGift;
 using Assets.Scripts.com.game.module.Divination;
 using Assets.Scripts.com.game.module.RedPacket;
 using com.game;
 using Com.Game.Module.StormDay;
+using Com.Game.Module.Activity;
 using com.game.module.DailyGoal;
+using Com.Game.Module.DaysGift;
 using com.game.module.GiftLuckyRoulette;
 using com.game.module.GiftSevenDay;
 using com.game.module.Fortunecat;
@@ -13,6 +16,7 @@ using com.game.module.InvestPlan;
 using Com.Game.Module.LuckDraw;
 using Com.Game.Module.ZeroGift;
 using com.game.module.Experience;
+using com.game.module.LoginAward;
 using com.game.module.test;
 using PCustomDataType;
 using Proto;
@@ -23,7 +27,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// Daily and growth goals, the storm day, red packets, the lucky roulette and the red packet
-    /// rooms (issue 16, second half): each screen opened as the player opens it, a reply frame in
+    /// rooms (issue 16, second half), the sign-in's claim, gift codes, the download, days and login
+    /// gifts and the daily goals' claims (issue 30): each screen opened as the player opens it, a reply frame in
     /// and its widgets, a click and the request out; the replies as the server writes them, read by
     /// their messages into the modes, and the rules the views rest on.
     /// </summary>
@@ -73,6 +78,54 @@ namespace Game.Tests
             GameFixture.Receive(48 * 256 + 3, Body((ushort)0, 1u));
             GameFixture.Receive(48 * 256 + 2, Body((ushort)1, 1u, (byte)2, 3u));
             Assert.False(view.Find("contents/grid/item(Clone)/btn_join").gameObject.activeSelf);
+            Singleton<DailyGoalView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheDailyGoalsAreAskedForAndAClaimableGoalIsTakenIntoTheRewardWindow()
+        {
+            DailyGoalMode.Instance.dailyGoalList = null;
+            Singleton<DailyGoalView>.Instance.currentClickNavID = DailyGoalView.NAVIGATION_TYPE.NAV_DAILY_GOAL;
+            UIGuideConst.openByUIGuideID(24);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 48, 4 }, socket.frames);
+            GameFixture.Receive(48 * 256 + 4, Body((ushort)1, (byte)1, (byte)1));
+            Transform view = Singleton<DailyGoalView>.Instance.gameObject.transform;
+            Assert.Equal("Daily dungeon", GameFixture.Text(view, "contents/grid/1/name"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("contents/grid/1/btn_join").gameObject);
+            Assert.Equal(new byte[] { 48, 5, 1 }, socket.frames[0]);
+            // A refused claim keeps the goal to take; a done one hides it and shows its reward.
+            GameFixture.Receive(48 * 256 + 5, Body((ushort)4, (byte)1));
+            Assert.True(view.Find("contents/grid/1").gameObject.activeSelf);
+            GameFixture.Receive(48 * 256 + 5, Body((ushort)0, (byte)1));
+            Assert.False(view.Find("contents/grid/1").gameObject.activeSelf);
+            Transform alert = Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.gameObject.transform;
+            Assert.Equal("2", GameFixture.Text(alert, "grid/1/num"));
+            Singleton<DailyGoalView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+        }
+
+        [Fact]
+        public void TheMissedExpIsBoughtBackWithDiamondsAndItsRowGoes()
+        {
+            GameFixture.Receive(48 * 256 + 6, Body((ushort)0, 8000u, 2500u, 40u));
+            DailyGoalMode.Instance.dailyGoalList = new List<PDailyGoal>();
+            Singleton<DailyGoalView>.Instance.currentClickNavID = DailyGoalView.NAVIGATION_TYPE.NAV_DAILY_GOAL;
+            UIGuideConst.openByUIGuideID(24);
+            Player.Run(1);
+            Transform view = Singleton<DailyGoalView>.Instance.gameObject.transform;
+            Assert.Equal("40", GameFixture.Text(view, "contents/grid/0/btn_all/label"));
+            Assert.True(view.Find("contents/grid/0").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("contents/grid/0/btn_all").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 48, 6, 2 }, socket.frames[0]);
+            GameFixture.Receive(48 * 256 + 6, Body((ushort)0, 0u, 0u, 0u));
+            Assert.False(view.Find("contents/grid/0").gameObject.activeSelf);
             Singleton<DailyGoalView>.Instance.CloseView();
         }
 
@@ -393,6 +446,102 @@ namespace Game.Tests
             Player.Click(view.Find("content/grid/04").gameObject);
             Assert.True(view.Find("chongzhitip").gameObject.activeSelf);
             Singleton<com.game.module.LoginAward.LoginAwardView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheSignInsOpenDayIsSignedAndItsGoodsFlyIntoTheRewardWindow()
+        {
+            // 3 days signed, the fourth can be signed today.
+            UIGuideConst.openByUIGuideID(16);
+            GameFixture.Receive(29 * 256 + 3, Body((byte)1, (byte)3, (byte)2, (byte)0));
+            Transform view = Singleton<LoginAwardView>.Instance.gameObject.transform;
+            Assert.True(view.Find("content/grid/03/outGlow").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("content/grid/03").gameObject);
+            Assert.Equal(new byte[] { 29, 4 }, socket.frames[0]);
+            GameFixture.Receive(29 * 256 + 4, Body((ushort)0));
+            GameFixture.Receive(29 * 256 + 3, Body((byte)1, (byte)4, (byte)0, (byte)0));
+            Transform alert = Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.gameObject.transform;
+            Assert.Equal("4", GameFixture.Text(alert, "grid/1/num"));
+            Assert.Equal("4/28", GameFixture.Text(view, "bottom/slider/label"));
+            Assert.False(view.Find("content/grid/03/outGlow").gameObject.activeSelf);
+            Singleton<LoginAwardView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+        }
+
+        [Fact]
+        public void AGiftCodeGoesOutOnlyOnceTypedAndItsGoodsFlyIntoTheRewardWindow()
+        {
+            // The code page has no layout of its own: its host binds it to these objects.
+            GameObject page = new GameObject("cdkey");
+            new GameObject("inp_cdkey").AddComponent<UIInput>().transform.parent = page.transform;
+            new GameObject("btn_queding").AddComponent<Button>().transform.parent = page.transform;
+            new GameObject("tip").AddComponent<UILabel>().transform.parent = page.transform;
+            new GameObject("btn_go").AddComponent<Button>().transform.parent = page.transform;
+            Singleton<CdKeyView>.Instance.gameObject = page;
+            Singleton<CdKeyView>.Instance.OpenView();
+
+            Player.Click(page.transform.Find("btn_queding").gameObject);
+            Assert.Empty(socket.frames);
+            UIInput input = page.transform.Find("inp_cdkey").GetComponent<UIInput>();
+            input.value = "VIP8";
+            Player.Click(page.transform.Find("btn_queding").gameObject);
+            Assert.Equal(new byte[] { 29, 5, 1, 0, 4, (byte)'V', (byte)'I', (byte)'P', (byte)'8' }, socket.frames[0]);
+
+            // A refused code stays to be corrected; a good one is emptied and its goods shown.
+            GameFixture.Receive(29 * 256 + 5, Body((ushort)1, (ushort)0));
+            Assert.Equal("VIP8", input.value);
+            GameFixture.Receive(29 * 256 + 5, Body((ushort)0, (ushort)1, 100003u, 2u, (byte)1));
+            Assert.Equal("", input.value);
+            Transform alert = Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.gameObject.transform;
+            Assert.Equal("100003", alert.Find("grid/1/icon").GetComponent<UISprite>().spriteName);
+            Singleton<CdKeyView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+        }
+
+        [Fact]
+        public void TheDownloadGiftIsTakenOnceTheDownloadIsDone()
+        {
+            Singleton<DownloadGiftView>.Instance.OpenView();
+            Transform view = Singleton<DownloadGiftView>.Instance.gameObject.transform;
+            Player.Click(view.Find("body/btn_get").gameObject);
+            Assert.Equal(new byte[] { 29, 6, 0, 0x0F, 0x42, 0x70 }, socket.frames[0]);
+            GameFixture.Receive(29 * 256 + 6, Body((ushort)0, 1000048u));
+            Assert.False(view.Find("body/btn_get").GetComponent<Button>().isEnabled);
+            Assert.True(view.Find("body/lab_gettxt").gameObject.activeSelf);
+            Singleton<DownloadGiftView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheDaysGiftAsksForItsGiftsAndShowsTheirDaysAndGoods()
+        {
+            UIGuideConst.openByUIGuideID(368);
+            Assert.Equal(new byte[] { 29, 7 }, socket.frames[0]);
+            GameFixture.Receive(29 * 256 + 7, Body((ushort)2, 2u, (ushort)1, 100001u, 3u, (byte)1, 5u, (ushort)1, 100003u, 1u, (byte)1));
+            Transform view = Singleton<DaysGiftView>.Instance.gameObject.transform;
+            Assert.Equal("2", GameFixture.Text(view, "Grid/0/day"));
+            Assert.Equal("5", GameFixture.Text(view, "Grid/1/day"));
+            Assert.Equal("100003", view.Find("Grid/1/item/icon").GetComponent<UISprite>().spriteName);
+            Singleton<DaysGiftView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TakingTheLoginGiftAsksTheServerAndItsAnswerSetsTheNextGift()
+        {
+            ActivityMode mode = Singleton<ActivityMode>.Instance;
+            mode.SetLoginGift(3, 3);
+            mode.GetLoginReward();
+            Assert.Equal(new byte[] { 29, 8, 0, 0, 0, 3 }, socket.frames[0]);
+            // A refused take leaves the gift pending.
+            GameFixture.Receive(29 * 256 + 8, Body((ushort)1, 0u, 0u));
+            Assert.Equal(3u, mode.LoginRewardId);
+            GameFixture.Receive(29 * 256 + 8, Body((ushort)0, 5u, 4u));
+            Assert.Equal(5u, mode.LoginRewardId);
+            Assert.Equal(4u, mode.LoginDay);
+            mode.SetLoginGift(0, 0);
         }
 
         [Fact]
