@@ -6,6 +6,7 @@ using Assets.Scripts.com.game.module.Divination;
 using Assets.Scripts.com.game.module.RedPacket;
 using com.game;
 using Com.Game.Module.StormDay;
+using Com.Game.Module.SystemSetting;
 using Com.Game.Module.Activity;
 using com.game.module.DailyGoal;
 using Com.Game.Module.DaysGift;
@@ -474,14 +475,11 @@ namespace Game.Tests
         [Fact]
         public void AGiftCodeGoesOutOnlyOnceTypedAndItsGoodsFlyIntoTheRewardWindow()
         {
-            // The code page has no layout of its own: its host binds it to these objects.
-            GameObject page = new GameObject("cdkey");
-            new GameObject("inp_cdkey").AddComponent<UIInput>().transform.parent = page.transform;
-            new GameObject("btn_queding").AddComponent<Button>().transform.parent = page.transform;
-            new GameObject("tip").AddComponent<UILabel>().transform.parent = page.transform;
-            new GameObject("btn_go").AddComponent<Button>().transform.parent = page.transform;
-            Singleton<CdKeyView>.Instance.gameObject = page;
-            Singleton<CdKeyView>.Instance.OpenView();
+            // the settings window's code button opens the code page
+            Singleton<SystemSettingNewView>.Instance.OpenView();
+            Player.Click(Singleton<SystemSettingView>.Instance.gameObject.transform.Find("window/btn_cdkey").gameObject);
+            GameObject page = Singleton<CdKeyView>.Instance.gameObject;
+            socket.frames.Clear();
 
             Player.Click(page.transform.Find("btn_queding").gameObject);
             Assert.Empty(socket.frames);
@@ -498,6 +496,7 @@ namespace Game.Tests
             Transform alert = Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.gameObject.transform;
             Assert.Equal("100003", alert.Find("grid/1/icon").GetComponent<UISprite>().spriteName);
             Singleton<CdKeyView>.Instance.CloseView();
+            Singleton<SystemSettingNewView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
         }

@@ -22,6 +22,14 @@ namespace com.game.module.LoginAward
 
 		private UILabel tip;
 
+		public override string url
+		{
+			get
+			{
+				return "UI/LoginAward/CdKeyView.assetbundle";
+			}
+		}
+
 		public override ViewLayer layerType
 		{
 			get

@@ -160,6 +160,7 @@ namespace Com.Game.Module.SystemSetting
             btnCustomer.onClick = CustomerOnClick;
             btnConfirmChgPsw.onClick = ConfirmChgPswOnClick;
             btnTwBind.onClick = TwBindOnClick;
+            FindInChild<Button>("window/btn_cdkey").onClick = CDKeyOnClick;
             diban = FindInChild<UISprite>("window/diban");
 
             sliMusic.onChange.Add(new EventDelegate(MusicValueChanged));
