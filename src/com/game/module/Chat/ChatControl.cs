@@ -129,6 +129,7 @@ namespace Com.Game.Module.Chat
             ChatStangerMsg_10_22 msg = new ChatStangerMsg_10_22();
             msg.read(data.GetMemoryStream());
             Singleton<PrivateChatMode>.Instance.UpdateStrangers(msg.list);
+            Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
         }
 
         void Fun_10_31(INetData data)

@@ -1899,7 +1899,7 @@ namespace Com.Game.Module.Friend
             _needScrollView = true;
             if (UIToggle.current == togStranger)
             {
-                leftGo.SetActive(false);
+                leftGo.SetActive(true);
                 rightGo.SetActive(false);
                 leftGo2.SetActive(true);
                 rightGo2.SetActive(true);
@@ -1970,7 +1970,7 @@ namespace Com.Game.Module.Friend
 
             List<PRelationInfo> list = FriendMode.Instance.friendsList;
 			
-            if (list.Count > 0 && friendGoList[0].activeSelf)
+            if (list.Count > 0 && friendGoList.Count > 0 && friendGoList[0].activeSelf)
             {
                 onFriendItemClick(friendGoList[0]);
             }
