@@ -1855,8 +1855,12 @@ namespace Com.Game.Module.Friend
                     }
                     else
                     {
-                        curTalkVo = new TalkVo(FriendMode.Instance.findReFriend(roleId));
-                        if (curTalkVo == null)
+                        var re_info = FriendMode.Instance.findReFriend(roleId);
+                        if (re_info != null)
+                        {
+                            curTalkVo = new TalkVo(re_info);
+                        }
+                        else
                         {
                             curTalkVo = new TalkVo(FriendMode.Instance.findSearchResult(roleId));
                         }
