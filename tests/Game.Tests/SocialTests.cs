@@ -26,6 +26,7 @@ using Com.Game.Module.Chat;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Role;
 using Com.Game.Module.TopList;
+using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
 using UnityEngine;
@@ -874,6 +875,163 @@ namespace Game.Tests
             }
             Singleton<MapMode>.Instance.m_Worship = null;
             Singleton<RoleMode>.Instance.m_WorshipInfo = null;
+        }
+
+        private static void WriteFriend(MemoryStream ms, ulong roleId, string name, ushort lvl)
+        {
+            proto_util.writeULong(ms, roleId);
+            proto_util.writeString(ms, name);
+            proto_util.writeUByte(ms, 1);
+            proto_util.writeUByte(ms, 1);
+            proto_util.writeUShort(ms, lvl);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUByte(ms, 1);
+            proto_util.writeUInt(ms, 10);
+            proto_util.writeULong(ms, 100);
+            proto_util.writeString(ms, "");
+        }
+
+        /// <summary>A PRelationNear (and, with an apply time after it, a PRelationApply).</summary>
+        private static void WriteNear(MemoryStream ms, ulong roleId, string name, ushort lvl)
+        {
+            proto_util.writeULong(ms, roleId);
+            proto_util.writeString(ms, name);
+            proto_util.writeUByte(ms, 1);
+            proto_util.writeUShort(ms, lvl);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeULong(ms, 100);
+            proto_util.writeString(ms, "");
+        }
+
+        /// <summary>The friend screen opened as the main screen's chat bubble opens it, on the friends sub-tab, then on tab.</summary>
+        private static Transform OpenFriendTab(string tab)
+        {
+            Singleton<FriendView>.Instance.OpenView();
+            Player.Run(1);
+            Transform view = Singleton<FriendView>.Instance.gameObject.transform;
+            Player.Click(view.Find("toggles/ckb_friend").gameObject);
+            Player.Click(view.Find("friend/btn_my_friend").gameObject);
+            Player.Click(view.Find(tab).gameObject);
+            return view;
+        }
+
+        [Fact]
+        public void TheFriendTabListsTheFriendsOfTheReplyWithTheirLevels()
+        {
+            Capture();
+            Transform view = OpenFriendTab("friend/btn_my_friend");
+
+            GameFixture.Receive(2, 1, ms =>
+            {
+                proto_util.writeShort(ms, 2);
+                WriteFriend(ms, 3101, "Ash", 35);
+                WriteFriend(ms, 3102, "Bryn", 24);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 3101);
+            });
+
+            Assert.Contains("Ash", GameFixture.Text(view, "friend/left/ScrollView/Grid/3101/name"));
+            Assert.Contains("35", GameFixture.Text(view, "friend/left/ScrollView/Grid/3101/head/noReborn/lv"));
+            Assert.Contains("Bryn", GameFixture.Text(view, "friend/left/ScrollView/Grid/3102/name"));
+            Assert.Contains("24", GameFixture.Text(view, "friend/left/ScrollView/Grid/3102/head/noReborn/lv"));
+            Assert.Equal(new List<ulong> { 3101 }, Singleton<FriendMode>.Instance.friendsListTwoWay);
+            Singleton<FriendView>.Instance.CloseView();
+            Singleton<FriendMode>.Instance.UpdateFriends(new List<PRelationInfo>());
+        }
+
+        [Fact]
+        public void TheStrangersTabAsksForApplicantsAndStrangersListsBothAndDropsItsSpinner()
+        {
+            SentFrames socket = Capture();
+            socket.frames.Clear();
+            Transform view = OpenFriendTab("friend/btn_stranger");
+            Assert.Equal(new byte[] { 2, 3 }, socket.frames[socket.frames.Count - 2]);
+            Assert.Equal(new byte[] { 10, 22 }, socket.frames[socket.frames.Count - 1]);
+            Assert.True(Singleton<WaitingView>.Instance.IsOpened);
+
+            GameFixture.Receive(2, 3, ms => { proto_util.writeShort(ms, 1); WriteNear(ms, 3201, "Kai", 22); proto_util.writeUInt(ms, 1700000000); });
+            GameFixture.Receive(10, 22, ms => { proto_util.writeShort(ms, 1); WriteStranger(ms, 3202, "Quill"); });
+
+            Assert.Contains("Kai", GameFixture.Text(view, "friend/left2/ScrollView/Grid/3201/name"));
+            Assert.True(view.Find("friend/left/ScrollView/Grid/3202").gameObject.activeInHierarchy);
+            Assert.Contains("Quill", GameFixture.Text(view, "friend/left/ScrollView/Grid/3202/name"));
+            Assert.False(Singleton<WaitingView>.Instance.IsOpened);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("friend/left2/ScrollView/Grid/3201/btn_Agrees").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(2); ms.WriteByte(7); }, ms => proto_util.writeULong(ms, 3201), ms => proto_util.writeBool(ms, true)), socket.frames[0]);
+            Singleton<FriendView>.Instance.CloseView();
+            Singleton<FriendMode>.Instance.UpdateAskList(new List<PRelationApply>());
+        }
+
+        [Fact]
+        public void ASearchShowsItsResultKeptAsAStrangerOnceTappedAndANearbyRolesAddAsksForHer()
+        {
+            SentFrames socket = Capture();
+            Transform view = OpenFriendTab("friend/btn_stranger");
+            GameFixture.Receive(10, 22, ms => proto_util.writeShort(ms, 0));
+
+            socket.frames.Clear();
+            view.Find("friend/right2/txt_found").GetComponent<UIInput>().value = "Row";
+            Player.Click(view.Find("friend/right2/btn_search").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(2); ms.WriteByte(5); }, ms => proto_util.writeString(ms, "Row")), socket.frames[0]);
+            GameFixture.Receive(2, 5, ms => { proto_util.writeShort(ms, 1); WriteNear(ms, 3301, "Rowan", 28); });
+            Transform found = view.Find("friend/left/ScrollView/Grid/3301");
+            Assert.True(found.gameObject.activeInHierarchy);
+            Assert.Contains("Rowan", GameFixture.Text(found, "name"));
+            Player.Click(found.gameObject);
+            Assert.NotNull(Singleton<PrivateChatMode>.Instance.findStranger(3301));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("friend/right2/btn_Rock").gameObject);
+            Assert.Equal(new byte[] { 2, 4 }, socket.frames[0]);
+            GameFixture.Receive(2, 4, ms => { proto_util.writeShort(ms, 1); WriteNear(ms, 3302, "Oren", 40); });
+            Player.Click(view.Find("friend/right2/ScrollView/Grid/3302/btn_r_Add").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(2); ms.WriteByte(6); }, ms => proto_util.writeULong(ms, 3302)), socket.frames[1]);
+            Singleton<FriendView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void ARefusedRemovalKeepsTheFriendAndAnAcceptedOneDropsHer()
+        {
+            Capture();
+            GameFixture.Receive(2, 1, ms => { proto_util.writeShort(ms, 1); WriteFriend(ms, 3401, "Ash", 35); proto_util.writeShort(ms, 0); });
+
+            GameFixture.Receive(2, 8, ms => { proto_util.writeUShort(ms, 5); proto_util.writeULong(ms, 3401); });
+            Assert.NotNull(Singleton<FriendMode>.Instance.findFriend(3401));
+
+            GameFixture.Receive(2, 8, ms => { proto_util.writeUShort(ms, 0); proto_util.writeULong(ms, 3401); });
+            Assert.Null(Singleton<FriendMode>.Instance.findFriend(3401));
+        }
+
+        [Fact]
+        public void TheBlackListsLoadMoreAsksForTheNextPageAndAddsItsRowsTillTheLast()
+        {
+            SentFrames socket = Capture();
+            socket.frames.Clear();
+            Transform view = OpenFriendTab("toggles/ckb_black");
+            Assert.Equal(new byte[] { 2, 9, 0, 1 }, socket.frames[socket.frames.Count - 1]);
+            Action<MemoryStream, ushort, bool, ulong, string> page = (ms, number, isMax, roleId, name) =>
+            {
+                proto_util.writeUShort(ms, number);
+                proto_util.writeBool(ms, isMax);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, roleId);
+                proto_util.writeString(ms, name);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeString(ms, "");
+                proto_util.writeUInt(ms, 1700000000);
+            };
+            GameFixture.Receive(2, 9, ms => page(ms, 1, false, 3501, "Grim"));
+            Assert.Equal("Grim", GameFixture.Text(view, "black/panel/grid/0000/name"));
+
+            Player.Click(view.Find("black/panel/grid/z/btn").gameObject);
+            Assert.Equal(new byte[] { 2, 9, 0, 2 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(2, 9, ms => page(ms, 2, true, 3502, "Vex"));
+            Assert.Equal("Vex", GameFixture.Text(view, "black/panel/grid/0001/name"));
+            Assert.False(view.Find("black/panel/grid/z").gameObject.activeSelf);
+            Singleton<FriendView>.Instance.CloseView();
+            Singleton<FriendMode>.Instance.BlockList.Clear();
         }
     }
 }
