@@ -153,6 +153,7 @@ namespace Com.Game.Module.Chat
             ChatStangerMsg_10_22 msg = new ChatStangerMsg_10_22();
             msg.read(data.GetMemoryStream());
             Singleton<PrivateChatMode>.Instance.UpdateStrangers(msg.list);
+            Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
         }
 
         /// <summary>Lines a role (player) sent while the player was offline: kept in the talk with the role.</summary>

@@ -1855,8 +1855,12 @@ namespace Com.Game.Module.Friend
                     }
                     else
                     {
-                        curTalkVo = new TalkVo(FriendMode.Instance.findReFriend(roleId));
-                        if (curTalkVo == null)
+                        var re_info = FriendMode.Instance.findReFriend(roleId);
+                        if (re_info != null)
+                        {
+                            curTalkVo = new TalkVo(re_info);
+                        }
+                        else
                         {
                             curTalkVo = new TalkVo(FriendMode.Instance.findSearchResult(roleId));
                         }
@@ -1899,7 +1903,7 @@ namespace Com.Game.Module.Friend
             _needScrollView = true;
             if (UIToggle.current == togStranger)
             {
-                leftGo.SetActive(false);
+                leftGo.SetActive(true);
                 rightGo.SetActive(false);
                 leftGo2.SetActive(true);
                 rightGo2.SetActive(true);
@@ -1970,7 +1974,7 @@ namespace Com.Game.Module.Friend
 
             List<PRelationInfo> list = FriendMode.Instance.friendsList;
 			
-            if (list.Count > 0 && friendGoList[0].activeSelf)
+            if (list.Count > 0 && friendGoList.Count > 0 && friendGoList[0].activeSelf)
             {
                 onFriendItemClick(friendGoList[0]);
             }
