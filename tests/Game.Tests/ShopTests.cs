@@ -422,6 +422,7 @@ namespace Game.Tests
             Assert.Equal("1/1", Text(buy, "page/page"));
             Assert.Equal("30", Text(buy, "itemView/items/1/0/item/money"));
             Assert.Equal("2", Text(buy, "itemView/items/1/0/item/attentionNum"));
+            Assert.Equal("100001", buy.Find("itemView/items/1/0/item/icon/icon").GetComponent<UISprite>().spriteName);
             Assert.False(buy.Find("itemView/items/1/1").gameObject.activeSelf);
 
             socket.frames.Clear();

@@ -31,6 +31,7 @@ namespace Assets.Scripts.com.game.module.Auction
             {
                 data = value;
                 icon.setGoods(data.goodsId, 0, true);
+                icon.updateGoodsSprite(true);
                 icon.setItemCount(data.count, true, false);
                 labMoney.text = data.price.ToString();
                 AttentionChange();
