@@ -131,9 +131,13 @@ namespace Game.Tests
             WorldBossInfo(3, 1);
             Receive(22, 3, ms =>
             {
-                ms.writeUInt(2); ms.writeULong(45000); ms.writeUShort(2);
+                ms.writeUInt(2); ms.writeULong(45000); ms.writeUShort(5);
                 ms.writeULong(2002); ms.writeString("Rival"); ms.writeUByte(3); ms.writeULong(90000);
                 ms.writeULong(1001); ms.writeString("Hero"); ms.writeUByte(0); ms.writeULong(45000);
+                for (uint i = 3; i <= 5; i++)
+                {
+                    ms.writeULong(2000 + i); ms.writeString("Rival" + i); ms.writeUByte(1); ms.writeULong(50000 - i * 1000);
+                }
             });
             Player.Run(1);
 
@@ -142,6 +146,9 @@ namespace Game.Tests
             Assert.Contains("Rival", Text(boss, "topList/Items/grid/0/btn_name/label"));
             Assert.Equal("90000", Text(boss, "topList/Items/grid/0/fightNum"));
             Assert.Equal("2", Text(boss, "topList/myNum"));
+            // past the three medals a rank shows as a number, and each listed rank has its reward
+            Assert.Equal("4", Text(boss, "topList/Items/grid/3/num"));
+            Assert.Equal("1500", Text(boss, "topList/Items/grid/4/gold"));
 
             Player.Click(boss.Find("open/btn_guwu").gameObject);
             Transform guwu = Singleton<WorldBossCopyGuwuView>.Instance.gameObject.transform;
