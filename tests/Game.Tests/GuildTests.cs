@@ -224,7 +224,15 @@ namespace Game.Tests
         [Fact]
         public void TheSkillsRowOpensTheGuildSkillsWhichListTheServersSkillsAndLearnGoesOutAs31_37()
         {
-            Transform grid = OpenBenefits(OpenGuild());
+            Transform guild = OpenGuild();
+            // the role's own row in its guild's list carries its devotion
+            GameFixture.Receive(31, 7, ms =>
+            {
+                ms.writeUInt(103); ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeULong(MeVo.instance.Id); ms.writeString("Hero"); ms.writeUByte(1); ms.writeUShort(30); ms.writeUByte(0);
+                ms.writeUByte(1); ms.writeUInt(350); ms.writeUInt(900); ms.writeUInt(0); ms.writeUByte(0);
+            });
+            Transform grid = OpenBenefits(guild);
             Player.Click(grid.Find("0004_4/btn_open").gameObject);
             Player.Run(1);
             Assert.True(Singleton<GuildSkillView>.Instance.IsOpened);
@@ -234,6 +242,7 @@ namespace Game.Tests
             Transform skills = Singleton<GuildSkillView>.Instance.gameObject.transform.Find("list/grid");
             Assert.Equal("Guild vigour", Text(skills, "0000/name"));
             Assert.Equal("Guild might", Text(skills, "0001/name"));
+            Assert.Equal("350", Text(Singleton<GuildSkillView>.Instance.gameObject.transform, "devotion"));
             Player.Click(skills.Find("0001/btn_learn").gameObject);
             Assert.Equal(new byte[] { 31, 37, 0, 1, 0x15, 0x59 }, socket.frames[socket.frames.Count - 1]);
             Singleton<GuildSkillView>.Instance.CloseView();

@@ -120,7 +120,8 @@ namespace Com.Game.Module.Guild
 			Singleton<WaitingView>.Instance.CloseView();
 			GuildMemberListMsg_31_7 msg = new GuildMemberListMsg_31_7();
 			msg.read(data.GetMemoryStream());
-			// The role's own row in its guild's list gives its position (the rights the guild's screens check).
+			// The role's own row in its guild's list gives its position (the rights the guild's screens check)
+			// and its devotion (what GuildMode.Devotion holds for the skill, depot and box screens).
 			if (msg.guildId == MeVo.instance.guildId)
 			{
 				for (int i = 0; i < msg.list.Count; i++)
@@ -128,6 +129,8 @@ namespace Com.Game.Module.Guild
 					if (msg.list[i].id == MeVo.instance.Id)
 					{
 						MeVo.instance.guildPosition = msg.list[i].position;
+						Singleton<GuildMode>.Instance.totalDevotion = msg.list[i].totalDevotion;
+						Singleton<GuildMode>.Instance.Devotion = msg.list[i].devotion;
 					}
 				}
 			}
