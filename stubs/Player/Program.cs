@@ -92,7 +92,10 @@ public static class Player
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
-	/// <summary>Finds an active object by its full path from a root, as the screen prints it.</summary>
+	/// <summary>
+	/// Finds an object by its full path from a root, as the screen prints it. Where several objects
+	/// share the path, the shown one (active with all its parents) is taken, as a person sees it.
+	/// </summary>
 	public static GameObject Find(string path)
 	{
 		foreach (GameObject root in EngineLoop.RootObjects())
@@ -103,7 +106,8 @@ public static class Player
 			}
 			if (path.StartsWith(root.name + "/"))
 			{
-				Transform found = root.transform.Find(path.Substring(root.name.Length + 1));
+				Transform found = FindShown(root.transform, path.Substring(root.name.Length + 1).Split('/'), 0)
+					?? root.transform.Find(path.Substring(root.name.Length + 1));
 				if (found != null)
 				{
 					return found.gameObject;
@@ -111,6 +115,24 @@ public static class Player
 			}
 		}
 		throw new ArgumentException("no object at " + path);
+	}
+
+	static Transform FindShown(Transform node, string[] names, int depth)
+	{
+		if (depth == names.Length)
+		{
+			return node;
+		}
+		for (int i = 0; i < node.childCount; i++)
+		{
+			Transform child = node.GetChild(i);
+			Transform found = child.name == names[depth] && child.gameObject.activeSelf ? FindShown(child, names, depth + 1) : null;
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
 	}
 
 	/// <summary>The active widgets of every active root, one a line: path [type] text, sprite or value.</summary>
