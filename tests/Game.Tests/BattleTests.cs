@@ -139,6 +139,26 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A hit (13_13) queues its number, and the next frame shows it over the one hit.
+        /// </summary>
+        [Fact]
+        public void AHitShowsItsNumberOverTheOneHitInTheNextFrame()
+        {
+            EnterMap(20001, 501);
+            MeVo me = MeVo.instance;
+            ulong curHp = me.CurHp;
+            me.CurHp = 1000;
+            HpLost(me.Id, 2, 120);
+            Player.Run(1);
+            Transform number = Player.Find("HeadInfoItems/headInfo").transform;
+            Assert.Equal("1_11_21_0", number.GetComponent<UILabel>().text);
+            Assert.Equal(AppMap.Instance.me.Controller.transform.position.x, number.position.x);
+            me.CurHp = curHp;
+            EnterMap(10000);
+            Singleton<MainView>.Instance.CloseView();
+        }
+
+        /// <summary>
         /// A skill that is not open yet at the role's level stays locked on the bar and a tap
         /// sends nothing; in the city (a safe map) no skill is cast either.
         /// </summary>

@@ -73,6 +73,23 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 123, 12, 2, 1 }, socket.frames[0]);
         }
 
+        /// <summary>
+        /// In a rune (zifu) fight under way, the frame that finds the enemy's pets down sends the
+        /// win (123_11 with 1), once.
+        /// </summary>
+        [Fact]
+        public void InARuneFightTheFrameThatFindsTheEnemyPetsDownSendsTheWin()
+        {
+            EnterMap(10000);
+            MapParser.Instance.IsZiFuFight = true;
+            Singleton<ZiFuMode>.Instance.enemyPlayerVo = new PlayerVo();
+            ZiFuFightHelpClass.Instance.setStartCheck(true);
+            socket.frames.Clear();
+            Player.Run(2);
+            Assert.Equal(new List<byte[]> { new byte[] { 123, 11, 1 } }, socket.frames);
+            MapParser.Instance.IsZiFuFight = false;
+        }
+
         [Fact]
         public void AnErrorReplyLeavesTheRuneStateAsItWas()
         {

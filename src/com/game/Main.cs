@@ -3,10 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.module.Hotfix;
+using Assets.Scripts.com.game.module.ZiFu;
+using com.elrinia.bases.display.controler;
+using Com.Game.Module.GuardShengZong;
 using Com.Game.Module.Role;
 using com.game.manager;
 using com.game.module.login;
 using com.game.module.test;
+using com.game.Public.Hud;
 using com.game.Public.Message;
 using com.game.sdk;
 using com.net;
@@ -18,7 +22,9 @@ namespace com.game
 {
 	/// <summary>
 	/// The root MonoBehaviour of the start scene: brings up Lua, words, config data and the socket,
-	/// registers every control's handlers, opens the login screen, and polls the socket each frame.
+	/// registers every control's handlers, opens the login screen, and polls the socket each frame,
+	/// with the per-frame work of the classes that are no MonoBehaviour: the queued hit numbers, the
+	/// touch of transfer points, the guard map's timer and, in a zifu fight, its result check.
 	/// </summary>
 	public class Main : MonoBehaviour
 	{
@@ -71,6 +77,13 @@ namespace com.game
 		{
 			AppNet.gameNet.Update();
 			ViewManager.Update();
+			HeadInfoItemManager.Instance.Update();
+			ClickEventHandler.Update();
+			Singleton<GuardMode>.Instance.Update();
+			if (MapParser.Instance.IsZiFuFight)
+			{
+				ZiFuFightHelpClass.Instance.Update();
+			}
 			MyXLua.Tick();
 
 			fpsFrames++;
