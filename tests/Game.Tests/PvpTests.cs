@@ -247,6 +247,30 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The duel's open state (36_17, pushed on entering) lets the duel screen's start button ask
+        /// for a match (36_5).
+        /// </summary>
+        [Fact]
+        public void TheDuelsOpenStateLetsItsStartButtonAskForAMatch()
+        {
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 101;
+            InTheCity();
+            Receive(36, 17, ms => proto_util.writeUByte(ms, 1));
+            Singleton<ActivityOpenHintView>.Instance.CloseView();
+            Singleton<ExperienceMode>.Instance.OpenExperieItem(61);
+            Transform start = Singleton<PVPDuelView>.Instance.gameObject.transform.Find("btn_start");
+            Assert.True(start.GetComponent<Button>().isEnabled);
+
+            socket.frames.Clear();
+            Player.Click(start.gameObject);
+            Assert.Equal(new byte[] { 36, 5 }, socket.frames[0]);
+            Receive(36, 17, ms => proto_util.writeUByte(ms, 0));
+            Singleton<PVPDuelView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+        }
+
+        /// <summary>
         /// The automatic-kill event: an invitation (89_2) lights the main screen's bubble; a click
         /// asks to accept it, and OK sends the entry request (89_1) and puts the bubble out.
         /// </summary>

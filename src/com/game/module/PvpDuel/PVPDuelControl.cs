@@ -10,7 +10,8 @@ namespace Com.Game.Module.PvpDuel
 {
     /// <summary>
     /// Module 36 (one-on-one duel): hands each reply to PVPDuelMode; ends the fight on the way back to
-    /// town; reports the end of a fight against a robot, which only this client sees.
+    /// town; reports the end of a fight against a robot, which only this client sees. The server
+    /// pushes whether the duel is open as 36_17.
     /// </summary>
     public class PVPDuelControl : BaseControl<PVPDuelControl>
     {
@@ -20,6 +21,7 @@ namespace Com.Game.Module.PvpDuel
             AppNet.main.addCMD(0x2404, Fun_36_4);
             AppNet.main.addCMD(0x2409, Fun_36_9);
             AppNet.main.addCMD(0x240d, Fun_36_13);
+            AppNet.main.addCMD(0x2411, Fun_36_17);
         }
 
         private void Fun_36_1(INetData data)
@@ -55,6 +57,13 @@ namespace Com.Game.Module.PvpDuel
             {
                 PVPDuelRankCrossView.Instance.OpenView();
             }
+        }
+
+        private void Fun_36_17(INetData data)
+        {
+            PvpDuelStateMsg_36_17 msg = new PvpDuelStateMsg_36_17();
+            msg.read(data.GetMemoryStream());
+            PVPDuelMode.Instance.UpdateOpen(msg.state == 1);
         }
 
         /// <summary>The sweep button: asks the server to sweep the duel.</summary>
