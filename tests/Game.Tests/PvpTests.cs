@@ -171,6 +171,46 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The brave duel's ranking (its screen's rank button asks 111_3) opens on the role's own
+        /// section and lists that section's rows with their rewards.
+        /// </summary>
+        [Fact]
+        public void TheBraveDuelRankButtonListsTheRolesSectionWithItsRewards()
+        {
+            Singleton<BraveDuelView>.Instance.OpenView();
+            Receive(111, 2, ms =>
+            {
+                proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 2); proto_util.writeUShort(ms, 0);
+                proto_util.writeULong(ms, 1000); proto_util.writeUInt(ms, 200); proto_util.writeUInt(ms, 2);
+                proto_util.writeUInt(ms, 40); proto_util.writeUInt(ms, 10); proto_util.writeUInt(ms, 40);
+                proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 0);
+            });
+            socket.frames.Clear();
+            Player.Click(Singleton<BraveDuelView>.Instance.gameObject.transform.Find("btn_rank").gameObject);
+            Assert.Equal(new byte[] { 111, 3 }, socket.frames[0]);
+            Receive(111, 3, ms =>
+            {
+                proto_util.writeShort(ms, 3);
+                proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 1); proto_util.writeString(ms, "Other"); proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 12);
+                proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 1); proto_util.writeString(ms, "Rival"); proto_util.writeUShort(ms, 2); proto_util.writeUInt(ms, 9);
+                proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 2); proto_util.writeString(ms, "Hero"); proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 2);
+            });
+            Player.Run(1);
+
+            Transform view = Singleton<BraveDuelRankView>.Instance.gameObject.transform;
+            Assert.True(view.Find("function/1").GetComponent<UIToggle>().value);
+            Assert.Equal("2", Text(view, "bottom/rank"));
+            Transform grid = view.Find("reward/panel/grid");
+            Assert.Equal("Rival", Text(grid, "0/name"));
+            Assert.Equal("S2", Text(grid, "0/sever"));
+            Assert.Equal("Hero", Text(grid, "1/name"));
+            Assert.Equal("2", Text(grid, "1/rank"));
+            Assert.Equal("900003", grid.Find("1/items/0/icon").GetComponent<UISprite>().spriteName);
+            Singleton<BraveDuelRankView>.Instance.CloseView();
+            Singleton<BraveDuelView>.Instance.CloseView();
+        }
+
+        /// <summary>
         /// The duel, from its activity row (61): the screen asks the role's duel panel (36_1) and
         /// shows the score, the rank and the dragon ranking's rows; the rewards button lists the rank
         /// rewards of the role's power bracket with its rank's row marked; the cross-server ranking button
