@@ -479,8 +479,12 @@ namespace Game.Tests
             Singleton<BloodMoonControl>.Instance.ToString();
             byte job = MeVo.instance.job;
             MeVo.instance.job = 1;
+            // the main screen's more menu holds its icon, named by its panel id
+            EnterMap(10000);
+            Transform icons = Singleton<com.game.module.main.MainView>.Instance.gameObject.transform.Find("topright/icons");
+            Player.Click(icons.Find("btn_more").gameObject);
             socket.frames.Clear();
-            UIGuideConst.openByUIGuideID(404);
+            Player.Click(icons.Find("popMenu/404").gameObject);
             Player.Run(1);
             Assert.Contains(new byte[] { 29, 73 }, socket.frames);
             Receive(29, 73, s => { s.writeUByte(2); s.writeUByte(1); s.writeUByte(5); });
@@ -494,6 +498,7 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 29, 74, 2 }, socket.frames[0]);
             Receive(29, 73, s => { s.writeUByte(0); s.writeUByte(0); s.writeUByte(0); });
             Assert.False(Singleton<BloodMoonView>.Instance.IsOpened);
+            Singleton<com.game.module.main.MainView>.Instance.CloseView();
             MeVo.instance.job = job;
         }
 
