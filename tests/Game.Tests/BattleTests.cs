@@ -102,6 +102,9 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(button.gameObject);
             Assert.Equal(new byte[] { 13, 1, 0, 0, 4, 0x4E }, socket.frames[0][..6]);
+            // the wolf came at its table's 300 HP, and the cast's hit takes 120 of it
+            HpLost(501, 1, 120);
+            Assert.Equal(180ul, AppMap.Instance.GetMonster("501").GetMeVoByType<BaseRoleVo>().CurHp);
 
             // A wolf's bite takes the role's HP, never below nothing.
             ulong curHp = me.CurHp;

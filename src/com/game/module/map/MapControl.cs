@@ -179,6 +179,8 @@ namespace com.game.module.map
                 MonsterVo vo = new MonsterVo();
                 vo.Id = item.id;
                 vo.monsterId = item.monsterId;
+                // the map's monster list carries no HP: a monster enters at its table's full HP
+                vo.Hp = vo.CurHp = vo.MonsterVO.hp;
                 vo.X = item.x / 100f;
                 vo.Y = item.y / 100f;
                 Singleton<MonsterMgr>.Instance.AddMonster(vo);
