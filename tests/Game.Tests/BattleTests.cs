@@ -162,6 +162,21 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The main screen ticks its skill bar each frame: the auto-fight button shows that auto
+        /// fight is off.
+        /// </summary>
+        [Fact]
+        public void TheSkillBarsAutoFightButtonFollowsTheAutoFightStateFrameByFrame()
+        {
+            EnterMap(20001, 501);
+            Player.Run(1);
+            Transform auto = Singleton<MainView>.Instance.gameObject.transform.Find("skill/container/btn_daguai");
+            Assert.Equal("btn_guaji_1", auto.Find("background").GetComponent<UISprite>().spriteName);
+            EnterMap(10000);
+            Singleton<MainView>.Instance.CloseView();
+        }
+
+        /// <summary>
         /// A skill that is not open yet at the role's level stays locked on the bar and a tap
         /// sends nothing; in the city (a safe map) no skill is cast either.
         /// </summary>

@@ -116,6 +116,8 @@ namespace com.game.module.main
 			PingView.Instance.Update();
 			Singleton<BuffMode>.Instance.Update();
 			CommonEffectControler.IntervalUpdate();
+			MainLeftView.Instance.Update();
+			skillView.Update();
 		}
 
 		/// <summary>
