@@ -102,6 +102,9 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(button.gameObject);
             Assert.Equal(new byte[] { 13, 1, 0, 0, 4, 0x4E }, socket.frames[0][..6]);
+            // the wolf came at its table's 300 HP, and the cast's hit takes 120 of it
+            HpLost(501, 1, 120);
+            Assert.Equal(180ul, AppMap.Instance.GetMonster("501").GetMeVoByType<BaseRoleVo>().CurHp);
 
             // A wolf's bite takes the role's HP, never below nothing.
             ulong curHp = me.CurHp;
@@ -136,6 +139,41 @@ namespace Game.Tests
             me.Buffer = new List<BuffData>();
             me.Level = level;
             me.job = job;
+        }
+
+        /// <summary>
+        /// A hit (13_13) queues its number, and the next frame shows it over the one hit.
+        /// </summary>
+        [Fact]
+        public void AHitShowsItsNumberOverTheOneHitInTheNextFrame()
+        {
+            EnterMap(20001, 501);
+            MeVo me = MeVo.instance;
+            ulong curHp = me.CurHp;
+            me.CurHp = 1000;
+            HpLost(me.Id, 2, 120);
+            Player.Run(1);
+            Transform number = Player.Find("HeadInfoItems/headInfo").transform;
+            Assert.Equal("1_11_21_0", number.GetComponent<UILabel>().text);
+            Assert.Equal(AppMap.Instance.me.Controller.transform.position.x, number.position.x);
+            me.CurHp = curHp;
+            EnterMap(10000);
+            Singleton<MainView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// The main screen ticks its skill bar each frame: the auto-fight button shows that auto
+        /// fight is off.
+        /// </summary>
+        [Fact]
+        public void TheSkillBarsAutoFightButtonFollowsTheAutoFightStateFrameByFrame()
+        {
+            EnterMap(20001, 501);
+            Player.Run(1);
+            Transform auto = Singleton<MainView>.Instance.gameObject.transform.Find("skill/container/btn_daguai");
+            Assert.Equal("btn_guaji_1", auto.Find("background").GetComponent<UISprite>().spriteName);
+            EnterMap(10000);
+            Singleton<MainView>.Instance.CloseView();
         }
 
         /// <summary>
