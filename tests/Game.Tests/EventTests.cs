@@ -90,6 +90,50 @@ namespace Game.Tests
             MapParser.Instance.IsZiFuFight = false;
         }
 
+        /// <summary>
+        /// A rune fight as the program joins it: the attack reply (123_10) names the enemy and its
+        /// pet, the server puts the role on the fight map 96102, whose entering starts the fight
+        /// (the enemy's pet stands once its figure is made); the server's hit that takes that pet
+        /// down makes the next frame send the win (123_11 with 1). Leaving the map ends the fight.
+        /// </summary>
+        [Fact]
+        public void EnteringTheRuneFightMapStartsTheFightAndTheHitThatDownsTheEnemyPetSendsTheWin()
+        {
+            AppNet.gameNet = socket;
+            Singleton<ZiFuControl>.Instance.ToString();
+            EnterMap(10000);
+            MemoryStream pets = new MemoryStream();
+            pets.writeBool(true); pets.writeUShort(1);
+            pets.writeUInt(521); pets.writeUInt(1001); pets.writeString("Cinder"); pets.writeUShort(12); pets.writeUShort(1);
+            pets.writeUByte(2); pets.writeULong(4100); pets.writeUShort(0); pets.writeUShort(0); pets.writeUShort(0);
+            Receive(0x2601, pets);
+            Singleton<ZiFuMode>.Instance.AttackList = new List<uint> { 521 };
+            MemoryStream attack = new MemoryStream();
+            attack.writeUShort(0); attack.writeString("Raider"); attack.writeUByte(2); attack.writeUShort(30);
+            attack.writeUShort(1300); attack.writeUShort(1500); attack.writeUShort(0); attack.writeUShort(1);
+            attack.writeUByte(1); attack.writeUInt(2201); attack.writeUInt(1002); attack.writeString("Bramble"); attack.writeUShort(14);
+            attack.writeUShort(1); attack.writeUByte(2); attack.writeULong(3900); attack.writeUShort(0); attack.writeULong(300);
+            for (int i = 0; i < 25; i++)
+            {
+                attack.writeUInt(0);
+            }
+            attack.writeULong(300); attack.writeUInt(0); attack.writeULong(3900);
+            Receive(0x7B0A, attack);
+            EnterMap(96102);
+            Assert.NotNull(AppMap.Instance.GetPet("2201"));
+
+            socket.frames.Clear();
+            MemoryStream hit = new MemoryStream();
+            hit.writeULong(0); hit.writeUByte(3); hit.writeUInt(2201); hit.writeULong(99999999);
+            hit.writeUByte(3); hit.writeULong(1001); hit.writeUInt(521); hit.writeUByte(0);
+            Receive(0x0D0D, hit);
+            Player.Run(1);
+            Assert.Equal(new List<byte[]> { new byte[] { 123, 11, 1 } }, socket.frames);
+            EnterMap(10000);
+            Assert.Empty(MeVo.instance.lingBaoList);
+            AppMap.Instance.me.Controller.gameObject.SetActive(true);
+        }
+
         [Fact]
         public void AnErrorReplyLeavesTheRuneStateAsItWas()
         {

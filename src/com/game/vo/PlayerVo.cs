@@ -99,6 +99,8 @@ namespace com.game.vo
 		{
 			lingBaoList.RemoveAll(t => t.Id == vo.Id);
 			lingBaoList.Add(vo);
+			// the pet's owner: its name over the pet, which side it stands on in a rune fight
+			vo.MasterVo = this;
 		}
 
 		public TrumpVo GetLingBaoVO(uint id)

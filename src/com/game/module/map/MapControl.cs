@@ -16,6 +16,7 @@ using com.elrinia.bases.display;
 using com.elrinia.bases.display.vo;
 using com.elrinia.bases.display.character;
 using Assets.Scripts.com.game.utils.Tile;
+using Assets.Scripts.com.game.module.ZiFu;
 using Proto;
 using UnityEngine;
 
@@ -117,6 +118,11 @@ namespace com.game.module.map
             me.X = msg.x / 100f;
             me.Y = msg.y / 100f;
             mode.IsChangingScene = true;
+            // leaving the rune fight's map undoes what its start set up
+            if (MapParser.Instance.IsZiFuFight)
+            {
+                ZiFuFightHelpClass.Instance.onExitFightMap();
+            }
             TestLog("2");
             MapParser.Instance.LoadMap(msg.mapId, msg.phase, null, MapCallback);
             TestLog("3");
@@ -152,6 +158,11 @@ namespace com.game.module.map
             Singleton<StartLoadingView>.Instance.CloseView();
             Singleton<MainView>.Instance.OpenView();
             Singleton<MapMode>.Instance.SceneChanged();
+            // the rune fight's map: entering it starts the fight
+            if (MapParser.Instance.IsZiFuFight)
+            {
+                ZiFuFightHelpClass.Instance.StartFight();
+            }
             CreateWaitingMonsters();
         }
 

@@ -290,6 +290,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
             playerVo.vip = 0;
             playerVo.FashionStar = 0;
             playerVo.WeaponStar = 0;
+            playerVo.ModelLoadCallBack = display => playerCreateOver((PlayerDisplay)display);
             for (int index = 0; index < infoList.Count; ++index)
             {
                 TrumpVo trumpVo = TrumpLogic.CreateTrumpVOByPTrumpSetInfo(infoList[index]);
