@@ -170,6 +170,19 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void AGuildNameOfMoreThanSevenCharactersIsRefusedWithTheLimitsItIsCheckedAgainst()
+        {
+            Transform join = OpenJoin();
+            int sent = socket.frames.Count;
+            Player.Click(join.Find("btn_create").gameObject);
+            join.Find("create/inp_zongpaimingcheng").GetComponent<UIInput>().label.text = "Thornwick";
+            Player.Click(join.Find("create/btn_create").gameObject);
+            Assert.Equal("The guild name must be 2 to 7 characters long", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal(sent, socket.frames.Count);
+            Singleton<GuildJoinView>.Instance.CloseView();
+        }
+
+        [Fact]
         public void ACreatedGuildTurnsTheJoinListIntoTheGuildWindowWithTheGuildsInfo()
         {
             OpenJoin();

@@ -432,7 +432,7 @@ namespace Game.Tests
             // the green helmet (it smelts into refining stones) is picked on opening, the stacks are no equipment
             Assert.Equal("22001", Sprite(view, "part1/ScrollView/grid/0000/icon"));
             Assert.Equal("1/1", Text(view, "part1/ScrollView/grid/0000/num"));
-            Assert.Equal("已选择1件", Text(view, "bottom/count/txt"));
+            Assert.Equal("1 selected", Text(view, "bottom/count/txt"));
             Assert.Equal(string.Empty, Sprite(view, "part1/ScrollView/grid/0001/icon"));
 
             // the picked stack's id and count
@@ -441,18 +441,18 @@ namespace Game.Tests
             // a refused smelt shows the server's reason (5: the bag is full) and keeps the pick
             Receive(14, 5, ms => { proto_util.writeUShort(ms, 5); proto_util.writeShort(ms, 0); });
             Assert.Equal("背包已满", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
-            Assert.Equal("已选择1件", Text(view, "bottom/count/txt"));
+            Assert.Equal("1 selected", Text(view, "bottom/count/txt"));
 
             Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 3); });
             Receive(14, 5, ms => { proto_util.writeUShort(ms, 0); proto_util.writeShort(ms, 0); });
             Assert.Equal(string.Empty, Sprite(view, "part1/ScrollView/grid/0000/icon"));
             Assert.Equal(string.Empty, Text(view, "part1/ScrollView/grid/0000/num"));
-            Assert.Equal("已选择0件", Text(view, "bottom/count/txt"));
+            Assert.Equal("0 selected", Text(view, "bottom/count/txt"));
             // nothing picked: a message, no request
             int sent = socket.frames.Count;
             Player.Click(view.Find("bottom/btn_destory").gameObject);
             Assert.Equal(sent, socket.frames.Count);
-            Assert.Equal("请先选择装备后再进行分解。", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal("Choose the equipment to break down first.", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
 
             // closing it brings the bag back
             Player.Click(view.Find("btn_close").gameObject);
@@ -565,7 +565,7 @@ namespace Game.Tests
 
             // the oil's sources, one row each in the order of its guide row: synthesis (4 stars), dungeon drops (3)
             Transform guide = Singleton<GoodsGuideToGetView>.Instance.gameObject.transform;
-            Assert.Equal("[5e4641]缺少[-][1aba00]祝福油[-][5e4641]，可从以下途径获得[-]", Text(guide, "msg"));
+            Assert.Equal("[5e4641]Not enough [-][1aba00]祝福油[-][5e4641]. Get more from:[-]", Text(guide, "msg"));
             Transform synthesis = guide.Find("main").GetChild(1);
             Transform drops = guide.Find("main").GetChild(2);
             Assert.Equal("合成", Text(synthesis, "name"));
@@ -608,7 +608,7 @@ namespace Game.Tests
             // nothing to make before a kind is chosen
             Player.Click(view.Find("btn_ok").gameObject);
             Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
-            Assert.Equal("请先选择要合成的物品", message.GetComponent<UILabel>().text);
+            Assert.Equal("Choose the item to combine first", message.GetComponent<UILabel>().text);
 
             // the kind's first recipe is chosen: 5 pills (20 in the bag) make an oil for 1000 gold at 80%
             Player.Click(view.Find("left/grid/0").gameObject);
@@ -624,7 +624,7 @@ namespace Game.Tests
 
             // a failed roll says so; the pills it took come as the stack left
             Receive(5, 27, ms => { proto_util.writeUShort(ms, 0); proto_util.writeBool(ms, false); });
-            Assert.Equal("合成失败", message.GetComponent<UILabel>().text);
+            Assert.Equal("Combining failed", message.GetComponent<UILabel>().text);
             Receive(5, 1, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); Item(ms, 2, 100001, 3, 2); });
             Assert.Equal("[ee0001]3/5[-]", Text(view, "0/num"));
             // a refusal shows the server's reason (5: the bag is full)
@@ -702,7 +702,7 @@ namespace Game.Tests
             Assert.True(view.gameObject.activeSelf);
             Assert.Equal("100", Text(view, "top/fameValue"));
             Assert.Equal("100/100", Text(view, "top/exp_progress/value"));
-            Assert.Equal("晋升", Text(view, "top/btn_up/label"));
+            Assert.Equal("Promote", Text(view, "top/btn_up/label"));
             Assert.Equal("3002", Sprite(view, "list/grid/2/txt"));
             Assert.True(view.Find("list/grid/2/suo").gameObject.activeSelf);
 
@@ -713,7 +713,7 @@ namespace Game.Tests
             Receive(84, 2, ms => proto_util.writeUShort(ms, 0));
             Assert.Equal("3001", Sprite(view, "top/titleIcon"));
             Assert.Equal("120/300", Text(view, "top/exp_progress/value"));
-            Assert.Equal("声望不足", Text(view, "top/btn_up/label"));
+            Assert.Equal("Not enough fame", Text(view, "top/btn_up/label"));
             Assert.False(view.Find("top/btn_up").GetComponent<Button>().isEnabled);
             Assert.False(view.Find("list/grid/2/suo").gameObject.activeSelf);
             Assert.False(fame.isShowFame);
