@@ -269,6 +269,46 @@ namespace Game.Tests
             }
             EnterCity();
         }
+        /// <summary>
+        /// The main screen's map button opens the map on the current map's page; the world page
+        /// shows each map's levels, red above the role's, and pressing a map flies there (4_1). The
+        /// server's refusal (code 2, level too low) shows its error and leaves the role in the city.
+        /// </summary>
+        [Fact]
+        public void TheMapButtonOpensTheWorldMapWhoseMapFliesThereAndALevelRefusalShowsItsError()
+        {
+            EnterCity();
+            MeVo.instance.Level = 12;
+            ISocket saved = AppNet.gameNet;
+            SentFrames socket = new SentFrames();
+            AppNet.gameNet = socket;
+            try
+            {
+                Player.Click(Singleton<MainView>.Instance.gameObject.transform.Find("topright/btn_map").gameObject);
+                Player.Run(2);
+                Transform map = Player.Find("UIRoot/MiddleLayer/MapView").transform;
+                Assert.Equal("主城", Text(map, "curMap/titlebg/title"));
+                Assert.False(map.Find("worldMap").gameObject.activeSelf);
+
+                Player.Click(map.Find("toggleWorld").gameObject);
+                Assert.False(map.Find("curMap").gameObject.activeSelf);
+                Assert.Equal("10 lvl - 25 lvl", Text(map, "worldMap/2/lvl"));
+                Assert.Equal("[ff3d3d]20 lvl[-]", Text(map, "worldMap/3/lvl"));
+                Player.Click(map.Find("worldMap/3").gameObject);
+                Assert.Equal(new byte[] { 4, 1, 0, 0, 0x27, 0x12, 0, 0, 0, 0 }, socket.frames.Last());
+
+                Receive(4, 1, ms => { proto_util.writeUShort(ms, 2); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); });
+                Assert.Equal("等级不足", Text(ViewTree.GetLayer(ViewLayer.TopUILabyer).transform, "Message"));
+                Assert.False(Singleton<MapMode>.Instance.IsChangingScene);
+                Assert.Equal(10000u, MapParser.Instance.MapId);
+            }
+            finally
+            {
+                AppNet.gameNet = saved;
+                MeVo.instance.Level = 1;
+            }
+        }
+
         // 1 = walkable (bit 1), 0 = blocked; rows are y, columns x.
         private static AStar Grid(params string[] rows)
         {

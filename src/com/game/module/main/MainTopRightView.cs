@@ -1,4 +1,5 @@
 using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.MapView;
 using Com.Game.Module.Copy;
 using com.game.module.map;
 using com.game.module.test;
@@ -8,7 +9,7 @@ using UnityEngine;
 namespace com.game.module.main
 {
 	/// <summary>
-	/// Top right of the main screen: the bag button, the activity icons (each named by the panel
+	/// Top right of the main screen: the bag and map buttons, the activity icons (each named by the panel
 	/// id it opens) with a pop-up menu of more and the button of the activity list, the exit
 	/// button of a copy, and the mask shown under the function menu.
 	/// </summary>
@@ -35,6 +36,7 @@ namespace com.game.module.main
 		{
 			btnBeibao = FindInChild<Button>("btn_beibao");
 			btnBeibao.onClick = go => OpenPanel(1);
+			FindInChild<Button>("btn_map").onClick = go => Singleton<MapView>.Instance.OpenView();
 			btnExit = FindInChild<Button>("btn_exit");
 			btnExit.onClick = OnExitClick;
 			exitGuide = FindChild("btn_exit/guide");

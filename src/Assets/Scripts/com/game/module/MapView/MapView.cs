@@ -94,21 +94,28 @@ namespace Assets.Scripts.com.game.module.MapView
 		public override void RegisterUpdateHandler()
 		{
 			Singleton<global::com.game.module.map.MapMode>.Instance.dataUpdated += DataUpdated;
+			Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance.dataUpdated += DataUpdated;
 		}
 		
 		public override void CancelUpdateHandler()
 		{
 			Singleton<global::com.game.module.map.MapMode>.Instance.dataUpdated -= DataUpdated;
+			Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance.dataUpdated -= DataUpdated;
 		}
 		
 		/// <summary>
-		/// Code 40000 from MapMode closes the whole map, sub-views included.
+		/// Code 40000 from MapMode closes the whole map, sub-views included; the map's lines (4_32,
+		/// asked on open) show on the line button.
 		/// </summary>
 		public override void DataUpdated(object sender, int code)
 		{
 			if (sender == Singleton<global::com.game.module.map.MapMode>.Instance && code == 40000)
 			{
 				CloseView();
+			}
+			else if (code == Com.Game.Module.SystemSetting.SystemSettingMode.UPDATE_LINE)
+			{
+				UpdateMyInstance();
 			}
 		}
 
