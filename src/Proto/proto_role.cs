@@ -221,6 +221,24 @@ namespace Proto
     }
 
     /// <summary>
+    /// 3_14 the role's pk mode (1 peace, 2 team, 3 guild, 4 server, 5 all, 6 camp)
+    /// </summary>
+    public class RolePkModeMsg_3_14 : BaseProto
+    {
+        public byte pkMode;
+
+        public void read(MemoryStream msdata)
+        {
+            pkMode = proto_util.readUByte(msdata);
+        }
+
+        public static int getCode()
+        {
+            return 782;
+        }
+    }
+
+    /// <summary>
     /// 3_20 角色挂掉请求原地复活
     /// </summary>
     public class RoleReviveMsg_3_20 : BaseProto

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using com.game;
 using com.game.module.effect;
 using com.game.module.main;
@@ -139,6 +140,31 @@ namespace Game.Tests
             me.Buffer = new List<BuffData>();
             me.Level = level;
             me.job = job;
+        }
+
+        /// <summary>
+        /// The main screen's PK mode: in the wolf den (its choice_pk: peace, guild, all) the label
+        /// shows the role's mode (3_14) and opens the list of the map's modes; a pick sends 3_14
+        /// and the label follows the answer, the mode in force. The city, with none, hides it.
+        /// </summary>
+        [Fact]
+        public void ThePkLabelListsTheMapsModesAndFollowsTheAnswerToThePick()
+        {
+            EnterMap(20001);
+            Transform pk = Singleton<MainView>.Instance.gameObject.transform.Find("pkmode");
+            Receive(3, 14, ms => proto_util.writeUByte(ms, 3));
+            Assert.Equal("Guild", Text(pk, "mode"));
+
+            Player.Click(pk.Find("mode").gameObject);
+            Assert.Equal(new[] { true, false, true, false, true, false }, Enumerable.Range(1, 6).Select(i => pk.Find("tips/grid/" + i).gameObject.activeSelf));
+            Player.Click(pk.Find("tips/grid/5").gameObject);
+            Assert.Equal(new byte[] { 3, 14, 5 }, socket.frames[socket.frames.Count - 1]);
+            Assert.False(pk.Find("tips").gameObject.activeSelf);
+            Receive(3, 14, ms => proto_util.writeUByte(ms, 1));
+            Assert.Equal("Peace", Text(pk, "mode"));
+
+            EnterMap(10000);
+            Assert.False(pk.Find("mode").gameObject.activeSelf);
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace com.game.vo
 
 		public byte EquipSet;
 		public byte monWave;
-		public int pkMode;
+		public int pkMode = 1;
 		public uint Evil;
 		public SysRedCostVo RedCostVo;
 		public int NowAddition;

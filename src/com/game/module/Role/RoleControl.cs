@@ -26,6 +26,7 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD(769u, Fun_3_1);    //财富
             AppNet.main.addCMD(771u, Fun_3_3);    //查看他人
             AppNet.main.addCMD(779u, Fun_3_11);   //升级
+            AppNet.main.addCMD(782u, Fun_3_14);   //PK模式
             AppNet.main.addCMD(788u, Fun_3_20);   //复活
             AppNet.main.addCMD(822u, Fun_3_54);   //学院等级
             AppNet.main.addCMD(830u, Fun_3_62);   //膜拜信息
@@ -83,6 +84,17 @@ namespace Com.Game.Module.Role
             MeVo.instance.exp = msg.exp;
             MeVo.instance.expFull = msg.expFull;
             Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.PLAYER_UPGRADE_INFO);
+        }
+
+        /// <summary>
+        /// The role's pk mode in force: pushed on entering, and the answer to a change (3_14).
+        /// </summary>
+        private void Fun_3_14(INetData data)
+        {
+            RolePkModeMsg_3_14 msg = new RolePkModeMsg_3_14();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.pkMode = msg.pkMode;
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_PK_MODE);
         }
 
         private void Fun_3_20(INetData data)

@@ -37,6 +37,7 @@ namespace Com.Game.Module.Role
         public readonly int UPDATE_AVATAR_IMAGE = 11;
         public readonly int UPDATE_AVATAR_DELETE = 12;
         public readonly int Update_AVATAR_UPLOAD = 13;
+        public readonly int UPDATE_PK_MODE = 14;
         public readonly int UPDATE_COLLEGE_LV = 19;
         public readonly int UPDATE_WORSHIP = 700;
 

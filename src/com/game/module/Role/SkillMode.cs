@@ -199,7 +199,7 @@ namespace Com.Game.Module.Role
         }
 
         /// <summary>
-        /// Whether b is an enemy of a under a's pk mode: 0 peace, 1 all, 2 guild, 3 camp.
+        /// Whether b is an enemy of a under a's pk mode (PKModeView's): 1 peace, 3 guild, 5 all, 6 camp.
         /// </summary>
         public bool CheckEmenyByFightMode(PlayerVo a, PlayerVo b)
         {
@@ -210,11 +210,11 @@ namespace Com.Game.Module.Role
             int mode = a is MeVo ? (a as MeVo).pkMode : 0;
             switch (mode)
             {
-                case 1:
+                case 5:
                     return true;
-                case 2:
-                    return a.guildId == 0 || a.guildId != b.guildId;
                 case 3:
+                    return a.guildId == 0 || a.guildId != b.guildId;
+                case 6:
                     return a.fightCamp != b.fightCamp;
                 default:
                     return false;

@@ -71,6 +71,10 @@ namespace com.game.module.battle
             {
                 bridge.__Gen_Delegate_Imp48(this, sender, code);
             }
+            else if (code == Singleton<RoleMode>.Instance.UPDATE_PK_MODE)
+            {
+                this.SetModeText();
+            }
         }
 
         protected override void Init()
@@ -82,6 +86,10 @@ namespace com.game.module.battle
             }
             else
             {
+                // The mode's label is its button too: a map without PK choices hides both.
+                this.labMode = base.FindInChild<UILabel>("mode");
+                this.btnMode = base.FindInChild<UIWidgetContainer>("mode");
+                this.btnMode.onClick = new UIWidgetContainer.VoidDelegate(this.OnOpenMode);
                 this.tips = base.FindChild("tips");
                 this.tips.SetActive(false);
                 this.select = base.FindChild("tips/select");
@@ -109,6 +117,10 @@ namespace com.game.module.battle
             if (bridge != null)
             {
                 bridge.__Gen_Delegate_Imp48(this, sender, code);
+            }
+            else if (code == MapMode.UPDATE_CHANGE_SCENE)
+            {
+                this.SetModeText();
             }
         }
 
@@ -145,6 +157,10 @@ namespace com.game.module.battle
             if (bridge != null)
             {
                 bridge.__Gen_Delegate_Imp13(this);
+            }
+            else
+            {
+                this.SetModeText();
             }
         }
 

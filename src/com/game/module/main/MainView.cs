@@ -14,8 +14,8 @@ namespace com.game.module.main
 {
 	/// <summary>
 	/// The main screen. Its layout holds every part of it; Init binds the parts (the head and role
-	/// menu top left, the bag and exit top right, the function icons bottom right, chat and tips at
-	/// the bottom, the joystick, the task and team panel, the skill panel and the smaller views),
+	/// menu top left, the bag, map and exit top right, the function icons bottom right, chat and tips at
+	/// the bottom, the joystick, the task and team panel, the skill panel, the PK mode and the smaller views),
 	/// and opening it opens them all. ShowViewByMap keeps the city-only parts to the city.
 	/// </summary>
 	public class MainView : BaseView<MainView>
@@ -58,6 +58,7 @@ namespace com.game.module.main
 			Singleton<GlobalBuffView>.Instance.gameObject = FindChild("globalbuff");
 			Singleton<EatView>.Instance.gameObject = FindChild("eat");
 			Singleton<MainSkillName>.Instance.gameObject = FindChild("skillname");
+			Singleton<PKModeView>.Instance.gameObject = FindChild("pkmode");
 			MainLeftView.Instance.buildView(FindChild("left"));
 			skillView = new BattleSkillsView();
 			skillView.buildView(FindChild("skill"));
@@ -85,6 +86,7 @@ namespace com.game.module.main
 			Singleton<SeqKillView>.Instance.OpenView();
 			Singleton<AngerPoints>.Instance.OpenView();
 			Singleton<MainSkillName>.Instance.OpenView();
+			Singleton<PKModeView>.Instance.OpenView();
 			MainLeftView.Instance.Show();
 			ShowViewByMap();
 			// The welcome shows once, on the first entry into the city.
@@ -108,6 +110,7 @@ namespace com.game.module.main
 			Singleton<SeqKillView>.Instance.CloseView();
 			Singleton<AngerPoints>.Instance.CloseView();
 			Singleton<MainSkillName>.Instance.CloseView();
+			Singleton<PKModeView>.Instance.CloseView();
 			Singleton<MainActivityListView>.Instance.CloseView();
 		}
 
