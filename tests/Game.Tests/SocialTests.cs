@@ -965,7 +965,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWorldLineSentShowsInTheChatAndTheMainScreensChatOnceSentBackAndAnEmptyLineSendsNothing()
+        public void AWorldLineSentShowsInTheChatAndTheMainScreensChatOnceSentBackTheNextWaitsOutTheCoolDownAndAnEmptyLineSendsNothing()
         {
             SentFrames socket = Capture();
             Singleton<ChatMode>.Instance.remCd = 0;
@@ -980,7 +980,7 @@ namespace Game.Tests
             Player.Click(view.Find("bottom/btn_send").gameObject);
             Assert.Equal(new byte[] { 10, 1, 1 }, socket.frames[0][..3]);
             Assert.DoesNotContain("Ash: anyone for the arena?", ChatLines());
-            GameFixture.Receive(10, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 0); });
+            GameFixture.Receive(10, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 2); });
             GameFixture.Receive(10, 58, ms =>
             {
                 proto_util.writeUByte(ms, (byte)ChatType.World);
@@ -1001,8 +1001,13 @@ namespace Game.Tests
             Transform main = Singleton<MainView>.Instance.gameObject.transform;
             Assert.EndsWith("Ash: anyone for the arena?", GameFixture.Text(main, "bottom/container/ChatSmallView/msg"));
 
+            view.Find("bottom/input").GetComponent<UIInput>().value = "who is in?";
             Player.Click(view.Find("bottom/btn_send").gameObject);
             Assert.Single(socket.frames);
+            Player.Run(65);
+            Player.Click(view.Find("bottom/btn_send").gameObject);
+            Player.Click(view.Find("bottom/btn_send").gameObject);
+            Assert.Equal(2, socket.frames.Count);
             Singleton<ChatView>.Instance.CloseView();
             Singleton<MainView>.Instance.CloseView();
         }

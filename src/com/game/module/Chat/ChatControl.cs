@@ -49,12 +49,15 @@ namespace Com.Game.Module.Chat
             AppNet.main.addCMD(2618, Fun_10_58);
         }
 
-        /// <summary>A send was refused (code) or accepted; remCd is the cool-down left.</summary>
+        /// <summary>A send was refused (code) or accepted; remCd is the cool-down left in seconds, counted down one a second.</summary>
         void Fun_10_1(INetData data)
         {
             ChatReqMsg_10_1 msg = new ChatReqMsg_10_1();
             msg.read(data.GetMemoryStream());
             Singleton<ChatMode>.Instance.remCd = msg.remCd;
+            vp_Timer.CancelAll("CountDownCd");
+            if (msg.remCd > 0)
+                vp_Timer.In(1, Singleton<ChatMode>.Instance.CountDownCd, msg.remCd, 1);
             if (msg.code != 0)
                 ErrorCodeManager.ShowError(msg.code);
         }

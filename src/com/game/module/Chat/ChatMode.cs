@@ -113,6 +113,12 @@ namespace Com.Game.Module.Chat
             return remCd == 0;
         }
 
+        /// <summary>A second of the chat cool-down gone (ChatControl ticks it after a send reply).</summary>
+        public void CountDownCd()
+        {
+            remCd--;
+        }
+
         public void requestChatRoleInfo(ulong roleId, bool isOpen = true)
         {
             isShowTanchang = isOpen;
