@@ -91,5 +91,21 @@ namespace Proto {
 			stream.writeULong(roleId);
 			return stream;
 		}
+		//加入黑名单
+		public static MemoryStream write_2_12(ulong roleId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (2);
+			stream.writeUByte (12);
+			stream.writeULong(roleId);
+			return stream;
+		}
+		//移出黑名单
+		public static MemoryStream write_2_13(ulong roleId) {
+			MemoryStream stream = new MemoryStream ();
+			stream.writeUByte (2);
+			stream.writeUByte (13);
+			stream.writeULong(roleId);
+			return stream;
+		}
 	}
 }

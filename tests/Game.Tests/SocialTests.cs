@@ -139,11 +139,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LinesFromABlockedRoleAreDroppedAndUnblockingLetsThemIn()
+        public void BlockingAsksTheServerItsAnswerAddsTheRoleWhoseLinesAreDroppedAndOnlyAnAcceptedUnblockRemovesHer()
         {
-            Capture();
+            SentFrames socket = Capture();
             ChatMode chat = Singleton<ChatMode>.Instance;
             chat.SendBlockPlayer(7002, "Troll", false);
+            Assert.Equal(Frame(ms => { ms.WriteByte(2); ms.WriteByte(12); }, ms => proto_util.writeULong(ms, 7002)), socket.frames[socket.frames.Count - 1]);
+            Assert.Null(chat.FindBlockListById(7002));
+            GameFixture.Receive(2, 12, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeULong(ms, 7002);
+                proto_util.writeString(ms, "Troll");
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeString(ms, "");
+                proto_util.writeUInt(ms, 1700000000);
+            });
 
             Receive(Singleton<ChatControl>.Instance, 10, 2, ms =>
             {
@@ -155,9 +166,13 @@ namespace Game.Tests
                 proto_util.writeUByte(ms, 0);
             });
             Assert.Null(Singleton<PrivateChatMode>.Instance.findPrivChat(7002));
-            Assert.NotNull(chat.FindBlockListById(7002));
+            Assert.Equal("Troll", chat.FindBlockListById(7002).name);
 
             chat.SendRemoveBlockPlayer(7002, false);
+            Assert.Equal(Frame(ms => { ms.WriteByte(2); ms.WriteByte(13); }, ms => proto_util.writeULong(ms, 7002)), socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(2, 13, ms => { proto_util.writeUShort(ms, 5); proto_util.writeULong(ms, 7002); });
+            Assert.NotNull(chat.FindBlockListById(7002));
+            GameFixture.Receive(2, 13, ms => { proto_util.writeUShort(ms, 0); proto_util.writeULong(ms, 7002); });
             Assert.Null(chat.FindBlockListById(7002));
         }
 

@@ -159,25 +159,19 @@ namespace Com.Game.Module.Chat
         }
 
         /// <summary>
-        /// Blocking is kept in the black list (FriendMode.BlockList), which the chat filters on;
-        /// the black list page of the friend screen shows it.
+        /// Blocking and unblocking go to the server (2_12, 2_13); its answers change the black list
+        /// (FriendMode.BlockList), which the chat filters on and the friend screen's black list page shows.
         /// </summary>
         public void SendBlockPlayer(ulong roleId, string name, bool showTips)
         {
             if (FindBlockListById(roleId) != null)
                 return;
-            PRelationBlack black = new PRelationBlack();
-            black.roleId = roleId;
-            black.name = name;
-            black.time = (uint)ServerTime.Instance.Timestamp;
-            Singleton<FriendMode>.Instance.BlockList.Add(black);
-            Singleton<FriendMode>.Instance.DataUpdate(FriendMode.UPDATE_BLOCK);
+            AppNet.gameNet.send(Module_2.write_2_12(roleId));
         }
 
         public void SendRemoveBlockPlayer(ulong roleId, bool showTips)
         {
-            Singleton<FriendMode>.Instance.BlockList.RemoveAll(b => b.roleId == roleId);
-            Singleton<FriendMode>.Instance.DataUpdate(FriendMode.UPDATE_BLOCK);
+            AppNet.gameNet.send(Module_2.write_2_13(roleId));
         }
     }
 }

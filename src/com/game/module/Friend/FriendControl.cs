@@ -11,7 +11,8 @@ namespace Com.Game.Module.Friend
     /// Relation protocol, module 2 (cmd 2*256 + sub): the friend list both ways (1), recent
     /// contacts (2), applicants (3), nearby roles (4), a search (5), asking (6), answering (7) and
     /// removing (8) a friend, the black list by pages (9), the revenge list (10) and removing one
-    /// from it (11). The replies fill FriendMode.
+    /// from it (11), blocking (12) and unblocking (13) a role (ChatMode sends both). The replies fill
+    /// FriendMode.
     /// </summary>
     public class FriendControl : BaseControl<FriendControl>
     {
@@ -33,6 +34,8 @@ namespace Com.Game.Module.Friend
             AppNet.main.addCMD(521, Fun_2_9);
             AppNet.main.addCMD(522, Fun_2_10);
             AppNet.main.addCMD(523, Fun_2_11);
+            AppNet.main.addCMD(524, Fun_2_12);
+            AppNet.main.addCMD(525, Fun_2_13);
         }
 
         void Fun_2_1(INetData data)
@@ -123,6 +126,30 @@ namespace Com.Game.Module.Friend
                 return;
             }
             Singleton<FriendMode>.Instance.RemoveRevenge(msg.roleId);
+        }
+
+        void Fun_2_12(INetData data)
+        {
+            RelationBlackAddMsg_2_12 msg = new RelationBlackAddMsg_2_12();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<FriendMode>.Instance.AddBlock(msg.black);
+        }
+
+        void Fun_2_13(INetData data)
+        {
+            RelationBlackDeleteMsg_2_13 msg = new RelationBlackDeleteMsg_2_13();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<FriendMode>.Instance.RemoveBlock(msg.roleId);
         }
 
         public void SendRequestForFriendInfoTwoWay()

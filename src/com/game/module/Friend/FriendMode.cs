@@ -136,6 +136,18 @@ namespace Com.Game.Module.Friend
             DataUpdate(UPDATE_BLOCK);
         }
 
+        public void AddBlock(PRelationBlack black)
+        {
+            BlockList.Add(black);
+            DataUpdate(UPDATE_BLOCK);
+        }
+
+        public void RemoveBlock(ulong roleId)
+        {
+            BlockList.RemoveAll(b => b.roleId == roleId);
+            DataUpdate(UPDATE_BLOCK);
+        }
+
         public void RequestMoreBlock()
         {
             if (!IsMaxBlockPage)
