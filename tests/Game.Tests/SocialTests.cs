@@ -954,12 +954,15 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(17);
             Player.Run(1);
             Transform view = Singleton<MailView>.Instance.gameObject.transform;
+            Assert.True(view.Find("tabs/mail").GetComponent<UIToggle>().value);
+            Assert.Equal(new byte[] { 12, 1, 1 }, Assert.Single(socket.frames));
 
             socket.frames.Clear();
             Player.Click(view.Find("tabs/notice").gameObject);
             Assert.Equal(new byte[] { 12, 9 }, socket.frames[0]);
             GameFixture.Receive(12, 9, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 301); proto_util.writeString(ms, "New dungeon"); });
             Assert.True(view.Find("notice").gameObject.activeSelf);
+            Assert.False(view.Find("list").gameObject.activeSelf);
             Assert.Equal("New dungeon", GameFixture.Text(view, "notice/grid/0/title"));
 
             Player.Click(view.Find("notice/grid/0").gameObject);
@@ -968,6 +971,7 @@ namespace Game.Tests
             Assert.Equal("The crypt opens at noon.", GameFixture.Text(view, "notice/content"));
             Player.Click(view.Find("tabs/mail").gameObject);
             Assert.False(view.Find("notice").gameObject.activeSelf);
+            Assert.True(view.Find("list").gameObject.activeSelf);
             Singleton<MailView>.Instance.CloseView();
         }
 

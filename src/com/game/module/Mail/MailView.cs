@@ -8,8 +8,8 @@ namespace com.game.module.Mail
     /// <summary>
     /// The mail window: a tab per box (mail, guild, notices), the box's mail count and its mails,
     /// a row each with its take and delete buttons, and the take-all and delete-all buttons.
-    /// Opening it (or a tab) asks for the box; the notice tab lists the notices, and a notice's
-    /// row asks for its text.
+    /// Opening it (on the mail tab) or a tab asks for the box; the notice tab lists the notices in
+    /// place of the mails, and a notice's row asks for its text.
     /// </summary>
     public class MailView : BaseView<MailView>
     {
@@ -56,6 +56,7 @@ namespace com.game.module.Mail
             EventDelegate.Add(tabNotice.onChange, () =>
             {
                 noticeBox.SetActive(tabNotice.value);
+                FindChild("list").SetActive(!tabNotice.value);
                 if (tabNotice.value)
                     Singleton<MailControl>.Instance.GetNotices();
             });
@@ -74,9 +75,12 @@ namespace com.game.module.Mail
             Singleton<MailMode>.Instance.dataUpdated -= DataUpdated;
         }
 
+        /// <summary>It opens on the mail tab, whose turning on asks for the box; a tab already on asks here.</summary>
         protected override void HandleAfterOpenView()
         {
-            Singleton<MailControl>.Instance.GetBox(Singleton<MailMode>.Instance.sort);
+            if (tabMail.value)
+                Singleton<MailControl>.Instance.GetBox((byte)MailType.mail);
+            tabMail.value = true;
         }
 
         public override void DataUpdated(object sender, int code)
