@@ -139,11 +139,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LinesFromABlockedRoleAreDroppedAndUnblockingLetsThemIn()
+        public void BlockingAsksTheServerItsAnswerAddsTheRoleWhoseLinesAreDroppedAndOnlyAnAcceptedUnblockRemovesHer()
         {
-            Capture();
+            SentFrames socket = Capture();
             ChatMode chat = Singleton<ChatMode>.Instance;
             chat.SendBlockPlayer(7002, "Troll", false);
+            Assert.Equal(Frame(ms => { ms.WriteByte(2); ms.WriteByte(12); }, ms => proto_util.writeULong(ms, 7002)), socket.frames[socket.frames.Count - 1]);
+            Assert.Null(chat.FindBlockListById(7002));
+            GameFixture.Receive(2, 12, ms =>
+            {
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeULong(ms, 7002);
+                proto_util.writeString(ms, "Troll");
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeString(ms, "");
+                proto_util.writeUInt(ms, 1700000000);
+            });
 
             Receive(Singleton<ChatControl>.Instance, 10, 2, ms =>
             {
@@ -155,9 +166,13 @@ namespace Game.Tests
                 proto_util.writeUByte(ms, 0);
             });
             Assert.Null(Singleton<PrivateChatMode>.Instance.findPrivChat(7002));
-            Assert.NotNull(chat.FindBlockListById(7002));
+            Assert.Equal("Troll", chat.FindBlockListById(7002).name);
 
             chat.SendRemoveBlockPlayer(7002, false);
+            Assert.Equal(Frame(ms => { ms.WriteByte(2); ms.WriteByte(13); }, ms => proto_util.writeULong(ms, 7002)), socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(2, 13, ms => { proto_util.writeUShort(ms, 5); proto_util.writeULong(ms, 7002); });
+            Assert.NotNull(chat.FindBlockListById(7002));
+            GameFixture.Receive(2, 13, ms => { proto_util.writeUShort(ms, 0); proto_util.writeULong(ms, 7002); });
             Assert.Null(chat.FindBlockListById(7002));
         }
 
@@ -939,12 +954,15 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(17);
             Player.Run(1);
             Transform view = Singleton<MailView>.Instance.gameObject.transform;
+            Assert.True(view.Find("tabs/mail").GetComponent<UIToggle>().value);
+            Assert.Equal(new byte[] { 12, 1, 1 }, Assert.Single(socket.frames));
 
             socket.frames.Clear();
             Player.Click(view.Find("tabs/notice").gameObject);
             Assert.Equal(new byte[] { 12, 9 }, socket.frames[0]);
             GameFixture.Receive(12, 9, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 301); proto_util.writeString(ms, "New dungeon"); });
             Assert.True(view.Find("notice").gameObject.activeSelf);
+            Assert.False(view.Find("list").gameObject.activeSelf);
             Assert.Equal("New dungeon", GameFixture.Text(view, "notice/grid/0/title"));
 
             Player.Click(view.Find("notice/grid/0").gameObject);
@@ -953,6 +971,7 @@ namespace Game.Tests
             Assert.Equal("The crypt opens at noon.", GameFixture.Text(view, "notice/content"));
             Player.Click(view.Find("tabs/mail").gameObject);
             Assert.False(view.Find("notice").gameObject.activeSelf);
+            Assert.True(view.Find("list").gameObject.activeSelf);
             Singleton<MailView>.Instance.CloseView();
         }
 
@@ -965,7 +984,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWorldLineSentShowsInTheChatAndTheMainScreensChatOnceSentBackAndAnEmptyLineSendsNothing()
+        public void AWorldLineSentShowsInTheChatAndTheMainScreensChatOnceSentBackTheNextWaitsOutTheCoolDownAndAnEmptyLineSendsNothing()
         {
             SentFrames socket = Capture();
             Singleton<ChatMode>.Instance.remCd = 0;
@@ -980,7 +999,7 @@ namespace Game.Tests
             Player.Click(view.Find("bottom/btn_send").gameObject);
             Assert.Equal(new byte[] { 10, 1, 1 }, socket.frames[0][..3]);
             Assert.DoesNotContain("Ash: anyone for the arena?", ChatLines());
-            GameFixture.Receive(10, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 0); });
+            GameFixture.Receive(10, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 2); });
             GameFixture.Receive(10, 58, ms =>
             {
                 proto_util.writeUByte(ms, (byte)ChatType.World);
@@ -1001,8 +1020,13 @@ namespace Game.Tests
             Transform main = Singleton<MainView>.Instance.gameObject.transform;
             Assert.EndsWith("Ash: anyone for the arena?", GameFixture.Text(main, "bottom/container/ChatSmallView/msg"));
 
+            view.Find("bottom/input").GetComponent<UIInput>().value = "who is in?";
             Player.Click(view.Find("bottom/btn_send").gameObject);
             Assert.Single(socket.frames);
+            Player.Run(65);
+            Player.Click(view.Find("bottom/btn_send").gameObject);
+            Player.Click(view.Find("bottom/btn_send").gameObject);
+            Assert.Equal(2, socket.frames.Count);
             Singleton<ChatView>.Instance.CloseView();
             Singleton<MainView>.Instance.CloseView();
         }
