@@ -34,6 +34,7 @@ namespace com.game.module.DailyGoal
             join = NGUITools.FindInChild<Button>(item, "btn_join");
             join.onClick = delegate(GameObject o) { Singleton<DailyGoalMode>.Instance.GetReward((byte)vo.id); };
             btnGo = NGUITools.FindInChild<Button>(item, "btn_go");
+            btnGo.onClick = delegate(GameObject o) { Assets.Scripts.com.game.consts.UIGuideConst.openByUIGuideID(vo.direction); };
         }
 
         public void SetActive(bool active)

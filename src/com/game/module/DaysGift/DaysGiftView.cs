@@ -45,6 +45,7 @@ namespace Com.Game.Module.DaysGift
             btn_close = FindInChild<Button>("btn_close");
             btn_close.onClick = (e) => { this.CloseView(); };
             Grid = this.FindInChild<UIGrid>("Grid");
+            ItemList.Clear();
             // Expects children named "0", "1" and "2" under Grid; AddMissingComponent reuses a
             // DaysGiftItem already present instead of adding a second.
             for (int i = 0; i < 3; i++)

@@ -61,6 +61,7 @@ namespace com.game.module.LoginAward
                 tip.text = LanguageManager.GetWord("CdKeyView_300");
             }
 			btn_go = FindInChild<Button>("btn_go");
+			btn_close = FindInChild<Button>("btn_close");
 			// The tip starts hidden even when its text was replaced for that region.
 			NGUITools.SetActive(tip, false);
 			inputLabel.defaultText = LanguageManager.GetWord("CdKeyView_100");
@@ -71,6 +72,7 @@ namespace com.game.module.LoginAward
 		private void initClick()
 		{
 			btn_receive.onClick = getCodeReceiveOnClick;
+			btn_close.onClick = onCloseClick;
 		}
 
 		private void GoToNpc(GameObject go)
