@@ -90,9 +90,10 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(24);
             Player.Run(1);
             Assert.Contains(new byte[] { 48, 4 }, socket.frames);
-            GameFixture.Receive(48 * 256 + 4, Body((ushort)1, (byte)1, (byte)1));
+            GameFixture.Receive(48 * 256 + 4, Body((ushort)2, (byte)1, (byte)1, (byte)3, (byte)0));
             Transform view = Singleton<DailyGoalView>.Instance.gameObject.transform;
             Assert.Equal("Daily dungeon", GameFixture.Text(view, "contents/grid/1/name"));
+            Assert.Equal("Grocer", GameFixture.Text(view, "contents/grid/3/name"));
 
             socket.frames.Clear();
             Player.Click(view.Find("contents/grid/1/btn_join").gameObject);
@@ -104,6 +105,12 @@ namespace Game.Tests
             Assert.False(view.Find("contents/grid/1").gameObject.activeSelf);
             Transform alert = Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.gameObject.transform;
             Assert.Equal("2", GameFixture.Text(alert, "grid/1/num"));
+            // an unmet goal's go button opens the panel it leads to (the grocer's shop)
+            socket.frames.Clear();
+            Player.Click(view.Find("contents/grid/3/btn_go").gameObject);
+            Assert.Equal(new byte[] { 5, 18, 1 }, socket.frames[0]);
+            Assert.True(Singleton<Assets.Scripts.com.game.module.Shop.ShopView>.Instance.IsOpened);
+            Singleton<Assets.Scripts.com.game.module.Shop.ShopView>.Instance.CloseView();
             Singleton<DailyGoalView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
@@ -495,7 +502,8 @@ namespace Game.Tests
             Assert.Equal("", input.value);
             Transform alert = Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.gameObject.transform;
             Assert.Equal("100003", alert.Find("grid/1/icon").GetComponent<UISprite>().spriteName);
-            Singleton<CdKeyView>.Instance.CloseView();
+            Player.Click(page.transform.Find("btn_close").gameObject);
+            Assert.False(Singleton<CdKeyView>.Instance.IsOpened);
             Singleton<SystemSettingNewView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
@@ -524,6 +532,11 @@ namespace Game.Tests
             Assert.Equal("2", GameFixture.Text(view, "Grid/0/day"));
             Assert.Equal("5", GameFixture.Text(view, "Grid/1/day"));
             Assert.Equal("100003", view.Find("Grid/1/item/icon").GetComponent<UISprite>().spriteName);
+            Singleton<DaysGiftView>.Instance.CloseView();
+            // opened again, the new window shows the gifts held
+            UIGuideConst.openByUIGuideID(368);
+            view = Singleton<DaysGiftView>.Instance.gameObject.transform;
+            Assert.Equal("5", GameFixture.Text(view, "Grid/1/day"));
             Singleton<DaysGiftView>.Instance.CloseView();
         }
 

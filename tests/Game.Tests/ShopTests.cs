@@ -411,19 +411,23 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 71, 1, 1, 1, 0, 0, 1, 1 }, socket.frames[0]);
             Receive(71, 1, ms =>
             {
-                ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
-                ms.writeUInt(7); ms.writeUInt(100001); ms.writeUInt(5); ms.writeUInt(30);
-                ms.writeUInt(0); ms.writeUByte(1); ms.writeBool(false); ms.writeUInt(2);
+                ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(3);
+                foreach (uint id in new uint[] { 7, 8, 9 })
+                {
+                    ms.writeUInt(id); ms.writeUInt(100001); ms.writeUInt(5); ms.writeUInt(20 + id);
+                    ms.writeUInt(0); ms.writeUByte(1); ms.writeBool(false); ms.writeUInt(2);
+                }
             });
             Player.Run(2);
 
             Transform buy = Singleton<AuctionView>.Instance.gameObject.transform.Find("buyView");
             Assert.Equal("Potions", Text(buy, "itemKindView/subType/1/name"));
             Assert.Equal("1/1", Text(buy, "page/page"));
-            Assert.Equal("30", Text(buy, "itemView/items/1/0/item/money"));
+            Assert.Equal("27", Text(buy, "itemView/items/1/0/item/money"));
             Assert.Equal("2", Text(buy, "itemView/items/1/0/item/attentionNum"));
             Assert.Equal("100001", buy.Find("itemView/items/1/0/item/icon/icon").GetComponent<UISprite>().spriteName);
-            Assert.False(buy.Find("itemView/items/1/1").gameObject.activeSelf);
+            Assert.Equal("29", Text(buy, "itemView/items/1/2/item/money"));
+            Assert.False(buy.Find("itemView/items/1/3").gameObject.activeSelf);
 
             socket.frames.Clear();
             Player.Click(buy.Find("itemView/items/1/0/item").gameObject);
@@ -441,7 +445,9 @@ namespace Game.Tests
                 ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0); ms.writeUShort(0);
             });
             Transform view = Singleton<AuctionView>.Instance.gameObject.transform;
+            Assert.False(view.Find("sellView").gameObject.activeSelf);
             Player.Click(view.Find("toggles/sell").gameObject);
+            Assert.True(view.Find("sellView").gameObject.activeSelf);
             Assert.Equal("10", Text(view, "sellView/itemsMy/0/num"));
             Player.Click(view.Find("sellView/itemsMy/0").gameObject);
             socket.frames.Clear();
