@@ -10,6 +10,8 @@ using com.game.vo;
 using Com.Game.Module.Soul;
 using Com.Game.Module.Role;
 using com.game.module.Constellation;
+using com.game.module.PrimordialSpirit;
+using com.game.module.main;
 using Proto;
 using UnityEngine;
 using Xunit;
@@ -502,6 +504,70 @@ namespace Game.Tests
             MallMode.Instance.limit.Remove(3);
             VipInfo((byte)vip, exp);
             MeVo.instance.job = job;
+            AppNet.gameNet = net;
+        }
+
+        // life seals I (goods 220101) in the bag, the contract tab's sign
+        private static void LifeSeals(ushort count)
+        {
+            Receive(5, 1, ms =>
+            {
+                proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 52); proto_util.writeUInt(ms, 220101); proto_util.writeUShort(ms, count); proto_util.writeUByte(ms, 11);
+                proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0);
+            });
+        }
+
+        [Fact]
+        public void TheMoreMenusSpiritIconOpensThePracticeScreenWhoseUpgradeLightsANodeAndWhoseContractTabSignsWithASeal()
+        {
+            SentFrames socket = new SentFrames();
+            var net = AppNet.gameNet;
+            AppNet.gameNet = socket;
+            EnterMap(10000);
+            Transform icons = Singleton<MainView>.Instance.gameObject.transform.Find("topright/icons");
+            Player.Click(icons.Find("btn_more").gameObject);
+            Player.Click(icons.Find("popMenu/6").gameObject);
+            Player.Run(2);
+            Assert.Contains(new byte[] { 41, 1 }, socket.frames);
+            // spirit 10007 (six of step 1's seven nodes lit), 1500 points
+            Receive(41, 1, ms => proto_util.writeUInt(ms, 10007));
+            Receive(41, 3, ms => proto_util.writeUInt(ms, 1500));
+            Transform practice = Singleton<PracticeMainView>.Instance.gameObject.transform;
+            Transform spirit = practice.Find("PrimordialSpirit");
+            Assert.Equal("6/64", Text(spirit, "slider/num"));
+            Assert.Equal("1500", Text(spirit, "lingshi/spirit_point_value"));
+
+            socket.frames.Clear();
+            Player.Click(spirit.Find("btn_upgrade").gameObject);
+            Assert.Equal(new byte[] { 41, 2 }, socket.frames[0]);
+            Receive(41, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10008); });
+            Assert.Equal("[1aba00]HP + 200[-]", Text(spirit, "points/7/label"));
+            // the next step needs an advance pill: with none in the bag no upgrade is asked
+            Assert.Equal("Advance", Text(spirit, "btn_upgrade/label"));
+            socket.frames.Clear();
+            Player.Click(spirit.Find("btn_upgrade").gameObject);
+            Assert.Empty(socket.frames);
+
+            LifeSeals(2);
+            Player.Click(practice.Find("tab/ckb_contract").gameObject);
+            Player.Run(2);
+            Assert.Contains(new byte[] { 86, 1 }, socket.frames);
+            // life I with one seal signed: its second slot takes a seal from the bag
+            Receive(86, 1, ms => { proto_util.writeShort(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 1); });
+            Transform life = practice.Find("ContractView/panel/list").GetChild(1);
+            Assert.Equal("HP+50", Text(life, "lab_attr"));
+            Player.Click(life.Find("boxGrid").GetChild(2).gameObject);
+            Player.Click(Singleton<com.game.module.Contract.ContractTipsView>.Instance.gameObject.transform.Find("btnMenu/btn_sign").gameObject);
+            Assert.Equal(new byte[] { 86, 2, 1, 1, 1 }, socket.frames[socket.frames.Count - 1]);
+            Receive(86, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 2); });
+            Assert.Equal("HP+100", Text(life, "lab_attr"));
+
+            Singleton<PracticeMainView>.Instance.CloseView();
+            Singleton<MainView>.Instance.CloseView();
+            LifeSeals(0);
+            Receive(86, 1, ms => proto_util.writeShort(ms, 0));
             AppNet.gameNet = net;
         }
     }

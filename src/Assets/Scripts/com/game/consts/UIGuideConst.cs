@@ -75,6 +75,11 @@ namespace Assets.Scripts.com.game.consts
 				case 299:
 					global::com.game.module.test.Singleton<global::com.game.module.Fortunecat.Fortunecatview>.Instance.OpenView(id == 327 ? global::com.game.module.Fortunecat.Fortunecatview.SubType.Gold : global::com.game.module.Fortunecat.Fortunecatview.SubType.Diam);
 					return;
+				// The primordial spirit and the contract are tabs of the practice screen, which opens on the tab.
+				case 6:
+				case 186:
+					global::com.game.module.test.Singleton<global::com.game.module.PrimordialSpirit.PracticeMainView>.Instance.OpenView(id == 6 ? global::com.game.module.PrimordialSpirit.PracticeViewType.PrimordialSpirit : global::com.game.module.PrimordialSpirit.PracticeViewType.Contract);
+					return;
 			}
 			global::com.game.module.test.IView view = GetViewByPanelId(id);
 			if (view == null)
