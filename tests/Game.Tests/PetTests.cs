@@ -366,5 +366,28 @@ namespace Game.Tests
             Receive(86, 1, ms => proto_util.writeShort(ms, 0));
             Assert.Empty(mode.dic);
         }
+
+        [Fact]
+        public void TheHeadMenusMountButtonOpensTheCompanionScreenOnItsMountTabWhichAsksForTheMounts()
+        {
+            EnterMap(10000);
+            // mounts open at level 10 (guide limit row 125)
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 10;
+            Transform head = Singleton<com.game.module.main.MainView>.Instance.gameObject.transform.Find("topleft");
+            Player.Click(head.Find("head").gameObject);
+            socket.frames.Clear();
+            Player.Click(head.Find("juese/btn_mount").gameObject);
+            Frames(2);
+            Assert.Contains(socket.frames, f => f.Length == 3 && f[0] == 66 && f[1] == 1);
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Assert.True(view.Find("function/menu_preview").GetComponent<UIToggle>().value);
+            Assert.True(view.Find("MountView").gameObject.activeSelf);
+
+            Singleton<TrumpView>.Instance.CloseView();
+            Singleton<com.game.module.main.MainView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+            Frames(1);
+        }
     }
 }
