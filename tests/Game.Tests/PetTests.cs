@@ -384,6 +384,11 @@ namespace Game.Tests
             Assert.True(view.Find("function/menu_preview").GetComponent<UIToggle>().value);
             Assert.True(view.Find("MountView").gameObject.activeSelf);
 
+            // the pets icon opens the screen on its list again, not on the tab it last showed
+            Singleton<TrumpView>.Instance.CloseView();
+            Player.Click(head.parent.Find("bottomright/icons/4").gameObject);
+            Frames(2);
+            Assert.True(Singleton<TrumpView>.Instance.btnAllPet.value);
             Singleton<TrumpView>.Instance.CloseView();
             Singleton<com.game.module.main.MainView>.Instance.CloseView();
             MeVo.instance.Level = level;

@@ -80,9 +80,10 @@ namespace Assets.Scripts.com.game.consts
 				case 186:
 					global::com.game.module.test.Singleton<global::com.game.module.PrimordialSpirit.PracticeMainView>.Instance.OpenView(id == 6 ? global::com.game.module.PrimordialSpirit.PracticeViewType.PrimordialSpirit : global::com.game.module.PrimordialSpirit.PracticeViewType.Contract);
 					return;
-				// The mount is the pets screen's mount tab.
+				// The mount is the pets screen's mount tab; the pets screen opens on its list, whichever tab it last showed.
+				case 4:
 				case 125:
-					global::com.game.module.test.Singleton<global::Com.Game.Module.Trump.TrumpView>.Instance.OpenView(false, 1);
+					global::com.game.module.test.Singleton<global::Com.Game.Module.Trump.TrumpView>.Instance.OpenView(false, id == 125 ? 1 : 0);
 					return;
 			}
 			global::com.game.module.test.IView view = GetViewByPanelId(id);
