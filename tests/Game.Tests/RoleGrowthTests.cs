@@ -520,7 +520,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMoreMenusSpiritIconOpensThePracticeScreenWhoseUpgradeLightsANodeAndWhoseContractTabSignsWithASeal()
+        public void TheMoreMenusSpiritIconOpensThePracticeScreenWhoseUpgradeLightsANodeAndTheContractIconReopensItOnTheContractTabWhichSignsWithASeal()
         {
             SentFrames socket = new SentFrames();
             var net = AppNet.gameNet;
@@ -550,9 +550,14 @@ namespace Game.Tests
             Player.Click(spirit.Find("btn_upgrade").gameObject);
             Assert.Empty(socket.frames);
 
+            // closed and opened again by the contract icon, on its contract tab
             LifeSeals(2);
-            Player.Click(practice.Find("tab/ckb_contract").gameObject);
+            Singleton<PracticeMainView>.Instance.CloseView();
+            Player.Click(icons.Find("btn_more").gameObject);
+            Player.Click(icons.Find("popMenu/186").gameObject);
             Player.Run(2);
+            practice = Singleton<PracticeMainView>.Instance.gameObject.transform;
+            Assert.True(practice.Find("tab/ckb_contract").GetComponent<UIToggle>().value);
             Assert.Contains(new byte[] { 86, 1 }, socket.frames);
             // life I with one seal signed: its second slot takes a seal from the bag
             Receive(86, 1, ms => { proto_util.writeShort(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 1); });

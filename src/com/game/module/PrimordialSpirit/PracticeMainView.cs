@@ -201,6 +201,7 @@ namespace com.game.module.PrimordialSpirit
                 item.view.Clear();
             }
             viewDic.Clear();
+            base.Destroy();
         }
 
         /// <summary>
