@@ -75,6 +75,16 @@ namespace Assets.Scripts.com.game.consts
 				case 299:
 					global::com.game.module.test.Singleton<global::com.game.module.Fortunecat.Fortunecatview>.Instance.OpenView(id == 327 ? global::com.game.module.Fortunecat.Fortunecatview.SubType.Gold : global::com.game.module.Fortunecat.Fortunecatview.SubType.Diam);
 					return;
+				// The primordial spirit and the contract are tabs of the practice screen, which opens on the tab.
+				case 6:
+				case 186:
+					global::com.game.module.test.Singleton<global::com.game.module.PrimordialSpirit.PracticeMainView>.Instance.OpenView(id == 6 ? global::com.game.module.PrimordialSpirit.PracticeViewType.PrimordialSpirit : global::com.game.module.PrimordialSpirit.PracticeViewType.Contract);
+					return;
+				// The mount is the pets screen's mount tab; the pets screen opens on its list, whichever tab it last showed.
+				case 4:
+				case 125:
+					global::com.game.module.test.Singleton<global::Com.Game.Module.Trump.TrumpView>.Instance.OpenView(false, id == 125 ? 1 : 0);
+					return;
 			}
 			global::com.game.module.test.IView view = GetViewByPanelId(id);
 			if (view == null)
