@@ -143,6 +143,26 @@ namespace Game.Tests
             Assert.Equal(1, Singleton<ZiFuMode>.Instance.zifuInfo.state);
         }
 
+        /// <summary>
+        /// The rune fight's result (123_11) opens its tip with the win mark and the robbed goods,
+        /// one slot a good, the slots beyond them hidden.
+        /// </summary>
+        [Fact]
+        public void TheRuneFightResultShowsTheWinAndTheRobbedGoods()
+        {
+            Singleton<ZiFuControl>.Instance.ToString();
+            MemoryStream result = new MemoryStream();
+            result.writeUByte(1); result.writeUShort(1); result.writeUInt(100021); result.writeUInt(2); result.writeUByte(1);
+            Receive(0x7B0B, result);
+            Transform view = Singleton<ZiFuCopyTipsView>.Instance.gameObject.transform;
+            Assert.True(view.Find("win").gameObject.activeSelf);
+            Assert.False(view.Find("lose").gameObject.activeSelf);
+            Assert.Equal("100021", view.Find("items/1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("2", Text(view, "items/1/num"));
+            Assert.False(view.Find("items/2").gameObject.activeSelf);
+            Singleton<ZiFuCopyTipsView>.Instance.CloseView();
+        }
+
         [Fact]
         public void ChallengeGodFloorReplyReachesItsModeAndBuyingATrySendsIt()
         {

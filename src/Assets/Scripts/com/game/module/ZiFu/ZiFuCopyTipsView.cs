@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using com.game.module.test;
+using PCustomDataType;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.ZiFu
@@ -17,9 +19,17 @@ namespace Assets.Scripts.com.game.module.ZiFu
 
         private bool win;
 
+        private List<ItemContainer> items;
+
         protected override void Init()
         {
             FindInChild<Button>("btn_close").onClick = (GameObject go) => { CloseView(); };
+            // As many slots as a target card shows rewards (ZiFuRoleItemView).
+            items = new List<ItemContainer>();
+            for (int i = 1; i <= 3; i++)
+            {
+                items.Add(FindChild("items/" + i).AddComponent<ItemContainer>().initContainer());
+            }
         }
 
         public void openResultView(bool win)
@@ -32,6 +42,18 @@ namespace Assets.Scripts.com.game.module.ZiFu
         {
             FindChild("win").SetActive(win);
             FindChild("lose").SetActive(!win);
+            List<PGoodsSimple> awards = Singleton<ZiFuMode>.Instance.ziFuAttackAwards;
+            for (int i = 0; i < items.Count; i++)
+            {
+                items[i].SetActive(i < awards.Count);
+                if (i < awards.Count)
+                {
+                    items[i].setGoods(awards[i].id, 0, true);
+                    items[i].SetBind(awards[i].bind);
+                    items[i].updateGoodsSprite(true);
+                    items[i].setItemCount(awards[i].count);
+                }
+            }
         }
     }
 }
