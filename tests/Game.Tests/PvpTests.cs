@@ -172,7 +172,7 @@ namespace Game.Tests
 
         /// <summary>
         /// The brave duel's ranking (its screen's rank button asks 111_3) opens on the role's own
-        /// section and lists that section's rows with their rewards.
+        /// section and lists that section's rows with their rewards, the role's at place 6 too.
         /// </summary>
         [Fact]
         public void TheBraveDuelRankButtonListsTheRolesSectionWithItsRewards()
@@ -180,7 +180,7 @@ namespace Game.Tests
             Singleton<BraveDuelView>.Instance.OpenView();
             Receive(111, 2, ms =>
             {
-                proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 2); proto_util.writeUShort(ms, 0);
+                proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 6); proto_util.writeUShort(ms, 0);
                 proto_util.writeULong(ms, 1000); proto_util.writeUInt(ms, 200); proto_util.writeUInt(ms, 2);
                 proto_util.writeUInt(ms, 40); proto_util.writeUInt(ms, 10); proto_util.writeUInt(ms, 40);
                 proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 0);
@@ -193,19 +193,20 @@ namespace Game.Tests
                 proto_util.writeShort(ms, 3);
                 proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 1); proto_util.writeString(ms, "Other"); proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 12);
                 proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 1); proto_util.writeString(ms, "Rival"); proto_util.writeUShort(ms, 2); proto_util.writeUInt(ms, 9);
-                proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 2); proto_util.writeString(ms, "Hero"); proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 2);
+                proto_util.writeUByte(ms, 2); proto_util.writeUShort(ms, 6); proto_util.writeString(ms, "Hero"); proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 2);
             });
             Player.Run(1);
 
             Transform view = Singleton<BraveDuelRankView>.Instance.gameObject.transform;
             Assert.True(view.Find("function/1").GetComponent<UIToggle>().value);
-            Assert.Equal("2", Text(view, "bottom/rank"));
+            Assert.Equal("6", Text(view, "bottom/rank"));
             Transform grid = view.Find("reward/panel/grid");
             Assert.Equal("Rival", Text(grid, "0/name"));
             Assert.Equal("S2", Text(grid, "0/sever"));
             Assert.Equal("Hero", Text(grid, "1/name"));
-            Assert.Equal("2", Text(grid, "1/rank"));
+            Assert.Equal("6", Text(grid, "1/rank"));
             Assert.Equal("900003", grid.Find("1/items/0/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("1700", Text(grid, "1/items/0/num"));
             Singleton<BraveDuelRankView>.Instance.CloseView();
             Singleton<BraveDuelView>.Instance.CloseView();
         }
