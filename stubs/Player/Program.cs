@@ -48,14 +48,22 @@ public static class Player
 			switch (words[0])
 			{
 				case "click":
-					Click(Find(words[1]));
-					Run(1);
+					GameObject target = Find(words[1]);
+					if (target != null)
+					{
+						Click(target);
+						Run(1);
+					}
 					break;
 				case "type":
-					UIInput field = Find(words[1]).GetComponent<UIInput>();
-					field.value = words.Length > 2 ? words[2] : "";
-					field.Submit();
-					Run(1);
+					GameObject typed = Find(words[1]);
+					if (typed != null)
+					{
+						UIInput field = typed.GetComponent<UIInput>();
+						field.value = words.Length > 2 ? words[2] : "";
+						field.Submit();
+						Run(1);
+					}
 					break;
 				case "wait":
 					Run(int.Parse(words[1]));
@@ -95,9 +103,11 @@ public static class Player
 	/// <summary>
 	/// Finds an object by its full path from a root, as the screen prints it. Where several objects
 	/// share the path, the shown one (active with all its parents) is taken, as a person sees it.
+	/// Where all of them are hidden, it says so and gives null: a hidden object takes no click.
 	/// </summary>
 	public static GameObject Find(string path)
 	{
+		bool hidden = false;
 		foreach (GameObject root in EngineLoop.RootObjects())
 		{
 			if (path == root.name)
@@ -106,13 +116,18 @@ public static class Player
 			}
 			if (path.StartsWith(root.name + "/"))
 			{
-				Transform found = FindShown(root.transform, path.Substring(root.name.Length + 1).Split('/'), 0)
-					?? root.transform.Find(path.Substring(root.name.Length + 1));
+				Transform found = FindShown(root.transform, path.Substring(root.name.Length + 1).Split('/'), 0);
 				if (found != null)
 				{
 					return found.gameObject;
 				}
+				hidden |= root.transform.Find(path.Substring(root.name.Length + 1)) != null;
 			}
+		}
+		if (hidden)
+		{
+			Console.WriteLine(path + " is hidden");
+			return null;
 		}
 		throw new ArgumentException("no object at " + path);
 	}
