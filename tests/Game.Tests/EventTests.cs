@@ -163,6 +163,22 @@ namespace Game.Tests
             Singleton<ZiFuCopyTipsView>.Instance.CloseView();
         }
 
+        /// <summary>
+        /// The activity screen's left tabs are one group: the second one turns the first off.
+        /// </summary>
+        [Fact]
+        public void TheActivityScreensSecondLeftTabTurnsTheFirstOff()
+        {
+            Receive(0x3501, Liveness(40));
+            Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
+            Player.Run(1);
+            Transform left = Singleton<ExperienceView>.Instance.gameObject.transform.Find("left");
+            Player.Click(left.Find("ckb_jjkq").gameObject);
+            Assert.True(left.Find("ckb_jjkq").GetComponent<UIToggle>().value);
+            Assert.False(left.Find("ckb_rchd").GetComponent<UIToggle>().value);
+            Singleton<ExperienceView>.Instance.CloseView();
+        }
+
         [Fact]
         public void ChallengeGodFloorReplyReachesItsModeAndBuyingATrySendsIt()
         {
