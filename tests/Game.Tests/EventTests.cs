@@ -13,6 +13,7 @@ using com.game.module.IWantStrong;
 using com.game.module.Quiz;
 using com.game.module.ResourceFight;
 using com.game.Public.View;
+using Com.Game.Module.Adventure;
 using Com.Game.Module.BloodMoon;
 using Com.Game.Module.OffHook;
 using com.game.module.ResourceDomain;
@@ -660,6 +661,103 @@ namespace Game.Tests
             socket.frames.Clear();
             Singleton<ResourceFightView>.Instance.CloseView();
             Assert.Equal(new byte[] { 80, 3 }, socket.frames[0]);
+        }
+
+        /// <summary>
+        /// The adventure's stage list 7_1: Brannoc (41, one pet), Isolde (44) and Quill (47), the tries left,
+        /// the reset price 30, the carried hp 720 and 5400 s left.
+        /// </summary>
+        private static void AdventureList(byte tries, byte first, byte chest, byte second)
+        {
+            Receive(7, 1, s =>
+            {
+                s.writeUShort(3);
+                s.writeUInt(1); s.writeUByte(first); s.writeUByte(chest); s.writeString("Brannoc"); s.writeUByte(1); s.writeUByte(2); s.writeUShort(41);
+                s.writeString("Herons"); s.writeUShort(1); s.writeUInt(1001); s.writeUShort(14); s.writeUByte(1); s.writeUShort(2); s.writeULong(3900);
+                s.writeUInt(2); s.writeUByte(second); s.writeUByte(0); s.writeString("Isolde"); s.writeUByte(2); s.writeUByte(1); s.writeUShort(44); s.writeString(""); s.writeUShort(0);
+                s.writeUInt(3); s.writeUByte(1); s.writeUByte(0); s.writeString("Quill"); s.writeUByte(1); s.writeUByte(3); s.writeUShort(47); s.writeString(""); s.writeUShort(0);
+                s.writeUByte(tries); s.writeUInt(30); s.writeUInt(720); s.writeUInt(5400);
+            });
+        }
+
+        /// <summary>
+        /// The adventure as the program joins it: the activity list's dzfc opens the stage map, which asks
+        /// 7_1 and lists the stages; the first stage's fight asks 7_3, the stage map the server names stands
+        /// its opponent, the hit that downs him sends the win (7_4: stage 1, won), and the next list marks
+        /// stage 1 beaten with its chest to take (7_5), whose taking opens stage 2.
+        /// </summary>
+        [Fact]
+        public void TheActivityListsAdventureListsItsStagesAndAWonStageFightOpensTheNext()
+        {
+            AppNet.gameNet = socket;
+            Singleton<AdventureControl>.Instance.ToString();
+            // the hero stands the fight with his hp (a fall of his that an earlier test left ends first)
+            MeVo.instance.Hp = MeVo.instance.CurHp = 1000;
+            EnterMap(10000);
+            Player.Run(30);
+            Transform main = Singleton<com.game.module.main.MainView>.Instance.gameObject.transform;
+            Player.Click(main.Find("topright/icons/btn_activity").gameObject);
+            socket.frames.Clear();
+            Player.Click(main.Find("activity/dzfc").gameObject);
+            Assert.Equal(new byte[] { 7, 1 }, socket.frames[0]);
+            AdventureList(2, 2, 0, 1);
+            Transform view = Singleton<AdventureView>.Instance.gameObject.transform;
+            Assert.EndsWith("2[-]", Text(view, "main/Background/restTimes"));
+            Assert.Equal("720/1000", Text(view, "main/hp/txt"));
+            Player.Click(view.Find("main/copys/grid/1").gameObject);
+            Assert.Contains("41Brannoc", Text(view, "info/name"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("info/btn_ks").gameObject);
+            Assert.Equal(new byte[] { 7, 3, 0, 0, 0, 1 }, socket.frames[0]);
+            Receive(7, 3, s => s.writeUShort(0));
+            EnterMap(95001);
+            Assert.Equal("Brannoc", AppMap.Instance.GetPlayer("1").GetMeVoByType<PlayerVo>().Name);
+            Receive(13, 13, s => { s.writeULong(1); s.writeUByte(2); s.writeUInt(0); s.writeULong(99999999); s.writeUByte(2); s.writeULong(MeVo.instance.Id); s.writeUInt(0); s.writeUByte(0); });
+            for (int i = 0; i < 150 && !socket.frames.Exists(f => f[0] == 7 && f[1] == 4); i++)
+            {
+                Player.Run(1);
+            }
+            Assert.Equal(new byte[] { 7, 4, 0, 0, 0, 1, 1 }, socket.frames.Find(f => f[0] == 7 && f[1] == 4)[0..7]);
+            Receive(7, 4, s => s.writeUShort(0));
+            EnterMap(10000);
+            AdventureList(2, 3, 1, 2);
+            Assert.Equal("boxclose2", view.Find("main/copys/grid/1/chest/background").GetComponent<UISprite>().spriteName);
+            socket.frames.Clear();
+            Player.Click(view.Find("main/copys/grid/1/chest").gameObject);
+            Assert.Equal(new byte[] { 7, 5, 0, 0, 0, 1 }, socket.frames[0]);
+            AdventureList(2, 3, 2, 2);
+            Assert.True(view.Find("main/copys/grid/2").GetComponent<Button>().isEnabled);
+            Singleton<AdventureView>.Instance.CloseView();
+            MeVo.instance.Hp = MeVo.instance.CurHp = 0;
+        }
+
+        /// <summary>
+        /// With no tries left a confirmed reset shows its message and asks nothing; a sweep with too few
+        /// tickets (100238) first offers to buy them, and the purchase confirmed sends the sweep (7_6, 0).
+        /// </summary>
+        [Fact]
+        public void AResetWithNoTriesLeftAsksNothingAndASweepWithTooFewTicketsOffersTheirPurchase()
+        {
+            AppNet.gameNet = socket;
+            Singleton<AdventureControl>.Instance.ToString();
+            Singleton<AdventureView>.Instance.OpenView();
+            AdventureList(0, 3, 2, 2);
+            Transform view = Singleton<AdventureView>.Instance.gameObject.transform;
+            socket.frames.Clear();
+            Player.Click(view.Find("main/btn_cz").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Player.Run(1);
+            Assert.Empty(socket.frames);
+            Assert.Equal("No challenges left today", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+
+            Player.Click(view.Find("main/copys/grid/2").gameObject);
+            Player.Click(view.Find("info/sweep/btn_sdnow").gameObject);
+            Assert.Empty(socket.frames);
+            Assert.Contains("扫荡券", Text(Player.Find("UIRoot/ConfirmView(Clone)").transform, "tanchuang1/tip"));
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 7, 6, 0 }, socket.frames[0]);
+            Singleton<AdventureView>.Instance.CloseView();
         }
     }
 }

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using com.game;
 using com.game.module.test;
+using com.game.Public.Message;
+using com.game.vo;
 using PCustomDataType;
+using Proto;
 
 namespace Com.Game.Module.Adventure
 {
@@ -8,8 +12,8 @@ namespace Com.Game.Module.Adventure
     /// Adventure (expedition) state: the stages with their opponents, the tries left, the reset
     /// price, the hero's carried hp, the level the chest gold is counted at, and whether sweeping
     /// is allowed. The views of AdventureView read it; its changes are pushed to
-    /// AdventureMainView. The code names no adventure protocol module, so the Apply* requests
-    /// work on this state and tell the views.
+    /// AdventureMainView. The Apply* requests go to the server (module 7), whose answers
+    /// AdventureControl brings here.
     /// </summary>
     public class AdventureMode : BaseMode<AdventureMode>
     {
@@ -20,9 +24,13 @@ namespace Com.Game.Module.Adventure
         public int OldLevel = 1;
         public bool CanMopUp;
         /// <summary>
-        /// 1 while a stage fight is being entered, 2 while the tries are used up; 0 otherwise.
+        /// 1 while a stage fight is asked, entered and fought, 2 while the tries are used up; 0 otherwise.
         /// </summary>
         public int AdventureState;
+        /// <summary>
+        /// The stage whose fight was asked: its opponent stands on the stage's map.
+        /// </summary>
+        public PAdventureInfo FightInfo;
         public uint RemainTime;
 
         public void SetInfo(List<PAdventureInfo> adventures, byte restTimes, uint price, uint curHp, uint remainTime)
@@ -33,48 +41,53 @@ namespace Com.Game.Module.Adventure
             CurHp = curHp;
             RemainTime = remainTime;
             CanMopUp = adventures.Exists(a => a.status == (byte)ENAdventureStatus.ADVENTURE_STATUS_DONE_REWARD);
-            AdventureMainView.Instance.UpdteRestTimes(RestTimes);
-            AdventureMainView.Instance.UpdateRemainTimeValue(RemainTime);
-            AdventureMainView.Instance.UpdateHp();
-            AdventureMainView.Instance.UpdateAdventures(Adventures);
+            // a list that comes with the window closed (the player left it) waits here for its opening
+            if (AdventureMainView.Instance.IsOpened)
+            {
+                AdventureMainView.Instance.UpdteRestTimes(RestTimes);
+                AdventureMainView.Instance.UpdateRemainTimeValue(RemainTime);
+                AdventureMainView.Instance.UpdateHp();
+                AdventureMainView.Instance.UpdateAdventures(Adventures);
+            }
         }
 
         public void ApplyAdventureInfo()
         {
-            SetInfo(Adventures, RestTimes, Price, CurHp, RemainTime);
+            AppNet.gameNet.send(Module_7.write_7_1());
         }
 
         public void ApplyAdventureReset()
         {
             if (RestTimes == 0)
             {
+                MessageManager.Show(LanguageManager.GetWord("AdventureInfoView_300"));
                 return;
             }
-            RestTimes--;
-            foreach (PAdventureInfo info in Adventures)
-            {
-                info.status = (byte)ENAdventureStatus.ADVENTURE_STATUS_NOT_ACTIVE;
-            }
-            if (Adventures.Count > 0)
-            {
-                Adventures[0].status = (byte)ENAdventureStatus.ADVENTURE_STATUS_CAN_FIGHT;
-            }
-            ApplyAdventureInfo();
+            AppNet.gameNet.send(Module_7.write_7_2());
         }
 
         public void ApplyAdventureDo(int adventureId)
         {
             AdventureState = RestTimes > 0 ? 1 : 2;
+            if (AdventureState == 1)
+            {
+                FightInfo = Adventures.Find(a => a.adventureId == adventureId);
+                AppNet.gameNet.send(Module_7.write_7_3((uint)adventureId));
+            }
+        }
+
+        /// <summary>
+        /// The fight is over: 1 won, 0 lost, with the hp the hero carries on.
+        /// </summary>
+        public void ApplyAdventureResult(byte result)
+        {
+            AdventureState = 0;
+            AppNet.gameNet.send(Module_7.write_7_4(FightInfo.adventureId, result, (uint)MeVo.instance.CurHp));
         }
 
         public void ApplyAdventureReward(uint adventureId)
         {
-            PAdventureInfo info = Adventures.Find(a => a.adventureId == adventureId);
-            if (info != null)
-            {
-                info.rewardState = (byte)com.game.Public.Tip.ENPrizeType.PI_PRIZE_STATUS_CLAIMED;
-                ApplyAdventureInfo();
-            }
+            AppNet.gameNet.send(Module_7.write_7_5(adventureId));
         }
 
         /// <summary>
@@ -82,18 +95,7 @@ namespace Com.Game.Module.Adventure
         /// </summary>
         public void Sweep(byte type)
         {
-            foreach (PAdventureInfo info in Adventures)
-            {
-                if (info.status == (byte)ENAdventureStatus.ADVENTURE_STATUS_CAN_FIGHT)
-                {
-                    info.status = (byte)ENAdventureStatus.ADVENTURE_STATUS_DONE_REWARD;
-                    if (type == 0)
-                    {
-                        break;
-                    }
-                }
-            }
-            ApplyAdventureInfo();
+            AppNet.gameNet.send(Module_7.write_7_6(type));
         }
     }
 }

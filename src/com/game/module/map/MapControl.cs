@@ -17,6 +17,7 @@ using com.elrinia.bases.display.vo;
 using com.elrinia.bases.display.character;
 using Assets.Scripts.com.game.utils.Tile;
 using Assets.Scripts.com.game.module.ZiFu;
+using Com.Game.Module.Adventure;
 using Proto;
 using UnityEngine;
 
@@ -162,6 +163,11 @@ namespace com.game.module.map
             if (MapParser.Instance.IsZiFuFight)
             {
                 ZiFuFightHelpClass.Instance.StartFight();
+            }
+            // an adventure stage's map (type 3, subtype 7) entered for its fight: its opponent stands
+            if (MapParser.Instance.IsJueZhanYiJi && AdventureMode.Instance.AdventureState == 1)
+            {
+                AdventureControl.Instance.StartFight();
             }
             CreateWaitingMonsters();
         }
