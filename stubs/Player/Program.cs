@@ -103,7 +103,8 @@ public static class Player
 	/// <summary>
 	/// Finds an object by its full path from a root, as the screen prints it. Where several objects
 	/// share the path, the shown one (active with all its parents) is taken, as a person sees it.
-	/// Where all of them are hidden, it says so and gives null: a hidden object takes no click.
+	/// Where all of them are hidden, or none has the path, it says so and gives null: a hidden object
+	/// takes no click.
 	/// </summary>
 	public static GameObject Find(string path)
 	{
@@ -124,12 +125,8 @@ public static class Player
 				hidden |= root.transform.Find(path.Substring(root.name.Length + 1)) != null;
 			}
 		}
-		if (hidden)
-		{
-			Console.WriteLine(path + " is hidden");
-			return null;
-		}
-		throw new ArgumentException("no object at " + path);
+		Console.WriteLine(hidden ? path + " is hidden" : "no object at " + path);
+		return null;
 	}
 
 	static Transform FindShown(Transform node, string[] names, int depth)

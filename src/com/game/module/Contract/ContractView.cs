@@ -141,11 +141,12 @@ namespace com.game.module.Contract
             // Indexing assumes the contract table has an entry for every tab type; a missing type
             // throws here.
             List<SysContractVo> list = BaseDataMgr.instance.GetContractDic()[type];
+            this.contLineList.SetItemListActive(false);
             for (int i = 0; i < list.Count; i++)
             {
                 SysContractVo vo = list[i];
                 // Pool items are reused by index, so each row is refilled with its level's table
-                // row and cached progress, or null if none.
+                // row and cached progress, or null if none; rows past this type's levels stay hidden.
                 ContractLineView poolItem = this.contLineList.GetPoolItem<ContractLineView>(i);
                 PContract contract = null;
                 if (dictionary != null)

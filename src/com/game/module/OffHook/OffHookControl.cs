@@ -90,6 +90,7 @@ namespace Com.Game.Module.OffHook
 			RoleOffHookInfoMsg_3_57 data2 = new RoleOffHookInfoMsg_3_57();
 			data2.read(data.GetMemoryStream());
 			Singleton<OffHookMode>.Instance.UpdateInfo(data2);
+			Singleton<OffHookMode>.Instance.OpenTipsViewOrNewView();
 		}
 
 		private void Fun_3_60(INetData data)

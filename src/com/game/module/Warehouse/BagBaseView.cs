@@ -122,9 +122,11 @@ namespace com.game.module.Warehouse
         /// </summary>
         private void InitPage()
         {
-            // Also clears the slot map so OnAddComplete can add each position without a duplicate
-            // key.
+            // Also clears the slot, page and built-page maps, which outlive the destroyed window,
+            // so a later opening adds each page and position again without a duplicate key.
             posDic.Clear();
+            pageViewDic.Clear();
+            gridInitedDic.Clear();
             for (int i = 0; i < PageNumMax; i++)
             {
                 GameObject mPage = NGUITools.AddChild(pageViewGrid.gameObject, gridGOTemplete);

@@ -1,6 +1,7 @@
 using Assets.Scripts.com.game.consts;
 using com.game.module.test;
 using com.game.vo;
+using Com.Game.Module.Role;
 using UnityEngine;
 
 namespace com.game.module.main
@@ -82,16 +83,26 @@ namespace com.game.module.main
 		public override void RegisterUpdateHandler()
 		{
 			MeVo.instance.DataUpdated += MeDataUpdated;
+			Singleton<RoleMode>.Instance.dataUpdated += RoleDataUpdated;
 		}
 
 		public override void CancelUpdateHandler()
 		{
 			MeVo.instance.DataUpdated -= MeDataUpdated;
+			Singleton<RoleMode>.Instance.dataUpdated -= RoleDataUpdated;
 		}
 
 		private void MeDataUpdated(object sender, int code)
 		{
 			SetName();
+		}
+
+		private void RoleDataUpdated(object sender, int code)
+		{
+			if (code == Singleton<RoleMode>.Instance.PLAYER_UPGRADE_INFO)
+			{
+				SetName();
+			}
 		}
 
 		private void OnPanelClick(GameObject go)

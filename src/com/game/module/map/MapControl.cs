@@ -17,6 +17,7 @@ using com.elrinia.bases.display.vo;
 using com.elrinia.bases.display.character;
 using Assets.Scripts.com.game.utils.Tile;
 using Assets.Scripts.com.game.module.ZiFu;
+using Com.Game.Module.BloodMoon;
 using Com.Game.Module.Adventure;
 using Proto;
 using UnityEngine;
@@ -169,6 +170,8 @@ namespace com.game.module.map
             {
                 AdventureControl.Instance.StartFight();
             }
+            // a map with kill drops (pk_drop) announces the blood moon
+            Singleton<BloodMoonMode>.Instance.ShowBuff();
             CreateWaitingMonsters();
         }
 
