@@ -259,7 +259,7 @@ namespace Game.Tests
                 names.Add(item.transform.Find("gr_nameContainer/lab_skillName").GetComponent<UILabel>().text + " " + item.transform.Find("gr_nameContainer/lab_skillLV").GetComponent<UILabel>().text);
             }
             Assert.True(names.Count == 2, "skills " + MeVo.instance.skills.Count + ", rows " + view.Find("rightBG/panel/gr_skillList").childCount + ", open " + Singleton<SkillNewView>.Instance.IsOpened);
-            Assert.Equal(new List<string> { "斩击 LV.1", "旋风斩 LV.1" }, names);
+            Assert.Equal(new List<string> { "Slash LV.1", "Whirlwind LV.1" }, names);
 
             socket.frames.Clear();
             Player.Click(view.Find("btnGrid/btn_upgrade").gameObject);

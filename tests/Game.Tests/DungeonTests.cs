@@ -89,7 +89,7 @@ namespace Game.Tests
 
             Transform main = Singleton<ClimbTowerView>.Instance.gameObject.transform.Find("Main");
             Assert.Equal(30003u, Singleton<ClimbTowerMode>.Instance.MapId);
-            Assert.Equal("第3层", Text(main, "curLayer/label"));
+            Assert.Equal("Floor 3", Text(main, "curLayer/label"));
             Assert.StartsWith("5000/", Text(main, "hp/txt"));
 
             socket.frames.Clear();
@@ -104,7 +104,7 @@ namespace Game.Tests
             Receive(8, 3, ms => { ms.writeUShort(3); CopyInfo(ms, 20001, 3, 1); CopyInfo(ms, 20002, 3, 0); CopyInfo(ms, 20003, 0, 0); });
             Singleton<MainCopyView>.Instance.OpenView(MainCopyView.MainCopyType.common);
             Transform grid = Singleton<MainCopyView>.Instance.gameObject.transform.Find("common/CopydetailViews/Grid");
-            Assert.Equal("野狼洞", Text(grid, "CopyDetailView0/CopyDetail/top/section/name"));
+            Assert.Equal("Wolf Cave", Text(grid, "CopyDetailView0/CopyDetail/top/section/name"));
             Assert.Equal("2/3", Text(grid, "CopyDetailView0/CopyDetail/Right/remain/value"));
 
             socket.frames.Clear();
@@ -182,9 +182,9 @@ namespace Game.Tests
             });
 
             Transform grid = Singleton<StarWarView>.Instance.gameObject.transform.Find("reward/panel/grid");
-            Assert.Equal("击杀星域守卫(1/3)", Text(grid, "0/target"));
+            Assert.Equal("Kill star domain guards(1/3)", Text(grid, "0/target"));
             Assert.False(grid.Find("0/btn").gameObject.activeSelf);
-            Assert.Equal("采集星辰碎片(5/5)", Text(grid, "1/target"));
+            Assert.Equal("Gather star shards(5/5)", Text(grid, "1/target"));
             socket.frames.Clear();
             Player.Click(grid.Find("1/btn").gameObject);
             Assert.Equal(new byte[] { 112, 5, 2 }, socket.frames[0]);
@@ -199,7 +199,7 @@ namespace Game.Tests
             Singleton<ActivityOpenHintView>.Instance.CloseView();
             Receive(74, 7, ms => ms.writeUByte(1));
             Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
-            Assert.Equal("星空迷宫", Text(hint, "item/name"));
+            Assert.Equal("Star Maze", Text(hint, "item/name"));
             Player.Click(hint.Find("btn_queding").gameObject);
 
             // the screen hides itself until it is open, then asks for the mazes
@@ -237,8 +237,8 @@ namespace Game.Tests
             Transform main = Singleton<ExplorationView>.Instance.gameObject.transform.Find("MianView");
             Assert.Equal("3/10", Text(main, "count"));
             Assert.Equal("50", Text(main, "jinbi/num"));
-            Assert.Equal("幽林秘境", Text(main, "copy_1/title"));
-            Assert.Equal("击败林中妖兽", Text(main, "copy_1/desc"));
+            Assert.Equal("Shadow Wood Realm", Text(main, "copy_1/title"));
+            Assert.Equal("Defeat the beasts of the wood", Text(main, "copy_1/desc"));
             Assert.Equal("110101", main.Find("copy_2/items/2/icon").GetComponent<UISprite>().spriteName);
             Assert.False(main.Find("copy_2/items/3").gameObject.activeSelf);
             Assert.True(main.Find("copy_2/stars/2").gameObject.activeSelf);
@@ -246,7 +246,7 @@ namespace Game.Tests
             // holding the question mark shows the copy's map text
             GameObject question = main.Find("copy_1/question").gameObject;
             question.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            Assert.Equal("林中妖兽守着秘宝", Text(main, "copy_1/tips/txt"));
+            Assert.Equal("Beasts of the wood guard its treasure", Text(main, "copy_1/tips/txt"));
             question.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             Assert.False(main.Find("copy_1/tips").gameObject.activeSelf);
 
@@ -255,10 +255,10 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 8, 31 }, socket.frames[0]);
             Receive(8, 31, ms => { ms.writeUShort(0); ms.writeUInt(80); ms.writeUShort(3); ms.writeUByte(3); ms.writeUByte(1); ms.writeUByte(2); });
             Assert.Equal("80", Text(main, "jinbi/num"));
-            Assert.Equal("寒冰秘境", Text(main, "copy_1/title"));
+            Assert.Equal("Frost Realm", Text(main, "copy_1/title"));
             Receive(8, 31, ms => { ms.writeUShort(3); ms.writeUInt(120); ms.writeUShort(0); });
             Assert.Equal("80", Text(main, "jinbi/num"));
-            Assert.Equal("寒冰秘境", Text(main, "copy_1/title"));
+            Assert.Equal("Frost Realm", Text(main, "copy_1/title"));
 
             // a sweep, asked twice (the sweep, then the diamonds for the missing tickets), goes out
             // as 8_15 for the copy's map; its goods show in the popup
@@ -274,8 +274,8 @@ namespace Game.Tests
                 ms.writeUShort(1); ms.writeUInt(110101); ms.writeUInt(1); ms.writeUByte(1); });
             Player.Run(1);
             Transform popup = Singleton<CommonNewItemsAlertView>.Instance.gameObject.transform;
-            Assert.Equal("小还丹", Text(popup, "grid/1/item_name_1"));
-            Assert.Equal("一级攻击宝石", Text(popup, "grid/2/item_name_2"));
+            Assert.Equal("Healing Pill", Text(popup, "grid/1/item_name_1"));
+            Assert.Equal("Attack Gem Lv1", Text(popup, "grid/2/item_name_2"));
             Singleton<CommonNewItemsAlertView>.Instance.CloseView();
             Singleton<CommonNewItemsAlertView>.Instance.resetGoods();
             Singleton<WaitingView>.Instance.CloseView();
@@ -340,7 +340,7 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(195);
             Transform view = Singleton<CrossBossView>.Instance.gameObject.transform;
             Player.Run(1);
-            Assert.Equal("山贼", Text(view, "bossName"));
+            Assert.Equal("Bandit", Text(view, "bossName"));
             Assert.Contains("0h13m", Text(view, "intoTime"));
 
             socket.frames.Clear();
@@ -356,7 +356,7 @@ namespace Game.Tests
             Receive(87, 1, ms => { ms.writeUShort(1); ms.writeUInt(1); ms.writeUInt(1); ms.writeUInt(2); });
 
             Transform view = Singleton<BossBookView>.Instance.gameObject.transform;
-            Assert.Equal("山野首领", Text(view, "list/grid/item/name"));
+            Assert.Equal("Wild bosses", Text(view, "list/grid/item/name"));
             Assert.Equal("1/3", Text(view, "exp_progress/value"));
             Assert.Contains("100", Text(view, "list1/attr"));
             Singleton<BossBookView>.Instance.CloseView();
@@ -373,7 +373,7 @@ namespace Game.Tests
 
             Transform wild = Singleton<AllBossView>.Instance.gameObject.transform.Find("WildBoss");
             Assert.Equal("5", Text(wild, "lab_countDown"));
-            Assert.Equal("山贼", Text(wild, "panel/grid/item(Clone)/lab_name"));
+            Assert.Equal("Bandit", Text(wild, "panel/grid/item(Clone)/lab_name"));
             Assert.StartsWith("[ee0001]", Text(wild, "panel/grid/item(Clone)/lab_map"));
             socket.frames.Clear();
             Player.Click(wild.Find("panel/grid/item(Clone)/btn_gogo").gameObject);
@@ -415,7 +415,7 @@ namespace Game.Tests
 
             Transform random = Singleton<AllBossView>.Instance.gameObject.transform.Find("RandomBoss");
             Assert.Equal("1", Text(random, "left/ScrolView/grid/1/num"));
-            Assert.Equal("山贼", Text(random, "right/guessinfo/2/bossItem(Clone)/bossname"));
+            Assert.Equal("Bandit", Text(random, "right/guessinfo/2/bossItem(Clone)/bossname"));
             Player.Click(random.Find("right/guessinfo/2/bossItem(Clone)").gameObject);
             Player.Click(random.Find("right/bottom/guessing/btn_buy").gameObject);
             socket.frames.Clear();
@@ -433,7 +433,7 @@ namespace Game.Tests
             Singleton<ActivityOpenHintView>.Instance.CloseView();
             Receive(88, 1, ms => { ms.writeUByte(0); ms.writeUInt(1200); });
             Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
-            Assert.Equal("赤焰塔", Text(hint, "item/name"));
+            Assert.Equal("Red Flame Tower", Text(hint, "item/name"));
             Player.Click(hint.Find("btn_queding").gameObject);
 
             RedTowerView view = Singleton<RedTowerView>.Instance;
@@ -500,7 +500,7 @@ namespace Game.Tests
             Transform join = null;
             foreach (Transform row in Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/right/Grid"))
             {
-                if (row.gameObject.activeSelf && Text(row, "title") == "法宝副本")
+                if (row.gameObject.activeSelf && Text(row, "title") == "Treasure dungeon")
                 {
                     join = row.Find("join");
                 }
@@ -558,11 +558,11 @@ namespace Game.Tests
             });
             Player.Run(2);
             Transform rows = material.Find("Stren/Items/Grid");
-            Assert.Equal("金之试炼", Text(rows, "0/lab_name"));
+            Assert.Equal("Metal Trial", Text(rows, "0/lab_name"));
             Assert.Equal("Wave: 3/3", Text(rows, "0/sldWave/wave"));
             Assert.Equal("Wave: 0/3", Text(rows, "4/sldWave/wave"));
             // the last copy opens only after the one before it is cleared
-            Assert.Equal("[ff0000]Clear first: 火之试炼[-]", Text(rows, "4/lab_desc"));
+            Assert.Equal("[ff0000]Clear first: Fire Trial[-]", Text(rows, "4/lab_desc"));
 
             socket.frames.Clear();
             Player.Click(material.Find("Stren/btn_Start").gameObject);
@@ -586,7 +586,7 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 126, 4 }, socket.frames[0]);
             Receive(126, 4, ms => ms.writeUShort(3));
             Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
-            Assert.Equal("金币不足", message.GetComponent<UILabel>().text);
+            Assert.Equal("Not enough gold", message.GetComponent<UILabel>().text);
             Singleton<MemoryStreamView>.Instance.CloseView();
         }
 
@@ -600,15 +600,15 @@ namespace Game.Tests
             // copy 50001: none used of 2, no stars; 1 of today's 3 entries used
             Receive(49, 1, ms => { ms.writeUShort(1); ms.writeUInt(50001); ms.writeUByte(0); ms.writeUByte(2); ms.writeUByte(0); ms.writeUByte(3); ms.writeUByte(1); });
             Player.Run(2);
-            Assert.Equal("幽冥古道", Text(team, "scrollView/grid/item(Clone)/mapname"));
-            Assert.Equal("幽冥", Text(team, "left/panel/grid/1/hightlight/label"));
+            Assert.Equal("Netherworld Road", Text(team, "scrollView/grid/item(Clone)/mapname"));
+            Assert.Equal("Netherworld", Text(team, "left/panel/grid/1/hightlight/label"));
             Assert.EndsWith("2/3[-]", Text(team, "num"));
 
             socket.frames.Clear();
             Player.Click(team.Find("btn_SingleMatch").gameObject);
             Assert.Equal(new byte[] { 49, 2, 1, 0, 0, 0xC3, 0x51 }, socket.frames[0]);
             Receive(49, 2, ms => { ms.writeUShort(3); ms.writeUInt(50001); ms.writeUByte(1); });
-            Assert.Equal("金币不足", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal("Not enough gold", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
             Assert.False(Singleton<MatchingView>.Instance.IsOpened);
             Receive(49, 2, ms => { ms.writeUShort(0); ms.writeUInt(50001); ms.writeUByte(1); });
             Assert.True(Singleton<MatchingView>.Instance.IsOpened);
@@ -632,7 +632,7 @@ namespace Game.Tests
             Player.Click(view.Find("Team/function/332").gameObject);
             Transform hook = view.Find("Team/Hook");
             Assert.Equal("[1ABA00]2[-][5e4641]/3", Text(hook, "lab_time"));
-            Assert.Equal("挂机秘境", Text(hook, "scrollview/grid/item(Clone)/lab_name"));
+            Assert.Equal("Hunting Realm", Text(hook, "scrollview/grid/item(Clone)/lab_name"));
 
             socket.frames.Clear();
             Player.Click(hook.Find("btn_go").gameObject);
@@ -655,7 +655,7 @@ namespace Game.Tests
             Player.Run(2);
             Transform screen = Singleton<TeamDungeonHookView>.Instance.gameObject.transform;
             Assert.Equal("[1ABA00]0[-][5e4641]/3", Text(screen, "lab_time"));
-            Assert.Equal("挂机秘境", Text(screen, "scrollview/grid/item(Clone)/lab_name"));
+            Assert.Equal("Hunting Realm", Text(screen, "scrollview/grid/item(Clone)/lab_name"));
             Singleton<TeamDungeonHookView>.Instance.CloseView();
         }
 
@@ -669,10 +669,10 @@ namespace Game.Tests
             Singleton<TaskView>.Instance.OpenView(TaskView.TaskTogView.taken);
             Player.Run(2);
             Transform window = Singleton<TaskView>.Instance.gameObject.transform.Find("window");
-            Assert.Equal("组队任务(2/10)", Text(window, "left/body/ScrollView/Grid/16/txt"));
+            Assert.Equal("Team quests(2/10)", Text(window, "left/body/ScrollView/Grid/16/txt"));
             socket.frames.Clear();
             Player.Click(window.Find("left/body/ScrollView/Grid/16").gameObject);
-            Assert.StartsWith("[5e4641]击败幽冥古道的守卫", Text(window, "right/txt1"));
+            Assert.StartsWith("[5e4641]Defeat the guards of the Netherworld Road", Text(window, "right/txt1"));
             Assert.Contains(new byte[] { 49, 28 }, socket.frames);
             Receive(49, 28, ms => { ms.writeUShort(2); ms.writeUInt(100001); ms.writeUInt(2); ms.writeUByte(1); ms.writeUInt(900003); ms.writeUInt(1000); ms.writeUByte(0); });
             Assert.Equal("1000", Text(window, "right/reward/items/0(Clone)/num"));
@@ -719,9 +719,9 @@ namespace Game.Tests
             Receive(8, 3, ms => { ms.writeUShort(1); CopyInfo(ms, 20001, 3, 1); });
             Receive(8, 65, ms => { ms.writeUShort(3); ms.writeUShort(0); ms.writeUShort(0); });
             Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
-            Assert.Equal("金币不足", message.GetComponent<UILabel>().text);
+            Assert.Equal("Not enough gold", message.GetComponent<UILabel>().text);
             Receive(8, 63, ms => ms.writeUShort(1));
-            Assert.Equal("操作失败", message.GetComponent<UILabel>().text);
+            Assert.Equal("Operation failed", message.GetComponent<UILabel>().text);
             Assert.Equal(1, Singleton<CopyPointMode>.Instance.GetPointInfo(20001).enterCount);
         }
 
@@ -735,13 +735,13 @@ namespace Game.Tests
 
             // the week rows (SysWeekActivityVo 12:00 and 20:00): the time column, then Monday..Sunday
             Transform grid = Singleton<ExperienceView>.Instance.gameObject.transform.Find("week/items/Grid");
-            Assert.Equal("赤焰塔", Text(grid, "item/1/Label"));
-            Assert.Equal("星域争霸", Text(grid, "item/6/Label"));
-            Assert.Equal("公会妖魔", Text(grid, "item(Clone)/1/Label"));
+            Assert.Equal("Red Flame Tower", Text(grid, "item/1/Label"));
+            Assert.Equal("Star domain war", Text(grid, "item/6/Label"));
+            Assert.Equal("Guild demons", Text(grid, "item(Clone)/1/Label"));
 
             Player.Click(grid.Find("item/1").gameObject);
             Assert.True(Singleton<ActivityTipsView>.Instance.IsOpened);
-            Assert.Equal("赤焰塔", Text(Singleton<ActivityTipsView>.Instance.gameObject.transform, "Scroll View/lab_name"));
+            Assert.Equal("Red Flame Tower", Text(Singleton<ActivityTipsView>.Instance.gameObject.transform, "Scroll View/lab_name"));
             Singleton<ActivityTipsView>.Instance.CloseView();
             Singleton<ExperienceView>.Instance.CloseView();
         }

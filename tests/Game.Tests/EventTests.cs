@@ -494,7 +494,7 @@ namespace Game.Tests
                 }
             }
             Assert.Equal(18, names.Count);
-            Assert.Contains("羽毛", names);
+            Assert.Contains("Feather", names);
 
             socket.frames.Clear();
             Player.Click(Singleton<DiggerView>.Instance.gameObject.transform.Find("btn_get").gameObject);
@@ -533,9 +533,9 @@ namespace Game.Tests
             Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.level);
             Player.Run(1);
             Transform view = Singleton<IWantStrongView>.Instance.gameObject.transform;
-            Assert.Equal("每日活动", Text(view, "strongGO/5/grid/0/name"));
-            Assert.Equal("神魔殿", Text(view, "strongGO/4/grid/0/name"));
-            Assert.Equal("符文争夺", Text(view, "strongGO/3/grid/0/name"));
+            Assert.Equal("Daily activities", Text(view, "strongGO/5/grid/0/name"));
+            Assert.Equal("Challenge-god hall", Text(view, "strongGO/4/grid/0/name"));
+            Assert.Equal("Rune robbing", Text(view, "strongGO/3/grid/0/name"));
 
             Player.Click(view.Find("strongGO/5/grid/0/btn_ok").gameObject);
             Player.Run(1);
@@ -632,7 +632,7 @@ namespace Game.Tests
             Transform join = null;
             foreach (Transform row in Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/right/Grid"))
             {
-                if (row.gameObject.activeSelf && Text(row, "title") == "公会妖魔")
+                if (row.gameObject.activeSelf && Text(row, "title") == "Guild demons")
                 {
                     join = row.Find("join");
                 }
@@ -790,7 +790,7 @@ namespace Game.Tests
             Player.Click(view.Find("main/copys/grid/2").gameObject);
             Player.Click(view.Find("info/sweep/btn_sdnow").gameObject);
             Assert.Empty(socket.frames);
-            Assert.Contains("扫荡券", Text(Player.Find("UIRoot/ConfirmView(Clone)").transform, "tanchuang1/tip"));
+            Assert.Contains("Sweep Ticket", Text(Player.Find("UIRoot/ConfirmView(Clone)").transform, "tanchuang1/tip"));
             Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
             Assert.Equal(new byte[] { 7, 6, 0 }, socket.frames[0]);
             Singleton<AdventureView>.Instance.CloseView();

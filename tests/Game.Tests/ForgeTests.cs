@@ -196,7 +196,7 @@ namespace Game.Tests
             Assert.Equal("Perfect cut chance: 50%", Text(view, "rate"));
 
             // no carving knife: the count shows red, the way to get one opens and nothing is sent
-            Assert.Equal("[5e4641]雕琢刀 [ee0001]0[-]/2[-]", Text(view, "itemInfo"));
+            Assert.Equal("[5e4641]Carving Knife [ee0001]0[-]/2[-]", Text(view, "itemInfo"));
             socket.frames.Clear();
             Player.Click(view.Find("btnCut").gameObject);
             Assert.Empty(socket.frames);
@@ -472,7 +472,7 @@ namespace Game.Tests
             GameFixture.Receive(14, 32, ms => { ms.writeUShort(0); ms.writeUByte(2); ms.writeUInt(10); ms.writeUInt(21005); });
             Player.Run(45);
             Assert.Equal("21005", view.Find("left/equip/icon").GetComponent<UISprite>().spriteName);
-            Assert.Equal("[c400e1]青锋剑[-]", Text(EquiptTipsView.Instance.gameObject.transform, "lab_name"));
+            Assert.Equal("[c400e1]Azure Blade[-]", Text(EquiptTipsView.Instance.gameObject.transform, "lab_name"));
             EquiptTipsView.Instance.CloseView();
             Singleton<IdentifyMainView>.Instance.CloseView();
             GameFixture.Receive(5 * 256 + 1, Worn(21004, 0));
@@ -486,10 +486,10 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(290);
             Player.Run(3);
             Transform view = Singleton<BackMaterialsView>.Instance.gameObject.transform;
-            Assert.Equal("翅膀返还", Text(view, "left/grid/1_1/title"));
+            Assert.Equal("Wing refund", Text(view, "left/grid/1_1/title"));
             Assert.Equal("Ready to claim", Text(view, "left/grid/1_1/content"));
             Assert.Equal("200001", view.Find("left/grid/1_1/head/icon").GetComponent<UISprite>().spriteName);
-            Assert.Equal("翅膀升级消耗的材料返还", Text(view, "lbExplain"));
+            Assert.Equal("Returns the materials spent on upgrading wings", Text(view, "lbExplain"));
 
             Player.Click(view.Find("btn_get").gameObject);
             Assert.Equal(new byte[] { 78, 4, 1, 1 }, socket.frames[0]);
@@ -501,7 +501,7 @@ namespace Game.Tests
 
             GameFixture.Receive(78, 3, ms => { ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(1); ms.writeUByte(3); });
             GameFixture.Receive(78, 4, ms => { ms.writeUShort(0); ms.writeUByte(1); ms.writeUByte(1); });
-            Assert.Equal("[1aba00]可领取[-]", Text(view, "left/grid/1_1/content"));
+            Assert.Equal("[1aba00]Ready to claim[-]", Text(view, "left/grid/1_1/content"));
             Assert.False(view.Find("btn_get").gameObject.activeSelf);
             Singleton<BackMaterialsView>.Instance.CloseView();
             Singleton<GoodsSendMode>.Instance.UpdateBackInfo(new System.Collections.Generic.List<PCustomDataType.PMaterialBack>());
@@ -535,7 +535,7 @@ namespace Game.Tests
             Player.Click(bag.Find("EquipList/Background/left/13").gameObject);
             Player.Run(1);
             Transform rings = Singleton<MarryRingView>.Instance.gameObject.transform.Find("window/ScrollView/Grid");
-            Assert.Equal("同心戒", Text(rings, "60003/name"));
+            Assert.Equal("Bond Ring", Text(rings, "60003/name"));
             Assert.Equal("Active", Text(rings, "60003/jihuo"));
             Assert.Equal("Not active", Text(rings, "60004/jihuo"));
 
@@ -594,8 +594,8 @@ namespace Game.Tests
             Player.Click(EquiptTipsView.Instance.gameObject.transform.Find("right_background/btnGrid/btn_temp(Clone)").gameObject);
             Player.Run(2);
             Transform view = Singleton<ExchangeView>.Instance.gameObject.transform;
-            Assert.Equal("装备兑换", Text(view, "left/grid/0/select/label"));
-            Assert.Equal("道具兑换", Text(view, "left/grid/1/select/label"));
+            Assert.Equal("Equipment exchange", Text(view, "left/grid/0/select/label"));
+            Assert.Equal("Item exchange", Text(view, "left/grid/1/select/label"));
             Assert.True(view.Find("left/grid/0").GetComponent<UIToggle>().value);
             Assert.Equal(new byte[] { 16, 3, 0, 1 }, socket.frames[0]);
 

@@ -23,7 +23,7 @@ public class FoundationTests
 	public void ConfigRowsComeFromTheDataFileAndAnUnknownIdIsNull()
 	{
 		Assert.True(BaseDataMgr.instance.inited);
-		Assert.Equal("主城", BaseDataMgr.instance.GetMapVo(10000).name);
+		Assert.Equal("Main City", BaseDataMgr.instance.GetMapVo(10000).name);
 		Assert.Null(BaseDataMgr.instance.GetDataById<SysItemVo>(1));
 		Assert.Null(BaseDataMgr.instance.GetMapVo(1));
 	}

@@ -573,7 +573,7 @@ namespace Game.Tests
             Assert.False(card.Find("btn_open").gameObject.activeSelf);
 
             GameFixture.Receive(31, 29, ms => { ms.writeUShort(1); ms.writeUByte(1); });
-            Assert.Equal("操作失败", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal("Operation failed", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
             Assert.True(card.gameObject.activeSelf);
 
             Player.Click(view.Find("function/Rank").gameObject);

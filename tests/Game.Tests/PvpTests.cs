@@ -75,7 +75,7 @@ namespace Game.Tests
             Receive(59, 1, ms => { proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 1800); });
             Assert.True(Singleton<ActivityOpenHintView>.Instance.IsOpened);
             Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
-            Assert.Equal("乱斗", Text(hint, "item/name"));
+            Assert.Equal("Melee", Text(hint, "item/name"));
 
             socket.frames.Clear();
             Player.Click(hint.Find("btn_queding").gameObject);
@@ -133,7 +133,7 @@ namespace Game.Tests
             Receive(111, 1, ms => proto_util.writeUShort(ms, 1800));
             Assert.True(Singleton<ActivityOpenHintView>.Instance.IsOpened);
             Transform hint = Singleton<ActivityOpenHintView>.Instance.gameObject.transform;
-            Assert.Equal("勇者决斗", Text(hint, "item/name"));
+            Assert.Equal("Brave duel", Text(hint, "item/name"));
 
             socket.frames.Clear();
             Player.Click(hint.Find("btn_queding").gameObject);
@@ -385,7 +385,7 @@ namespace Game.Tests
             Transform alert = Singleton<KingWarAlert>.Instance.gameObject.transform;
             Assert.Equal("King", Text(alert, "window/name"));
             Assert.Equal("120", Text(alert, "window/head/lv"));
-            Assert.Equal("[FFFFFF]Title: [-][FED600]武道亚军[-]", Text(alert, "window/rank"));
+            Assert.Equal("[FFFFFF]Title: [-][FED600]Martial Runner-up[-]", Text(alert, "window/rank"));
             Assert.Equal("100001", alert.Find("window/item1/icon").GetComponent<UISprite>().spriteName);
             Assert.Equal("10", Text(alert, "window/item1/num"));
             Assert.Equal("110101", alert.Find("window/item2/icon").GetComponent<UISprite>().spriteName);
@@ -490,7 +490,7 @@ namespace Game.Tests
             Singleton<com.game.module.Team.TeamView>.Instance.OpenView();
             Player.Run(1);
             Transform team = Singleton<com.game.module.Team.TeamView>.Instance.gameObject.transform;
-            Player.Click(team.Find("maplist/grid/魔兽战场").gameObject);
+            Player.Click(team.Find("maplist/grid/Beast Battlefield").gameObject);
             socket.frames.Clear();
             Player.Click(team.Find("btn_match").gameObject);
             Assert.Equal(new byte[] { 49, 2, 1, 0, 1, 0x77, 0xCB }, socket.frames[0]);

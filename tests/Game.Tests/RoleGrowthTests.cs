@@ -130,7 +130,7 @@ namespace Game.Tests
             Player.Run(2);
             Transform exchange = Singleton<SoulExchangeView>.Instance.gameObject.transform;
             Assert.EndsWith("5[-]", Text(exchange, "count"));
-            Assert.Equal("[1aba00]青魂[-]", Text(exchange, "right/ScrollView/grid/1001/name"));
+            Assert.Equal("[1aba00]Azure Soul[-]", Text(exchange, "right/ScrollView/grid/1001/name"));
             Player.Click(exchange.Find("right/ScrollView/grid/1001").gameObject);
             Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
             Assert.Equal(new byte[] { 81, 7, 0, 0, 3, 233 }, socket.frames[socket.frames.Count - 1]);
@@ -215,7 +215,7 @@ namespace Game.Tests
             Player.Click(souls.GetChild(0).Find("icon").gameObject);
             Assert.Equal("", Text(eat, "MainInfo/name"));
             Player.Click(souls.GetChild(1).Find("icon").gameObject);
-            Assert.Equal("青魂", Text(eat, "MainInfo/name"));
+            Assert.Equal("Azure Soul", Text(eat, "MainInfo/name"));
             int sent = socket.frames.Count;
             Player.Click(eat.Find("btn_eat").gameObject);
             Assert.Equal(sent, socket.frames.Count);
@@ -292,9 +292,9 @@ namespace Game.Tests
             Player.Click(hub.Find("function/ckb_Medicine").gameObject);
             Player.Run(2);
             Transform attack = hub.Find("Medicine/left/content/grid").GetChild(1);
-            Assert.StartsWith("攻击丹    Lv. 2/", Text(attack, "lable_name"));
+            Assert.StartsWith("Attack Pill    Lv. 2/", Text(attack, "lable_name"));
             Assert.Equal("30/300", Text(attack, "progress/Label"));
-            Assert.Equal("攻击丹", Text(hub.Find("Medicine/right/content/grid").GetChild(1), "name"));
+            Assert.Equal("Attack Pill", Text(hub.Find("Medicine/right/content/grid").GetChild(1), "name"));
 
             Player.Click(hub.Find("Medicine/right/btn_absorb").gameObject);
             Assert.Equal(new byte[] { 39, 3 }, socket.frames[socket.frames.Count - 1]);
@@ -306,7 +306,7 @@ namespace Game.Tests
             // the eaten elixirs leave the bag: the tab then shows none to absorb
             Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 50); });
             Player.Run(10);
-            Assert.StartsWith("攻击丹    Lv. 3/", Text(attack, "lable_name"));
+            Assert.StartsWith("Attack Pill    Lv. 3/", Text(attack, "lable_name"));
             Assert.Equal("50/400", Text(attack, "progress/Label"));
             Assert.EndsWith("1500", Text(hub, "Medicine/right/txt1"));
             Assert.True(hub.Find("Medicine/right/noneTip").gameObject.activeSelf);
@@ -315,8 +315,8 @@ namespace Game.Tests
             Player.Click(hub.Find("Medicine/right/btn_purification").gameObject);
             Player.Run(2);
             Transform pur = hub.Find("Medicine/MedicinePurificationView");
-            Assert.Equal("攻击丹: 未提纯", Text(pur, "right/name"));
-            Assert.Equal("一阶", Text(pur, "right/NeedHideFull/Next/NextStage/Label"));
+            Assert.Equal("Attack Pill: Unpurified", Text(pur, "right/name"));
+            Assert.Equal("Stage 1", Text(pur, "right/NeedHideFull/Next/NextStage/Label"));
             Assert.Equal("5/1", Text(pur, "right/NeedHideFull/consume/item/Label"));
             Assert.Equal("1000", Text(pur, "right/NeedHideFull/consume/gold/Label"));
             Assert.Equal("0/100", Text(pur, "right/NeedHideFull/progress/Label"));
@@ -399,7 +399,7 @@ namespace Game.Tests
             UIGuideConst.openByUIGuideID(142);
             Player.Run(3);
             Transform view = ConstellationView.Instance.gameObject.transform;
-            Assert.Equal("白羊", Text(view, "svGrid/grid/0/0/name"));
+            Assert.Equal("Aries", Text(view, "svGrid/grid/0/0/name"));
             Assert.Equal("23001", view.Find("SimpleBag/equipList/0/icon").GetComponent<UISprite>().spriteName);
 
             Player.Click(view.Find("SimpleBag/equipList/0").gameObject);
@@ -480,7 +480,7 @@ namespace Game.Tests
             Player.Run(3);
             Transform view = VIPView.Instance.gameObject.transform;
             Assert.Equal("1500/3000", Text(view, "vip_exp_panel/exp_progress_bar/progress_value"));
-            Assert.Equal("扫荡+3", Text(view, "right/bg/bg_desc"));
+            Assert.Equal("Sweeps +3", Text(view, "right/bg/bg_desc"));
             Assert.Equal("88", Text(view, "right/price/cur_price"));
             Assert.Equal("100001", view.Find("right/items/item1/icon").GetComponent<UISprite>().spriteName);
 

@@ -332,7 +332,7 @@ namespace Game.Tests
             Player.Run(2);
             Receive(42, 1, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 1001); proto_util.writeShort(ms, 0); });
             Transform role = Singleton<RoleView>.Instance.gameObject.transform;
-            Assert.Equal("战力第一", Text(role, "Title/right/leftGrid/0/name"));
+            Assert.Equal("Mightiest", Text(role, "Title/right/leftGrid/0/name"));
             Assert.Equal("+800", Text(role, "Title/right/leftGrid/0/zhanli"));
 
             // the property tab shows the worn weapon with its strengthening
@@ -371,7 +371,7 @@ namespace Game.Tests
 
             Player.Click(bag.Find("content/PageView/0/1").gameObject);
             Transform detail = Singleton<GoodsDetailView>.Instance.gameObject.transform;
-            Assert.Equal("小还丹", Text(detail, "background/lblGoodsName"));
+            Assert.Equal("Healing Pill", Text(detail, "background/lblGoodsName"));
             Assert.Equal("20/20", Text(detail, "background/numSelect/use_count/Label"));
             Player.Click(detail.Find("background/Grid/btn_use").gameObject);
             // the stack's id and the count
@@ -397,7 +397,7 @@ namespace Game.Tests
 
             Player.Click(bag.Find("content/PageView/0/2").gameObject);
             Transform tips = Singleton<EquiptTipsView>.Instance.gameObject.transform;
-            Assert.Equal("[1aba00]铁盔[-]", Text(tips, "lab_name"));
+            Assert.Equal("[1aba00]Iron Helm[-]", Text(tips, "lab_name"));
             Assert.Equal("22001", Sprite(tips, "item/icon"));
 
             // an unbound piece is put on only after the confirm: its id, the bag, the set
@@ -414,7 +414,7 @@ namespace Game.Tests
             // a refused put-on shows the server's reason (5: the bag is full)
             Receive(5, 6, ms => proto_util.writeUShort(ms, 5));
             Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
-            Assert.Equal("背包已满", message.GetComponent<UILabel>().text);
+            Assert.Equal("Your bag is full", message.GetComponent<UILabel>().text);
             CloseBag();
             EmptyBag();
         }
@@ -440,7 +440,7 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 14, 5, 0, 1, 0, 0, 0, 3, 0, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
             // a refused smelt shows the server's reason (5: the bag is full) and keeps the pick
             Receive(14, 5, ms => { proto_util.writeUShort(ms, 5); proto_util.writeShort(ms, 0); });
-            Assert.Equal("背包已满", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal("Your bag is full", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
             Assert.Equal("1 selected", Text(view, "bottom/count/txt"));
 
             Receive(5, 2, ms => { proto_util.writeUByte(ms, 1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 3); });
@@ -503,7 +503,7 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 5, 22, 0, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
             Receive(5, 22, ms => proto_util.writeUShort(ms, 5));
             Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
-            Assert.Equal("背包已满", message.GetComponent<UILabel>().text);
+            Assert.Equal("Your bag is full", message.GetComponent<UILabel>().text);
 
             Singleton<com.game.module.Warehouse.WarehouseView>.Instance.CloseView();
             Receive(5, 2, ms => { proto_util.writeUByte(ms, 3); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 4); });
@@ -539,15 +539,15 @@ namespace Game.Tests
             Player.Click(view.Find("menu/tog_view").gameObject);
             Player.Run(1);
             Assert.Equal("30", Text(view, "overview/nowAchievementPoint/nowAchievementPointLabel"));
-            Assert.Equal("初出茅庐", Text(view, "overview/right/grid/0/name"));
+            Assert.Equal("First Steps", Text(view, "overview/right/grid/0/name"));
             Assert.Equal("3/3", Text(view, "overview/right/grid/0/slider/label"));
             Assert.Equal("3/10", Text(view, "overview/right/grid/1/slider/label"));
 
             Player.Click(view.Find("overview/right/grid/0/btnGet").gameObject);
             Assert.Equal(new byte[] { 37, 2, 0, 101 }, socket.frames[socket.frames.Count - 1]);
             Receive(37, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 101); });
-            Assert.Equal("小有所成", Text(view, "overview/right/grid/0/name"));
-            Assert.Equal("初出茅庐", Text(view, "overview/right/grid/1/name"));
+            Assert.Equal("Making Progress", Text(view, "overview/right/grid/0/name"));
+            Assert.Equal("First Steps", Text(view, "overview/right/grid/1/name"));
             Assert.False(view.Find("overview/right/grid/1/btnGet").gameObject.activeSelf);
             Singleton<com.game.module.Achievement.AchievementView>.Instance.CloseView();
             Receive(37, 1, ms => Achievements(ms, false));
@@ -565,21 +565,21 @@ namespace Game.Tests
 
             // the oil's sources, one row each in the order of its guide row: synthesis (4 stars), dungeon drops (3)
             Transform guide = Singleton<GoodsGuideToGetView>.Instance.gameObject.transform;
-            Assert.Equal("[5e4641]Not enough [-][1aba00]祝福油[-][5e4641]. Get more from:[-]", Text(guide, "msg"));
+            Assert.Equal("[5e4641]Not enough [-][1aba00]Blessing Oil[-][5e4641]. Get more from:[-]", Text(guide, "msg"));
             Transform synthesis = guide.Find("main").GetChild(1);
             Transform drops = guide.Find("main").GetChild(2);
-            Assert.Equal("合成", Text(synthesis, "name"));
+            Assert.Equal("Synthesis", Text(synthesis, "name"));
             Assert.Equal("star02", Sprite(synthesis, "stars/4"));
             Assert.Equal("star01", Sprite(synthesis, "stars/5"));
-            Assert.Equal("副本掉落", Text(drops, "name"));
+            Assert.Equal("Dungeon drops", Text(drops, "name"));
             Assert.Equal("star01", Sprite(drops, "stars/4"));
 
             // no dungeon drops the oil: its source view shows how it is used
             Player.Click(drops.Find("btn_go").gameObject);
             Assert.False(Singleton<GoodsGuideToGetView>.Instance.IsOpened);
             Transform source = Singleton<com.game.module.Bag.GoodsSourceView>.Instance.gameObject.transform;
-            Assert.Equal("[1aba00]祝福油[-]", Text(source, "lab_goodsName"));
-            Assert.Equal("在角色界面的幸运页给武器使用", Text(source, "panel/lab_desc"));
+            Assert.Equal("[1aba00]Blessing Oil[-]", Text(source, "lab_goodsName"));
+            Assert.Equal("Use it on a weapon in the luck tab of the character screen", Text(source, "panel/lab_desc"));
             Singleton<com.game.module.Bag.GoodsSourceView>.Instance.CloseView();
 
             // an item that names no source shows "none"
@@ -604,7 +604,7 @@ namespace Game.Tests
             Player.Click(row.Find("btn_go").gameObject);
             Player.Run(1);
             Transform view = Singleton<com.game.module.Synthesis.SynthesisView>.Instance.gameObject.transform;
-            Assert.Equal("道具合成", Text(view, "left/grid/0/name"));
+            Assert.Equal("Item synthesis", Text(view, "left/grid/0/name"));
             // nothing to make before a kind is chosen
             Player.Click(view.Find("btn_ok").gameObject);
             Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
@@ -612,7 +612,7 @@ namespace Game.Tests
 
             // the kind's first recipe is chosen: 5 pills (20 in the bag) make an oil for 1000 gold at 80%
             Player.Click(view.Find("left/grid/0").gameObject);
-            Assert.Equal("[1aba00]祝福油[-]", Text(view, "right/grid/0/name"));
+            Assert.Equal("[1aba00]Blessing Oil[-]", Text(view, "right/grid/0/name"));
             Assert.False(view.Find("right/grid/1").gameObject.activeSelf);
             Assert.Equal("1/1", Text(view, "right/page/page"));
             Assert.Equal("[FFFFFF]20/5[-]", Text(view, "0/num"));
@@ -629,7 +629,7 @@ namespace Game.Tests
             Assert.Equal("[ee0001]3/5[-]", Text(view, "0/num"));
             // a refusal shows the server's reason (5: the bag is full)
             Receive(5, 27, ms => { proto_util.writeUShort(ms, 5); proto_util.writeBool(ms, false); });
-            Assert.Equal("背包已满", message.GetComponent<UILabel>().text);
+            Assert.Equal("Your bag is full", message.GetComponent<UILabel>().text);
             Singleton<com.game.module.Synthesis.SynthesisView>.Instance.CloseView();
             com.game.vo.MeVo.instance.Level = level;
             EmptyBag();
@@ -664,7 +664,7 @@ namespace Game.Tests
             Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.dataUpdated += listener;
             // the reply: code, the new tier
             Receive(3, 54, ms => { proto_util.writeUShort(ms, 5); proto_util.writeUShort(ms, 0); });
-            Assert.Equal("背包已满", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal("Your bag is full", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
             Assert.Empty(codes);
             Receive(3, 54, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 1); });
             Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.dataUpdated -= listener;
@@ -718,7 +718,7 @@ namespace Game.Tests
             Assert.False(view.Find("list/grid/2/suo").gameObject.activeSelf);
             Assert.False(fame.isShowFame);
             Receive(84, 2, ms => proto_util.writeUShort(ms, 5));
-            Assert.Equal("背包已满", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Equal("Your bag is full", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
             Assert.Equal("120/300", Text(view, "top/exp_progress/value"));
 
             Singleton<Com.Game.Module.Arena.ArenaView>.Instance.CloseView();

@@ -97,7 +97,7 @@ namespace Game.Tests
                 ms.writeUShort(2); ms.writeUInt(100003); ms.writeUByte(3); ms.writeUInt(50);
             }));
             Transform row = Singleton<ShopView>.Instance.gameObject.transform.Find("duihuan/StoreView/mainView/right/goodsListContainer/grid/1");
-            Assert.Contains("经验丹", row.Find("mz").GetComponent<UILabel>().text);
+            Assert.Contains("Exp Pill", row.Find("mz").GetComponent<UILabel>().text);
             Assert.Equal("50", row.Find("price").GetComponent<UILabel>().text);
 
             Player.Click(row.gameObject);
@@ -144,7 +144,7 @@ namespace Game.Tests
             Singleton<LoginMode>.Instance.PaymentOpened = true;
             Singleton<MallMainView>.Instance.OpenView();
             Transform pay = Singleton<MallMainView>.Instance.gameObject.transform.Find("pay/grid");
-            Assert.Equal("300钻石", pay.Find("2/name").GetComponent<UILabel>().text);
+            Assert.Equal("300 diamonds", pay.Find("2/name").GetComponent<UILabel>().text);
             Assert.Equal("30", pay.Find("2/money").GetComponent<UILabel>().text);
 
             int orders = SDKManager.Orders().Count;
@@ -236,7 +236,7 @@ namespace Game.Tests
             Assert.True(Singleton<MysteryShopMode>.Instance.isActivityOpen);
             Singleton<MysteryShopView>.Instance.OpenView();
             Transform row = Singleton<MysteryShopView>.Instance.gameObject.transform.Find("ScrollView/Grid/0(Clone)");
-            Assert.Equal("小还丹", row.Find("name").GetComponent<UILabel>().text);
+            Assert.Equal("Healing Pill", row.Find("name").GetComponent<UILabel>().text);
             Assert.Equal("5", row.Find("goods/num").GetComponent<UILabel>().text);
 
             Player.Click(row.Find("btn_Buy").gameObject);
@@ -268,7 +268,7 @@ namespace Game.Tests
             }));
             Transform store = Singleton<MallShopView>.Instance.gameObject.transform.Find("duihuan/StoreView");
             Transform row = store.Find("mainView/right/goodsListContainer/grid/01");
-            Assert.Equal("小还丹 ×5", row.Find("mz").GetComponent<UILabel>().text);
+            Assert.Equal("Healing Pill ×5", row.Find("mz").GetComponent<UILabel>().text);
             Assert.Equal("20", row.Find("price").GetComponent<UILabel>().text);
             Assert.False(row.Find("sellout").gameObject.activeSelf);
 
@@ -336,7 +336,7 @@ namespace Game.Tests
             }));
             UIGuideConst.openByUIGuideID(309);
             Transform boxes = Singleton<RechangeAddView>.Instance.gameObject.transform.Find("liveness/SliderScrollView");
-            Assert.Contains("一档豪礼", boxes.Find("GiftBoxPool/1/0/Label").GetComponent<UILabel>().text);
+            Assert.Contains("Tier 1 gift", boxes.Find("GiftBoxPool/1/0/Label").GetComponent<UILabel>().text);
             // 500 recharged lies between the tiers of 300 and 680.
             Assert.Equal(1f, boxes.Find("SliderList/1").GetComponent<UISlider>().value);
             Assert.Equal(200f / 380f, boxes.Find("SliderList/2").GetComponent<UISlider>().value, 3);

@@ -1114,7 +1114,7 @@ namespace Game.Tests
             List<ChatVo> guild = Singleton<ChatMode>.Instance.GetChatList((byte)ChatType.Guild);
             Assert.Equal("Bram", guild[guild.Count - 2].senderName);
             Assert.Equal("slew the lich!", guild[guild.Count - 2].content);
-            Assert.Equal("青锋剑", guild[guild.Count - 1].content);
+            Assert.Equal("Azure Blade", guild[guild.Count - 1].content);
         }
 
         [Fact]
@@ -1135,7 +1135,7 @@ namespace Game.Tests
             });
             Player.Run(3);
 
-            Assert.Equal("[FFFFFF]青锋剑[-]", GameFixture.Text(EquiptTipsView.Instance.gameObject.transform, "lab_name"));
+            Assert.Equal("[FFFFFF]Azure Blade[-]", GameFixture.Text(EquiptTipsView.Instance.gameObject.transform, "lab_name"));
             EquiptTipsView.Instance.CloseView();
         }
 

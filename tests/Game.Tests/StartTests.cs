@@ -160,7 +160,7 @@ public class StartTests : IDisposable
 		Server refused = StartServer("[1_1]\n1_1 u16 1 u32 0 list:0\n");
 		Singleton<LoginControl>.Instance.Login("tester", Local(refused));
 		WaitForRequest(refused, "1_1");
-		WaitUntil(() => ShownMessage() == "操作失败");
+		WaitUntil(() => ShownMessage() == "Operation failed");
 		Assert.True(Singleton<LoginView>.Instance.IsOpened);
 		Assert.False(Singleton<CartoonView>.Instance.IsOpened);
 
@@ -171,7 +171,7 @@ public class StartTests : IDisposable
 		Singleton<RoleCreateView>.Instance.OpenView(false, null);
 		Singleton<LoginControl>.Instance.CreateRole("Taken", 1, 1);
 		WaitForRequest(taken, "1_2");
-		WaitUntil(() => ShownMessage() == "角色名已存在");
+		WaitUntil(() => ShownMessage() == "That name is already taken");
 		Player.Run(10);
 		Assert.DoesNotContain(taken.Log, r => r.Cmd == "1_3");
 		Assert.True(Singleton<RoleCreateView>.Instance.IsOpened);
@@ -375,7 +375,7 @@ public class StartTests : IDisposable
 			GameFixture.Receive(1301, Reward(0, 2));
 			WaitUntil(() => alert.IsOpened);
 			Assert.Equal("3006", com.game.sound.SoundMgr.Instance.lastPlayed);
-			Assert.Equal("小还丹", alert.gameObject.transform.Find("grid/1/item_name_1").GetComponent<UILabel>().text);
+			Assert.Equal("Healing Pill", alert.gameObject.transform.Find("grid/1/item_name_1").GetComponent<UILabel>().text);
 			Assert.Equal("2", alert.gameObject.transform.Find("grid/1/num").GetComponent<UILabel>().text);
 			Player.Run(10);
 			Player.Click(alert.gameObject.transform.Find("mask").gameObject);
@@ -385,7 +385,7 @@ public class StartTests : IDisposable
 			GameFixture.Receive(1301, Reward(3, 5));
 			Player.Run(2);
 			Assert.False(alert.IsOpened);
-			Assert.EndsWith("小还丹×5", ShownMessage());
+			Assert.EndsWith("Healing Pill×5", ShownMessage());
 		}
 		finally
 		{
@@ -423,8 +423,8 @@ public class StartTests : IDisposable
 		Player.Click(main.Find("globalbuff/grid/buffIcon").gameObject);
 		Transform list = main.Find("globalbuff/list");
 		Assert.True(list.gameObject.activeSelf);
-		Assert.Contains(list.GetComponentsInChildren<UILabel>(), l => l.text == "[35b1ff]血月[-]");
-		Assert.Contains(list.GetComponentsInChildren<UILabel>(), l => l.text == "[35b1ff]强化祝福[-]");
+		Assert.Contains(list.GetComponentsInChildren<UILabel>(), l => l.text == "[35b1ff]Blood Moon[-]");
+		Assert.Contains(list.GetComponentsInChildren<UILabel>(), l => l.text == "[35b1ff]Strengthen Blessing[-]");
 		Player.Click(list.Find("btn_close").gameObject);
 		Assert.False(list.gameObject.activeSelf);
 
@@ -549,7 +549,7 @@ public class StartTests : IDisposable
 			Player.Run(1);
 		}
 		Assert.Equal("icon_hook", main.Find("funFly/icon").GetComponent<UISprite>().spriteName);
-		Assert.Equal("挂机", GameFixture.Text(main, "funFly/name"));
+		Assert.Equal("Auto-hunt", GameFixture.Text(main, "funFly/name"));
 		Assert.False(hook.activeSelf);
 		for (int i = 0; i < 120 && !hook.activeSelf; i++)
 		{

@@ -107,21 +107,21 @@ namespace Game.Tests
             try
             {
                 Transform row = Singleton<MainView>.Instance.gameObject.transform.Find("left/panel/task/ScrollView/Grid/1");
-                RunUntil(() => row.Find("tips/tips").GetComponent<UILabel>().text == "初到主城");
+                RunUntil(() => row.Find("tips/tips").GetComponent<UILabel>().text == "Into the city");
 
                 // the row walks the player to the village head, whose talk offers the task
                 Player.Click(row.Find("btn_renwu").gameObject);
                 RunUntil(() => Singleton<NpcDialogView>.Instance.IsOpened);
                 Transform dialog = Singleton<NpcDialogView>.Instance.gameObject.transform;
-                Assert.Equal("村长", dialog.Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("初到主城", dialog.Find("btn_task/label").GetComponent<UILabel>().text);
+                Assert.Equal("Village Chief", dialog.Find("name").GetComponent<UILabel>().text);
+                Assert.Equal("Into the city", dialog.Find("btn_task/label").GetComponent<UILabel>().text);
                 Player.Click(dialog.Find("btn_task").gameObject);
                 Assert.Equal(new byte[] { 6, 2, 0, 1, 0x86, 0xA1, 0, 0, 0x27, 0x11 }, socket.frames.Last());
 
                 // 6_2 taken, and done at once (state 1): the row tells to go back
                 Receive(6, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); });
                 Assert.True(Singleton<TaskModel>.Instance.CurrentMainTaskVo.CanCommit);
-                RunUntil(() => !Singleton<NpcDialogView>.Instance.IsOpened && row.Find("tips").GetComponent<UILabel>().text.StartsWith("很好。"));
+                RunUntil(() => !Singleton<NpcDialogView>.Instance.IsOpened && row.Find("tips").GetComponent<UILabel>().text.StartsWith("Well done."));
 
                 // handing it in: 6_4 names the next main task, which the row shows
                 Player.Click(row.Find("btn_renwu").gameObject);
@@ -129,7 +129,7 @@ namespace Game.Tests
                 Player.Click(dialog.Find("btn_task").gameObject);
                 Assert.Equal(new byte[] { 6, 4, 0, 1, 0x86, 0xA1, 0, 0, 0x27, 0x11 }, socket.frames.Last());
                 Receive(6, 4, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUInt(ms, 100002); proto_util.writeUShort(ms, 0); });
-                RunUntil(() => row.Find("tips/tips").GetComponent<UILabel>().text == "补给");
+                RunUntil(() => row.Find("tips/tips").GetComponent<UILabel>().text == "Supplies");
             }
             finally
             {
@@ -146,8 +146,8 @@ namespace Game.Tests
             AutoRoad.intance.moveTo(me.Controller as ActionControler, new Vector3(28, 0, 17));
             RunUntil(() => Singleton<StoryView>.Instance.IsOpened && Singleton<StoryView>.Instance.gameObject.transform.Find("talk").gameObject.activeSelf);
             Transform story = Singleton<StoryView>.Instance.gameObject.transform;
-            Assert.Equal("杂货商人", story.Find("talk/name").GetComponent<UILabel>().text);
-            Assert.Equal("Hero，这边来！城外的野狼又来捣乱了。", story.Find("talk/text").GetComponent<UILabel>().text);
+            Assert.Equal("Grocer", story.Find("talk/name").GetComponent<UILabel>().text);
+            Assert.Equal("Hero, over here! The wolves outside the city are causing trouble again.", story.Find("talk/text").GetComponent<UILabel>().text);
 
             // a click goes on to the player's answer, the next ends the story
             Player.Click(story.Find("talk").gameObject);
@@ -169,13 +169,13 @@ namespace Game.Tests
                 // 6_1 with the branch task 300001 under way, whose trace "gd.42" names guide script 42
                 Receive(6, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 300001); proto_util.writeUByte(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); });
                 Transform grid = Singleton<MainView>.Instance.gameObject.transform.Find("left/panel/task/ScrollView/Grid");
-                RunUntil(() => grid.Find("9") != null && grid.Find("9/tips/tips").GetComponent<UILabel>().text == "升级之道");
+                RunUntil(() => grid.Find("9") != null && grid.Find("9/tips/tips").GetComponent<UILabel>().text == "How to level up");
                 Transform row = grid.Find("9");
 
                 // clicking its row starts the script at once: wait 0.3 s, then say
                 Player.Click(row.Find("btn_renwu").gameObject);
                 RunUntil(() => Singleton<GuideView>.Instance.IsOpened);
-                Assert.Equal("完成日常任务和副本可以获得大量经验。", Singleton<GuideView>.Instance.gameObject.transform.Find("arrow/tip").GetComponent<UILabel>().text);
+                Assert.Equal("Daily quests and dungeons give plenty of exp.", Singleton<GuideView>.Instance.gameObject.transform.Find("arrow/tip").GetComponent<UILabel>().text);
                 Assert.True(GuideScriptManager.Instance.IsInGuide());
                 // auto="5": the pointer goes after five seconds
                 RunUntil(() => !Singleton<GuideView>.Instance.IsOpened, 200);
@@ -287,7 +287,7 @@ namespace Game.Tests
                 Player.Click(Singleton<MainView>.Instance.gameObject.transform.Find("topright/btn_map").gameObject);
                 Player.Run(2);
                 Transform map = Player.Find("UIRoot/MiddleLayer/MapView").transform;
-                Assert.Equal("主城", Text(map, "curMap/titlebg/title"));
+                Assert.Equal("Main City", Text(map, "curMap/titlebg/title"));
                 Assert.False(map.Find("worldMap").gameObject.activeSelf);
 
                 Player.Click(map.Find("toggleWorld").gameObject);
@@ -298,7 +298,7 @@ namespace Game.Tests
                 Assert.Equal(new byte[] { 4, 1, 0, 0, 0x27, 0x12, 0, 0, 0, 0 }, socket.frames.Last());
 
                 Receive(4, 1, ms => { proto_util.writeUShort(ms, 2); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); });
-                Assert.Equal("等级不足", Text(ViewTree.GetLayer(ViewLayer.TopUILabyer).transform, "Message"));
+                Assert.Equal("Level too low", Text(ViewTree.GetLayer(ViewLayer.TopUILabyer).transform, "Message"));
                 Assert.False(Singleton<MapMode>.Instance.IsChangingScene);
                 Assert.Equal(10000u, MapParser.Instance.MapId);
             }
