@@ -7,6 +7,7 @@ using Com.Game.Module.RechangeAdd;
 using Assets.Scripts.com.game.module.Groupon;
 using Assets.Scripts.com.game.module.Shop;
 using Assets.Scripts.com.game.module.Tips;
+using com.game.data;
 using com.game.manager;
 using com.game.module.login;
 using com.game;
@@ -461,6 +462,62 @@ namespace Game.Tests
 
             Receive(5, 2, ms => { ms.writeUByte(1); ms.writeUShort(1); ms.writeUInt(40); });
             MeVo.instance.mapId = map;
+            Singleton<AuctionView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheAuctionsTabsShowOnePageAtATimeAndItsSearchWindowListsTheGoodsFound()
+        {
+            Singleton<AuctionView>.Instance.OpenView();
+            Receive(71, 20, ms =>
+            {
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeString("Items");
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeString("Potions");
+                ms.writeUShort(0);
+            });
+            Receive(71, 21, ms => ms.writeUShort(0));
+            Receive(71, 22, ms => ms.writeUInt(5000));
+            Receive(71, 7, ms => ms.writeUShort(0));
+            Receive(71, 1, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeUInt(7); ms.writeUInt(100001); ms.writeUInt(5); ms.writeUInt(30);
+                ms.writeUInt(0); ms.writeUByte(1); ms.writeBool(false); ms.writeUInt(2);
+            });
+            Player.Run(2);
+
+            // the first opening shows the middle page alone: its neighbours wait for setPage
+            Transform view = Singleton<AuctionView>.Instance.gameObject.transform;
+            Assert.True(view.Find("buyView/itemView/items/1/0").gameObject.activeInHierarchy);
+            Assert.False(view.Find("buyView/itemView/items/0").gameObject.activeSelf);
+            Assert.False(view.Find("buyView/itemView/items/2").gameObject.activeSelf);
+            // the buy and sell tabs are one group: each turns the other's page off
+            Player.Click(view.Find("toggles/sell").gameObject);
+            Assert.False(view.Find("buyView").gameObject.activeSelf);
+            Player.Click(view.Find("toggles/buy").gameObject);
+            Assert.False(view.Find("sellView").gameObject.activeSelf);
+            Assert.True(view.Find("buyView").gameObject.activeSelf);
+
+            // the search window asks 71_11 for the goods of the name typed, closes, and the buy page
+            // lists what was found
+            Player.Click(view.Find("buyView/search").gameObject);
+            Transform search = Singleton<AuctionSearchView>.Instance.gameObject.transform;
+            search.Find("input").GetComponent<UIInput>().value = BaseDataMgr.instance.GetDataById<SysItemVo>(100001).name;
+            socket.frames.Clear();
+            Player.Click(search.Find("btn_search").gameObject);
+            Assert.Equal(new byte[] { 71, 11, 1, 0, 1, 134, 161 }, socket.frames[0]);
+            Assert.False(search.gameObject.activeSelf);
+            Receive(71, 11, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeUShort(2);
+                foreach (uint price in new uint[] { 26, 12 })
+                {
+                    ms.writeUInt(price); ms.writeUInt(100001); ms.writeUInt(1); ms.writeUInt(price);
+                    ms.writeUInt(0); ms.writeUByte(1); ms.writeBool(false); ms.writeUInt(0);
+                }
+            });
+            Assert.Equal("26", Text(view, "buyView/itemView/items/1/0/item/money"));
+            Assert.Equal("12", Text(view, "buyView/itemView/items/1/1/item/money"));
             Singleton<AuctionView>.Instance.CloseView();
         }
     }
