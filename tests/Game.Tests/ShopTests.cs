@@ -7,6 +7,7 @@ using Com.Game.Module.RechangeAdd;
 using Assets.Scripts.com.game.module.Groupon;
 using Assets.Scripts.com.game.module.Shop;
 using Assets.Scripts.com.game.module.Tips;
+using com.game.data;
 using com.game.manager;
 using com.game.module.login;
 using com.game;
@@ -97,7 +98,7 @@ namespace Game.Tests
                 ms.writeUShort(2); ms.writeUInt(100003); ms.writeUByte(3); ms.writeUInt(50);
             }));
             Transform row = Singleton<ShopView>.Instance.gameObject.transform.Find("duihuan/StoreView/mainView/right/goodsListContainer/grid/1");
-            Assert.Contains("经验丹", row.Find("mz").GetComponent<UILabel>().text);
+            Assert.Contains("Exp Pill", row.Find("mz").GetComponent<UILabel>().text);
             Assert.Equal("50", row.Find("price").GetComponent<UILabel>().text);
 
             Player.Click(row.gameObject);
@@ -144,7 +145,7 @@ namespace Game.Tests
             Singleton<LoginMode>.Instance.PaymentOpened = true;
             Singleton<MallMainView>.Instance.OpenView();
             Transform pay = Singleton<MallMainView>.Instance.gameObject.transform.Find("pay/grid");
-            Assert.Equal("300钻石", pay.Find("2/name").GetComponent<UILabel>().text);
+            Assert.Equal("300 diamonds", pay.Find("2/name").GetComponent<UILabel>().text);
             Assert.Equal("30", pay.Find("2/money").GetComponent<UILabel>().text);
 
             int orders = SDKManager.Orders().Count;
@@ -236,7 +237,7 @@ namespace Game.Tests
             Assert.True(Singleton<MysteryShopMode>.Instance.isActivityOpen);
             Singleton<MysteryShopView>.Instance.OpenView();
             Transform row = Singleton<MysteryShopView>.Instance.gameObject.transform.Find("ScrollView/Grid/0(Clone)");
-            Assert.Equal("小还丹", row.Find("name").GetComponent<UILabel>().text);
+            Assert.Equal("Healing Pill", row.Find("name").GetComponent<UILabel>().text);
             Assert.Equal("5", row.Find("goods/num").GetComponent<UILabel>().text);
 
             Player.Click(row.Find("btn_Buy").gameObject);
@@ -268,7 +269,7 @@ namespace Game.Tests
             }));
             Transform store = Singleton<MallShopView>.Instance.gameObject.transform.Find("duihuan/StoreView");
             Transform row = store.Find("mainView/right/goodsListContainer/grid/01");
-            Assert.Equal("小还丹 ×5", row.Find("mz").GetComponent<UILabel>().text);
+            Assert.Equal("Healing Pill ×5", row.Find("mz").GetComponent<UILabel>().text);
             Assert.Equal("20", row.Find("price").GetComponent<UILabel>().text);
             Assert.False(row.Find("sellout").gameObject.activeSelf);
 
@@ -336,7 +337,7 @@ namespace Game.Tests
             }));
             UIGuideConst.openByUIGuideID(309);
             Transform boxes = Singleton<RechangeAddView>.Instance.gameObject.transform.Find("liveness/SliderScrollView");
-            Assert.Contains("一档豪礼", boxes.Find("GiftBoxPool/1/0/Label").GetComponent<UILabel>().text);
+            Assert.Contains("Tier 1 gift", boxes.Find("GiftBoxPool/1/0/Label").GetComponent<UILabel>().text);
             // 500 recharged lies between the tiers of 300 and 680.
             Assert.Equal(1f, boxes.Find("SliderList/1").GetComponent<UISlider>().value);
             Assert.Equal(200f / 380f, boxes.Find("SliderList/2").GetComponent<UISlider>().value, 3);
@@ -461,6 +462,62 @@ namespace Game.Tests
 
             Receive(5, 2, ms => { ms.writeUByte(1); ms.writeUShort(1); ms.writeUInt(40); });
             MeVo.instance.mapId = map;
+            Singleton<AuctionView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheAuctionsTabsShowOnePageAtATimeAndItsSearchWindowListsTheGoodsFound()
+        {
+            Singleton<AuctionView>.Instance.OpenView();
+            Receive(71, 20, ms =>
+            {
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeString("Items");
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeString("Potions");
+                ms.writeUShort(0);
+            });
+            Receive(71, 21, ms => ms.writeUShort(0));
+            Receive(71, 22, ms => ms.writeUInt(5000));
+            Receive(71, 7, ms => ms.writeUShort(0));
+            Receive(71, 1, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeUInt(7); ms.writeUInt(100001); ms.writeUInt(5); ms.writeUInt(30);
+                ms.writeUInt(0); ms.writeUByte(1); ms.writeBool(false); ms.writeUInt(2);
+            });
+            Player.Run(2);
+
+            // the first opening shows the middle page alone: its neighbours wait for setPage
+            Transform view = Singleton<AuctionView>.Instance.gameObject.transform;
+            Assert.True(view.Find("buyView/itemView/items/1/0").gameObject.activeInHierarchy);
+            Assert.False(view.Find("buyView/itemView/items/0").gameObject.activeSelf);
+            Assert.False(view.Find("buyView/itemView/items/2").gameObject.activeSelf);
+            // the buy and sell tabs are one group: each turns the other's page off
+            Player.Click(view.Find("toggles/sell").gameObject);
+            Assert.False(view.Find("buyView").gameObject.activeSelf);
+            Player.Click(view.Find("toggles/buy").gameObject);
+            Assert.False(view.Find("sellView").gameObject.activeSelf);
+            Assert.True(view.Find("buyView").gameObject.activeSelf);
+
+            // the search window asks 71_11 for the goods of the name typed, closes, and the buy page
+            // lists what was found
+            Player.Click(view.Find("buyView/search").gameObject);
+            Transform search = Singleton<AuctionSearchView>.Instance.gameObject.transform;
+            search.Find("input").GetComponent<UIInput>().value = BaseDataMgr.instance.GetDataById<SysItemVo>(100001).name;
+            socket.frames.Clear();
+            Player.Click(search.Find("btn_search").gameObject);
+            Assert.Equal(new byte[] { 71, 11, 1, 0, 1, 134, 161 }, socket.frames[0]);
+            Assert.False(search.gameObject.activeSelf);
+            Receive(71, 11, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(1); ms.writeUByte(1); ms.writeUByte(0); ms.writeUShort(2);
+                foreach (uint price in new uint[] { 26, 12 })
+                {
+                    ms.writeUInt(price); ms.writeUInt(100001); ms.writeUInt(1); ms.writeUInt(price);
+                    ms.writeUInt(0); ms.writeUByte(1); ms.writeBool(false); ms.writeUInt(0);
+                }
+            });
+            Assert.Equal("26", Text(view, "buyView/itemView/items/1/0/item/money"));
+            Assert.Equal("12", Text(view, "buyView/itemView/items/1/1/item/money"));
             Singleton<AuctionView>.Instance.CloseView();
         }
     }
