@@ -349,10 +349,10 @@ namespace Game.Tests
             Singleton<ResourceDomainView>.Instance.CloseView();
         }
 
-        private static MemoryStream OffHookInfo(uint hookTime, uint exp, ushort goods)
+        private static MemoryStream OffHookInfo(uint hookTime, uint exp, ushort goods, uint remainTime = 36000)
         {
             MemoryStream s = new MemoryStream();
-            s.writeUInt(hookTime); s.writeUInt(36000); s.writeUInt(exp); s.writeUInt(100);
+            s.writeUInt(hookTime); s.writeUInt(remainTime); s.writeUInt(exp); s.writeUInt(100);
             s.writeUShort(1); s.writeUShort(0); s.writeUShort(2); s.writeUShort(50);
             s.writeUShort(0);
             s.writeUShort(goods);
@@ -382,6 +382,24 @@ namespace Game.Tests
             Receive(0x0339, OffHookInfo(0, 0, 0));
             Assert.Equal("00:00", view.Find("leftBottom/time").GetComponent<UILabel>().text);
             Singleton<OffHookView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void WithThreeHoursOrLessLeftTheIdleTimeTipOpensOnceAndItsButtonOpensTheLimitedShop()
+        {
+            AppNet.gameNet = socket;
+            Receive(0x0339, OffHookInfo(7200, 12000, 0, 3600));
+            Player.Run(100);
+            Transform tip = Singleton<offhookTipsNewView>.Instance.gameObject.transform;
+            Assert.Equal("[1aba00]Idle time charm[-]", Text(tip, "anchor/name"));
+            Player.Click(tip.Find("anchor/btn_equip").gameObject);
+            Assert.False(Singleton<offhookTipsNewView>.Instance.IsOpened);
+            Assert.True(Singleton<com.game.module.Mall.MallShopView>.Instance.IsOpened);
+            Singleton<com.game.module.Mall.MallShopView>.Instance.CloseView();
+
+            Receive(0x0339, OffHookInfo(7200, 12000, 0, 3600));
+            Player.Run(100);
+            Assert.False(Singleton<offhookTipsNewView>.Instance.IsOpened);
         }
 
         [Fact]

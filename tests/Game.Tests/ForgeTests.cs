@@ -140,6 +140,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMainScreensGemIconOpensTheForgeOnItsGemTab()
+        {
+            Wear(21001);
+            Singleton<AlchemyView>.Instance.currentClickNavID = AlchemyView.NAVIGATION_TYPE.NAV_SOUL;
+            UIGuideConst.openByUIGuideID(52);
+            Player.Run(3);
+            Assert.True(Singleton<AlchemyView>.Instance.gameObject.transform.Find("GemView").gameObject.activeSelf);
+            Singleton<AlchemyView>.Instance.CloseView();
+        }
+
+        [Fact]
         public void TheSoulTabShowsTheWeaponsHolesAndTheSoulBagFromTheEnteringSoulInfo()
         {
             GameFixture.Receive(81, 1, ms => { ms.writeUByte(0); ms.writeUShort(1); ms.writeUInt(2); ms.writeUInt(1002); ms.writeUByte(2); ms.writeUInt(0); ms.writeUByte(1); });

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.VIP;
@@ -537,6 +538,7 @@ namespace Game.Tests
             Transform practice = Singleton<PracticeMainView>.Instance.gameObject.transform;
             Transform spirit = practice.Find("PrimordialSpirit");
             Assert.Equal("6/64", Text(spirit, "slider/num"));
+            Assert.False(practice.Find("tab/ckb_power").gameObject.activeSelf);
             Assert.Equal("1500", Text(spirit, "lingshi/spirit_point_value"));
 
             socket.frames.Clear();
@@ -551,7 +553,7 @@ namespace Game.Tests
             Assert.Empty(socket.frames);
 
             // closed and opened again by the contract icon, on its contract tab
-            LifeSeals(2);
+            LifeSeals(3);
             Singleton<PracticeMainView>.Instance.CloseView();
             Player.Click(icons.Find("btn_more").gameObject);
             Player.Click(icons.Find("popMenu/186").gameObject);
@@ -568,6 +570,20 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 86, 2, 1, 1, 1 }, socket.frames[socket.frames.Count - 1]);
             Receive(86, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 2); });
             Assert.Equal("HP+100", Text(life, "lab_attr"));
+
+            // the spell ward tab shows its one level, without life's second row; merging its seal
+            // with too little gold shows where gold comes from
+            Player.Click(practice.Find("ContractView/AttrGrid/ckb_defM").gameObject);
+            Transform list = practice.Find("ContractView/panel/list");
+            Assert.Equal(new[] { "Spell Seal I" }, Enumerable.Range(1, list.childCount - 1).Select(i => list.GetChild(i)).Where(row => row.gameObject.activeSelf).Select(row => Text(row, "lab_name")));
+            uint gold = MeVo.instance.gold;
+            MeVo.instance.gold = 300;
+            Player.Click(list.GetChild(1).Find("boxGrid").GetChild(1).gameObject);
+            Player.Click(Singleton<com.game.module.Contract.ContractTipsView>.Instance.gameObject.transform.Find("btnMenu/btn_sign").gameObject);
+            Transform guide = Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.gameObject.transform;
+            Assert.Equal(new[] { "Gold dungeon", "Dungeon drops" }, Enumerable.Range(0, guide.Find("main").childCount).Select(i => guide.Find("main").GetChild(i)).Where(row => row.gameObject.activeSelf && row.name == "showMsg(Clone)").Select(row => Text(row, "name")));
+            Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.CloseView();
+            MeVo.instance.gold = gold;
 
             Singleton<PracticeMainView>.Instance.CloseView();
             Singleton<MainView>.Instance.CloseView();

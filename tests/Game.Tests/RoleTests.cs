@@ -505,6 +505,11 @@ namespace Game.Tests
             Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
             Assert.Equal("Your bag is full", message.GetComponent<UILabel>().text);
 
+            // closed (destroyed) and opened again, it builds its pages anew
+            Singleton<com.game.module.Warehouse.WarehouseView>.Instance.CloseView();
+            Player.Click(bag.Find("function/ckb_store").gameObject);
+            store = Singleton<com.game.module.Warehouse.WarehouseView>.Instance.gameObject.transform;
+            Assert.Equal("100001", Sprite(store, "left/content/PageView/0/0/icon"));
             Singleton<com.game.module.Warehouse.WarehouseView>.Instance.CloseView();
             Receive(5, 2, ms => { proto_util.writeUByte(ms, 3); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 4); });
             com.game.vo.MeVo.instance.vip = 0;

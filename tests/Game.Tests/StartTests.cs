@@ -298,6 +298,16 @@ public class StartTests : IDisposable
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 		Assert.Equal(0.2f, main.Find("exp").GetComponent<UISlider>().value, 3);
 		Assert.Equal("EXP:20/100", main.Find("exp/Label").GetComponent<UILabel>().text);
+		// a level-up while it is open shows on its head at once
+		foreach (ushort level in new ushort[] { 2, 1 })
+		{
+			exp = new MemoryStream();
+			Proto.proto_util.writeUShort(exp, level);
+			Proto.proto_util.writeULong(exp, 20);
+			Proto.proto_util.writeULong(exp, 100);
+			GameFixture.Receive(779, exp);
+			Assert.Equal(level.ToString(), main.Find("topleft/head/level").GetComponent<UILabel>().text);
+		}
 		Singleton<MainView>.Instance.CloseView();
 	}
 

@@ -85,10 +85,9 @@ namespace Assets.Scripts.com.game.consts
 				case 125:
 					global::com.game.module.test.Singleton<global::Com.Game.Module.Trump.TrumpView>.Instance.OpenView(false, id == 125 ? 1 : 0);
 					return;
-				// The gem is the forge screen's gem tab; the forge screen opens on its first tab, whichever tab it last showed.
-				case 2:
+				// The gem is the forge screen's gem tab, which it opens on.
 				case 52:
-					global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.Alchemy.AlchemyView>.Instance.currentClickNavID = id == 52 ? global::Assets.Scripts.com.game.module.Alchemy.AlchemyView.NAVIGATION_TYPE.NAV_Gem : global::Assets.Scripts.com.game.module.Alchemy.AlchemyView.NAVIGATION_TYPE.NAV_ALCHEMY;
+					global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.Alchemy.AlchemyView>.Instance.currentClickNavID = global::Assets.Scripts.com.game.module.Alchemy.AlchemyView.NAVIGATION_TYPE.NAV_Gem;
 					global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.Alchemy.AlchemyView>.Instance.OpenView();
 					return;
 			}
