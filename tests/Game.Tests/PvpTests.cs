@@ -118,6 +118,45 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The melee's log: the melee screen's log button asks today's log (59_4), whose answer opens
+        /// the log window with the role's totals and its rows (a kill takes two: the kill with its
+        /// points, and whom the killed one was); its close button closes it.
+        /// </summary>
+        [Fact]
+        public void TheMeleeLogButtonAsksTodaysLogWhoseAnswerOpensTheLogWindow()
+        {
+            Singleton<PVPLuanDouView>.Instance.OpenView();
+            socket.frames.Clear();
+            Player.Click(Singleton<PVPLuanDouView>.Instance.gameObject.transform.Find("btn_log").gameObject);
+            Assert.Equal(new byte[] { 59, 4 }, socket.frames[0]);
+            Receive(59, 4, ms =>
+            {
+                foreach (uint n in new uint[] { 420, 6, 2, 1, 95, 3, 2 })
+                {
+                    proto_util.writeUInt(ms, n);
+                }
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 60);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeString(ms, "Rival");
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 1002);
+                proto_util.writeUInt(ms, 20);
+            });
+            Transform log = Singleton<PvpLdRecordView>.Instance.gameObject.transform;
+            Assert.Equal("[8b7560]Score: [-][5e4641]420[-]", Text(log, "part/score"));
+            Assert.Equal("[8b7560]Time: [-][5e4641]01:35[-]", Text(log, "part/time"));
+            Assert.Equal("Killed", Text(log, "part/bg/scrollView/item/action"));
+            Assert.Equal("+20 points", Text(log, "part/bg/scrollView/item/score"));
+            Assert.Equal("Killed by", Text(log, "part/bg/scrollView/item(Clone)/action"));
+            Assert.False(log.Find("none").gameObject.activeSelf);
+
+            Player.Click(log.Find("part/btn_close").gameObject);
+            Assert.False(Singleton<PvpLdRecordView>.Instance.IsOpened);
+            Singleton<PVPLuanDouView>.Instance.CloseView();
+        }
+
+        /// <summary>
         /// The brave duel: its state push (111_1) brings its opening hint, which opens the brave
         /// duel screen by its activity id; the screen asks 111_2 and shows wins and score; the match
         /// button asks 111_4, whose answer opens the matching screen and the cancel's answer (111_5)

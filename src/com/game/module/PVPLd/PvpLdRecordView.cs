@@ -77,7 +77,7 @@ namespace com.game.module.PVPLd
 
         protected override void Init()
         {
-            btnClose = this.FindInChild<Button>("part/btn_close ");
+            btnClose = this.FindInChild<Button>("part/btn_close");
             btnClose.onClick = CloseOnClick;
             labScore = this.FindInChild<UILabel>("part/score");
             labKill = this.FindInChild<UILabel>("part/kill");
