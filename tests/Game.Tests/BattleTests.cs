@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Assets.Scripts.com.game.module.BossBook;
 using com.game;
 using com.game.module.effect;
 using com.game.module.main;
@@ -284,6 +285,50 @@ namespace Game.Tests
             Singleton<MainView>.Instance.CloseView();
             me.Level = level;
             me.gold = gold;
+        }
+
+        /// <summary>
+        /// The boss handbook's upgrade: with card 1's fragments in the bag its button asks 87_2 for
+        /// card 1, and the answer (level 2, 2 fragments) opens the upgrade result window with what
+        /// rose, the fragments of the next level and the life gained; it closes by itself after 4 s.
+        /// </summary>
+        [Fact]
+        public void TheBossHandbooksUpgradeAsksForTheCardWhoseAnswerShowsTheResultWindow()
+        {
+            Action<ushort> fragments = count => Receive(5, 1, ms =>
+            {
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 1);
+                proto_util.writeUInt(ms, 100001);
+                proto_util.writeUShort(ms, count);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeShort(ms, 0);
+            });
+            EnterMap(10000);
+            Singleton<BossBookView>.Instance.OpenView();
+            Receive(87, 1, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 2); });
+            fragments(3);
+            Singleton<GetItemView>.Instance.CloseView();
+
+            socket.frames.Clear();
+            Player.Click(Singleton<BossBookView>.Instance.gameObject.transform.Find("btn_submit").gameObject);
+            Assert.Equal(new byte[] { 87, 2, 0, 0, 0, 1 }, socket.frames[0]);
+            Receive(87, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 2); proto_util.writeUInt(ms, 2); });
+            Transform result = Singleton<BossBookUpgraView>.Instance.gameObject.transform;
+            Assert.EndsWith(LanguageManager.GetWord("BossBookUpgraView_100"), Text(result, "Show/ScrollView/Grid/0/desc"));
+            Assert.Equal("Fragments: 2/6", Text(result, "Show/ScrollView/Grid/0/num"));
+            Assert.Equal("Gain: HP+200", Text(result, "Show/ScrollView/Grid/0/attr"));
+            Assert.False(result.Find("Show/ScrollView/Grid/1").gameObject.activeSelf);
+            Player.Run(150);
+            Assert.False(Singleton<BossBookUpgraView>.Instance.IsOpened);
+            Singleton<BossBookView>.Instance.CloseView();
+            fragments(0);
         }
 
         [Fact]
