@@ -368,6 +368,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePetsIconOpensTheFilledListOnItsAllTabAndTheMountTabHidesIt()
+        {
+            ReceiveCompanions(150);
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 10;
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Assert.True(view.Find("trumplist/panel/tab/btn_all").GetComponent<UIToggle>().value);
+            Assert.True(view.Find("trumplist/panel/right/container/grid/1002").gameObject.activeSelf);
+            Assert.False(view.Find("trumplist/panel/tab/btn_physic").gameObject.activeSelf);
+            // the divine beasts' tab lists the dragon (title 5)
+            Player.Click(view.Find("trumplist/panel/tab/btn_shenshou").gameObject);
+            Assert.False(view.Find("trumplist/panel/tab/btn_all").GetComponent<UIToggle>().value);
+            Assert.True(view.Find("trumplist/panel/right/container/grid/1003").gameObject.activeSelf);
+
+            Player.Click(view.Find("function/menu_preview").gameObject);
+            Assert.False(view.Find("trumplist").gameObject.activeSelf);
+            Player.Click(view.Find("function/pet").gameObject);
+            Assert.True(view.Find("trumplist").gameObject.activeSelf);
+            Assert.False(view.Find("MountView").gameObject.activeSelf);
+
+            Singleton<TrumpView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+            Frames(1);
+        }
+
+        [Fact]
         public void TheHeadMenusMountButtonOpensTheCompanionScreenOnItsMountTabWhichAsksForTheMounts()
         {
             EnterMap(10000);
