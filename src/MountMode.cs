@@ -297,6 +297,8 @@ public class MountMode : BaseMode<MountMode>
             IsRideMount = true;
             AppMap.Instance.me.DestoryChargerEffect();
         }
+        // the hero sits on the mount at that grade (grade 0 gets him off)
+        AppMap.Instance.me.ChangeMount(grade == 0 ? 0 : mountId, grade);
 
         // The previously ridden mount is marked unridden. oldId 0 means nothing was ridden, which
         // resets the effect instead.

@@ -331,6 +331,8 @@ namespace Game.Tests
             Assert.Equal("Black Wolf", GameFixture.Text(single.transform, "left/grid/1/name"));
             Assert.Equal("Power: 26", GameFixture.Text(single.transform, "left/grid/0/fightPoint"));
 
+            // the horse shown
+            Player.Click(single.transform.Find("left/grid/0").gameObject);
             // a refused ride keeps the mount as it was
             MountMode.Instance.OrgMountID = 0;
             Receive("66_3 u16 3 u32 1 u8 1 u32 0");
@@ -339,6 +341,17 @@ namespace Game.Tests
             Receive("66_3 u16 0 u32 1 u8 1 u32 0");
             Assert.Equal(1u, MountMode.Instance.OrgMountID);
             Assert.Equal(1, (int)MountMode.Instance.OrgMountGrade);
+            // the hero sits on it: the ride button turns into the dismount button, and walking asks no ride again
+            Assert.Equal(1u, com.game.vo.MeVo.instance.MountId);
+            Frames(5);
+            Assert.True(single.transform.Find("preview_view/btn_off").gameObject.activeSelf);
+            socket.frames.Clear();
+            Frames(70);
+            MountMode.Instance.MountReset();
+            Assert.DoesNotContain(socket.frames, f => f[0] == 66 && f[1] == 3);
+            // getting off (look 0) takes him off
+            Receive("66_3 u16 0 u32 1 u8 0 u32 1");
+            Assert.Equal(0u, com.game.vo.MeVo.instance.MountId);
 
             Singleton<TrumpView>.Instance.CloseView();
             com.game.vo.MeVo.instance.Level = level;
