@@ -401,6 +401,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHeadMenusWingButtonOpensTheWingTabWithTheRolesVipBadge()
+        {
+            GameFixture.EnterMap(10000);
+            uint vip = com.game.vo.MeVo.instance.vip;
+            com.game.vo.MeVo.instance.vip = 3;
+            Transform head = Singleton<com.game.module.main.MainView>.Instance.gameObject.transform.Find("topleft");
+            Player.Click(head.Find("head").gameObject);
+            Player.Click(head.Find("juese/btn_wing").gameObject);
+            Frames(2);
+            Assert.True(Singleton<OutLookView>.Instance.ckb_wing.value);
+            Transform badge = Singleton<WingView>.Instance.gameObject.transform.Find("left/btn_vip");
+            Assert.True(badge.gameObject.activeSelf);
+            Assert.Equal("3", GameFixture.Text(badge, "Label"));
+            Assert.Equal("VIP_background1", badge.Find("background").GetComponent<UISprite>().spriteName);
+
+            com.game.vo.MeVo.instance.vip = vip;
+            Singleton<OutLookView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
         public void TheWingsAutoTrainBuysTheMissingFeathersAtTheMallsPrice()
         {
             UIGuideConst.openByUIGuideID(65);
