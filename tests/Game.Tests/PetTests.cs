@@ -396,6 +396,73 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDragonsBreakthroughOpensTheBreakthroughWindowWhoseButtonSendsIt()
+        {
+            EnterMap(10000);
+            ReceiveCompanions(150);
+            // Drake (id 503, kind 1003) at level 20, quality 1: due a breakthrough of two materials
+            Receive(38, 1, ms => { proto_util.writeBool(ms, true); proto_util.writeShort(ms, 1); WriteCompanion(ms, 503, 1003, "Drake", 20, 1, 2, 5000); });
+            Receive(5, 1, ms =>
+            {
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeShort(ms, 2);
+                foreach (uint goods in new uint[] { 100002, 100021 })
+                {
+                    proto_util.writeUInt(ms, goods - 100000); proto_util.writeUInt(ms, goods); proto_util.writeUShort(ms, 10);
+                    proto_util.writeUByte(ms, (byte)(goods % 10)); proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0);
+                    proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0);
+                }
+            });
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Player.Click(view.Find("trumplist/panel/tab/btn_shenshou").gameObject);
+            Player.Click(view.Find("trumplist/panel/attr/bottom/upgrade/btn_allUp").gameObject);
+            Transform tupo = Singleton<Assets.Scripts.com.game.module.Trump.TrumpTuPoView>.Instance.gameObject.transform;
+            Assert.Equal("[1aba00]HP +200\nPhysical defence +20\n[-]", Text(tupo, "left/lbl_property"));
+            Assert.Equal("[1aba00]10/5[-]", Text(tupo.Find("right/grid").GetChild(1), "count"));
+
+            socket.frames.Clear();
+            Player.Click(tupo.Find("btn_Tupo").gameObject);
+            Assert.Equal(new byte[] { 38, 4, 0, 0, 1, 247 }, socket.frames[0]);
+            Assert.False(Singleton<Assets.Scripts.com.game.module.Trump.TrumpTuPoView>.Instance.IsOpened);
+            Receive(38, 1, ms => { proto_util.writeBool(ms, true); proto_util.writeShort(ms, 1); WriteCompanion(ms, 503, 1003, "Drake", 20, 2, 2, 5600); });
+            Receive(38, 4, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 503); proto_util.writeUShort(ms, 2); });
+            Assert.Equal("Level up", Text(view, "trumplist/panel/attr/bottom/upgrade/btn_allUp/label"));
+
+            Singleton<GetItemView>.Instance.CloseView();
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
+        public void TheOwlsSoulStoneSourceWindowOpensTheGrocerWhichAsksForItsGoods()
+        {
+            ReceiveCompanions(150);
+            Transform view = OpenOnTheOwl();
+            Player.Click(view.Find("trumplist/panel/attr/bottom/evolve/cost/item/add").gameObject);
+            Transform source = Singleton<TrumpSourceView>.Instance.gameObject.transform;
+            Assert.Equal("200102", Sprite(source, "info/top/item/icon"));
+            Assert.Equal("Hooty", Text(source, "info/top/name"));
+
+            socket.frames.Clear();
+            Player.Click(source.Find("info/fb/ScrollView/Grid/155").gameObject);
+            Assert.False(Singleton<TrumpView>.Instance.IsOpened);
+            Assert.Equal(new byte[] { 5, 18, 1 }, socket.frames[0]);
+            Receive(5, 18, ms =>
+            {
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 200102); proto_util.writeUByte(ms, 3); proto_util.writeUInt(ms, 100);
+            });
+            Transform shop = Singleton<Assets.Scripts.com.game.module.Shop.ShopView>.Instance.gameObject.transform;
+            Assert.Equal("100", Text(shop, "duihuan/StoreView/mainView/right/goodsListContainer/grid/0/price"));
+
+            Singleton<Assets.Scripts.com.game.module.Shop.ShopView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
         public void TheHeadMenusMountButtonOpensTheCompanionScreenOnItsMountTabWhichAsksForTheMounts()
         {
             EnterMap(10000);
