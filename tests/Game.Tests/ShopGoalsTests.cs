@@ -334,7 +334,8 @@ namespace Game.Tests
             GameFixture.Receive(29 * 256 + 13, Body((ushort)0, (ushort)1001));
             Assert.Equal("Reach level 10", GameFixture.Text(rows.GetChild(2), "condition"));
             Assert.True(rows.GetChild(2).Find("hasget").gameObject.activeSelf);
-            Singleton<InvestPlanViewTouzi>.Instance.CloseView();
+            Player.Click(Singleton<InvestPlanViewTouzi>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            Assert.False(Singleton<InvestPlanViewTouzi>.Instance.IsOpened);
             Singleton<InvestPlanMode>.Instance.investItems.Clear();
         }
 

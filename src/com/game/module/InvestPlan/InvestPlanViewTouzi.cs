@@ -51,6 +51,8 @@ namespace com.game.module.InvestPlan {
             labPlanToggle = new List<GameObject>();
             grid = NGUITools.FindInChild<UIGrid>(gameObject, "function/grid");
             btn_invest = NGUITools.FindInChild<UIToggle>(grid.gameObject, "0btn_tz");
+            btn_close = NGUITools.FindInChild<Button>(gameObject, "btn_close");
+            btn_close.onClick = onCloseClick;
             // The template's reward marker is hidden before cloning, so new tabs start without it
             // until SetPlanTips runs.
             NGUITools.SetActive(NGUITools.FindInChild<UISprite>(btn_invest.gameObject, "hhhd"),false);
