@@ -592,6 +592,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTreasureDrawsExchangeListsItsPrizesAndAnExchangeSpendsItsPoints()
+        {
+            GameFixture.Receive(33 * 256 + 3, Body(1u, 1001u, (ushort)3, 100001u, 100002u, 100003u));
+            UIGuideConst.openByUIGuideID(11);
+            Player.Run(1);
+            GameObject draw = Singleton<LuckDrawView>.Instance.gameObject;
+            socket.frames.Clear();
+            Player.Click(draw.transform.Find("btn_exchange").gameObject);
+            Player.Run(1);
+            Assert.Equal(new byte[] { 33, 7 }, socket.frames[0]);
+            Assert.False(draw.activeSelf);
+            // 150 points: the stones (100) can be had, the pills (300) not.
+            GameFixture.Receive(33 * 256 + 6, Body(150u));
+            GameFixture.Receive(33 * 256 + 7, Body((ushort)2, 1u, 100002u, 5u, 100u, 3u, 100001u, 10u, 300u));
+            Transform view = Singleton<Assets.Scripts.com.game.module.LuckDraw.TreasureExchangeView>.Instance.gameObject.transform;
+            Assert.True(view.gameObject.activeSelf);
+            Assert.EndsWith("150[-]", GameFixture.Text(view, "myScore"));
+            Assert.EndsWith("x5[-]", GameFixture.Text(view, "items/0/name"));
+            Assert.Equal("300", GameFixture.Text(view, "items/1/cost"));
+            Assert.Equal(com.game.consts.ColorConst.RED_COLOR, view.Find("items/1/cost").GetComponent<UILabel>().color);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("items/0").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 33, 8, 0, 0, 0, 1, 0, 1, 0x86, 0xA2 }, socket.frames[0]);
+            // The stones fly into the reward window and the points left colour the stones' price red.
+            GameFixture.Receive(33 * 256 + 8, Body((ushort)0, 100002u, 5u));
+            GameFixture.Receive(33 * 256 + 6, Body(50u));
+            Transform alert = Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.gameObject.transform;
+            Assert.Equal("100002", alert.Find("grid/1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal(com.game.consts.ColorConst.RED_COLOR, view.Find("items/0/cost").GetComponent<UILabel>().color);
+            Player.Click(view.Find("btnClose").gameObject);
+            Assert.True(draw.activeSelf);
+            Singleton<LuckDrawView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+        }
+
+        [Fact]
         public void TheCardDrawDealsItsBoardAndADrawnCardTurnsToItsGoods()
         {
             UIGuideConst.openByUIGuideID(170);
