@@ -631,6 +631,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALivenessBoxNotYetReachedShowsItsRewardsInTheTips()
+        {
+            int level = com.game.vo.MeVo.instance.Level;
+            com.game.vo.MeVo.instance.Level = 1;
+            GameFixture.Receive(53 * 256 + 1, Body((ushort)0, (ushort)0, (ushort)0));
+            Singleton<ExperienceView>.Instance.OpenView(com.game.Public.Confirm.ExperienceViewType.RCHD);
+            Player.Run(1);
+            Player.Click(Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/liveness/SliderScrollView/slider/items/80").gameObject);
+            Transform tips = Singleton<HuoYueTipsView>.Instance.gameObject.transform;
+            Assert.Equal("100021", tips.Find("get/items/0/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("2", GameFixture.Text(tips, "get/items/0/num"));
+            Player.Click(tips.Find("btn_close").gameObject);
+            Assert.False(Singleton<HuoYueTipsView>.Instance.IsOpened);
+            Singleton<ExperienceView>.Instance.CloseView();
+            com.game.vo.MeVo.instance.Level = level;
+        }
+
+        [Fact]
         public void TheCardDrawDealsItsBoardAndADrawnCardTurnsToItsGoods()
         {
             UIGuideConst.openByUIGuideID(170);
