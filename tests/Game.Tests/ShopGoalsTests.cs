@@ -649,6 +649,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMaidsFollowButtonOffersTheMonthCardAtItsPrice()
+        {
+            // Registered today, the month card (daily goal 17) not bought.
+            uint regTime = com.game.vo.MeVo.instance.regTime;
+            com.game.vo.MeVo.instance.regTime = (uint)com.game.module.SystemData.ServerTime.Instance.Timestamp;
+            Singleton<Com.Game.Module.Maid.MaidMode>.Instance.buyFlag = 0;
+            GameFixture.Receive(48 * 256 + 4, Body((ushort)1, (byte)17, (byte)0));
+            UIGuideConst.openByUIGuideID(325);
+            Player.Run(2);
+            Player.Click(Singleton<Com.Game.Module.Maid.MaidView>.Instance.gameObject.transform.Find("follow").gameObject);
+            Transform card = Singleton<Assets.Scripts.com.game.module.VIP.VIPYueKaWuXianView>.Instance.gameObject.transform;
+            Assert.Equal("Buy for ¥25", GameFixture.Text(card, "btn_yueka/label1"));
+            Singleton<Assets.Scripts.com.game.module.VIP.VIPYueKaWuXianView>.Instance.CloseView();
+            Singleton<OutLookView>.Instance.CloseView();
+            DailyGoalMode.Instance.dailyGoalList = null;
+            com.game.vo.MeVo.instance.regTime = regTime;
+        }
+
+        [Fact]
         public void TheCardDrawDealsItsBoardAndADrawnCardTurnsToItsGoods()
         {
             UIGuideConst.openByUIGuideID(170);
