@@ -334,7 +334,8 @@ namespace Game.Tests
             GameFixture.Receive(29 * 256 + 13, Body((ushort)0, (ushort)1001));
             Assert.Equal("Reach level 10", GameFixture.Text(rows.GetChild(2), "condition"));
             Assert.True(rows.GetChild(2).Find("hasget").gameObject.activeSelf);
-            Singleton<InvestPlanViewTouzi>.Instance.CloseView();
+            Player.Click(Singleton<InvestPlanViewTouzi>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            Assert.False(Singleton<InvestPlanViewTouzi>.Instance.IsOpened);
             Singleton<InvestPlanMode>.Instance.investItems.Clear();
         }
 
@@ -588,6 +589,82 @@ namespace Game.Tests
             Assert.Equal("2", rewards.Find("icon/1/num").GetComponent<UILabel>().text);
             Singleton<HunXiaRewardView>.Instance.CloseView();
             Singleton<LuckDrawView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheTreasureDrawsExchangeListsItsPrizesAndAnExchangeSpendsItsPoints()
+        {
+            GameFixture.Receive(33 * 256 + 3, Body(1u, 1001u, (ushort)3, 100001u, 100002u, 100003u));
+            UIGuideConst.openByUIGuideID(11);
+            Player.Run(1);
+            GameObject draw = Singleton<LuckDrawView>.Instance.gameObject;
+            socket.frames.Clear();
+            Player.Click(draw.transform.Find("btn_exchange").gameObject);
+            Player.Run(1);
+            Assert.Equal(new byte[] { 33, 7 }, socket.frames[0]);
+            Assert.False(draw.activeSelf);
+            // 150 points: the stones (100) can be had, the pills (300) not.
+            GameFixture.Receive(33 * 256 + 6, Body(150u));
+            GameFixture.Receive(33 * 256 + 7, Body((ushort)2, 1u, 100002u, 5u, 100u, 3u, 100001u, 10u, 300u));
+            Transform view = Singleton<Assets.Scripts.com.game.module.LuckDraw.TreasureExchangeView>.Instance.gameObject.transform;
+            Assert.True(view.gameObject.activeSelf);
+            Assert.EndsWith("150[-]", GameFixture.Text(view, "myScore"));
+            Assert.EndsWith("x5[-]", GameFixture.Text(view, "items/0/name"));
+            Assert.Equal("300", GameFixture.Text(view, "items/1/cost"));
+            Assert.Equal(com.game.consts.ColorConst.RED_COLOR, view.Find("items/1/cost").GetComponent<UILabel>().color);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("items/0").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 33, 8, 0, 0, 0, 1, 0, 1, 0x86, 0xA2 }, socket.frames[0]);
+            // The stones fly into the reward window and the points left colour the stones' price red.
+            GameFixture.Receive(33 * 256 + 8, Body((ushort)0, 100002u, 5u));
+            GameFixture.Receive(33 * 256 + 6, Body(50u));
+            Transform alert = Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.gameObject.transform;
+            Assert.Equal("100002", alert.Find("grid/1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal(com.game.consts.ColorConst.RED_COLOR, view.Find("items/0/cost").GetComponent<UILabel>().color);
+            Player.Click(view.Find("btnClose").gameObject);
+            Assert.True(draw.activeSelf);
+            Singleton<LuckDrawView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
+        }
+
+        [Fact]
+        public void ALivenessBoxNotYetReachedShowsItsRewardsInTheTips()
+        {
+            int level = com.game.vo.MeVo.instance.Level;
+            com.game.vo.MeVo.instance.Level = 1;
+            GameFixture.Receive(53 * 256 + 1, Body((ushort)0, (ushort)0, (ushort)0));
+            Singleton<ExperienceView>.Instance.OpenView(com.game.Public.Confirm.ExperienceViewType.RCHD);
+            Player.Run(1);
+            Player.Click(Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/liveness/SliderScrollView/slider/items/80").gameObject);
+            Transform tips = Singleton<HuoYueTipsView>.Instance.gameObject.transform;
+            Assert.Equal("100021", tips.Find("get/items/0/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("2", GameFixture.Text(tips, "get/items/0/num"));
+            Player.Click(tips.Find("btn_close").gameObject);
+            Assert.False(Singleton<HuoYueTipsView>.Instance.IsOpened);
+            Singleton<ExperienceView>.Instance.CloseView();
+            com.game.vo.MeVo.instance.Level = level;
+        }
+
+        [Fact]
+        public void TheMaidsFollowButtonOffersTheMonthCardAtItsPrice()
+        {
+            // Registered today, the month card (daily goal 17) not bought.
+            uint regTime = com.game.vo.MeVo.instance.regTime;
+            com.game.vo.MeVo.instance.regTime = (uint)com.game.module.SystemData.ServerTime.Instance.Timestamp;
+            Singleton<Com.Game.Module.Maid.MaidMode>.Instance.buyFlag = 0;
+            GameFixture.Receive(48 * 256 + 4, Body((ushort)1, (byte)17, (byte)0));
+            UIGuideConst.openByUIGuideID(325);
+            Player.Run(2);
+            Player.Click(Singleton<Com.Game.Module.Maid.MaidView>.Instance.gameObject.transform.Find("follow").gameObject);
+            Transform card = Singleton<Assets.Scripts.com.game.module.VIP.VIPYueKaWuXianView>.Instance.gameObject.transform;
+            Assert.Equal("Buy for ¥25", GameFixture.Text(card, "btn_yueka/label1"));
+            Singleton<Assets.Scripts.com.game.module.VIP.VIPYueKaWuXianView>.Instance.CloseView();
+            Singleton<OutLookView>.Instance.CloseView();
+            DailyGoalMode.Instance.dailyGoalList = null;
+            com.game.vo.MeVo.instance.regTime = regTime;
         }
 
         [Fact]
