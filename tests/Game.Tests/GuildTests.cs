@@ -24,6 +24,7 @@ namespace Game.Tests
     {
         private static readonly SentFrames socket = new SentFrames();
         private readonly int level = MeVo.instance.Level;
+        private readonly uint gold = MeVo.instance.gold;
 
         public GuildTests(GameFixture fixture)
         {
@@ -35,6 +36,7 @@ namespace Game.Tests
         public void Dispose()
         {
             MeVo.instance.Level = level;
+            MeVo.instance.gold = gold;
             MeVo.instance.guildId = 0;
             MeVo.instance.guildPosition = 0;
         }
@@ -75,14 +77,14 @@ namespace Game.Tests
             return Singleton<GuildView>.Instance.gameObject.transform;
         }
 
-        /// <summary>31_6: guild 103 "Oaks" at the level given, then its other info.</summary>
-        private static void GuildInfo(byte lvl)
+        /// <summary>31_6: guild 103 "Oaks" at the level given, then its other info (a fund of 500 unless given).</summary>
+        private static void GuildInfo(byte lvl, uint fund = 500)
         {
             GameFixture.Receive(31, 6, ms =>
             {
                 ms.writeUShort(0);
                 Guild(ms, 103, "Oaks", lvl, 1, "Hero", "Welcome.");
-                ms.writeString("Hero"); ms.writeUInt(500); ms.writeUByte(10); ms.writeUByte(0); ms.writeUShort(0);
+                ms.writeString("Hero"); ms.writeUInt(fund); ms.writeUByte(10); ms.writeUByte(0); ms.writeUShort(0);
                 ms.writeUByte(0); ms.writeUInt(20); ms.writeUByte(0); ms.writeUByte(0); ms.writeUByte(100); ms.writeUShort(1);
             });
         }
@@ -582,6 +584,56 @@ namespace Game.Tests
             Assert.False(view.Find("rank/ScrollView/Grid/item").gameObject.activeSelf);
             Assert.False(view.Find("rank/ScrollView/Grid/add").gameObject.activeSelf);
             CloseBoss();
+        }
+
+        [Fact]
+        public void TheBuildTabsUpgradeShowsTheLevelsCostsGoesOutAs31_49AndTheNextLevelArrivesAsTheGuildsInfo()
+        {
+            Transform guild = OpenGuild();
+            MeVo.instance.guildPosition = 1;
+            MeVo.instance.gold = 50000;
+            GuildInfo(2, 2500);
+            Player.Click(guild.Find("info/memu/btn_build").gameObject);
+            Player.Click(guild.Find("info/build/btn_upgrade").gameObject);
+            Player.Run(1);
+            Transform dialog = Singleton<GuildUpgradeView>.Instance.gameObject.transform.Find("tanchuang1");
+            Assert.Equal("2", Text(dialog, "level/value"));
+            Assert.Equal("20000", Text(dialog, "gold/value"));
+            Assert.Equal("2500/2000", Text(dialog, "fund/value"));
+
+            Player.Click(dialog.Find("btn_queding").gameObject);
+            Assert.Equal(new byte[] { 31, 49 }, socket.frames[socket.frames.Count - 1]);
+            GuildInfo(3, 500);
+            Assert.Equal("3", Text(dialog, "level/value"));
+            Assert.Equal("500/3000", Text(dialog, "fund/value"));
+            Assert.False(dialog.Find("btn_queding").GetComponent<Button>().isEnabled);
+            Player.Click(dialog.Find("btn_close").gameObject);
+            Assert.False(Singleton<GuildUpgradeView>.Instance.IsOpened);
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// The invitation window is destroyed on close; opened again (from the main screen's tip, as
+        /// MainBottomView does), it lists the invitation still open, whose agree goes out as 31_72.
+        /// </summary>
+        [Fact]
+        public void AnInvitationShowsAgainWhenItsWindowIsReopenedAndItsAgreeGoesOutAs31_72()
+        {
+            GameFixture.Receive(31, 71, ms => { ms.writeULong(9003); ms.writeString("Cara"); ms.writeUInt(103); ms.writeString("Oaks"); });
+            Singleton<GuildBeInviteView>.Instance.OpenView();
+            Player.Run(1);
+            Player.Click(Singleton<GuildBeInviteView>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            Singleton<GuildBeInviteView>.Instance.OpenView();
+            Player.Run(1);
+
+            Transform row = Singleton<GuildBeInviteView>.Instance.gameObject.transform.Find("teamlist/grid/0");
+            Assert.True(row.gameObject.activeSelf);
+            Assert.Equal("Oaks invites you to join", Text(row, "name"));
+            Player.Click(row.Find("btn_agree").gameObject);
+            Assert.Equal(new byte[] { 31, 72, 0, 0, 0, 103, 0, 0, 0, 0, 0, 0, 0x23, 0x2B, 1 }, socket.frames[socket.frames.Count - 1]);
+            Assert.Empty(Singleton<GuildMode>.Instance.GuildInviteList);
+            Assert.False(row.gameObject.activeSelf);
+            Singleton<GuildBeInviteView>.Instance.CloseView();
         }
     }
 }

@@ -55,6 +55,8 @@ namespace Com.Game.Module.Guild
             // copies are cloned from it.
             teamListMode = FindChild("teamlist/grid/0");
             teamListMode.SetActive(false);
+            // The view is destroyed on close, so the rows of an earlier opening are let go.
+            teamListObj.Clear();
             teamListObj.Add(teamListMode);
 
             FindInChild<Button>("btn_clear").onClick = ((o) =>

@@ -297,6 +297,10 @@ namespace com.game.module.main
             btn_team.onClick = OnTeamClick;
             btn_team.SetActive(false);
 
+            btn_guild = FindInChild<Button>("container/tips/guildInviteTips");
+            btn_guild.onClick = OnGuildClick;
+            btn_guild.SetActive(false);
+
             btn_GuildRecomend = FindInChild<Button>("container/tips/GuildRecomendTips");
             btn_GuildRecomend.onClick = OnGuildRecomendClick;
             btn_GuildRecomend.SetActive(false);
@@ -504,6 +508,7 @@ namespace com.game.module.main
                     //Mpak
                     btn_mpak.SetActive(Singleton<MPAutomaticKillMode>.Instance.BeInvite);
                     btn_team.SetActive(Singleton<TeamMode>.Instance.ShowIvite);
+                    btn_guild.SetActive(Singleton<GuildMode>.Instance.ShowIvite);
                     NewGuildMenber.SetActive(Singleton<GuildMode>.Instance.isShowGuildNewMenber);
                     btn_GuildRecomend.SetActive(Singleton<GuildMode>.Instance.ShowGuildRecomend);
                     btn_bagNoRock.SetActive(Singleton<GoodsMode>.Instance.ShowBagNoRock);
