@@ -67,13 +67,14 @@ namespace Game.Tests
             return Singleton<GuildJoinView>.Instance.gameObject.transform;
         }
 
-        /// <summary>The guild window of a role in guild 103 (as a created guild makes it).</summary>
+        /// <summary>The guild window of a role in guild 103 (as a created guild makes it), with the guild's info it asks (level 1).</summary>
         private static Transform OpenGuild()
         {
             MeVo.instance.Level = 30;
             MeVo.instance.guildId = 103;
             Singleton<GuildView>.Instance.OpenView();
             Player.Run(1);
+            GuildInfo(1);
             return Singleton<GuildView>.Instance.gameObject.transform;
         }
 
