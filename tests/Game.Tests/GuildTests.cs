@@ -588,13 +588,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheBuildTabsUpgradeShowsTheLevelsCostsGoesOutAs31_49AndTheNextLevelArrivesAsTheGuildsInfo()
+        public void TheLeadersUpgradeShowsOnceTheMemberListCameItsDialogSends31_49AndShowsTheNextLevelsCosts()
         {
             Transform guild = OpenGuild();
-            MeVo.instance.guildPosition = 1;
             MeVo.instance.gold = 50000;
             GuildInfo(2, 2500);
+            // the role's own row in its guild's list, come after the window opened, makes it the leader
+            GameFixture.Receive(31, 7, ms =>
+            {
+                ms.writeUInt(103); ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeULong(MeVo.instance.Id); ms.writeString("Hero"); ms.writeUByte(1); ms.writeUShort(30); ms.writeUByte(0);
+                ms.writeUByte(1); ms.writeUInt(200); ms.writeUInt(900); ms.writeUInt(0); ms.writeUByte(0);
+            });
             Player.Click(guild.Find("info/memu/btn_build").gameObject);
+            Assert.True(guild.Find("info/build/btn_upgrade").gameObject.activeSelf);
             Player.Click(guild.Find("info/build/btn_upgrade").gameObject);
             Player.Run(1);
             Transform dialog = Singleton<GuildUpgradeView>.Instance.gameObject.transform.Find("tanchuang1");

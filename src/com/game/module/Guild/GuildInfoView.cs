@@ -289,8 +289,8 @@ namespace Com.Game.Module.Guild
                 }
 
                 /// <summary>
-                /// Rename and upgrade controls are hidden for everyone except position 1. Rename
-                /// only reappears for position 1 in UpdateMemberInfo once the member page for the
+                /// Rename and upgrade controls are hidden for everyone except position 1. Both
+                /// reappear for position 1 in UpdateMemberInfo once the member page for the
                 /// player's own guild arrives.
                 /// </summary>
                 protected override void HandleAfterOpenView()
@@ -499,6 +499,7 @@ namespace Com.Game.Module.Guild
                         if (pageInfo.guildId == MeVo.instance.guildId && MeVo.instance.guildPosition == 1)
                         {
                                 changeNameHelp.gameObject.SetActive(true);
+                                btnUpgrade.SetActive(true);
                         }
 
                         var len = pageInfo.list.Count;
