@@ -495,6 +495,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFlowerLogAsksForItsFirstTabListsItsRowsAnotherTabAsksForItsKindAndCloseShutsIt()
+        {
+            SentFrames socket = Capture();
+            Singleton<FlowerLogView>.Instance.OpenView();
+            Player.Run(1);
+            Assert.Equal(new byte[] { 52, 11, 1, 1 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(52, 11, ms =>
+            {
+                ms.WriteByte(1); ms.WriteByte(1); ms.WriteByte(1); proto_util.writeUInt(ms, 9);
+                proto_util.writeShort(ms, 1); WriteFlowerRead(ms);
+            });
+            Transform view = Singleton<FlowerLogView>.Instance.gameObject.transform;
+            Assert.Contains("Lily", GameFixture.Text(view, "list/grid/0(Clone)/name"));
+
+            Player.Click(view.Find("tab/3").gameObject);
+            Assert.Equal(new byte[] { 52, 11, 3, 1 }, socket.frames[socket.frames.Count - 1]);
+            Assert.False(view.Find("tab/1").GetComponent<UIToggle>().value);
+            Player.Click(view.Find("btn_close").gameObject);
+            Assert.False(Singleton<FlowerLogView>.Instance.IsOpened);
+        }
+
+        [Fact]
         public void AFullMeditationShowsItsGainsAndTheFreeButtonClaimsThemARefusedStartChangesNothing()
         {
             SentFrames socket = Capture();
@@ -728,7 +750,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void ARolesZoneShowsHerCardMomentsAndBoardAndALikeRaisesItsHotARefusedLikeDoesNot()
+        public void ARolesZoneShowsHerCardMomentsAndBoardAForwardSendsItsLineAndPostsItALikeRaisesItsHotARefusedLikeDoesNot()
         {
             SentFrames socket = Capture();
             Singleton<CommunityView>.Instance.OpenView(2002, false);
@@ -758,6 +780,26 @@ namespace Game.Tests
             });
             Assert.Equal("[5e4641]Picnic by the lake today", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
             Assert.Equal("[5e4641]Dice night at the tavern", GameFixture.Text(view, "dongtai/dynamics/panel/0/quote/base/desc"));
+
+            Player.Click(view.Find("dongtai/dynamics/panel/0/body/zhuan").gameObject);
+            Transform forward = Singleton<CommunityForwardView>.Instance.gameObject.transform;
+            Assert.Equal("[5e4641]Dice night at the tavern", GameFixture.Text(forward, "quote/base/desc"));
+            forward.Find("desc").GetComponent<UIInput>().value = "So true";
+            socket.frames.Clear();
+            Player.Click(forward.Find("btn_send").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(76); ms.WriteByte(31); }, ms => proto_util.writeUInt(ms, 501), ms => proto_util.writeString(ms, "So true")), socket.frames[0]);
+            Assert.False(Singleton<CommunityForwardView>.Instance.IsOpened);
+            GameFixture.Receive(76, 31, ms =>
+            {
+                proto_util.writeUShort(ms, 0); proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 502); proto_util.writeULong(ms, 1001); proto_util.writeString(ms, "Hero"); proto_util.writeUShort(ms, 0); ms.WriteByte(1); ms.WriteByte(1);
+                proto_util.writeUInt(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 1700000100); proto_util.writeString(ms, "So true");
+                proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 500); proto_util.writeULong(ms, 2003); proto_util.writeString(ms, "Rowan"); proto_util.writeUShort(ms, 0); ms.WriteByte(1); ms.WriteByte(1);
+                proto_util.writeUInt(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 1699990000); proto_util.writeString(ms, "Dice night at the tavern"); proto_util.writeShort(ms, 0);
+            });
+            Assert.Equal("[5e4641]So true", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
 
             Player.Click(view.Find("left/ckb_liuyan").gameObject);
             Assert.Equal("120", GameFixture.Text(view, "liuyan/top/xin"));

@@ -307,7 +307,12 @@ namespace com.game.module.Community
             // reissued. The comparison is by reference, so an updated copy does rebuild.
             bool isSame = zoneMoment != null && zoneMoment == zone;
             zoneMoment = zone;
-            // A null zone with no earlier data reaches this branch and throws on zone.roleId.
+            // A post that forwards nothing passes null: its quote is hidden.
+            if (zone == null)
+            {
+                gameObject.SetActive(false);
+                return;
+            }
             if (!isSame)
             {
                 if (zone.roleId == 0)
