@@ -10,6 +10,7 @@ using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
 using com.game;
+using com.game.consts;
 using com.game.module.Baby;
 using com.game.module.Community;
 using com.game.module.Love;
@@ -749,6 +750,46 @@ namespace Game.Tests
             MeVo.instance.MarryTitleId = title;
         }
     
+        [Fact]
+        public void TheWeddingTypesShowTheirCostsAndTheChosenOneIsBookedInAFreeRoomThatTheAnswerMakesOurs()
+        {
+            SentFrames socket = Capture();
+            ulong loveId = MeVo.instance.loveId;
+            var job = MeVo.instance.job;
+            MeVo.instance.loveId = 2003;
+            MeVo.instance.job = 1;
+            Singleton<MarryOrderTypeView>.Instance.OpenView();
+            Player.Run(1);
+            Transform view = Singleton<MarryOrderTypeView>.Instance.gameObject.transform;
+            Assert.Equal("52000", GameFixture.Text(view, "grid/item1/lab_cost"));
+            Assert.Equal("520", GameFixture.Text(view, "grid/item2/lab_cost"));
+
+            Player.Click(view.Find("grid/item2/bg").gameObject);
+            Player.Click(view.Find("btn_ok").gameObject);
+            Assert.Equal(new byte[] { 61, 6 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(61, 6, ms =>
+            {
+                proto_util.writeShort(ms, 2);
+                proto_util.writeUShort(ms, 2); proto_util.writeUShort(ms, 720); ms.WriteByte(1);
+                proto_util.writeUShort(ms, 1); proto_util.writeUShort(ms, 600); ms.WriteByte(0);
+            });
+            Transform room = Singleton<MarryOrderRoomView>.Instance.gameObject.transform;
+            Assert.Contains("10:00", GameFixture.Text(room, "timeList/grid/1/time"));
+            Assert.Equal("[4958c5]520" + StoreShopConst.getMoneyNameByMoneyType(StoreShopConst.MoneyType.Diamond) + "[-]", GameFixture.Text(room, "lab_value"));
+            socket.frames.Clear();
+            Player.Click(room.Find("btn_ok").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 61, 7, 0, 1, 1, 2, 0, 0, 0, 0 }, socket.frames[0]);
+            GameFixture.Receive(61, 8, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 3600); ms.WriteByte(1); });
+            Assert.Contains(LanguageManager.GetWord("MarryOrderRoomView_400"), GameFixture.Text(room, "timeList/grid/1/time"));
+            Assert.False(room.Find("btn_ok").gameObject.activeSelf);
+            Assert.True(room.Find("btn_cancel").gameObject.activeSelf);
+            Singleton<MarryOrderRoomView>.Instance.CloseView();
+            GameFixture.Receive(61, 8, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); ms.WriteByte(0); });
+            MeVo.instance.loveId = loveId;
+            MeVo.instance.job = job;
+        }
+
         [Fact]
         public void ARolesZoneShowsHerCardMomentsAndBoardAForwardSendsItsLineAndPostsItALikeRaisesItsHotARefusedLikeDoesNot()
         {
