@@ -162,7 +162,6 @@ namespace Com.Game.Module.Chat
             gmChatList.Add(record);
             HasGetGmMessage = true;
             DataUpdate(UPDATE_GM);
-            DataUpdateWithParam(UPDATE_GM, record);
         }
 
         private string LogPath(string kind)
