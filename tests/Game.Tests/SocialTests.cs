@@ -13,6 +13,7 @@ using com.game;
 using com.game.consts;
 using com.game.module.Baby;
 using com.game.module.Community;
+using com.game.module.GetTrumpEffectView;
 using com.game.module.Love;
 using com.game.module.Mail;
 using com.game.module.main;
@@ -751,7 +752,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void TheWeddingTypesShowTheirCostsAndTheChosenOneIsBookedInAFreeRoomThatTheAnswerMakesOurs()
+        public void TheWeddingTypesShowTheirCostsTheChosenOneIsBookedInAFreeRoomThatTheAnswerMakesOursAndItsChestFliesToTheBag()
         {
             SentFrames socket = Capture();
             ulong loveId = MeVo.instance.loveId;
@@ -785,6 +786,19 @@ namespace Game.Tests
             Assert.False(room.Find("btn_ok").gameObject.activeSelf);
             Assert.True(room.Find("btn_cancel").gameObject.activeSelf);
             Singleton<MarryOrderRoomView>.Instance.CloseView();
+
+            // the wedding's chest got: closing its window flies it to the bag, which then closes itself
+            GameFixture.Receive(5, 1, ms =>
+            {
+                ms.WriteByte(1); proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 6); proto_util.writeUInt(ms, 100212); proto_util.writeUShort(ms, 1); ms.WriteByte(1); ms.WriteByte(0);
+                proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0);
+            });
+            Player.Run(2);
+            Player.Click(Singleton<CommonGetTreasureView>.Instance.gameObject.transform.Find("btn").gameObject);
+            Assert.True(Singleton<ItemMoveView>.Instance.IsOpened);
+            Player.Run(60);
+            Assert.False(Singleton<ItemMoveView>.Instance.IsOpened);
             GameFixture.Receive(61, 8, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); ms.WriteByte(0); });
             MeVo.instance.loveId = loveId;
             MeVo.instance.job = job;
@@ -1112,6 +1126,27 @@ namespace Game.Tests
             Assert.Equal(2, socket.frames.Count);
             Singleton<ChatView>.Instance.CloseView();
             Singleton<MainView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheGmHelperAsksForItsGreetingShowsEachAnswerOnceAndSendsTheAdviceTyped()
+        {
+            SentFrames socket = Capture();
+            Singleton<GameHelpView>.Instance.OpenView();
+            Assert.Equal(new byte[] { 10, 56 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(10, 56, ms => proto_util.writeString(ms, "GM Ada here"));
+            Transform view = Singleton<GameHelpView>.Instance.gameObject.transform;
+            Assert.Single(Array.FindAll(view.GetComponentsInChildren<UILabel>(true), l => l.text == "[5e4641]GM Ada here[-]"));
+            Assert.False(Singleton<WaitingView>.Instance.IsOpened);
+
+            view.Find("inp_msg").GetComponent<UIInput>().value = "My mount vanished";
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_send").gameObject);
+            Assert.Equal(new byte[] { 10, 8 }, socket.frames[0][..2]);
+            Assert.Equal(Frame(ms => proto_util.writeString(ms, "My mount vanished")), socket.frames[0][3..]);
+            Player.Click(view.Find("btn_close").gameObject);
+            Assert.False(Singleton<GameHelpView>.Instance.IsOpened);
+            Singleton<PrivateChatMode>.Instance.gmChatList.Clear();
         }
 
         [Fact]

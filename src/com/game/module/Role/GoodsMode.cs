@@ -711,7 +711,7 @@ namespace Com.Game.Module.Role
         /// </summary>
         bool isMarryNeedOrReward(uint id)
         {
-            if ((id == 100104 || id == 100105 || id == 100106))
+            if ((id == 100204 || id == 100208 || id == 100212))
             {
                 return true;
             }
