@@ -805,19 +805,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARolesZoneShowsHerCardMomentsAndBoardAForwardSendsItsLineAndPostsItALikeRaisesItsHotARefusedLikeDoesNot()
+        public void ARolesZoneShowsHerCardMomentsAndBoardAForwardSendsItsLineAndPostsItALikeRaisesItsHotARefusedOneDoesNotAndAPostWrittenInTheOwnZoneHeadsItsFeed()
         {
             SentFrames socket = Capture();
             Singleton<CommunityView>.Instance.OpenView(2002, false);
             Player.Run(1);
             Assert.Equal(Frame(ms => { ms.WriteByte(76); ms.WriteByte(1); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[socket.frames.Count - 1]);
-            GameFixture.Receive(76, 1, ms =>
+            Action<MemoryStream> card = ms =>
             {
                 proto_util.writeULong(ms, 2002); proto_util.writeString(ms, "Lily"); proto_util.writeUShort(ms, 35); ms.WriteByte(2); ms.WriteByte(2);
                 proto_util.writeString(ms, "Moonlit Lotus"); proto_util.writeUInt(ms, 120); proto_util.writeUInt(ms, 15); proto_util.writeString(ms, "Tea and long walks");
                 proto_util.writeUInt(ms, 3); ms.WriteByte(0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
                 proto_util.writeUInt(ms, 0); ms.WriteByte(0);
-            });
+            };
+            GameFixture.Receive(76, 1, card);
             Transform view = Singleton<CommunityView>.Instance.gameObject.transform;
             Assert.Equal("Lily", GameFixture.Text(view, "InfoObj/name"));
             Assert.Equal("Tea and long walks", GameFixture.Text(view, "InfoObj/desc"));
@@ -865,6 +866,32 @@ namespace Game.Tests
             Assert.Equal("120", GameFixture.Text(view, "liuyan/top/xin"));
             GameFixture.Receive(76, 5, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 121); proto_util.writeUInt(ms, 3); });
             Assert.Equal("121", GameFixture.Text(view, "liuyan/top/xin"));
+
+            // the player's own zone, opened anew, lists its feed's post, which forwards nothing; a post written there heads it
+            Player.Click(view.Find("btn_MyZone").gameObject);
+            view = Singleton<CommunityView>.Instance.gameObject.transform;
+            GameFixture.Receive(76, 1, card);
+            Assert.Equal(new byte[] { 76, 21, 1, 0, 1 }, socket.frames[socket.frames.Count - 2]);
+            Action<MemoryStream, uint, string> plainPost = (ms, id, content) =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, id); proto_util.writeULong(ms, 1001); proto_util.writeString(ms, "Hero"); proto_util.writeUShort(ms, 0); ms.WriteByte(1); ms.WriteByte(1);
+                proto_util.writeUInt(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 1700000300); proto_util.writeString(ms, content);
+                proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeShort(ms, 0);
+            };
+            GameFixture.Receive(76, 21, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUShort(ms, 1); plainPost(ms, 504, "Market day"); });
+            Assert.Equal("[5e4641]Market day", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
+            Player.Click(view.Find("dongtai/top_def/btn_dongtai").gameObject);
+            Transform write = Singleton<CommunityWrittingView>.Instance.gameObject.transform;
+            write.Find("send/desc").GetComponent<UIInput>().value = "Fresh bread";
+            socket.frames.Clear();
+            Player.Click(write.Find("top_send/btn_send").gameObject);
+            Player.Run(1);
+            Assert.Equal(Frame(ms => { ms.WriteByte(76); ms.WriteByte(22); }, ms => proto_util.writeString(ms, "Fresh bread"), ms => proto_util.writeShort(ms, 0)), socket.frames[0]);
+            Assert.False(Singleton<CommunityWrittingView>.Instance.IsOpened);
+            GameFixture.Receive(76, 22, ms => { proto_util.writeUShort(ms, 0); plainPost(ms, 505, "Fresh bread"); });
+            Assert.Equal("[5e4641]Fresh bread", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
             Singleton<CommunityView>.Instance.CloseView();
         }
     

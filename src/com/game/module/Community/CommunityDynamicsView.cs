@@ -245,6 +245,9 @@ namespace com.game.module.Community
             none = this.FindChild("dynamics/none");
             followbg = this.FindInChild<UISprite>("followbg");
             historybg = this.FindInChild<UISprite>("historybg");
+            // A zone opened again is a new layout: the rows of the one destroyed go.
+            items.Clear();
+            items2.Clear();
             foreach (Transform trans in dynamicLayout.transform)
             {
                 var item = new DynamicItem(trans.gameObject, LayoutReposition);
