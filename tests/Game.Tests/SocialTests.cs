@@ -10,8 +10,10 @@ using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
 using com.game;
+using com.game.consts;
 using com.game.module.Baby;
 using com.game.module.Community;
+using com.game.module.GetTrumpEffectView;
 using com.game.module.Love;
 using com.game.module.Mail;
 using com.game.module.main;
@@ -495,6 +497,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFlowerLogAsksForItsFirstTabListsItsRowsAnotherTabAsksForItsKindAndCloseShutsIt()
+        {
+            SentFrames socket = Capture();
+            Singleton<FlowerLogView>.Instance.OpenView();
+            Player.Run(1);
+            Assert.Equal(new byte[] { 52, 11, 1, 1 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(52, 11, ms =>
+            {
+                ms.WriteByte(1); ms.WriteByte(1); ms.WriteByte(1); proto_util.writeUInt(ms, 9);
+                proto_util.writeShort(ms, 1); WriteFlowerRead(ms);
+            });
+            Transform view = Singleton<FlowerLogView>.Instance.gameObject.transform;
+            Assert.Contains("Lily", GameFixture.Text(view, "list/grid/0(Clone)/name"));
+
+            Player.Click(view.Find("tab/3").gameObject);
+            Assert.Equal(new byte[] { 52, 11, 3, 1 }, socket.frames[socket.frames.Count - 1]);
+            Assert.False(view.Find("tab/1").GetComponent<UIToggle>().value);
+            Player.Click(view.Find("btn_close").gameObject);
+            Assert.False(Singleton<FlowerLogView>.Instance.IsOpened);
+        }
+
+        [Fact]
         public void AFullMeditationShowsItsGainsAndTheFreeButtonClaimsThemARefusedStartChangesNothing()
         {
             SentFrames socket = Capture();
@@ -728,19 +752,73 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void ARolesZoneShowsHerCardMomentsAndBoardAndALikeRaisesItsHotARefusedLikeDoesNot()
+        public void TheWeddingTypesShowTheirCostsTheChosenOneIsBookedInAFreeRoomThatTheAnswerMakesOursAndItsChestFliesToTheBag()
+        {
+            SentFrames socket = Capture();
+            ulong loveId = MeVo.instance.loveId;
+            var job = MeVo.instance.job;
+            MeVo.instance.loveId = 2003;
+            MeVo.instance.job = 1;
+            Singleton<MarryOrderTypeView>.Instance.OpenView();
+            Player.Run(1);
+            Transform view = Singleton<MarryOrderTypeView>.Instance.gameObject.transform;
+            Assert.Equal("52000", GameFixture.Text(view, "grid/item1/lab_cost"));
+            Assert.Equal("520", GameFixture.Text(view, "grid/item2/lab_cost"));
+
+            Player.Click(view.Find("grid/item2/bg").gameObject);
+            Player.Click(view.Find("btn_ok").gameObject);
+            Assert.Equal(new byte[] { 61, 6 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(61, 6, ms =>
+            {
+                proto_util.writeShort(ms, 2);
+                proto_util.writeUShort(ms, 2); proto_util.writeUShort(ms, 720); ms.WriteByte(1);
+                proto_util.writeUShort(ms, 1); proto_util.writeUShort(ms, 600); ms.WriteByte(0);
+            });
+            Transform room = Singleton<MarryOrderRoomView>.Instance.gameObject.transform;
+            Assert.Contains("10:00", GameFixture.Text(room, "timeList/grid/1/time"));
+            Assert.Equal("[4958c5]520" + StoreShopConst.getMoneyNameByMoneyType(StoreShopConst.MoneyType.Diamond) + "[-]", GameFixture.Text(room, "lab_value"));
+            socket.frames.Clear();
+            Player.Click(room.Find("btn_ok").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 61, 7, 0, 1, 1, 2, 0, 0, 0, 0 }, socket.frames[0]);
+            GameFixture.Receive(61, 8, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 3600); ms.WriteByte(1); });
+            Assert.Contains(LanguageManager.GetWord("MarryOrderRoomView_400"), GameFixture.Text(room, "timeList/grid/1/time"));
+            Assert.False(room.Find("btn_ok").gameObject.activeSelf);
+            Assert.True(room.Find("btn_cancel").gameObject.activeSelf);
+            Singleton<MarryOrderRoomView>.Instance.CloseView();
+
+            // the wedding's chest got: closing its window flies it to the bag, which then closes itself
+            GameFixture.Receive(5, 1, ms =>
+            {
+                ms.WriteByte(1); proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 6); proto_util.writeUInt(ms, 100212); proto_util.writeUShort(ms, 1); ms.WriteByte(1); ms.WriteByte(0);
+                proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0);
+            });
+            Player.Run(2);
+            Player.Click(Singleton<CommonGetTreasureView>.Instance.gameObject.transform.Find("btn").gameObject);
+            Assert.True(Singleton<ItemMoveView>.Instance.IsOpened);
+            Player.Run(60);
+            Assert.False(Singleton<ItemMoveView>.Instance.IsOpened);
+            GameFixture.Receive(61, 8, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); ms.WriteByte(0); });
+            MeVo.instance.loveId = loveId;
+            MeVo.instance.job = job;
+        }
+
+        [Fact]
+        public void ARolesZoneShowsHerCardMomentsAndBoardAForwardSendsItsLineAndPostsItALikeRaisesItsHotARefusedOneDoesNotAndAPostWrittenInTheOwnZoneHeadsItsFeed()
         {
             SentFrames socket = Capture();
             Singleton<CommunityView>.Instance.OpenView(2002, false);
             Player.Run(1);
             Assert.Equal(Frame(ms => { ms.WriteByte(76); ms.WriteByte(1); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[socket.frames.Count - 1]);
-            GameFixture.Receive(76, 1, ms =>
+            Action<MemoryStream> card = ms =>
             {
                 proto_util.writeULong(ms, 2002); proto_util.writeString(ms, "Lily"); proto_util.writeUShort(ms, 35); ms.WriteByte(2); ms.WriteByte(2);
                 proto_util.writeString(ms, "Moonlit Lotus"); proto_util.writeUInt(ms, 120); proto_util.writeUInt(ms, 15); proto_util.writeString(ms, "Tea and long walks");
                 proto_util.writeUInt(ms, 3); ms.WriteByte(0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
                 proto_util.writeUInt(ms, 0); ms.WriteByte(0);
-            });
+            };
+            GameFixture.Receive(76, 1, card);
             Transform view = Singleton<CommunityView>.Instance.gameObject.transform;
             Assert.Equal("Lily", GameFixture.Text(view, "InfoObj/name"));
             Assert.Equal("Tea and long walks", GameFixture.Text(view, "InfoObj/desc"));
@@ -759,6 +837,26 @@ namespace Game.Tests
             Assert.Equal("[5e4641]Picnic by the lake today", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
             Assert.Equal("[5e4641]Dice night at the tavern", GameFixture.Text(view, "dongtai/dynamics/panel/0/quote/base/desc"));
 
+            Player.Click(view.Find("dongtai/dynamics/panel/0/body/zhuan").gameObject);
+            Transform forward = Singleton<CommunityForwardView>.Instance.gameObject.transform;
+            Assert.Equal("[5e4641]Dice night at the tavern", GameFixture.Text(forward, "quote/base/desc"));
+            forward.Find("desc").GetComponent<UIInput>().value = "So true";
+            socket.frames.Clear();
+            Player.Click(forward.Find("btn_send").gameObject);
+            Assert.Equal(Frame(ms => { ms.WriteByte(76); ms.WriteByte(31); }, ms => proto_util.writeUInt(ms, 501), ms => proto_util.writeString(ms, "So true")), socket.frames[0]);
+            Assert.False(Singleton<CommunityForwardView>.Instance.IsOpened);
+            GameFixture.Receive(76, 31, ms =>
+            {
+                proto_util.writeUShort(ms, 0); proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 502); proto_util.writeULong(ms, 1001); proto_util.writeString(ms, "Hero"); proto_util.writeUShort(ms, 0); ms.WriteByte(1); ms.WriteByte(1);
+                proto_util.writeUInt(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 1700000100); proto_util.writeString(ms, "So true");
+                proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 500); proto_util.writeULong(ms, 2003); proto_util.writeString(ms, "Rowan"); proto_util.writeUShort(ms, 0); ms.WriteByte(1); ms.WriteByte(1);
+                proto_util.writeUInt(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 1699990000); proto_util.writeString(ms, "Dice night at the tavern"); proto_util.writeShort(ms, 0);
+            });
+            Assert.Equal("[5e4641]So true", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
+
             Player.Click(view.Find("left/ckb_liuyan").gameObject);
             Assert.Equal("120", GameFixture.Text(view, "liuyan/top/xin"));
             socket.frames.Clear();
@@ -768,6 +866,32 @@ namespace Game.Tests
             Assert.Equal("120", GameFixture.Text(view, "liuyan/top/xin"));
             GameFixture.Receive(76, 5, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 121); proto_util.writeUInt(ms, 3); });
             Assert.Equal("121", GameFixture.Text(view, "liuyan/top/xin"));
+
+            // the player's own zone, opened anew, lists its feed's post, which forwards nothing; a post written there heads it
+            Player.Click(view.Find("btn_MyZone").gameObject);
+            view = Singleton<CommunityView>.Instance.gameObject.transform;
+            GameFixture.Receive(76, 1, card);
+            Assert.Equal(new byte[] { 76, 21, 1, 0, 1 }, socket.frames[socket.frames.Count - 2]);
+            Action<MemoryStream, uint, string> plainPost = (ms, id, content) =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, id); proto_util.writeULong(ms, 1001); proto_util.writeString(ms, "Hero"); proto_util.writeUShort(ms, 0); ms.WriteByte(1); ms.WriteByte(1);
+                proto_util.writeUInt(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 1700000300); proto_util.writeString(ms, content);
+                proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0);
+                proto_util.writeShort(ms, 0);
+            };
+            GameFixture.Receive(76, 21, ms => { proto_util.writeUShort(ms, 1); proto_util.writeUShort(ms, 1); plainPost(ms, 504, "Market day"); });
+            Assert.Equal("[5e4641]Market day", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
+            Player.Click(view.Find("dongtai/top_def/btn_dongtai").gameObject);
+            Transform write = Singleton<CommunityWrittingView>.Instance.gameObject.transform;
+            write.Find("send/desc").GetComponent<UIInput>().value = "Fresh bread";
+            socket.frames.Clear();
+            Player.Click(write.Find("top_send/btn_send").gameObject);
+            Player.Run(1);
+            Assert.Equal(Frame(ms => { ms.WriteByte(76); ms.WriteByte(22); }, ms => proto_util.writeString(ms, "Fresh bread"), ms => proto_util.writeShort(ms, 0)), socket.frames[0]);
+            Assert.False(Singleton<CommunityWrittingView>.Instance.IsOpened);
+            GameFixture.Receive(76, 22, ms => { proto_util.writeUShort(ms, 0); plainPost(ms, 505, "Fresh bread"); });
+            Assert.Equal("[5e4641]Fresh bread", GameFixture.Text(view, "dongtai/dynamics/panel/0/base/desc"));
             Singleton<CommunityView>.Instance.CloseView();
         }
     
@@ -1029,6 +1153,27 @@ namespace Game.Tests
             Assert.Equal(2, socket.frames.Count);
             Singleton<ChatView>.Instance.CloseView();
             Singleton<MainView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheGmHelperAsksForItsGreetingShowsEachAnswerOnceAndSendsTheAdviceTyped()
+        {
+            SentFrames socket = Capture();
+            Singleton<GameHelpView>.Instance.OpenView();
+            Assert.Equal(new byte[] { 10, 56 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(10, 56, ms => proto_util.writeString(ms, "GM Ada here"));
+            Transform view = Singleton<GameHelpView>.Instance.gameObject.transform;
+            Assert.Single(Array.FindAll(view.GetComponentsInChildren<UILabel>(true), l => l.text == "[5e4641]GM Ada here[-]"));
+            Assert.False(Singleton<WaitingView>.Instance.IsOpened);
+
+            view.Find("inp_msg").GetComponent<UIInput>().value = "My mount vanished";
+            socket.frames.Clear();
+            Player.Click(view.Find("btn_send").gameObject);
+            Assert.Equal(new byte[] { 10, 8 }, socket.frames[0][..2]);
+            Assert.Equal(Frame(ms => proto_util.writeString(ms, "My mount vanished")), socket.frames[0][3..]);
+            Player.Click(view.Find("btn_close").gameObject);
+            Assert.False(Singleton<GameHelpView>.Instance.IsOpened);
+            Singleton<PrivateChatMode>.Instance.gmChatList.Clear();
         }
 
         [Fact]
