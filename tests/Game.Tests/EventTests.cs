@@ -6,6 +6,7 @@ using Assets.Scripts.com.game.module.SilkRoad;
 using Assets.Scripts.com.game.module.WaBao;
 using Com.Game.Module.CommonNewItemsAlert;
 using Assets.Scripts.com.game.module.ZiFu;
+using com.elrinia.bases.display.character;
 using com.game;
 using com.game.module.Convoy;
 using com.game.module.Experience;
@@ -719,8 +720,8 @@ namespace Game.Tests
         /// <summary>
         /// The adventure as the program joins it: the activity list's dzfc opens the stage map, which asks
         /// 7_1 and lists the stages; the first stage's fight asks 7_3, the stage map the server names stands
-        /// its opponent, the hit that downs him sends the win (7_4: stage 1, won), and the next list marks
-        /// stage 1 beaten with its chest to take (7_5), whose taking opens stage 2.
+        /// its opponent with his pet alive, the hit that downs him sends the win (7_4: stage 1, won), and
+        /// the next list marks stage 1 beaten with its chest to take (7_5), whose taking opens stage 2.
         /// </summary>
         [Fact]
         public void TheActivityListsAdventureListsItsStagesAndAWonStageFightOpensTheNext()
@@ -749,6 +750,11 @@ namespace Game.Tests
             Receive(7, 3, s => s.writeUShort(0));
             EnterMap(95001);
             Assert.Equal("Brannoc", AppMap.Instance.GetPlayer("1").GetMeVoByType<PlayerVo>().Name);
+            // his pet (kind 1001) stands alive and its figure, made in two frames, has no death head shown
+            PetDisplay pet = AppMap.Instance.GetPet("1001");
+            Assert.True(pet.GetMeVoByType<TrumpVo>().CurHp > 0);
+            Player.Run(2);
+            Assert.False(pet.Controller.GoDeath.activeSelf);
             Receive(13, 13, s => { s.writeULong(1); s.writeUByte(2); s.writeUInt(0); s.writeULong(99999999); s.writeUByte(2); s.writeULong(MeVo.instance.Id); s.writeUInt(0); s.writeUByte(0); });
             for (int i = 0; i < 150 && !socket.frames.Exists(f => f[0] == 7 && f[1] == 4); i++)
             {

@@ -94,8 +94,9 @@ namespace Com.Game.Module.Adventure
         /// <summary>
         /// The stage's map is entered for its fight: the opponent stands a few steps from the hero,
         /// as the rune fight stands its enemy (a figure of the record's name, sex, job, level and
-        /// guild on the other camp, its pets from the record's snapshots). The record names no role
-        /// and no hp: the opponent goes by its stage's id and has the hero's hp.
+        /// guild on the other camp, its pets from the record's snapshots, standing with the rune
+        /// enemy's pets' hp). The record names no role and no hp: the opponent goes by its stage's id
+        /// and has the hero's hp.
         /// </summary>
         public void StartFight()
         {
@@ -121,6 +122,8 @@ namespace Com.Game.Module.Adventure
                 // a snapshot names no pet: the pet stands by its kind's id
                 TrumpVo trumpVo = TrumpLogic.CreateTrumpVo(trump.petSnapshot);
                 trumpVo.Id = trump.petSnapshot.trumpId;
+                trumpVo.Hp += 50000UL;
+                trumpVo.CurHp = trumpVo.Hp;
                 playerVo.AddLingBaoVO(trumpVo);
             }
             PlayerMgr.instance.addPlayer(playerVo);
