@@ -8,6 +8,8 @@ using Com.Game.Module.Boss;
 using com.game.vo;
 using Com.Game.Module.ClimbTower;
 using Com.Game.Module.Copy;
+using Com.Game.Module.FiveRefine;
+using com.game.module.DungeonEnter;
 using Com.Game.Module.Exploration;
 using Assets.Scripts.com.game.module.BossBook;
 using com.game.module.CrossBoss;
@@ -744,6 +746,38 @@ namespace Game.Tests
             Assert.Equal("赤焰塔", Text(Singleton<ActivityTipsView>.Instance.gameObject.transform, "Scroll View/lab_name"));
             Singleton<ActivityTipsView>.Instance.CloseView();
             Singleton<ExperienceView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// The red tower's end (its score 88_4, its reward 88_5) opens the reward window with the goods,
+        /// the score and the double claim's price (SysPriceVo 4750); the double claim asks 88_6 with 2 and
+        /// opens the goods got, whose answer says the reward is claimed and whose mask closes it.
+        /// </summary>
+        [Fact]
+        public void TheRedTowersEndOpensItsRewardWhoseDoubleClaimAsksForItAndShowsTheGoodsGot()
+        {
+            EnterMap(10000);
+            uint diamond = MeVo.instance.diamond;
+            MeVo.instance.diamond = 100;
+            Receive(88, 4, ms => ms.writeUInt(360));
+            Receive(88, 5, ms => { ms.writeUShort(2); ms.writeUInt(100001); ms.writeUInt(2); ms.writeUByte(1); ms.writeUInt(100002); ms.writeUInt(1); ms.writeUByte(1); });
+            Transform view = Singleton<FiveRefineRewardView>.Instance.gameObject.transform;
+            Assert.Equal("Your score: [1aba00]360[-]", Text(view, "top/txt1"));
+            Assert.Equal("2", Text(view, "top/rank_up/body/item1/num"));
+            Assert.Equal("30", Text(view, "top/rank_up/btn_duobei/reward/num"));
+
+            socket.frames.Clear();
+            Player.Click(view.Find("top/rank_up/btn_duobei").gameObject);
+            Assert.Equal(new byte[] { 88, 6, 2 }, socket.frames[0]);
+            Assert.False(Singleton<FiveRefineRewardView>.Instance.IsOpened);
+            Transform got = Singleton<DailyGetRewardView>.Instance.gameObject.transform;
+            Assert.Contains("小还丹", Text(got, "grid/1/name"));
+            Assert.False(got.Find("grid/3").gameObject.activeSelf);
+            Receive(88, 6, ms => ms.writeUShort(0));
+            Assert.Equal("Reward claimed", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Player.Click(got.Find("mask").gameObject);
+            Assert.False(Singleton<DailyGetRewardView>.Instance.IsOpened);
+            MeVo.instance.diamond = diamond;
         }
     }
 }
