@@ -771,7 +771,7 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 88, 6, 2 }, socket.frames[0]);
             Assert.False(Singleton<FiveRefineRewardView>.Instance.IsOpened);
             Transform got = Singleton<DailyGetRewardView>.Instance.gameObject.transform;
-            Assert.Contains("小还丹", Text(got, "grid/1/name"));
+            Assert.Contains("Healing Pill", Text(got, "grid/1/name"));
             Assert.False(got.Find("grid/3").gameObject.activeSelf);
             Receive(88, 6, ms => ms.writeUShort(0));
             Assert.Equal("Reward claimed", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
