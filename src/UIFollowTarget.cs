@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps a UI widget over a figure of the scene: each LateUpdate it places itself at the
-/// target's place and tells the handler.
+/// target's place and tells the handler. A widget whose figure is gone goes with it.
 /// </summary>
 public class UIFollowTarget : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class UIFollowTarget : MonoBehaviour
     {
         if (target == null)
         {
+            Destroy(gameObject);
             return;
         }
         transform.position = target.position + offset;

@@ -773,6 +773,7 @@ namespace Game.Tests
             Assert.True(pet.GetMeVoByType<TrumpVo>().CurHp > 0);
             Player.Run(2);
             Assert.False(pet.Controller.GoDeath.activeSelf);
+            GameObject petName = pet.Controller.GoName;
             Receive(13, 13, s => { s.writeULong(1); s.writeUByte(2); s.writeUInt(0); s.writeULong(99999999); s.writeUByte(2); s.writeULong(MeVo.instance.Id); s.writeUInt(0); s.writeUByte(0); });
             for (int i = 0; i < 150 && !socket.frames.Exists(f => f[0] == 7 && f[1] == 4); i++)
             {
@@ -781,6 +782,8 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 7, 4, 0, 0, 0, 1, 1 }, socket.frames.Find(f => f[0] == 7 && f[1] == 4)[0..7]);
             Receive(7, 4, s => s.writeUShort(0));
             EnterMap(10000);
+            // back in the city, his pet's name went with its figure
+            Assert.True(petName == null);
             AdventureList(2, 3, 1, 2);
             Assert.Equal("boxclose2", view.Find("main/copys/grid/1/chest/background").GetComponent<UISprite>().spriteName);
             socket.frames.Clear();
