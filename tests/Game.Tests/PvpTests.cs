@@ -610,5 +610,61 @@ namespace Game.Tests
             Assert.Equal(75u, MeVo.instance.ctdCoin);
             Assert.Contains((int)CrossTeamDuelMode.MODIFY_DATA_TYPE.CTD_COIN_CHANGE, codes);
         }
+
+        /// <summary>
+        /// The tournament joins the activity list: with its stage open (65_1: qualifying) its row under
+        /// the timed tab shows Go, and the row's button opens the tournament screen, which asks the
+        /// role's qualifying info (65_2) and page 1 of the ranking (65_3) and shows the grade; its
+        /// rewards button opens the qualifying rewards with the role's grade and its row marked.
+        /// </summary>
+        [Fact]
+        public void TheActivityListsTournamentRowOpensTheTournamentWhoseRewardsShowTheRolesGrade()
+        {
+            Receive(53, 1, ms => { proto_util.writeUShort(ms, 40); proto_util.writeShort(ms, 0); proto_util.writeShort(ms, 0); });
+            Receive(65, 1, ms => proto_util.writeUByte(ms, 1));
+            Singleton<ExperienceView>.Instance.OpenView();
+            Player.Run(1);
+            Transform list = Singleton<ExperienceView>.Instance.gameObject.transform;
+            Player.Click(list.Find("left/ckb_jjkq").gameObject);
+            Transform join = null;
+            foreach (Transform row in list.Find("activitys/right1/Grid"))
+            {
+                if (row.gameObject.activeSelf && Text(row, "title") == "Tournament")
+                {
+                    join = row.Find("join");
+                }
+            }
+            Player.Run(1);
+            Assert.Equal("Go", Text(join, "label"));
+
+            socket.frames.Clear();
+            Player.Click(join.gameObject);
+            Assert.True(Singleton<KingWarView>.Instance.IsOpened);
+            Assert.Contains(new byte[] { 65, 2 }, socket.frames);
+            Assert.Contains(new byte[] { 65, 3, 1 }, socket.frames);
+            Receive(65, 2, ms =>
+            {
+                proto_util.writeUByte(ms, 3);
+                foreach (uint n in new uint[] { 850, 150, 6, 2 })
+                {
+                    proto_util.writeUInt(ms, n);
+                }
+                proto_util.writeUShort(ms, 0);
+            });
+            Transform view = Singleton<KingWarView>.Instance.gameObject.transform;
+            Assert.Equal("Gold", Text(view, "right_1/txts/duanwei"));
+            Assert.Equal("850", Text(view, "right_1/txts/score"));
+
+            Player.Click(view.Find("right_1/btn_see_awards").gameObject);
+            Transform awards = Singleton<KingWarAwardsShowView>.Instance.gameObject.transform;
+            Assert.Equal("My grade: Gold", Text(awards, "lab_myRank"));
+            Transform grid = awards.Find("panel/grid");
+            Assert.Equal("Gold", Text(grid.GetChild(3), "label"));
+            Assert.True(grid.GetChild(3).Find("select").gameObject.activeSelf);
+            Assert.False(grid.GetChild(2).Find("select").gameObject.activeSelf);
+            Singleton<KingWarAwardsShowView>.Instance.CloseView();
+            Singleton<KingWarView>.Instance.CloseView();
+            Singleton<ExperienceView>.Instance.CloseView();
+        }
     }
 }

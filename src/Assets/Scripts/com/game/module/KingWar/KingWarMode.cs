@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
+using com.game.module.Experience;
 using com.game.module.test;
 using PCustomDataType;
 using Proto;
@@ -72,6 +73,7 @@ namespace Assets.Scripts.com.game.module.KingWar
         public void UpdateState(byte state)
         {
             this.state = (KingWarState)state;
+            Singleton<ExperienceMode>.Instance.UpdateActBtn(122, this.state == KingWarState.ranking || this.state == KingWarState.finals);
             DataUpdate(UPDATE_STATE);
         }
 
