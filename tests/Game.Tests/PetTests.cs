@@ -5,6 +5,7 @@ using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.Contract;
 using com.game.module.test;
+using com.game.module.Trump;
 using com.game.vo;
 using Com.Game.Module.Trump;
 using PCustomDataType;
@@ -487,6 +488,44 @@ namespace Game.Tests
             Singleton<TrumpView>.Instance.CloseView();
             Singleton<com.game.module.main.MainView>.Instance.CloseView();
             MeVo.instance.Level = level;
+            Frames(1);
+        }
+
+        /// <summary>
+        /// The pets screen's bond tab shows the bonds (SysTrumpFetter): the dragon's with the fox and
+        /// the owl and what each raises; a partner opens the bond window, whose rows read the partners'
+        /// evolution from the companion list (38_1: Foxy at evolution 2 reaches the fox's first tier of
+        /// three); a row's arrow shows its next tier; the pets tab hides the bonds again.
+        /// </summary>
+        [Fact]
+        public void TheBondTabListsTheBondsAndAPartnerOpensTheBondWindowWithItsEvolutionTiers()
+        {
+            ReceiveCompanions(150);
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Player.Click(view.Find("function/jiban").gameObject);
+            Frames(1);
+            Transform bond = view.Find("trumplist/panel/fetter/panel/grid").GetChild(1);
+            Assert.True(bond.gameObject.activeInHierarchy);
+            Assert.Equal("[f96900]Dragon[-]", Text(bond, "trump/lab_name"));
+            Assert.Equal("[ffffff]HP[-]", Text(bond.Find("grid").GetChild(1), "lab_prop"));
+            Assert.Equal("[ffffff]Crit[-]", Text(bond.Find("grid").GetChild(2), "lab_prop"));
+
+            Player.Click(bond.Find("grid").GetChild(1).gameObject);
+            Transform fetter = Singleton<FetterView>.Instance.gameObject.transform;
+            Transform fox = fetter.Find("panel/grid").GetChild(1);
+            Assert.EndsWith("[1aba00]Fox+1[-] evolution: 2/5[-]", Text(fox, "lab_desc"));
+            Assert.Equal("Evolution 1: HP +100 (active)", Text(fox, "lab_attr"));
+            Assert.Equal(0.4f, fox.Find("slider").GetComponent<UISlider>().value, 3);
+            Player.Click(fox.Find("btn_right").gameObject);
+            Assert.Equal("Evolution 3: HP +200 ", Text(fox, "lab_attr"));
+            Player.Click(fetter.Find("btn_close").gameObject);
+            Assert.False(Singleton<FetterView>.Instance.IsOpened);
+
+            Player.Click(view.Find("function/pet").gameObject);
+            Assert.False(view.Find("trumplist/panel/fetter").gameObject.activeSelf);
+            Singleton<TrumpView>.Instance.CloseView();
             Frames(1);
         }
     }

@@ -11,8 +11,8 @@ using System.Linq.Expressions;
 namespace Com.Game.Module.Trump
 {
     /// <summary>
-    /// Companion-creature screen; its tabs switch between the creature list (TrumpListView) and the
-    /// two mount views (MountView), which share this panel's child objects.
+    /// Companion-creature screen; its tabs switch between the creature list (TrumpListView), its bonds
+    /// (FetterShowView) and the two mount views (MountView), which share this panel's child objects.
     /// </summary>
     class TrumpView : BaseView<TrumpView>
     {
@@ -158,6 +158,14 @@ namespace Com.Game.Module.Trump
                     }
                     lab_title.text = LanguageManager.GetWord("TrumpView_200");
                     Singleton<TrumpListView>.Instance.OpenView(TrumpSubViewType.Yulan);
+                    Singleton<com.game.module.Trump.FetterShowView>.Instance.CloseView();
+                    Singleton<MountView>.Instance.CloseView();
+                }
+                else if (UIToggle.current == btnFetter)//羁绊
+                {
+                    // The bonds are a part of the creature list (its panel/fetter), so the list opens first.
+                    Singleton<TrumpListView>.Instance.OpenView(TrumpSubViewType.Yulan);
+                    Singleton<com.game.module.Trump.FetterShowView>.Instance.OpenView();
                     Singleton<MountView>.Instance.CloseView();
                 }
                 else if (UIToggle.current == btn_MountD) //mountD
