@@ -528,5 +528,47 @@ namespace Game.Tests
             Singleton<TrumpView>.Instance.CloseView();
             Frames(1);
         }
+
+        /// <summary>
+        /// The lineups: the duel screen's set-pet button opens the companion screen on the lineups'
+        /// panel (left_2) on lineup 1, as the server's lineups (38_8) give it: Hooty leads, Foxy helps;
+        /// its helpers' button opens the set bonus window on the level the helpers reach (one at
+        /// evolution 2: level 1) beside the next.
+        /// </summary>
+        [Fact]
+        public void TheDuelsSetPetButtonShowsTheLineupsWhoseHelpersButtonOpensTheSetBonus()
+        {
+            ReceiveCompanions(150);
+            Receive(38, 8, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUInt(ms, 502);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 1);
+                proto_util.writeUInt(ms, 501);
+            });
+            Singleton<com.game.module.Experience.ExperienceMode>.Instance.OpenExperieItem(61);
+            Player.Click(Singleton<Com.Game.Module.PvpDuel.PVPDuelView>.Instance.gameObject.transform.Find("right/btn_setpet").gameObject);
+            Frames(2);
+            Transform lineups = Singleton<TrumpView>.Instance.gameObject.transform.Find("trumplist/panel/left_2");
+            Assert.True(lineups.gameObject.activeInHierarchy);
+            Assert.True(lineups.Find("tab/1").GetComponent<UIToggle>().value);
+            Assert.Equal("1002", Sprite(lineups, "leader/pet/head/icon"));
+            Assert.Equal("150 lvl", Text(lineups, "leader/pet/level/label"));
+            Assert.Equal("1001", Sprite(lineups, "assist/items/item1/head/icon"));
+
+            Player.Click(lineups.Find("assist/assistLevel/btnAssist").gameObject);
+            Transform bonus = Singleton<TrumpSetPrivity>.Instance.gameObject.transform;
+            Assert.Equal("Level 1", Text(bonus, "item1/level/value"));
+            Assert.Equal("Needs 1 helpers at level 1", Text(bonus, "item1/condition/value"));
+            Assert.Equal("HP：50\n", Text(bonus, "item1/attr1/value"));
+            Assert.Equal("Level 2", Text(bonus, "item2/level/value"));
+            Player.Click(bonus.Find("btn_close").gameObject);
+            Assert.False(Singleton<TrumpSetPrivity>.Instance.IsOpened);
+            Singleton<TrumpView>.Instance.CloseView();
+            Singleton<Com.Game.Module.PvpDuel.PVPDuelView>.Instance.CloseView();
+            Frames(1);
+        }
     }
 }

@@ -30,6 +30,7 @@ namespace Com.Game.Module.Trump
 			AppNet.main.addCMD(9746u,Func_38_18);	//血量变化
 
 			AppNet.main.addCMD(9735u,Func_38_7);
+			AppNet.main.addCMD(9736u,Func_38_8);
 			AppNet.main.addCMD(9737u,Func_38_9);
 		}
 

@@ -663,6 +663,15 @@ namespace Com.Game.Module.Trump
 
         private void resetOpenType()
         {
+            // Opened for the lineups (ViewNav group, as the duel's set-pet button opens it), the
+            // list shows the lineups' panel with the battle team's tag in place of the companion's.
+            if (this.ViewNav == TrumpListViewNav.group)
+            {
+                this.left1Panel.SetActive(false);
+                this.left2Panel.SetActive(true);
+                this.tabGo.SetActive(false);
+                this.UpdateBattleTeamTag();
+            }
         }
 
         protected override void HandleBeforeCloseView()
