@@ -215,6 +215,7 @@ namespace Com.Game.Module.Trump
             // again after any changes made while it was open.
             TrumpSkillTips.Instance.clear();
             Singleton<TrumpListView>.Instance.CloseView();
+            Singleton<com.game.module.Trump.FetterShowView>.Instance.CloseView();
             Singleton<TrumpSourceView>.Instance.CloseView();
             Singleton<MountView>.Instance.CloseView();
             Singleton<TrumpMode>.Instance.DataUpdate(TrumpMode.CHECK_TRUMP_RED_POINT);
