@@ -5,6 +5,7 @@ using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.Contract;
 using com.game.module.test;
+using com.game.module.Trump;
 using com.game.vo;
 using Com.Game.Module.Trump;
 using PCustomDataType;
@@ -487,6 +488,86 @@ namespace Game.Tests
             Singleton<TrumpView>.Instance.CloseView();
             Singleton<com.game.module.main.MainView>.Instance.CloseView();
             MeVo.instance.Level = level;
+            Frames(1);
+        }
+
+        /// <summary>
+        /// The pets screen's bond tab shows the bonds (SysTrumpFetter): the dragon's with the fox and
+        /// the owl and what each raises; a partner opens the bond window, whose rows read the partners'
+        /// evolution from the companion list (38_1: Foxy at evolution 2 reaches the fox's first tier of
+        /// three); a row's arrow shows its next tier; the pets tab hides the bonds again.
+        /// </summary>
+        [Fact]
+        public void TheBondTabListsTheBondsAndAPartnerOpensTheBondWindowWithItsEvolutionTiers()
+        {
+            ReceiveCompanions(150);
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Player.Click(view.Find("function/jiban").gameObject);
+            Frames(1);
+            Transform bond = view.Find("trumplist/panel/fetter/panel/grid").GetChild(1);
+            Assert.True(bond.gameObject.activeInHierarchy);
+            Assert.Equal("[f96900]Dragon[-]", Text(bond, "trump/lab_name"));
+            Assert.Equal("[ffffff]HP[-]", Text(bond.Find("grid").GetChild(1), "lab_prop"));
+            Assert.Equal("[ffffff]Crit[-]", Text(bond.Find("grid").GetChild(2), "lab_prop"));
+
+            Player.Click(bond.Find("grid").GetChild(1).gameObject);
+            Transform fetter = Singleton<FetterView>.Instance.gameObject.transform;
+            Transform fox = fetter.Find("panel/grid").GetChild(1);
+            Assert.EndsWith("[1aba00]Fox+1[-] evolution: 2/5[-]", Text(fox, "lab_desc"));
+            Assert.Equal("Evolution 1: HP +100 (active)", Text(fox, "lab_attr"));
+            Assert.Equal(0.4f, fox.Find("slider").GetComponent<UISlider>().value, 3);
+            Player.Click(fox.Find("btn_right").gameObject);
+            Assert.Equal("Evolution 3: HP +200 ", Text(fox, "lab_attr"));
+            Player.Click(fetter.Find("btn_close").gameObject);
+            Assert.False(Singleton<FetterView>.Instance.IsOpened);
+
+            Player.Click(view.Find("function/pet").gameObject);
+            Assert.False(view.Find("trumplist/panel/fetter").gameObject.activeSelf);
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        /// <summary>
+        /// The lineups: the duel screen's set-pet button opens the companion screen on the lineups'
+        /// panel (left_2) on lineup 1, as the server's lineups (38_8) give it: Hooty leads, Foxy helps;
+        /// its helpers' button opens the set bonus window on the level the helpers reach (one at
+        /// evolution 2: level 1) beside the next.
+        /// </summary>
+        [Fact]
+        public void TheDuelsSetPetButtonShowsTheLineupsWhoseHelpersButtonOpensTheSetBonus()
+        {
+            ReceiveCompanions(150);
+            Receive(38, 8, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeUInt(ms, 502);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 1);
+                proto_util.writeUInt(ms, 501);
+            });
+            Singleton<com.game.module.Experience.ExperienceMode>.Instance.OpenExperieItem(61);
+            Player.Click(Singleton<Com.Game.Module.PvpDuel.PVPDuelView>.Instance.gameObject.transform.Find("right/btn_setpet").gameObject);
+            Frames(2);
+            Transform lineups = Singleton<TrumpView>.Instance.gameObject.transform.Find("trumplist/panel/left_2");
+            Assert.True(lineups.gameObject.activeInHierarchy);
+            Assert.True(lineups.Find("tab/1").GetComponent<UIToggle>().value);
+            Assert.Equal("1002", Sprite(lineups, "leader/pet/head/icon"));
+            Assert.Equal("150 lvl", Text(lineups, "leader/pet/level/label"));
+            Assert.Equal("1001", Sprite(lineups, "assist/items/item1/head/icon"));
+
+            Player.Click(lineups.Find("assist/assistLevel/btnAssist").gameObject);
+            Transform bonus = Singleton<TrumpSetPrivity>.Instance.gameObject.transform;
+            Assert.Equal("Level 1", Text(bonus, "item1/level/value"));
+            Assert.Equal("Needs 1 helpers at level 1", Text(bonus, "item1/condition/value"));
+            Assert.Equal("HP：50\n", Text(bonus, "item1/attr1/value"));
+            Assert.Equal("Level 2", Text(bonus, "item2/level/value"));
+            Player.Click(bonus.Find("btn_close").gameObject);
+            Assert.False(Singleton<TrumpSetPrivity>.Instance.IsOpened);
+            Singleton<TrumpView>.Instance.CloseView();
+            Singleton<Com.Game.Module.PvpDuel.PVPDuelView>.Instance.CloseView();
             Frames(1);
         }
     }
