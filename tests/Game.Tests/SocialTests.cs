@@ -1449,5 +1449,53 @@ namespace Game.Tests
             Singleton<FriendView>.Instance.CloseView();
             Singleton<FriendMode>.Instance.BlockList.Clear();
         }
+
+        /// <summary>
+        /// A wedding held by others (61_29, going on) lights the main screen's wedding tip; the tip opens the
+        /// blessing window on the couple, its send button the gifts (asking the blessings, 61_9), and a gift's
+        /// button blesses with it (61_10); once blessed (61_9) the gifts are shut. The wedding over (state 4) puts the tip out.
+        /// </summary>
+        [Fact]
+        public void AWeddingHeldLightsTheTipWhoseBlessingWindowSendsTheGiftChosenTillItIsOver()
+        {
+            SentFrames socket = Capture();
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 30;
+            GameFixture.EnterMap(10000);
+            Singleton<MainView>.Instance.OpenView();
+            Action<byte> wedding = state => GameFixture.Receive(61, 29, ms =>
+            {
+                proto_util.writeUByte(ms, state);
+                proto_util.writeULong(ms, 2201); proto_util.writeString(ms, "Ivo"); proto_util.writeUByte(ms, 1);
+                proto_util.writeULong(ms, 2202); proto_util.writeString(ms, "Nell"); proto_util.writeUByte(ms, 2);
+                proto_util.writeUInt(ms, 41000); proto_util.writeUInt(ms, 1800); proto_util.writeUInt(ms, 7);
+                proto_util.writeUByte(ms, 2); proto_util.writeUByte(ms, 1); proto_util.writeBool(ms, false);
+            });
+            wedding(3);
+            Player.Run(90);
+            Transform tip = Singleton<MainView>.Instance.gameObject.transform.Find("bottom/container/tips/weddingTips");
+            Assert.True(tip.gameObject.activeSelf);
+
+            Player.Click(tip.gameObject);
+            Transform pray = Singleton<MarryPrayView>.Instance.gameObject.transform;
+            Assert.Equal("[0ea4cf]Ivo", GameFixture.Text(pray, "name1"));
+            Assert.Equal("[0ea4cf]Nell", GameFixture.Text(pray, "name2"));
+            socket.frames.Clear();
+            Player.Click(pray.Find("btn_send").gameObject);
+            Assert.Equal(new byte[] { 61, 9 }, socket.frames[0]);
+            Transform gifts = Singleton<MarryPrayChatView>.Instance.gameObject.transform;
+            Player.Click(gifts.Find("pray1/btn_ok").gameObject);
+            Assert.Equal(new byte[] { 61, 10, 2 }, socket.frames[1]);
+            GameFixture.Receive(61, 9, ms => { proto_util.writeBool(ms, true); proto_util.writeShort(ms, 0); });
+            Assert.False(gifts.Find("pray1/btn_ok").GetComponent<Button>().isEnabled);
+
+            Singleton<MarryPrayChatView>.Instance.CloseView();
+            Singleton<MarryPrayView>.Instance.CloseView();
+            wedding(4);
+            Player.Run(90);
+            Assert.False(tip.gameObject.activeSelf);
+            Singleton<MainView>.Instance.CloseView();
+            MeVo.instance.Level = level;
+        }
     }
 }

@@ -79,6 +79,7 @@ namespace com.game.module.main
         private Button btn_sysLoveBreak;
         private Button btn_reqLove;
         private Button btn_marry;
+        private Button btn_wedding;
         private Button btn_mail;
         private Button btn_flower;
         private Button btn_hongbao;
@@ -247,6 +248,10 @@ namespace com.game.module.main
             btn_marry = FindInChild<Button>("container/tips/marryTips");
             btn_marry.onClick = MarryOnClick;
             btn_marry.SetActive(false);
+
+            btn_wedding = FindInChild<Button>("container/tips/weddingTips");
+            btn_wedding.onClick = delegate { Singleton<MarryMode>.Instance.OnMarryWeddingClick(); };
+            btn_wedding.SetActive(false);
 
             btn_mail = FindInChild<Button>("container/tips/mailTips");
             btn_mail.onClick = MailOnClick;
@@ -484,6 +489,7 @@ namespace com.game.module.main
                     btn_pkRoomTips.SetActive(Singleton<PVPPKMode>.Instance.ShowTips);
                     btn_reqLove.SetActive(Singleton<LoveMode>.Instance.IsShowIcon);
                     btn_marry.SetActive(Singleton<MarryMode>.Instance.IsShowRequestTips);
+                    btn_wedding.SetActive(Singleton<MarryMode>.Instance.ShowWeddingBtn);
                     btn_mail.SetActive(Singleton<MailMode>.Instance.ShowMainViewSmallIconTips);
                     #region 活动图标
                     // The activity menu icon is always forced off here, whatever state it had.
