@@ -1497,5 +1497,38 @@ namespace Game.Tests
             Singleton<MainView>.Instance.CloseView();
             MeVo.instance.Level = level;
         }
+
+        /// <summary>
+        /// The friend screen binds the GM helper to its own child; once it has been opened and closed, the GM
+        /// answer's tip still opens the helper's window, shown, which asks its greeting (10_56) and shows it.
+        /// </summary>
+        [Fact]
+        public void TheGmTipShowsTheHelpersWindowAlsoAfterTheFriendScreenWasOpened()
+        {
+            SentFrames socket = Capture();
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 30;
+            GameFixture.EnterMap(10000);
+            Singleton<FriendView>.Instance.OpenView();
+            Player.Run(1);
+            Player.Click(Singleton<FriendView>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            Singleton<MainView>.Instance.OpenView();
+            GameFixture.Receive(10, 8, ms => { proto_util.writeUShort(ms, 0); proto_util.writeString(ms, "Your mount is back"); });
+            Player.Run(90);
+            Transform tip = Singleton<MainView>.Instance.gameObject.transform.Find("bottom/container/tips/Go_GMrecive");
+            Assert.True(tip.gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(tip.gameObject);
+            Assert.Equal(new byte[] { 10, 56 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(10, 56, ms => proto_util.writeString(ms, "GM Bo listening"));
+            Transform view = Singleton<GameHelpView>.Instance.gameObject.transform;
+            Assert.True(view.gameObject.activeInHierarchy);
+            Assert.Contains(view.GetComponentsInChildren<UILabel>(), l => l.text == "[5e4641]GM Bo listening[-]");
+            Player.Click(view.Find("btn_close").gameObject);
+            Singleton<MainView>.Instance.CloseView();
+            Singleton<PrivateChatMode>.Instance.gmChatList.Clear();
+            MeVo.instance.Level = level;
+        }
     }
 }

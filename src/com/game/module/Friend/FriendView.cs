@@ -847,6 +847,10 @@ namespace Com.Game.Module.Friend
         /// </summary>
         protected override void HandleBeforeCloseView()
         {
+            // The help view lets go of this view's child node, which stays hidden with this view, so
+            // the main screen's GM tip opens the help view's own window.
+            Singleton<GameHelpView>.Instance.CloseView();
+            Singleton<GameHelpView>.Instance.gameObject = null;
             Singleton<FriendMode>.Instance.GuildChat = null;
 
             Singleton<GuildMode>.Instance.isGuideToChat = false;
@@ -2180,7 +2184,7 @@ namespace Com.Game.Module.Friend
 
         private void showRightView()
         {
-            if (GameHelpView.Instance != null)
+            if (GameHelpView.Instance.gameObject != null)
             {
                 GameHelpView.Instance.gameObject.SetActive(false);
             }
