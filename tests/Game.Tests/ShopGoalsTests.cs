@@ -746,6 +746,36 @@ namespace Game.Tests
             GameFixture.Receive(54 * 256 + 9, Body((ushort)0, 77u, (byte)0, 200u, (byte)1, "Rich"));
             Assert.Equal(2, Singleton<RedPacketMode>.Instance.GetRecvDataById(77).recvState);
             Assert.Equal(200u, Singleton<RedPacketMode>.Instance.GetRecvDataById(77).diam);
+            // Closed and opened again, the new layout's list shows the packets as the first did.
+            Singleton<RedPacketView>.Instance.CloseView();
+            Singleton<RedPacketView>.Instance.OpenView(RedPacketSubViewType.world);
+            Player.Run(1);
+            GameFixture.Receive(54 * 256 + 8, PacketBody(new object[] { (byte)1, (byte)1, (byte)1, (ushort)1 }, Packet(77, "Rich", 2)));
+            row = Singleton<RedPacketView>.Instance.gameObject.transform.Find("left/RedPacketsList/ScrollView/Grid/item");
+            Assert.True(row.gameObject.activeSelf);
+            Assert.Equal("Rich", row.Find("name").GetComponent<UILabel>().text);
+            Singleton<RedPacketView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheSendTabAloneIsOnAndItsPacketGoesOutAs54_2OnceConfirmed()
+        {
+            GameFixture.Receive(71 * 256 + 22, Body(5000u));
+            Singleton<RedPacketView>.Instance.OpenView(RedPacketSubViewType.world);
+            Player.Run(1);
+            Transform view = Singleton<RedPacketView>.Instance.gameObject.transform;
+            Player.Click(view.Find("left/Togfunction/Send").gameObject);
+            Assert.False(view.Find("left/Togfunction/Rob").GetComponent<UIToggle>().value);
+            Assert.False(view.Find("left/Togfunction/record").GetComponent<UIToggle>().value);
+            Assert.True(view.Find("left/sendRedPacket").gameObject.activeSelf);
+
+            // The form starts at 100 diamonds in 5 packets; one more step of packets makes 10.
+            Player.Click(view.Find("left/sendRedPacket/btn_increase_count").gameObject);
+            socket.frames.Clear();
+            Player.Click(view.Find("left/sendRedPacket/btn_send").gameObject);
+            Player.Run(1);
+            Player.Click(Player.Find("UIRoot/ConfirmView2(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 54, 2, 1, 0, 0, 0, 100, 10 }, socket.frames[0][..8]);
             Singleton<RedPacketView>.Instance.CloseView();
         }
 

@@ -129,6 +129,8 @@ namespace Assets.Scripts.com.game.module.RedPacket
             Grid = NGUITools.FindInChild<UIGrid>(RedPacketsList, "ScrollView/Grid");
             // The scene's own list row becomes the template and the first pooled item.
             PacketItem = NGUITools.AddMissingComponent<RedPacketItem>(NGUITools.FindChild(RedPacketsList, "ScrollView/Grid/item"));
+            // A window opened again is a new layout: the rows of the one destroyed go.
+            ItemList.Clear();
             ItemList.Add(PacketItem);
             None = FindChild("None");
             //顶部的功能分页。
