@@ -240,6 +240,8 @@ namespace Game.Tests
                 (ushort)1, 900003u, 2000u, (byte)1, (ushort)0, (ushort)0, (ushort)0, (ushort)1, "Hero", 900003u, 20000u, 2000u));
             Assert.Equal("7/8", GameFixture.Text(gold, "choujiang/Times/Value"));
             Player.Run(160);
+            // The stopped wheel plays its effect on the wheel.
+            Assert.Equal(1, gold.Find("bg/effect").childCount);
             Assert.Contains("Hero", GameFixture.Text(gold, "record/ScrollView/Table/0"));
             Assert.True(Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.IsOpened);
             Singleton<Fortunecatview>.Instance.CloseView();

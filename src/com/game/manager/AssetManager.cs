@@ -220,6 +220,11 @@ namespace com.game.manager
         /// </summary>
         public void retainUrl(string url)
         {
+            // A null url (a view bound into another) names no bundle: no count is kept.
+            if (url == null)
+            {
+                return;
+            }
             int count;
             retainCounts.TryGetValue(url, out count);
             retainCounts[url] = count + 1;
@@ -231,7 +236,7 @@ namespace com.game.manager
         public void releaseUrl(string url, bool unloadAll)
         {
             int count;
-            if (!retainCounts.TryGetValue(url, out count))
+            if (url == null || !retainCounts.TryGetValue(url, out count))
             {
                 return;
             }
