@@ -549,6 +549,13 @@ namespace Game.Tests
             Assert.Equal("Bond Ring", Text(rings, "60003/name"));
             Assert.Equal("Active", Text(rings, "60003/jihuo"));
             Assert.Equal("Not active", Text(rings, "60004/jihuo"));
+            // Closed and opened again, the new layout lists the rings as the first did.
+            Player.Click(Singleton<MarryRingView>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            Player.Click(bag.Find("EquipList/Background/left/13").gameObject);
+            Player.Run(1);
+            rings = Singleton<MarryRingView>.Instance.gameObject.transform.Find("window/ScrollView/Grid");
+            Assert.Equal("Active", Text(rings, "60003/jihuo"));
+            Assert.Equal("Not active", Text(rings, "60004/jihuo"));
 
             socket.frames.Clear();
             Player.Click(rings.Find("60004").gameObject);

@@ -50,6 +50,8 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             bg = FindInChild<UISprite>("window/bg");
             itemObj = FindChild("window/ScrollView/Grid/1");
             itemObj.SetActive(false);
+            // A window opened again is a new layout: the rows of the one destroyed go.
+            listItemObjs.Clear();
             btn_stren = FindInChild<Button>("btn_streng");
             btn_stren.onClick = (GameObject click) =>
             {
