@@ -516,6 +516,19 @@ namespace Game.Tests
             Assert.False(view.Find("tab/1").GetComponent<UIToggle>().value);
             Player.Click(view.Find("btn_close").gameObject);
             Assert.False(Singleton<FlowerLogView>.Instance.IsOpened);
+
+            // Opened again, the new layout lists the rows as the first did.
+            Singleton<FlowerLogView>.Instance.OpenView();
+            Player.Run(1);
+            GameFixture.Receive(52, 11, ms =>
+            {
+                ms.WriteByte(1); ms.WriteByte(1); ms.WriteByte(1); proto_util.writeUInt(ms, 9);
+                proto_util.writeShort(ms, 1); WriteFlowerRead(ms);
+            });
+            view = Singleton<FlowerLogView>.Instance.gameObject.transform;
+            Assert.Contains("Lily", GameFixture.Text(view, "list/grid/0(Clone)/name"));
+            Assert.False(view.Find("none").gameObject.activeSelf);
+            Singleton<FlowerLogView>.Instance.CloseView();
         }
 
         [Fact]

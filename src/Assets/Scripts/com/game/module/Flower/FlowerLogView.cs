@@ -101,6 +101,8 @@ namespace Assets.Scripts.com.game.module.Flower
             // real entry.
             FlowerLogItem.templateGo = FindChild("list/grid/0");
             FlowerLogItem.templateGo.SetActive(false);
+            // A window opened again is a new layout: the rows of the one destroyed go.
+            listFlowerItem.Clear();
             grid = FindInChild<UIGrid>("list/grid");
             flowerScrollview = FindInChild<UIScrollView>("list");
             scrollPanel = flowerScrollview.GetComponent<UIPanel>();
