@@ -1539,6 +1539,15 @@ namespace Game.Tests
             Assert.True(view.gameObject.activeInHierarchy);
             Assert.Contains(view.GetComponentsInChildren<UILabel>(), l => l.text == "[5e4641]GM Bo listening[-]");
             Player.Click(view.Find("btn_close").gameObject);
+
+            // The friend screen closed again keeps the helper's own window, which the next tip shows again.
+            Singleton<FriendView>.Instance.OpenView();
+            Player.Run(1);
+            Player.Click(Singleton<FriendView>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            Singleton<GameHelpView>.Instance.OpenView();
+            Assert.Same(view, Singleton<GameHelpView>.Instance.gameObject.transform);
+            Assert.True(view.gameObject.activeInHierarchy);
+            Player.Click(view.Find("btn_close").gameObject);
             Singleton<MainView>.Instance.CloseView();
             Singleton<PrivateChatMode>.Instance.gmChatList.Clear();
             MeVo.instance.Level = level;

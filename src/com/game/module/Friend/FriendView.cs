@@ -848,9 +848,12 @@ namespace Com.Game.Module.Friend
         protected override void HandleBeforeCloseView()
         {
             // The help view lets go of this view's child node, which stays hidden with this view, so
-            // the main screen's GM tip opens the help view's own window.
-            Singleton<GameHelpView>.Instance.CloseView();
-            Singleton<GameHelpView>.Instance.gameObject = null;
+            // the main screen's GM tip opens the help view's own window; that window it keeps.
+            if (Singleton<GameHelpView>.Instance.gameObject == FindChild("GameHelpView"))
+            {
+                Singleton<GameHelpView>.Instance.CloseView();
+                Singleton<GameHelpView>.Instance.gameObject = null;
+            }
             Singleton<FriendMode>.Instance.GuildChat = null;
 
             Singleton<GuildMode>.Instance.isGuideToChat = false;
