@@ -371,14 +371,19 @@ namespace Game.Tests
         [Fact]
         public void ThePetsIconOpensTheFilledListOnItsAllTabAndTheMountTabHidesIt()
         {
-            ReceiveCompanions(150);
             int level = MeVo.instance.Level;
+            uint gold = MeVo.instance.gold;
             MeVo.instance.Level = 10;
+            MeVo.instance.gold = 50000;
+            ReceiveCompanions(35);
             UIGuideConst.openByUIGuideID(4);
             Frames(2);
             Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
             Assert.True(view.Find("trumplist/panel/tab/btn_all").GetComponent<UIToggle>().value);
             Assert.True(view.Find("trumplist/panel/right/container/grid/1002").gameObject.activeSelf);
+            // the owl at level 35 levels up for its level's gold, its red dot on as the next level's row is there
+            Assert.Equal("[FFFFFF]3500[-]", Text(view, "trumplist/panel/attr/bottom/upgrade/cost"));
+            Assert.True(view.Find("trumplist/panel/attr/bottom/upgrade/btn_allUp/hhhd").gameObject.activeSelf);
             Assert.False(view.Find("trumplist/panel/tab/btn_physic").gameObject.activeSelf);
             // the divine beasts' tab lists the dragon (title 5)
             Player.Click(view.Find("trumplist/panel/tab/btn_shenshou").gameObject);
@@ -393,6 +398,7 @@ namespace Game.Tests
 
             Singleton<TrumpView>.Instance.CloseView();
             MeVo.instance.Level = level;
+            MeVo.instance.gold = gold;
             Frames(1);
         }
 
