@@ -375,10 +375,23 @@ namespace Game.Tests
             uint gold = MeVo.instance.gold;
             MeVo.instance.Level = 10;
             MeVo.instance.gold = 50000;
+            // a role with no companion (and no lineup lead): the lineup tab's first frame finds none, and the list offers them to summon
+            Receive(38, 1, ms => { proto_util.writeBool(ms, false); proto_util.writeShort(ms, 0); });
+            Receive(38, 8, ms => { proto_util.writeShort(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0); });
+            System.IO.TextWriter console = Console.Error;
+            System.IO.StringWriter errors = new System.IO.StringWriter();
+            Console.SetError(errors);
+            try { UIGuideConst.openByUIGuideID(4); Frames(2); } finally { Console.SetError(console); }
+            Assert.DoesNotContain("Exception", errors.ToString());
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Assert.Equal("0/30", Text(view, "trumplist/panel/right/container/grid/1002/stone/num"));
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+
             ReceiveCompanions(35);
             UIGuideConst.openByUIGuideID(4);
             Frames(2);
-            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            view = Singleton<TrumpView>.Instance.gameObject.transform;
             Assert.True(view.Find("trumplist/panel/tab/btn_all").GetComponent<UIToggle>().value);
             Assert.True(view.Find("trumplist/panel/right/container/grid/1002").gameObject.activeSelf);
             // the owl at level 35 levels up for its level's gold, its red dot on as the next level's row is there

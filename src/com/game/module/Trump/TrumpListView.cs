@@ -919,7 +919,10 @@ namespace Com.Game.Module.Trump
                 SetBtnSet(0);
                 this.TrumpTeam.SetActive(true);
                 NGUITools.SetActive(this.lbl_None, true);
-                this.SetTrumpGuideToActive(NowTrumpID);
+                if (NowTrumpID != 0)
+                {
+                    this.SetTrumpGuideToActive(NowTrumpID);
+                }
                 this.SetTeamObjOpenState(0u, null);
             }
             else
