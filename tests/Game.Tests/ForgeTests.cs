@@ -142,12 +142,21 @@ namespace Game.Tests
         [Fact]
         public void TheMainScreensGemIconOpensTheForgeOnItsGemTab()
         {
+            EnterMap(10000);
+            GameObject icon = Singleton<com.game.module.main.MainView>.Instance.gameObject.transform.Find("bottomright/icons/52").gameObject;
+            // the gem opens at level 20 (guide limit row 52): below it the icon opens nothing
+            MeVo.instance.Level = 10;
+            Player.Click(icon);
+            Player.Run(3);
+            Assert.False(Singleton<AlchemyView>.Instance.IsOpened);
+
             Wear(21001);
             Singleton<AlchemyView>.Instance.currentClickNavID = AlchemyView.NAVIGATION_TYPE.NAV_SOUL;
-            UIGuideConst.openByUIGuideID(52);
+            Player.Click(icon);
             Player.Run(3);
             Assert.True(Singleton<AlchemyView>.Instance.gameObject.transform.Find("GemView").gameObject.activeSelf);
             Singleton<AlchemyView>.Instance.CloseView();
+            Singleton<com.game.module.main.MainView>.Instance.CloseView();
         }
 
         [Fact]
