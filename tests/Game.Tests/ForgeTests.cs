@@ -576,6 +576,57 @@ namespace Game.Tests
             MeVo.instance.job = job;
         }
 
+        /// <summary>The ring's wheel (14_42): the drawn slot (0 none), its six bonuses (type, value, colour, percent); slot 2 is Hit +30.</summary>
+        private static void Wheel(MemoryStream ms, byte pos)
+        {
+            ms.writeUByte(pos); ms.writeUShort(6);
+            foreach (uint[] b in new[] { new uint[] { 4, 200, 2 }, new uint[] { 8, 30, 3 }, new uint[] { 9, 30, 3 }, new uint[] { 10, 20, 4 }, new uint[] { 11, 20, 4 }, new uint[] { 4, 500, 5 } })
+            {
+                ms.writeUByte((byte)b[0]); ms.writeUInt(b[1]); ms.writeUByte((byte)b[2]); ms.writeBool(b[2] == 5);
+            }
+        }
+
+        /// <summary>
+        /// The ring's strengthening (panel 227, which the ring's tips and the rings list's strengthen button open)
+        /// on the worn ring: the wheel and the times left (the level less 14_41's used) as the server pushed them;
+        /// a draw goes out as 14_45, and the drawn slot's bonus shows once the wheel has spun; keeping it goes
+        /// out as 14_43 and the answer's count and undrawn wheel show.
+        /// </summary>
+        [Fact]
+        public void TheWornRingsStrengthenWindowDrawsAs14_45AndKeepsTheDrawnBonusAs14_43()
+        {
+            MeVo.instance.Level = 30;
+            GameFixture.Receive(5 * 256 + 1, Ring(2, 13));
+            GameFixture.Receive(14, 41, ms => ms.writeUInt(3));
+            GameFixture.Receive(14, 42, ms => Wheel(ms, 0));
+            UIGuideConst.openByUIGuideID(227);
+            Player.Run(1);
+            Transform ring = Singleton<MarryRingStrengthView>.Instance.gameObject.transform;
+            Assert.Equal("Strengthens left today: 27", Text(ring, "times"));
+            Assert.Equal("[0ea4cf]Hit\n+30[-]", Text(ring, "panel1/items/reward_1/prop"));
+
+            // a draw goes 1.5 s after the last at the earliest
+            Player.Run(45);
+            socket.frames.Clear();
+            Player.Click(ring.Find("panel1/btn_Play").gameObject);
+            Assert.Equal(new byte[] { 14, 45 }, socket.frames[0]);
+            GameFixture.Receive(14, 42, ms => Wheel(ms, 2));
+            GameFixture.Receive(14, 45, ms => ms.writeUShort(0));
+            Player.Run(200);
+            Assert.True(ring.Find("panel2").gameObject.activeSelf);
+            Assert.Equal("[0ea4cf]Hit\n+30[-]", Text(ring, "panel2/reward/prop"));
+
+            socket.frames.Clear();
+            Player.Click(ring.Find("panel2/btn_strength").gameObject);
+            Assert.Equal(new byte[] { 14, 43, 1 }, socket.frames[0]);
+            GameFixture.Receive(14, 41, ms => ms.writeUInt(4));
+            GameFixture.Receive(14, 42, ms => Wheel(ms, 0));
+            Assert.Equal("Strengthens left today: 26", Text(ring, "times"));
+            Assert.True(ring.Find("panel1").gameObject.activeSelf);
+            Singleton<MarryRingStrengthView>.Instance.CloseView();
+            Singleton<RoleMode>.Instance.DeleteEquip(new System.Collections.Generic.List<uint> { 20 });
+        }
+
         /// <summary>A magic crystal's offer (PDailyExchange): id, limit type, count left, the costs (goods id, count), the item got.</summary>
         private static void Offer(MemoryStream ms, ushort id, byte type, ushort count, uint target, params uint[] costs)
         {

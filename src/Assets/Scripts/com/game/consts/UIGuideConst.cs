@@ -70,6 +70,10 @@ namespace Assets.Scripts.com.game.consts
 				case 288:
 					global::com.game.module.test.Singleton<global::com.game.module.ContendBoss.AllBossView>.Instance.OpenView(global::com.game.module.ContendBoss.AllBossView.BossViewType.CONTEND_BOSS);
 					return;
+				// The ring's strengthening is its own window, opened from the ring's tips and the rings list.
+				case 227:
+					global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.Equip.MarryRing.MarryRingStrengthView>.Instance.OpenView();
+					return;
 				// The lucky cat's gold and diamond pages are parts of its window, which opens on the page.
 				case 327:
 				case 299:

@@ -61,14 +61,14 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
 
             //功能是否开启
             var pos = bg.transform.localPosition;
-            // Both branches hide the button; the open feature only changes the background height
-            // and y position (473 at -16, against 415 at 4).
+            // The open feature shows the strengthen button below the list while a ring is worn (it
+            // strengthens the ring in slot 13), on a background 473 high at -16 (against 415 at 4).
             if (true == GameConfig.isFuncOpen(229))
             {
                 bg.SetDimensions(317, 473);
                 var newPosition = new Vector3(pos.x, -16, pos.z);
                 bg.transform.localPosition = newPosition;
-                btn_stren.SetActive(false);
+                btn_stren.SetActive(Singleton<RoleMode>.Instance.getEquipByPos(13, MeVo.instance.EquipSet) != null);
             }
             else
             {
