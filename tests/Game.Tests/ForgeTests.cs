@@ -606,7 +606,11 @@ namespace Game.Tests
             GameFixture.Receive(5 * 256 + 1, Ring(2, 13));
             GameFixture.Receive(14, 41, ms => ms.writeUInt(3));
             GameFixture.Receive(14, 42, ms => Wheel(ms, 0));
-            UIGuideConst.openByUIGuideID(227);
+            UIGuideConst.openByUIGuideID(1);
+            Player.Run(2);
+            Player.Click(Singleton<GoodsView>.Instance.gameObject.transform.Find("EquipList/Background/left/13").gameObject);
+            Player.Run(1);
+            Player.Click(Singleton<MarryRingView>.Instance.gameObject.transform.Find("btn_streng").gameObject);
             Player.Run(1);
             Transform ring = Singleton<MarryRingStrengthView>.Instance.gameObject.transform;
             Assert.Equal("Strengthens left today: 27", Text(ring, "times"));
@@ -631,6 +635,8 @@ namespace Game.Tests
             Assert.Equal("Strengthens left today: 26", Text(ring, "times"));
             Assert.True(ring.Find("panel1").gameObject.activeSelf);
             Singleton<MarryRingStrengthView>.Instance.CloseView();
+            Singleton<MarryRingView>.Instance.CloseView();
+            Singleton<GoodsView>.Instance.CloseView();
             Singleton<RoleMode>.Instance.DeleteEquip(new System.Collections.Generic.List<uint> { 20 });
         }
 
