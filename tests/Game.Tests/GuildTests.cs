@@ -67,13 +67,14 @@ namespace Game.Tests
             return Singleton<GuildJoinView>.Instance.gameObject.transform;
         }
 
-        /// <summary>The guild window of a role in guild 103 (as a created guild makes it), with the guild's info it asks (level 1).</summary>
+        /// <summary>The guild window of a role in guild 103 (as a created guild makes it), opened from the guild icon (panel 7), with the guild's info it asks (level 1).</summary>
         private static Transform OpenGuild()
         {
             MeVo.instance.Level = 30;
             MeVo.instance.guildId = 103;
-            Singleton<GuildView>.Instance.OpenView();
+            UIGuideConst.openByUIGuideID(7);
             Player.Run(1);
+            Assert.False(Singleton<GuildJoinView>.Instance.IsOpened);
             GuildInfo(1);
             return Singleton<GuildView>.Instance.gameObject.transform;
         }

@@ -70,6 +70,17 @@ namespace Assets.Scripts.com.game.consts
 				case 288:
 					global::com.game.module.test.Singleton<global::com.game.module.ContendBoss.AllBossView>.Instance.OpenView(global::com.game.module.ContendBoss.AllBossView.BossViewType.CONTEND_BOSS);
 					return;
+				// The guild icon opens the guild's own screen for a member and the join list for a role without a guild.
+				case 7:
+					if (global::com.game.vo.MeVo.instance.guildId > 0u)
+					{
+						global::com.game.module.test.Singleton<global::Com.Game.Module.Guild.GuildView>.Instance.OpenView();
+					}
+					else
+					{
+						global::com.game.module.test.Singleton<global::Com.Game.Module.Guild.GuildJoinView>.Instance.OpenView();
+					}
+					return;
 				// The lucky cat's gold and diamond pages are parts of its window, which opens on the page.
 				case 327:
 				case 299:
