@@ -115,6 +115,15 @@ namespace Game.Tests
             Receive(8, 2, ms => CopyInfo(ms, 20001, 3, 2));
             Player.Run(1);
             Assert.Equal("1/3", Text(grid, "CopyDetailView0/CopyDetail/Right/remain/value"));
+
+            // the two tabs are one group: the rebirth tab turns the copies tab off and hides its panel, and back
+            Transform tabs = Singleton<MainCopyView>.Instance.gameObject.transform.Find("panelTop/left/Grid");
+            Player.Click(tabs.Find("2").gameObject);
+            Assert.False(tabs.Find("1").GetComponent<UIToggle>().value);
+            Assert.False(grid.gameObject.activeInHierarchy);
+            Player.Click(tabs.Find("1").gameObject);
+            Assert.False(tabs.Find("2").GetComponent<UIToggle>().value);
+            Assert.True(grid.gameObject.activeInHierarchy);
             Singleton<MainCopyView>.Instance.CloseView();
         }
 
@@ -396,6 +405,15 @@ namespace Game.Tests
             Assert.Equal("12 / 30", Text(row, "people"));
             Assert.Equal("30002", row.Find("BossIcon").GetComponent<UISprite>().spriteName);
             Assert.Equal("110101", row.Find("items/1/icon").GetComponent<UISprite>().spriteName);
+
+            // the tabs are one group: the world tab turns the contend tab off and its panel shows alone; clicked again it stays on
+            Transform left = Singleton<AllBossView>.Instance.gameObject.transform.Find("left");
+            Player.Run(1);
+            Player.Click(left.Find("ckb_world").gameObject);
+            Assert.False(left.Find("ckb_contend").GetComponent<UIToggle>().value);
+            Assert.False(row.gameObject.activeInHierarchy);
+            Player.Click(left.Find("ckb_world").gameObject);
+            Assert.True(left.Find("ckb_world").GetComponent<UIToggle>().value);
             Singleton<AllBossView>.Instance.CloseView();
         }
 
