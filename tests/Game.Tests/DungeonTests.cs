@@ -407,11 +407,12 @@ namespace Game.Tests
             Assert.Equal("110101", row.Find("items/1/icon").GetComponent<UISprite>().spriteName);
 
             // the tabs are one group: the world tab turns the contend tab off and its panel shows alone; clicked again it stays on
-            Transform left = Singleton<AllBossView>.Instance.gameObject.transform.Find("left");
+            Transform view = Singleton<AllBossView>.Instance.gameObject.transform;
+            Transform left = view.Find("left");
             Player.Run(1);
             Player.Click(left.Find("ckb_world").gameObject);
             Assert.False(left.Find("ckb_contend").GetComponent<UIToggle>().value);
-            Assert.False(row.gameObject.activeInHierarchy);
+            Assert.Equal(new[] { "WorldBoss" }, System.Linq.Enumerable.Where(new[] { "WorldBoss", "WildBoss", "ContendBoss", "RandomBoss" }, panel => view.Find(panel).gameObject.activeSelf));
             Player.Click(left.Find("ckb_world").gameObject);
             Assert.True(left.Find("ckb_world").GetComponent<UIToggle>().value);
             Singleton<AllBossView>.Instance.CloseView();
