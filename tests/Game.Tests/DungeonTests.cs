@@ -115,6 +115,15 @@ namespace Game.Tests
             Receive(8, 2, ms => CopyInfo(ms, 20001, 3, 2));
             Player.Run(1);
             Assert.Equal("1/3", Text(grid, "CopyDetailView0/CopyDetail/Right/remain/value"));
+
+            // the two tabs are one group: the rebirth tab turns the copies tab off and hides its panel, and back
+            Transform tabs = Singleton<MainCopyView>.Instance.gameObject.transform.Find("panelTop/left/Grid");
+            Player.Click(tabs.Find("2").gameObject);
+            Assert.False(tabs.Find("1").GetComponent<UIToggle>().value);
+            Assert.False(grid.gameObject.activeInHierarchy);
+            Player.Click(tabs.Find("1").gameObject);
+            Assert.False(tabs.Find("2").GetComponent<UIToggle>().value);
+            Assert.True(grid.gameObject.activeInHierarchy);
             Singleton<MainCopyView>.Instance.CloseView();
         }
 
@@ -396,6 +405,16 @@ namespace Game.Tests
             Assert.Equal("12 / 30", Text(row, "people"));
             Assert.Equal("30002", row.Find("BossIcon").GetComponent<UISprite>().spriteName);
             Assert.Equal("110101", row.Find("items/1/icon").GetComponent<UISprite>().spriteName);
+
+            // the tabs are one group: the world tab turns the contend tab off and its panel shows alone; clicked again it stays on
+            Transform view = Singleton<AllBossView>.Instance.gameObject.transform;
+            Transform left = view.Find("left");
+            Player.Run(1);
+            Player.Click(left.Find("ckb_world").gameObject);
+            Assert.False(left.Find("ckb_contend").GetComponent<UIToggle>().value);
+            Assert.Equal(new[] { "WorldBoss" }, System.Linq.Enumerable.Where(new[] { "WorldBoss", "WildBoss", "ContendBoss", "RandomBoss" }, panel => view.Find(panel).gameObject.activeSelf));
+            Player.Click(left.Find("ckb_world").gameObject);
+            Assert.True(left.Find("ckb_world").GetComponent<UIToggle>().value);
             Singleton<AllBossView>.Instance.CloseView();
         }
 
@@ -482,6 +501,23 @@ namespace Game.Tests
             DailyCopies(1);
             Assert.Equal("1/2", Text(daily, "Time"));
             Singleton<OtherCopyView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheGoldTabShowsItsEntriesLeftChoosesTheCopyAfterTheClearedOneAndGoEntersIt()
+        {
+            // the gold copies (type 24): both entries left, map 24001 cleared with three stars
+            Receive(8, 51, ms => { ms.writeUShort(1); ms.writeUByte(24); ms.writeUByte(2); ms.writeUShort(1); ms.writeUInt(24001); ms.writeUByte(3); });
+            UIGuideConst.openByUIGuideID(137);
+            Player.Run(2);
+            Transform daily = Singleton<OtherCopyView>.Instance.gameObject.transform.Find("Team/Daily");
+            Assert.Equal("2/2", Text(daily, "Time"));
+            Assert.Equal("Opens at level 30", Text(daily, "rule"));
+            Assert.True(daily.Find("Items/Grid/1").GetComponent<UIToggle>().value);
+
+            socket.frames.Clear();
+            Player.Click(daily.Find("btn_go").gameObject);
+            Assert.Equal(new byte[] { 49, 22, 0, 0, 0x5D, 0xC2 }, socket.frames[0]);
         }
 
         /// <summary>The liveness 53_1 the activity screen sorts its rows by: 40 points, adventure (20) once of 3.</summary>
