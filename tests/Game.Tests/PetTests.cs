@@ -255,6 +255,11 @@ namespace Game.Tests
             Transform choose = Singleton<ChooseTrumpView>.Instance.gameObject.transform;
             Assert.Equal("Power: 3456", Text(choose, "ScrollView/Grid/501/name"));
             Assert.Equal("1001", Sprite(choose, "ScrollView/Grid/501/icon"));
+            // closed and opened again, it lists the fox again
+            Player.Click(choose.Find("btn_close").gameObject);
+            Player.Click(view.Find("trumplist/panel/Team/ScrollView/Grid/0").gameObject);
+            choose = Singleton<ChooseTrumpView>.Instance.gameObject.transform;
+            Assert.Equal("Power: 3456", Text(choose, "ScrollView/Grid/501/name"));
 
             socket.frames.Clear();
             Player.Click(choose.Find("ScrollView/Grid/501").gameObject);

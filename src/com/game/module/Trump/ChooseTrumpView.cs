@@ -75,6 +75,7 @@ namespace Com.Game.Module.Trump
             ((UIWidgetContainer) this.btn_Close).onClick = new UIWidgetContainer.VoidDelegate(this.CloseTheView);
             this.None = base.FindChild("None");
             this.None.SetActive(false);
+            this.ItemList.Clear();
             // 0x1b is 27: the grid prefab must have children named "0" through "26", one per
             // pooled item.
             for (int i = 0; i < 0x1b; i++)
