@@ -400,9 +400,51 @@ namespace Game.Tests
             Player.Click(team.transform.Find("social/btn_chat").gameObject);
             Assert.Equal(Frame(ms => { ms.WriteByte(10); ms.WriteByte(10); }, ms => proto_util.writeULong(ms, 2002)), socket.frames[0]);
 
+            // the invite window's nearby tab lists Ivo (50_14), and so again when opened a second time
+            for (int i = 0; i < 2; i++)
+            {
+                Player.Click(team.transform.Find("left/btn_Inv").gameObject);
+                Transform invite = Singleton<TeamInviteView>.Instance.gameObject.transform;
+                Player.Click(invite.Find("btn_near").gameObject);
+                GameFixture.Receive(50, 14, ms => { proto_util.writeShort(ms, 1); proto_util.writeULong(ms, 2004); proto_util.writeString(ms, "Ivo"); proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 40); });
+                Assert.True(invite.Find("list/grid/0").gameObject.activeSelf);
+                Assert.Equal("Ivo", GameFixture.Text(invite, "list/grid/0/name"));
+                Player.Click(invite.Find("btn_close").gameObject);
+            }
+
             Singleton<TeamInfoView>.Instance.CloseView();
             Singleton<TeamView>.Instance.CloseView();
             Singleton<TeamMode>.Instance.UpdateMyTeam(null);
+        }
+
+        /// <summary>
+        /// A team's invitation (50_4 on the invite channel 4) lights the main screen's team tip, which
+        /// opens the invitations window listing it; closed and opened again, it lists it again.
+        /// </summary>
+        [Fact]
+        public void AnInvitationLightsTheTeamTipWhoseWindowListsItAgainWhenOpenedASecondTime()
+        {
+            Capture();
+            GameFixture.EnterMap(10000);
+            Singleton<MainView>.Instance.OpenView();
+            GameFixture.Receive(50, 4, ms =>
+            {
+                proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 33); proto_util.writeUInt(ms, 10000); proto_util.writeUInt(ms, 5000);
+                proto_util.writeULong(ms, 2002); proto_util.writeString(ms, "Lily"); proto_util.writeUByte(ms, 2); proto_util.writeUByte(ms, 2);
+                proto_util.writeUShort(ms, 35); proto_util.writeUByte(ms, 0); proto_util.writeString(ms, ""); proto_util.writeUByte(ms, 4); proto_util.writeUByte(ms, 0);
+            });
+            Player.Run(90);
+            Transform tip = Singleton<MainView>.Instance.gameObject.transform.Find("bottom/container/tips/teamTips");
+            for (int i = 0; i < 2; i++)
+            {
+                Player.Click(tip.gameObject);
+                Transform view = Singleton<TeamBeInviteView>.Instance.gameObject.transform;
+                Assert.True(view.Find("teamlist/grid/0").gameObject.activeSelf);
+                Assert.Equal("Lily", GameFixture.Text(view, "teamlist/grid/0/name"));
+                Player.Click(view.Find("btn_close").gameObject);
+            }
+            Singleton<TeamMode>.Instance.InviteList.Clear();
+            Singleton<MainView>.Instance.CloseView();
         }
 
         [Fact]

@@ -53,6 +53,7 @@ namespace com.game.module.Team
             teamListMode = FindChild("teamlist/grid/0");
             teamListMode.SetActive(false);
 
+            teamListObj.Clear();
             teamListObj.Add(teamListMode);
 
             FindInChild<Button>("btn_clear").onClick += o =>

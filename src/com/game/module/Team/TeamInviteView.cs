@@ -46,6 +46,7 @@ namespace com.game.module.Team
             grid = FindInChild<UIGrid>("list/grid");
             rowMode = FindChild("list/grid/0");
             rowMode.SetActive(false);
+            rowObj.Clear();
             rowObj.Add(rowMode);
         }
 
