@@ -964,6 +964,17 @@ namespace Game.Tests
             Assert.Equal("100242", view.Find("view/Item1/icon").GetComponent<UISprite>().spriteName);
             Assert.Equal("5", GameFixture.Text(view, "view/Item1/num"));
             Singleton<RingProgressView>.Instance.CloseView();
+
+            // the first stage lists the tokens it needs, and so again when opened a second time
+            GameFixture.Receive(29, 72, ms => { ms.WriteByte(1); ms.WriteByte(0); });
+            for (int i = 0; i < 2; i++)
+            {
+                UIGuideConst.openByUIGuideID(301);
+                Player.Run(1);
+                view = Singleton<RingProgressView>.Instance.gameObject.transform;
+                Assert.Equal("110101", view.Find("view/First/NeedGoods/1/icon").GetComponent<UISprite>().spriteName);
+                Singleton<RingProgressView>.Instance.CloseView();
+            }
             GameFixture.Receive(29, 72, ms => { ms.WriteByte(0); ms.WriteByte(0); });
             MeVo.instance.Level = level;
             MeVo.instance.job = job;

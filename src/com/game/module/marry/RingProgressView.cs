@@ -120,6 +120,7 @@ namespace com.game.module.marry {
             btn_close.onClick = (GameObject e) => {
                 CloseTheView();
             };
+            NeedGoods.Clear();
             // The NeedGoods grid has to contain children named "0", "1" and "2". InitNeedItem
             // indexes the needs list by these same three slots.
             for (int i = 0; i < 3; i++) {
