@@ -76,6 +76,32 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The rune log (the rune screen's record button) asks the defense log (123_12 with 1) and
+        /// lists its lines; closed and opened again, it asks again and lists them again.
+        /// </summary>
+        [Fact]
+        public void TheRuneLogListsTheDefenseLinesAgainWhenOpenedASecondTime()
+        {
+            Singleton<ZiFuControl>.Instance.ToString();
+            for (int i = 0; i < 2; i++)
+            {
+                socket.frames.Clear();
+                Singleton<ZiFuLogView>.Instance.OpenView();
+                Player.Run(1);
+                Assert.Contains(new byte[] { 123, 12, 1, 1 }, socket.frames);
+                MemoryStream log = new MemoryStream();
+                log.writeUByte(1); log.writeUByte(1); log.writeUByte(1); log.writeUShort(1);
+                log.writeUByte(3); log.writeUInt(1700000000); log.writeULong(2001); log.writeString("Rival"); log.writeUByte(2); log.writeUShort(30); log.writeUShort(2); log.writeString("");
+                log.writeUShort(0); log.writeUShort(0); log.writeUShort(0);
+                Receive(0x7B0C, log);
+                Transform row = Singleton<ZiFuLogView>.Instance.gameObject.transform.Find("window/right/ScrollView/Grid/0");
+                Assert.True(row.gameObject.activeInHierarchy);
+                Assert.Equal("Rival", Text(row, "name"));
+                Player.Click(Singleton<ZiFuLogView>.Instance.gameObject.transform.Find("window/btn_close").gameObject);
+            }
+        }
+
+        /// <summary>
         /// In a rune (zifu) fight under way, the frame that finds the enemy's pets down sends the
         /// win (123_11 with 1), once.
         /// </summary>

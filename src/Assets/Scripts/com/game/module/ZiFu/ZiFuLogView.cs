@@ -74,6 +74,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
             gridItemTemplate = FindChild("window/right/ScrollView/Grid/0");
             roleItemView = new ZiFuRoleItemView(FindChild("window/role"), ZifuRoleItemType.attackLog);
             roleItemView.gameObject.SetActive(false);
+            gridItemList.Clear();
             gridItemList.Add(gridItemTemplate);
             ((UIWidgetContainer)btnSetPet).onClick = onBtnSetPetClick;
             togDefense.onStateChange = onTogChange;
