@@ -29,6 +29,7 @@ using com.game.sound;
 using com.game.module.Task;
 using com.game.module.TeamDungeon;
 using Com.Game.Module.TeamCopy;
+using Com.Game.Module.GuardShengZong;
 using Proto;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Waiting;
@@ -523,16 +524,30 @@ namespace Game.Tests
             Transform view = OpenCopyTab(406);
             Assert.Contains(new byte[] { 8, 33 }, socket.frames);
             Receive(8, 33, ms => { ms.writeUByte(0); ms.writeUByte(1); });
-            // a page of friends who may help: Rival, not asked yet
+            // a page of friends who may help: Rival and Lily, not asked yet
             Receive(8, 34, ms =>
             {
-                ms.writeUShort(0); ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(1);
-                ms.writeULong(2002); ms.writeString("Rival"); ms.writeUByte(2); ms.writeUByte(1); ms.writeUShort(35); ms.writeUByte(3); ms.writeUInt(4200); ms.writeUByte(0);
-                ms.writeUInt(0); ms.writeUByte(0); ms.writeUInt(0); ms.writeUByte(0); ms.writeUInt(0); ms.writeUByte(0); ms.writeUShort(0);
+                ms.writeUShort(0); ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(2);
+                foreach (string name in new[] { "Rival", "Lily" })
+                {
+                    ms.writeULong(name == "Rival" ? 2002UL : 2003UL); ms.writeString(name); ms.writeUByte(2); ms.writeUByte(1); ms.writeUShort(35); ms.writeUByte(3); ms.writeUInt(4200); ms.writeUByte(0);
+                    ms.writeUInt(0); ms.writeUByte(0); ms.writeUInt(0); ms.writeUByte(0); ms.writeUInt(0); ms.writeUByte(0); ms.writeUShort(0);
+                }
             });
             Player.Run(3);
             Transform all = view.Find("Challenge/DaMing/all");
             Assert.EndsWith("[00EBFF]1/1[-]", Text(all, "time"));
+
+            // a helper's place lists both with the first marked, and so again when opened a second time
+            for (int i = 0; i < 2; i++)
+            {
+                Player.Click(all.Find("teammates/item1/button").gameObject);
+                Transform grid = Singleton<GuardSelectView>.Instance.gameObject.transform.Find("all/scrollView/grid");
+                Assert.Equal("Lily", Text(grid, "item001/juese/name"));
+                Assert.True(grid.Find("item000/neikuang3/hl").gameObject.activeSelf);
+                Assert.False(grid.Find("item001/neikuang3/hl").gameObject.activeSelf);
+                Player.Click(Singleton<GuardSelectView>.Instance.gameObject.transform.Find("all/btn_close").gameObject);
+            }
 
             socket.frames.Clear();
             Player.Click(all.Find("btn_kaisi").gameObject);
@@ -777,6 +792,14 @@ namespace Game.Tests
             Assert.Equal("Reward claimed", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
             Player.Click(got.Find("mask").gameObject);
             Assert.False(Singleton<DailyGetRewardView>.Instance.IsOpened);
+
+            // the next end's double claim shows its goods got again
+            Receive(88, 5, ms => { ms.writeUShort(1); ms.writeUInt(100001); ms.writeUInt(3); ms.writeUByte(1); });
+            Player.Click(Singleton<FiveRefineRewardView>.Instance.gameObject.transform.Find("top/rank_up/btn_duobei").gameObject);
+            got = Singleton<DailyGetRewardView>.Instance.gameObject.transform;
+            Assert.Contains("Healing Pill", Text(got, "grid/1/name"));
+            Assert.True(got.Find("grid/1").gameObject.activeSelf);
+            Player.Click(got.Find("mask").gameObject);
             MeVo.instance.diamond = diamond;
         }
     }

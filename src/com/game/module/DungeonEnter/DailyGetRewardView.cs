@@ -41,6 +41,7 @@ namespace com.game.module.DungeonEnter
             {
                 CloseView();
             };
+            ItemList.Clear();
 
             // Binds the eight fixed slots, children "1" to "8" of the grid, so at most eight
             // rewards are shown.

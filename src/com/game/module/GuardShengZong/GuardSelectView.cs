@@ -87,6 +87,7 @@ namespace Com.Game.Module.GuardShengZong
             playerListScrollView.onDragProcess = InitClipOffset;
             playerListScrollView.onDragFinished = CheckRequest;
             memberItemList = new System.Collections.Generic.List<GuardSelectItem>();
+            itemList.Clear();
             playerItemObj = NGUITools.FindChild(gameObject, "all/scrollView/part1");
             moreObj = NGUITools.FindChild(gameObject, "all/scrollView/grid/zmore");
             moreText = this.FindInChild<UILabel>("all/scrollView/grid/zmore/summoned");
