@@ -435,6 +435,13 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 121, 2, 0, 2, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 0, 0, 0, 1 }, socket.frames[socket.frames.Count - 1]);
             Singleton<GuildNewSlayView>.Instance.CloseView();
             Singleton<GuildView>.Instance.CloseView();
+
+            // opened again, the bar shows its reward chests again (SysSlayRewardVo 3000, 5000, 8000)
+            start = OpenPersonalSlay(6000);
+            Assert.True(start.Find("hp/box/3000").gameObject.activeSelf);
+            Assert.True(start.Find("hp/box/8000").gameObject.activeSelf);
+            Singleton<GuildNewSlayView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
         }
 
         [Fact]

@@ -127,6 +127,7 @@ namespace com.game.module.GuildSlay
             Model = NGUITools.FindChild(StartObj, "mode");
             BossHpSli = NGUITools.FindInChild<UISlider>(StartObj, "hp");
             BoxObj = NGUITools.FindChild(BossHpSli.gameObject, "box");
+            BoxList.Clear();
             // Chest slots must exist as children named "0" to "5" under the bar's box node.
             for(int i = 0;i< 6;i++)
             {
