@@ -121,6 +121,7 @@ namespace Com.Game.Module.PvpDuel
             // layer's camera.
             NGUITools.SetLayer(this.matching, LayerMask.NameToLayer("Viewport"));
             NGUITools.SetLayer(this.matchOk, LayerMask.NameToLayer("Viewport"));
+            this.FightTrumpObjs.Clear();
             // The four pet slots are found by the child names "1" to "4" under right/group. Each
             // starts empty, and ShowTrumpInfo fills them in the same order.
             for (int i = 0; i < 4; i++)

@@ -172,6 +172,7 @@ namespace com.game.module.Alchemy.SimpleBag
             onbag.FindChild("hhhd").SetActive(false);
             ConstellationBtn.FindChild("hhhd").SetActive(false);
 
+            toggleArr.Clear();
             toggleArr.Add(onbody);
             toggleArr.Add(onbag);
             toggleArr.Add(ConstellationBtn);
