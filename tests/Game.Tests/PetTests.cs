@@ -446,6 +446,13 @@ namespace Game.Tests
             Assert.Equal("200102", Sprite(source, "info/top/item/icon"));
             Assert.Equal("Hooty", Text(source, "info/top/name"));
 
+            // closed and opened again, the window lists its sources as the first time
+            Player.Click(source.Find("btn_close").gameObject);
+            Assert.False(Singleton<TrumpSourceView>.Instance.IsOpened);
+            Player.Click(view.Find("trumplist/panel/attr/bottom/evolve/cost/item/add").gameObject);
+            source = Singleton<TrumpSourceView>.Instance.gameObject.transform;
+            Assert.True(source.Find("info/fb/ScrollView/Grid/155").gameObject.activeSelf);
+
             socket.frames.Clear();
             Player.Click(source.Find("info/fb/ScrollView/Grid/155").gameObject);
             Assert.False(Singleton<TrumpView>.Instance.IsOpened);

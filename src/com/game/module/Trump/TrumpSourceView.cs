@@ -83,7 +83,9 @@ namespace Com.Game.Module.Trump {
             scrollView = NGUITools.FindInChild<UIScrollView>(gameObject, "info/fb/ScrollView");
             grid = NGUITools.FindInChild<UIGrid>(gameObject, "info/fb/ScrollView/Grid");
             // The prefab is expected to hold exactly eleven rows named "0" to "10"; SetFBInfo
-            // hides any row past the number of sources.
+            // hides any row past the number of sources. A popup opened again is a new layout: the
+            // rows of the one destroyed go.
+            itemList.Clear();
             for (int i = 0; i < 11; i++) {
                 TrumpSourceItem item = NGUITools.AddMissingComponent<TrumpSourceItem>(NGUITools.FindChild(grid.gameObject, i + ""));
                 itemList.Add(item);
