@@ -354,6 +354,14 @@ namespace Game.Tests
             Assert.Equal(2, Singleton<RechangeAddMode>.Instance.InfoList[0].state);
             Assert.True(boxes.Find("GiftBoxPool/1/0/Get").gameObject.activeSelf);
             Singleton<RechangeAddView>.Instance.CloseView();
+
+            // Opened again, the screen shows its tiers as the first time and closes.
+            UIGuideConst.openByUIGuideID(309);
+            boxes = Singleton<RechangeAddView>.Instance.gameObject.transform.Find("liveness/SliderScrollView");
+            Assert.Equal(200f / 380f, boxes.Find("SliderList/2").GetComponent<UISlider>().value, 3);
+            Assert.True(boxes.Find("GiftBoxPool/1/0/Get").gameObject.activeSelf);
+            Player.Click(Singleton<RechangeAddView>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            Assert.False(Singleton<RechangeAddView>.Instance.IsOpened);
         }
 
         [Fact]

@@ -128,6 +128,11 @@ namespace Com.Game.Module.RechangeAdd
 
             lbl_Time = FindInChild<UILabel>("OverTime");
 
+            // A screen opened again is a new layout: the rows of the one destroyed go.
+            SliderList.Clear();
+            InfoObjList.Clear();
+            itemList.Clear();
+            GiftObjList.Clear();
             // Slider "0" is kept apart as FirstSli. SliderList[0] therefore holds slider "1", and
             // SliderList[i] holds slider "i + 1".
             FirstSli = NGUITools.FindInChild<UISlider>(SliderListObj, "0");
