@@ -187,6 +187,13 @@ namespace Game.Tests
             Singleton<ShenMoDianControl>.Instance.ToString();
             int code = 0;
             Singleton<ShenMoDianMode>.Instance.dataUpdated += (sender, c) => code = c;
+            // the hall (activity 121) opened, closed and opened again asks for its floor again
+            UIGuideConst.openByUIGuideID(121);
+            Singleton<ShenMoDianView>.Instance.CloseView();
+            Player.Run(1);
+            socket.frames.Clear();
+            UIGuideConst.openByUIGuideID(121);
+            Assert.Equal(new byte[] { 64, 1, 0, 0 }, socket.frames[0]);
             MemoryStream s = new MemoryStream();
             s.writeUShort(3); s.writeUInt(5); s.writeUInt(250); s.writeUInt(12); s.writeUByte(1); s.writeUByte(5);
             s.writeUShort(0); s.writeUShort(0);
@@ -194,6 +201,10 @@ namespace Game.Tests
             Assert.Equal(ShenMoDianMode.UPDATE_INFO, code);
             Assert.Equal(3, Singleton<ShenMoDianMode>.Instance.infoMsg.layer);
             Assert.Equal(5u, Singleton<ShenMoDianMode>.Instance.infoMsg.curLayer);
+            Transform hall = Singleton<ShenMoDianView>.Instance.gameObject.transform;
+            Assert.Contains("3", Text(hall, "lab_floor"));
+            Player.Click(hall.Find("btn_close").gameObject);
+            Assert.False(Singleton<ShenMoDianView>.Instance.IsOpened);
 
             socket.frames.Clear();
             Singleton<ShenMoDianMode>.Instance.BuyNum();

@@ -110,6 +110,8 @@ namespace com.game.module.ShenMoDian
             this.killed = this.FindChild("killed");
             this.btn_left = this.FindInChild<Button>("arrowBtn/left");
             this.btn_right = this.FindInChild<Button>("arrowBtn/right");
+            // A view opened again is a new layout: the pets of the one destroyed go.
+            petList.Clear();
             petList.Add(FindChild("pet/group1/item1"));
             petList.Add(FindChild("pet/group1/item2"));
             petList.Add(FindChild("pet/group2/item1"));
