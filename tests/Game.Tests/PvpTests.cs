@@ -295,7 +295,16 @@ namespace Game.Tests
             Assert.False(grid.GetChild(1).Find("select").gameObject.activeSelf);
             Assert.True(grid.GetChild(2).Find("select").gameObject.activeSelf);
             Assert.Equal("Ranks 4-10", Text(grid.GetChild(3), "label"));
-            Singleton<PVPDuelRankView>.Instance.CloseView();
+            Player.Click(rewards.Find("btn_close").gameObject);
+
+            // opened again, the rewards show their tab and rows as the first time
+            Player.Click(view.Find("longhu/btn_jl").gameObject);
+            Player.Run(1);
+            rewards = Singleton<PVPDuelRankView>.Instance.gameObject.transform;
+            Assert.True(rewards.Find("menu_grid/0").GetComponent<UIToggle>().value);
+            Assert.Equal("Ranks 4-10", Text(rewards.Find("panel/grid").GetChild(3), "label"));
+            Player.Click(rewards.Find("btn_close").gameObject);
+            Assert.False(Singleton<PVPDuelRankView>.Instance.IsOpened);
 
             socket.frames.Clear();
             Player.Click(view.Find("longhu/btn_kfph").gameObject);

@@ -94,8 +94,11 @@ namespace Com.Game.Module.PvpDuel
 			this.menuTemplate.SetActive(false);
 			this.rankItemTemplate = base.FindChild("panel/grid/rankItem");
 			this.rankItemTemplate.SetActive(false);
-			// Collections are recreated so reopening the view does not add duplicate tab keys.
+			// Collections are recreated so reopening the view does not add duplicate tab keys nor
+			// keep the tabs and rows of the layout destroyed on closing.
 			this.fightTypes = new List<int>();
+			this.menus = new List<GameObject>();
+			this.rankItems = new List<GameObject>();
 			this.fightRewardDic = new Dictionary<int, List<SysTopFightRewardVo>>();
 			this.toggleDic = new Dictionary<int, UIToggle>();
 			List<SysTopFightRewardVo> rewardList = BaseDataMgr.instance.GetDataListByType<SysTopFightRewardVo>();
