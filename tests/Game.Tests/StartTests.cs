@@ -227,6 +227,18 @@ public class StartTests : IDisposable
 		ClientUpdate.domain = domain;
 		AppNet.main.GetComponent<ServerListInfo>().GetServerInfo(true);
 		WaitUntil(() => Singleton<LoginView>.Instance.Info != null);
+
+		// The server button lists both servers, opened again as the first time, and closes.
+		for (int i = 0; i < 2; i++)
+		{
+			Player.Click(LoginObject("server"));
+			Player.Run(1);
+			Transform list = Singleton<SelectServerView>.Instance.gameObject.transform;
+			Assert.Equal("Local", list.Find("ServerListScrollView/severList/0/name").GetComponent<UILabel>().text);
+			Assert.Equal("Second", list.Find("ServerListScrollView/severList/1/name").GetComponent<UILabel>().text);
+			Player.Click(list.Find("btn_close").gameObject);
+			Assert.False(Singleton<SelectServerView>.Instance.IsOpened);
+		}
 	}
 
 	[Fact]

@@ -57,6 +57,8 @@ namespace com.game.module.login
             defaultSVObj = FindChild("firstList/2");
             defaultSVObj.GetComponent<Button>().onClick = SelectServer;
 
+            // A list opened again is a new layout: the items of the one destroyed go.
+            severList.Clear();
             for (var i = 0; i < 10; ++i)
             {
                 if (FindChild("ServerListScrollView/severList/" + i) != null)
