@@ -535,10 +535,17 @@ namespace Game.Tests
         {
             uint coins = MeVo.instance.ctdCoin;
             EnterMap(10000);
+            // opened before, the screen chose the current map's row, which went with it
+            Singleton<com.game.module.Team.TeamView>.Instance.OpenView();
+            Player.Run(1);
+            Singleton<com.game.module.Team.TeamView>.Instance.CloseView();
+            Player.Run(1);
             Singleton<com.game.module.Team.TeamView>.Instance.OpenView();
             Player.Run(1);
             Transform team = Singleton<com.game.module.Team.TeamView>.Instance.gameObject.transform;
+            Assert.False(team.Find("btn_match").gameObject.activeSelf);
             Player.Click(team.Find("maplist/grid/Beast Battlefield").gameObject);
+            Assert.True(team.Find("btn_match").gameObject.activeSelf);
             socket.frames.Clear();
             Player.Click(team.Find("btn_match").gameObject);
             Assert.Equal(new byte[] { 49, 2, 1, 0, 1, 0x77, 0xCB }, socket.frames[0]);

@@ -96,6 +96,8 @@ namespace com.game.module.Team
             mapListMode.SetActive(false);
             mapListObj.Clear();
             mapListObj.Add(mapListMode);
+            // The chosen map's row went with the layout destroyed on closing.
+            curMap = null;
             //获取我的队伍列表
             teamListGrid = FindInChild<UIGrid>("teamlist/grid");
             teamListGrid.onReposition = FindInChild<UIScrollView>("teamlist").ResetPosition;
