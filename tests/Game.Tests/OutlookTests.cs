@@ -602,6 +602,16 @@ namespace Game.Tests
             Assert.True(Singleton<ClosetMode>.Instance.getMyWardrobe(300001).isEquip);
             Assert.Equal("Take off", GameFixture.Text(panel.transform, "huanhua/bottom/btn/label"));
 
+            // closed and opened again, the closet shows the chosen look as before
+            Singleton<ClosetView>.Instance.CloseView();
+            Frames(1);
+            Singleton<ClosetView>.Instance.closetTogType = ClosetDataType.wing;
+            Singleton<ClosetView>.Instance.OpenView(ClosetSubViewType.huanhua);
+            Frames(2);
+            panel = Singleton<ClosetView>.Instance.gameObject.transform.Find("1/panel").gameObject;
+            Assert.Equal("[5e4641]Azure Wings[-]", GameFixture.Text(panel.transform, "huanhua/bottom/equipname"));
+            Assert.Equal("Take off", GameFixture.Text(panel.transform, "huanhua/bottom/btn/label"));
+
             Singleton<ClosetView>.Instance.CloseView();
             Receive("72_1 u8 0 list:0");
             com.game.vo.MeVo.instance.job = job;

@@ -193,6 +193,9 @@ namespace Com.Game.Module.Closet
             scrollView = FindInChild<UIScrollView>("1/panel/right/body/ScrollView");
             grid = FindInChild<UIGrid>("1/panel/right/body/ScrollView/Grid");
             gridItemTemplate = grid.transform.Find("1").gameObject;
+            // A closet opened again is a new layout: the row chosen in the one destroyed goes.
+            NowShowID = 0;
+            btn_re = null;
 
 
             togHuanhua = FindInChild<UIToggle>("1/panel/function/huanhua");
