@@ -200,6 +200,12 @@ namespace Game.Tests
             Assert.Equal("103", Text(view, "info/info/guildid/value"));
             Assert.Equal("Oaks", MeVo.instance.guildName);
             Singleton<GuildView>.Instance.CloseView();
+
+            // opened again, the window shows its info tab with the guild's info as the first time
+            view = OpenGuild();
+            Assert.True(view.Find("info").gameObject.activeSelf);
+            Assert.Equal("Oaks", Text(view, "info/info/guildname/value"));
+            Singleton<GuildView>.Instance.CloseView();
             MeVo.instance.guildName = string.Empty;
         }
 

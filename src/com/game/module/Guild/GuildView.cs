@@ -27,6 +27,7 @@ namespace Com.Game.Module.Guild {
 
         public override void Destroy()
         {
+            base.Destroy();
         }
 
         protected override void Init()
