@@ -626,10 +626,19 @@ namespace Game.Tests
         [Fact]
         public void TheHookTabShowsItsRunsLeftAndGoEntersTheHookCopyUntilTheRunsAreUsedUp()
         {
-            // 1 of 3 runs used today
-            Receive(49, 30, ms => { ms.writeUByte(1); ms.writeUByte(3); });
+            // 1 of 3 runs used today, told while the team tab shows: the hook tab's row makes its
+            // boss out of sight, whose controller still sets its speeds on the model's action player
             UIGuideConst.openByUIGuideID(62);
-            Player.Run(2);
+            TextWriter console = Console.Error;
+            StringWriter errors = new StringWriter();
+            Console.SetError(errors);
+            try
+            {
+                Receive(49, 30, ms => { ms.writeUByte(1); ms.writeUByte(3); });
+                Player.Run(2);
+            }
+            finally { Console.SetError(console); }
+            Assert.DoesNotContain("Exception", errors.ToString());
             Transform view = Singleton<OtherCopyView>.Instance.gameObject.transform;
             Player.Click(view.Find("Team/function/332").gameObject);
             Transform hook = view.Find("Team/Hook");

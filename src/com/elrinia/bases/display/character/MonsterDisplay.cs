@@ -292,6 +292,9 @@ namespace com.elrinia.bases.display.character
             if (go.GetComponent<ActionControler>() != null) yield break;
             Controller = go.AddComponent<ActionControler>();
             Controller.Me = this;
+            // Awake finds the model's action player only on a shown root: one under a hidden window
+            // is given it here, before fast mode sets its speeds.
+            Controller.ACTControler = GoCloth.GetComponent<ActionMgr>();
 
             if (Vo.isFast == false)
             {
