@@ -95,8 +95,9 @@ namespace Game.Tests
         /// <summary>
         /// A rune fight as the program joins it: the attack reply (123_10) names the enemy and its
         /// pet, the server puts the role on the fight map 96102, whose entering starts the fight
-        /// (the enemy's pet stands once its figure is made); the server's hit that takes that pet
-        /// down makes the next frame send the win (123_11 with 1). Leaving the map ends the fight.
+        /// (the enemy's pet stands once its figure is made) and runs through to the map's monsters;
+        /// the server's hit that takes that pet down makes the next frame send the win (123_11 with
+        /// 1). Leaving the map ends the fight.
         /// </summary>
         [Fact]
         public void EnteringTheRuneFightMapStartsTheFightAndTheHitThatDownsTheEnemyPetSendsTheWin()
@@ -121,8 +122,9 @@ namespace Game.Tests
             }
             attack.writeULong(300); attack.writeUInt(0); attack.writeULong(3900);
             Receive(0x7B0A, attack);
-            EnterMap(96102);
+            EnterMap(96102, 601);
             Assert.NotNull(AppMap.Instance.GetPet("2201"));
+            Assert.NotNull(AppMap.Instance.GetMonster("601"));
 
             socket.frames.Clear();
             MemoryStream hit = new MemoryStream();
