@@ -615,7 +615,8 @@ namespace Game.Tests
         /// The tournament joins the activity list: with its stage open (65_1: qualifying) its row under
         /// the timed tab shows Go, and the row's button opens the tournament screen, which asks the
         /// role's qualifying info (65_2) and page 1 of the ranking (65_3) and shows the grade; its
-        /// rewards button opens the qualifying rewards with the role's grade and its row marked.
+        /// rewards button opens the qualifying rewards with the role's grade and its row marked. In
+        /// the finals the row opens the finals, whose places show their titles.
         /// </summary>
         [Fact]
         public void TheActivityListsTournamentRowOpensTheTournamentWhoseRewardsShowTheRolesGrade()
@@ -663,6 +664,15 @@ namespace Game.Tests
             Assert.True(grid.GetChild(3).Find("select").gameObject.activeSelf);
             Assert.False(grid.GetChild(2).Find("select").gameObject.activeSelf);
             Singleton<KingWarAwardsShowView>.Instance.CloseView();
+            Singleton<KingWarView>.Instance.CloseView();
+
+            // in the finals (65_1: 3) the row opens the finals, each place showing its title
+            Receive(65, 1, ms => proto_util.writeUByte(ms, 3));
+            Player.Click(join.gameObject);
+            view = Singleton<KingWarView>.Instance.gameObject.transform;
+            Assert.Equal("3001", view.Find("right_2/1/title/title/0/image").GetComponent<UISprite>().spriteName);
+            Assert.Equal("3003", view.Find("right_2/3/title/title/0/image").GetComponent<UISprite>().spriteName);
+            Receive(65, 1, ms => proto_util.writeUByte(ms, 1));
             Singleton<KingWarView>.Instance.CloseView();
             Singleton<ExperienceView>.Instance.CloseView();
         }
