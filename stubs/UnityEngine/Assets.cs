@@ -206,7 +206,13 @@ namespace UnityEngine
 					Type t = ComponentType(words[0]);
 					if (t == null) throw new FormatException(file + ": unknown component type '" + words[0] + "' on " + path);
 					Component made = go.AddComponent(t);
-					for (int i = 1; i < words.Length; i++) SetValue(made, words[i], file);
+					for (int i = 1; i < words.Length; i++)
+					{
+						// a value goes on over the words after it that give no value of their own: a label's text with spaces
+						string word = words[i];
+						while (i + 1 < words.Length && words[i + 1].IndexOf('=') < 0) word += " " + words[++i];
+						SetValue(made, word, file);
+					}
 				}
 			}
 			return root;

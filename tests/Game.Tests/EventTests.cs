@@ -601,6 +601,15 @@ namespace Game.Tests
             Receive(29, 73, s => { s.writeUByte(0); s.writeUByte(0); s.writeUByte(0); });
             Assert.False(Singleton<BloodMoonView>.Instance.IsOpened);
             Singleton<com.game.module.main.MainView>.Instance.CloseView();
+
+            // a map where kills drop goods (the wolf cave's pk_drop) announces the blood moon in words
+            Singleton<BloodMoonMode>.Instance.MapDic.Remove(20001);
+            EnterMap(20001);
+            Transform notice = Singleton<Com.Game.Module.Chat.XueYueMessageView>.Instance.gameObject.transform;
+            Assert.Equal("Blood Moon - kills on this map drop goods", Text(notice, "view/content2"));
+            Assert.Equal("Do not remind me again", Text(notice, "notTips/label"));
+            Singleton<Com.Game.Module.Chat.XueYueMessageView>.Instance.CloseView();
+            EnterMap(10000);
             MeVo.instance.job = job;
         }
 
