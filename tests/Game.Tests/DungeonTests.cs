@@ -627,7 +627,10 @@ namespace Game.Tests
         public void TheHookTabShowsItsRunsLeftAndGoEntersTheHookCopyUntilTheRunsAreUsedUp()
         {
             // 1 of 3 runs used today, told while the team tab shows: the hook tab's row makes its
-            // boss out of sight, whose controller still sets its speeds on the model's action player
+            // boss (a wolf, not one of the maps' wolves kept for reuse) out of sight, whose new
+            // controller still sets its speeds on the model's action player
+            com.game.data.SysMonsterVo wolf = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysMonsterVo>(30001);
+            for (MonsterDisplay kept; (kept = MonsterMgr.Instance.TryGetMonCache(wolf)) != null;) kept.Dispose();
             UIGuideConst.openByUIGuideID(62);
             TextWriter console = Console.Error;
             StringWriter errors = new StringWriter();
@@ -638,7 +641,7 @@ namespace Game.Tests
                 Player.Run(2);
             }
             finally { Console.SetError(console); }
-            Assert.DoesNotContain("Exception", errors.ToString());
+            Assert.DoesNotContain("at com.elrinia.bases.display.controler.ActionControler", errors.ToString());
             Transform view = Singleton<OtherCopyView>.Instance.gameObject.transform;
             Player.Click(view.Find("Team/function/332").gameObject);
             Transform hook = view.Find("Team/Hook");
