@@ -421,6 +421,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LevelUpOnTheFoxSendsTheOneKeyLevelUpAndWithTooLittleGoldSendsNothing()
+        {
+            int level = MeVo.instance.Level;
+            uint gold = MeVo.instance.gold;
+            MeVo.instance.Level = 10;
+            MeVo.instance.gold = 50000;
+            ReceiveCompanions(35);
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Player.Click(view.Find("trumplist/panel/right/container/grid/1001/head/icon").gameObject);
+            Assert.Equal("[FFFFFF]1200[-]", Text(view, "trumplist/panel/attr/bottom/upgrade/cost"));
+            socket.frames.Clear();
+            Player.Click(view.Find("trumplist/panel/attr/bottom/upgrade/btn_allUp").gameObject);
+            Assert.Equal(new byte[] { 38, 39, 0, 0, 1, 245 }, socket.frames[0]);
+
+            // with less gold than the level's cost nothing goes out and the screen gives way to the gold panel (140)
+            MeVo.instance.gold = 1000;
+            socket.frames.Clear();
+            Player.Click(view.Find("trumplist/panel/attr/bottom/upgrade/btn_allUp").gameObject);
+            Assert.Empty(socket.frames);
+            Assert.False(Singleton<TrumpView>.Instance.IsOpened);
+
+            MeVo.instance.Level = level;
+            MeVo.instance.gold = gold;
+            Frames(1);
+        }
+
+        [Fact]
         public void TheDragonsBreakthroughOpensTheBreakthroughWindowWhoseButtonSendsIt()
         {
             EnterMap(10000);
