@@ -359,6 +359,9 @@ namespace Game.Tests
             Player.Run(2);
             Assert.Contains(new byte[] { 29, 68 }, socket.frames);
             Transform cat = Singleton<Fortunecatview>.Instance.gameObject.transform;
+            // The diamond page shows alone, the gold page hidden.
+            Assert.True(cat.Find("diam").gameObject.activeSelf);
+            Assert.False(cat.Find("gold").gameObject.activeSelf);
             Assert.Equal("2 times", GameFixture.Text(cat, "diam/choujiang/items/3/desc"));
             Assert.EndsWith("[29d41d]2[-]", GameFixture.Text(cat, "diam/choujiang/times"));
             Assert.Contains("Rich", GameFixture.Text(cat, "diam/record/ScrollView/Table/0"));
