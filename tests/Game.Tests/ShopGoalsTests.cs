@@ -763,6 +763,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRecordTabShowsTheSentPacketsInPlaceOfThePacketsToGrab()
+        {
+            Singleton<RedPacketView>.Instance.OpenView(RedPacketSubViewType.world);
+            Player.Run(1);
+            Transform view = Singleton<RedPacketView>.Instance.gameObject.transform;
+            Transform grid = view.Find("left/RedPacketsList/ScrollView/Grid");
+            GameFixture.Receive(54 * 256 + 8, PacketBody(new object[] { (byte)1, (byte)1, (byte)1, (ushort)2 }, Packet(77, "Rich", 1), Packet(79, "Ivo", 1)));
+            socket.frames.Clear();
+            Player.Click(view.Find("left/Togfunction/record").gameObject);
+            Assert.Equal(new byte[] { 54, 7, 1, 1 }, socket.frames[0]);
+
+            // One packet sent: 500 diamonds in 10, 4 grabbed; it alone shows, where the two to grab showed.
+            GameFixture.Receive(54 * 256 + 7, Body((byte)1, (byte)1, (byte)1, (ushort)1, 78u, (byte)1, 1700000200u, (byte)0, 500u, 500u, (byte)10, (byte)4, (byte)0));
+            Assert.False(grid.Find("item(Clone)").gameObject.activeSelf);
+            Assert.Equal("Red packet", GameFixture.Text(grid, "item/name"));
+            Assert.Equal("500", GameFixture.Text(grid, "item/show_Count/count"));
+            Assert.False(grid.Find("item/btn_rob").gameObject.activeSelf);
+            Singleton<RedPacketView>.Instance.CloseView();
+        }
+
+        [Fact]
         public void TheSendTabAloneIsOnAndItsPacketGoesOutAs54_2OnceConfirmed()
         {
             GameFixture.Receive(71 * 256 + 22, Body(5000u));
