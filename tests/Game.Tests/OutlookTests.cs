@@ -71,6 +71,8 @@ namespace Game.Tests
         [Fact]
         public void TheMaidIconOpensTheOutlookScreenOnTheMaidTabWhichShowsTheServersMaidAndTrainsHer()
         {
+            // her info comes on entering, as the server pushes it
+            Receive("120_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2 u8 1");
             UIGuideConst.openByUIGuideID(325);
             Frames(2);
             OutLookView outlook = Singleton<OutLookView>.Instance;
@@ -81,6 +83,8 @@ namespace Game.Tests
             Receive("120_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2 u8 1");
             GameObject maid = Singleton<MaidView>.Instance.gameObject;
             Assert.Equal(1, Singleton<MaidMode>.Instance.Infomaction.grade);
+            // the same grade as on entering: no "got maid" popup
+            Assert.False(Singleton<CommonGetTreasureView>.Instance.IsOpened);
             Assert.Equal("Lily", GameFixture.Text(maid.transform, "left/ScrollView/Grid/10000/name"));
             Assert.Equal("Lily", GameFixture.Text(maid.transform, "spiritName"));
             Assert.Equal("30/120", GameFixture.Text(maid.transform, "right/train/slider/value"));
@@ -105,7 +109,6 @@ namespace Game.Tests
             Assert.Equal(3, Singleton<MaidMode>.Instance.Infomaction.star);
             Assert.Equal("10/150", GameFixture.Text(maid.transform, "right/train/slider/value"));
 
-            Singleton<CommonGetTreasureView>.Instance.CloseView();
             outlook.CloseView();
             Frames(1);
         }
