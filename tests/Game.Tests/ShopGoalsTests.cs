@@ -359,6 +359,9 @@ namespace Game.Tests
             Player.Run(2);
             Assert.Contains(new byte[] { 29, 68 }, socket.frames);
             Transform cat = Singleton<Fortunecatview>.Instance.gameObject.transform;
+            // The diamond page shows alone, the gold page hidden.
+            Assert.True(cat.Find("diam").gameObject.activeSelf);
+            Assert.False(cat.Find("gold").gameObject.activeSelf);
             Assert.Equal("2 times", GameFixture.Text(cat, "diam/choujiang/items/3/desc"));
             Assert.EndsWith("[29d41d]2[-]", GameFixture.Text(cat, "diam/choujiang/times"));
             Assert.Contains("Rich", GameFixture.Text(cat, "diam/record/ScrollView/Table/0"));
@@ -756,6 +759,27 @@ namespace Game.Tests
             row = Singleton<RedPacketView>.Instance.gameObject.transform.Find("left/RedPacketsList/ScrollView/Grid/item");
             Assert.True(row.gameObject.activeSelf);
             Assert.Equal("Rich", row.Find("name").GetComponent<UILabel>().text);
+            Singleton<RedPacketView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheRecordTabShowsTheSentPacketsInPlaceOfThePacketsToGrab()
+        {
+            Singleton<RedPacketView>.Instance.OpenView(RedPacketSubViewType.world);
+            Player.Run(1);
+            Transform view = Singleton<RedPacketView>.Instance.gameObject.transform;
+            Transform grid = view.Find("left/RedPacketsList/ScrollView/Grid");
+            GameFixture.Receive(54 * 256 + 8, PacketBody(new object[] { (byte)1, (byte)1, (byte)1, (ushort)2 }, Packet(77, "Rich", 1), Packet(79, "Ivo", 1)));
+            socket.frames.Clear();
+            Player.Click(view.Find("left/Togfunction/record").gameObject);
+            Assert.Equal(new byte[] { 54, 7, 1, 1 }, socket.frames[0]);
+
+            // One packet sent: 500 diamonds in 10, 4 grabbed; it alone shows, where the two to grab showed.
+            GameFixture.Receive(54 * 256 + 7, Body((byte)1, (byte)1, (byte)1, (ushort)1, 78u, (byte)1, 1700000200u, (byte)0, 500u, 500u, (byte)10, (byte)4, (byte)0));
+            Assert.False(grid.Find("item(Clone)").gameObject.activeSelf);
+            Assert.Equal("Red packet", GameFixture.Text(grid, "item/name"));
+            Assert.Equal("500", GameFixture.Text(grid, "item/show_Count/count"));
+            Assert.False(grid.Find("item/btn_rob").gameObject.activeSelf);
             Singleton<RedPacketView>.Instance.CloseView();
         }
 
