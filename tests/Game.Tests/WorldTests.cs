@@ -309,6 +309,52 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// The role's figure shows its name over its head, and a title worn (42_2) over it until it
+        /// is taken off (42_3); another player put on the map shows his name and worn title, and the
+        /// settings' other-players switch hides his name and shows it again.
+        /// </summary>
+        [Fact]
+        public void RoleFiguresShowTheirNamesAndWornTitlesAndTheSettingsSwitchHidesOtherPlayersNames()
+        {
+            EnterCity();
+            PlayerDisplay me = (PlayerDisplay)AppMap.Instance.me;
+            Assert.Equal("Hero", me.Controller.GoName.GetComponent<UILabel>().text);
+            Receive(42, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 1001); });
+            Assert.Equal("1001", me.GoTitle.transform.Find("0/image").GetComponent<UISprite>().spriteName);
+            Receive(42, 3, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 1001); });
+            Assert.False(me.GoTitle.transform.Find("0").gameObject.activeSelf);
+
+            PlayerVo other = new PlayerVo { Id = 2002, Name = "Brannoc", job = 1, X = 26, Y = 20 };
+            other.titleList.Add(2001);
+            PlayerMgr.instance.addPlayer(other);
+            PlayerDisplay figure = AppMap.Instance.GetPlayer("2002");
+            RunUntil(() => figure.Controller != null);
+            GameObject name = figure.Controller.GoName;
+            Assert.Equal("Brannoc", name.GetComponent<UILabel>().text);
+            Assert.Equal("2001", figure.GoTitle.transform.Find("0/image").GetComponent<UISprite>().spriteName);
+            ISocket saved = AppNet.gameNet;
+            AppNet.gameNet = new SentFrames();
+            try
+            {
+                Transform main = Singleton<MainView>.Instance.gameObject.transform;
+                Player.Click(main.Find("topright/gongneng").gameObject);
+                Player.Click(main.Find("topright/gongneng/function/nodes/grid/btn_setting").gameObject);
+                Player.Run(2);
+                GameObject hide = Player.Find("UIRoot/MiddleLayer/SystemSettingNewView/window/window/chkPlayer");
+                Player.Click(hide);
+                Assert.False(name.activeSelf);
+                Player.Click(hide);
+                Assert.True(name.activeSelf);
+            }
+            finally
+            {
+                Singleton<Com.Game.Module.SystemSetting.SystemSettingNewView>.Instance.CloseView();
+                PlayerMgr.instance.removePlayer(2002);
+                AppNet.gameNet = saved;
+            }
+        }
+
         // 1 = walkable (bit 1), 0 = blocked; rows are y, columns x.
         private static AStar Grid(params string[] rows)
         {

@@ -17,7 +17,7 @@ namespace com.game.module.map
         private readonly Dictionary<ulong, PlayerVo> players = new Dictionary<ulong, PlayerVo>();
 
         /// <summary>
-        /// The name over a role figure (a player, a follower, a guild statue).
+        /// The name and the worn titles over a role figure (a player, a follower, a guild statue).
         /// </summary>
         public static void InitPlayerHud(PlayerDisplay display)
         {
@@ -28,11 +28,13 @@ namespace com.game.module.map
             if (display.Controller.GoName == null)
             {
                 display.Controller.GoName = HudView.Instance.AddItem(display.GetVo().Name, display.GoBase.transform, HudView.Type.Npc, 18);
+                display.GoTitle = HudView.Instance.AddTitleUI(display.Controller.GoName);
             }
             else
             {
                 display.Controller.GoName.GetComponent<UILabel>().text = display.GetVo().Name;
             }
+            display.SetTitleId(display.playerVo.titleList);
         }
 
         public void addPlayer(PlayerVo vo)

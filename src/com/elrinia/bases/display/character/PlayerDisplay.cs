@@ -69,6 +69,7 @@ namespace com.elrinia.bases.display.character
                 return;
             SetEffectMountStar(vomeById.MountStar);
             SetEffectRefine(vomeById.Refine);
+            com.game.module.map.PlayerMgr.InitPlayerHud(this);
         }
 
         public void DisposeConvoyMode()
