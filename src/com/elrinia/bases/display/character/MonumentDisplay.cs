@@ -76,6 +76,7 @@ namespace com.elrinia.bases.display.character
             go.transform.localScale = Vector3.one * 1.4f;
             // Turning the collider off means physics raycasts no longer hit the statue.
             base.BoxCollider.enabled = false;
+            PlayerMgr.InitPlayerHud(this);
         }
     }
 }
