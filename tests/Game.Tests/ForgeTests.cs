@@ -528,8 +528,8 @@ namespace Game.Tests
             Singleton<GoodsSendMode>.Instance.isShowBackMaterialsView = true;
             MeVo.instance.job = job;
         }
-            /// <summary>The wedding ring 60003 (id 20) in a bag: in the ring bag (10) or worn in slot 13 (2); its ring attribute life +100.</summary>
-        private static MemoryStream Ring(byte repos, byte pos)
+            /// <summary>The wedding ring 60003 (id 20) in a bag: in the ring bag (10) or worn in slot 13 (2); its ring attribute life +100, and Hit if kept.</summary>
+        private static MemoryStream Ring(byte repos, byte pos, uint hit = 0)
         {
             return Body(ms =>
             {
@@ -537,7 +537,8 @@ namespace Game.Tests
                 ms.writeUInt(20); ms.writeUInt(60003); ms.writeUShort(1); ms.writeUByte(pos); ms.writeUByte(1);
                 ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0);
                 ms.writeUShort(1); ms.writeUByte(13); ms.writeUByte(0); ms.writeUInt(0); ms.writeUInt(150);
-                ms.writeUShort(0); ms.writeUShort(1); ms.writeUInt(4); ms.writeUInt(100); ms.writeUInt(0);
+                ms.writeUShort(0); ms.writeUShort((ushort)(hit == 0 ? 1 : 2)); ms.writeUInt(4); ms.writeUInt(100); ms.writeUInt(0);
+                if (hit != 0) { ms.writeUInt(8); ms.writeUInt(hit); ms.writeUInt(0); }
                 ms.writeUShort(0); ms.writeUShort(0);
             });
         }
@@ -637,6 +638,40 @@ namespace Game.Tests
             Singleton<MarryRingStrengthView>.Instance.CloseView();
             Singleton<MarryRingView>.Instance.CloseView();
             Singleton<GoodsView>.Instance.CloseView();
+            Singleton<RoleMode>.Instance.DeleteEquip(new System.Collections.Generic.List<uint> { 20 });
+        }
+
+        /// <summary>
+        /// The same strengthening reached through the role screen (the head's title button, the property tab, its
+        /// ring slot), whose strengthen button closes the role screen: keeping the drawn bonus goes out as 14_43 and
+        /// the kept ring (5_1) shows it.
+        /// </summary>
+        [Fact]
+        public void TheRoleScreensRingSlotOpensTheStrengthenWindowWhereTheKeptBonusShows()
+        {
+            GameFixture.EnterMap(10000);
+            MeVo.instance.Level = 30;
+            GameFixture.Receive(5 * 256 + 1, Ring(2, 13));
+            GameFixture.Receive(14, 42, ms => Wheel(ms, 2));
+            Transform head = Singleton<com.game.module.main.MainView>.Instance.gameObject.transform.Find("topleft");
+            Player.Click(head.Find("head").gameObject);
+            Player.Click(head.Find("juese/btn_title").gameObject);
+            Player.Run(2);
+            Transform role = Singleton<RoleView>.Instance.gameObject.transform;
+            Player.Click(role.Find("left/ckb_shuxing").gameObject);
+            Player.Click(role.Find("Property/EquipList/Background/left/13").gameObject);
+            Player.Run(1);
+            Player.Click(Singleton<MarryRingView>.Instance.gameObject.transform.Find("btn_streng").gameObject);
+            Player.Run(1);
+            Transform ring = Singleton<MarryRingStrengthView>.Instance.gameObject.transform;
+
+            socket.frames.Clear();
+            Player.Click(ring.Find("panel2/btn_strength").gameObject);
+            Assert.Equal(new byte[] { 14, 43, 1 }, socket.frames[0]);
+            GameFixture.Receive(5 * 256 + 1, Ring(2, 13, 30));
+            GameFixture.Receive(14, 42, ms => Wheel(ms, 0));
+            Assert.Equal("[8b7560]Hit:[-][5e4641]30[-]\n", Text(ring, "baseAttr/2"));
+            Singleton<MarryRingStrengthView>.Instance.CloseView();
             Singleton<RoleMode>.Instance.DeleteEquip(new System.Collections.Generic.List<uint> { 20 });
         }
 

@@ -130,6 +130,16 @@ namespace Com.Game.Module.Role
             Singleton<TitleView>.Instance.CloseView();
         }
 
+        /// <summary>
+        /// The tabs are not destroyed with the window, so their Clear, which undocks the shared equipment list, runs here.
+        /// </summary>
+        public override void Destroy()
+        {
+            base.Destroy();
+            Singleton<RolePropView>.Instance.Clear();
+            Singleton<LuckyView>.Instance.Clear();
+        }
+
         private void OpenTab(ToggleType type)
         {
             currentClickNavID = type;
