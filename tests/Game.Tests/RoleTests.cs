@@ -347,8 +347,6 @@ namespace Game.Tests
             Assert.Equal("star_xy_2", Sprite(role, "Lucky/stars/4"));
             Receive(14, 25, ms => { proto_util.writeUByte(ms, 4); proto_util.writeUInt(ms, 0); });
             Assert.Equal("star_xy_1", Sprite(role, "Lucky/stars/4"));
-            // the shared equipment list leaves the screen before it goes
-            Singleton<LuckyView>.Instance.Clear();
             Singleton<RoleView>.Instance.CloseView();
         }
 
