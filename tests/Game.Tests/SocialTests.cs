@@ -1566,7 +1566,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The friend screen binds the GM helper to its own child; once it has been opened and closed, the GM
-        /// answer's tip still opens the helper's window, shown, which asks its greeting (10_56) and shows it.
+        /// answer's tip still opens the helper's window, shown, which asks its greeting (10_56) and shows it;
+        /// a friend screen opened as the first time after the tip leaves the helper that window and its draft.
         /// </summary>
         [Fact]
         public void TheGmTipShowsTheHelpersWindowAlsoAfterTheFriendScreenWasOpened()
@@ -1600,6 +1601,22 @@ namespace Game.Tests
             Singleton<GameHelpView>.Instance.OpenView();
             Assert.Same(view, Singleton<GameHelpView>.Instance.gameObject.transform);
             Assert.True(view.gameObject.activeInHierarchy);
+
+            // A draft left unsent, then the friend screen opened as the first time (a new layout, its Init
+            // runs) and closed: the next tip shows the same window, its draft and a question type on.
+            view.Find("inp_msg").GetComponent<UIInput>().value = "Still no mount";
+            Player.Click(view.Find("btn_close").gameObject);
+            Singleton<FriendView>.Instance.Destroy();
+            Singleton<FriendView>.Instance.OpenView();
+            Player.Run(1);
+            Player.Click(Singleton<FriendView>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            GameFixture.Receive(10, 8, ms => { proto_util.writeUShort(ms, 0); proto_util.writeString(ms, "Look in the stable"); });
+            Player.Run(90);
+            Player.Click(tip.gameObject);
+            Assert.Same(view, Singleton<GameHelpView>.Instance.gameObject.transform);
+            Assert.True(view.gameObject.activeInHierarchy);
+            Assert.Equal("Still no mount", view.Find("inp_msg").GetComponent<UIInput>().value);
+            Assert.True(view.Find("Type/1").GetComponent<UIToggle>().value);
             Player.Click(view.Find("btn_close").gameObject);
             Singleton<MainView>.Instance.CloseView();
             Singleton<PrivateChatMode>.Instance.gmChatList.Clear();

@@ -408,10 +408,13 @@ namespace Com.Game.Module.Friend
             btn_guild_label = FindInChild<UILabel>("friend/left/TopPanel/tanchuang/btn_Guild/label");
             btn_guild.onClick = onGuildClick;
             btn_guild.enabled = false;
-            // The help view is bound to a child node of this view and closed at once, so it starts
-            // hidden here.
-            Singleton<GameHelpView>.Instance.gameObject = FindChild("GameHelpView");
-            Singleton<GameHelpView>.Instance.CloseView();
+            // The help view, unless it has loaded its own window, is bound to a child node of this
+            // view and closed at once, so it starts hidden here; its own window it keeps.
+            if (Singleton<GameHelpView>.Instance.gameObject == null)
+            {
+                Singleton<GameHelpView>.Instance.gameObject = FindChild("GameHelpView");
+                Singleton<GameHelpView>.Instance.CloseView();
+            }
             #endregion
         }
 
