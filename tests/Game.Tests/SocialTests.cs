@@ -539,7 +539,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheFlowerLogAsksForItsFirstTabListsItsRowsAnotherTabAsksForItsKindAndCloseShutsIt()
+        public void TheFlowerLogAsksForItsFirstTabListsItsRowsAnotherTabAsksForItsKindSaysWhenItIsEmptyAndCloseShutsIt()
         {
             SentFrames socket = Capture();
             Singleton<FlowerLogView>.Instance.OpenView();
@@ -556,6 +556,10 @@ namespace Game.Tests
             Player.Click(view.Find("tab/3").gameObject);
             Assert.Equal(new byte[] { 52, 11, 3, 1 }, socket.frames[socket.frames.Count - 1]);
             Assert.False(view.Find("tab/1").GetComponent<UIToggle>().value);
+            // its log empty, the tab shows the words for none
+            GameFixture.Receive(52, 11, ms => { ms.WriteByte(3); ms.WriteByte(1); ms.WriteByte(1); proto_util.writeUInt(ms, 9); proto_util.writeShort(ms, 0); });
+            Assert.True(view.Find("none").gameObject.activeInHierarchy);
+            Assert.Equal("No flower records yet", GameFixture.Text(view, "none"));
             Player.Click(view.Find("btn_close").gameObject);
             Assert.False(Singleton<FlowerLogView>.Instance.IsOpened);
 
