@@ -83,10 +83,12 @@ namespace Game.Tests
         public void TheRuneLogListsTheDefenseLinesAgainWhenOpenedASecondTime()
         {
             Singleton<ZiFuControl>.Instance.ToString();
+            Receive(0x7B01, ZifuInfo(0, 0));
+            Singleton<ZiFuView>.Instance.OpenView();
             for (int i = 0; i < 2; i++)
             {
                 socket.frames.Clear();
-                Singleton<ZiFuLogView>.Instance.OpenView();
+                Player.Click(Singleton<ZiFuView>.Instance.gameObject.transform.Find("right/record").gameObject);
                 Player.Run(1);
                 Assert.Contains(new byte[] { 123, 12, 1, 1 }, socket.frames);
                 MemoryStream log = new MemoryStream();
@@ -99,6 +101,7 @@ namespace Game.Tests
                 Assert.Equal("Rival", Text(row, "name"));
                 Player.Click(Singleton<ZiFuLogView>.Instance.gameObject.transform.Find("window/btn_close").gameObject);
             }
+            Singleton<ZiFuView>.Instance.CloseView();
         }
 
         /// <summary>

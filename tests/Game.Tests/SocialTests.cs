@@ -418,13 +418,16 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A team's invitation (50_4 on the invite channel 4) lights the main screen's team tip, which
-        /// opens the invitations window listing it; closed and opened again, it lists it again.
+        /// A team's invitation (50_4 on the invite channel 4) lights the main screen's team tip (tips show
+        /// from level 20), which opens the invitations window listing it; closed and opened again, it lists
+        /// it again.
         /// </summary>
         [Fact]
         public void AnInvitationLightsTheTeamTipWhoseWindowListsItAgainWhenOpenedASecondTime()
         {
             Capture();
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 30;
             GameFixture.EnterMap(10000);
             Singleton<MainView>.Instance.OpenView();
             GameFixture.Receive(50, 4, ms =>
@@ -435,6 +438,7 @@ namespace Game.Tests
             });
             Player.Run(90);
             Transform tip = Singleton<MainView>.Instance.gameObject.transform.Find("bottom/container/tips/teamTips");
+            Assert.True(tip.gameObject.activeInHierarchy);
             for (int i = 0; i < 2; i++)
             {
                 Player.Click(tip.gameObject);
@@ -445,6 +449,7 @@ namespace Game.Tests
             }
             Singleton<TeamMode>.Instance.InviteList.Clear();
             Singleton<MainView>.Instance.CloseView();
+            MeVo.instance.Level = level;
         }
 
         [Fact]
