@@ -418,13 +418,16 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A team's invitation (50_4 on the invite channel 4) lights the main screen's team tip, which
-        /// opens the invitations window listing it; closed and opened again, it lists it again.
+        /// A team's invitation (50_4 on the invite channel 4) lights the main screen's team tip (tips show
+        /// from level 20), which opens the invitations window listing it; closed and opened again, it lists
+        /// it again.
         /// </summary>
         [Fact]
         public void AnInvitationLightsTheTeamTipWhoseWindowListsItAgainWhenOpenedASecondTime()
         {
             Capture();
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 30;
             GameFixture.EnterMap(10000);
             Singleton<MainView>.Instance.OpenView();
             GameFixture.Receive(50, 4, ms =>
@@ -435,6 +438,7 @@ namespace Game.Tests
             });
             Player.Run(90);
             Transform tip = Singleton<MainView>.Instance.gameObject.transform.Find("bottom/container/tips/teamTips");
+            Assert.True(tip.gameObject.activeInHierarchy);
             for (int i = 0; i < 2; i++)
             {
                 Player.Click(tip.gameObject);
@@ -445,6 +449,7 @@ namespace Game.Tests
             }
             Singleton<TeamMode>.Instance.InviteList.Clear();
             Singleton<MainView>.Instance.CloseView();
+            MeVo.instance.Level = level;
         }
 
         [Fact]
@@ -539,7 +544,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheFlowerLogAsksForItsFirstTabListsItsRowsAnotherTabAsksForItsKindAndCloseShutsIt()
+        public void TheFlowerLogAsksForItsFirstTabListsItsRowsAnotherTabAsksForItsKindSaysWhenItIsEmptyAndCloseShutsIt()
         {
             SentFrames socket = Capture();
             Singleton<FlowerLogView>.Instance.OpenView();
@@ -556,6 +561,10 @@ namespace Game.Tests
             Player.Click(view.Find("tab/3").gameObject);
             Assert.Equal(new byte[] { 52, 11, 3, 1 }, socket.frames[socket.frames.Count - 1]);
             Assert.False(view.Find("tab/1").GetComponent<UIToggle>().value);
+            // its log empty, the tab shows the words for none
+            GameFixture.Receive(52, 11, ms => { ms.WriteByte(3); ms.WriteByte(1); ms.WriteByte(1); proto_util.writeUInt(ms, 9); proto_util.writeShort(ms, 0); });
+            Assert.True(view.Find("none").gameObject.activeInHierarchy);
+            Assert.Equal("No flower records yet", GameFixture.Text(view, "none"));
             Player.Click(view.Find("btn_close").gameObject);
             Assert.False(Singleton<FlowerLogView>.Instance.IsOpened);
 
@@ -1566,7 +1575,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The friend screen binds the GM helper to its own child; once it has been opened and closed, the GM
-        /// answer's tip still opens the helper's window, shown, which asks its greeting (10_56) and shows it.
+        /// answer's tip still opens the helper's window, shown, which asks its greeting (10_56) and shows it;
+        /// a friend screen opened as the first time after the tip leaves the helper that window and its draft.
         /// </summary>
         [Fact]
         public void TheGmTipShowsTheHelpersWindowAlsoAfterTheFriendScreenWasOpened()
@@ -1600,6 +1610,22 @@ namespace Game.Tests
             Singleton<GameHelpView>.Instance.OpenView();
             Assert.Same(view, Singleton<GameHelpView>.Instance.gameObject.transform);
             Assert.True(view.gameObject.activeInHierarchy);
+
+            // A draft left unsent, then the friend screen opened as the first time (a new layout, its Init
+            // runs) and closed: the next tip shows the same window, its draft and a question type on.
+            view.Find("inp_msg").GetComponent<UIInput>().value = "Still no mount";
+            Player.Click(view.Find("btn_close").gameObject);
+            Singleton<FriendView>.Instance.Destroy();
+            Singleton<FriendView>.Instance.OpenView();
+            Player.Run(1);
+            Player.Click(Singleton<FriendView>.Instance.gameObject.transform.Find("btn_close").gameObject);
+            GameFixture.Receive(10, 8, ms => { proto_util.writeUShort(ms, 0); proto_util.writeString(ms, "Look in the stable"); });
+            Player.Run(90);
+            Player.Click(tip.gameObject);
+            Assert.Same(view, Singleton<GameHelpView>.Instance.gameObject.transform);
+            Assert.True(view.gameObject.activeInHierarchy);
+            Assert.Equal("Still no mount", view.Find("inp_msg").GetComponent<UIInput>().value);
+            Assert.True(view.Find("Type/1").GetComponent<UIToggle>().value);
             Player.Click(view.Find("btn_close").gameObject);
             Singleton<MainView>.Instance.CloseView();
             Singleton<PrivateChatMode>.Instance.gmChatList.Clear();
