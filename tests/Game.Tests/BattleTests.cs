@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.com.game.module.BossBook;
+using com.elrinia.bases.display.character;
 using com.game;
 using com.game.module.effect;
 using com.game.module.main;
@@ -184,6 +185,28 @@ namespace Game.Tests
             Assert.Equal("1_11_21_0", number.GetComponent<UILabel>().text);
             Assert.Equal(AppMap.Instance.me.Controller.transform.position.x, number.position.x);
             me.CurHp = curHp;
+            EnterMap(10000);
+            Singleton<MainView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// A wolf stood in the wolf den; on the next map a wolf (4_8) gets its model and shows the
+        /// server's hit on it (13_13), though the den's wolf went with the den's scene.
+        /// </summary>
+        [Fact]
+        public void AMonsterOfAKindThatStoodOnTheMapLeftLoadsItsModelAndShowsItsHitOnTheNextMap()
+        {
+            EnterMap(20001, 501);
+            EnterMap(10000, 502);
+            MonsterDisplay wolf = AppMap.Instance.GetMonster("502");
+            Assert.True(wolf.GoCloth != null);
+            // its controllers come over the next frames, the hit's shower last
+            Player.Run(10);
+            HpLost(502, 1, 120);
+            Player.Run(1);
+            Transform number = Player.Find("HeadInfoItems/headInfo").transform;
+            Assert.Equal("1_11_21_0", number.GetComponent<UILabel>().text);
+            Assert.Equal(wolf.Controller.transform.position.x, number.position.x);
             EnterMap(10000);
             Singleton<MainView>.Instance.CloseView();
         }

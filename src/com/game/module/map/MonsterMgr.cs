@@ -90,10 +90,12 @@ namespace com.game.module.map
             }
             MonsterDisplay display = list[list.Count - 1];
             list.RemoveAt(list.Count - 1);
-            if (display.GoBase != null)
+            if (display.GoBase == null)
             {
-                display.GoBase.SetActive(true);
+                // Its root went with the scene of the map it stood on: the next one is taken.
+                return TryGetMonCache(vo);
             }
+            display.GoBase.SetActive(true);
             return display;
         }
 
