@@ -396,6 +396,8 @@ namespace Game.Tests
         [Fact]
         public void TheContendTabListsItsBossWithItsPlayersAndGoods()
         {
+            // a role below level 101 (reborn tier 0) has the contend bosses of its own tier
+            MeVo.instance.Level = 50;
             UIGuideConst.openByUIGuideID(288);
             Assert.Contains(new byte[] { 60, 1 }, socket.frames);
             uint back = (uint)(com.game.module.SystemData.ServerTime.Instance.Timestamp + 300);
