@@ -83,7 +83,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTowerShowsTheFloorAfterTheLastClearedAndItsStartButtonEntersThatFloor()
+        public void TheTowerShowsTheFloorAfterTheLastClearedAndItsStartButtonEntersThatFloorAndClosedItListensNoMore()
         {
             TowerInfo(30001, 0);
             Singleton<ClimbTowerView>.Instance.OpenView(false);
@@ -99,6 +99,13 @@ namespace Game.Tests
             Player.Click(main.Find("btn_start").gameObject);
             Assert.Equal(new byte[] { 4, 1, 0, 0, 0x75, 0x33 }, socket.frames[0][..6]);
             Singleton<ClimbTowerView>.Instance.CloseView();
+
+            // closed, its panel is gone: the tower's next news, once the copy screen has opened and closed too, finds no panel listening
+            DailyCopies(2);
+            OpenCopyTab(318);
+            Singleton<OtherCopyView>.Instance.CloseView();
+            Player.Run(1);
+            TowerInfo(30002, 5000);
         }
 
         [Fact]

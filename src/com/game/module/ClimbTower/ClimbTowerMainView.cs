@@ -358,6 +358,8 @@ namespace Com.Game.Module.ClimbTower
         #region Update UI
         public override void RegisterUpdateHandler()
         {
+            // its own opening and the tower screen's opening both ask, and one close lets go
+            Singleton<ClimbTowerMode>.Instance.dataUpdated -= UpdateHandle;
             Singleton<ClimbTowerMode>.Instance.dataUpdated += UpdateHandle;
         }
 
