@@ -518,9 +518,7 @@ namespace Game.Tests
         {
             // the gold copies (type 24): both entries left, map 24001 cleared with three stars
             Receive(8, 51, ms => { ms.writeUShort(1); ms.writeUByte(24); ms.writeUByte(2); ms.writeUShort(1); ms.writeUInt(24001); ms.writeUByte(3); });
-            UIGuideConst.openByUIGuideID(137);
-            Player.Run(2);
-            Transform daily = Singleton<OtherCopyView>.Instance.gameObject.transform.Find("Team/Daily");
+            Transform daily = OpenCopyTab(137).Find("Team/Daily");
             Assert.Equal("2/2", Text(daily, "Time"));
             Assert.Equal("Opens at level 30", Text(daily, "rule"));
             Assert.True(daily.Find("Items/Grid/1").GetComponent<UIToggle>().value);
@@ -528,6 +526,7 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(daily.Find("btn_go").gameObject);
             Assert.Equal(new byte[] { 49, 22, 0, 0, 0x5D, 0xC2 }, socket.frames[0]);
+            Singleton<OtherCopyView>.Instance.CloseView();
         }
 
         /// <summary>The liveness 53_1 the activity screen sorts its rows by: 40 points, adventure (20) once of 3.</summary>
