@@ -523,6 +523,12 @@ namespace Game.Tests
             Assert.Equal("Opens at level 30", Text(daily, "rule"));
             Assert.True(daily.Find("Items/Grid/1").GetComponent<UIToggle>().value);
 
+            // the rows are one group: choosing one turns the other off
+            Player.Click(daily.Find("Items/Grid/0").gameObject);
+            Assert.False(daily.Find("Items/Grid/1").GetComponent<UIToggle>().value);
+            Player.Click(daily.Find("Items/Grid/1").gameObject);
+            Assert.False(daily.Find("Items/Grid/0").GetComponent<UIToggle>().value);
+
             socket.frames.Clear();
             Player.Click(daily.Find("btn_go").gameObject);
             Assert.Equal(new byte[] { 49, 22, 0, 0, 0x5D, 0xC2 }, socket.frames[0]);
