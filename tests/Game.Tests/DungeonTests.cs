@@ -83,7 +83,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTowerShowsTheFloorAfterTheLastClearedAndItsStartButtonEntersThatFloor()
+        public void TheTowerShowsTheFloorAfterTheLastClearedAndItsStartButtonEntersThatFloorAndClosedItListensNoMore()
         {
             TowerInfo(30001, 0);
             Singleton<ClimbTowerView>.Instance.OpenView(false);
@@ -99,6 +99,13 @@ namespace Game.Tests
             Player.Click(main.Find("btn_start").gameObject);
             Assert.Equal(new byte[] { 4, 1, 0, 0, 0x75, 0x33 }, socket.frames[0][..6]);
             Singleton<ClimbTowerView>.Instance.CloseView();
+
+            // closed, its panel is gone: the tower's next news, once the copy screen has opened and closed too, finds no panel listening
+            DailyCopies(2);
+            OpenCopyTab(318);
+            Singleton<OtherCopyView>.Instance.CloseView();
+            Player.Run(1);
+            TowerInfo(30002, 5000);
         }
 
         [Fact]
@@ -396,6 +403,8 @@ namespace Game.Tests
         [Fact]
         public void TheContendTabListsItsBossWithItsPlayersAndGoods()
         {
+            // a role below level 101 (reborn tier 0) has the contend bosses of its own tier
+            MeVo.instance.Level = 50;
             UIGuideConst.openByUIGuideID(288);
             Assert.Contains(new byte[] { 60, 1 }, socket.frames);
             uint back = (uint)(com.game.module.SystemData.ServerTime.Instance.Timestamp + 300);
@@ -509,16 +518,21 @@ namespace Game.Tests
         {
             // the gold copies (type 24): both entries left, map 24001 cleared with three stars
             Receive(8, 51, ms => { ms.writeUShort(1); ms.writeUByte(24); ms.writeUByte(2); ms.writeUShort(1); ms.writeUInt(24001); ms.writeUByte(3); });
-            UIGuideConst.openByUIGuideID(137);
-            Player.Run(2);
-            Transform daily = Singleton<OtherCopyView>.Instance.gameObject.transform.Find("Team/Daily");
+            Transform daily = OpenCopyTab(137).Find("Team/Daily");
             Assert.Equal("2/2", Text(daily, "Time"));
             Assert.Equal("Opens at level 30", Text(daily, "rule"));
             Assert.True(daily.Find("Items/Grid/1").GetComponent<UIToggle>().value);
 
+            // the rows are one group: choosing one turns the other off
+            Player.Click(daily.Find("Items/Grid/0").gameObject);
+            Assert.False(daily.Find("Items/Grid/1").GetComponent<UIToggle>().value);
+            Player.Click(daily.Find("Items/Grid/1").gameObject);
+            Assert.False(daily.Find("Items/Grid/0").GetComponent<UIToggle>().value);
+
             socket.frames.Clear();
             Player.Click(daily.Find("btn_go").gameObject);
             Assert.Equal(new byte[] { 49, 22, 0, 0, 0x5D, 0xC2 }, socket.frames[0]);
+            Singleton<OtherCopyView>.Instance.CloseView();
         }
 
         /// <summary>The liveness 53_1 the activity screen sorts its rows by: 40 points, adventure (20) once of 3.</summary>
