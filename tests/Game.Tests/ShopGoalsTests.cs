@@ -465,7 +465,9 @@ namespace Game.Tests
         [Fact]
         public void TheSignInsOpenDayIsSignedAndItsGoodsFlyIntoTheRewardWindow()
         {
-            // 3 days signed, the fourth can be signed today.
+            // 3 days signed, the fourth can be signed today: the server sends it on entering and
+            // again when the screen asks.
+            GameFixture.Receive(29 * 256 + 3, Body((byte)1, (byte)3, (byte)2, (byte)0));
             UIGuideConst.openByUIGuideID(16);
             GameFixture.Receive(29 * 256 + 3, Body((byte)1, (byte)3, (byte)2, (byte)0));
             Transform view = Singleton<LoginAwardView>.Instance.gameObject.transform;
