@@ -98,6 +98,7 @@ namespace Game.Tests
             SentFrames socket = new SentFrames();
             var net = AppNet.gameNet;
             AppNet.gameNet = socket;
+            WeaponSlot();
             Souls(0, 1, 1001, 1);
             Souls(1, 3, 1001, 2);
             Receive(81, 10, ms => proto_util.writeUByte(ms, 1));
