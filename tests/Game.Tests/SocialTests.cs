@@ -823,6 +823,7 @@ namespace Game.Tests
             var job = MeVo.instance.job;
             MeVo.instance.loveId = 2003;
             MeVo.instance.job = 1;
+            GameFixture.EnterMap(10000);
             Singleton<MarryOrderTypeView>.Instance.OpenView();
             Player.Run(1);
             Transform view = Singleton<MarryOrderTypeView>.Instance.gameObject.transform;
