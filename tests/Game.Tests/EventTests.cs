@@ -431,6 +431,10 @@ namespace Game.Tests
         public void WithThreeHoursOrLessLeftTheIdleTimeTipOpensOnceAndItsButtonOpensTheLimitedShop()
         {
             AppNet.gameNet = socket;
+            // the tip waits for the first map entered, and auto-hunt (289) opens at level 1
+            EnterMap(10000);
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 1;
             Receive(0x0339, OffHookInfo(7200, 12000, 0, 3600));
             Player.Run(100);
             Transform tip = Singleton<offhookTipsNewView>.Instance.gameObject.transform;
@@ -443,6 +447,7 @@ namespace Game.Tests
             Receive(0x0339, OffHookInfo(7200, 12000, 0, 3600));
             Player.Run(100);
             Assert.False(Singleton<offhookTipsNewView>.Instance.IsOpened);
+            MeVo.instance.Level = level;
         }
 
         [Fact]
