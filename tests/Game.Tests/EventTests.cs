@@ -596,6 +596,11 @@ namespace Game.Tests
                 // and the boss cards (none)
                 Receive(87, 1, s => s.writeUShort(0));
             }
+            if (Singleton<ExperienceMode>.Instance.Infos == null)
+            {
+                // the liveness pushed on entering, which the activity screen's list reads
+                Receive(0x3501, Liveness(40));
+            }
             Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.level);
             Player.Run(1);
             Transform view = Singleton<IWantStrongView>.Instance.gameObject.transform;
