@@ -705,6 +705,9 @@ namespace Game.Tests
             Singleton<QuizControl>.Instance.ToString();
             uint guild = MeVo.instance.guildId;
             uint map = MapParser.Instance.MapId;
+            // guild demons (49) opens at level 1
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 1;
             Receive(46, 12, s => { });
             Receive(0x3501, Liveness(40));
             Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
@@ -749,6 +752,7 @@ namespace Game.Tests
             Assert.False(Singleton<QuizFightView>.Instance.IsOpened);
 
             MeVo.instance.guildId = guild;
+            MeVo.instance.Level = level;
             EnterMap(map != 0 ? map : 10000);
         }
 
