@@ -427,6 +427,8 @@ namespace Game.Tests
         [Fact]
         public void TheWingsAutoTrainBuysTheMissingFeathersAtTheMallsPrice()
         {
+            // the bag's frames (5_1) come to a role on a map
+            GameFixture.EnterMap(10000);
             UIGuideConst.openByUIGuideID(65);
             Frames(2);
             Receive("51_2 u16 1 list:1 u32 60001 u32 0 list:3 u32 40 u32 20 u32 20 list:0 list:0 list:0 list:0 list:0");
