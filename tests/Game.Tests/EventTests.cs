@@ -431,6 +431,10 @@ namespace Game.Tests
         public void WithThreeHoursOrLessLeftTheIdleTimeTipOpensOnceAndItsButtonOpensTheLimitedShop()
         {
             AppNet.gameNet = socket;
+            // the tip waits for the first map entered, and auto-hunt (289) opens at level 1
+            EnterMap(10000);
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 1;
             Receive(0x0339, OffHookInfo(7200, 12000, 0, 3600));
             Player.Run(100);
             Transform tip = Singleton<offhookTipsNewView>.Instance.gameObject.transform;
@@ -443,6 +447,7 @@ namespace Game.Tests
             Receive(0x0339, OffHookInfo(7200, 12000, 0, 3600));
             Player.Run(100);
             Assert.False(Singleton<offhookTipsNewView>.Instance.IsOpened);
+            MeVo.instance.Level = level;
         }
 
         [Fact]
@@ -591,6 +596,11 @@ namespace Game.Tests
                 // and the boss cards (none)
                 Receive(87, 1, s => s.writeUShort(0));
             }
+            if (Singleton<ExperienceMode>.Instance.Infos == null)
+            {
+                // the liveness pushed on entering, which the activity screen's list reads
+                Receive(0x3501, Liveness(40));
+            }
             Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.level);
             Player.Run(1);
             Transform view = Singleton<IWantStrongView>.Instance.gameObject.transform;
@@ -695,6 +705,9 @@ namespace Game.Tests
             Singleton<QuizControl>.Instance.ToString();
             uint guild = MeVo.instance.guildId;
             uint map = MapParser.Instance.MapId;
+            // guild demons (49) opens at level 1
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 1;
             Receive(46, 12, s => { });
             Receive(0x3501, Liveness(40));
             Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
@@ -739,6 +752,7 @@ namespace Game.Tests
             Assert.False(Singleton<QuizFightView>.Instance.IsOpened);
 
             MeVo.instance.guildId = guild;
+            MeVo.instance.Level = level;
             EnterMap(map != 0 ? map : 10000);
         }
 
