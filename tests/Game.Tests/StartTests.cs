@@ -98,6 +98,10 @@ public class StartTests : IDisposable
 	public void NewAccountLogsInCreatesItsRoleAndEntersTheGame()
 	{
 		Server server = fixture.ListServer;
+		// The player picks Local from the server button's list (the default is the recommended Second).
+		Player.Click(LoginObject("server"));
+		Player.Run(1);
+		Player.Click(Singleton<SelectServerView>.Instance.gameObject.transform.Find("ServerListScrollView/severList/0").gameObject);
 		Assert.Equal("Local", LoginObject("server/name").GetComponent<UILabel>().text);
 
 		LoginObject("account").GetComponent<UIInput>().value = "tester";
