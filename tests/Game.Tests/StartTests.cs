@@ -251,7 +251,8 @@ public class StartTests : IDisposable
 		// The main screen shows a logged-in role.
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 
@@ -309,7 +310,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(35);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 		Assert.Equal(0.2f, main.Find("exp").GetComponent<UISlider>().value, 3);
@@ -353,7 +355,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		// past the full signal shown for 6 s after entering, at the 3 s refresh
 		Player.Run(250);
 		Transform ping = Singleton<MainView>.Instance.gameObject.transform.Find("ping");
@@ -425,7 +428,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 
@@ -478,7 +482,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 		Player.Click(main.Find("topright/gongneng").gameObject);
@@ -524,7 +529,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 		Player.Click(main.Find("topright/gongneng").gameObject);
@@ -558,7 +564,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Singleton<MainView>.Instance.skillView.ResetFunOpenState();
 		Assets.Scripts.com.game.module.main.FunOpenMgr.Instance.IsInited = false;
