@@ -556,6 +556,8 @@ public class StartTests : IDisposable
 	{
 		SentFrames sent = new SentFrames();
 		AppNet.gameNet = sent;
+		// a role at level 1 (3_11), the idle button's level (guide limit 289)
+		GameFixture.Receive(3, 11, ms => { Proto.proto_util.writeUShort(ms, 1); Proto.proto_util.writeULong(ms, 0); Proto.proto_util.writeULong(ms, 100); });
 		// the first main task under way (6_1), none handed in: the idle button (guide limit 289: task 100001) is shut
 		var tasks = Singleton<com.game.module.Task.TaskModel>.Instance;
 		var done = new Dictionary<int, uint>(tasks.DoneDic);
