@@ -98,6 +98,10 @@ public class StartTests : IDisposable
 	public void NewAccountLogsInCreatesItsRoleAndEntersTheGame()
 	{
 		Server server = fixture.ListServer;
+		// The player picks Local from the server button's list (the default is the recommended Second).
+		Player.Click(LoginObject("server"));
+		Player.Run(1);
+		Player.Click(Singleton<SelectServerView>.Instance.gameObject.transform.Find("ServerListScrollView/severList/0").gameObject);
 		Assert.Equal("Local", LoginObject("server/name").GetComponent<UILabel>().text);
 
 		LoginObject("account").GetComponent<UIInput>().value = "tester";
@@ -247,7 +251,8 @@ public class StartTests : IDisposable
 		// The main screen shows a logged-in role.
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 
@@ -305,7 +310,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(35);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 		Assert.Equal(0.2f, main.Find("exp").GetComponent<UISlider>().value, 3);
@@ -349,7 +355,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		// past the full signal shown for 6 s after entering, at the 3 s refresh
 		Player.Run(250);
 		Transform ping = Singleton<MainView>.Instance.gameObject.transform.Find("ping");
@@ -421,7 +428,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 
@@ -474,7 +482,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 		Player.Click(main.Find("topright/gongneng").gameObject);
@@ -520,7 +529,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Transform main = Singleton<MainView>.Instance.gameObject.transform;
 		Player.Click(main.Find("topright/gongneng").gameObject);
@@ -546,6 +556,8 @@ public class StartTests : IDisposable
 	{
 		SentFrames sent = new SentFrames();
 		AppNet.gameNet = sent;
+		// a role at level 1 (3_11), the idle button's level (guide limit 289)
+		GameFixture.Receive(3, 11, ms => { Proto.proto_util.writeUShort(ms, 1); Proto.proto_util.writeULong(ms, 0); Proto.proto_util.writeULong(ms, 100); });
 		// the first main task under way (6_1), none handed in: the idle button (guide limit 289: task 100001) is shut
 		var tasks = Singleton<com.game.module.Task.TaskModel>.Instance;
 		var done = new Dictionary<int, uint>(tasks.DoneDic);
@@ -554,7 +566,8 @@ public class StartTests : IDisposable
 		com.game.Public.LocalVar.LocalVarManager.SetBool("WelcomeView", true);
 		com.game.vo.MeVo.instance.job = 1;
 		Singleton<LoginView>.Instance.CloseView();
-		Singleton<MainView>.Instance.OpenView();
+		// the main screen opens as the role enters the city (4_1)
+		GameFixture.EnterMap(10000);
 		Player.Run(2);
 		Singleton<MainView>.Instance.skillView.ResetFunOpenState();
 		Assets.Scripts.com.game.module.main.FunOpenMgr.Instance.IsInited = false;
