@@ -660,9 +660,7 @@ namespace Game.Tests
         [Fact]
         public void TheTeamCopyTabListsItsCopiesAndASingleMatchGoesOutAs49_2ARefusalOpensNoMatching()
         {
-            UIGuideConst.openByUIGuideID(62);
-            Player.Run(2);
-            Transform team = Singleton<OtherCopyView>.Instance.gameObject.transform.Find("Team/Team");
+            Transform team = OpenCopyTab(62).Find("Team/Team");
             Assert.Contains(new byte[] { 49, 1 }, socket.frames);
             // copy 50001: none used of 2, no stars; 1 of today's 3 entries used
             Receive(49, 1, ms => { ms.writeUShort(1); ms.writeUInt(50001); ms.writeUByte(0); ms.writeUByte(2); ms.writeUByte(0); ms.writeUByte(3); ms.writeUByte(1); });
@@ -696,7 +694,7 @@ namespace Game.Tests
             // controller still sets its speeds on the model's action player
             com.game.data.SysMonsterVo wolf = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysMonsterVo>(30001);
             for (MonsterDisplay kept; (kept = MonsterMgr.Instance.TryGetMonCache(wolf)) != null;) kept.Dispose();
-            UIGuideConst.openByUIGuideID(62);
+            OpenCopyTab(62);
             TextWriter console = Console.Error;
             StringWriter errors = new StringWriter();
             Console.SetError(errors);
