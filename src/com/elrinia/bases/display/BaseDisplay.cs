@@ -179,7 +179,8 @@ namespace com.elrinia.bases.display
         private System.Collections.IEnumerator ModelLoadCallBackLater(DisplayVo vo)
         {
             yield return 0;
-            if (vo.ModelLoadCallBack != null)
+            // a figure disposed meanwhile (its map left in that frame) is told nothing, as it takes no model
+            if (Vo != null && vo.ModelLoadCallBack != null)
             {
                 vo.ModelLoadCallBack(this);
             }
