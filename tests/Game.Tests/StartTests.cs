@@ -263,6 +263,16 @@ public class StartTests : IDisposable
 		Singleton<MainView>.Instance.CloseRoleMenu();
 		Assert.False(main.Find("topleft/juese").gameObject.activeSelf);
 
+		// The left panel's task and team tabs are one group: each click turns the other off and shows its own pane.
+		Player.Click(main.Find("left/panel/btnTeam").gameObject);
+		Assert.False(main.Find("left/panel/btnTask").GetComponent<UIToggle>().value);
+		Assert.True(main.Find("left/panel/team").gameObject.activeSelf);
+		Assert.False(main.Find("left/panel/task").gameObject.activeSelf);
+		Player.Click(main.Find("left/panel/btnTask").gameObject);
+		Assert.False(main.Find("left/panel/btnTeam").GetComponent<UIToggle>().value);
+		Assert.True(main.Find("left/panel/task").gameObject.activeSelf);
+		Assert.False(main.Find("left/panel/team").gameObject.activeSelf);
+
 		// The guild opens at level 10 (the guide limit row 7): below it the icon only tells so.
 		com.game.vo.MeVo.instance.Level = 1;
 		com.game.Public.Message.MessageManager.Show("before");
