@@ -77,7 +77,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The rune log (the rune screen's record button) asks the defense log (123_12 with 1) and
-        /// lists its lines; closed and opened again, it asks again and lists them again.
+        /// lists its lines; closed and opened again, it asks again and lists them again. Its raid tab
+        /// and its lineup's two kinds are groups: a click turns the other off and shows its own.
         /// </summary>
         [Fact]
         public void TheRuneLogListsTheDefenseLinesAgainWhenOpenedASecondTime()
@@ -99,6 +100,27 @@ namespace Game.Tests
                 Transform row = Singleton<ZiFuLogView>.Instance.gameObject.transform.Find("window/right/ScrollView/Grid/0");
                 Assert.True(row.gameObject.activeInHierarchy);
                 Assert.Equal("Rival", Text(row, "name"));
+
+                // the lineup's two kinds are one group: each click turns the other off and lists its own kind
+                Player.Click(Singleton<ZiFuLogView>.Instance.gameObject.transform.Find("window/btn_set_pet").gameObject);
+                Player.Run(1);
+                Transform team = Singleton<ZiFuTeamSetView>.Instance.gameObject.transform.Find("window");
+                Player.Click(team.Find("function/ckb_God").gameObject);
+                Assert.False(team.Find("function/ckb_Normal").GetComponent<UIToggle>().value);
+                Assert.False(team.Find("NoneNormal").gameObject.activeSelf);
+                Player.Click(team.Find("function/ckb_Normal").gameObject);
+                Assert.True(team.Find("function/ckb_Normal").GetComponent<UIToggle>().value);
+                Assert.False(team.Find("function/ckb_God").GetComponent<UIToggle>().value);
+                Assert.False(team.Find("NoneShenShou").gameObject.activeSelf);
+                Player.Click(team.Find("btn_close").gameObject);
+
+                // so are the log's tabs: the raid tab turns the defence tab off and asks the raid log
+                Transform menu = Singleton<ZiFuLogView>.Instance.gameObject.transform.Find("window/menu");
+                socket.frames.Clear();
+                Player.Click(menu.Find("ckb_attack").gameObject);
+                Assert.False(menu.Find("ckb_defense").GetComponent<UIToggle>().value);
+                Assert.Equal(new List<byte[]> { new byte[] { 123, 12, 2, 1 } }, socket.frames);
+                Assert.Equal("Raid log", Text(menu.parent, "bg/title"));
                 Player.Click(Singleton<ZiFuLogView>.Instance.gameObject.transform.Find("window/btn_close").gameObject);
             }
             Singleton<ZiFuView>.Instance.CloseView();
@@ -197,7 +219,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The activity screen's left tabs are one group: the second one turns the first off.
+        /// The activity screen's left tabs are one group: the second one turns the first off; so are
+        /// its activity categories, each listing its own activities.
         /// </summary>
         [Fact]
         public void TheActivityScreensSecondLeftTabTurnsTheFirstOff()
@@ -205,6 +228,19 @@ namespace Game.Tests
             Receive(0x3501, Liveness(40));
             Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
             Player.Run(1);
+            // the activity categories too: each click turns the one before off and lists its own activities (none in category 2)
+            Transform categories = Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/btnparent/leftScrollview/grid");
+            Transform rows = Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/right/Grid");
+            Player.Click(categories.Find("2").gameObject);
+            Assert.False(categories.Find("0").GetComponent<UIToggle>().value);
+            Assert.False(rows.Find("0").gameObject.activeSelf);
+            Assert.True(rows.parent.parent.Find("none").gameObject.activeSelf);
+            Player.Click(categories.Find("1").gameObject);
+            Assert.True(categories.Find("1").GetComponent<UIToggle>().value);
+            Assert.False(categories.Find("2").GetComponent<UIToggle>().value);
+            Assert.True(rows.Find("0").gameObject.activeSelf);
+            Assert.False(rows.parent.parent.Find("none").gameObject.activeSelf);
+
             Transform left = Singleton<ExperienceView>.Instance.gameObject.transform.Find("left");
             Player.Click(left.Find("ckb_jjkq").gameObject);
             Assert.True(left.Find("ckb_jjkq").GetComponent<UIToggle>().value);
@@ -311,6 +347,17 @@ namespace Game.Tests
             Receive(0x7402, refused);
             Assert.False(row.Find("IsBuy").gameObject.activeSelf);
             Assert.True(row.Find("rightBtn").gameObject.activeSelf);
+
+            // its two kinds are one group: each click turns the other off and asks its own kind
+            Transform kinds = page.Find("leftScrollerView");
+            socket.frames.Clear();
+            Player.Click(kinds.Find("2").gameObject);
+            Assert.False(kinds.Find("1").GetComponent<UIToggle>().value);
+            Assert.Equal(new List<byte[]> { new byte[] { 116, 1, 2 } }, socket.frames);
+            socket.frames.Clear();
+            Player.Click(kinds.Find("1").gameObject);
+            Assert.False(kinds.Find("2").GetComponent<UIToggle>().value);
+            Assert.Equal(new List<byte[]> { new byte[] { 116, 1, 1 } }, socket.frames);
             Singleton<ExperienceView>.Instance.CloseView();
         }
 
@@ -607,6 +654,14 @@ namespace Game.Tests
             Assert.Equal("Daily activities", Text(view, "strongGO/5/grid/0/name"));
             Assert.Equal("Challenge-god hall", Text(view, "strongGO/4/grid/0/name"));
             Assert.Equal("Rune robbing", Text(view, "strongGO/3/grid/0/name"));
+            // the guide's tabs are one group: each click turns the other off and shows its own list
+            Player.Click(view.Find("function/chb_1").gameObject);
+            Assert.False(view.Find("function/chb_2").GetComponent<UIToggle>().value);
+            Assert.Equal("Get stronger", Text(view, "bg/biaoti/txt_label"));
+            Player.Click(view.Find("function/chb_2").gameObject);
+            Assert.False(view.Find("function/chb_1").GetComponent<UIToggle>().value);
+            Assert.Equal("Level up", Text(view, "bg/biaoti/txt_label"));
+            Assert.Equal("Daily activities", Text(view, "strongGO/5/grid/0/name"));
 
             Player.Click(view.Find("strongGO/5/grid/0/btn_ok").gameObject);
             Player.Run(1);
