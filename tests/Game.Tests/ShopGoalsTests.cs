@@ -797,6 +797,15 @@ namespace Game.Tests
             Assert.False(view.Find("left/Togfunction/record").GetComponent<UIToggle>().value);
             Assert.True(view.Find("left/sendRedPacket").gameObject.activeSelf);
 
+            // The world and guild tabs are one group: with no guild the guild tab says so and leaves the world tab alone on.
+            uint guild = com.game.vo.MeVo.instance.guildId;
+            com.game.vo.MeVo.instance.guildId = 0;
+            Player.Click(view.Find("function/guild").gameObject);
+            Assert.True(view.Find("function/world").GetComponent<UIToggle>().value);
+            Assert.False(view.Find("function/guild").GetComponent<UIToggle>().value);
+            Assert.Equal("Red packets", GameFixture.Text(view, "title"));
+            com.game.vo.MeVo.instance.guildId = guild;
+
             // The form starts at 100 diamonds in 5 packets; one more step of packets makes 10.
             Player.Click(view.Find("left/sendRedPacket/btn_increase_count").gameObject);
             socket.frames.Clear();

@@ -100,6 +100,13 @@ namespace Game.Tests
             Transform row = Singleton<ShopView>.Instance.gameObject.transform.Find("duihuan/StoreView/mainView/right/goodsListContainer/grid/1");
             Assert.Contains("Exp Pill", row.Find("mz").GetComponent<UILabel>().text);
             Assert.Equal("50", row.Find("price").GetComponent<UILabel>().text);
+            // its two tabs are one group: each click turns the other off
+            Transform tabs = Singleton<ShopView>.Instance.gameObject.transform.Find("function/grid");
+            Player.Run(1);
+            Player.Click(tabs.Find("menu_medcine").gameObject);
+            Assert.False(tabs.Find("menu_equip").GetComponent<UIToggle>().value);
+            Player.Click(tabs.Find("menu_equip").gameObject);
+            Assert.False(tabs.Find("menu_medcine").GetComponent<UIToggle>().value);
 
             Player.Click(row.gameObject);
             Transform window = Singleton<FastBuyView>.Instance.gameObject.transform.Find("window");
@@ -136,6 +143,21 @@ namespace Game.Tests
             Assert.Equal("1/3", mall.Find("buyMall/window/num/input").GetComponent<UILabel>().text);
             Player.Click(mall.Find("buyMall/window/btn_buy").gameObject);
             Assert.Equal(new byte[] { 15, 1, 1, 0, 0, 0, 2, 0, 0, 0, 1 }, socket.frames[0]);
+
+            // the mall's tabs are one group: the exchange tab turns the goods tab off and shows the exchange in the goods' place, and the goods tab asks its page again
+            Transform tabs = Singleton<MallShopView>.Instance.gameObject.transform.Find("bg/function/grid");
+            Transform exchange = Singleton<MallShopView>.Instance.gameObject.transform.Find("duihuan");
+            Player.Click(tabs.Find("3btn_menu_duihuan").gameObject);
+            Assert.False(tabs.Find("0btn_menu_item").GetComponent<UIToggle>().value);
+            Assert.True(exchange.gameObject.activeSelf);
+            Assert.False(mall.gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(tabs.Find("0btn_menu_item").gameObject);
+            Assert.False(tabs.Find("3btn_menu_duihuan").GetComponent<UIToggle>().value);
+            Assert.False(exchange.gameObject.activeSelf);
+            Assert.Equal(new byte[] { 15, 2, 1 }, socket.frames[0]);
+            Receive(15 * 256 + 2, MallPage(1));
+            Assert.True(mall.gameObject.activeSelf);
             Singleton<MallShopView>.Instance.CloseView();
         }
 
@@ -284,6 +306,17 @@ namespace Game.Tests
             Assert.False(row.Find("sellout").gameObject.activeSelf);
             Receive(5 * 256 + 10, Body(ms => { ms.writeUShort(0); ms.writeUByte(10); ms.writeUByte(1); }));
             Assert.True(row.Find("sellout").gameObject.activeSelf);
+
+            // the exchange's store tabs are one group: the arena store's tab turns the duel store's off and asks its goods, and back to the duel store
+            Transform tabs = Singleton<MallShopView>.Instance.gameObject.transform.Find("duihuan/tab/scrollview/Grid");
+            socket.frames.Clear();
+            Player.Click(tabs.Find("toggle1").gameObject);
+            Assert.False(tabs.Find("toggle2").GetComponent<UIToggle>().value);
+            Assert.Contains(new byte[] { 5, 9, 3 }, socket.frames);
+            Assert.Equal("Pay with: Arena store", Text(store, "mainView/lab_source"));
+            Player.Click(tabs.Find("toggle2").gameObject);
+            Assert.False(tabs.Find("toggle1").GetComponent<UIToggle>().value);
+            Assert.Equal("Pay with: Duel store", Text(store, "mainView/lab_source"));
             Singleton<MallShopView>.Instance.CloseView();
         }
 
