@@ -347,6 +347,16 @@ namespace Game.Tests
             Player.Click(forge.Find("function/chb_menu_reborn").gameObject);
             Player.Run(3);
             Transform reborn = forge.Find("Reborn");
+            // the bag's tabs are one group: each click turns the one before off, which shows its plain name
+            Transform tab = reborn.Find("SimpleBag/tab");
+            Player.Click(tab.Find("onbag").gameObject);
+            Assert.False(tab.Find("onbody").GetComponent<UIToggle>().value);
+            Assert.True(tab.Find("onbody/posName2").gameObject.activeSelf);
+            Player.Click(tab.Find("onConstellation").gameObject);
+            Assert.False(tab.Find("onbag").GetComponent<UIToggle>().value);
+            Player.Click(tab.Find("onbody").gameObject);
+            Assert.False(tab.Find("onConstellation").GetComponent<UIToggle>().value);
+            Assert.True(tab.Find("onbody/posName1").gameObject.activeSelf);
             Player.Click(reborn.Find("SimpleBag/equipList/0").gameObject);
             Assert.Equal("21004", reborn.Find("items/item0/icon").GetComponent<UISprite>().spriteName);
             Assert.Equal("100/300", Text(reborn, "expinfo/exp/label"));

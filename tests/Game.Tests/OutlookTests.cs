@@ -163,6 +163,12 @@ namespace Game.Tests
             Assert.Equal("Grade 1 Moon Shard", GameFixture.Text(relic.transform, "Modelname"));
             Assert.Equal("30/120", GameFixture.Text(relic.transform, "right/train/slider/value"));
             Assert.Equal("star07", relic.transform.Find("right/train/stars/2").GetComponent<UISprite>().spriteName);
+            // its train and break tabs are one group: each click turns the other off
+            Player.Click(relic.transform.Find("function/chb_break").gameObject);
+            Player.Click(relic.transform.Find("function/chb_train").gameObject);
+            Assert.False(relic.transform.Find("function/chb_break").GetComponent<UIToggle>().value);
+            Player.Click(relic.transform.Find("function/chb_break").gameObject);
+            Assert.False(relic.transform.Find("function/chb_train").GetComponent<UIToggle>().value);
 
             com.game.vo.MeVo.instance.mapId = 10000;
             Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
