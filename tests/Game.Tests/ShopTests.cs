@@ -440,6 +440,11 @@ namespace Game.Tests
 
             socket.frames.Clear();
             Player.Click(buy.Find("itemView/items/1/0/item").gameObject);
+            // the goods are one group: choosing one turns the other off, and buy takes the one on
+            Player.Click(buy.Find("itemView/items/1/2/item").gameObject);
+            Assert.False(buy.Find("itemView/items/1/0/item").GetComponent<UIToggle>().value);
+            Player.Click(buy.Find("itemView/items/1/0/item").gameObject);
+            Assert.False(buy.Find("itemView/items/1/2/item").GetComponent<UIToggle>().value);
             Player.Click(buy.Find("btnBuy").gameObject);
             Assert.Equal(new byte[] { 71, 5, 0, 0, 0, 7, 0, 0 }, socket.frames[0]);
 
