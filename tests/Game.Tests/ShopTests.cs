@@ -287,9 +287,9 @@ namespace Game.Tests
             Singleton<MallShopView>.Instance.CloseView();
         }
 
-        private static void WriteDeal(MemoryStream ms, uint id, uint buyers, byte state, uint goodsId)
+        private static void WriteDeal(MemoryStream ms, uint id, uint buyers, byte state, uint goodsId, byte type = 1)
         {
-            ms.writeUInt(id); ms.writeUByte(1); ms.writeUInt(buyers); ms.writeUInt(0); ms.writeUInt(12); ms.writeUInt(60);
+            ms.writeUInt(id); ms.writeUByte(type); ms.writeUInt(buyers); ms.writeUInt(0); ms.writeUInt(12); ms.writeUInt(60);
             ms.writeUByte(state); ms.writeUInt(0); ms.writeUShort(1); ms.writeUInt(goodsId); ms.writeUInt(5);
         }
 
@@ -322,6 +322,22 @@ namespace Game.Tests
             Receive(115 * 256 + 2, Body(ms => { ms.writeUShort(0); ms.writeUInt(1); }));
             Assert.False(deal.Find("btn_get").gameObject.activeSelf);
             Assert.True(deal.Find("geticon").gameObject.activeSelf);
+
+            // The kinds and the buyer counts are one group each: with a pay-sum deal too the pay-sum
+            // kind starts on; the count kind turns it off and shows its counts, and count 20 turns
+            // 10 off and shows its deal.
+            Receive(115 * 256 + 1, Body(ms => { ms.writeUShort(3); WriteDeal(ms, 1, 10, 2, 100001); WriteDeal(ms, 2, 20, 0, 100002); WriteDeal(ms, 3, 5, 0, 100001, 0); }));
+            Player.Run(1);
+            // child 0 of the kinds is their hidden template; 1 is the pay-sum kind, 2 the count kind
+            Transform kinds = view.Find("left/grid");
+            Assert.True(kinds.GetChild(1).GetComponent<UIToggle>().value);
+            Player.Click(kinds.GetChild(2).gameObject);
+            Player.Run(1);
+            Assert.False(kinds.GetChild(1).GetComponent<UIToggle>().value);
+            Assert.True(view.Find("right_top/grid/10").GetComponent<UIToggle>().value);
+            Player.Click(view.Find("right_top/grid/20").gameObject);
+            Assert.False(view.Find("right_top/grid/10").GetComponent<UIToggle>().value);
+            Assert.Equal("100002", view.Find("right_bottom/grid/2/reward/grid/0/icon").GetComponent<UISprite>().spriteName);
             Singleton<GrouponView>.Instance.CloseView();
         }
 
