@@ -424,6 +424,14 @@ namespace Game.Tests
             Assert.Equal("Mount feeding", view.Find("left/grid/5/background/name").GetComponent<UILabel>().text);
             Assert.Equal("20%", view.Find("one/info/labnum").GetComponent<UILabel>().text);
 
+            // the tabs are one group: the event's tab turns the overview's off and shows its page,
+            // and the overview's turns the event's off again
+            Player.Click(view.Find("left/grid/5").gameObject);
+            Assert.False(view.Find("left/grid/0").GetComponent<UIToggle>().value);
+            Assert.False(view.Find("one").gameObject.activeSelf);
+            Player.Click(view.Find("left/grid/0").gameObject);
+            Assert.False(view.Find("left/grid/5").GetComponent<UIToggle>().value);
+            Assert.True(view.Find("one").gameObject.activeSelf);
             Player.Click(view.Find("left/grid/5").gameObject);
             Transform goal = view.Find("two/right/grid/2");
             Assert.Equal("100001", goal.Find("items/0/icon").GetComponent<UISprite>().spriteName);
