@@ -243,6 +243,33 @@ public class StartTests : IDisposable
 			Player.Click(list.Find("btn_close").gameObject);
 			Assert.False(Singleton<SelectServerView>.Instance.IsOpened);
 		}
+
+		// The tabs are one group: in a list of two tabs, each tab clicked turns the other off and
+		// lists its own server.
+		string tabs = Path.Combine(fixture.Dir, "tabs");
+		Directory.CreateDirectory(Path.Combine(tabs, "server_list"));
+		File.WriteAllText(Path.Combine(tabs, "server_list", "server_list_test.xml"),
+			File.ReadAllText(Path.Combine(fixture.Dir, "server_list", "server_list_test.xml"))
+				.Replace("<tab name=\"1-10\" min=\"1\" max=\"10\"/>", "<tab name=\"1\" min=\"1\" max=\"1\"/><tab name=\"2\" min=\"2\" max=\"2\"/>"));
+		ClientUpdate.domain = new Uri(tabs).AbsoluteUri;
+		AppNet.main.GetComponent<ServerListInfo>().GetServerInfo(true);
+		WaitUntil(() => ServerListInfo.TabInfoList.Count == 2);
+		Player.Click(LoginObject("server"));
+		Player.Run(1);
+		Transform view = Singleton<SelectServerView>.Instance.gameObject.transform;
+		Player.Click(view.Find("left/Grid/00000").gameObject);
+		Player.Click(view.Find("left/Grid/00001").gameObject);
+		Player.Run(1);
+		Assert.False(view.Find("left/Grid/00000").GetComponent<UIToggle>().value);
+		Assert.Equal("Second", view.Find("ServerListScrollView/severList/0/name").GetComponent<UILabel>().text);
+		Player.Click(view.Find("left/Grid/00000").gameObject);
+		Player.Run(1);
+		Assert.False(view.Find("left/Grid/00001").GetComponent<UIToggle>().value);
+		Assert.Equal("Local", view.Find("ServerListScrollView/severList/0/name").GetComponent<UILabel>().text);
+		Player.Click(view.Find("btn_close").gameObject);
+		ClientUpdate.domain = domain;
+		AppNet.main.GetComponent<ServerListInfo>().GetServerInfo(true);
+		WaitUntil(() => ServerListInfo.TabInfoList.Count == 1);
 	}
 
 	[Fact]
