@@ -329,7 +329,14 @@ namespace Game.Tests
             Player.Run(1);
             Transform times = view.Find("TimeView/info/timeList/grid");
             Assert.Equal("20:00", Text(times, "0/time"));
+            // the times are one group: another time turns the first off, and the time chosen
+            // clicked again stays on
+            Player.Click(times.GetChild(1).gameObject);
+            Assert.False(times.GetChild(0).GetComponent<UIToggle>().value);
             Player.Click(times.Find("0").gameObject);
+            Player.Click(times.Find("0").gameObject);
+            Assert.True(times.Find("0").GetComponent<UIToggle>().value);
+            Assert.False(times.GetChild(1).GetComponent<UIToggle>().value);
             Player.Click(view.Find("TimeView/info/btn_OK").gameObject);
             Assert.Equal(new byte[] { 125, 2, 0x07, 0xD0 }, socket.frames[socket.frames.Count - 1]);
             GameFixture.Receive(125, 2, ms => { ms.writeUShort(0); ms.writeUShort(2000); });
