@@ -541,6 +541,9 @@ namespace Game.Tests
             Transform view = Singleton<com.game.module.Achievement.AchievementView>.Instance.gameObject.transform;
             Player.Click(view.Find("menu/tog_view").gameObject);
             Player.Run(1);
+            // the kinds are one group: the kind on stays on when clicked again
+            Player.Click(view.Find("overview/left/grid/0").gameObject);
+            Assert.True(view.Find("overview/left/grid/0").GetComponent<UIToggle>().value);
             Assert.Equal("30", Text(view, "overview/nowAchievementPoint/nowAchievementPointLabel"));
             Assert.Equal("First Steps", Text(view, "overview/right/grid/0/name"));
             Assert.Equal("3/3", Text(view, "overview/right/grid/0/slider/label"));
