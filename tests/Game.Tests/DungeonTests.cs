@@ -630,6 +630,12 @@ namespace Game.Tests
             Assert.Equal("Wave: 0/3", Text(rows, "4/sldWave/wave"));
             // the last copy opens only after the one before it is cleared
             Assert.Equal("[ff0000]Clear first: Fire Trial[-]", Text(rows, "4/lab_desc"));
+            // the copies are one group: another copy turns the first off, and the first turns it off again
+            Assert.True(rows.Find("0").GetComponent<UIToggle>().value);
+            Player.Click(rows.Find("1").gameObject);
+            Assert.False(rows.Find("0").GetComponent<UIToggle>().value);
+            Player.Click(rows.Find("0").gameObject);
+            Assert.False(rows.Find("1").GetComponent<UIToggle>().value);
 
             socket.frames.Clear();
             Player.Click(material.Find("Stren/btn_Start").gameObject);
@@ -667,6 +673,9 @@ namespace Game.Tests
             Player.Run(2);
             Assert.Equal("Netherworld Road", Text(team, "scrollView/grid/item(Clone)/mapname"));
             Assert.Equal("Netherworld", Text(team, "left/panel/grid/1/hightlight/label"));
+            // the group tabs are one toggle group: the tab on stays on when clicked again
+            Player.Click(team.Find("left/panel/grid/1").gameObject);
+            Assert.True(team.Find("left/panel/grid/1").GetComponent<UIToggle>().value);
             Assert.EndsWith("2/3[-]", Text(team, "num"));
 
             socket.frames.Clear();
