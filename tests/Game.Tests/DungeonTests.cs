@@ -696,6 +696,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTeamsInfoInTheCityOpensTheTeamCopyScreenOnItsGroupWhoseTabStaysOnClickedAgain()
+        {
+            EnterMap(10000);
+            // a team of one for copy 50001, as after a match; the screen asks for the copies (49_1)
+            socket.frames.Clear();
+            Receive(49, 5, ms =>
+            {
+                ms.writeUInt(7); ms.writeUInt(50001); ms.writeUShort(1);
+                ms.writeUByte(1); ms.writeULong(MeVo.instance.Id); ms.writeString("Hero"); ms.writeUInt(10000); ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(110);
+            });
+            Assert.Contains(new byte[] { 49, 1 }, socket.frames);
+            Receive(49, 1, ms => { ms.writeUShort(1); ms.writeUInt(50001); ms.writeUByte(0); ms.writeUByte(2); ms.writeUByte(0); ms.writeUByte(3); ms.writeUByte(1); });
+            Player.Run(2);
+            Transform view = Singleton<TeamCopyView>.Instance.gameObject.transform;
+            Assert.Equal("Netherworld Road", Text(view, "scrollView/grid/item(Clone)/mapname"));
+            // the group tabs are one toggle group: the tab clicked is on and stays on when clicked again
+            // (after a match the screen shows the last copy's group without turning its tab on)
+            Player.Click(view.Find("left/panel/grid/1").gameObject);
+            Assert.True(view.Find("left/panel/grid/1").GetComponent<UIToggle>().value);
+            Player.Click(view.Find("left/panel/grid/1").gameObject);
+            Assert.True(view.Find("left/panel/grid/1").GetComponent<UIToggle>().value);
+            Singleton<TeamCopyMatchView>.Instance.CloseView();
+            Singleton<TeamCopyView>.Instance.CloseView();
+            Receive(49, 6, ms => ms.writeUByte(0));
+        }
+
+        [Fact]
         public void TheHookTabShowsItsRunsLeftAndGoEntersTheHookCopyUntilTheRunsAreUsedUp()
         {
             // 1 of 3 runs used today, told while the team tab shows: the hook tab's row makes its
