@@ -630,6 +630,12 @@ namespace Game.Tests
             Assert.Equal("Wave: 0/3", Text(rows, "4/sldWave/wave"));
             // the last copy opens only after the one before it is cleared
             Assert.Equal("[ff0000]Clear first: Fire Trial[-]", Text(rows, "4/lab_desc"));
+            // the copies are one group: another copy turns the first off, and the first turns it off again
+            Assert.True(rows.Find("0").GetComponent<UIToggle>().value);
+            Player.Click(rows.Find("1").gameObject);
+            Assert.False(rows.Find("0").GetComponent<UIToggle>().value);
+            Player.Click(rows.Find("0").gameObject);
+            Assert.False(rows.Find("1").GetComponent<UIToggle>().value);
 
             socket.frames.Clear();
             Player.Click(material.Find("Stren/btn_Start").gameObject);
@@ -667,6 +673,9 @@ namespace Game.Tests
             Player.Run(2);
             Assert.Equal("Netherworld Road", Text(team, "scrollView/grid/item(Clone)/mapname"));
             Assert.Equal("Netherworld", Text(team, "left/panel/grid/1/hightlight/label"));
+            // the group tabs are one toggle group: the tab on stays on when clicked again
+            Player.Click(team.Find("left/panel/grid/1").gameObject);
+            Assert.True(team.Find("left/panel/grid/1").GetComponent<UIToggle>().value);
             Assert.EndsWith("2/3[-]", Text(team, "num"));
 
             socket.frames.Clear();
@@ -684,6 +693,33 @@ namespace Game.Tests
             Receive(49, 3, ms => ms.writeUShort(0));
             Assert.False(Singleton<MatchingView>.Instance.IsOpened);
             Singleton<OtherCopyView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheTeamsInfoInTheCityOpensTheTeamCopyScreenOnItsGroupWhoseTabStaysOnClickedAgain()
+        {
+            EnterMap(10000);
+            // a team of one for copy 50001, as after a match; the screen asks for the copies (49_1)
+            socket.frames.Clear();
+            Receive(49, 5, ms =>
+            {
+                ms.writeUInt(7); ms.writeUInt(50001); ms.writeUShort(1);
+                ms.writeUByte(1); ms.writeULong(MeVo.instance.Id); ms.writeString("Hero"); ms.writeUInt(10000); ms.writeUByte(1); ms.writeUByte(1); ms.writeUShort(110);
+            });
+            Assert.Contains(new byte[] { 49, 1 }, socket.frames);
+            Receive(49, 1, ms => { ms.writeUShort(1); ms.writeUInt(50001); ms.writeUByte(0); ms.writeUByte(2); ms.writeUByte(0); ms.writeUByte(3); ms.writeUByte(1); });
+            Player.Run(2);
+            Transform view = Singleton<TeamCopyView>.Instance.gameObject.transform;
+            Assert.Equal("Netherworld Road", Text(view, "scrollView/grid/item(Clone)/mapname"));
+            // the group tabs are one toggle group: the tab clicked is on and stays on when clicked again
+            // (after a match the screen shows the last copy's group without turning its tab on)
+            Player.Click(view.Find("left/panel/grid/1").gameObject);
+            Assert.True(view.Find("left/panel/grid/1").GetComponent<UIToggle>().value);
+            Player.Click(view.Find("left/panel/grid/1").gameObject);
+            Assert.True(view.Find("left/panel/grid/1").GetComponent<UIToggle>().value);
+            Singleton<TeamCopyMatchView>.Instance.CloseView();
+            Singleton<TeamCopyView>.Instance.CloseView();
+            Receive(49, 6, ms => ms.writeUByte(0));
         }
 
         [Fact]
