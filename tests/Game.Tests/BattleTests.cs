@@ -284,6 +284,11 @@ namespace Game.Tests
             }
             Assert.True(names.Count == 2, "skills " + MeVo.instance.skills.Count + ", rows " + view.Find("rightBG/panel/gr_skillList").childCount + ", open " + Singleton<SkillNewView>.Instance.IsOpened);
             Assert.Equal(new List<string> { "Slash LV.1", "Whirlwind LV.1" }, names);
+            // the tabs are one group: the pet tab turns the normal tab off, and back
+            Player.Click(view.Find("function/chb_petSkill").gameObject);
+            Assert.False(view.Find("function/chb_normalSkill").GetComponent<UIToggle>().value);
+            Player.Click(view.Find("function/chb_normalSkill").gameObject);
+            Assert.False(view.Find("function/chb_petSkill").GetComponent<UIToggle>().value);
 
             socket.frames.Clear();
             Player.Click(view.Find("btnGrid/btn_upgrade").gameObject);

@@ -754,6 +754,13 @@ namespace Game.Tests
             Receive(49, 28, ms => { ms.writeUShort(2); ms.writeUInt(100001); ms.writeUInt(2); ms.writeUByte(1); ms.writeUInt(900003); ms.writeUInt(1000); ms.writeUByte(0); });
             Assert.Equal("1000", Text(window, "right/reward/items/0(Clone)/num"));
 
+            // the tabs are one group: the can-take tab turns the taken tab off, and back
+            Player.Click(window.Find("function/cantake").gameObject);
+            Assert.False(window.Find("function/cur").GetComponent<UIToggle>().value);
+            Player.Click(window.Find("function/cur").gameObject);
+            Assert.False(window.Find("function/cantake").GetComponent<UIToggle>().value);
+            Assert.Equal("Team quests(2/10)", Text(window, "left/body/ScrollView/Grid/16/txt"));
+
             Singleton<TaskView>.Instance.CloseView();
             Singleton<TeamDungeonModel>.Instance.taskInfo = null;
             Singleton<TaskModel>.Instance.CurTaskType = type;

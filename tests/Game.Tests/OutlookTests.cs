@@ -693,11 +693,17 @@ namespace Game.Tests
 
             // the infuse tab lists the server's costs (gold, bound diamonds, diamonds, feathers)
             Player.Click(window.Find("function/togInfuse").gameObject);
+            // the tabs are one group: the infuse tab turns the enchant tab and its window off
+            Assert.False(window.Find("function/togFumo").GetComponent<UIToggle>().value);
+            Assert.False(window.Find("fumo").gameObject.activeSelf);
             Receive("72_8 list:4 u8 1 u32 0 u32 5000 u32 1 u32 5 u8 2 u32 0 u32 20 u32 2 u32 8 u8 3 u32 0 u32 20 u32 3 u32 10 u8 4 u32 100021 u32 2 u32 1 u32 5");
             Assert.Equal("5000", GameFixture.Text(window, "infuse/toggles/1/value"));
             Assert.Equal("20", GameFixture.Text(window, "infuse/toggles/3/value"));
 
             Player.Click(window.Find("function/togFumo").gameObject);
+            Assert.False(window.Find("function/togInfuse").GetComponent<UIToggle>().value);
+            Assert.False(window.Find("infuse").gameObject.activeSelf);
+            Assert.Equal("Enchant", GameFixture.Text(window, "title"));
             Player.Click(window.Find("btn_close").gameObject);
             Player.Click(panel.Find("function/huanhua").gameObject);
             Singleton<ClosetView>.Instance.SetCurSelectId(0);

@@ -502,6 +502,14 @@ namespace Game.Tests
             Player.Click(view.Find("right/btn_pay").gameObject);
             Assert.Equal(sent, socket.frames.Count);
 
+            // the tabs are one group: the privileges tab turns the rewards tab off and back
+            Player.Click(view.Find("right/2").gameObject);
+            Assert.False(view.Find("right/1").GetComponent<UIToggle>().value);
+            Assert.False(view.Find("right/items").gameObject.activeSelf);
+            Player.Click(view.Find("right/1").gameObject);
+            Assert.False(view.Find("right/2").GetComponent<UIToggle>().value);
+            Assert.True(view.Find("right/items").gameObject.activeSelf);
+
             VIPView.Instance.CloseView();
             MallMode.Instance.limit.Remove(3);
             VipInfo((byte)vip, exp);

@@ -335,9 +335,22 @@ namespace Game.Tests
             Assert.Equal("Mightiest", Text(role, "Title/right/leftGrid/0/name"));
             Assert.Equal("+800", Text(role, "Title/right/leftGrid/0/zhanli"));
 
+            // the title rows are one group, and the title kinds another: a row or a kind chosen turns the one before off
+            Player.Run(1);
+            Player.Click(role.Find("Title/right/leftGrid/0").gameObject);
+            Player.Click(role.Find("Title/right/leftGrid/1").gameObject);
+            Assert.False(role.Find("Title/right/leftGrid/0").GetComponent<UIToggle>().value);
+            Player.Click(role.Find("Title/menu/ckb_ph").gameObject);
+            Player.Click(role.Find("Title/menu/ckb_xf").gameObject);
+            Assert.False(role.Find("Title/menu/ckb_ph").GetComponent<UIToggle>().value);
+            Assert.Equal("Big Spender", Text(role, "Title/right/leftGrid/0/name"));
+
             // the property tab shows the worn weapon with its strengthening
             Player.Click(role.Find("left/ckb_shuxing").gameObject);
             Assert.True(role.Find("Property").gameObject.activeSelf);
+            // the tabs are one group: the title tab and its part went off
+            Assert.False(role.Find("left/ckb_Title").GetComponent<UIToggle>().value);
+            Assert.False(role.Find("Title").gameObject.activeSelf);
             Assert.Equal("21001", Sprite(role, "Property/EquipList/Background/left/1/icon"));
             Assert.Equal("+5", Text(role, "Property/EquipList/Background/left/1/stren"));
 

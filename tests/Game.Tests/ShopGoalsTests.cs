@@ -64,6 +64,8 @@ namespace Game.Tests
             Transform view = Singleton<DailyGoalView>.Instance.gameObject.transform;
             Player.Click(view.Find("BG/function/chb_menu_grow").gameObject);
             Assert.Contains(new byte[] { 48, 1 }, socket.frames);
+            // the tabs are one group: the growth tab turned the daily tab off
+            Assert.False(view.Find("BG/function/chb_menu_daily").GetComponent<UIToggle>().value);
             GameFixture.Receive(48 * 256 + 1, Body((ushort)2, 1u, (byte)1, 3u, 2u, (byte)0, 1u));
             Transform row = view.Find("contents/grid/item(Clone)");
             Assert.Equal("Reach level 10", row.Find("name").GetComponent<UILabel>().text);

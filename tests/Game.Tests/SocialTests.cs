@@ -656,6 +656,15 @@ namespace Game.Tests
             Assert.Equal("Lily", GameFixture.Text(view.transform, "role/left/rname"));
             Assert.Equal("3", GameFixture.Text(view.transform, "role/right/self/numvalue"));
             Assert.Equal("80", GameFixture.Text(view.transform, "role/right/container/oncenter/0000/zhanli"));
+
+            // the tabs are one group: the level tab turns the flower tab off and asks for its ranking
+            socket.frames.Clear();
+            Player.Click(view.transform.Find("tabs/1").gameObject);
+            Assert.False(view.transform.Find("tabs/5").GetComponent<UIToggle>().value);
+            Assert.Contains(new byte[] { 20, 1, 0, 1, 0, 1 }, socket.frames);
+            Player.Click(view.transform.Find("tabs/5").gameObject);
+            Assert.False(view.transform.Find("tabs/1").GetComponent<UIToggle>().value);
+            Assert.Equal("Lily", GameFixture.Text(view.transform, "role/left/rname"));
             Singleton<TopListView>.Instance.CloseView();
         }
     

@@ -17,8 +17,6 @@ namespace Com.Game.Module.Role
             NAV_TITLE = 3,
         }
 
-        private const int TAB_GROUP = 13;
-
         public UIToggle ckb_shuxing;
         public UIToggle ckb_Lucky;
         public UIToggle ckb_Title;
@@ -64,8 +62,6 @@ namespace Com.Game.Module.Role
             ckb_shuxing = FindInChild<UIToggle>("left/ckb_shuxing");
             ckb_Lucky = FindInChild<UIToggle>("left/ckb_Lucky");
             ckb_Title = FindInChild<UIToggle>("left/ckb_Title");
-            // One tab at a time.
-            ckb_shuxing.group = ckb_Lucky.group = ckb_Title.group = TAB_GROUP;
 
             // The tab views live in this window's layout rather than loading their own.
             Singleton<RolePropView>.Instance.gameObject = FindChild("Property");
