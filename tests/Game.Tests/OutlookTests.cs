@@ -336,6 +336,16 @@ namespace Game.Tests
 
             // the horse shown
             Player.Click(single.transform.Find("left/grid/0").gameObject);
+            // the feed window (the shown mount's feed button opens it) has colour tabs in one group: a tab chosen turns the one before off and lays out the slots
+            Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.OpenView(1);
+            Frames(2);
+            Transform feed = Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.gameObject.transform;
+            Player.Click(feed.Find("tab/2").gameObject);
+            Player.Click(feed.Find("tab/0").gameObject);
+            Assert.False(feed.Find("tab/2").GetComponent<UIToggle>().value);
+            Assert.True(feed.Find("main/ScrollView/Grid/0000").gameObject.activeSelf);
+            Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.CloseView();
+
             // a refused ride keeps the mount as it was
             MountMode.Instance.OrgMountID = 0;
             Receive("66_3 u16 3 u32 1 u8 1 u32 0");
