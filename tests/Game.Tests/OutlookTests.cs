@@ -342,6 +342,16 @@ namespace Game.Tests
 
             // the horse shown
             Player.Click(single.transform.Find("left/grid/0").gameObject);
+            // the feed window (the shown mount's feed button opens it) has colour tabs in one group: a tab chosen turns the one before off and lays out the slots
+            Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.OpenView(1);
+            Frames(2);
+            Transform feed = Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.gameObject.transform;
+            Player.Click(feed.Find("tab/2").gameObject);
+            Player.Click(feed.Find("tab/0").gameObject);
+            Assert.False(feed.Find("tab/2").GetComponent<UIToggle>().value);
+            Assert.True(feed.Find("main/ScrollView/Grid/0000").gameObject.activeSelf);
+            Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.CloseView();
+
             // a refused ride keeps the mount as it was
             MountMode.Instance.OrgMountID = 0;
             Receive("66_3 u16 3 u32 1 u8 1 u32 0");
@@ -699,11 +709,17 @@ namespace Game.Tests
 
             // the infuse tab lists the server's costs (gold, bound diamonds, diamonds, feathers)
             Player.Click(window.Find("function/togInfuse").gameObject);
+            // the tabs are one group: the infuse tab turns the enchant tab and its window off
+            Assert.False(window.Find("function/togFumo").GetComponent<UIToggle>().value);
+            Assert.False(window.Find("fumo").gameObject.activeSelf);
             Receive("72_8 list:4 u8 1 u32 0 u32 5000 u32 1 u32 5 u8 2 u32 0 u32 20 u32 2 u32 8 u8 3 u32 0 u32 20 u32 3 u32 10 u8 4 u32 100021 u32 2 u32 1 u32 5");
             Assert.Equal("5000", GameFixture.Text(window, "infuse/toggles/1/value"));
             Assert.Equal("20", GameFixture.Text(window, "infuse/toggles/3/value"));
 
             Player.Click(window.Find("function/togFumo").gameObject);
+            Assert.False(window.Find("function/togInfuse").GetComponent<UIToggle>().value);
+            Assert.False(window.Find("infuse").gameObject.activeSelf);
+            Assert.Equal("Enchant", GameFixture.Text(window, "title"));
             Player.Click(window.Find("btn_close").gameObject);
             Player.Click(panel.Find("function/huanhua").gameObject);
             Singleton<ClosetView>.Instance.SetCurSelectId(0);
