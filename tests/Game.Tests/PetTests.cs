@@ -421,7 +421,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LevelUpOnTheFoxSendsTheOneKeyLevelUpAndWithTooLittleGoldSendsNothing()
+        public void LevelUpOnTheFoxAndOnTheOwlPastLevel30SendsTheOneKeyLevelUpAndWithTooLittleGoldSendsNothing()
         {
             int level = MeVo.instance.Level;
             uint gold = MeVo.instance.gold;
@@ -436,6 +436,24 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(view.Find("trumplist/panel/attr/bottom/upgrade/btn_allUp").gameObject);
             Assert.Equal(new byte[] { 38, 39, 0, 0, 1, 245 }, socket.frames[0]);
+
+            // past level 30 the quality has grown with every tenth level (fox 37 at quality 3, owl 46 at quality 4)
+            Receive(38, 1, ms =>
+            {
+                proto_util.writeBool(ms, false);
+                proto_util.writeShort(ms, 2);
+                WriteCompanion(ms, 501, 1001, "Foxy", 37, 3, 2, 3456);
+                WriteCompanion(ms, 502, 1002, "Hooty", 46, 4, 2, 9000);
+            });
+            Assert.Equal("[FFFFFF]3700[-]", Text(view, "trumplist/panel/attr/bottom/upgrade/cost"));
+            socket.frames.Clear();
+            Player.Click(view.Find("trumplist/panel/attr/bottom/upgrade/btn_allUp").gameObject);
+            Assert.Equal(new byte[] { 38, 39, 0, 0, 1, 245 }, socket.frames[0]);
+            Player.Click(view.Find("trumplist/panel/right/container/grid/1002/head/icon").gameObject);
+            Assert.Equal("[FFFFFF]4600[-]", Text(view, "trumplist/panel/attr/bottom/upgrade/cost"));
+            socket.frames.Clear();
+            Player.Click(view.Find("trumplist/panel/attr/bottom/upgrade/btn_allUp").gameObject);
+            Assert.Equal(new byte[] { 38, 39, 0, 0, 1, 246 }, socket.frames[0]);
 
             // with less gold than the level's cost nothing goes out and the screen gives way to the gold panel (140)
             MeVo.instance.gold = 1000;
