@@ -69,7 +69,7 @@ namespace Game.Tests
             + " u32 240 u32 0 u32 120 u32 130 u32 0 u32 0 u32 0 u32 5 u32 5 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 100 u32 0 u32 0 u32 0 u64 240 u32 0 u64 3456";
 
         [Fact]
-        public void TheMaidIconOpensTheOutlookScreenOnTheMaidTabWhichShowsTheServersMaidAndTrainsHer()
+        public void TheMaidIconOpensTheOutlookScreenOnTheMaidTabWhichShowsTheServersMaidAndTrainsAndBreaksHer()
         {
             // her info comes on entering, as the server pushes it
             Receive("120_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2 u8 1");
@@ -109,8 +109,28 @@ namespace Game.Tests
             Assert.Equal(3, Singleton<MaidMode>.Instance.Infomaction.star);
             Assert.Equal("10/150", GameFixture.Text(maid.transform, "right/train/slider/value"));
 
+            // a train to star 4 shows that star's exp
+            Receive("120_2 u16 0 u8 1 u8 4 u32 25 u8 0 u32 0");
+            Assert.Equal("25/180", GameFixture.Text(maid.transform, "right/train/slider/value"));
+
+            // star 10 opens the break; a break to grade 2 brings Rose (10001), whose train starts at star 0
+            Receive("120_2 u16 0 u8 1 u8 10 u32 0 u8 0 u32 0");
+            Assert.True(maid.transform.Find("right/break").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(maid.transform.Find("right/break/btn_Break").gameObject);
+            Assert.Equal(new byte[] { 120, 3, 0 }, socket.frames[0]);
+            Receive("120_3 u16 0 u8 2 u32 0 u8 0 u32 0");
+            Receive("120_1 list:2 u32 10000 u32 10001 u32 10000 u32 0 u8 2 u32 0 u8 0 u8 1");
+            Assert.Equal("10/2", GameFixture.Text(maid.transform, "right/train/Item/num"));
+            Player.Click(maid.transform.Find("left/ScrollView/Grid/10001").gameObject);
+            Assert.Equal("Rose", GameFixture.Text(maid.transform, "spiritName"));
+            Assert.Equal("0/160", GameFixture.Text(maid.transform, "right/train/slider/value"));
+
+            Singleton<CommonGetTreasureView>.Instance.CloseView();
             outlook.CloseView();
             Frames(1);
+            // her info as on entering
+            Receive("120_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2 u8 1");
         }
 
         [Fact]
