@@ -1050,7 +1050,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheWorshipInfoRaisesTheStatuesInTheCityATapOpensTheWorshipOnItsSideAndAWorshippedSideIsShut()
+        public void TheWorshipInfoRaisesTheStatuesWithTheirTitlesInTheCityATapOpensTheWorshipOnItsSideAndAWorshippedSideIsShut()
         {
             SentFrames socket = Capture();
             GameFixture.EnterMap(10000);
@@ -1060,6 +1060,10 @@ namespace Game.Tests
             BaseDisplay lily = AppMap.Instance.GetDisplay("2002", 800);
             Assert.Equal(new Vector3(47.8f, 0f, 72.7f), lily.GoBase.transform.position);
             Assert.Equal(2, Singleton<MapMode>.Instance.GetWorshipType(2003));
+            // each statue shows the title of its type over its head once its figure is there
+            Player.Run(2);
+            Assert.Equal("20301", ((PlayerDisplay)lily).GoTitle.transform.Find("0/image").GetComponent<UISprite>().spriteName);
+            Assert.Equal("60012", ((PlayerDisplay)AppMap.Instance.GetDisplay("2003", 800)).GoTitle.transform.Find("0/image").GetComponent<UISprite>().spriteName);
 
             // a tap on Lily's statue, as the hero's controller hands it on when its ray hits her
             socket.frames.Clear();
