@@ -103,18 +103,21 @@ public class Button : UIWidgetContainer
 	}
 
 	/// <summary>
-	/// A disabled button shows grey and ignores clicks, as one whose collider NGUITools turned off.
+	/// A disabled button shows grey and ignores clicks, as one whose collider NGUITools turned off;
+	/// one whose component the code turned off (enabled = false) ignores clicks too. Setting it turns
+	/// the component with the collider.
 	/// </summary>
 	public bool isEnabled
 	{
 		get
 		{
 			Collider col = GetComponent<Collider>();
-			return _isEnabled && (col == null || col.enabled);
+			return enabled && _isEnabled && (col == null || col.enabled);
 		}
 		set
 		{
 			_isEnabled = value;
+			enabled = value;
 			NGUITools.SetButtonEnabled(this, value);
 		}
 	}

@@ -188,9 +188,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStarWarScreenListsItsTasksAndADoneTaskIsHandedInAs112_5()
+        public void TheStarWarScreenListsItsTasksAndADoneTaskIsHandedInAs112_5AndItsEnterWaitsForTheWarToBegin()
         {
-            Receive(112, 1, ms => ms.writeUShort(600));
+            Receive(112, 1, ms => ms.writeUShort(0));
             UIGuideConst.openByUIGuideID(279);
             Assert.Contains(new byte[] { 112, 2 }, socket.frames);
             Receive(112, 2, ms =>
@@ -207,6 +207,13 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(grid.Find("1/btn").gameObject);
             Assert.Equal(new byte[] { 112, 5, 2 }, socket.frames[0]);
+
+            // opened before the war began (its enter button off), the screen's enter button enters the war's map once it begins
+            Receive(112, 1, ms => ms.writeUShort(600));
+            Player.Run(31);
+            socket.frames.Clear();
+            Player.Click(Singleton<StarWarView>.Instance.gameObject.transform.Find("btn_in").gameObject);
+            Assert.Equal(new byte[] { 4, 1, 0, 0, 0xEA, 0x67 }, socket.frames[0][..6]);
             Singleton<StarWarView>.Instance.CloseView();
         }
 
@@ -415,6 +422,12 @@ namespace Game.Tests
             Assert.Equal("12 / 30", Text(row, "people"));
             Assert.Equal("30002", row.Find("BossIcon").GetComponent<UISprite>().spriteName);
             Assert.Equal("110101", row.Find("items/1/icon").GetComponent<UISprite>().spriteName);
+
+            // a boss with 30 players is full: its Go is turned off, sends no 60_4 and enters nothing
+            Receive(60, 1, ms => { ms.writeUShort(0); ms.writeBool(false); ms.writeUByte(2); ms.writeUByte(3); ms.writeUShort(1); ms.writeUInt(98001); ms.writeUShort(30); ms.writeUInt(back); });
+            socket.frames.Clear();
+            Player.Click(row.Find("btn_go").gameObject);
+            Assert.Empty(socket.frames);
 
             // the tabs are one group: the world tab turns the contend tab off and its panel shows alone; clicked again it stays on
             Transform view = Singleton<AllBossView>.Instance.gameObject.transform;

@@ -1408,9 +1408,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheFriendTabListsTheFriendsOfTheReplyWithTheirLevels()
+        public void TheFriendTabListsTheFriendsOfTheReplyWithTheirLevelsAndAFriendsTeamAndGuildButtonsWaitForHerCard()
         {
-            Capture();
+            SentFrames socket = Capture();
+            Singleton<FriendView>.Instance.Destroy();
             Transform view = OpenFriendTab("friend/btn_my_friend");
 
             GameFixture.Receive(2, 1, ms =>
@@ -1427,6 +1428,23 @@ namespace Game.Tests
             Assert.Contains("Bryn", GameFixture.Text(view, "friend/left/ScrollView/Grid/3102/name"));
             Assert.Contains("24", GameFixture.Text(view, "friend/left/ScrollView/Grid/3102/head/noReborn/lv"));
             Assert.Equal(new List<ulong> { 3101 }, Singleton<FriendMode>.Instance.friendsListTwoWay);
+
+            // her head asks for her card: till it comes the popup's team and guild buttons (off since the screen was
+            // built) do nothing, then the guild one asks to join her guild
+            Player.Click(view.Find("friend/left/ScrollView/Grid/3101/head").gameObject);
+            Transform popup = view.Find("friend/left/TopPanel/tanchuang");
+            socket.frames.Clear();
+            Player.Click(popup.Find("btn_Team").gameObject);
+            Player.Click(popup.Find("btn_Guild").gameObject);
+            Assert.Empty(socket.frames);
+            GameFixture.Receive(10, 10, ms =>
+            {
+                proto_util.writeUShort(ms, 0); proto_util.writeULong(ms, 3101); proto_util.writeString(ms, "Ash"); proto_util.writeUByte(ms, 1);
+                proto_util.writeUShort(ms, 35); proto_util.writeUByte(ms, 0); proto_util.writeBool(ms, true); proto_util.writeULong(ms, 100);
+                proto_util.writeString(ms, ""); proto_util.writeUInt(ms, 31); proto_util.writeUInt(ms, 8);
+            });
+            Player.Click(popup.Find("btn_Guild").gameObject);
+            Assert.Equal(new byte[] { 31, 11, 0, 0, 0, 8 }, socket.frames[0]);
             Singleton<FriendView>.Instance.CloseView();
             Singleton<FriendMode>.Instance.UpdateFriends(new List<PRelationInfo>());
         }
