@@ -456,8 +456,18 @@ namespace Game.Tests
             GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 9, 100019, 2, 5); }));
             Assert.Equal("2/1", Text(left, "item/num"));
             Player.Click(left.Find("btn").gameObject);
+            // a second press within 0.6 s turns the button off: a press then does nothing, not even open the way
+            // to get gold for a short purse; 0.6 s later it appraises again
+            Player.Click(left.Find("btn").gameObject);
+            MeVo.instance.gold = 0;
+            Player.Click(left.Find("btn").gameObject);
+            Assert.False(Singleton<GoodsGuideToGetView>.Instance.IsOpened);
+            MeVo.instance.gold = 2000;
+            Player.Run(20);
+            Player.Click(left.Find("btn").gameObject);
             MeVo.instance.gold = gold;
             Assert.Equal(new byte[] { 14, 20, 2, 0, 0, 0, 10, 1, 1 }, socket.frames[0]);
+            Assert.Equal(socket.frames[0], socket.frames[1]);
 
             GameFixture.Receive(5 * 256 + 1, Worn(21004, 0, true));
             GameFixture.Receive(14, 20, ms => { ms.writeUShort(0); ms.writeUInt(10); ms.writeUByte(2); ms.writeUShort(0); });

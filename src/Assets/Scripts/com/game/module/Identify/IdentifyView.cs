@@ -389,8 +389,9 @@ namespace Assets.Scripts.com.game.module.Identify
         }
         private void resetIdentifyCD()
         {
-            // Clears pending reset timers and allows another request.
+            // Clears pending reset timers, turns the button back on and allows another request.
             vp_Timer.CancelAll("resetIdentifyCD");
+            btn.enabled = true;
             isIdentify = true;
 
         }
