@@ -144,6 +144,8 @@ namespace Game.Tests
         [Fact]
         public void TheBossScreenOpensOnTheWorldBossWithItsRankAndAnEncouragementGoesOutAs22_6()
         {
+            // a frame passes after the boss screen closed before (its layout goes at the frame's end), as between a player's clicks
+            Player.Run(1);
             UIGuideConst.openByUIGuideID(45);
             Assert.Contains(new byte[] { 22, 1 }, socket.frames);
             Assert.Contains(new byte[] { 22, 3 }, socket.frames);
