@@ -19,7 +19,7 @@ public class OpenLevelLimitManager : MonoBehaviour {
     /// The tabs of the challenge copy screen, by their panel ids (the climbing tower's is 19).
     /// </summary>
     public const int OPEN_CHALLENGE_TOWER = 19;
-    public const int OPEN_CHALLENGE_MONSTERCOME = 406;
+    public const int OPEN_CHALLENGE_MONSTERCOME = 47;
 
     /// <summary>
     /// Function ids as the open checks take them: each is the panel id of its screen (guild 7,

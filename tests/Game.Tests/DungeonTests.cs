@@ -571,9 +571,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGuardTabShowsItsTriesAndStartingWithNoFriendsChosenSends8_35WithThreeEmptyPlaces()
+        public void TheGuardTabShowsItsTriesAndRedDotStartingWithNoFriendsChosenSends8_35AndLeavingTheGuardCopyReturnsToIt()
         {
-            Transform view = OpenCopyTab(406);
+            // the guard's red dot is a guild member's
+            uint guild = MeVo.instance.guildId;
+            MeVo.instance.guildId = 103;
+            Transform view = OpenCopyTab(47);
             Assert.Contains(new byte[] { 8, 33 }, socket.frames);
             Receive(8, 33, ms => { ms.writeUByte(0); ms.writeUByte(1); });
             // a page of friends who may help: Rival and Lily, not asked yet
@@ -606,7 +609,29 @@ namespace Game.Tests
             Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
             Assert.Equal(new byte[] { 8, 35, 0, 3 }, socket.frames[0][..4]);
             Assert.Equal(28, socket.frames[0].Length);
+
+            // the guard copy's map, entered, remembers the guard (GuardMode.ChangeSceneOk); leaving it (8_4) comes back to the
+            // copy screen's guard tab, which asks for its tries again, and not to the guard's own screen
+            Singleton<CopyMode>.Instance.SetAfterExitCopyOpenPanel(47);
+            socket.frames.Clear();
+            Receive(8, 4, ms => { });
+            Player.Run(2);
+            Assert.True(view.Find("Challenge/DaMing").gameObject.activeInHierarchy);
+            Assert.Contains(new byte[] { 8, 33 }, socket.frames);
+            Assert.False(Singleton<GuardMainView>.Instance.IsOpened);
+
+            // built anew, the challenge tab and its guard toggle carry the red dot while a try is left, not once none is
+            Player.Click(view.Find("panelTop/btn_close").gameObject);
+            view = OpenCopyTab(47);
+            Assert.True(view.Find("Challenge/function/47/hhhd").gameObject.activeSelf);
+            Assert.True(view.Find("panelTop/left/Grid/2/hhhd").gameObject.activeSelf);
+            Receive(8, 33, ms => { ms.writeUByte(1); ms.writeUByte(1); });
+            Player.Click(view.Find("panelTop/btn_close").gameObject);
+            view = OpenCopyTab(47);
+            Assert.False(view.Find("Challenge/function/47/hhhd").gameObject.activeSelf);
+            Assert.False(view.Find("panelTop/left/Grid/2/hhhd").gameObject.activeSelf);
             Singleton<OtherCopyView>.Instance.CloseView();
+            MeVo.instance.guildId = guild;
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace Assets.Scripts.com.game.consts
 				case 324:
 					global::com.game.module.test.Singleton<global::Com.Game.Module.Copy.OtherCopyView>.Instance.MaterialGuideByType(global::Com.Game.Module.Copy.OtherCopyView.OtherCopyType.materials, (MaterialCopyView.MaterialType)(Array.IndexOf(new int[] { 53, 320, 326, 322, 318, 319, 324 }, id) + 1));
 					return;
-				case 406:
+				case 47:
 					global::com.game.module.test.Singleton<global::Com.Game.Module.Copy.OtherCopyView>.Instance.ChallangeGuideByType(global::Com.Game.Module.Copy.OtherCopyView.OtherCopyType.challenge, ChallengeCopyView.ChallengeType.DaMing);
 					return;
 				case 62:
