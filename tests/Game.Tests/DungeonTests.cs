@@ -100,10 +100,13 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 4, 1, 0, 0, 0x75, 0x33 }, socket.frames[0][..6]);
             Singleton<ClimbTowerView>.Instance.CloseView();
 
-            // closed, its panel is gone: the tower's next news, once the copy screen has opened and closed too, finds no panel listening
-            DailyCopies(2);
-            OpenCopyTab(318);
-            Singleton<OtherCopyView>.Instance.CloseView();
+            // closed, its panel is gone: the tower's next news, once the copy screen's challenge tab has shown the tower and closed
+            // too, finds no panel listening (the tab's own answer, then a push)
+            Transform copy = OpenCopyTab(47);
+            Player.Click(copy.Find("Challenge/function/19").gameObject);
+            Assert.True(copy.Find("Challenge/ClimbTower").gameObject.activeInHierarchy);
+            TowerInfo(30002, 5000);
+            Player.Click(copy.Find("panelTop/btn_close").gameObject);
             Player.Run(1);
             TowerInfo(30002, 5000);
         }

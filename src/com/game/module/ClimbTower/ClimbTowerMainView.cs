@@ -448,6 +448,8 @@ namespace Com.Game.Module.ClimbTower
         public override void Destroy()
         {
             base.Destroy();
+            // its layout is gone: the copy screen's challenge tab no longer subscribes it
+            isInit = false;
         }
         private void UpdateTowerStatus()
         {
