@@ -626,11 +626,12 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 8, 35, 0, 3 }, socket.frames[0][..4]);
             Assert.Equal(28, socket.frames[0].Length);
 
-            // the guard copy's map, entered, remembers the guard (GuardMode.ChangeSceneOk); leaving it (8_4) comes back to the
-            // copy screen's guard tab, which asks for its tries again, and not to the guard's own screen
-            Singleton<CopyMode>.Instance.SetAfterExitCopyOpenPanel(47);
+            // the guard copy's map (40002), entered, remembers the guard (GuardMode.ChangeSceneOk); leaving it (8_4, then
+            // the city) comes back to the copy screen's guard tab, which asks for its tries again, and not to the guard's own screen
+            GameFixture.EnterMap(40002);
             socket.frames.Clear();
             Receive(8, 4, ms => { });
+            GameFixture.EnterMap(10000);
             Player.Run(2);
             Assert.True(view.Find("Challenge/DaMing").gameObject.activeInHierarchy);
             Assert.Contains(new byte[] { 8, 33 }, socket.frames);

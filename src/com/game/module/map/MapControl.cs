@@ -160,6 +160,8 @@ namespace com.game.module.map
             Singleton<StartLoadingView>.Instance.CloseView();
             Singleton<MainView>.Instance.OpenView();
             Singleton<MapMode>.Instance.SceneChanged();
+            // the guard's map sets the guard up (and remembers its tab for the way out); any other ends the guarding
+            Singleton<GuardMode>.Instance.ChangeSceneOk();
             // the rune fight's map: entering it starts the fight
             if (MapParser.Instance.IsZiFuFight)
             {
