@@ -366,6 +366,9 @@ namespace Game.Tests
             Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.OpenView(1);
             Frames(2);
             Transform feed = Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.gameObject.transform;
+            // it opens on its first tab (every colour), its slots laid out
+            Assert.True(feed.Find("tab/0").GetComponent<UIToggle>().value);
+            Assert.True(feed.Find("main/ScrollView/Grid/0000").gameObject.activeSelf);
             Player.Click(feed.Find("tab/2").gameObject);
             Player.Click(feed.Find("tab/0").gameObject);
             Assert.False(feed.Find("tab/2").GetComponent<UIToggle>().value);
