@@ -654,9 +654,10 @@ namespace Game.Tests
         [Fact]
         public void TheRefineTabListsTheFiveCopiesWithTheirWavesAndStartEntersTheChosenOne()
         {
-            Transform material = OpenCopyTab(318).Find("Material");
+            // the refine reward's guide (panel 53) opens the copy screen on this tab, which asks for the copies
             socket.frames.Clear();
-            Player.Click(material.Find("function/53").gameObject);
+            Transform material = OpenCopyTab(53).Find("Material");
+            Assert.True(material.Find("function/53").GetComponent<UIToggle>().value);
             Assert.Contains(new byte[] { 8, 41 }, socket.frames);
             // five copies: the first cleared (3 of 3 waves), the second at wave 2, the rest not begun
             Receive(8, 41, ms =>

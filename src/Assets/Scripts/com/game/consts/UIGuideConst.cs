@@ -40,6 +40,7 @@ namespace Assets.Scripts.com.game.consts
 					global::com.game.module.test.Singleton<global::com.game.module.FightAwake.FightAwakeView>.Instance.OpenView();
 					return;
 				// The daily copies' tabs open the daily copy screen on their tab, the bosses' the boss screen.
+				case 53:
 				case 320:
 				case 326:
 				case 322:
