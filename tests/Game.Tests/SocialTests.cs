@@ -1560,25 +1560,27 @@ namespace Game.Tests
         /// <summary>
         /// A wedding held by others (61_29, going on) lights the main screen's wedding tip; the tip opens the
         /// blessing window on the couple, its send button the gifts (asking the blessings, 61_9), and a gift's
-        /// button blesses with it (61_10); once blessed (61_9) the gifts are shut. The wedding over (state 4) puts the tip out.
+        /// button blesses with it (61_10); once blessed (61_9) the gifts are shut. The player's own wedding's tip opens
+        /// the invite screen, asking its guests (61_17) and applicants (61_18): each tab clicked shows its list's panel and
+        /// turns the tab before off, and an applicant's button invites her (61_15). The wedding over (state 4) puts the tip out.
         /// </summary>
         [Fact]
-        public void AWeddingHeldLightsTheTipWhoseBlessingWindowSendsTheGiftChosenTillItIsOver()
+        public void AWeddingHeldLightsTheTipWhoseBlessingWindowSendsTheGiftChosenAndTheCouplesInviteScreenTillItIsOver()
         {
             SentFrames socket = Capture();
             int level = MeVo.instance.Level;
             MeVo.instance.Level = 30;
             GameFixture.EnterMap(10000);
             Singleton<MainView>.Instance.OpenView();
-            Action<byte> wedding = state => GameFixture.Receive(61, 29, ms =>
+            Action<byte, ulong> wedding = (state, aId) => GameFixture.Receive(61, 29, ms =>
             {
                 proto_util.writeUByte(ms, state);
-                proto_util.writeULong(ms, 2201); proto_util.writeString(ms, "Ivo"); proto_util.writeUByte(ms, 1);
+                proto_util.writeULong(ms, aId); proto_util.writeString(ms, "Ivo"); proto_util.writeUByte(ms, 1);
                 proto_util.writeULong(ms, 2202); proto_util.writeString(ms, "Nell"); proto_util.writeUByte(ms, 2);
                 proto_util.writeUInt(ms, 41000); proto_util.writeUInt(ms, 1800); proto_util.writeUInt(ms, 7);
                 proto_util.writeUByte(ms, 2); proto_util.writeUByte(ms, 1); proto_util.writeBool(ms, false);
             });
-            wedding(3);
+            wedding(3, 2201);
             Player.Run(90);
             Transform tip = Singleton<MainView>.Instance.gameObject.transform.Find("bottom/container/tips/weddingTips");
             Assert.True(tip.gameObject.activeSelf);
@@ -1598,7 +1600,39 @@ namespace Game.Tests
 
             Singleton<MarryPrayChatView>.Instance.CloseView();
             Singleton<MarryPrayView>.Instance.CloseView();
-            wedding(4);
+
+            socket.frames.Clear();
+            wedding(1, MeVo.instance.Id);
+            Player.Run(90);
+            Player.Click(tip.gameObject);
+            Transform invite = Singleton<MarryInviteView>.Instance.gameObject.transform;
+            Assert.Contains(socket.frames, f => f[0] == 61 && f[1] == 17);
+            Assert.Contains(socket.frames, f => f[0] == 61 && f[1] == 18);
+            GameFixture.Receive(61, 17, ms =>
+            {
+                proto_util.writeUByte(ms, 2); proto_util.writeUByte(ms, 1); proto_util.writeUByte(ms, 0); proto_util.writeUByte(ms, 0);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 2002); proto_util.writeString(ms, "Lily"); proto_util.writeUByte(ms, 2);
+                proto_util.writeUShort(ms, 35); proto_util.writeBool(ms, true);
+            });
+            GameFixture.Receive(61, 18, ms =>
+            {
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 2003); proto_util.writeUByte(ms, 1); proto_util.writeUShort(ms, 28);
+                proto_util.writeString(ms, "Rowan"); proto_util.writeUByte(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeBool(ms, true);
+            });
+            Player.Run(1);
+            Player.Click(invite.Find("left/ckb_bk").gameObject);
+            Assert.True(invite.Find("panel0").gameObject.activeSelf);
+            Assert.Equal("Lily", GameFixture.Text(invite, "panel0/scroll/grid/0000/name"));
+            Player.Click(invite.Find("left/ckb_sq").gameObject);
+            Assert.False(invite.Find("left/ckb_bk").GetComponent<UIToggle>().value);
+            Assert.False(invite.Find("panel0").gameObject.activeSelf);
+            Assert.Equal("Rowan", GameFixture.Text(invite, "panel1/scroll/grid/0000/name"));
+            Player.Click(invite.Find("panel1/scroll/grid/0000/btn_ok").gameObject);
+            Assert.Equal(new byte[] { 61, 15, 0, 0, 0, 0, 0, 0, 0x07, 0xD3 }, socket.frames[socket.frames.Count - 1]);
+            Singleton<MarryInviteView>.Instance.CloseView();
+            wedding(4, 2201);
             Player.Run(90);
             Assert.False(tip.gameObject.activeSelf);
             Singleton<MainView>.Instance.CloseView();
