@@ -1631,6 +1631,10 @@ namespace Game.Tests
             Assert.Equal("Rowan", GameFixture.Text(invite, "panel1/scroll/grid/0000/name"));
             Player.Click(invite.Find("panel1/scroll/grid/0000/btn_ok").gameObject);
             Assert.Equal(new byte[] { 61, 15, 0, 0, 0, 0, 0, 0, 0x07, 0xD3 }, socket.frames[socket.frames.Count - 1]);
+            // more invites cost the diamonds of price 4506, asked once confirmed
+            Player.Click(invite.Find("btn_add").gameObject);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
+            Assert.Equal(new byte[] { 61, 14 }, socket.frames[socket.frames.Count - 1]);
             Singleton<MarryInviteView>.Instance.CloseView();
             wedding(4, 2201);
             Player.Run(90);
