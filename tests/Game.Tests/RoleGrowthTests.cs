@@ -560,6 +560,15 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(spirit.Find("btn_upgrade").gameObject);
             Assert.Empty(socket.frames);
+            // the advance to step 2 (10009) shows its seven nodes unlit and the next node's need;
+            // its first node then lights
+            Receive(41, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10009); });
+            Assert.Equal("8/64", Text(spirit, "slider/num"));
+            Assert.Equal("Upgrade", Text(spirit, "btn_upgrade/label"));
+            Assert.Equal("Needs level 10 and 200 spirit points", Text(spirit, "required_content"));
+            Receive(41, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 10010); });
+            Assert.Equal("9/64", Text(spirit, "slider/num"));
+            Assert.Equal("[1aba00]HP + 200[-]", Text(spirit, "points/1/label"));
 
             // closed and opened again by the contract icon, on its contract tab
             LifeSeals(3);
