@@ -564,14 +564,15 @@ namespace Game.Tests
             Transform view = OpenBoss(1, true);
             Player.Click(view.Find("function/Rank").gameObject);
             Assert.Equal(new byte[] { 31, 28, 1 }, socket.frames[socket.frames.Count - 1]);
-            BossRanks((9001, 1, "Ayla", 2500000), (MeVo.instance.Id, 2, "Hero", 1234567), (9002, 60, "Brann", 5000));
+            BossRanks((9001, 1, "Ayla", 2500000), (MeVo.instance.Id, 2, "Hero", 1234567), (9003, 3, "Cora", 40000), (9004, 4, "Dain", 30000), (9002, 60, "Brann", 5000));
             Transform grid = view.Find("rank/ScrollView/Grid");
             Assert.Equal("Ayla", Text(grid.GetChild(0), "name"));
             Assert.Equal("2500k", Text(grid.GetChild(0), "hurt"));
             Assert.Equal("5000", Text(grid.GetChild(0), "reward"));
-            // a rank past 50 takes the rank 50 reward
-            Assert.Equal("60", Text(grid.GetChild(2), "rank"));
-            Assert.Equal("500", Text(grid.GetChild(2), "reward"));
+            // each rank to 50 takes its own reward, a rank past 50 the rank 50 one
+            Assert.Equal("1000", Text(grid.GetChild(3), "reward"));
+            Assert.Equal("60", Text(grid.GetChild(4), "rank"));
+            Assert.Equal("500", Text(grid.GetChild(4), "reward"));
             Assert.Equal("2", Text(view, "rank/info/rank"));
             Assert.Equal("1230k", Text(view, "rank/info/hurt"));
             Assert.Equal("3000", Text(view, "rank/Reward/show/num"));
