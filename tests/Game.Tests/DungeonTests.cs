@@ -517,7 +517,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDailyCopyTabShowsItsEntriesLeftAndASweepGoesOutAs8_15()
+        public void TheDailyCopyTabShowsItsEntriesLeftAndASweepGoesOutAs8_15AndEachMaterialTabEntersItsCopy()
         {
             DailyCopies(2);
             Transform daily = OpenCopyTab(318).Find("Material/Daily");
@@ -528,6 +528,18 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 8, 15, 0, 0, 0x52, 0x0A, 1, 0 }, socket.frames[0]);
             DailyCopies(1);
             Assert.Equal("1/2", Text(daily, "Time"));
+
+            // the other materials tabs (mount, relic, wing, awakening, maid), each with its copies' kind
+            // pushed (both entries left, the first map cleared): Start enters the second map (49_22)
+            foreach (var (tab, kind, map) in new (int, byte, uint)[] { (320, 27, 22002), (326, 30, 23002), (322, 32, 25002), (319, 25, 26002), (324, 26, 27002) })
+            {
+                Receive(8, 51, ms => { ms.writeUShort(1); ms.writeUByte(kind); ms.writeUByte(2); ms.writeUShort(1); ms.writeUInt(map - 1); ms.writeUByte(3); });
+                Player.Click(daily.parent.Find("function/" + tab).gameObject);
+                Assert.Equal("2/2", Text(daily, "Time"));
+                socket.frames.Clear();
+                Player.Click(daily.Find("btn_Start").gameObject);
+                Assert.Equal(new byte[] { 49, 22, 0, 0, (byte)(map >> 8), (byte)map }, socket.frames[0]);
+            }
             Singleton<OtherCopyView>.Instance.CloseView();
         }
 
