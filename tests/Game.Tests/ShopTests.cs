@@ -317,6 +317,21 @@ namespace Game.Tests
             Player.Click(tabs.Find("toggle2").gameObject);
             Assert.False(tabs.Find("toggle1").GetComponent<UIToggle>().value);
             Assert.Equal("Pay with: Duel store", Text(store, "mainView/lab_source"));
+
+            // each other store tab lists its goods when its 5_9 answer comes (the grid's size is its store type's row)
+            foreach ((string tab, byte type) in new[] { ("toggle1", (byte)3), ("toggle3", (byte)12), ("toggle4", (byte)13), ("toggle6", (byte)5), ("toggle7", (byte)11) })
+            {
+                Assert.True(tabs.Find(tab).gameObject.activeInHierarchy);
+                Player.Click(tabs.Find(tab).gameObject);
+                Receive(5 * 256 + 9, Body(ms =>
+                {
+                    ms.writeUByte(type); ms.writeUShort(1);
+                    ms.writeUByte(1); ms.writeUInt(100003); ms.writeUInt(type); ms.writeUInt(1); ms.writeUInt(1);
+                    ms.writeUByte(1); ms.writeUByte(type); ms.writeUInt(20);
+                    ms.writeUByte(1); ms.writeUInt(20); ms.writeUShort(1);
+                }));
+                Assert.Equal("Exp Pill ×" + type, row.Find("mz").GetComponent<UILabel>().text);
+            }
             Singleton<MallShopView>.Instance.CloseView();
         }
 
