@@ -136,6 +136,12 @@ namespace Game.Tests
             Player.Run(1);
             Assert.Equal("[5e4641]6 ", Text(forge, "EquipmentIntensify/info/equipInfo/curLv"));
             Assert.Equal("+7", Text(forge, "EquipmentIntensify/info/equipInfo/nextIcon/stren"));
+
+            // past +10 the screen reads the next level's row (its cost, stones and rate)
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(11, 110101));
+            Player.Run(1);
+            Assert.Equal("[5e4641]11 ", Text(forge, "EquipmentIntensify/info/equipInfo/curLv"));
+            Assert.Equal("+12", Text(forge, "EquipmentIntensify/info/equipInfo/nextIcon/stren"));
             Singleton<AlchemyView>.Instance.CloseView();
         }
 
