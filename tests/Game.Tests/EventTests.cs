@@ -439,12 +439,13 @@ namespace Game.Tests
             Singleton<ResourceDomainView>.Instance.CloseView();
         }
 
-        private static MemoryStream OffHookInfo(uint hookTime, uint exp, ushort goods, uint remainTime = 36000)
+        private static MemoryStream OffHookInfo(uint hookTime, uint exp, ushort goods, uint remainTime = 36000, uint vipBonus = 0)
         {
             MemoryStream s = new MemoryStream();
             s.writeUInt(hookTime); s.writeUInt(remainTime); s.writeUInt(exp); s.writeUInt(100);
             s.writeUShort(1); s.writeUShort(0); s.writeUShort(2); s.writeUShort(50);
-            s.writeUShort(0);
+            s.writeUShort((ushort)(vipBonus > 0 ? 1 : 0));
+            if (vipBonus > 0) { s.writeUInt(1); s.writeUInt(vipBonus); }
             s.writeUShort(goods);
             for (int i = 0; i < goods; i++) { s.writeUInt(100021); s.writeUInt(2); }
             return s;
@@ -471,6 +472,26 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 3, 57 }, socket.frames[1]);
             Receive(0x0339, OffHookInfo(0, 0, 0));
             Assert.Equal("00:00", view.Find("leftBottom/time").GetComponent<UILabel>().text);
+
+            // at VIP 4 with its bonus running the rate takes the VIP 4 bonus (120 ten-thousandths)
+            uint vip = MeVo.instance.vip;
+            MeVo.instance.vip = 4;
+            Receive(0x0339, OffHookInfo(7200, 12000, 1, 36000, 3600));
+            Assert.Equal("101/min", view.Find("leftBottom/rate").GetComponent<UILabel>().text);
+            MeVo.instance.vip = vip;
+
+            // the award preview lists the goods shown for the role's level and job
+            int level = MeVo.instance.Level;
+            byte job = MeVo.instance.job;
+            MeVo.instance.Level = 30;
+            MeVo.instance.job = 1;
+            Player.Click(view.Find("btn_search").gameObject);
+            MeVo.instance.Level = level;
+            MeVo.instance.job = job;
+            Assert.True(view.Find("AwardPreview").gameObject.activeSelf);
+            Transform preview = view.Find("AwardPreview/scrollview/grid");
+            Assert.Equal("900003", preview.GetChild(0).Find("icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("100003", preview.GetChild(1).Find("icon").GetComponent<UISprite>().spriteName);
             Singleton<OffHookView>.Instance.CloseView();
         }
 
