@@ -836,13 +836,18 @@ namespace Game.Tests
             Assert.Equal("1000", Text(window, "right/reward/items/0(Clone)/num"));
 
             // the tabs are one group: the can-take tab turns the taken tab off, and back
+            // (the branch task 300001 can be taken: its row's details take its type's words)
+            Receive(6, 6, ms => { ms.writeUShort(1); ms.writeUInt(300001); });
             Player.Click(window.Find("function/cantake").gameObject);
             Assert.False(window.Find("function/cur").GetComponent<UIToggle>().value);
+            Player.Click(window.Find("left/body/ScrollView/Grid/9").gameObject);
+            Assert.EndsWith("Extra tasks beside the main story.[-]", Text(window, "right/txt3"));
             Player.Click(window.Find("function/cur").gameObject);
             Assert.False(window.Find("function/cantake").GetComponent<UIToggle>().value);
             Assert.Equal("Team quests(2/10)", Text(window, "left/body/ScrollView/Grid/16/txt"));
 
             Singleton<TaskView>.Instance.CloseView();
+            Singleton<TaskModel>.Instance.RemoveTaskByType(TaskType.ZhiXian);
             Singleton<TeamDungeonModel>.Instance.taskInfo = null;
             Singleton<TaskModel>.Instance.CurTaskType = type;
         }
