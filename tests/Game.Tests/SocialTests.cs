@@ -665,7 +665,51 @@ namespace Game.Tests
             Player.Click(view.transform.Find("tabs/5").gameObject);
             Assert.False(view.transform.Find("tabs/1").GetComponent<UIToggle>().value);
             Assert.Equal("Lily", GameFixture.Text(view.transform, "role/left/rname"));
-            Singleton<TopListView>.Instance.CloseView();
+
+            // the pet tab lists the pets with their owners; an owner's name asks for the owner's screen
+            socket.frames.Clear();
+            Player.Click(view.transform.Find("tabs/21").gameObject);
+            Assert.Contains(new byte[] { 20, 1, 0, 21, 0, 1 }, socket.frames);
+            GameFixture.Receive(20, 1, ms =>
+            {
+                proto_util.writeUShort(ms, 21);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeUShort(ms, 0);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 3456);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeULong(ms, 2002);
+                proto_util.writeString(ms, "Lily");
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeUShort(ms, 80);
+                proto_util.writeUByte(ms, 3);
+                proto_util.writeULong(ms, 99000);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUByte(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeString(ms, "");
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 501);
+                proto_util.writeUInt(ms, 1001);
+                proto_util.writeString(ms, "Foxy");
+                proto_util.writeUShort(ms, 12);
+                proto_util.writeUShort(ms, 1);
+                proto_util.writeUByte(ms, 2);
+                proto_util.writeULong(ms, 3456);
+                proto_util.writeShort(ms, 0);
+                proto_util.writeShort(ms, 0);
+                proto_util.writeShort(ms, 0);
+            });
+            Player.Run(1);
+            Assert.Equal("3456", GameFixture.Text(view.transform, "pet/right/container/oncenter/0000/zhanli"));
+            socket.frames.Clear();
+            Player.Click(view.transform.Find("pet/right/container/oncenter/0000/name").gameObject);
+            Assert.Equal(new byte[] { 3, 3, 0, 0, 0, 0, 0, 0, 7, 210 }, socket.frames[0]);
+            Assert.False(Singleton<TopListView>.Instance.IsOpened);
         }
     
 
