@@ -66,12 +66,12 @@ namespace Game.Tests
             return ms;
         }
 
-        private static void WriteGoods(MemoryStream s, uint id, uint goodsId, uint price, uint count, uint sum)
+        private static void WriteGoods(MemoryStream s, uint id, uint goodsId, uint price, uint count, uint sum, byte subType = 1)
         {
             s.writeUInt(id); s.writeString("goods" + id); s.writeString("");
             s.writeUShort(1); s.writeUInt(goodsId); s.writeUInt(1); s.writeUByte(0);
             s.writeUByte(1); s.writeUInt(price); s.writeUInt(price); s.writeUInt(count); s.writeUInt(sum);
-            s.writeUByte(0); s.writeUInt(0); s.writeUByte(0); s.writeUByte(1); s.writeUShort(1); s.writeUByte(0);
+            s.writeUByte(0); s.writeUInt(0); s.writeUByte(0); s.writeUByte(subType); s.writeUShort(1); s.writeUByte(0);
             s.writeUInt(0); s.writeUInt(0); s.writeUInt(0);
         }
 
@@ -79,10 +79,11 @@ namespace Game.Tests
         {
             MemoryStream s = new MemoryStream();
             s.writeUByte(page);
-            s.writeUShort(1); s.writeUByte(1); s.writeString("Hot");
-            s.writeUShort(2);
+            s.writeUShort(2); s.writeUByte(1); s.writeString("Hot"); s.writeUByte(2); s.writeString("New");
+            s.writeUShort(3);
             WriteGoods(s, 1, 100001, 10, 0, 0);
             WriteGoods(s, 2, 100002, 50, 3, 3);
+            WriteGoods(s, 3, 100003, 20, 0, 0, 2);
             return s;
         }
 
@@ -158,6 +159,18 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 15, 2, 1 }, socket.frames[0]);
             Receive(15 * 256 + 2, MallPage(1));
             Assert.True(mall.gameObject.activeSelf);
+
+            // the goods' kinds are one group: each kind turns the other off and lists its own goods
+            Transform kinds = mall.Find("tab/scrollview/Grid");
+            Player.Run(1);
+            Player.Click(kinds.Find("2").gameObject);
+            Assert.False(kinds.Find("1").GetComponent<UIToggle>().value);
+            Assert.Equal("goods3", Text(mall, "scrollView/grid/1:3/name"));
+            Player.Click(kinds.Find("1").gameObject);
+            Assert.False(kinds.Find("2").GetComponent<UIToggle>().value);
+            Assert.Equal("goods2", Text(mall, "scrollView/grid/1:2/name"));
+            Player.Click(kinds.Find("1").gameObject);
+            Assert.True(kinds.Find("1").GetComponent<UIToggle>().value);
             Singleton<MallShopView>.Instance.CloseView();
         }
 
