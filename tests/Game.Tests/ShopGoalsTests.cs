@@ -82,6 +82,15 @@ namespace Game.Tests
             GameFixture.Receive(48 * 256 + 2, Body((ushort)1, 1u, (byte)2, 3u));
             Assert.False(view.Find("contents/grid/item(Clone)/btn_join").gameObject.activeSelf);
             Singleton<DailyGoalView>.Instance.CloseView();
+
+            // opened again, it shows the growth tab it was left on
+            UIGuideConst.openByUIGuideID(24);
+            Player.Run(1);
+            view = Singleton<DailyGoalView>.Instance.gameObject.transform;
+            Assert.True(view.Find("BG/function/chb_menu_grow").GetComponent<UIToggle>().value);
+            Assert.False(view.Find("BG/function/chb_menu_daily").GetComponent<UIToggle>().value);
+            Assert.Equal("Reach level 10", GameFixture.Text(view, "contents/grid/item(Clone)/name"));
+            Singleton<DailyGoalView>.Instance.CloseView();
         }
 
         [Fact]

@@ -109,7 +109,7 @@ namespace com.game.module.DailyGoal
 
             // Both toggles are set before their onChange handlers are added, so this initial state
             // does not trigger a tab load.
-            chkDaily.value = true;
+            chkDaily.value = false;
             chkGrow.value = false;
 
             EventDelegate.Add(chkDaily.onChange, TabViewOnClick);
