@@ -344,6 +344,9 @@ namespace Game.Tests
             Player.Click(role.Find("Title/menu/ckb_xf").gameObject);
             Assert.False(role.Find("Title/menu/ckb_ph").GetComponent<UIToggle>().value);
             Assert.Equal("Big Spender", Text(role, "Title/right/leftGrid/0/name"));
+            // not owned, it is unlit and cannot be worn
+            Assert.False(role.Find("Title/right/leftGrid/0").GetComponent<UIToggle>().value);
+            Assert.False(role.Find("Title/btn_ok").GetComponent<Button>().isEnabled);
 
             // the property tab shows the worn weapon with its strengthening
             Player.Click(role.Find("left/ckb_shuxing").gameObject);
