@@ -332,6 +332,10 @@ namespace Game.Tests
             Player.Run(2);
             Receive(42, 1, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 1001); proto_util.writeShort(ms, 0); });
             Transform role = Singleton<RoleView>.Instance.gameObject.transform;
+            // the layout's wing, star and spirit tabs, which this screen does not serve, are hidden
+            Assert.False(role.Find("left/ckb_wing").gameObject.activeSelf);
+            Assert.False(role.Find("left/ckb_star").gameObject.activeSelf);
+            Assert.False(role.Find("left/ckb_spirit").gameObject.activeSelf);
             Assert.Equal("Mightiest", Text(role, "Title/right/leftGrid/0/name"));
             Assert.Equal("+800", Text(role, "Title/right/leftGrid/0/zhanli"));
 

@@ -62,6 +62,11 @@ namespace Com.Game.Module.Role
             ckb_shuxing = FindInChild<UIToggle>("left/ckb_shuxing");
             ckb_Lucky = FindInChild<UIToggle>("left/ckb_Lucky");
             ckb_Title = FindInChild<UIToggle>("left/ckb_Title");
+            // The layout, shared with the other player's screen, also has wing, star and spirit
+            // tabs, which this screen does not serve.
+            FindChild("left/ckb_wing").SetActive(false);
+            FindChild("left/ckb_star").SetActive(false);
+            FindChild("left/ckb_spirit").SetActive(false);
 
             // The tab views live in this window's layout rather than loading their own.
             Singleton<RolePropView>.Instance.gameObject = FindChild("Property");
