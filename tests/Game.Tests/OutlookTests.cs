@@ -134,7 +134,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSpiritTabShowsTheServersSpiritAndTrainsIt()
+        public void TheSpiritTabShowsTheServersSpiritAndTrainsAndBreaksIt()
         {
             UIGuideConst.openByUIGuideID(293);
             Frames(2);
@@ -163,23 +163,53 @@ namespace Game.Tests
             Receive("114_2 u16 6 u8 1 u8 9 u32 0 u8 0 u32 0");
             Assert.Equal(3, Singleton<SpiritMode>.Instance.Infomaction.star);
 
+            // a train to star 4 shows that star's exp
+            Receive("114_2 u16 0 u8 1 u8 4 u32 25 u8 0 u32 0");
+            Assert.Equal("25/180", GameFixture.Text(spirit.transform, "right/train/slider/value"));
+
+            // star 10 opens the break; a break to grade 2 brings Wisp (10001), whose train starts at star 0
+            Receive("114_2 u16 0 u8 1 u8 10 u32 0 u8 0 u32 0");
+            Assert.True(spirit.transform.Find("right/break").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(spirit.transform.Find("right/break/btn_Break").gameObject);
+            Assert.Equal(new byte[] { 114, 3, 0 }, socket.frames[0]);
+            Receive("114_3 u16 0 u8 2 u32 0 u8 0 u32 0");
+            Receive("114_1 list:2 u32 10000 u32 10001 u32 10000 u32 0 u8 2 u32 0 u8 0");
+            Assert.Equal("Wisp", GameFixture.Text(spirit.transform, "spiritName"));
+            Assert.Equal("0/160", GameFixture.Text(spirit.transform, "right/train/slider/value"));
+            Assert.EndsWith("/2", GameFixture.Text(spirit.transform, "right/train/Item/num"));
+
             Singleton<CommonGetTreasureView>.Instance.CloseView();
             outlook.CloseView();
             Frames(1);
+            // its info as on entering
+            Receive("114_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2");
         }
 
         [Fact]
-        public void TheRelicTabShowsTheServersRelicAndTrainsIt()
+        public void TheRelicTabShowsTheServersRelicAndTrainsAndBreaksIt()
         {
-            // the moon shard (relic 1) at grade 1, star 2 with 30 exp, as the server pushes it on entering
+            // a role of job 2 with no relic yet: the tab shows its job's relic, to be made from stones
             byte job = com.game.vo.MeVo.instance.job;
-            com.game.vo.MeVo.instance.job = 1;
-            Receive("118_1 list:1 u32 1 u8 1 u8 2 u32 30 u32 0 u32 5001 u8 1 u8 1");
+            com.game.vo.MeVo.instance.job = 2;
+            Receive("118_1 list:0");
             UIGuideConst.openByUIGuideID(314);
             Frames(2);
             OutLookView outlook = Singleton<OutLookView>.Instance;
             Assert.True(outlook.ckb_relic.value);
             GameObject relic = RelicView.Instance.gameObject;
+            Assert.Equal("Locked: Sun Shard", GameFixture.Text(relic.transform, "Modelname"));
+            Assert.True(relic.transform.Find("none").gameObject.activeSelf);
+            Assert.True(relic.transform.Find("right/hav").gameObject.activeSelf);
+            outlook.CloseView();
+            Frames(1);
+
+            // the moon shard (relic 1) at grade 1, star 2 with 30 exp, as the server pushes it on entering
+            com.game.vo.MeVo.instance.job = 1;
+            Receive("118_1 list:1 u32 1 u8 1 u8 2 u32 30 u32 0 u32 5001 u8 1 u8 1");
+            UIGuideConst.openByUIGuideID(314);
+            Frames(2);
+            Assert.True(outlook.ckb_relic.value);
             Assert.Equal("Grade 1 Moon Shard", GameFixture.Text(relic.transform, "Modelname"));
             Assert.Equal("30/120", GameFixture.Text(relic.transform, "right/train/slider/value"));
             Assert.Equal("star07", relic.transform.Find("right/train/stars/2").GetComponent<UISprite>().spriteName);
@@ -204,13 +234,28 @@ namespace Game.Tests
             Assert.Equal(3, RelicMode.Instance.GetPrelicByID(1).star);
             Assert.Equal("10/150", GameFixture.Text(relic.transform, "right/train/slider/value"));
 
+            // a train to star 4 shows that star's exp
+            Receive("118_3 u16 0 u32 1 u8 4 u32 25 u32 15 u8 0");
+            Assert.Equal("25/180", GameFixture.Text(relic.transform, "right/train/slider/value"));
+
+            // star 10 opens the break; the break to grade 2, the last, shows the relic full at star 0
+            Receive("118_3 u16 0 u32 1 u8 10 u32 0 u32 20 u8 0");
+            Assert.True(relic.transform.Find("right/break").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(relic.transform.Find("right/break/btn_Break").gameObject);
+            Assert.Equal(new byte[] { 118, 4, 0, 0, 0, 1, 0 }, socket.frames[0]);
+            Receive("118_4 u16 0 u32 1 u8 2 u32 5002 u32 0 u32 100 u8 0");
+            Assert.Equal(0, RelicMode.Instance.GetPrelicByID(1).star);
+            Assert.True(relic.transform.Find("right/Full").gameObject.activeSelf);
+
+            Singleton<CommonGetTreasureView>.Instance.CloseView();
             outlook.CloseView();
             com.game.vo.MeVo.instance.job = job;
             Frames(1);
         }
 
         [Fact]
-        public void TheChargerTabShowsTheServersChargerAndAutoTrainsIt()
+        public void TheChargerTabShowsTheServersChargerAndAutoTrainsAndBreaksIt()
         {
             com.game.vo.MeVo.instance.mapId = 10000;
             Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
@@ -240,6 +285,27 @@ namespace Game.Tests
 
             Player.Click(charger.transform.Find("right/train/btn_StopTrain").gameObject);
             Assert.False(Singleton<ChargerMode>.Instance.isAutoTrain);
+
+            // a train to star 4 shows that star's exp
+            Receive("124_3 u16 0 u32 1 u8 4 u32 25 u32 15 u8 0");
+            Assert.Equal("25/180", GameFixture.Text(charger.transform, "right/train/slider/value"));
+
+            // star 10 opens the break; broken to grade 2, the steed trains again from star 0
+            Receive("124_3 u16 0 u32 1 u8 10 u32 0 u32 20 u8 0");
+            Assert.True(charger.transform.Find("right/break").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(charger.transform.Find("right/break/btn_AutoBreak").gameObject);
+            Assert.Equal(new byte[] { 124, 4, 0, 0, 0, 1, 0 }, socket.frames[0]);
+            Receive("124_4 u16 0 u32 1 u8 2 u32 80002 u32 0 u32 100 u8 0");
+            Receive("124_1 list:1 u32 1 u8 2 u8 0 u32 0 u32 0 u32 80002");
+            Assert.Equal("0/160", GameFixture.Text(charger.transform, "right/train/slider/value"));
+            Assert.Equal("+10\n", GameFixture.Text(charger.transform, "right/nextatts"));
+
+            // at star 10 of grade 2 the gain shown is grade 3's star 0
+            Receive("124_3 u16 0 u32 1 u8 10 u32 0 u32 20 u8 0");
+            Assert.True(charger.transform.Find("right/break").gameObject.activeSelf);
+            Assert.Equal("+10\n", GameFixture.Text(charger.transform, "right/nextatts"));
+
             outlook.CloseView();
             Frames(1);
         }
