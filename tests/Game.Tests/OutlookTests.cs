@@ -530,6 +530,28 @@ namespace Game.Tests
             Assert.Equal("star07", fight.Find("right/train/stars/3").GetComponent<UISprite>().spriteName);
             Assert.Equal("10/150", GameFixture.Text(fight, "right/train/slider/value"));
 
+            // a train to star 4 shows that star's exp
+            Receive("108_5 u16 0 u32 1 u8 4 u32 25 u32 20 u8 1");
+            Assert.Equal("25/180", GameFixture.Text(fight, "right/train/slider/value"));
+
+            // star 10 opens the break; a break to grade 2 starts the stars again at 0
+            Receive("108_5 u16 0 u32 1 u8 10 u32 0 u32 20 u8 1");
+            Assert.True(fight.Find("right/break").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(fight.Find("right/break/btn_Break").gameObject);
+            Assert.Equal(new byte[] { 108, 6, 0, 0, 0, 1, 0, 0, 0, 0, 1 }, socket.frames[0]);
+            Receive("108_6 u16 0 u32 1 u8 2 u32 0 u32 100 u8 1");
+            Assert.Equal(0, Singleton<FightAwakeMode>.Instance.GetPFight(1).star);
+            Assert.Equal("0/160", GameFixture.Text(fight, "right/train/slider/value"));
+            // and the server's new info at grade 2, star 0
+            Receive("108_1 list:1 u32 1 u8 2 u32 0 u8 0 u32 0 u8 1 list:0 list:0");
+            Assert.Equal("2-tier Blaze", GameFixture.Text(fight, "Modelname"));
+            Assert.Equal("0/160", GameFixture.Text(fight, "right/train/slider/value"));
+            // a spirit at grade 3, star 4
+            Receive("108_1 list:1 u32 1 u8 3 u32 0 u8 4 u32 60 u8 1 list:0 list:0");
+            Assert.Equal("60/540", GameFixture.Text(fight, "right/train/slider/value"));
+
+            Receive("108_1 list:1 u32 1 u8 1 u32 0 u8 2 u32 30 u8 1 list:0 list:0");
             view.CloseView();
             com.game.vo.MeVo.instance.job = job;
             Frames(1);

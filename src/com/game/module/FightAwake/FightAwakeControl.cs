@@ -72,10 +72,11 @@ namespace com.game.module.FightAwake
 						Singleton<FightAwakeView>.Instance.is_SendBreak = true;
 					}, null);
 					Singleton<FightAwakeMode>.Instance.UpdateBreakInfo();
-					// A level change means the break phase is over, so the break panel closes and
-					// the train panel is refreshed for the new level.
+					// A level change means the break phase is over, so the stars start again at 0,
+					// the break panel closes and the train panel is refreshed for the new level.
 					if (oldLvl != fightSpiritAdvanceMsg_.lvl)
 					{
+						inf.star = 0;
 						Singleton<FightAwakeView>.Instance.CloseBreak();
 						vp_Timer.In(0.2f, (global::vp_Timer.Callback)delegate
 						{
