@@ -272,8 +272,16 @@ namespace Game.Tests
             Assert.Equal("50/100", GameFixture.Text(gami.transform, "slider/value"));
             Assert.Equal("40 / 80", GameFixture.Text(gami.transform, "CostLabel"));
 
+            // trains to level 3 and on to level 4 show each level's exp
+            Receive("117_5 u16 0 bool false bool false u32 20 u8 1 u32 30 u16 3 u32 20 list:1 u32 90001 u32 0");
+            Assert.Equal("20/200", GameFixture.Text(gami.transform, "slider/value"));
+            Receive("117_5 u16 0 bool false bool false u32 200 u8 1 u32 20 u16 4 u32 20 list:1 u32 90001 u32 0");
+            Assert.Equal("20/250", GameFixture.Text(gami.transform, "slider/value"));
+
             outlook.CloseView();
             Frames(1);
+            // its level as on entering
+            Receive("117_4 u16 1 u32 30 list:1 u32 90001");
         }
 
         [Fact]
