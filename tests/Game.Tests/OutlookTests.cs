@@ -722,6 +722,13 @@ namespace Game.Tests
             Receive("72_5 u16 0 u32 300001 u32 0 u8 1 u32 60");
             Assert.Equal("60/200", GameFixture.Text(panel, "qianghua/part2/slider/label"));
 
+            // level 2 shows its exp, level 3 (the last of the look's three) is full
+            Receive("72_5 u16 0 u32 300001 u32 0 u8 2 u32 10");
+            Assert.Equal("10/300", GameFixture.Text(panel, "qianghua/part2/slider/label"));
+            Receive("72_5 u16 0 u32 300001 u32 0 u8 3 u32 0");
+            Assert.Equal("Max level", GameFixture.Text(panel, "qianghua/part2/compare/2/attr"));
+            Assert.True(panel.Find("qianghua/part2/full").gameObject.activeSelf);
+
             Player.Click(panel.Find("function/huanhua").gameObject);
             Singleton<ClosetView>.Instance.SetCurSelectId(0);
             Singleton<ClosetView>.Instance.CloseView();
