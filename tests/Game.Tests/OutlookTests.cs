@@ -343,6 +343,14 @@ namespace Game.Tests
             Frames(1);
         }
 
+        /// <summary>The mount list with the white horse (kind 1) at a level and star, ridden with look 1.</summary>
+        private static string HorseAt(int level, int star)
+        {
+            return "66_1 list:1 u32 801 u32 1 u8 1 u8 1 u16 " + level + " u32 20 u8 " + star + " u64 900"
+                + " u32 100 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 120 u32 0 u32 0 u32 0 u64 100 u32 0 u64 900"
+                + " list:4 u32 4 u32 150 u32 5 u32 120 u32 8 u32 20 u32 9 u32 15 list:0 u8 0";
+        }
+
         [Fact]
         public void TheMountTabListsTheServersMountsAndRidesTheShownOne()
         {
@@ -403,7 +411,16 @@ namespace Game.Tests
             Receive("66_3 u16 0 u32 1 u8 0 u32 1");
             Assert.Equal(0u, com.game.vo.MeVo.instance.MountId);
 
+            // the horse grown to level 21 and star 8 shows that level's exp
+            Receive(HorseAt(21, 8));
+            Player.Click(single.transform.Find("left/grid/1").gameObject);
+            Player.Click(single.transform.Find("left/grid/0").gameObject);
+            Assert.Equal("Lv.21", GameFixture.Text(single.transform, "lvl"));
+            Assert.Equal("20/1050", GameFixture.Text(single.transform, "exp/label"));
+
             Singleton<TrumpView>.Instance.CloseView();
+            // the horse as at the start
+            Receive(HorseAt(5, 2));
             com.game.vo.MeVo.instance.Level = level;
             Frames(1);
         }
