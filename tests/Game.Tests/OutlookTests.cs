@@ -338,8 +338,16 @@ namespace Game.Tests
             Assert.Equal("50/100", GameFixture.Text(gami.transform, "slider/value"));
             Assert.Equal("40 / 80", GameFixture.Text(gami.transform, "CostLabel"));
 
+            // trains to level 3 and on to level 4 show each level's exp
+            Receive("117_5 u16 0 bool false bool false u32 20 u8 1 u32 30 u16 3 u32 20 list:1 u32 90001 u32 0");
+            Assert.Equal("20/200", GameFixture.Text(gami.transform, "slider/value"));
+            Receive("117_5 u16 0 bool false bool false u32 200 u8 1 u32 20 u16 4 u32 20 list:1 u32 90001 u32 0");
+            Assert.Equal("20/250", GameFixture.Text(gami.transform, "slider/value"));
+
             outlook.CloseView();
             Frames(1);
+            // its level as on entering
+            Receive("117_4 u16 1 u32 30 list:1 u32 90001");
         }
 
         [Fact]
@@ -399,6 +407,14 @@ namespace Game.Tests
 
             Singleton<TrumpView>.Instance.CloseView();
             Frames(1);
+        }
+
+        /// <summary>The mount list with the white horse (kind 1) at a level and star, ridden with look 1.</summary>
+        private static string HorseAt(int level, int star)
+        {
+            return "66_1 list:1 u32 801 u32 1 u8 1 u8 1 u16 " + level + " u32 20 u8 " + star + " u64 900"
+                + " u32 100 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 0 u32 120 u32 0 u32 0 u32 0 u64 100 u32 0 u64 900"
+                + " list:4 u32 4 u32 150 u32 5 u32 120 u32 8 u32 20 u32 9 u32 15 list:0 u8 0";
         }
 
         [Fact]
@@ -461,7 +477,16 @@ namespace Game.Tests
             Receive("66_3 u16 0 u32 1 u8 0 u32 1");
             Assert.Equal(0u, com.game.vo.MeVo.instance.MountId);
 
+            // the horse grown to level 21 and star 8 shows that level's exp
+            Receive(HorseAt(21, 8));
+            Player.Click(single.transform.Find("left/grid/1").gameObject);
+            Player.Click(single.transform.Find("left/grid/0").gameObject);
+            Assert.Equal("Lv.21", GameFixture.Text(single.transform, "lvl"));
+            Assert.Equal("20/1050", GameFixture.Text(single.transform, "exp/label"));
+
             Singleton<TrumpView>.Instance.CloseView();
+            // the horse as at the start
+            Receive(HorseAt(5, 2));
             com.game.vo.MeVo.instance.Level = level;
             Frames(1);
         }
@@ -596,6 +621,28 @@ namespace Game.Tests
             Assert.Equal("star07", fight.Find("right/train/stars/3").GetComponent<UISprite>().spriteName);
             Assert.Equal("10/150", GameFixture.Text(fight, "right/train/slider/value"));
 
+            // a train to star 4 shows that star's exp
+            Receive("108_5 u16 0 u32 1 u8 4 u32 25 u32 20 u8 1");
+            Assert.Equal("25/180", GameFixture.Text(fight, "right/train/slider/value"));
+
+            // star 10 opens the break; a break to grade 2 starts the stars again at 0
+            Receive("108_5 u16 0 u32 1 u8 10 u32 0 u32 20 u8 1");
+            Assert.True(fight.Find("right/break").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(fight.Find("right/break/btn_Break").gameObject);
+            Assert.Equal(new byte[] { 108, 6, 0, 0, 0, 1, 0, 0, 0, 0, 1 }, socket.frames[0]);
+            Receive("108_6 u16 0 u32 1 u8 2 u32 0 u32 100 u8 1");
+            Assert.Equal(0, Singleton<FightAwakeMode>.Instance.GetPFight(1).star);
+            Assert.Equal("0/160", GameFixture.Text(fight, "right/train/slider/value"));
+            // and the server's new info at grade 2, star 0
+            Receive("108_1 list:1 u32 1 u8 2 u32 0 u8 0 u32 0 u8 1 list:0 list:0");
+            Assert.Equal("2-tier Blaze", GameFixture.Text(fight, "Modelname"));
+            Assert.Equal("0/160", GameFixture.Text(fight, "right/train/slider/value"));
+            // a spirit at grade 3, star 4
+            Receive("108_1 list:1 u32 1 u8 3 u32 0 u8 4 u32 60 u8 1 list:0 list:0");
+            Assert.Equal("60/540", GameFixture.Text(fight, "right/train/slider/value"));
+
+            Receive("108_1 list:1 u32 1 u8 1 u32 0 u8 2 u32 30 u8 1 list:0 list:0");
             view.CloseView();
             com.game.vo.MeVo.instance.job = job;
             Frames(1);
@@ -757,6 +804,13 @@ namespace Game.Tests
 
             Receive("72_5 u16 0 u32 300001 u32 0 u8 1 u32 60");
             Assert.Equal("60/200", GameFixture.Text(panel, "qianghua/part2/slider/label"));
+
+            // level 2 shows its exp, level 3 (the last of the look's three) is full
+            Receive("72_5 u16 0 u32 300001 u32 0 u8 2 u32 10");
+            Assert.Equal("10/300", GameFixture.Text(panel, "qianghua/part2/slider/label"));
+            Receive("72_5 u16 0 u32 300001 u32 0 u8 3 u32 0");
+            Assert.Equal("Max level", GameFixture.Text(panel, "qianghua/part2/compare/2/attr"));
+            Assert.True(panel.Find("qianghua/part2/full").gameObject.activeSelf);
 
             Player.Click(panel.Find("function/huanhua").gameObject);
             Singleton<ClosetView>.Instance.SetCurSelectId(0);
