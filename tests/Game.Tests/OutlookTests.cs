@@ -395,6 +395,16 @@ namespace Game.Tests
             Receive("66_3 u16 0 u32 1 u8 0 u32 1");
             Assert.Equal(0u, com.game.vo.MeVo.instance.MountId);
 
+            // the feed window opened a second time lays out its new slots, on opening and on a tab
+            Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.OpenView(1);
+            Frames(2);
+            feed = Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.gameObject.transform;
+            Assert.True(feed.Find("tab/0").GetComponent<UIToggle>().value);
+            Assert.True(feed.Find("main/ScrollView/Grid/0000").gameObject.activeSelf);
+            Player.Click(feed.Find("tab/2").gameObject);
+            Assert.True(feed.Find("main/ScrollView/Grid/0027").gameObject.activeSelf);
+            Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.CloseView();
+
             Singleton<TrumpView>.Instance.CloseView();
             com.game.vo.MeVo.instance.Level = level;
             Frames(1);

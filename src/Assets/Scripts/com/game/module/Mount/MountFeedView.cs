@@ -113,6 +113,8 @@ namespace Assets.Scripts.com.game.module.Mount
             item = FindChild("main/ScrollView/Grid/item");
             NGUITools.AddMissingComponent<ItemContainer>(item).initContainer();
             item.SetActive(false);
+            // A window opened again is a new layout: the slots of the one destroyed go.
+            icList.Clear();
             gou_num = FindChild("main/bottom/gou");
             for (int i = 0; i < 5; i++)
             {
@@ -147,8 +149,9 @@ namespace Assets.Scripts.com.game.module.Mount
             {
                 Singleton<MountView>.Instance.gameObject.SetActive(false);
             }
-            // listCanFeeds is filled here without clearing, because isDestroy is true and every
-            // open starts with a new instance.
+            // The view is kept from one opening to the next (only its layout is destroyed), so the
+            // goods gathered at the last opening go first.
+            listCanFeeds.Clear();
             getFeedList();
             PMount pm = Singleton<MountMode>.Instance.getPMount(MountId);
             updateMountInfo(pm.lvl, pm.exp);
