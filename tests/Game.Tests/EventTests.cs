@@ -85,6 +85,12 @@ namespace Game.Tests
         {
             Singleton<ZiFuControl>.Instance.ToString();
             Receive(0x7B01, ZifuInfo(0, 0));
+            // Cinder, a level 12 fox, among the role's pets (38_1)
+            MemoryStream pets = new MemoryStream();
+            pets.writeBool(true); pets.writeUShort(1);
+            pets.writeUInt(521); pets.writeUInt(1001); pets.writeString("Cinder"); pets.writeUShort(12); pets.writeUShort(1);
+            pets.writeUByte(2); pets.writeULong(4100); pets.writeUShort(0); pets.writeUShort(0); pets.writeUShort(0);
+            Receive(0x2601, pets);
             Singleton<ZiFuView>.Instance.OpenView();
             for (int i = 0; i < 2; i++)
             {
@@ -105,6 +111,12 @@ namespace Game.Tests
                 Player.Click(Singleton<ZiFuLogView>.Instance.gameObject.transform.Find("window/btn_set_pet").gameObject);
                 Player.Run(1);
                 Transform team = Singleton<ZiFuTeamSetView>.Instance.gameObject.transform.Find("window");
+                // the defence team (38_23 type 2) fills the first slot and puts its pet first in the list, each opening
+                MemoryStream defense = new MemoryStream();
+                defense.writeUByte(2); defense.writeUShort(1); defense.writeUInt(521);
+                Receive(0x2617, defense);
+                Assert.Equal("1001", team.Find("TrumpSet/1/icon").GetComponent<UISprite>().spriteName);
+                Assert.Contains("Fox", Text(team, "TrumpList/ScrollView/Grid/0/Name"));
                 Player.Click(team.Find("function/ckb_God").gameObject);
                 Assert.False(team.Find("function/ckb_Normal").GetComponent<UIToggle>().value);
                 Assert.False(team.Find("NoneNormal").gameObject.activeSelf);

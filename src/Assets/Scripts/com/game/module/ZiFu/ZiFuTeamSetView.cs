@@ -128,6 +128,9 @@ namespace Assets.Scripts.com.game.module.ZiFu
             // starts hidden until InitItemList fills it.
             TrumpItem = NGUITools.AddMissingComponent<ZiFuSetTrumpItem>(NGUITools.FindChild(Grid.gameObject, "0"));
             TrumpItem.gameObject.SetActive(false);
+            // A view opened again is a new layout: the rows and slots of the one destroyed go.
+            ItemList.Clear();
+            SetTrumpObjList.Clear();
             ItemList.Add(TrumpItem);
 
             this.NoneShenShou = this.FindChild("window/NoneShenShou");
