@@ -507,6 +507,8 @@ public class ChallengeCopyView : SimpleView
     private void ConfirmBegin()
     {
         Singleton<GuardMode>.Instance.ApplyStartChallenge();
+        Singleton<OtherCopyView>.Instance._isDestory = false;
+        ViewManager.CloseAllView();
     }
 
     private void TeammateOnClick(GameObject go)

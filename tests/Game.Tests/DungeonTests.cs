@@ -592,6 +592,8 @@ namespace Game.Tests
             // the guard's red dot is a guild member's
             uint guild = MeVo.instance.guildId;
             MeVo.instance.guildId = 103;
+            // closed once by its button (after which a close destroys it), the copy screen is still kept through the copy
+            Player.Click(OpenCopyTab(47).Find("panelTop/btn_close").gameObject);
             Transform view = OpenCopyTab(47);
             Assert.Contains(new byte[] { 8, 33 }, socket.frames);
             Receive(8, 33, ms => { ms.writeUByte(0); ms.writeUByte(1); });
@@ -625,6 +627,8 @@ namespace Game.Tests
             Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
             Assert.Equal(new byte[] { 8, 35, 0, 3 }, socket.frames[0][..4]);
             Assert.Equal(28, socket.frames[0].Length);
+            // the start closes the copy screen, as the tower's start does, so none is left over the guard's map
+            Assert.False(Singleton<OtherCopyView>.Instance.IsOpened);
 
             // the guard copy's map (40002), entered, remembers the guard (GuardMode.ChangeSceneOk); leaving it (8_4, then
             // the city) comes back to the copy screen's guard tab, which asks for its tries again, and not to the guard's own screen
@@ -633,6 +637,7 @@ namespace Game.Tests
             Receive(8, 4, ms => { });
             GameFixture.EnterMap(10000);
             Player.Run(2);
+            view = Singleton<OtherCopyView>.Instance.gameObject.transform;
             Assert.True(view.Find("Challenge/DaMing").gameObject.activeInHierarchy);
             Assert.Contains(new byte[] { 8, 33 }, socket.frames);
             Assert.False(Singleton<GuardMainView>.Instance.IsOpened);
