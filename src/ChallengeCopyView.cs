@@ -415,6 +415,9 @@ public class ChallengeCopyView : SimpleView
         }
         else
         {
+            // Kept as the last mode too: on a view built this frame the toggles start later, and the
+            // challenge tab's own toggle then shows the view again by LastOpenState.
+            LastOpenState = (uint)OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME;
             ShowByType((uint)OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME);
         }
     }

@@ -665,6 +665,45 @@ namespace Game.Tests
             Assert.False(view.Find("Challenge/function/47/hhhd").gameObject.activeSelf);
             Assert.False(view.Find("panelTop/left/Grid/2/hhhd").gameObject.activeSelf);
             Singleton<OtherCopyView>.Instance.CloseView();
+
+            // started from the activity screen's guard row through the guard's own screen (left over the guard's map, closed
+            // there to play), the copy screen, gone, is built anew on 8_4 while still on the guard's map: it comes back on the
+            // guard tab, which asks 8_33, and the bosses it made, gone with that map's scene, throw nothing
+            UIToggle.current = null;
+            Liveness();
+            Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
+            Player.Run(1);
+            foreach (Transform row in Singleton<ExperienceView>.Instance.gameObject.transform.Find("activitys/right/Grid"))
+            {
+                if (row.gameObject.activeSelf && Text(row, "title") == "Defend the Holy Sect")
+                {
+                    Player.Click(row.Find("join").gameObject);
+                }
+            }
+            Assert.True(Singleton<GuardMainView>.Instance.IsOpened);
+            Receive(8, 33, ms => { ms.writeUByte(0); ms.writeUByte(1); });
+            socket.frames.Clear();
+            Player.Click(Singleton<GuardMainView>.Instance.gameObject.transform.Find("all/btn_kaisi").gameObject);
+            Assert.Equal(new byte[] { 8, 35, 0, 3 }, socket.frames[0][..4]);
+            GameFixture.EnterMap(40002);
+            Singleton<GuardMainView>.Instance.CloseView();
+            Singleton<ExperienceView>.Instance.CloseView();
+            socket.frames.Clear();
+            TextWriter console = Console.Error;
+            StringWriter errors = new StringWriter();
+            Console.SetError(errors);
+            try
+            {
+                Receive(8, 4, ms => { });
+                GameFixture.EnterMap(10000);
+                Player.Run(2);
+            }
+            finally { Console.SetError(console); }
+            Assert.DoesNotContain("at ChallengeCopyView", errors.ToString());
+            view = Singleton<OtherCopyView>.Instance.gameObject.transform;
+            Assert.True(view.Find("Challenge/DaMing").gameObject.activeInHierarchy);
+            Assert.Contains(new byte[] { 8, 33 }, socket.frames);
+            Singleton<OtherCopyView>.Instance.CloseView();
             MeVo.instance.guildId = guild;
         }
 

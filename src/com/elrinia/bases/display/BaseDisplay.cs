@@ -179,8 +179,9 @@ namespace com.elrinia.bases.display
         private System.Collections.IEnumerator ModelLoadCallBackLater(DisplayVo vo)
         {
             yield return 0;
-            // a figure disposed meanwhile (its map left in that frame) is told nothing, as it takes no model
-            if (Vo != null && vo.ModelLoadCallBack != null)
+            // a figure disposed meanwhile (its map left in that frame), or whose root went with the scene of the map left,
+            // is told nothing, as it takes no model
+            if (Vo != null && GoBase != null && vo.ModelLoadCallBack != null)
             {
                 vo.ModelLoadCallBack(this);
             }
