@@ -464,7 +464,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheOffLineScreenShowsTheHoursIdledAndCollectingAsksForTheInfoAgain()
+        public void TheOffLineScreenShowsTheHoursIdledCollectingAsksForTheInfoAgainAndItsBoostWindowCountsTheCards()
         {
             AppNet.gameNet = socket;
             Receive(0x0339, OffHookInfo(7200, 12000, 1));
@@ -504,6 +504,21 @@ namespace Game.Tests
             Transform preview = view.Find("AwardPreview/scrollview/grid");
             Assert.Equal("900003", preview.GetChild(0).Find("icon").GetComponent<UISprite>().spriteName);
             Assert.Equal("100003", preview.GetChild(1).Find("icon").GetComponent<UISprite>().spriteName);
+
+            // the boost window: two triple exp cards (100311) in the bag of the role in the city, 10 h left, the VIP bonus's hour running
+            MeVo.instance.mapId = 10000;
+            System.Action<ushort> cards = count => Receive(5, 1, ms =>
+            {
+                ms.writeUByte(1); ms.writeUShort(1); ms.writeUInt(60); ms.writeUInt(100311); ms.writeUShort(count); ms.writeUByte(20);
+                ms.writeUByte(0); ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0); ms.writeUShort(0);
+            });
+            cards(2);
+            Player.Click(view.Find("leftBottom/exp_add").gameObject);
+            Assert.Equal("0/0", Text(view, "ExpAddWin/items/1/numSelect/use_count/Label"));
+            Assert.Equal("Triple exp offline card：", Text(view, "ExpAddWin/items/3/desc"));
+            Assert.Equal("1/2", Text(view, "ExpAddWin/items/3/numSelect/use_count/Label"));
+            Player.Click(view.Find("ExpAddWin/btn_close").gameObject);
+            cards(0);
             Singleton<OffHookView>.Instance.CloseView();
         }
 
