@@ -786,7 +786,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheClosetStrengthenTabBuysTheMissingStoneAtTheMallsPriceAndShowsTheNewExp()
+        public void TheClosetStrengthenTabBuysTheMissingStoneByNameAtTheMallsPriceAndShowsTheNewExp()
         {
             byte job = com.game.vo.MeVo.instance.job;
             uint gold = com.game.vo.MeVo.instance.gold;
@@ -796,6 +796,9 @@ namespace Game.Tests
             Receive("72_1 u8 0 list:1 u32 300001 u8 3 bool false u32 0 u8 1 u32 20 list:0 list:0");
             Receive("15_2 u8 1 list:1 u8 1 str \"Items\" list:1 u32 23 str \"Fine stone\" str \"Strengthens looks further\" list:1 u32 100004 u32 1 u8 0"
                 + " u8 1 u32 30 u32 36 u32 0 u32 0 u8 0 u32 0 u8 0 u8 1 u16 3 u8 0 u32 0 u32 0 u32 0");
+            // one of the two stones the level takes is in the bag of the role in the city
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 4 u32 100004 u16 1 u8 30 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
             Singleton<ClosetView>.Instance.closetTogType = ClosetDataType.wing;
             Singleton<ClosetView>.Instance.OpenView(ClosetSubViewType.huanhua);
             Frames(2);
@@ -808,7 +811,7 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(panel.Find("qianghua/part2/btn_qianghua").gameObject);
             Assert.Empty(socket.frames);
-            Assert.Contains("30", GameFixture.Text(Player.Find("UIRoot/ConfirmView(Clone)").transform, "tanchuang1/tip"));
+            Assert.Contains("30 diamonds on 1 Fine Strengthening Stone", GameFixture.Text(Player.Find("UIRoot/ConfirmView(Clone)").transform, "tanchuang1/tip"));
             Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
             Assert.Equal(new byte[] { 72, 5, 0, 4, 147, 225, 1, 1 }, socket.frames[0]);
 
@@ -826,6 +829,7 @@ namespace Game.Tests
             Singleton<ClosetView>.Instance.SetCurSelectId(0);
             Singleton<ClosetView>.Instance.CloseView();
             Receive("72_1 u8 0 list:0");
+            Receive("5_1 u8 1 list:1 u32 4 u32 100004 u16 0 u8 30 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
             com.game.module.Mall.MallMode.Instance.limit.Remove(1);
             com.game.vo.MeVo.instance.job = job;
             com.game.vo.MeVo.instance.gold = gold;
