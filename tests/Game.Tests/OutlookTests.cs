@@ -351,12 +351,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGamiTabListsTheServersDailyAndGrowthTasksAndClaimsADoneOne()
+        public void TheGamiTabListsTheServersDailyAndGrowthTasksAndClaimsADoneOneAndFromLevel100TheTaskBarShowsIt()
         {
+            // from level 100 the main screen's task bar shows the first daily activity not yet claimed
+            GameFixture.EnterMap(10000);
+            int level = com.game.vo.MeVo.instance.Level;
+            com.game.vo.MeVo.instance.Level = 100;
             // the daily activities (53_1) and the gami growth tasks (117_2) as the server pushes them on entering
             Receive("117_4 u16 1 u32 30 list:1 u32 90001");
             Receive("53_1 u16 30 list:2 u32 20 u16 1 i32 10 u8 1 u32 121 u16 0 i32 0 u8 0 list:0");
             Receive("117_2 list:2 u32 1 u16 1 i32 10 u8 1 u32 2 u16 0 i32 0 u8 0");
+            // the bar is laid out 0.3 s after the change
+            Frames(12);
+            Transform bar = Singleton<com.game.module.main.MainView>.Instance.gameObject.transform.Find("left/panel/task/ScrollView/Grid");
+            Assert.Equal("Adventure", GameFixture.Text(bar, "101/tips/tips"));
+            com.game.vo.MeVo.instance.Level = level;
+            Singleton<com.game.module.main.MainView>.Instance.CloseView();
             UIGuideConst.openByUIGuideID(305);
             Frames(5);
             Transform grid = Singleton<GamiView>.Instance.gameObject.transform.Find("ScrollView/Grid");
