@@ -495,6 +495,7 @@ namespace Game.Tests
             // the parts of the own role's screen stay hidden
             Assert.False(view.Find("Lucky").gameObject.activeSelf);
             Assert.False(view.Find("left/ckb_Title").gameObject.activeSelf);
+            Assert.False(view.Find("Title").gameObject.activeSelf);
             Singleton<OtherInfoView>.Instance.CloseView();
             Assert.Empty(Singleton<RoleMode>.Instance.otherAttr);
         }

@@ -61,7 +61,7 @@ namespace com.game.Module.Title
           
             // All toggles under "menu" share one handler. curToggle defaults to the first one
             // found, so UpdateList has a tab before any click.
-            tgs = FindChild("menu").transform.GetComponentsInChildren<UIToggle>();
+            tgs = FindChild("menu").transform.GetComponentsInChildren<UIToggle>(true);
             foreach (UIToggle tg in tgs)
             {
                 tg.onStateChange = OnStateChange;
