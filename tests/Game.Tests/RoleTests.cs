@@ -321,7 +321,7 @@ namespace Game.Tests
             Assert.Equal(0f, mode.GetUseEatCDRateByGoodsID(100001));
         }
             [Fact]
-        public void TheRoleMenusTitleButtonOpensTheRoleScreenWithItsTitlesWornGearAndLuck()
+        public void TheRoleMenusTitleButtonOpensTheRoleScreenOnTheRankTitlesEachTimeWithItsWornGearAndLuck()
         {
             Start();
             Receive(5, 1, ms => { proto_util.writeUByte(ms, 2); proto_util.writeShort(ms, 1); Goods(ms, 10, 21001, 1); });
@@ -338,6 +338,7 @@ namespace Game.Tests
             Assert.False(role.Find("left/ckb_spirit").gameObject.activeSelf);
             Assert.Equal("Mightiest", Text(role, "Title/right/leftGrid/0/name"));
             Assert.Equal("+800", Text(role, "Title/right/leftGrid/0/zhanli"));
+            Assert.True(role.Find("Title/menu/ckb_ph").GetComponent<UIToggle>().value);
 
             // the title rows are one group, and the title kinds another: a row or a kind chosen turns the one before off
             Player.Run(1);
@@ -367,6 +368,15 @@ namespace Game.Tests
             Assert.Equal("star_xy_2", Sprite(role, "Lucky/stars/4"));
             Receive(14, 25, ms => { proto_util.writeUByte(ms, 4); proto_util.writeUInt(ms, 0); });
             Assert.Equal("star_xy_1", Sprite(role, "Lucky/stars/4"));
+            Singleton<RoleView>.Instance.CloseView();
+
+            // opened again, after the consumer kind, it is back on the rank kind, lit
+            UIGuideConst.openByUIGuideID(66);
+            Player.Run(2);
+            Receive(42, 1, ms => { proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 1001); proto_util.writeShort(ms, 0); });
+            role = Singleton<RoleView>.Instance.gameObject.transform;
+            Assert.True(role.Find("Title/menu/ckb_ph").GetComponent<UIToggle>().value);
+            Assert.Equal("Mightiest", Text(role, "Title/right/leftGrid/0/name"));
             Singleton<RoleView>.Instance.CloseView();
         }
 
