@@ -418,7 +418,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMountTabListsTheServersMountsAndRidesTheShownOne()
+        public void TheMountTabListsTheServersMountsFeedsAndRidesTheShownOne()
         {
             // the mount is ridden by the role's figure on a map
             GameFixture.EnterMap(10000);
@@ -477,12 +477,28 @@ namespace Game.Tests
             Receive("66_3 u16 0 u32 1 u8 0 u32 1");
             Assert.Equal(0u, com.game.vo.MeVo.instance.MountId);
 
-            // the feed window opened a second time lays out its new slots, on opening and on a tab
+            // the feed window opened a second time lays out its new slots, on opening and on a tab;
+            // it lists the bag's three mount feeds, and each one chosen and fed goes out in 66_4
+            Receive("5_1 u8 1 list:3 u32 31 u32 100067 u16 2 u8 31 u8 0 u32 0 u16 0 u32 0 u32 0 list:0"
+                + " u32 32 u32 100068 u16 2 u8 32 u8 0 u32 0 u16 0 u32 0 u32 0 list:0 u32 33 u32 100069 u16 2 u8 33 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
             Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.OpenView(1);
             Frames(2);
             feed = Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.gameObject.transform;
             Assert.True(feed.Find("tab/0").GetComponent<UIToggle>().value);
             Assert.True(feed.Find("main/ScrollView/Grid/0000").gameObject.activeSelf);
+            var fed = new System.Collections.Generic.List<uint>();
+            for (int i = 0; i < 3; i++)
+            {
+                ItemContainer slot = feed.Find("main/ScrollView/Grid/000" + i).GetComponent<ItemContainer>();
+                Player.Click(slot.gameObject);
+                socket.frames.Clear();
+                Player.Click(feed.Find("main/bottom/btn_feed").gameObject);
+                Assert.Equal(new byte[] { 66, 4, 0, 0, 0, 1, 0, 1, 0, 1, 134, (byte)slot.GoodsId, 0, 0, 0, 2 }, socket.frames[0]);
+                fed.Add(slot.GoodsId);
+                Player.Click(slot.gameObject);
+            }
+            fed.Sort();
+            Assert.Equal(new uint[] { 100067, 100068, 100069 }, fed);
             Player.Click(feed.Find("tab/2").gameObject);
             Assert.True(feed.Find("main/ScrollView/Grid/0027").gameObject.activeSelf);
             Singleton<Assets.Scripts.com.game.module.Mount.MountFeedView>.Instance.CloseView();
@@ -495,8 +511,10 @@ namespace Game.Tests
             Assert.Equal("20/1050", GameFixture.Text(single.transform, "exp/label"));
 
             Singleton<TrumpView>.Instance.CloseView();
-            // the horse as at the start
+            // the horse and the bag as at the start
             Receive(HorseAt(5, 2));
+            Receive("5_1 u8 1 list:3 u32 31 u32 100067 u16 0 u8 31 u8 0 u32 0 u16 0 u32 0 u32 0 list:0"
+                + " u32 32 u32 100068 u16 0 u8 32 u8 0 u32 0 u16 0 u32 0 u32 0 list:0 u32 33 u32 100069 u16 0 u8 33 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
             com.game.vo.MeVo.instance.Level = level;
             Frames(1);
         }
