@@ -418,7 +418,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMountTabListsTheServersMountsFeedsAndRidesTheShownOne()
+        public void TheMountTabListsTheServersMountsFeedsTheShownOneAndRidesTheGradesItsStarsOpen()
         {
             // the mount is ridden by the role's figure on a map
             GameFixture.EnterMap(10000);
@@ -509,6 +509,22 @@ namespace Game.Tests
             Player.Click(single.transform.Find("left/grid/0").gameObject);
             Assert.Equal("Lv.21", GameFixture.Text(single.transform, "lvl"));
             Assert.Equal("20/1050", GameFixture.Text(single.transform, "exp/label"));
+            // from star 5 the preview's second look rides (grade 2), from star 12 its third (grade 3)
+            foreach (int star in new[] { 5, 12 })
+            {
+                Receive(HorseAt(21, star));
+                Player.Click(single.transform.Find("left/grid/1").gameObject);
+                Player.Click(single.transform.Find("left/grid/0").gameObject);
+                byte grade = (byte)(star == 5 ? 2 : 3);
+                for (int i = 1; i < grade; i++)
+                {
+                    Player.Click(single.transform.Find("preview_view/btn_Next").gameObject);
+                }
+                Frames(5);
+                socket.frames.Clear();
+                Player.Click(single.transform.Find("preview_view/btn_on").gameObject);
+                Assert.Equal(new byte[] { 66, 3, 0, 0, 0, 1, grade }, socket.frames[0]);
+            }
 
             Singleton<TrumpView>.Instance.CloseView();
             // the horse and the bag as at the start
