@@ -297,14 +297,17 @@ namespace Game.Tests
             Player.Click(charger.transform.Find("right/break/btn_AutoBreak").gameObject);
             Assert.Equal(new byte[] { 124, 4, 0, 0, 0, 1, 0 }, socket.frames[0]);
             Receive("124_4 u16 0 u32 1 u8 2 u32 80002 u32 0 u32 100 u8 0");
-            Receive("124_1 list:1 u32 1 u8 2 u8 0 u32 0 u32 0 u32 80002");
             Assert.Equal("0/160", GameFixture.Text(charger.transform, "right/train/slider/value"));
+            Assert.Equal("HP+110\n", GameFixture.Text(charger.transform, "right/atts"));
             Assert.Equal("+10\n", GameFixture.Text(charger.transform, "right/nextatts"));
 
-            // at star 10 of grade 2 the gain shown is grade 3's star 0
+            // at star 10 of grade 2 the gain shown is grade 3's star 0; a break that only adds bless keeps star 10
             Receive("124_3 u16 0 u32 1 u8 10 u32 0 u32 20 u8 0");
             Assert.True(charger.transform.Find("right/break").gameObject.activeSelf);
             Assert.Equal("+10\n", GameFixture.Text(charger.transform, "right/nextatts"));
+            Receive("124_4 u16 0 u32 1 u8 2 u32 80002 u32 50 u32 50 u8 0");
+            Assert.Equal(10, Singleton<ChargerMode>.Instance.GetChargerById(1).star);
+            Assert.True(charger.transform.Find("right/break").gameObject.activeSelf);
 
             outlook.CloseView();
             Frames(1);

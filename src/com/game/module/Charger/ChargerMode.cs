@@ -256,14 +256,16 @@ namespace Com.Game.Module.Charger
                 {
                     if (AllChargerInfo.list[i].chargerId == Breakback.chargerId)
                     {
-                        // NowLvl is set only from the info reply, so a lvl that differs from it
-                        // counts as moving to the next stage.
+                        // NowLvl is set from the info reply and on each stage change, so a lvl
+                        // that differs from it counts as moving to the next stage.
                         if (Breakback.lvl != NowLvl)//说明是升阶
                         {
                             isAutoBreak = false;
                             // Star resets to 0 after a stage change, so training becomes available
                             // again.
                             AllChargerInfo.list[i].star = 0;
+                            AllChargerInfo.list[i].lvl = Breakback.lvl;
+                            NowLvl = Breakback.lvl;
                             if (ShowModelID != Breakback.modelId)
                             {
                                 AllChargerInfo.list[i].modelId = Breakback.modelId;
