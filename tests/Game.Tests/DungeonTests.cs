@@ -653,6 +653,11 @@ namespace Game.Tests
             Assert.True(view.Find("Challenge/DaMing").gameObject.activeInHierarchy);
             Assert.Contains(new byte[] { 8, 33 }, socket.frames);
             Assert.False(Singleton<GuardMainView>.Instance.IsOpened);
+            // kept through the copy (ConfirmBegin's _isDestory = false), it still holds its three boss figures
+            for (int i = 1; i <= 3; i++)
+            {
+                Assert.Equal(1, view.Find("Challenge/DaMing/all/boss" + i + "/bossBg").childCount);
+            }
 
             // built anew, the challenge tab and its guard toggle carry the red dot while a try is left, not once none is
             Player.Click(view.Find("panelTop/btn_close").gameObject);
