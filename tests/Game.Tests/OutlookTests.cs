@@ -290,21 +290,26 @@ namespace Game.Tests
             Receive("124_3 u16 0 u32 1 u8 4 u32 25 u32 15 u8 0");
             Assert.Equal("25/180", GameFixture.Text(charger.transform, "right/train/slider/value"));
 
-            // star 10 opens the break; broken to grade 2, the steed trains again from star 0
+            // star 10 opens the break; a break that only adds bless shows it on grade 1's bar;
+            // broken to grade 2 with the reply's bless, the steed trains again from star 0
             Receive("124_3 u16 0 u32 1 u8 10 u32 0 u32 20 u8 0");
             Assert.True(charger.transform.Find("right/break").gameObject.activeSelf);
             socket.frames.Clear();
             Player.Click(charger.transform.Find("right/break/btn_AutoBreak").gameObject);
             Assert.Equal(new byte[] { 124, 4, 0, 0, 0, 1, 0 }, socket.frames[0]);
-            Receive("124_4 u16 0 u32 1 u8 2 u32 80002 u32 0 u32 100 u8 0");
+            Receive("124_4 u16 0 u32 1 u8 1 u32 80001 u32 40 u32 40 u8 0");
+            Assert.Equal("40/100", GameFixture.Text(charger.transform, "right/break/slider/value"));
+            Receive("124_4 u16 0 u32 1 u8 2 u32 80002 u32 30 u32 100 u8 0");
             Assert.Equal("0/160", GameFixture.Text(charger.transform, "right/train/slider/value"));
             Assert.Equal("HP+110\n", GameFixture.Text(charger.transform, "right/atts"));
             Assert.Equal("+10\n", GameFixture.Text(charger.transform, "right/nextatts"));
 
-            // at star 10 of grade 2 the gain shown is grade 3's star 0; a break that only adds bless keeps star 10
+            // at star 10 of grade 2 the break bar holds the bless of the break to grade 2 and the gain shown is
+            // grade 3's star 0; a break that only adds bless keeps star 10
             Receive("124_3 u16 0 u32 1 u8 10 u32 0 u32 20 u8 0");
             Assert.True(charger.transform.Find("right/break").gameObject.activeSelf);
             Assert.Equal("+10\n", GameFixture.Text(charger.transform, "right/nextatts"));
+            Assert.Equal("30/200", GameFixture.Text(charger.transform, "right/break/slider/value"));
             Receive("124_4 u16 0 u32 1 u8 2 u32 80002 u32 50 u32 50 u8 0");
             Assert.Equal(10, Singleton<ChargerMode>.Instance.GetChargerById(1).star);
             Assert.True(charger.transform.Find("right/break").gameObject.activeSelf);

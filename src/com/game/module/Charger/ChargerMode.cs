@@ -264,6 +264,7 @@ namespace Com.Game.Module.Charger
                             // Star resets to 0 after a stage change, so training becomes available
                             // again.
                             AllChargerInfo.list[i].star = 0;
+                            AllChargerInfo.list[i].bless = Breakback.bless;
                             AllChargerInfo.list[i].lvl = Breakback.lvl;
                             NowLvl = Breakback.lvl;
                             if (ShowModelID != Breakback.modelId)
