@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Assets.Scripts.com.game.consts;
+using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.SilkRoad;
 using Assets.Scripts.com.game.module.WaBao;
 using Com.Game.Module.CommonNewItemsAlert;
@@ -10,6 +11,7 @@ using com.elrinia.bases.display.character;
 using com.game;
 using com.game.module.Convoy;
 using com.game.module.Experience;
+using com.game.module.InvestPlan;
 using com.game.module.IWantStrong;
 using com.game.module.Quiz;
 using com.game.module.ResourceFight;
@@ -17,6 +19,7 @@ using com.game.Public.View;
 using Com.Game.Module.Adventure;
 using Com.Game.Module.BloodMoon;
 using Com.Game.Module.OffHook;
+using Com.Game.Module.Trump;
 using com.game.module.ResourceDomain;
 using com.game.Public.Confirm;
 using com.game.module.ShenMoDian;
@@ -676,7 +679,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheStrengthGuideListsTheLevellingWaysByStarsAndAGoOpensTheirScreenPastTheirLevelsItListsNone()
+        public void TheStrengthGuideListsEachTabsWaysByStarsAGoOpensTheirScreenAPowerWaysGetListsItAndPastTheirLevelsItListsNone()
         {
             AppNet.gameNet = socket;
             int level = MeVo.instance.Level;
@@ -716,6 +719,43 @@ namespace Game.Tests
             Assert.False(Singleton<IWantStrongView>.Instance.IsOpened);
             Assert.True(Singleton<ExperienceView>.Instance.IsOpened);
             Singleton<ExperienceView>.Instance.CloseView();
+
+            // at level 30 the power tab lists the ways to more power, and a way's Get lists its
+            // screen in the sources window, whose Go opens it (the mount, the pets screen's tab)
+            MeVo.instance.Level = 30;
+            Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.strong);
+            Player.Run(1);
+            view = Singleton<IWantStrongView>.Instance.gameObject.transform;
+            Assert.Equal("Get stronger", Text(view, "bg/biaoti/txt_label"));
+            Assert.Equal("Strengthen", Text(view, "strongGO/5/grid/0/name"));
+            Assert.Equal("Gems", Text(view, "strongGO/4/grid/0/name"));
+            Assert.Equal("Mount", Text(view, "strongGO/3/grid/0/name"));
+            Player.Click(view.Find("strongGO/3/grid/0/btn_ok").gameObject);
+            Player.Run(1);
+            Transform sources = Singleton<GoodsGuideToGetView>.Instance.gameObject.transform;
+            Assert.False(sources.Find("none").gameObject.activeSelf);
+            Transform source = sources.Find("main").GetChild(1);
+            Assert.Equal("Mount", Text(source, "name"));
+            Player.Click(source.Find("btn_go").gameObject);
+            Player.Run(2);
+            Assert.False(Singleton<IWantStrongView>.Instance.IsOpened);
+            Assert.True(Singleton<TrumpView>.Instance.gameObject.transform.Find("function/menu_preview").GetComponent<UIToggle>().value);
+            Singleton<TrumpView>.Instance.CloseView();
+
+            // the gold and diamond tabs list theirs, and a way's Go opens its screen
+            Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.gold);
+            Player.Run(1);
+            view = Singleton<IWantStrongView>.Instance.gameObject.transform;
+            Assert.Equal("Gold dungeon", Text(view, "strongGO/5/grid/0/name"));
+            Assert.Equal("Gold lucky cat", Text(view, "strongGO/4/grid/0/name"));
+            Player.Click(view.Find("function/chb_4").gameObject);
+            Assert.Equal("Diamond lucky cat", Text(view, "strongGO/5/grid/0/name"));
+            Assert.Equal("Growth fund", Text(view, "strongGO/4/grid/0/name"));
+            Player.Click(view.Find("strongGO/4/grid/0/btn_ok").gameObject);
+            Player.Run(2);
+            Assert.False(Singleton<IWantStrongView>.Instance.IsOpened);
+            Assert.True(Singleton<InvestPlanViewTouzi>.Instance.IsOpened);
+            Singleton<InvestPlanViewTouzi>.Instance.CloseView();
 
             MeVo.instance.Level = 250;
             Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.level);
