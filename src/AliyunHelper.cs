@@ -160,7 +160,7 @@ public class AliyunHelper {
 
                         var obj = client.EndGetObject(ar);
                         using (var stream = obj.Content) {
-                            using (FileStream fs = File.Open(fileToDownload, FileMode.OpenOrCreate)) {
+                            using (FileStream fs = File.Open(fileToDownload, FileMode.Create)) {
                                 int bufferSize = 4096;
                                 byte[] buffer = new byte[bufferSize];
                                 do {
