@@ -205,9 +205,9 @@ namespace Assets.Scripts.com.game.module.Alchemy
                 }
                 else
                 {
-                    // Falls back to the last tab that opened; curTab is null until one has, and
-                    // only the refine handler guards against that.
-                    curTab.value = true;
+                    // Falls back to the last tab that opened; curTab is null until one has.
+                    if (curTab != null)
+                        curTab.value = true;
                 }
             }
             else
@@ -230,7 +230,8 @@ namespace Assets.Scripts.com.game.module.Alchemy
                 }
                 else
                 {
-                    curTab.value = true;
+                    if (curTab != null)
+                        curTab.value = true;
                 }
             }
             else
@@ -264,7 +265,8 @@ namespace Assets.Scripts.com.game.module.Alchemy
                 }
                 else
                 {
-                    curTab.value = true;
+                    if (curTab != null)
+                        curTab.value = true;
                 }
             }
             else
@@ -342,7 +344,8 @@ namespace Assets.Scripts.com.game.module.Alchemy
                 }
                 else
                 {
-                    curTab.value = true;
+                    if (curTab != null)
+                        curTab.value = true;
                 }
             }
             else
@@ -366,7 +369,8 @@ namespace Assets.Scripts.com.game.module.Alchemy
                 }
                 else
                 {
-                    curTab.value = true;
+                    if (curTab != null)
+                        curTab.value = true;
                 }
             }
             else
