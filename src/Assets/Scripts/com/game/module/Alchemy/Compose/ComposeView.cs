@@ -541,7 +541,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Compose
 
         protected override void HandleBeforeCloseView()
         {
-            base.HandleAfterOpenView();
+            base.HandleBeforeCloseView();
         }
     }
 }
