@@ -437,10 +437,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         else
         {
           this.GetPropertyString(curSlot.polish[index], out sysPolishVo1);
-          num2 = curSlot.polish[index];
+          num2 = sysPolishVo1 == null ? 0U : curSlot.polish[index];
           // num1 counts current attributes at star 12. When all attributeNum rows reach it, the
           // upgrade button is shown fully, not greyed.
-          if ((int) sysPolishVo1.star == 12)
+          if (sysPolishVo1 != null && (int) sysPolishVo1.star == 12)
             ++num1;
         }
         if (index >= curSlot.polishTmp.Count || (int) curSlot.polishTmp[index] == 0)
