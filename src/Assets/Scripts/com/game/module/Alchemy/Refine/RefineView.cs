@@ -179,6 +179,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             tipViewCancel.onClick = (go) =>
             {
                 tipView.SetActive(false);
+                isDoRefine = false;
                 isAutoUseLucky = false;
                 ckbAutoLucky.value = false;
                 iscanDoRefineByLucky = true;
@@ -417,9 +418,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 
         private void onRefineUpClick(GameObject go)
         {
-            // Gold check for the next star. isGoldEnough is left to handle any notice to the
+            // Gold check for the breakthrough. isGoldEnough is left to handle any notice to the
             // player.
-            if (!GoodsConst.isGoldEnough(RefineMode.Instance.GetCostMoney(curEquipPos.refine + 1)))
+            if (!GoodsConst.isGoldEnough((int)BaseDataMgr.instance.GetSysPurifyVoByStar(curEquipPos.refine).goods_tu[0][1]))
             {
                 return;
             }
@@ -453,8 +454,6 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                 {
                     if (Singleton<RefineMode>.Instance.AutoBuyTips)
                     {
-                        showMessage(pLimitGoods.id, goldId);
-
                         if (Singleton<RefineMode>.Instance.itemList.IndexOf(pLimitGoods.id) != -1)
                         {
                             isCanRefine++;
@@ -832,6 +831,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                 // for auto-buy. A request goes out only when it reaches needCosts.Length, unless
                 // the unlimited buff is active.
                 isCanRefine = 0;
+                bool buyDialogShown = false;
                 for (int i = 0; i < needCosts.Length; i++)
                 {
                     uint goodsid = needCosts[i][0];
@@ -879,12 +879,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                                 {
                                     isCanRefine++;
                                 }
-                                else if (Singleton<RefineMode>.Instance.itemList.IndexOf(pLimitGoods.id) == -1)
+                                else if (Singleton<RefineMode>.Instance.itemList.IndexOf(pLimitGoods.id) == -1 && !buyDialogShown)
                                 {
                                     // The buy dialog continues asynchronously. Its confirm
                                     // callback increments isCanRefine and either chains to the
                                     // next missing item or calls doRefine itself.
                                     showMessage(pLimitGoods.id,goodsid);
+                                    buyDialogShown = true;
 
                                 }
                                 if (isCanRefine >= needCosts.Length)
@@ -892,6 +893,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                                     break;
                                 }
                                 //跳出for循环，经往回走执行提升 ps:在showmessage中执行
+                            }
+                            else
+                            {
+                                isCanRefine++;
                             }
                         }
                     }
