@@ -238,7 +238,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             int[][] cost = Singleton<StrengthenMode>.Instance.GetUpCost(curSelectEquipPos);
 
             // 绑定银币判断
-            if (!GoodsConst.isGoldEnough((int)MeVo.instance.GetMoneyByType(StoreShopConst.MoneyType.Gold)))
+            if (!GoodsConst.isGoldEnough(cost[0][1]))
                 return;
 
             int current = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)cost[1][0]);
@@ -249,7 +249,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             {
                 //自动购买功能 在Vip6之后增加绑钻购买"魂力石""极品魂力石"不需要 它的购买地点
                 PLimitGoods plgoods = Singleton<MallMode>.Instance.GetPLimitgoods(1, (uint)cost[1][0]);
-                bool isBind = plgoods.moneyType == 11 ? true : false;
+                bool isBind = plgoods != null && plgoods.moneyType == 11;
                 PLimitGoods goods = Singleton<MallMode>.Instance.GetPLimitgoods(1, (uint)cost[1][0]);
                 uint onlyGoodsType = 5;
                 if (goods == null)
@@ -263,7 +263,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                     onlyGoodsType = 1;
 					goods = Singleton<MallMode>.Instance.GetPLimitgoods(1, (uint)cost[1][0]);
                 }
-                if (Singleton<StrengthenMode>.Instance.AutoBuyItem)
+                if (Singleton<StrengthenMode>.Instance.AutoBuyItem && goods != null)
                 {
                     // The key passed here includes the shop goods id, so each shop entry has its
                     // own auto-buy state.
