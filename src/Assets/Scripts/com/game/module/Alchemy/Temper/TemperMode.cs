@@ -231,17 +231,23 @@ namespace Assets.Scripts.com.game.module.Alchemy.Temper
 
 
             // 物理在前
-            if (prop[PropertyConst.att_p_max] != 0 || prop[PropertyConst.att_p_min] != 0)
+            if (GetPropVal(prop, PropertyConst.att_p_max) != 0 || GetPropVal(prop, PropertyConst.att_p_min) != 0)
             {
                 pc = PropertyConst.att_p_max;
-                val = (int)((prop[PropertyConst.att_p_max] + v1) * ((float)valp / 10000));
+                val = (int)((GetPropVal(prop, PropertyConst.att_p_max) + v1) * ((float)valp / 10000));
             }
-            else if (prop[PropertyConst.att_m_max] != 0 || prop[PropertyConst.att_m_min] != 0)
+            else if (GetPropVal(prop, PropertyConst.att_m_max) != 0 || GetPropVal(prop, PropertyConst.att_m_min) != 0)
             {
                 pc = PropertyConst.att_m_max;
-                val = (int)((prop[PropertyConst.att_m_max] + v1) * ((float)valp / 10000));
+                val = (int)((GetPropVal(prop, PropertyConst.att_m_max) + v1) * ((float)valp / 10000));
             }
             return true;
+        }
+
+        private static int GetPropVal(Dictionary<PropertyConst, int> prop, PropertyConst key)
+        {
+            int v;
+            return prop.TryGetValue(key, out v) ? v : 0;
         }
 
         #region 玩家操作 打造炼器  返回值 SmeltTemperMsg_14_50
