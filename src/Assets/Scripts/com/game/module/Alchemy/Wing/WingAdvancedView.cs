@@ -421,7 +421,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 return;
             }
             if (MeVo.instance.gold < wing.gold * count) 
-                count = 10;
+                count = 1;
 
             // Not enough material even for one training: buy it when auto-buy is ticked, or else
             // stop. The guide window opens only for a manual click, not during an auto run.
@@ -470,7 +470,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 {
                     if (count1 < need_item[1] * count)
                     {
-                        count = 10;
+                        count = 1;
                     }
                     this.requestTrain(count);
                 }
