@@ -143,10 +143,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
                 //是否显示已经解锁了
                 isunlock = Singleton<WingMode>.Instance.wingInfo.changeList.Contains(wings[i]);
+                UISprite icon = NGUITools.FindInChild<UISprite>(itemCon, "icon");
+                icon.IsGray = !isunlock;
                 if (!isunlock)
                 {
-                    UISprite icon = NGUITools.FindInChild<UISprite>(itemCon, "icon");
-                    icon.IsGray = true;
                     nameLabel.color = ColorConst.GRAY_COLOR;
                 }
 
