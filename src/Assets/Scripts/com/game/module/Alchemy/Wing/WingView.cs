@@ -184,7 +184,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             }
             // Runs the toggle handler by hand so the chosen sub view opens even when the toggle's
             // value did not change and its event did not fire.
+            UIToggle lastToggle = UIToggle.current;
+            if (subViewType == WingViewType.Change)
+                UIToggle.current = ckb_change;
             onUIToggleChange(true);
+            UIToggle.current = lastToggle;
         }
 
         private void UpdateVipSpriteByVIPLevel()
@@ -289,6 +293,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 Singleton<WingAdvancedView>.Instance.OpenView();
                 wingListGo.SetActive(true);
                 subViewType = WingViewType.Advanced;
+            }
+            if (UIToggle.current == ckb_awaken)
+            {
+                Singleton<WingAwakenView>.Instance.OpenView();
+                wingListGo.SetActive(true);
+                subViewType = WingViewType.Awaken;
             }
             if (UIToggle.current == ckb_change)
             {
