@@ -206,8 +206,8 @@ namespace Assets.Scripts.com.game.module.Auction
             // instead.
             Singleton<AuctionControl>.Instance.requestPswInfo(null);
 
-            // m_OpenType is set to 2 only by the goods overload and never reset to 1 here, so
-            // later plain opens also start on the sell tab.
+            // m_OpenType is set to 2 only by the goods overload; plain opens set it back to 1, so
+            // they start on the buy tab.
             if (m_OpenType == 2)
             {
                 toggleSell.value = true;
@@ -260,6 +260,7 @@ namespace Assets.Scripts.com.game.module.Auction
         public void OpenView(byte typeIndex = 1)
         {
             this.typeIndex = typeIndex;
+            m_OpenType = 1;
             base.OpenView();
         }
 
