@@ -769,8 +769,8 @@ namespace Assets.Scripts.com.game.module.Auction
 
             for (; t > 0; t--)
             {
-                // t counts down from the surplus, so it deactivates children t down to 1.
-                tfTypes.GetChild(t).gameObject.SetActive(false);
+                // t counts down from the surplus, so it deactivates children count + t down to count + 1.
+                tfTypes.GetChild(count + t).gameObject.SetActive(false);
             }
 
             for (int i = 0; i < count; i++)
