@@ -145,10 +145,12 @@ namespace Assets.Scripts.com.game.module.BlackMarket
 		{
 			shopItemVo = shopVo;
 			sysEquip = global::com.game.manager.BaseDataMgr.instance.GetDataById<SysEquipVo>(shopVo.goodsId);
+			isEquip = sysEquip != null;
 			myMoney = Singleton<BlackMarketMode>.Instance.coin;
 			isOpen = true;
 			gameObject.SetActive(true);
 			NGUITools.SetLayer(gameObject, LayerMask.NameToLayer("TopUI"));
+			BuyNum = 1;
 			setCurrentGoodsInfo();
         }
 		
