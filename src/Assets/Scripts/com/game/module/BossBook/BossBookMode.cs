@@ -254,7 +254,7 @@ namespace Assets.Scripts.com.game.module.BossBook
             cuvo.MonsterName = tempo.name;
             cuvo.id = id;
             cuvo.lvl = uplvl;
-            cuvo.NowNum = LanguageManager.GetWord("BossBookMode_700") + num + "/" + tempo.number[Nowlvl];
+            cuvo.NowNum = LanguageManager.GetWord("BossBookMode_700") + num + (Nowlvl < tempo.number.Length ? "/" + tempo.number[Nowlvl] : string.Empty);
             if (uplvl == 0)
             {
                 cuvo.Attr = string.Empty;
