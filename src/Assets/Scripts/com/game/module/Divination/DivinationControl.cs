@@ -67,8 +67,8 @@ namespace Assets.Scripts.com.game.module.Divination
                     LanguageManager.GetWord("FiveRefineRewardView_300"));
                 return;
             }
-            // Only the board and the refresh counters change here; the open positions and draw
-            // count are left as they were.
+            // The board and the refresh counters change here; the mode rebuilds the open
+            // positions and draw count from the new board.
             Singleton<DivinationMode>.Instance.onFlash(msg.itemList, msg.refreshCount, msg.freeRefreshCount);
         }
 

@@ -10,7 +10,7 @@ namespace Assets.Scripts.com.game.module.Divination
 {
     /// <summary>
     /// Holds the fortune-draw board state. hadDrawCount, list_openPos and list_closePos are derived
-    /// from list_items and are only rebuilt on a full info reply.
+    /// from list_items and are rebuilt whenever list_items is replaced.
     /// </summary>
     public class DivinationMode : BaseMode<DivinationMode>
     {
@@ -76,6 +76,7 @@ namespace Assets.Scripts.com.game.module.Divination
             this.list_items = itemList;
             this.refreshCount = refreshCount;
             this.refreshFreeCount = refreshFreeCount;
+            updateOpenCountAndPos();
             DataUpdateWithParam(UPDATE_FLASH, itemList);
         }
 
