@@ -1017,7 +1017,7 @@ namespace Assets.Scripts.com.game.module.Divination
             tp.from = tempIcon.transform.localPosition;
             // Converts the bag button's world position into cloneParent's local space, because
             // TweenPosition works in local coordinates.
-            Vector3 desV3 = cloneParent.transform.worldToLocalMatrix * MainTopRightView.Instance.btnBeibao.transform.position;
+            Vector3 desV3 = cloneParent.transform.InverseTransformPoint(MainTopRightView.Instance.btnBeibao.transform.position);
             tp.to = desV3;
 
             TweenScale ts = tempIcon.gameObject.AddComponent<TweenScale>();
