@@ -393,14 +393,16 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
                         ViewManager.CloseAllView(false, null);
                         UIGuideConst.openByUIGuideID(0x29, null);
                     }, LanguageManager.GetWord("ErrorCodeManager_200"), null, LanguageManager.GetWord("ErrorCodeManager_300"));
+                    return;
                 }
             }
             else if ((this.AddType == 2) && (MeVo.instance.gold < this.goldprice.gold[0]))
             {
                 MessageManager.Show(LanguageManager.GetWord("DailyCopyGuWuView_2900"), MessageManager.ShowType.NORMAL, 0, null, null);
+                return;
             }
-            // Control reaches this check after every funds branch above, so any nonzero AddType is
-            // sent with RequestGuWu even when a shortage notice was shown.
+            // Control reaches this check only when no shortage notice was shown, so a nonzero
+            // AddType is sent with RequestGuWu.
             if (this.AddType == 0)
             {
                 MessageManager.Show(LanguageManager.GetWord("DailyCopyGuWuView_3000"), MessageManager.ShowType.NORMAL, 0, null, null);
