@@ -146,6 +146,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         List<PGoods> equipInfoList = new List<PGoods>();
         private void showWindow()
         {
+            list_marryRing.Clear();
             equipInfoList = Singleton<RoleMode>.Instance.GetCurEquipSetList(0); 
             // The worn ring (slot 13) is added to the activated list when it is missing from
             // either ring list, so it shows as activated even if the server lists omit it.
@@ -158,8 +159,8 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                 }
             }
 
-            // list_marryRing is never cleared, so each showWindow call appends the same rings
-            // again; lookups use Find/FindAll, so duplicates change no result here.
+            // list_marryRing is cleared at the start of each showWindow call and rebuilt from the
+            // current ring lists; lookups use Find/FindAll, so duplicates change no result here.
             list_marryRing.AddRange(Singleton<MarryRingMode>.Instance.MarryRingList);
             list_marryRing.AddRange(Singleton<MarryRingMode>.Instance.MarryRingListNew);
 
