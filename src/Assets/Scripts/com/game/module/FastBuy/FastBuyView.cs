@@ -265,13 +265,13 @@ namespace Assets.Scripts.com.game.module.FastBuy
 		protected override void HandleAfterOpenView()
 		{
 			setInfo();
-			if (GoodsConst.IsEquip(goodsId))
+			if (!_isAutoBuy && GoodsConst.IsEquip(goodsId))
 			{
 				SysEquipVo equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(goodsId);
 				if (equipVo != null)
 				{
-					// The num value from the data table replaces the quantity set by Open, without
-					// clamping to count, so the label can show more than count.
+					// The num value from the data table replaces the quantity set by Open when
+					// auto-buy is off; it is capped to count below.
 					_buyNum = (ushort)equipVo.num;
 				}
 				else
@@ -279,7 +279,7 @@ namespace Assets.Scripts.com.game.module.FastBuy
 					_buyNum = count;
 				}
 			}
-			if (GoodsConst.IsBaseGoods(goodsId))
+			if (!_isAutoBuy && GoodsConst.IsBaseGoods(goodsId))
 			{
 				SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(goodsId);
 				if (itemVo != null)
@@ -290,6 +290,10 @@ namespace Assets.Scripts.com.game.module.FastBuy
 				{
 					_buyNum = count;
 				}
+			}
+			if (_buyNum > count)
+			{
+				_buyNum = count;
 			}
 			// The slider is only hooked up when the quantity is nonzero; otherwise it stays full
 			// and its event listener stays enabled.
