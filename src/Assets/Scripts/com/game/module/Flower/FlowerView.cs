@@ -373,7 +373,7 @@ namespace Assets.Scripts.com.game.module.Flower
         {
             // Line breaks are stripped and the text goes through the chat filter before it is
             // sent.
-            say = txtSay.label.text;
+            say = txtSay.value;
             say = say.Replace("\n", string.Empty);
             say = Singleton<ChatView>.Instance.FilterContent(say);
             sendFlower();
