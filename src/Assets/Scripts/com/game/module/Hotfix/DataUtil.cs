@@ -255,7 +255,7 @@ namespace Assets.Scripts.com.game.module.Hotfix
                     if (valueTable != null)
                         valueTable.Get(name, out _sbyte);
                     else
-                        _sbyte = (SByte) obj;
+                        _sbyte = Convert.ToSByte(obj);
                     Proto.proto_util.writeByte(stream, _sbyte);
                     break;
                 case DataType.BYTE:
@@ -263,7 +263,7 @@ namespace Assets.Scripts.com.game.module.Hotfix
                     if (valueTable != null)
                         valueTable.Get(name, out _byte);
                     else
-                        _byte = (byte)obj;
+                        _byte = Convert.ToByte(obj);
                     Proto.proto_util.writeUByte(stream, _byte);
                     break;
                 case DataType.SHORT:
@@ -271,7 +271,7 @@ namespace Assets.Scripts.com.game.module.Hotfix
                     if (valueTable != null)
                         valueTable.Get(name, out _short);
                     else
-                        _short = (short) obj;
+                        _short = Convert.ToInt16(obj);
                     Proto.proto_util.writeShort(stream, _short);
                     break;
                 case DataType.USHORT:
@@ -279,7 +279,7 @@ namespace Assets.Scripts.com.game.module.Hotfix
                     if (valueTable != null)
                         valueTable.Get(name, out _ushort);
                     else
-                        _ushort = (ushort) obj;
+                        _ushort = Convert.ToUInt16(obj);
                     Proto.proto_util.writeUShort(stream, _ushort);
                     break;
                 case DataType.INT:
@@ -287,7 +287,7 @@ namespace Assets.Scripts.com.game.module.Hotfix
                     if (valueTable != null)
                         valueTable.Get(name, out _int);
                     else
-                        _int = (int)obj;
+                        _int = Convert.ToInt32(obj);
                     Proto.proto_util.writeInt(stream, _int);
                     break;
                 case DataType.UINT:
@@ -295,7 +295,7 @@ namespace Assets.Scripts.com.game.module.Hotfix
                     if (valueTable != null)
                         valueTable.Get(name, out _uint);
                     else
-                        _uint = (uint)obj;
+                        _uint = Convert.ToUInt32(obj);
                     Proto.proto_util.writeUInt(stream, _uint);
                     break;
                 case DataType.UINT64:
@@ -303,7 +303,7 @@ namespace Assets.Scripts.com.game.module.Hotfix
                     if (valueTable != null)
                         valueTable.Get(name, out _uint64);
                     else
-                            _uint64 = (ulong)obj;
+                            _uint64 = Convert.ToUInt64(obj);
                     Proto.proto_util.writeULong(stream, _uint64);
                     break;
                 case DataType.STRING:
@@ -380,8 +380,8 @@ namespace Assets.Scripts.com.game.module.Hotfix
                     break;
                 default:
                     // A list is written as a short count followed by each element written with no
-                    // field name. Since obj is passed, basic elements fall back to a direct cast,
-                    // while table elements are read by name. The count is cast to short, so 32767
+                    // field name. Since obj is passed, basic elements are converted from it, while
+                    // table elements are read by name. The count is cast to short, so 32767
                     // is the largest count that keeps its value.
                     if ((int)type >= pTypeArray)
                     {
@@ -392,6 +392,16 @@ namespace Assets.Scripts.com.game.module.Hotfix
                         foreach (var subObj in objArray)
                         {
                             WriteObject(null, (DataType)subtype, subObj, stream);
+                        }
+                    }
+                    else if ((int)type >= pType)
+                    {
+                        LuaTable subTable = valueTable;
+                        if (name != null)
+                            valueTable.Get(name, out subTable);
+                        foreach (Describe des in pTypeDesc[(int)type])
+                        {
+                            WriteObject(des.name, des.type, subTable, stream);
                         }
                     }
                     else
