@@ -246,6 +246,8 @@ namespace Assets.Scripts.com.game.module.Identify
                 }
                 else
                 {
+                    if (curTab == null)
+                        curTab = chkIdentify;
                     curTab.value = true;
                 }
             }
