@@ -745,6 +745,7 @@ namespace Assets.Scripts.com.game.module.Identify
             // The selected equipment is dropped first, then re-picked: the current one if it is
             // still listed, otherwise the first in the list.
             CloseFirstAttr();
+            PCustomDataType.PGoods selected = curEquip;
             onRemove(null);
             List<PCustomDataType.PGoods> goods = Singleton<SimpleBagView>.Instance.BagEquipList;
             if (ReferenceEquals(goods, null))
@@ -755,9 +756,9 @@ namespace Assets.Scripts.com.game.module.Identify
             {
                 if (goods.Count <= 0)
                     return;
-                if (curEquip != null)
+                if (selected != null && goods.Exists(o => o.id == selected.id))
                 {
-                    openId = curEquip.id;
+                    openId = selected.id;
                 }
                 else
                 {
@@ -777,9 +778,9 @@ namespace Assets.Scripts.com.game.module.Identify
                 List<PCustomDataType.PGoods> bagGoods = Singleton<SimpleBagView>.Instance.EquipList;
                 if (bagGoods.Count <= 0)
                     return;
-                if (curEquip != null)
+                if (selected != null && bagGoods.Exists(o => o.id == selected.id))
                 {
-                    openId = curEquip.id;
+                    openId = selected.id;
                 }
                 else
                 {
