@@ -387,10 +387,10 @@ namespace Assets.Scripts.com.game.module.KingWar
                 attr.text = string.Empty;
                 int[][] array = StringUtils.GetArrayStringToInt2(data2.attr);
                 n = 0;
-                // Only even-indexed rows of the title attribute table are read, because n steps by
-                // 2. Each row is read as [attribute id, percent flag, value]. Flag 0 prints the
+                // Every row of the title attribute table is read, one attribute per row.
+                // Each row is read as [attribute id, percent flag, value]. Flag 0 prints the
                 // raw value; any other flag divides by 100, so a value of 1250 shows as "12.5%".
-                for (; n < array.Length; n += 2)
+                for (; n < array.Length; n++)
                 {
                     int[] ss = array[n];
                     attr.text += VoUtils.GetRoleAttr(ss[0]);
