@@ -693,6 +693,8 @@ namespace Assets.Scripts.com.game.module.Love
             if (MeVo.instance.loveId == 0)
                 return;
             PRelationInfo info = Singleton<FriendMode>.Instance.findFriend(MeVo.instance.loveId);
+            if (info == null)
+                return;
             uint intimate = info.intimate;
 
             List<SysLoveRewardVo> list = BaseDataMgr.instance.GetDataListByType<SysLoveRewardVo>();
