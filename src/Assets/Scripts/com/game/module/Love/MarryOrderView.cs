@@ -107,6 +107,7 @@ namespace Assets.Scripts.com.game.module.Love
             }
             // The view starts hidden and is only shown in DataUpdated after both replies arrive.
             gameObject.SetActive(false);
+            dicRoleMode.Clear();
             attr = FindInChild<UILabel>("attr");
             tip = FindInChild<UILabel>("tip");
             add = FindInChild<UILabel>("add");
