@@ -88,6 +88,7 @@ namespace Assets.Scripts.com.game.module.Preview
             {
                 Model.Dispose();
                 Model = null;
+                isMountModel = false;
             }
         }
 
