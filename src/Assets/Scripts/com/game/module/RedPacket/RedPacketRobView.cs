@@ -531,14 +531,14 @@ namespace Assets.Scripts.com.game.module.RedPacket
         {
             robGo.SetActive(false);
             alertGo.SetActive(true);
-            // With a positive amount the amount text is set, but the label and icon stay hidden; a
+            // With a positive amount the amount text is set and the label and icon are shown; a
             // zero amount shows the "grabbed out" label instead.
             if (money > 0)
             {
                 NGUITools.SetActive(txtOver, false);
-                NGUITools.SetActive(txtMoney, false);
+                NGUITools.SetActive(txtMoney, true);
                 txtMoney.text = money.ToString();
-                NGUITools.SetActive(diam_icon, false);
+                NGUITools.SetActive(diam_icon, true);
             }
             else
             {
