@@ -63,8 +63,8 @@ namespace Assets.Scripts.com.game.module.RedTower
         //计算奖励单价
         public int GetDoubleRewardPirce(uint exp,uint gold)
         {
-            // Returns 0 if either amount is 0, even when the other is not.
-            if (exp == 0||gold==0)
+            // Returns 0 only when both amounts are 0.
+            if (exp == 0&&gold==0)
             {
                 return 0;
             }
