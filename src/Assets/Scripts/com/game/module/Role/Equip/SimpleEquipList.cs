@@ -236,15 +236,15 @@ namespace Assets.Scripts.com.game.module.Role.Equip
                 }
             }
             // Index 0 is the null placeholder, so this return covers the "no selection" case and
-            // listeners are not notified.
-            if (equipList[curSelectPos] == null)
+            // listeners are not notified. A slot without data is skipped the same way.
+            if (equipList[curSelectPos] == null || equipList[curSelectPos].data == null)
                 return;
 
             var pGoods = equipList[curSelectPos].data;
             var equipPos = equipList[curSelectPos].equipPos;
 
-            // With a selected slot whose data is null this throws; updateEquip clears data on
-            // closed or level-locked slots without moving curSelectPos away from them.
+            // Data is checked above; updateEquip clears data on closed or level-locked slots
+            // without moving curSelectPos away from them.
             curSelectId = pGoods.id;
 
             if (fif != null)
@@ -411,6 +411,12 @@ namespace Assets.Scripts.com.game.module.Role.Equip
                 {
                     equip.data = null;
                     equip.equipPos = null;
+                    equip.sprite.spriteName = string.Empty;
+                    equip.pzk.spriteName = string.Empty;
+                    equip.bindTips.SetActive(false);
+                    if (equip.effect_background != null)
+                        NGUITools.SetActive(equip.effect_background, false);
+                    clearSlotEffect(equip);
                 }
             }
             // Up tips must be refreshed before selectEquip, because selectEquip notifies listeners
@@ -425,6 +431,7 @@ namespace Assets.Scripts.com.game.module.Role.Equip
             {
                 //先清除之前的效果
                 clearStrenEffect();
+                clearSlotEffect(go);
 
                 strenEffectId = effectId;
                 var url = UrlUtils.GetUIEffectUrl(effectId);
@@ -440,8 +447,8 @@ namespace Assets.Scripts.com.game.module.Role.Equip
                             return;
                         }
 
-                        // Only one "effect" child per slot. An effect already attached is kept
-                        // even if its grade has since changed.
+                        // Only one "effect" child per slot. An effect attached while this load
+                        // was pending is kept.
                         if (NGUITools.FindChild(go.go, "effect"))
                         {
                             return;
@@ -494,6 +501,7 @@ namespace Assets.Scripts.com.game.module.Role.Equip
             else
             {
                 clearStrenEffect();
+                clearSlotEffect(go);
             }
         }
 
@@ -537,6 +545,19 @@ namespace Assets.Scripts.com.game.module.Role.Equip
             else
             {
                 clearStrenEffect();
+                clearSlotEffect(go);
+            }
+        }
+
+        private void clearSlotEffect(EquipItem item)
+        {
+            if (item == null || item.go == null)
+                return;
+            var old = NGUITools.FindChild(item.go, "effect");
+            if (old != null)
+            {
+                old.name = string.Empty;
+                Object.Destroy(old);
             }
         }
         /// <summary>
