@@ -66,14 +66,17 @@ namespace Assets.Scripts.com.game.module.Role.Fame
                 MeVo.instance.FameTitleId = msg.lvl;
                 MeVo.instance.UpdateTitleInfo(false);
                 Singleton<FameModel>.Instance.DataUpdate(1);
+                Singleton<FameModel>.Instance.DataUpdate(2);
             }
             else
             {
-                // This assumes PlayerMgr already holds the player. A null result would throw on
-                // the next line.
+                // PlayerMgr may not hold the player; such pushes are skipped.
                 global::com.game.vo.PlayerVo vo = global::com.game.module.map.PlayerMgr.instance.getPlayer(msg.id);
-                vo.FameTitleId = msg.lvl;
-                vo.UpdateTitleInfo(false);
+                if (vo != null)
+                {
+                    vo.FameTitleId = msg.lvl;
+                    vo.UpdateTitleInfo(false);
+                }
             }
             Singleton<FameModel>.Instance.SetRedTips();
         }
