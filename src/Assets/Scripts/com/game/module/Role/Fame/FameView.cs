@@ -322,7 +322,7 @@ namespace Assets.Scripts.com.game.module.Role.Fame
             // Reveals the next hidden title before sending the request, so the request does not
             // wait on the server's reply. For example, at level 2 with 20 titles, itemList[9] (ID
             // 10) is added. This happens even when the request later fails.
-            if (showLvl + 7 <= dictFameVo.Count - 1)
+            if (showLvl + 7 <= dictFameVo.Count - 1 && !itemAdd.Contains(itemList[showLvl + 7]))
             {
                 itemAdd.Add(itemList[showLvl + 7]);
             }
