@@ -163,6 +163,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
         {
             goodsIds = goodsList;
             MaxNum = num;
+            BeSelectList.Clear();
             base.OpenView();
         }
 
