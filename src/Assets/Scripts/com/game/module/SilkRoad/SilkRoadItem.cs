@@ -138,8 +138,8 @@ namespace Assets.Scripts.com.game.module.SilkRoad
         }
 
         /// <summary>
-        /// Fills the slot for one box. Each call adds a new effect_background child, so calling it
-        /// again on the same slot stacks extra frame objects.
+        /// Fills the slot for one box. Each call replaces the slot's effect_background child with a
+        /// new one.
         /// </summary>
         internal void SetInfo(PSilkRoadsBox vo)
         {
@@ -153,7 +153,11 @@ namespace Assets.Scripts.com.game.module.SilkRoad
 
             SysItemVo sysItemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(vo.goodsId);
 
-            effect_background = NGUITools.AddChild(go, new GameObject());
+            if (effect_background != null)
+            {
+                GameObject.Destroy(effect_background);
+            }
+            effect_background = NGUITools.AddChild(go);
             effect_background.name = "effect_background";
             effect_background.transform.localPosition = new Vector3(0, 55, 0);
             effect_background.AddComponent<UISprite>();
