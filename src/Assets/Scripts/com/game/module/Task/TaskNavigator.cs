@@ -193,8 +193,8 @@ namespace Assets.Scripts.com.game.module.Task
                 isOpened = true;
                 SetAllTask();
             }
-            // RegisterEvent runs on every OpenView call, even when the view is already open, so
-            // handlers are added again each time while Clear removes them only once.
+            // RegisterEvent runs on every OpenView call, even when the view is already open; it
+            // drops any earlier subscription first, so each handler stays attached only once.
             RegisterEvent();
         }
 
@@ -917,6 +917,7 @@ namespace Assets.Scripts.com.game.module.Task
 
         private void RegisterEvent()
         {
+            RemoveEvent();
             Singleton<TaskModel>.Instance.dataUpdated += DataUpdated;
             Singleton<TaskModel>.Instance.dataUpdatedWithParam += DataUpdatedWithParam;
             Singleton<RoleMode>.Instance.dataUpdated += DataUpdated;
