@@ -204,13 +204,16 @@ namespace Assets.Scripts.com.game.module.Trump {
         /// 显示突破所需条件
         /// </summary>
         private void showItems() {
+            for (int i = 0; i < showItem.Count; i++) {
+                NGUITools.Destroy(showItem[i]);
+            }
             showItem.Clear();
             uint[][][] p = curTrumpVo.SysTrump.advance_needs;
             // Each need row is [goods id, required count].
             uint[][] p2 = p[tuPoLvl];
             for (int i = 0; i < p2.Length; i++) {
-                // Clones of the hidden template; showItems clears the list each open, and the view
-                // is destroyed on close, so rows do not pile up.
+                // Clones of the hidden template; showItems destroys the previous rows each open,
+                // so rows do not pile up.
                 GameObject go = NGUITools.AddChild(grid.gameObject, itemObj);
                 go.SetActive(true);
                 setItemData(go, p2[i][0], p2[i][1]);
