@@ -585,14 +585,36 @@ namespace Assets.Scripts.com.game.module.VIP
                     // Stored because CreateMode receives no id and looks up the spirit again to
                     // get its scale.
                     NowFightID = fightSpiritVo.id;
-                    DisplayCreater.CreateFightSpiritObj(fightSpiritVo, CreateMode);
+                    DisplayCreater.CreateFightSpiritObj(fightSpiritVo, (go, rm) =>
+                    {
+                        if (oldShowVipLevel != _showVipGiftLevel)
+                        {
+                            if (go != null)
+                                GameObject.Destroy(go);
+                        }
+                        else
+                        {
+                            CreateMode(go, rm);
+                        }
+                    });
                     break;
                 case 7:
                     weapon.SetActive(true);
                     NGUITools.SetActive(itemBg, false);
                     var maidVo = BaseDataMgr.instance.GetDataById<SysMaidSystemVo>(showGiftVo.model[0]);
                     labWeaponName.text = maidVo.name;
-                    DisplayCreater.CreateMaidObj(maidVo, CreateModeMaid);
+                    DisplayCreater.CreateMaidObj(maidVo, (go, rm) =>
+                    {
+                        if (oldShowVipLevel != _showVipGiftLevel)
+                        {
+                            if (go != null)
+                                GameObject.Destroy(go);
+                        }
+                        else
+                        {
+                            CreateModeMaid(go, rm);
+                        }
+                    });
                     break;
 
             }
