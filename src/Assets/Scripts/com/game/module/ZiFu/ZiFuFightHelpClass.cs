@@ -26,6 +26,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
         private GameObject cameraTarget;
         private GameObject enemyBornPosGo;
         private GameObject meBornPosGo;
+        private readonly Dictionary<TrumpVo, KeyValuePair<ulong, ulong>> savedPetHp = new Dictionary<TrumpVo, KeyValuePair<ulong, ulong>>();
         private Vector2[] bronPos = new Vector2[]
         {
              new Vector2(5.5f, 6.5f),
@@ -187,8 +188,13 @@ namespace Assets.Scripts.com.game.module.ZiFu
             {
                 // Both sides get the same HP bonus, which keeps the fight even while lengthening
                 // it. For example, a pet with 12000 HP enters with 62000 at full health. This
-                // changes the shared TrumpVo objects, so the bonus stays on them after the fight.
-                trumpVO.Hp += 50000UL;
+                // changes the shared TrumpVo objects until onExitFightMap restores their HP.
+                if (!savedPetHp.ContainsKey(trumpVO))
+                {
+                    savedPetHp[trumpVO] = new KeyValuePair<ulong, ulong>(trumpVO.Hp, trumpVO.CurHp);
+                }
+
+                trumpVO.Hp = savedPetHp[trumpVO].Key + 50000UL;
                 trumpVO.CurHp = trumpVO.Hp;
                 MeVo.instance.AddLingBaoVO(trumpVO);
             }
@@ -260,6 +266,13 @@ namespace Assets.Scripts.com.game.module.ZiFu
             UnityEngine.Object.Destroy(cameraTarget);
             UnityEngine.Object.Destroy(meBornPosGo);
             UnityEngine.Object.Destroy(enemyBornPosGo);
+            foreach (var pair in savedPetHp)
+            {
+                pair.Key.Hp = pair.Value.Key;
+                pair.Key.CurHp = pair.Value.Value;
+            }
+
+            savedPetHp.Clear();
             MeVo.instance.lingBaoList.Clear();
         }
 
