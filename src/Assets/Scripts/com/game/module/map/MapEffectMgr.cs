@@ -61,6 +61,8 @@ namespace Assets.Scripts.com.game.module.map
         /// </summary>
         private void updateEffect()
         {
+            clearEffect();
+            listUrls.Clear();
             // Only map 10002 gets rain; every other map gets no environment effect here.
             if (MapParser.Instance.MapId == 10002)
             {
