@@ -316,7 +316,7 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
 
     public override void Update()
     {
-        bool canClose = true;
+        bool canClose = msgQueue.Count == 0;
         gameObject.GetComponent<UIPanel>().depth = 100000;
         if (msgQueue.Count > 0 && Time.time >= nextTime)
         {
