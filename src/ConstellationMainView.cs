@@ -112,6 +112,7 @@ public class ConstellationMainView : BaseView<ConstellationMainView>
         // Soul starts checked before the callbacks are attached, so setting it here fires no
         // handler.
         chkSoul.value = true;
+        curTab = chkSoul;
         chkStar.value = false;
         chkMedicine.value = false;
         chkStar.onStateChange = new UIToggle.OnStateChange(onStarStateChange);
@@ -133,7 +134,8 @@ public class ConstellationMainView : BaseView<ConstellationMainView>
         if (state)
         {
             // A locked tab reverts to the previous tab by checking curTab again, which unchecks
-            // this one through the toggle group. curTab is only set after a tab passes its check.
+            // this one through the toggle group. curTab starts as the soul tab and is then set
+            // after a tab passes its check.
             if (OpenLevelLimitManager.CheckOpenState(221, true))
             {
                 curTab = UIToggle.current;
