@@ -175,9 +175,6 @@ public class ExperienceView : BaseView<ExperienceView>
                 }
             };
         }
-        // Setting the toggle runs its onStateChange, which builds the list for the starting
-        // category.
-        leftToggle[type].value = true;
         none = FindChild("activitys/none");
         grid = FindInChild<UIGrid>("activitys/right/Grid");
         grid.onReposition = _itemsScrollview.ResetPosition;
@@ -209,10 +206,10 @@ public class ExperienceView : BaseView<ExperienceView>
 
         List<SysLivenessVo> list = BaseDataMgr.instance.GetDataListByType<SysLivenessVo>();
 
-        // Walks from the last liveness tier down to index 1 and takes the unikey of the first tier
-        // the player's level reaches as the day's maximum. Index 0 is never checked, so if only
-        // the first tier qualifies, allLivenessNum stays 0.
-        for (int i = list.Count - 1; i > 0; i--)
+        // Walks from the last liveness tier down to index 0 and takes the unikey of the first tier
+        // the player's level reaches as the day's maximum. If no tier qualifies, allLivenessNum
+        // stays 0.
+        for (int i = list.Count - 1; i >= 0; i--)
         {
             if (MeVo.instance.Level >= list[i].lvl)
             {
@@ -251,7 +248,7 @@ public class ExperienceView : BaseView<ExperienceView>
         }
         // This reduces to (currentNum - 1) / (LivenessNumNeed - 1). For example, 5 unlocked tiers
         // with 3 reached gives 2 / 4 = 0.5, so the fill stops exactly on the third box.
-        slider.value = (currentNum - 1) * ((float)allLivenessNum / (LivenessNumNeed - 1)) / allLivenessNum;
+        slider.value = LivenessNumNeed > 1 ? (currentNum - 1) * ((float)allLivenessNum / (LivenessNumNeed - 1)) / allLivenessNum : 0f;
 
         LabMoneyValue = FindInChild<UILabel>("activitys/liveness/moneyValue");
         labActive = FindInChild<UILabel>("activitys/liveness/active");
@@ -297,6 +294,9 @@ public class ExperienceView : BaseView<ExperienceView>
         drag1 = FindChild("activitys/drag1");
         liveness = FindChild("activitys/liveness");
         _itemsScrollv = FindInChild<UIScrollView>("activitys/right1");
+        // Setting the toggle runs its onStateChange, which builds the list for the starting
+        // category.
+        leftToggle[type].value = true;
     }
     /// <summary>
     /// 切换大类型tog
@@ -721,9 +721,9 @@ public class ExperienceView : BaseView<ExperienceView>
 
             Vector3 pos = obj.transform.localPosition;
             // The boxes are spread over the slider width, starting from its left edge plus 15.
-            // allLivenessNum / (LivenessNumNeed - 1) is integer division. For example, with 100
-            // and 5 tiers the step is 25, so box i sits at orignX + width * i * 25 / 100 + 15.
-            pos.x = orignX + width * i * (allLivenessNum / (LivenessNumNeed - 1)) / allLivenessNum + 15;
+            // Box i sits at the slider fill point i / (LivenessNumNeed - 1), or at the left edge
+            // when only one tier is unlocked.
+            pos.x = orignX + (LivenessNumNeed > 1 ? width * i / (LivenessNumNeed - 1) : 0f) + 15;
             obj.transform.localPosition = pos;
 
 
@@ -1321,7 +1321,7 @@ public class ExperienceView : BaseView<ExperienceView>
             {
                 currentNum = 1;
             }
-            slider.value = (currentNum - 1) * ((float)allLivenessNum / (LivenessNumNeed - 1)) / allLivenessNum;
+            slider.value = LivenessNumNeed > 1 ? (currentNum - 1) * ((float)allLivenessNum / (LivenessNumNeed - 1)) / allLivenessNum : 0f;
             labActive.text = string.Format("[8b7560]" + LanguageManager.GetWord("ExperienceView_200") + "[-]", "[5e4641]" + Singleton<ExperienceMode>.Instance.CurLivenessValue + "[-]");
             foreach (ExperienceItem item in items)
             {
