@@ -130,6 +130,8 @@ public class GhostTrail : MonoBehaviour {
         Mesh mesh = new Mesh();
         // Merging submeshes gives a single submesh, which is drawn with one material.
         mesh.CombineMeshes(combineArry,true);
+        for (int j = 0; j < combineArry.Length; j++)
+            Destroy(combineArry[j].mesh);
 
         // Each image gets its own material copy so its fade does not touch the others. Its time
         // counts down from duration.
@@ -162,7 +164,7 @@ public class GhostTrail : MonoBehaviour {
         // An expired item has already been drawn once at alpha zero before it is removed.
         if (bNeedRemove)
         {
-            this.mImageList.RemoveAll(x => { return x.time <= 0; });
+            this.mImageList.RemoveAll(x => { if (x.time > 0) return false; Destroy(x.mesh); Destroy(x.material); return true; });
         }
         // Iterating backwards keeps RemoveAt from skipping entries. Images are promoted only after
         // the draw loop, so a new image first shows on the following frame.
