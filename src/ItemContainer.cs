@@ -120,7 +120,7 @@ public class ItemContainer : Button {
 			{
 				equipPos = Singleton<RoleMode>.Instance.GetEquipPos(_goodsInfo.pos);
 			}
-			if(equipPos != null) 
+			if(equipPos != null && labelTrans != null) 
 			{
 				// The "+N" label shows only when stren is above zero; at zero it stays hidden.
 				NGUITools.SetActive(labelTrans, (equipPos.stren>0));
@@ -327,6 +327,8 @@ public class ItemContainer : Button {
 						strenEffectId = string.Empty;
 						return;
 					}
+					if (strenEffectId != effectId) return;
+					if (effect != null) UnityEngine.Object.Destroy(effect);
 					effect = UnityEngine.GameObject.Instantiate(obj1) as GameObject;
 					CommonEffectControler.DoGameObject(effect,url);
 					//解决装备界面下点击无武器合身装备后 再次点击有武器合身装备无特效
