@@ -686,8 +686,8 @@ public class MaterialCopyView : SimpleView
                 else
                 {
                     // When the next stage's level is not reached, the previous stage is selected
-                    // instead. With i = 0 this indexes -1 and throws.
-                    DailyTogList[i - 1].value = true;
+                    // instead. With i = 0 the first stage stays selected.
+                    DailyTogList[i > 0 ? i - 1 : i].value = true;
                 }
             }
             else
@@ -771,11 +771,10 @@ public class MaterialCopyView : SimpleView
             item.Init(i);
             item.gameObject.SetActive(true);
             PCustomDataType.PTrialInfo info = Singleton<FiveRefineMode>.Instance.GetRefineInfo(Singleton<FiveRefineMode>.Instance.RefineMapIds[i]);
-            SysMapVo mapVo = BaseDataMgr.instance.GetMapVo(info.mapid);
+            SysMapVo mapVo = info != null ? BaseDataMgr.instance.GetMapVo(info.mapid) : null;
             // A stage counts as playable when the player meets its map level and its wave is not
-            // waveSum + 1. This reads info.wave before the null check below, so a null info throws
-            // here.
-            if (MeVo.instance.Level >= mapVo.lvl && info.wave != info.waveSum + 1)
+            // waveSum + 1. A stage without a record is not playable.
+            if (info != null && MeVo.instance.Level >= mapVo.lvl && info.wave != info.waveSum + 1)
             {
                 CanFightList.Add(i);
             }
