@@ -6,7 +6,7 @@ using XLua;
 public class ModelControl : MonoBehaviour
 {
     /// <summary>
-    /// No assignment to this field is shown, so OnDrag depends on it being set elsewhere.
+    /// Assigned in Start from the Animation component on this object; OnDrag reads it.
     /// </summary>
     private new Animation animation;
     public Transform target;
@@ -20,6 +20,7 @@ public class ModelControl : MonoBehaviour
     {
         this.mTrans = base.transform;
         this.animator = base.GetComponent<Animator>();
+        this.animation = base.GetComponent<Animation>();
     }
 
     private void Update()
