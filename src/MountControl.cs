@@ -324,7 +324,7 @@ public class MountControl : BaseControl<MountControl>
         {
             EffectMgr.Instance.CreateMainEffect("65511", new Vector3(), false, null, true, 0f, 0f, (res) =>
             {
-                if (com.game.AppMap.Instance.me.Controller.gameObject)
+                if (!com.game.AppMap.Instance.me.Controller.gameObject)
                 {
                     UnityEngine.Object.Destroy(res);
                     return;
