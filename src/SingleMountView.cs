@@ -1063,7 +1063,7 @@ class SingleMountView : BaseView<SingleMountView> {
         vp_Timer.CancelAll("loadRoleModel");
         // The timer names passed to CancelAll must match exactly what the timers were registered
         // under.
-        vp_Timer.CancelAll("AutoDoEvolutionEventSingleMountView()");
+        vp_Timer.CancelAll("AutoDoEvolutionEventSingleMountView");
         vp_Timer.CancelAll("AutoTrainEvent");
         StopEvent();
 		isDoingAuto = false;
@@ -2163,7 +2163,7 @@ class SingleMountView : BaseView<SingleMountView> {
 		btnEvolution.gameObject.SetActive(sysMountStar.goods.Length > 0);
 		btnAutoEvolution.gameObject.SetActive(sysMountStar.goods.Length > 0);
 		btn_Stop.gameObject.SetActive(false);
-		vp_Timer.CancelAll("AutoDoEvolutionEventSingleMountView()");
+		vp_Timer.CancelAll("AutoDoEvolutionEventSingleMountView");
 	}
 
 	void StopEvent()
@@ -2179,13 +2179,13 @@ class SingleMountView : BaseView<SingleMountView> {
 		SysMountStar sysMountStar = BaseDataMgr.instance.GetDataById<SysMountStar>(currentMountData.mountId * 100 + currentMountData.star);
 		SetEvolution(sysMountStar.goods.Length > 0);
 		noHave.SetActive(!currentMountData.hav);
-		vp_Timer.CancelAll("AutoDoEvolutionEventSingleMountView()");
+		vp_Timer.CancelAll("AutoDoEvolutionEventSingleMountView");
     }
 
 
     void AutoDoEvolutionEventSingleMountView()
     {
-        vp_Timer.CancelAll("AutoDoEvolutionEventSingleMountView()");
+        vp_Timer.CancelAll("AutoDoEvolutionEventSingleMountView");
         if (gameObject == null || !IsOpened)
         {
             return;
@@ -2747,7 +2747,7 @@ class SingleMountView : BaseView<SingleMountView> {
 		{
 			// Sums the offsets around 100 across all talents. For example, 120 and 90 give +20 -
 			// 10 = +10, which counts as an overall gain worth saving.
-			c = c + System.Convert.ToInt32(list[i].val) - 100;
+			c = c + (list[i].val > 0 ? System.Convert.ToInt32(list[i].val) - 100 : 0);
 		}
 		return c > 0;
 	}
