@@ -104,9 +104,6 @@ namespace com.elrinia.bases.controller
                 {
                     if (ConvoyMode.Instance.IsConvoying)
                     {
-                        Move = true;
-                        AutoRoad.intance.moveTo(ActionController, AppMap.Instance.me.GoBase.transform.position, 1);
-
                         // Map 10000 allows a distance of 12 before warning; other maps allow 16.
                         // Under 10 clears auto-goto and the return-to-pet flag.
                         if (MeVo.instance.mapId == 10000)
