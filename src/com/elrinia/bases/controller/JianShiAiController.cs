@@ -306,7 +306,7 @@ namespace com.elrinia.bases.controller
             bool canUseSkill = _canUseSkill;
             if (MeController.Me.GetVo().Id != MeVo.instance.Id)//机器人概率使用技能
             {
-                if (UnityEngine.Random.Range(0, 1) > aiTime)//机器人概率使用技能
+                if (UnityEngine.Random.Range(0f, 1f) > aiTime)//机器人概率使用技能
                 {
                     canUseSkill = false;
                 }
