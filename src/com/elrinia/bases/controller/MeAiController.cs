@@ -248,7 +248,7 @@ namespace com.elrinia.bases.controller
                 var nowY = (ushort)(this.transform.position.z * 1.6070609f);
                 if (MapParser.Instance.MapId == vo.mapId
                     && Math.Abs(nowX - vo.tx) <= 2
-                    && Math.Abs(nowX - vo.tx) <= 2)
+                    && Math.Abs(nowY - vo.ty) <= 2)
                 {
                     TaskUtil.DoTask(vo.task);
                     TaskUtil.taskFlyVo = null;
