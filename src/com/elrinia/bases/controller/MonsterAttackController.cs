@@ -141,6 +141,7 @@ namespace com.elrinia.bases.controller
 							}else
 							{
 								//强行重试攻击
+								loveCopyWaitingTag = 0;
 								AttackList.Insert(0,CurVo);
 							}
 						} else {
