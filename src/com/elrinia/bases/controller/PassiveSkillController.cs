@@ -80,9 +80,13 @@ namespace com.elrinia.bases.controller
                     {
                         continue;
                     }
-                    // GetSkill returns null for types outside 13, 35, 36 and 37, and the next line
-                    // would then throw.
+                    // GetSkill returns null for types outside 13, 35, 36 and 37; such skills are
+                    // skipped.
                     PassiveSkillBaseAction action = PassiveSkillFactory.instance.GetSkill(skillVO.spcID);
+                    if (action == null)
+                    {
+                        continue;
+                    }
                     action.controller = this;
                     action.skillVO = skillVO;
                     // Only subtype 3 receives battle events; other passives sit only in skillDic
