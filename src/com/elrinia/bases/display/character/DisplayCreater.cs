@@ -275,7 +275,7 @@ namespace com.elrinia.bases.display.character
                 vo.MountId = (uint)npc.change[3];
                 vo.MountGrade = (byte)npc.change[4];
             }
-            else
+            else if (npc != null)
             {
                 vo.ClothUrl = UrlUtils.npcModeUrl(vo.ModelID, npc.model_url);
                 vo.Mapping = UrlUtils.npcMappingUrl(vo.ModelID, npc.print, npc.model_url);
@@ -286,7 +286,7 @@ namespace com.elrinia.bases.display.character
             }
             // model_url 2 sets target type 0, and every other value sets 2. SetPetChangeVo uses 1
             // for companion forms.
-            if (npc.model_url == 2)
+            if (npc != null && npc.model_url == 2)
             {
                 vo.ChangedTargetType = 0;
             }
@@ -500,14 +500,11 @@ namespace com.elrinia.bases.display.character
         /// <returns></returns>
         public static GuildTemperanceDisplay CreateGuildTemperanceDisplay(uint level)
         {
-            // The old guardian is disposed only when its level equals the requested one. The
-            // reference is cleared in every case before a new guardian is made.
+            // The old guardian is disposed and the reference is cleared before a new guardian is
+            // made.
             if(AppMap.Instance.GuildTemperance != null)
             {
-                if (AppMap.Instance.GuildTemperance.GetMeVoByType<PlayerVo>().Level == level)
-                {
-                    AppMap.Instance.GuildTemperance.Dispose();
-                }
+                AppMap.Instance.GuildTemperance.Dispose();
                 AppMap.Instance.GuildTemperance = null;
             }
             PlayerVo vo = GuildTemperanceDisplay.GetPlayerVo(level);
