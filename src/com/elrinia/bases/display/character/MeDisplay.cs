@@ -37,7 +37,7 @@ namespace com.elrinia.bases.display.character
 
         public override void SetVo(DisplayVo vo, bool reset = true)
         {
-            base.SetVo(vo);
+            base.SetVo(vo, reset);
             
         }
 
