@@ -680,7 +680,11 @@ namespace com.elrinia.bases.display.character
 
                 //单次说话
                 var words = MonsterVo.idle_speak.Split(spl, System.StringSplitOptions.RemoveEmptyEntries);
-                // An empty or all-separator speak string leaves no entries and throws here.
+                // An empty or all-separator speak string leaves no entries, so nothing is said.
+                if (words.Length == 0)
+                {
+                    return;
+                }
                 var word = words[0];
                 if (words.Length > 1)
                 {
@@ -745,6 +749,10 @@ namespace com.elrinia.bases.display.character
             _hasSpeakAttackWord = true;
             //单次说话
             var words = MonsterVo.fight_speak.Split(spl, System.StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return;
+            }
             var word = words[0];
             if (words.Length > 1)
             {
