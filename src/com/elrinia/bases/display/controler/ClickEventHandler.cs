@@ -305,7 +305,7 @@ namespace com.elrinia.bases.display.controler
                         // The server id is set before GetRobberMapInfo, which reads it back from
                         // the view.
                         Singleton<NpcDialogView>.Instance.ServerNpcId = (uint)display.GetVo().Id;
-                        Singleton<NpcDialogModel>.Instance.CurrentNpcVo = BaseDataMgr.instance.GetDataById<SysNpcVo>((uint)display.GetVo().Id);
+                        Singleton<NpcDialogModel>.Instance.CurrentNpcVo = BaseDataMgr.instance.GetDataById<SysNpcVo>(RobId);
                         Singleton<GuildMode>.Instance.GetRobberMapInfo(Singleton<NpcDialogView>.Instance.ServerNpcId);
                         Singleton<NpcDialogView>.Instance.OpenView();
                     }
