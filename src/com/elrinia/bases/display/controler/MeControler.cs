@@ -181,7 +181,10 @@ namespace com.elrinia.bases.display.controler
                 // Leaving convoy clears both targets. The GuidePos setter then hides the arrow
                 // through CheckGuideArrow.
                 GuideConvoyPos = Vector3.zero;
-                GuidePos = Vector3.zero;
+                if (_guidePos != Vector3.zero)
+                {
+                    GuidePos = Vector3.zero;
+                }
             }
            
             if (Singleton<ChatView>.Instance.IsOpened)
