@@ -451,6 +451,10 @@ namespace com.game
                 {
                     _serverNpcList.Remove((ServerNpcDisplay)display);
                 }
+                if (display is NpcDisplay)
+                {
+                    _npcList.Remove((NpcDisplay)display);
+                }
                 if (display is ElfDisplay)
                 {
                     _elfList.Remove((ElfDisplay)display);
