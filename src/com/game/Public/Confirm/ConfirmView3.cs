@@ -156,7 +156,7 @@ namespace com.game.Public.Confirm
                     NowAdd.text = str;
                  }
 
-                if (data.through == sys2.id)
+                if (sys2 != null && data.through == sys2.id)
                 {
                     Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int> dic =
                         new Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int>(); ;
