@@ -405,10 +405,10 @@ namespace com.game.Public
         {
             CurItem += 1;
             float posX = panel.transform.localPosition.x;
-            // Moving to item 0 or 1 leaves the panel where it is and only rescales items. With
-            // item tracking, that first step from item 0 to item 1 changes only which point the
+            // With item tracking, moving to item 0 or 1 leaves the panel where it is and only
+            // rescales items; that first step from item 0 to item 1 changes only which point the
             // items shrink toward.
-            if (CurItem == 1 || CurItem == 0)
+            if (UpdateCurItem && (CurItem == 1 || CurItem == 0))
             {
                 posX = panel.transform.localPosition.x;
                 UpdateCurItemEvent();
