@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using com.game.consts;
 using com.game.manager;
@@ -86,6 +87,8 @@ namespace com.game.Public.UICommon
 
         #endregion
 
+        private static readonly Dictionary<Transform, float> fanyeBaseX = new Dictionary<Transform, float>();
+
         /// <summary>
         /// 分页通用类
         /// </summary>
@@ -124,6 +127,8 @@ namespace com.game.Public.UICommon
                 {
                     itemGroups.Find(j.ToString()).gameObject.SetActive(true);
                     fanye.Find(j.ToString()).gameObject.SetActive(true);
+                    for (int i = 1; i <= itemNumPerGroup; i++)
+                        itemGroups.Find(j + "/Items/" + i).gameObject.SetActive(true);
                 }
                 else
                 {
@@ -139,8 +144,8 @@ namespace com.game.Public.UICommon
             // Number of filled slots on the last page: the remainder, or a full page when the
             // count divides evenly, e.g. 10 items at 4 per page leaves 2, and 8 items leaves 4.
             int itemNumEachGroup = itemNum % itemNumPerGroup > 0 ? itemNum % itemNumPerGroup : itemNumPerGroup;
-            // Only the last page has its surplus slots hidden. Slots hidden on any page are never
-            // set active again here.
+            // Only the last page has its surplus slots hidden. Slots on visible pages were set
+            // active again above.
             for (int i = itemNumEachGroup + 1; i <= itemNumPerGroup; i++)
             {
                 lastGroup.Find("Items/" + i).gameObject.SetActive(false);
@@ -152,8 +157,14 @@ namespace com.game.Public.UICommon
             itemGroups.GetComponent<UICenterOnChild>().CenterOn(itemGroups.Find("1"));
             // Shifts the marker row left by half its total grid width so the row stays centred,
             // e.g. 3 pages with cellWidth 20 move it 20 units left. The offset is taken from the
-            // current position, so calling this again moves the row further left each time.
-            fanye.localPosition = new Vector3(fanye.localPosition.x - (curItemGroupNum - 1) * fanye.GetComponent<UIGrid>().cellWidth / 2, fanye.localPosition.y, 0);
+            // position recorded on the first call, so repeated calls do not accumulate.
+            float baseX;
+            if (!fanyeBaseX.TryGetValue(fanye, out baseX))
+            {
+                baseX = fanye.localPosition.x;
+                fanyeBaseX[fanye] = baseX;
+            }
+            fanye.localPosition = new Vector3(baseX - (itemGroupNum - 1) * fanye.GetComponent<UIGrid>().cellWidth / 2, fanye.localPosition.y, 0);
             fanye.GetComponent<UIGrid>().Reposition();
             fanye.Find("1").GetComponent<UIToggle>().value = true;
         }
