@@ -1175,8 +1175,12 @@ namespace com.game.consts
             Dictionary<PropertyConst, int> dic = new Dictionary<PropertyConst, int>();
             foreach (PGoods eq in equipsList)
             {
-                // Each listed item needs at least one equip entry, whose pos selects the slot
+                // Items with no equip entry are skipped. The first entry's pos selects the slot
                 // layout. Items with no layout are skipped entirely.
+                if (eq.equip.Count == 0)
+                {
+                    continue;
+                }
                 PEquipPos pos = Singleton<RoleMode>.Instance.GetEquipPos(eq.equip[0].pos);
                 if (pos != null)
                 {
@@ -1304,13 +1308,13 @@ namespace com.game.consts
             // Zero or less keeps the base table values.
             if (value > 0)
             {
-                // Subtraction is done on the table's own field types before scaling, and the
-                // scaled part is truncated toward zero by the int cast.
-                result[PropertyConst.hp] = (int)equipVo.hp + (int)((next.hp - equipVo.hp) * value);
-                result[PropertyConst.def_p] = (int)equipVo.def_p + (int)((next.def_p - equipVo.def_p) * value);
-                result[PropertyConst.def_m] = (int)equipVo.def_m + (int)((next.def_m - equipVo.def_m) * value);
-                result[PropertyConst.att_p_max] = (int)equipVo.att_p_max + (int)((next.att_p_max - equipVo.att_p_max) * value);
-                result[PropertyConst.att_m_max] = (int)equipVo.att_m_max + (int)((next.att_m_max - equipVo.att_m_max) * value);
+                // Subtraction is done in int before scaling, so a lower next value lowers the
+                // stat, and the scaled part is truncated toward zero by the int cast.
+                result[PropertyConst.hp] = (int)equipVo.hp + (int)(((int)next.hp - (int)equipVo.hp) * value);
+                result[PropertyConst.def_p] = (int)equipVo.def_p + (int)(((int)next.def_p - (int)equipVo.def_p) * value);
+                result[PropertyConst.def_m] = (int)equipVo.def_m + (int)(((int)next.def_m - (int)equipVo.def_m) * value);
+                result[PropertyConst.att_p_max] = (int)equipVo.att_p_max + (int)(((int)next.att_p_max - (int)equipVo.att_p_max) * value);
+                result[PropertyConst.att_m_max] = (int)equipVo.att_m_max + (int)(((int)next.att_m_max - (int)equipVo.att_m_max) * value);
                 // Luck is not interpolated. It always comes from extra_attr, in both branches.
                 result[PropertyConst.luck] = calcuEquipExtraAttr(equipVo.extra_attr, _pGoodsInfo);
                 int currentValue = (int)equipVo.att_p_min;
@@ -1783,11 +1787,11 @@ namespace com.game.consts
                         Value = propertys[i][2];
                         break;
                     case 1:
-                        float Value2 = Value / 10000;
+                        float Value2 = propertys[i][2] / 10000f;
                         Value = MeVo.instance.GetAttrValueById(propertyType) * Value2;
                         break;
                     case 2:
-                        float Value3 = Value / 100;
+                        float Value3 = propertys[i][2] / 100f;
                         Value = MeVo.instance.GetAttrValueById(propertyType) * Value3;
                         break;
                 }
