@@ -380,6 +380,7 @@ namespace Com.Game.Module.Adventure
                     {
                         _jt.SetActive(true);
                         _jt.transform.position = copy.transform.position;
+                        isFirst = false;
                         copy.isEnabled = true;
                         int curIndex = i+1;
                         // curIndex is copied per iteration so each closure keeps its own stage
