@@ -397,13 +397,19 @@ namespace com.game.module.Alchemy.Gem
         private void OnOneKeyInsertClick(GameObject go)
         {
             // One-key action codes as used here: 1 sets gems, 2 removes them, 3 merges them. Only
-            // code 3 sends an upgrade list. These handlers do not null-check currSelectEquip.
+            // code 3 sends an upgrade list. Nothing is sent while no equipment is selected.
+            if (currSelectEquip == null) { return; }
             RuneControl.Instance.OnOneKey(currSelectEquip.id, 1, new List<POneKeyGemUpgrade>());
         }
 
         private void OnOneKeyCompostionClick(GameObject go)
         {
             int totalGold = 0;
+            if (currSelectEquip == null || PGoodsList == null)
+            {
+                MessageManager.Show(LanguageManager.GetWord("GemView_500"));
+                return;
+            }
             // totalGold is filled through the ref argument with the gold cost of the merges that
             // were found. The 15 and true are passed straight through.
             List<POneKeyGemUpgrade> Dic = ContractMode.GetGemUpgradeList(PGoodsList, 15, ref totalGold, true);
@@ -427,6 +433,7 @@ namespace com.game.module.Alchemy.Gem
 
         private void OnOneKeyUnsnatch(GameObject go)
         {
+            if (currSelectEquip == null) { return; }
             RuneControl.Instance.OnOneKey(currSelectEquip.id, 2, new List<POneKeyGemUpgrade>());
         }
 
