@@ -288,10 +288,11 @@ namespace  com.game.module.Alchemy.Medicine
 
         private void LeftItemOnClick(GameObject go)
         {
-            // Takes the type from the first wrapper whose object was clicked. Older wrappers for
+            // Takes the type from the newest wrapper whose object was clicked. Older wrappers for
             // the same object hold the type from their own time of setup.
-            foreach (MedicinePurificationItem mItem in medicineList)
+            for (int i = medicineList.Count - 1; i >= 0; i--)
             {
+                MedicinePurificationItem mItem = medicineList[i];
                 if (mItem.Obj == go)
                 {
                     selectType = mItem.type;
