@@ -737,7 +737,7 @@ namespace com.game.module.Alchemy.SimpleBag
             else if (bagEquipList.Contains(goods))
             {
                 bagEquipList.Remove(goods);
-                if (onbag.value && curState == SimpleBagState.BAG)
+                if (onbag.value && curState != SimpleBagState.BAG_OTHER_JOB)
                 {
                     UpdateEquipList(bagEquipList);
                 }
@@ -802,7 +802,7 @@ namespace com.game.module.Alchemy.SimpleBag
 
             if (curType == ShowType.Body)
             {
-                UpdateEquipList(equipList);
+                UpdateEquipList(curState == SimpleBagState.BAG_BODY_GEM ? equipGemList : equipList);
             }
             else if (curType == ShowType.Bag)
             {
