@@ -381,6 +381,12 @@ namespace com.game.module.Baby
                     if (isAuto)
                     {
                         vp_Timer.In(0.3f, () => {
+                            if (!IsOpened || !isAuto)
+                            {
+                                isAuto = false;
+                                isAutoDouble = false;
+                                return;
+                            }
                             DoTrainClickEvent(isAutoDouble);
                         });
                     }
@@ -458,9 +464,9 @@ namespace com.game.module.Baby
 
         void UpdateItem()
         {
-            // Item costs shown are from the current level's row, while DoTrainClickEvent checks
-            // the next level's row.
-            SysBaby babyVo = BaseDataMgr.instance.GetDataById<SysBaby>(Singleton<BabyMode>.Instance.BabyInfo.level);
+            // Item costs shown are from the next level's row, the same row DoTrainClickEvent
+            // checks.
+            SysBaby babyVo = BaseDataMgr.instance.GetDataById<SysBaby>(Singleton<BabyMode>.Instance.BabyInfo.level + 1u);
             SysBaby babyVoNext = BaseDataMgr.instance.GetDataById<SysBaby>(Singleton<BabyMode>.Instance.BabyInfo.level+1u);
             if (!SetButtonState(babyVoNext))
             {
