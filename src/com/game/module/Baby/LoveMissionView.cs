@@ -201,7 +201,8 @@ namespace com.game.module.Baby
         /// <summary>爱心任务状态和排序的对应关系</summary>
         int GetWeight(int id)
         {
-            PLoveTask loveTask = Singleton<LoveMissionMode>.Instance.LoveTasks.Find(o => o.id == id);
+            PLoveTask loveTask = Singleton<LoveMissionMode>.Instance.LoveTasks == null ? null :
+                Singleton<LoveMissionMode>.Instance.LoveTasks.Find(o => o.id == id);
             if (loveTask ==null)
             {
                 return 10000 + id;
@@ -253,7 +254,8 @@ namespace com.game.module.Baby
                         label.text = taskVo.desc;
                         reward += taskVo.reward;
                         UISprite xin = NGUITools.FindInChild<UISprite>(tranform.gameObject, "xin");
-                        PLoveTask model = Singleton<LoveMissionMode>.Instance.LoveTasks.Find(o => o.id == id);
+                        PLoveTask model = Singleton<LoveMissionMode>.Instance.LoveTasks == null ? null :
+                            Singleton<LoveMissionMode>.Instance.LoveTasks.Find(o => o.id == id);
                         if (model != null)
                         {
                             // Only state 2 adds to the collected total, while any non-zero state
