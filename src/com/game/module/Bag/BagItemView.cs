@@ -51,12 +51,12 @@ namespace com.game.module.Bag
         {
             set
             {
-                // The setter does nothing until Awake has created item, and _onClick is then not
-                // kept either.
+                // The handler is kept in _onClick, and it is applied to item once Awake has
+                // created it.
+                _onClick = value;
                 if (item != null)
                 {
                     item.onClick = value;
-                    _onClick = value;
                 }
             }
         }
@@ -163,11 +163,15 @@ namespace com.game.module.Bag
                     var defIdentify = IdentifyPGoods.CanAndNotIdentify(pGoods);
                     var defJob = VoUtils.IsJobCanEquip(pGoods);
                     NGUITools.SetActive(identify, defIdentify);
-                    // The gray mask is applied only here and is reset to white only by the empty
-                    // branch, so a slot reused for other goods may keep it.
+                    // The gray mask is applied here and is reset to white for goods that should
+                    // not be gray.
                     if (defJob && defIdentify)
                     {
                         item.setMaskColor(ColorConst.GRAY_COLOR);
+                    }
+                    else
+                    {
+                        item.setMaskColor(ColorConst.WHITE_COLOR);
                     }
 
                     // The "hecheng" child is dereferenced without a null check, so every slot
