@@ -500,7 +500,7 @@ namespace com.game.module.Bag
                                 num2 = Singleton<OffHookMode>.Instance.GetItemAddRemainTime(this.CurUseVo.goodsId) / 3600u;
                                 num3 = (Singleton<OffHookMode>.Instance.GetItemAddRemainTime(this.CurUseVo.goodsId) - num2 * 3600u) / 60u;
                                 int num4 = (int)info2.remainTime / 3600;
-                                int num5 = (int)(info2.remainTime - num2 * 3600u) / 60;
+                                int num5 = (int)(info2.remainTime - (uint)num4 * 3600u) / 60;
                                 bool flag17 = num5 > 0;
                                 if (flag17)
                                 {
