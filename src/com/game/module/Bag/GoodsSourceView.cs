@@ -108,13 +108,12 @@ namespace com.game.module.Bag
 					SysDungeonTreeVo dataById2 = BaseDataMgr.instance.GetDataById<SysDungeonTreeVo>((uint)goodsCopySource[i]);
 					// A row is added and made active before this check. Skipping it leaves that
 					// row on screen with its template text.
-					if (dataById2 == null)
+					if (dataById == null || dataById2 == null)
 					{
 						continue;
 					}
 					NGUITools.FindInChild<UILabel>(uIWidgetContainer.gameObject, "num").text = dataById2.name;
-					// Reads map data before checking it for null; a missing map record throws
-					// here.
+					// Map data was checked for null above.
 					NGUITools.FindInChild<UILabel>(uIWidgetContainer.gameObject, "name").text = StringUtils.removeMiddleString(dataById.name, ']', '·');
 					UISprite uISprite = NGUITools.FindInChild<UISprite>(uIWidgetContainer.gameObject, "fbicn");
 					uISprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("MonsterHeadAtlas");
