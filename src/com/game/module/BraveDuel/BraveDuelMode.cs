@@ -117,7 +117,7 @@ namespace com.game.module.BraveDuel{
 							UseItem(4, true);
 						}
 						Singleton<BraveDuelControl>.Instance.ApplyMatch(true);
-						AutoMatchNext = true;
+						AutoMatchNext = false;
 					}
 				});
 			}
