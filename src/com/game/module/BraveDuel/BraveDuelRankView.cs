@@ -126,10 +126,11 @@ namespace com.game.module.BraveDuel{
 				// Finds the reward configuration by section and rank; a rank with no entry leaves
 				// cfg null.
 				var cfg = cfgList.Find(e=>e.section == curIndex + 1 && e.rank_id == vo.rank);
-				uint[][] rewardArray = cfg.reward;
-				// The loop only runs up to the reward count, so the else branch never runs and
-				// leftover reward slots in a reused row keep their old state.
-				for (int j = 0; j < rewardArray.Length; j++) {
+				uint[][] rewardArray = cfg != null ? cfg.reward : new uint[0][];
+				// The loop runs over every reward slot in the row, so slots beyond the reward
+				// count are hidden.
+				int slotCount = go.FindChild ("items").transform.childCount;
+				for (int j = 0; j < slotCount; j++) {
 					var rewardGo = go.FindChild ("items/" + j);
 					if (rewardArray.Length > j) {
 						ItemContainer itemContainer = rewardGo.AddMissingComponent<ItemContainer> ();
