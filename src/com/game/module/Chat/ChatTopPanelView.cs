@@ -41,7 +41,7 @@ namespace Com.Game.Module.Chat
             {
                 quickReplyView.SetActive(false);
             });
-            initQuickReplyLang();
+            initQuickReplyLang(this.langkeys);
             // The frame counts live on the shared ChatMode, so they are built only once across all
             // chat views.
             if (Singleton<ChatMode>.Instance.emotionFrameDic.Count == 0)
