@@ -51,6 +51,7 @@ namespace Com.Game.Module.ClimbTower
         // 获取当前组队开启状态
         private void Fun_8_60(INetData data)
         {
+            Singleton<WaitingView>.Instance.CloseView();
             DungeonTowerHelpFlagMsg_8_60 msg = new DungeonTowerHelpFlagMsg_8_60();
             msg.read(data.GetMemoryStream());
             Singleton<ClimbTowerMode>.Instance.num = msg.flag;
@@ -59,6 +60,7 @@ namespace Com.Game.Module.ClimbTower
         // 获取对战玩家数据
         private void Fun_8_61(INetData data)
         {
+            Singleton<WaitingView>.Instance.CloseView();
             DungeonTowerMirrorMsg_8_61 msg = new DungeonTowerMirrorMsg_8_61();
             msg.read(data.GetMemoryStream());
             Singleton<ClimbTowerMode>.Instance.UpdateRobot(msg.list);
@@ -194,8 +196,8 @@ namespace Com.Game.Module.ClimbTower
                     {
                         var spiritPoints = StringUtils.GetArrayStringToInt4(cur.spirit_point);
                         // spirit_point is parsed into one row per job. This takes the second
-                        // column of the row picked by the job value.
-                        Singleton<ClimbTowerMode>.Instance.SpiritPoint_Add += spiritPoints[MeVo.instance.job][1];
+                        // column of the row picked by the job value minus one.
+                        Singleton<ClimbTowerMode>.Instance.SpiritPoint_Add += spiritPoints[MeVo.instance.job - 1][1];
                         Singleton<ClimbTowerMode>.Instance.SpiritSoul_Add += cur.soul_point;
                     }
                 }
