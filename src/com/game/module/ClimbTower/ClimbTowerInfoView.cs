@@ -80,6 +80,8 @@ namespace Com.Game.Module.ClimbTower
             var monsterIdList = BaseDataMgr.instance.GetMapMonList((uint)item.ThroughVo.map_id, true);
             List<SysMonsterVo> temp = new List<SysMonsterVo>();
             int pos = 0;
+            foreach (var container in monsterContainerList)
+                container.SetActive(false);
             foreach (var id in monsterIdList)
             {
                 var monsterInfo = BaseDataMgr.instance.getSysMonsterVo(id);
