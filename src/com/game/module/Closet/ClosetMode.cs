@@ -460,10 +460,10 @@ namespace Com.Game.Module.Closet
                 {
                     if (!timePass.ContainsKey(it.id))
                         continue;
-                    // The remaining time is reduced by the accumulated timePass. An item counts as
+                    // The remaining time is measured from the current server time. An item counts as
                     // due once it is within one hour of expiry, and it is then dropped from
                     // tracking so it is queued only once.
-                    if (it.expire - SystemData.ServerTime.Instance.Timestamp - timePass[it.id] <= 3600)
+                    if (it.expire - SystemData.ServerTime.Instance.Timestamp <= 3600)
                     {
                         if (!listNoticeIds.Contains(it.id))
                             listNoticeIds.Add(it.id);
@@ -472,9 +472,9 @@ namespace Com.Game.Module.Closet
                     else
                     {
                         // This is the next delay for an item that is still far from expiry,
-                        // measured relative to its accumulated timePass. The smallest delay across
+                        // measured from the current server time. The smallest delay across
                         // all items schedules the following tick.
-                        var temp = it.expire - timePass[it.id] - (uint)SystemData.ServerTime.Instance.Timestamp - 3600;
+                        var temp = it.expire - (uint)SystemData.ServerTime.Instance.Timestamp - 3600;
                         if (temp < expireMin)
                             expireMin = temp;
                     }
