@@ -215,7 +215,15 @@ namespace Com.Game.Module.Closet
             // Upgrade cost is keyed by the current level. The material list is chosen by costume
             // type 1, 2 or 3, with any other type using goods_re3, and holds [item id, count per
             // upgrade].
+            if (this.data == null)
+            {
+                return;
+            }
             SysWardrobeStr sysClosetStren = BaseDataMgr.instance.GetDataById<SysWardrobeStr>((uint) this.data.strenLvl);
+            if (sysClosetStren == null)
+            {
+                return;
+            }
             uint[] costIdArr = (this.data.type == 1) ? sysClosetStren.goods_re1 : ((this.data.type == 2) ? sysClosetStren.goods_re2 : sysClosetStren.goods_re3);
             uint ownCount = (uint) Singleton<GoodsMode>.Instance.getGoodsCountInBag(costIdArr[0], -1);
             // Fraction of the experience needed for this level. For example, 30 of 120 sets the
@@ -238,9 +246,10 @@ namespace Com.Game.Module.Closet
                 }
                 else if (GoodsConst.isGoldEnough((int) sysClosetStren.gold_re, null))
                 {
-                    // The first branch that matches wins. With no material and no auto-buy, the
-                    // player is sent to the view that shows where to get it.
-                    if ((ownCount <= 0) && !this.togAutoBuy.value)
+                    // The first branch that matches wins. With too little material for one
+                    // upgrade and no auto-buy, the player is sent to the view that shows where to
+                    // get it.
+                    if ((ownCount < costIdArr[1]) && !this.togAutoBuy.value)
                     {
                         Singleton<GoodsGuideToGetView>.Instance.OpenTheView(costIdArr[0], true);
                     }
@@ -255,9 +264,9 @@ namespace Com.Game.Module.Closet
                     {
                         Singleton<ClosetControl>.Instance.request5(Singleton<ClosetView>.Instance.curSelectId, times, this.togAutoBuy.value);
                     }
-                    else if ((ownCount < times) && ((ownCount > 0) && !this.togAutoBuy.value))
+                    else if ((ownCount < (costIdArr[1] * times)) && ((ownCount > 0) && !this.togAutoBuy.value))
                     {
-                        Singleton<ClosetControl>.Instance.request5(Singleton<ClosetView>.Instance.curSelectId, (byte) ownCount, this.togAutoBuy.value);
+                        Singleton<ClosetControl>.Instance.request5(Singleton<ClosetView>.Instance.curSelectId, (byte) (ownCount / costIdArr[1]), this.togAutoBuy.value);
                     }
                     else if ((ownCount < (costIdArr[1] * times)) && ((ownCount > 0) && this.togAutoBuy.value))
                     {
