@@ -717,10 +717,10 @@ namespace Com.Game.Module.Closet
                 // unlockable, child 1 is the second of them.
                 if (NowShowID == 0)
                 {
-                    GameObject child = grid.transform.GetChild(1).gameObject;
+                    GameObject child = grid.transform.childCount > 1 ? grid.transform.GetChild(1).gameObject : null;
                     // Child 1 can be inactive, or not exist, when the list is short. The
-                    // activeSelf check stops a hidden slot from being selected.
-                    if (child.activeSelf)
+                    // null and activeSelf checks stop a missing or hidden slot from being selected.
+                    if (child != null && child.activeSelf)
                     {
                         SelectEquip(child);
                     }
