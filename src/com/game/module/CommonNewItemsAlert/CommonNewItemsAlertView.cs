@@ -213,6 +213,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
         }
 
         private uint CountDown = 0;
+        private uint countDownStart = 0;
 
         private void ShowGoods()
         {
@@ -358,6 +359,8 @@ namespace Com.Game.Module.CommonNewItemsAlert
 
             // The countdown starts over with every page shown; CountDownFunc lowers CountDown once
             // per second and closes the view at zero.
+            vp_Timer.CancelAll("CountDownFunc");
+            CountDown = countDownStart;
             if (CountDown > 0)
             {
                 vp_Timer.In(0.1f,CountDownFunc,(int)this.CountDown,1f);
@@ -417,6 +420,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
             vp_Timer.CancelAll("CountDownFunc");
             vp_Timer.CancelAll("ChangeTime");
             CountDown = 0;
+            countDownStart = 0;
             _strTitle = string.Empty;
             _strTitle1 = string.Empty;
             isAddEffet = false;
@@ -426,6 +430,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
         public void resetGoods()
         {
             this._hasTrumpItem = false;
+            this._needReShow = false;
             needLoadItemDataList.Clear();
             needLoadItemQueue.Clear();
         }
@@ -443,6 +448,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
         public void SetCountDownClose(uint second = 2)
         {
             this.CountDown = second;
+            this.countDownStart = second;
         }
         
         public void ShowEffect(bool value = true)
@@ -571,6 +577,11 @@ namespace Com.Game.Module.CommonNewItemsAlert
             {
                 if(!IsOpened){
                    OpenView();
+                }
+                else if (!_needReShow)
+                {
+                    vp_Timer.CancelAll("SetUICrmeraCommonNew2");
+                    SetUICrmeraCommonNew1();
                 }
             }
             vp_Timer.CancelAll("CommonNewItemsAutoClose");
