@@ -85,6 +85,8 @@ namespace com.game.module.Community
 			this.btn_liuyan = this.FindInChild<Button>("top_def/btn_liuyan");
 			this.btn_liuyan.onClick = delegate(GameObject o)
 			{
+				this.reZone = null;
+				this.inputReply.defaultText = LanguageManager.GetWord("CommunityEvdevanYanView_100");
 				this.top_def.SetActive(false);
 				this.top_reply.SetActive(true);
 			};
