@@ -204,9 +204,9 @@ namespace com.game.module.Community
         {
             messageCurPage = msg.page;
             messageMaxPage = msg.pageSum;
-            // Only page 0 clears the list, so a page 1 reply is appended to whatever is already
-            // cached.
-            if (messageCurPage == 0)
+            // The first page clears the list, so a new role's messages are not mixed with the
+            // previously cached ones.
+            if (messageCurPage <= 1)
             {
                 messagelist.Clear();
             }
@@ -325,10 +325,17 @@ namespace com.game.module.Community
             // A jump to a role's moments sets that role as the current dimension. Later
             // GetNextZoneMomentsPage(0) calls then keep paging that role.
             RoleId  = curTag = msg.roleId;                      //可改变的随时更新显示的维度按钮的类别
-            // A fresh container replaces the cache, so results from the previous dimension are
-            // never mixed in.
-            momentsMsg = new ZoneMomentsMsg_76_21();
-            momentsMsg.list = msg.list;
+            // Page 1 puts a fresh container in the cache, so results from the previous dimension
+            // are never mixed in. Later pages are appended.
+            if (momentsMsg == null || msg.page == 1)
+            {
+                momentsMsg = new ZoneMomentsMsg_76_21();
+                momentsMsg.list = msg.list;
+            }
+            else
+            {
+                momentsMsg.list.AddRange(msg.list);
+            }
             momentsMsg.page = msg.page;
             momentsMsg.pageSum = msg.pageSum;
             DataUpdateWithParam(UPDATE_ZONEMOMENTS, momentsMsg);
