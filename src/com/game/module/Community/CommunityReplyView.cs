@@ -64,13 +64,17 @@ namespace com.game.module.Community
         /// </summary>
         public void SetPZoneMoment(PCustomDataType.PZoneMoment zone, IView from)
         {
+            if (zoneMoment == null || zoneMoment.id != zone.id)
+            {
+                replyId = 0;
+            }
             zoneMoment = zone;
             this.from = from;
             gameObject.SetActive(true);
 
             inputReply.defaultText = LanguageManager.GetWord("CommunityReplyView_100");
-            // Clearing the text does not clear replyId, so a reply target chosen earlier stays in
-            // force until OnEvdevanYan or SetReply resets it.
+            // Clearing the text does not clear replyId, so on a refresh of the same moment a reply
+            // target chosen earlier stays in force until OnEvdevanYan or SetReply resets it.
             inputReply.value = null;
 
             // A roleId of 0 is treated as an anonymous post: it cannot be reported, no age is
