@@ -907,9 +907,8 @@ namespace com.game.module.Constellation
                     ConfirmMgr.Instance.ShowCommonAlert2(LanguageManager.GetWord("ConstellationView_800"), "constellview", () =>
                     {
                         Singleton<ConstellationMode>.Instance.IsShowArrow = true;
-                        // The slot byte is 24 per page plus the slot name plus 1. For example,
-                        // page 0 slot "3" gives 4, and page 1 slot "3" gives 28.
-                        Singleton<ConstellationControl>.Instance.SetGoods(1, pGoods.id, (byte)(24 * pageCur + byte.Parse(CurSelectItem.name) + 1));
+                        // The slot byte is the slot name plus 1. For example, slot "3" gives 4.
+                        Singleton<ConstellationControl>.Instance.SetGoods(1, pGoods.id, (byte)(byte.Parse(CurSelectItem.name) + 1));
                     }, LanguageManager.GetWord("ConfirmView.Ok"), () =>
                     {
                         Singleton<EquiptTipsView>.Instance.CloseView();
@@ -918,7 +917,7 @@ namespace com.game.module.Constellation
                 else
                 {
                     Singleton<ConstellationMode>.Instance.IsShowArrow = true;
-                    Singleton<ConstellationControl>.Instance.SetGoods(1, pGoods.id, (byte)(24 * pageCur + byte.Parse(CurSelectItem.name) + 1));
+                    Singleton<ConstellationControl>.Instance.SetGoods(1, pGoods.id, (byte)(byte.Parse(CurSelectItem.name) + 1));
                 }
             }
         }
