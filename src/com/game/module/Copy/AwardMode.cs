@@ -161,14 +161,13 @@ namespace Com.Game.Module.Copy
 
             if (_award.isFirstPass)
             {
-                // first_goods is read as id and count pairs. The count is cast to byte, so values
-                // above 255 wrap around.
+                // first_goods is read as id and count pairs. The count is cast to uint.
                 int[] firstRewards = StringUtils.GetArrayStringToInt(rewardVo.first_goods);
                 for (int i = 0; i < firstRewards.Length; i += 2)
                 {
                     var firstTempItems = new PGoodsSimple();
                     firstTempItems.id = (uint)firstRewards[i];
-                    firstTempItems.count = (byte)firstRewards[i + 1];
+                    firstTempItems.count = (uint)firstRewards[i + 1];
                     _award.firstRewardList.Add(firstTempItems);
                 }
             }
