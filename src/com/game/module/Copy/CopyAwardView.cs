@@ -1570,17 +1570,20 @@ namespace Com.Game.Module.Copy
                     teamCopyRate.SetActive(true);
                     uint grade = 0;
                     int YY = 0;
-                    // The panel has four member slots. Slot i is filled only while i is below the
+                    // The panel has four member slots. Slot i is filled only while YY is below the
                     // list length, and YY normally advances one entry per slot.
                     for (int i = 0; i < 4; i++)
                     {
-                        if (i < teamCopyRateList.Count)
+                        while (YY < teamCopyRateList.Count && existsNameList.Contains(teamCopyRateList[YY].name))
+                        {
+                            YY++;
+                        }
+                        if (YY < teamCopyRateList.Count)
                         {
                             NGUITools.FindChild(teamCopyRate, i + "").SetActive(true);
                             // If this entry's name is already shown, YY moves one entry further. A
-                            // name repeated in adjacent entries is then shown once. The slot count
-                            // still follows teamCopyRateList.Count, so YY can run past the end
-                            // when a name is skipped.
+                            // repeated name is then shown once. Entries with names already shown
+                            // are skipped before the slot is filled.
                             if (existsNameList.Contains(teamCopyRateList[YY].name))
                             {
                                 YY++;
