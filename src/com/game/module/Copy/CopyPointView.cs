@@ -214,6 +214,7 @@ namespace Com.Game.Module.Copy
             UpdateSDItemCount();
             base.HandleAfterOpenView();
             selectCopyTypeId = getIdBySectionAndCopyType(selectsectionIDtrue, selectCopyType);//得到当前章节星级
+            ckb_PT.onStateChange = ckb_JY.onStateChange = ckb_KN.onStateChange = onToggleChange;
             func();
             showTips();
         }
