@@ -87,7 +87,7 @@ namespace Com.Game.Module.Copy
             string name = BaseDataMgr.instance.getGoodsVo(100238u).name;
             uint num = BaseDataMgr.instance.GetSysPriceVos(0x44c).diam[0];
             int num2 = ((int) num) * count;
-            Singleton<MallMode>.Instance.ShowAutoBuyViewSangDang(100238u, "sangdang" + 100238u, true, new ClickCallback(this.diamSDCallBack), null, 1);
+            Singleton<MallMode>.Instance.ShowAutoBuyViewSangDang(100238u, "sangdang" + 100238u, true, new ClickCallback(this.diamSDCallBack), null, (uint) count);
         }
 
         private void diamSDCallBack()
