@@ -56,7 +56,6 @@ namespace com.game.module.DungeonEnter
 
         public void OpenTheView(List<PGoodsSimple> list)
         {
-            RewardList.Clear();
             // The view keeps the caller's list rather than a copy, so it must not change while the
             // view is open.
             RewardList =  list;
