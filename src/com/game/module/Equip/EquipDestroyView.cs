@@ -315,9 +315,12 @@ namespace Com.Game.Module.Equip
                 prepareData();
             }
 
-            // Rebuilding the grid reassigns indexes, so any earlier selection would point at the
+            // Refetching the data reassigns indexes, so any earlier selection would point at the
             // wrong cells and is dropped.
-            costGoodsDic.Clear();
+            if (reGetData)
+            {
+                costGoodsDic.Clear();
+            }
 
             // When every entry fits, padding adds empty cells to end on a full row plus one more;
             // e.g. 5 per line, 35 shown: 35 + (10 - 0) = 45 cells.
@@ -388,6 +391,12 @@ namespace Com.Game.Module.Equip
                     srb.onRepeatPress = onItemRepeatePress;
                     srb.onRelease = onItemRelease;
                     NGUITools.FindChild(ic.gameObject,"btn_d").SetActive(false);
+                    if (costGoodsDic.ContainsKey(i))
+                    {
+                        uint chosen = costGoodsDic[i];
+                        SetICSelect(ic, true);
+                        ic.labelNumber.text = string.Format("{0}/{1}", chosen, pg.count);
+                    }
                 }
             }
 
