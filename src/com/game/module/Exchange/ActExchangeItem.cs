@@ -266,6 +266,8 @@ namespace Com.Game.Module.Exchange
                     {
                         if ((j - this.num) < this.exchangeInfo.targeList.Count)
                         {
+                            this.destItem[j - this.num].gameObject.SetActive(true);
+                            this.labDestNum[j - this.num].gameObject.SetActive(true);
                             this.destItem[j - this.num].transform.localPosition = this.sourceItems[j].transform.localPosition;
                             this.destItem[j - this.num].setGoods(this.exchangeInfo.targeList[j - this.num].id, 0u, true);
                             this.destItem[j - this.num].updateGoodsSprite(true);
@@ -293,8 +295,8 @@ namespace Com.Game.Module.Exchange
                 {
                     if ((k + 1) > this.exchangeInfo.targeList.Count)
                     {
-                        this.destItem[3 - k].gameObject.SetActive(false);
-                        this.labDestNum[3 - k].gameObject.SetActive(false);
+                        this.destItem[k].gameObject.SetActive(false);
+                        this.labDestNum[k].gameObject.SetActive(false);
                     }
                 }
                 this.ShowNumInfo(true);
