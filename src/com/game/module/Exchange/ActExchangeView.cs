@@ -69,12 +69,21 @@ namespace Com.Game.Module.Exchange
         public override bool isDestroy { get { return false; } }
 
         /// <summary>
-        /// Only clears the row list; because isDestroy is false the view object is kept and Init is
-        /// not rerun to refill it.
+        /// Removes the cloned rows and keeps only the template row; because isDestroy is false the
+        /// view object is kept and Init is not rerun to refill it.
         /// </summary>
         public override void Destroy()
         {
+            foreach (Transform child in grid.transform)
+            {
+                if (child.gameObject != itemObj)
+                {
+                    GameObject.Destroy(child.gameObject);
+                }
+            }
+            ActExchangeItem templateItem = itemList[0];
             itemList.Clear();
+            itemList.Add(templateItem);
         }
 
         protected override void Init()
