@@ -408,11 +408,13 @@ namespace com.game.module.Experience
                 return 1;
             }
             //判断次数是否完成
-            if (CheckIsEnd(l))
+            bool le = CheckIsEnd(l);
+            bool re = CheckIsEnd(r);
+            if (le && !re)
             {
                 return 1;
             }
-            if (CheckIsEnd(r))
+            if (!le && re)
             {
                 return -1;
             }
