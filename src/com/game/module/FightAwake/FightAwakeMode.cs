@@ -237,7 +237,7 @@ namespace com.game.module.FightAwake
         }
 
         /// <summary>
-        /// The first call takes the list as it is and does not fill FightIdList from it. Later
+        /// The first call takes the list as it is and fills FightIdList from it. Later
         /// calls replace entries by fsId, so each spirit is held only once.
         /// </summary>
         public void UpdateFightSpiritList(List<PFightSpirit> list)
@@ -245,6 +245,13 @@ namespace com.game.module.FightAwake
             if (fightSpiritlist == null)
             {
                 fightSpiritlist = list;
+                foreach (var fSpirit in list)
+                {
+                    if (!FightIdList.Contains(fSpirit.fsId))
+                    {
+                        FightIdList.Add(fSpirit.fsId);
+                    }
+                }
             }
             else
             {
