@@ -1174,6 +1174,7 @@ namespace com.game.module.FightAwake
 
 			List<uint> newlist = new List<uint>();
 			newlist.Clear();
+			skillList = new List<uint>(skillList);
 
 			newlist.AddRange(skillids2);
 
