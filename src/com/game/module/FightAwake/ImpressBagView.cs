@@ -122,6 +122,10 @@ namespace com.game.module.FightAwake
             {
                 currentMaxPage = 1;
             }
+            if (currentPage > currentMaxPage)
+            {
+                currentPage = currentMaxPage;
+            }
             lab_page.text = currentPage + "/" + currentMaxPage;
             UpdateBagView();
         }
@@ -181,6 +185,11 @@ namespace com.game.module.FightAwake
             {
                 currentMaxPage = 1;
             }
+            if (currentPage > currentMaxPage)
+            {
+                currentPage = currentMaxPage;
+            }
+            lab_page.text = currentPage + "/" + currentMaxPage;
             // Item count on this page: full pages show 6, and the last partial page shows the
             // remainder, e.g. 14 items on page 3 gives 14 % 6 = 2.
             int num = MAX_BAGNUM;
