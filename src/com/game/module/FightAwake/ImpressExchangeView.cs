@@ -80,8 +80,8 @@ namespace com.game.module.FightAwake
                 }
                 if (i < len)
                 {
-                    // A new wrapper is built on every refresh. Its constructor adds another
-                    // ItemContainer to the "item" child each time a row is reused.
+                    // A new wrapper is built on every refresh. Its constructor adds an
+                    // ItemContainer to the "item" child only when the row has none yet.
                     ExchangeItem exchangeItem = new ExchangeItem(go);
                     exchangeItem.SetDate(exchangeList[i]);
                 }
@@ -148,7 +148,11 @@ namespace com.game.module.FightAwake
         public ExchangeItem(GameObject go) {
             obj = go;
             btn_exchange = NGUITools.FindInChild<Button>(obj, "btn_exchange");
-            NGUITools.FindChild(obj, "item").gameObject.AddComponent<ItemContainer>().initContainer();
+            GameObject itemGo = NGUITools.FindChild(obj, "item").gameObject;
+            if (itemGo.GetComponent<ItemContainer>() == null)
+            {
+                itemGo.AddComponent<ItemContainer>().initContainer();
+            }
             item = NGUITools.FindInChild<ItemContainer>(obj, "item");
             itemName = NGUITools.FindInChild<UILabel>(obj, "itemName");
             impressExp = NGUITools.FindInChild<UILabel>(obj, "impressExp");
