@@ -233,8 +233,8 @@ namespace com.game.module.FightAwake
         {
             foreach (var goods in goodsInfo)
             {
-                // A matching id is removed no matter what the new count is. Ids not yet present
-                // are added when their count is positive.
+                // A matching id is removed, and put back in place when its new count is positive.
+                // Ids not yet present are added when their count is positive.
                 int idx = EquipList.FindIndex(gd => gd.id == goods.id);
                 if (idx < 0)
                 {
@@ -245,6 +245,8 @@ namespace com.game.module.FightAwake
                 {
                     var temp = EquipList[idx];
                     EquipList.RemoveAt(idx);
+                    if (goods.count > 0)
+                        EquipList.Insert(idx, goods);
                 }
 
             }
