@@ -54,6 +54,7 @@ namespace Com.Game.Module.FiveRefine
         private Action btnFreeCallBack;
         private Action btnDoubleCallback;
         private GameObject effectGo;
+        private vp_Timer.Handle autoCloseTimer = new vp_Timer.Handle();
 
         protected override void Init()
         {
@@ -202,6 +203,7 @@ namespace Com.Game.Module.FiveRefine
         /// </summary>
         protected override void HandleBeforeCloseView()
         {
+            this.autoCloseTimer.Cancel();
             this.btnFreeCallBack = null;
             this.btnDoubleCallback = null;
             Singleton<FiveRefineMode>.Instance.RewardMsg = null;
@@ -255,7 +257,7 @@ namespace Com.Game.Module.FiveRefine
                     {
                         this.CloseView();
                     }
-                }, iterator + 1, null);
+                }, iterator + 1, this.autoCloseTimer);
             }
             for (int i = 0; i < this.items.Count; i++)
             {
