@@ -388,7 +388,7 @@ namespace com.game.module.Fortunecat
 			if (surplusTime.Seconds <= 9)
 				str3 = "0";
 
-			return surplusTime.Hours + LanguageManager.GetWord("FortunecatDiamView_1300") + surplusTime.Minutes + LanguageManager.GetWord("FortunecatDiamView_1400") + surplusTime.Seconds + LanguageManager.GetWord("FortunecatDiamView_1500");
+			return (int)surplusTime.TotalHours + LanguageManager.GetWord("FortunecatDiamView_1300") + surplusTime.Minutes + LanguageManager.GetWord("FortunecatDiamView_1400") + surplusTime.Seconds + LanguageManager.GetWord("FortunecatDiamView_1500");
 		}
 
 		/// <summary>
