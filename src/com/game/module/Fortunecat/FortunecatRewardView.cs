@@ -117,6 +117,10 @@ namespace com.game.module.Fortunecat
 				{
 					freeTimes = freeTimes - FortunecatMode.Instance.m_LuckyGoldLoglist[0].freeTimes;
 				}
+				else
+				{
+					freeTimes = 0;
+				}
 				if (freeTimes < FortunecatMode.Instance.m_LuckyGoldLoglist[0].firstTimes)
 				{
 					buyFirstTimes = freeTimes;
@@ -467,7 +471,6 @@ namespace com.game.module.Fortunecat
 					GameObject obj = FindChild("icon/" + i);
 					obj.SetActive(false);
 				}
-				playing();
 				foreach(PGoodsSimple pg in Singleton<FortunecatMode>.Instance.m_LuckyGoldRoulette.blessReward)
 				{
                     blessGold = blessGold + pg.count;
