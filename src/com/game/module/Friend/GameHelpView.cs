@@ -87,8 +87,8 @@ namespace Com.Game.Module.Friend
             foreach (var tog in TogList)
             {
                 // The toggle's own name sets its type, so it must parse as a byte; "1" maps to
-                // questionType.Answer, not to Bug.
-                var index = Byte.Parse(tog.name);
+                // questionType.Bug.
+                var index = Byte.Parse(tog.name) - 1;
                 tog.onStateChange = (s) =>
                 {
                     if (s)
