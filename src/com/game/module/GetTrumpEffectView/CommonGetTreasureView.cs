@@ -383,9 +383,11 @@ namespace com.game.module.GetTrumpEffectView
                 {
                     Singleton<GuideView>.Instance.CloseView();
                 }
+                vp_Timer.CancelAll("ColseCommonGetTreasureView");
                 this.ColseCommonGetTreasureView();
             });
             // Second close path after 15s, alongside the countdown.
+            vp_Timer.CancelAll("ColseCommonGetTreasureView");
             vp_Timer.In(15f, new vp_Timer.Callback(this.ColseCommonGetTreasureView), null);
             switch (this.curTreasureType)
             {
@@ -413,8 +415,8 @@ namespace com.game.module.GetTrumpEffectView
 
         /// <summary>
         /// Runs the guide callback once, clears models and effects, and delays the caller's
-        /// callBack by 0.5s so it fires after the close. callBack is not cleared, so a later open
-        /// that passes no callback still reuses the old one.
+        /// callBack by 0.5s so it fires after the close. callBack is cleared here, so a later open
+        /// that passes no callback runs none.
         /// </summary>
         protected override void HandleBeforeCloseView()
         {
@@ -446,8 +448,10 @@ namespace com.game.module.GetTrumpEffectView
             }
             if (this.callBack != null)
             {
+                Action pendingCallBack = this.callBack;
+                this.callBack = null;
                 vp_Timer.In(0.5f, delegate {
-                    this.callBack();
+                    pendingCallBack();
                 }, null);
             }
         }
@@ -1113,11 +1117,18 @@ namespace com.game.module.GetTrumpEffectView
         }
 
         /// <summary>
-        /// Checks only for null, unlike the other loaders, so a RoleModel left by an earlier type
-        /// blocks loading the charger.
+        /// A RoleModel left by an earlier type is destroyed first, so the charger is always loaded.
         /// </summary>
         private void LoadChargerModel()
         {
+            if (this.RoleModel != null)
+            {
+                if (this.RoleModel.GoBase != null)
+                {
+                    UnityEngine.Object.Destroy(this.RoleModel.GoBase);
+                }
+                this.RoleModel = null;
+            }
             if (this.RoleModel == null)
             {
                 this.RoleModel = new RoleDisplay();
