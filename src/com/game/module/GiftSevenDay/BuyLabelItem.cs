@@ -27,18 +27,17 @@ namespace com.game.module.GiftSevenDay
 
         public void SetData(PCustomDataType.PBuyLog temp)
         {
-            SysItemVo itemLog = BaseDataMgr.instance.GetDataById<SysItemVo>(temp.goodsId);
-            
             string color = string.Empty;
             string nameColor = string.Empty;
-            // GetNameColor supplies the markup colour prefix for the item; the log line is buyer
-            // name, a fixed verb, then "<item>X<num>" in that colour.
+            // GetNameColor supplies the name (of an item or equipment, empty if unknown) and the
+            // markup colour prefix; the log line is buyer name, a fixed verb, then "<item>X<num>"
+            // in that colour.
             GoodsConst.GetNameColor(temp.goodsId, out nameColor, out color);
             time.text = TimeUtil.GetTimeHhmm(temp.buyTime);
             label.text = string.Format("[4958c5]{0}[-]", temp.name)
                                         + string.Format("[5e4641]{0}[-]", LanguageManager.GetWord("BuyLimitView_800"))
                                         + string.Format(color + "{0}[-]",
-                                        itemLog.name + "X" + temp.num);
+                                        nameColor + "X" + temp.num);
         }
     }
 }
