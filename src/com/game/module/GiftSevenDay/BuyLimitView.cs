@@ -318,7 +318,7 @@ namespace com.game.module.GiftSevenDay
                 // Boxes are named by their target id in RetSetLivenessReward, so the rewarded id
                 // from MallMode finds its box by path.
                 ItemContainer component = this.FindInChild<ItemContainer>("activitys/liveness/SliderScroll View/slider/items/" + Singleton<MallMode>.Instance.GetRewardId);
-                this.setBoxStatus(component.gameObject, component.GetComponent<ItemContainer>());
+                this.setBoxStatus((component != null) ? component.gameObject : null, component);
             }
             else if (code == Singleton<MallMode>.Instance.UPDATE_BOX)
             {
@@ -968,6 +968,7 @@ namespace com.game.module.GiftSevenDay
                             }
                         }
                     }
+                    this.leftToggle.Clear();
                     foreach (Transform transform in this.function.transform)
                     {
                         // The template "ckb0" is a child of the grid but not a round, so it is
