@@ -72,6 +72,7 @@ namespace com.game.module.GiftSevenDay
             if (data.reward.Length > 1)
             {
                 item = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysItemVo>(data.reward[1][0]);
+                item2.SetActive(true);
                 item2.type = UIBasicSprite.Type.Simple;
                 item2.SetItemIcon(item.icon);
                 item2.MakePixelPerfect();
@@ -81,8 +82,8 @@ namespace com.game.module.GiftSevenDay
             }
             else
             {
-                // The second slot is hidden, never reset to active, so a reused row keeps it
-                // hidden.
+                // The second slot is hidden; the two-reward branch shows it again when the row
+                // is reused.
                 item2.SetActive(false);
             }
 
