@@ -979,9 +979,9 @@ namespace com.game.module.GiftSevenDay
                 // day and subtype and sorted against the player's achieve record.
                 data = sDayVos.FindAll(d => d.type == curDay && d.subtype == curType);
                 // Find may return null when the server sent no entry for this day and subtype; the
-                // comparison reads achieve's lists, so a missing entry fails during sorting.
+                // rows are then ordered by id alone.
                 achieve = Info.list.Find(p => p.type == curDay && p.subtype == curType);
-                data.Sort((x, y) => SevenDayComparison(x, y, achieve));
+                data.Sort((x, y) => achieve == null ? x.id.CompareTo(y.id) : SevenDayComparison(x, y, achieve));
 
                 // The loop covers both the data and the pooled items; new items are cloned from
                 // items[0], so the grid must contain at least one row to start with.
