@@ -299,6 +299,7 @@ namespace Com.Game.Module.GoodsSend
                 // The status is re-read from the mode rather than the row, so a claim made since
                 // the rows were built is reflected.
                 byte status = Singleton<GoodsSendMode>.Instance.GetStatusByTypeId(_curType,_curId);
+                _curStatus = status;
 				hightlight.gameObject.SetActive(true);
 				background.gameObject.SetActive(false);
 				UpdateRightView(model, vo, status);
@@ -583,8 +584,8 @@ namespace Com.Game.Module.GoodsSend
 
         private void OnGetRewardClick()
         {
-            // _curStatus is updated only when setCurRightViewShow runs, so selecting a row by
-            // click leaves it at the first entry's state.
+            // _curStatus is updated when setCurRightViewShow runs and when a row is selected by
+            // click, so it follows the entry shown on the right.
             if (_curStatus == 1)
             {
                 CloseView();
