@@ -102,10 +102,10 @@ namespace Com.Game.Module.GuardShengZong
         {
             //VIP背景
             NGUITools.FindChild(vipGo.gameObject, "background").GetComponent<UISprite>().spriteName =
-                "VIP_background" + (MeVo.instance.vip / 5 + 1);
+                "VIP_background" + (itemInfo.vip / 5 + 1);
             //VIP高光图片
             NGUITools.FindChild(vipGo.gameObject, "hightlight").GetComponent<UISprite>().spriteName =
-                "VIP_hightlight" + (MeVo.instance.vip / 5 + 1);
+                "VIP_hightlight" + (itemInfo.vip / 5 + 1);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Com.Game.Module.GuardShengZong
             {
                 vipGo.SetActive(true);
                 UpdateVipSpriteByVIPLevel();
-                vipLv.text = MeVo.instance.vip.ToString();
+                vipLv.text = itemInfo.vip.ToString();
                 // The name moves right to make room for the VIP badge, and moves back when the
                 // badge is hidden.
                 labName.transform.localPosition = new Vector3(46, 20, 0);
@@ -197,7 +197,7 @@ namespace Com.Game.Module.GuardShengZong
                 if (list.Count > i)
                 {
                     PCustomDataType.PTrumpSetSnapshot tmpInfo = list[i];
-                    int index = 0;
+                    int index = i;
                     TrumpContainer container = trumpObjs[index];
                     PCustomDataType.PTrumpSnapshot snapshot = tmpInfo.petSnapshot;
                     container.setTrumpVO(Trump.TrumpLogic.CreateTrumpVo(snapshot), true);
