@@ -215,10 +215,10 @@ namespace Com.Game.Module.GuardShengZong
                 itemPlayer.Init(item);
                 memberItemList.Add(itemPlayer);
             }
+            itemList.Clear();
             for (int i = 0; i < memberItemList.Count; i++)
             {
-                // This appends a highlight for every row on every refresh, so itemList grows past
-                // memberItemList. Index i still refers to the first entries.
+                // The highlight list is rebuilt on every refresh, so index i matches memberItemList.
                 itemList.Add(NGUITools.FindChild(memberItemList[i].itemObejct, "neikuang3/hl").GetComponent<UISprite>());
                 NGUITools.SetActive(itemList[i], false);
                 if (i < targetCount)
