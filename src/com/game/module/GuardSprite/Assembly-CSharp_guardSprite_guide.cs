@@ -455,6 +455,7 @@ namespace com.game.module.Guide
 					tries++;
 					if (tries >= 20)
 					{
+						com.game.module.test.Singleton<Com.Game.Module.Waiting.GuideMaskView>.Instance.CloseView();
 						entry.IsRunning = false;
 						yield break;
 					}
