@@ -66,9 +66,10 @@ namespace com.game.module.GuardSprite
                 ErrorCodeManager.ShowError(msg.code);
                 return;
             }
-            // On success only the equipped id in the cached guardInfo is changed, and no update
-            // event is raised for it.
+            // On success only the equipped id in the cached guardInfo is changed, and the guard
+            // info update event is raised for it.
             GuardSpriteMode.Instance.guardInfo.equippedId = msg.guardId;
+            GuardSpriteMode.Instance.DataUpdateWithParam(GuardSpriteMode.UPDATE_GUARD_INFO, GuardSpriteMode.Instance.guardInfo);
         }
     }
 }
