@@ -169,8 +169,8 @@ namespace com.game.module.Guide
             return 0;
         }
         /// <summary>
-        /// Compares thresholds 2, 5 and 8 against the awake level using &gt;=. For example, at
-        /// level 3 slot 1 returns false and slots 2 and 3 return true. Any other index returns
+        /// Slots 1, 2 and 3 open when the awake level is at least 2, 5 and 8. For example, at
+        /// level 3 slot 1 returns true and slots 2 and 3 return false. Any other index returns
         /// false.
         /// </summary>
         public bool isFightSkillOpen(int index)
@@ -179,11 +179,11 @@ namespace com.game.module.Guide
             switch (index)
             {
                 case 1:
-                    return 2 >= level;
+                    return level >= 2;
                 case 2:
-                    return 5 >= level;
+                    return level >= 5;
                 case 3:
-                    return 8 >= level;
+                    return level >= 8;
             }
             return false;
         }
