@@ -417,8 +417,7 @@ namespace Com.Game.Module.Guild.GuildBoss
         public void UpdateBossRank(GuildBossRankInfoMsg_31_28 rank)
         {
             this.NowShowPage = rank.page;
-            // Page 1 appends to RankList without clearing it and without the duplicate check used
-            // for later pages. Whatever RankList and MenberIDList already hold stays in place.
+            // Page 1 clears RankList and MenberIDList and then fills them from this page.
             if (rank.page == 1)
             {
                 if (rank.rankList.Count != 0)
@@ -441,6 +440,8 @@ namespace Com.Game.Module.Guild.GuildBoss
                     this.isMaxPage = true;
                 }
                 this.bossRank = rank;
+                this.RankList.Clear();
+                this.MenberIDList.Clear();
                 for (int i = 0; i < rank.rankList.Count; i++)
                 {
                     if (rank.rankList[i].roleId == MeVo.instance.Id)
