@@ -117,7 +117,7 @@ namespace Com.Game.Module.Guild.GuildBoss
             MenberList.Add(menberItem);
             addMore = Sc.gameObject.FindInChild<Button>("Grid/add");
             addMore.SetActive(false);
-            addMore.onClick = null;
+            addMore.onClick = OnAddClcik;
 
             None = FindChild("rank/None");
             None.SetActive(false);
