@@ -158,11 +158,15 @@ namespace Com.Game.Module.Guild
                     MessageManager.ShowError(LanguageManager.GetWord("GuildDepotView_700"));
                     return;
                 }
+                // The bid is read straight from the input. Empty or non-numeric text sends nothing.
+                uint bidValue;
+                if (!uint.TryParse(inpBidValue.value, out bidValue))
+                {
+                    return;
+                }
                 // Blocks the bid button through WaitingView until the server replies.
                 Singleton<WaitingView>.Instance.DelayOpenView(new Button[] { btnBid });
-                // The bid is read straight from the input. uint.Parse throws on empty or
-                // non-numeric text.
-                Singleton<GuildMode>.Instance.DepotAuctionItem(pItem.id, uint.Parse(inpBidValue.value));
+                Singleton<GuildMode>.Instance.DepotAuctionItem(pItem.id, bidValue);
             }
         }
 
@@ -229,6 +233,7 @@ namespace Com.Game.Module.Guild
                 {
                     cell.SetInfo(null);
                 }
+                itemDic.Remove(Singleton<GuildMode>.Instance.DelDepotItemId);
             }
         }
 
@@ -261,6 +266,16 @@ namespace Com.Game.Module.Guild
                 Singleton<GuildMode>.Instance.GetDepotInfo();
                 Singleton<WaitingView>.Instance.OpenView();
                 return;
+            }
+
+            itemDic.Clear();
+            foreach (Transform child in itemCreater.parent.transform)
+            {
+                if (child.gameObject != itemTemplete)
+                {
+                    child.gameObject.SetActive(false);
+                    UnityEngine.Object.Destroy(child.gameObject);
+                }
             }
 
             // Slot i gets depotItems[i], or null once i reaches the item count. Example: 12 items
