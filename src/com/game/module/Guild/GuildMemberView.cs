@@ -526,9 +526,9 @@ namespace Com.Game.Module.Guild
 				else
 					return -1;
 			}
-			// Reached only when a is offline and b is online, so this puts a first. Paired with
-			// the online-before-offline rule above, the comparer is not consistent for that pair.
-			return -1;
+			// Reached only when a is offline and b is online, so this puts a after b, matching
+			// the online-before-offline rule above.
+			return 1;
 		}
 
 		void UpdateMyGuildVerifyList()
