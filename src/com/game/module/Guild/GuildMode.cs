@@ -496,9 +496,10 @@ namespace Com.Game.Module.Guild
         /// </summary>
         public bool CheckAnimal()
         {
-            // GetGuildItem returns null when the own guild is not cached, and .info is then read
-            // without a check.
-            if (Singleton<GuildMode>.Instance.GetGuildItem(MeVo.instance.guildId).info.lvl >= 2 && TimesInfo != null && GuildAnimalInfo != null)
+            // GetGuildItem returns null when the own guild is not cached, and no red dot is shown
+            // then.
+            GuildBasicInfoMsg_31_6 guildItem = Singleton<GuildMode>.Instance.GetGuildItem(MeVo.instance.guildId);
+            if (guildItem != null && guildItem.info.lvl >= 2 && TimesInfo != null && GuildAnimalInfo != null)
             {
                 var vo = BaseDataMgr.instance.GetDataById<SysGuildAnimalVo>(GuildAnimalInfo.lvl);
                 // The red dot shows while the feed count is still below the pet level's bless
@@ -575,9 +576,10 @@ namespace Com.Game.Module.Guild
 
         public void UpdateMemberContribute(uint guildId, ulong rid, uint contribute)
         {
-            // GetGuildMembersList returns null when the guild's members are not cached, and .list
-            // is then read without a check.
-            List<PGuildMember> list = Singleton<GuildMode>.Instance.GetGuildMembersList(guildId).list;
+            // GetGuildMembersList returns null when the guild's members are not cached, and nothing
+            // is updated then.
+            GuildMemberListMsg_31_7 membersMsg = Singleton<GuildMode>.Instance.GetGuildMembersList(guildId);
+            List<PGuildMember> list = membersMsg != null ? membersMsg.list : null;
             if (list == null)
             {
                 return;
