@@ -152,6 +152,11 @@ namespace Com.Game.Module.Guild
                 {
                     ShowReviveTime();
                 }
+
+                if (remainTimeLabel != null)
+                {
+                    SetLeftTimeValue();
+                }
             }
         }
 
@@ -170,12 +175,17 @@ namespace Com.Game.Module.Guild
 
                 if (Singleton<SystemSettingMode>.Instance.sysAutoRevive == true)
                 {
-                    // With auto-revive on, ReLife(1) fires at 5 seconds left instead of waiting
-                    // for zero; otherwise ReLife(4) fires only at zero.
+                    // With auto-revive on, ReLife(1) fires at 5 seconds left, and ReLife(4) still
+                    // fires at zero if the player is not yet revived; otherwise ReLife(4) fires only at zero.
                     if (reviveTime == 5)
                     {
                         NGUITools.SetActive(labRevive.gameObject, false);
                         Singleton<RoleMode>.Instance.ReLife(1);
+                    }
+                    else if (reviveTime == 0)
+                    {
+                        NGUITools.SetActive(labRevive.gameObject, false);
+                        Singleton<RoleMode>.Instance.ReLife(4);
                     }
                 }
                 else
