@@ -89,10 +89,11 @@ namespace Com.Game.Module.Guild
             if (info.state == 2)
             {
                 GuildBasicInfoMsg_31_6 guildInfo = Singleton<GuildMode>.Instance.GetGuildItem(MeVo.instance.guildId);
-                // Guilds below level 2 return here before DataUpdate, so no
-                // UPDATE_MONSTERINVADE_INFO goes out. isGuileMonsterTime also keeps its old value.
+                // Guilds below level 2 send UPDATE_MONSTERINVADE_INFO and return here without
+                // switching the battle UI. isGuileMonsterTime also keeps its old value.
                 if (guildInfo.info.lvl < 2)
                 {
+                    DataUpdate(UPDATE_MONSTERINVADE_INFO);
                     return;
                 }
                 isGuileMonsterTime = true;
