@@ -112,6 +112,7 @@ namespace com.game.module.GuildSiege
             time = 0;
             reviveTime = 0;
             needRevive = false;
+            cdType = CDType.Normal;
 
             NGUITools.SetActive(labRevive, false);
 
