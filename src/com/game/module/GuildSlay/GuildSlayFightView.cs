@@ -178,9 +178,9 @@ namespace com.game.module.GuildSlay
 					// The loaded asset is not placed directly. A copy is created, so each effect
 					// gets its own instance.
 					obj = (GameObject)UnityEngine.Object.Instantiate(obj);
-					if (i != 3)
+					if (index - 1 != 3)
 					{
-						CommonEffectControler.DoGameObject(obj, UrlUtils.GetSkillEffectUrl(array[i].ToString()));
+						CommonEffectControler.DoGameObject(obj, UrlUtils.GetSkillEffectUrl(array[index - 1].ToString()));
 					}
 					NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
 					// The effect's name is its 1-based attack type.
