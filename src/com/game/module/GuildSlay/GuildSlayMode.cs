@@ -169,9 +169,11 @@ namespace com.game.module.GuildSlay
 
             if (lv < 1 || lv > 10) //无徽章
             {
-                sps[0].spriteName = "gh_tiaozhan";
-                sps[1].spriteName = "gh_tiaozhan";
-                sps[2].spriteName = "gh_tiaozhan";
+                for (int i = 0; i < 3; i++)
+                {
+                    sps[i].atlas = Singleton<AtlasManager>.Instance.GetAtlas("common");
+                    sps[i].spriteName = "gh_tiaozhan";
+                }
             }
             else if (lv == 1) //传说徽章
             {
