@@ -85,10 +85,18 @@ namespace com.game.module.ICanDo
             {
                 NoOne.SetActive(true);
             }
+            foreach (GameObject old in lvlandGoldItems)
+            {
+                if (old != null)
+                {
+                    NGUITools.Destroy(old);
+                }
+            }
+            lvlandGoldItems.Clear();
             foreach (var item in voList)
             {
-                // Each call adds new rows and never reuses old ones, so showing the list again
-                // would duplicate entries.
+                // Each call adds new rows; rows from an earlier call are removed first, so showing
+                // the list again does not duplicate entries.
                 GameObject go = NGUITools.AddChild(grid.gameObject, lvlAndMoneyItem);
                 // The member id is kept in the row and button names; GoOnClick parses it back.
                 go.name = item.id.ToString();
