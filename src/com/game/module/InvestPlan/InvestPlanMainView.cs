@@ -94,6 +94,7 @@ namespace com.game.module.InvestPlan
 			labAcivitieToggle=new List<GameObject>();
 			labHaoliToggle=new List<GameObject>();
 			labMouthCardToggle=new List<GameObject>();
+			TogList=new List<UIToggle>();
 			
 			btn_close = NGUITools.FindInChild<Button>(gameObject, "btn_close");
 			grid = NGUITools.FindInChild<UIGrid>(gameObject, "function/grid");
