@@ -355,6 +355,10 @@ namespace com.game.module.InvestPlan
             {
                 return -1;
             }
+            else if (a.hasGet == 0 && b.hasGet == 1)
+            {
+                return 1;
+            }
             else if (a.hasGet == 2 && b.hasGet == 0)
             {
                 return 1;
