@@ -221,6 +221,10 @@ namespace com.game.module.InvestPlan {
             {
                 return -1;
             }
+            if (GetPriceByPayMode(vo1.price) > GetPriceByPayMode(vo2.price))
+            {
+                return 1;
+            }
 
             if (a1 && !a2)
             {
