@@ -347,9 +347,9 @@ namespace Com.Game.Module.LuckDraw
                     TweenPosition tp = itemGo.GetComponent<TweenPosition>();
                     List<EventDelegate> onEnd = tp.OnEnd;
                     // playing() appends handlers, so they are cleared before each run to stop them
-                    // piling up across draws. This also drops the icon/0 handler added in Init, so
-                    // after a redraw the close flag comes from the timer in playing().
-                    if (onEnd != null && onEnd.Count > 0)
+                    // piling up across draws. icon/0 gets none from playing(), so its handler
+                    // added in Init is kept.
+                    if (i != 0 && onEnd != null && onEnd.Count > 0)
                     {
                         onEnd.Clear();
                     }
