@@ -46,6 +46,8 @@ namespace Com.Game.Module.LuckDraw
 
         private bool TimeUpdate = false;
 
+        private bool timerScheduled = false;
+
         private uint time_end;
 
         public override string url
@@ -127,7 +129,8 @@ namespace Com.Game.Module.LuckDraw
                 getRankData();
                 loadRoleMode();
                 showTime();
-                ChangeTime();
+                if (!timerScheduled)
+                    ChangeTime();
             }
         }
 
@@ -219,13 +222,19 @@ namespace Com.Game.Module.LuckDraw
             if (TimeUpdate)
             {
                 showTime();
+                timerScheduled = true;
                 vp_Timer.In(1.0f, ChangeTime);
+            }
+            else
+            {
+                timerScheduled = false;
             }
         }
 
         /// <summary>
         /// Each call takes one second off time_end before drawing it, so every call is one tick. On
-        /// a rank update this runs here and again at the start of ChangeTime.
+        /// a rank update this runs here, and again at the start of ChangeTime when no countdown is
+        /// running yet.
         /// </summary>
         private void showTime()
         {
