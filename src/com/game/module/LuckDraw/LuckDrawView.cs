@@ -140,7 +140,7 @@ namespace Com.Game.Module.LuckDraw
             {
                 // A free gold draw needs both a finished cooldown and at least one free draw left.
                 // Otherwise the click becomes a paid single gold draw.
-                if (Singleton<LuckDrawMode>.Instance.GoldFreeCd <= 0 && goldFreeTimes > 0)
+                if (Singleton<LuckDrawMode>.Instance.GoldFreeCd <= 0 && Singleton<LuckDrawMode>.Instance.data.goldFreeTimes > 0)
                 {
                     Singleton<LuckDrawMode>.Instance.LuckDraw(LuckDrawTypeEnum.GoldFree);
                 }
