@@ -455,6 +455,11 @@ namespace com.game.module.Mall
         /// </summary>
         private void RideNum(GameObject obj)
         {
+            if (plGoods.count == 0)
+            {
+                newCount = 99;
+            }
+
             int num = BuyNum % 10;
             if (num > 0 && num < 4)
             {
@@ -463,6 +468,37 @@ namespace com.game.module.Mall
             else
             {
                 BuyNum += 10;
+            }
+
+            if (newCount == 0)
+            {
+                if (BuyNum >= plGoods.count)
+                {
+                    BuyNum = (int)plGoods.count;
+                    bar.value = 1f;
+                }
+                else
+                {
+                    bar.value = (float)BuyNum / plGoods.count;
+                }
+
+                labInput.text = _buyNum + "/" + plGoods.count;
+                labNeed.text = (_buyNum * plGoods.price).ToString();
+            }
+            else
+            {
+                if (BuyNum >= newCount)
+                {
+                    BuyNum = (int)newCount;
+                    bar.value = 1f;
+                }
+                else
+                {
+                    bar.value = (float)BuyNum / newCount;
+                }
+
+                labInput.text = _buyNum + "/" + newCount;
+                labNeed.text = (_buyNum * plGoods.price).ToString();
             }
         }
 
