@@ -50,6 +50,14 @@ namespace Com.Game.Module.MysteryShop
         /// </summary>
         private void UpdateShowList()
         {
+            for (int k = 0; k < this.ShowList.Count; k++)
+            {
+                if (this.ShowList[k] != null)
+                {
+                    NGUITools.Destroy(this.ShowList[k].gameObject);
+                }
+            }
+            this.ShowList.Clear();
             List<PMysteryShop> _list = Singleton<MysteryShopMode>.Instance.ShopList;
             for (int i = 0; i < _list.Count; i++)
             {
@@ -126,8 +134,8 @@ namespace Com.Game.Module.MysteryShop
 
         public void DateUpdate(object sender, int code = 0)
         {
-            // Reacts only to the mode's list code. A full rebuild appends rows for the whole
-            // current list.
+            // Reacts only to the mode's list code. A full rebuild replaces the rows with ones for
+            // the whole current list.
             if ((sender == Singleton<MysteryShopMode>.Instance) && (code == Singleton<MysteryShopMode>.Instance.UPDATE_SHOP_LIST_IN_VIEW))
             {
                 this.UpdateShowList();
