@@ -162,7 +162,7 @@ namespace com.game.module.NpcDialog
             // An NPC with one of these four single functions opens it after 1 second with no
             // click. The timer checks the dialogue is still open, because it may have closed in
             // that time.
-            if (stringToInt.Length == 1)
+            if (stringToInt.Length == 1 && btn != null)
             {
                 if ((stringToInt[0] == 0x9f) || (stringToInt[0] == 0x9b) || ((stringToInt[0] == 0xaf) || (stringToInt[0] == 0xb8)))
                 {
