@@ -243,7 +243,7 @@ namespace com.game.module.PVPLd
                 NGUITools.SetActive(score, false);
                 action.text = LanguageManager.GetWord("PvpLdRecordView_ActionDone");
                 SysTitleVo title = BaseDataMgr.instance.GetDataById<SysTitleVo>(logData.titleId1);
-                rolename.text = ColorUtils.GetColorText(titleColorStr, title.name);
+                rolename.text = title != null ? ColorUtils.GetColorText(titleColorStr, title.name) : string.Empty;
             }
             else if (logData.type == (int)LogType.Assist) // 助攻
             {
