@@ -266,18 +266,18 @@ namespace Com.Game.Module.RechangeAdd
             int ms = leftTime % 60;
 
             string time = string.Empty;
-            // Each later branch needs the higher units to be zero and its own unit above 1. When
-            // no branch matches, for example at zero or negative input, the result is an empty
-            // string.
+            // Each later branch needs the higher units to be zero and its own unit at least 1 (the
+            // seconds branch needs above 1). When no branch matches, for example at zero or
+            // negative input, the result is an empty string.
             if (hour >= 1)
             {
                 time = hour + LanguageManager.GetWord("RechangeAddView_300") + min + LanguageManager.GetWord("RechangeAddView_400");
             }
-            else if (hour == 0 && min > 1)
+            else if (hour == 0 && min >= 1)
             {
                 time = min + LanguageManager.GetWord("RechangeAddView_500") + second + LanguageManager.GetWord("RechangeAddView_600");
             }
-            else if (min == 0 && second > 1)
+            else if (min == 0 && second >= 1)
             {
                 time = second + LanguageManager.GetWord("RechangeAddView_700") + ms + LanguageManager.GetWord("RechangeAddView_800");
             }
@@ -555,7 +555,7 @@ namespace Com.Game.Module.RechangeAdd
 				            CommonEffectControler.DoGameObject(go, effectUrl);
 				            NGUITools.SetLayer(go, LayerMask.NameToLayer("UIEffect"));
 				            go.SetActive(false);
-				            go.name = "effect";
+				            go.name = "Effect";
 				            Vector3 scale = go.transform.localScale;
 				            go.transform.parent = item.transform;
 				            go.transform.localPosition = Vector3.zero;
@@ -620,7 +620,7 @@ namespace Com.Game.Module.RechangeAdd
             if (null != fightModel)
             {
                 fightModel.Dispose();
-                FighrModel = null;
+                fightModel = null;
             }
             // Fight spirit objects are plain GameObjects and are destroyed directly rather than
             // disposed.
