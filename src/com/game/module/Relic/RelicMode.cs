@@ -127,10 +127,9 @@ namespace com.game.module.Relic
         {
             for (int i = 0; i < list.Count; i++)
             {
-                // Contains uses PRelic equality, so a new message object for an owned relic may
-                // not match. In that case it is appended again, and AllId and AllModelId also
-                // grow.
-                if (!All.Contains(list[i]))
+                // Ownership is matched by relicId, so a new message object for an owned relic
+                // updates the existing entry instead of being appended again.
+                if (!AllId.Contains(list[i].relicId))
                 {
                     AllModelId.Add(list[i].modelId);
                     AllId.Add(list[i].relicId);
@@ -223,7 +222,7 @@ namespace com.game.module.Relic
         public void UpdateFollowRelic(uint RelicId, byte lvl)
         {
             // An id of 0 means nothing is worn, so every relic is cleared. A nonzero id marks that
-            // relic as worn but leaves the other relics' state as it was.
+            // relic as worn and clears the other relics' state.
             if (RelicId != 0)
             {
                 for (int i = 0; i < All.Count; i++)
@@ -232,6 +231,11 @@ namespace com.game.module.Relic
                     {
                         All[i].state = 1;
                         All[i].wearLvl = lvl;
+                    }
+                    else
+                    {
+                        All[i].state = 0;
+                        All[i].wearLvl = 0;
                     }
                 }
             }
