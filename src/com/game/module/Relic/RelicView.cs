@@ -756,7 +756,8 @@ namespace com.game.module.Relic
 		IEnumerator WaitToTrain()
 		{
 			yield return new WaitForSeconds (0.3f);
-			OnBtnTrainClick (null);
+			if (Singleton<RelicMode>.Instance.isAutoTrain)
+				OnBtnTrainClick (null);
 		}
 
         /// <summary>
@@ -849,7 +850,8 @@ namespace com.game.module.Relic
 		IEnumerator WaitToBreak()
 		{
 			yield return new WaitForSeconds (0.3f);
-			OnBtnBreakClick (null);
+			if (Singleton<RelicMode>.Instance.isAutoBreck)
+				OnBtnBreakClick (null);
 		}
 
         /// <summary>
@@ -1177,6 +1179,7 @@ namespace com.game.module.Relic
                         !Singleton<RelicMode>.Instance.isAutoBuyTrainGoods)
                 {
                     Singleton<GoodsGuideToGetView>.Instance.OpenTheView((uint)vo.id, true);
+                    Singleton<RelicMode>.Instance.isAutoTrain = false;
                     return;
 				}
 				if (Singleton<RelicMode>.Instance.isAutoBuyTrainGoods )
@@ -1194,6 +1197,7 @@ namespace com.game.module.Relic
 							btn_AutoTrain.SetActive (true);
 							btn_StopTrain.SetActive (false);
 							btn_Train.isEnabled = true;
+							Singleton<RelicMode>.Instance.isAutoTrain = false;
 						},
 						delegate {
 							OnStopTrainClick (null);
