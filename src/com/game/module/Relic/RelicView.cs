@@ -1281,6 +1281,7 @@ namespace com.game.module.Relic
                        !Singleton<RelicMode>.Instance.isAutoBuyBreakGoods)
                 {
                     Singleton<GoodsGuideToGetView>.Instance.OpenTheView((uint)vo.id, true);
+                    Singleton<RelicMode>.Instance.isAutoBreck = false;
                     return;
 				}
 				if (Singleton<RelicMode>.Instance.isAutoBuyBreakGoods )
