@@ -599,6 +599,11 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(view.Find("part1/btn_one").gameObject);
             Assert.Equal(new byte[] { 33, 2, 1 }, socket.frames[0]);
+            // With the view still open the server reports no free gold draw left: the button buys one.
+            GameFixture.Receive(33 * 256 + 1, Body((ushort)0, 0u, 3600u));
+            socket.frames.Clear();
+            Player.Click(view.Find("part1/btn_one").gameObject);
+            Assert.Equal(new byte[] { 33, 2, 2 }, socket.frames[0]);
 
             // A refused draw opens no reward window; a done one shows its eight rewards.
             GameFixture.Receive(33 * 256 + 2, Body((ushort)4, (byte)1, (ushort)0));
