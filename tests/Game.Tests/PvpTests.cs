@@ -135,12 +135,19 @@ namespace Game.Tests
                 {
                     proto_util.writeUInt(ms, n);
                 }
-                proto_util.writeShort(ms, 1);
+                proto_util.writeShort(ms, 2);
                 proto_util.writeUInt(ms, 60);
                 proto_util.writeUByte(ms, 1);
                 proto_util.writeString(ms, "Rival");
                 proto_util.writeUInt(ms, 0);
                 proto_util.writeUInt(ms, 1002);
+                proto_util.writeUInt(ms, 20);
+                // a second kill, of a role with no title
+                proto_util.writeUInt(ms, 80);
+                proto_util.writeUByte(ms, 1);
+                proto_util.writeString(ms, "Stranger");
+                proto_util.writeUInt(ms, 0);
+                proto_util.writeUInt(ms, 0);
                 proto_util.writeUInt(ms, 20);
             });
             Transform log = Singleton<PvpLdRecordView>.Instance.gameObject.transform;
@@ -149,6 +156,13 @@ namespace Game.Tests
             Assert.Equal("Killed", Text(log, "part/bg/scrollView/item/action"));
             Assert.Equal("+20 points", Text(log, "part/bg/scrollView/item/score"));
             Assert.Equal("Killed by", Text(log, "part/bg/scrollView/item(Clone)/action"));
+            Transform last = null;
+            foreach (Transform row in log.Find("part/bg/scrollView"))
+            {
+                if (row.name == "item(Clone)") last = row;
+            }
+            Assert.Equal("Killed by", Text(last, "action"));
+            Assert.Equal(string.Empty, Text(last, "name"));
             Assert.False(log.Find("none").gameObject.activeSelf);
 
             Player.Click(log.Find("part/btn_close").gameObject);
