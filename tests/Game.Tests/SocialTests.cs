@@ -774,6 +774,21 @@ namespace Game.Tests
     
 
         [Fact]
+        public void TheLoveTaskTabOpenedBeforeAnyTaskListListsTheTasksUndoneAndAsksForTheList()
+        {
+            SentFrames socket = Capture();
+            var tasks = Singleton<LoveMissionMode>.Instance.LoveTasks;
+            Singleton<LoveMissionMode>.Instance.LoveTasks = null;
+            Singleton<LoveView>.Instance.OpenView(LoveViewType.LoveTask);
+            Player.Run(1);
+            Assert.Contains(new byte[] { 77, 11 }, socket.frames);
+            Transform view = Singleton<LoveMissionView>.Instance.gameObject.transform;
+            Assert.Equal("[8b7560]Team up with your love[-][1aba00](+10)[-]", GameFixture.Text(view, "list/Grid/1/label"));
+            Singleton<LoveView>.Instance.CloseView();
+            Singleton<LoveMissionMode>.Instance.LoveTasks = tasks;
+        }
+
+        [Fact]
         public void TheBabyTabShowsTheBabysGrowthAndACharmFromTheBagFeedsItTillStoppedWithoutOneNothingGoesOut()
         {
             SentFrames socket = Capture();
