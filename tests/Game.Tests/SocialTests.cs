@@ -827,6 +827,37 @@ namespace Game.Tests
     
 
         [Fact]
+        public void TheBabyTabClosedWhileItFeedsTillStoppedSendsNoFurtherFeed()
+        {
+            SentFrames socket = Capture();
+            GameFixture.Receive(77, 6, ms => { ms.WriteByte(1); proto_util.writeUInt(ms, 40); });
+            uint map = MeVo.instance.mapId;
+            MeVo.instance.mapId = 10000;
+            GameFixture.Receive(5, 1, ms =>
+            {
+                ms.WriteByte(1);
+                proto_util.writeShort(ms, 1);
+                proto_util.writeUInt(ms, 9017); proto_util.writeUInt(ms, 100242); proto_util.writeUShort(ms, 3); ms.WriteByte(1); ms.WriteByte(0);
+                proto_util.writeUInt(ms, 0); proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeUInt(ms, 0); proto_util.writeShort(ms, 0);
+            });
+            Singleton<LoveView>.Instance.OpenView(LoveViewType.baby);
+            Player.Run(1);
+            Transform view = Singleton<BabyView>.Instance.gameObject.transform;
+            socket.frames.Clear();
+            Player.Click(view.Find("right/needHide/btn_Train_one").gameObject);
+            Assert.Equal(new byte[] { 77, 7, 0 }, socket.frames[0]);
+            GameFixture.Receive(77, 7, ms => { proto_util.writeUShort(ms, 0); proto_util.writeBool(ms, false); ms.WriteByte(1); proto_util.writeUInt(ms, 50); });
+
+            // closed before the next feed is due, none goes out
+            Singleton<LoveView>.Instance.CloseView();
+            socket.frames.Clear();
+            Player.Run(12);
+            Assert.DoesNotContain(new byte[] { 77, 7, 0 }, socket.frames);
+            GameFixture.Receive(5, 2, ms => { ms.WriteByte(1); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 9017); });
+            MeVo.instance.mapId = map;
+        }
+
+        [Fact]
         public void TheSeekingTabListsTheBoardsNotesAndFollowingOnePostingANoteGoOut()
         {
             SentFrames socket = Capture();
