@@ -889,6 +889,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheClosetStrengthenTabsTenButtonWithoutAutoBuyAsksOnlyTheUpgradesTheStonesInTheBagPayFor()
+        {
+            byte job = com.game.vo.MeVo.instance.job;
+            uint gold = com.game.vo.MeVo.instance.gold;
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.gold = 50000;
+            // the azure wings at strengthen level 1, which takes two stones (100004) an upgrade; three are in the bag
+            Receive("72_1 u8 0 list:1 u32 300001 u8 3 bool false u32 0 u8 1 u32 20 list:0 list:0");
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 4 u32 100004 u16 3 u8 30 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            Singleton<ClosetView>.Instance.closetTogType = ClosetDataType.wing;
+            Singleton<ClosetView>.Instance.OpenView(ClosetSubViewType.huanhua);
+            Frames(2);
+            Transform panel = Singleton<ClosetView>.Instance.gameObject.transform.Find("1/panel");
+            Player.Click(panel.Find("function/qianghua").gameObject);
+            panel.Find("qianghua/part2/cost/chkAutoBuy").GetComponent<UIToggle>().value = false;
+
+            // ten asked, three stones pay for one upgrade
+            socket.frames.Clear();
+            Player.Click(panel.Find("qianghua/part2/btn_qianghua10").gameObject);
+            Assert.Equal(new byte[] { 72, 5, 0, 4, 147, 225, 1, 0 }, socket.frames[0]);
+
+            Player.Click(panel.Find("function/huanhua").gameObject);
+            Singleton<ClosetView>.Instance.SetCurSelectId(0);
+            Singleton<ClosetView>.Instance.CloseView();
+            Receive("72_1 u8 0 list:0");
+            Receive("5_1 u8 1 list:1 u32 4 u32 100004 u16 0 u8 30 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            com.game.vo.MeVo.instance.job = job;
+            com.game.vo.MeVo.instance.gold = gold;
+            Frames(1);
+        }
+
+        [Fact]
         public void TheStrengthenTabsEnchantButtonOpensTheEnchantWindowOnTheLookAndEnchantsWithDiamonds()
         {
             byte job = com.game.vo.MeVo.instance.job;
