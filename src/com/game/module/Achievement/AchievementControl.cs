@@ -62,8 +62,11 @@ namespace com.game.module.Achievement
             else
             {
                 PlayerVo player = PlayerMgr.instance.getPlayer(msg.roleId);
-                player.AchieveLvl = msg.lvl;
-                player.UpdateTitleInfo(false);
+                if (player != null)
+                {
+                    player.AchieveLvl = msg.lvl;
+                    player.UpdateTitleInfo(false);
+                }
             }
 
             Singleton<AchievementMode>.Instance.SetRedTips();
