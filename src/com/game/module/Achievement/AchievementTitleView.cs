@@ -316,7 +316,7 @@ namespace com.game.module.Achievement
         void btn_upClick(GameObject go) {
             byte lv = MeVo.instance.AchieveLvl;
             // lv + 7 indexes itemList, so the bound assumes at least 45 title rows exist.
-            if (lv + 7 <= 44)
+            if (lv + 7 <= 44 && !itemAdd.Contains(itemList[lv + 7]))
             {
                 itemAdd.Add(itemList[lv + 7]);
             }
