@@ -1326,9 +1326,9 @@ public class SubTeamCopyView : SimpleView
                     }
                     else
                     {
-                        DailyTogList[i - 1].value = true;
-                        ChangeTeamTarget(panelID, vo2.map_id[i - 1]);
-                        Singleton<CopyMode>.Instance.NowTeamToMap = vo2.map_id[i - 1];
+                        DailyTogList[i > 0 ? i - 1 : i].value = true;
+                        ChangeTeamTarget(panelID, vo2.map_id[i > 0 ? i - 1 : i]);
+                        Singleton<CopyMode>.Instance.NowTeamToMap = vo2.map_id[i > 0 ? i - 1 : i];
                     }
                     SysMapVo vo44 = BaseDataMgr.instance.GetMapVo(vo2.map_id[i]);
                     SetDailyReward(vo44.memo1);
