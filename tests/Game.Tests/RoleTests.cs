@@ -757,6 +757,9 @@ namespace Game.Tests
             Receive(84, 2, ms => proto_util.writeUShort(ms, 5));
             Assert.Equal("Your bag is full", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
             Assert.Equal("120/300", Text(view, "top/exp_progress/value"));
+            // a rank pushed for a role not on the map leaves the hero's rank as it was
+            Receive(84, 3, ms => { proto_util.writeULong(ms, me.Id + 1); proto_util.writeUByte(ms, 2); });
+            Assert.Equal("3001", Sprite(view, "top/titleIcon"));
 
             Singleton<Com.Game.Module.Arena.ArenaView>.Instance.CloseView();
             Assert.False(Singleton<FameView>.Instance.IsOpened);
