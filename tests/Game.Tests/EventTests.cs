@@ -176,6 +176,7 @@ namespace Game.Tests
             pets.writeUInt(521); pets.writeUInt(1001); pets.writeString("Cinder"); pets.writeUShort(12); pets.writeUShort(1);
             pets.writeUByte(2); pets.writeULong(4100); pets.writeUShort(0); pets.writeUShort(0); pets.writeUShort(0);
             Receive(0x2601, pets);
+            ulong hp = Singleton<TrumpMode>.Instance.GetTrumpById(521).Hp;
             Singleton<ZiFuMode>.Instance.AttackList = new List<uint> { 521 };
             MemoryStream attack = new MemoryStream();
             attack.writeUShort(0); attack.writeString("Raider"); attack.writeUByte(2); attack.writeUShort(30);
@@ -201,6 +202,8 @@ namespace Game.Tests
             Assert.Equal(new List<byte[]> { new byte[] { 123, 11, 1 } }, socket.frames);
             EnterMap(10000);
             Assert.Empty(MeVo.instance.lingBaoList);
+            // the fight's HP bonus leaves the pet with the fight
+            Assert.Equal(hp, Singleton<TrumpMode>.Instance.GetTrumpById(521).Hp);
             AppMap.Instance.me.Controller.gameObject.SetActive(true);
         }
 
