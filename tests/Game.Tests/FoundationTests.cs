@@ -65,6 +65,14 @@ public class FoundationTests
 	}
 
 	[Fact]
+	public void AMessageDescribedByAPatchIsSentByDataUtilWithItsNumberListAndItsOwnTypeFromALuaTable()
+	{
+		LuaTable table = (LuaTable)MyXLua.luaenv.DoString("return { counts = { 3, 4 }, item = { id = 9, count = 2 } }")[0];
+		MemoryStream sent = DataUtil.WriteSendMsg("200_2", table);
+		Assert.Equal(new byte[] { 200, 2, 0, 2, 0, 3, 0, 4, 0, 0, 0, 9, 0, 2 }, sent.ToArray());
+	}
+
+	[Fact]
 	public void TheServerClockTicksEachSecondAndSettingItAgainStopsTheOldTick()
 	{
 		ServerTime.Instance.Timestamp = 100;

@@ -26,7 +26,7 @@ public class GameCollection : ICollectionFixture<GameFixture>
 /// The program as the player starts it, once for all tests: Main is created a single time, since
 /// every control registers its handlers with the first Main. The server list it fetches holds two
 /// servers, both at ListServer, a server stand-in for an account with no role yet. Its data folder
-/// holds a downloaded hot-fix patch, ProtoDescribe, that describes one message for DataUtil.
+/// holds a downloaded hot-fix patch, ProtoDescribe, that describes two messages for DataUtil.
 /// </summary>
 public class GameFixture : IDisposable
 {
@@ -82,7 +82,7 @@ public class GameFixture : IDisposable
 	/// </summary>
 	const string ProtoPatch = @"
 return {
-	mod = { [200] = { ['200_1'] = { {}, { 'id:uint', 'name:string', 'items:List<Item>' } } } },
+	mod = { [200] = { ['200_1'] = { {}, { 'id:uint', 'name:string', 'items:List<Item>' } }, ['200_2'] = { { 'counts:List<ushort>', 'item:Item' }, {} } } },
 	pType = { Item = { 'id:uint', 'count:ushort' } },
 }
 ";
