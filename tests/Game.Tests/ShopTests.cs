@@ -125,6 +125,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMedicineShopsQuickBuyWindowBuysItsNinetyNineByItselfAfterFifteenSeconds()
+        {
+            Singleton<ShopView>.Instance.OpenNum1 = 1;
+            UIGuideConst.openByUIGuideID(155);
+            Assert.Equal(new byte[] { 5, 18, 2 }, socket.frames[0]);
+            Receive(5 * 256 + 18, Body(ms =>
+            {
+                ms.writeUByte(2); ms.writeUShort(1);
+                ms.writeUShort(1); ms.writeUInt(100001); ms.writeUByte(3); ms.writeUInt(10);
+            }));
+            Player.Click(Singleton<ShopView>.Instance.gameObject.transform.Find("duihuan/StoreView/mainView/right/goodsListContainer/grid/0").gameObject);
+            Assert.Equal("99/99", Singleton<FastBuyView>.Instance.gameObject.transform.Find("window/num/input").GetComponent<UILabel>().text);
+            Player.Run(460);
+            Assert.Equal(new byte[] { 5, 19, 0, 1, 0, 1, 0x86, 0xA1, 0, 99 }, socket.frames[1]);
+            Singleton<ShopView>.Instance.OpenNum1 = 0;
+            Singleton<ShopView>.Instance.CloseView();
+        }
+
+        [Fact]
         public void AMallPageShowsInTheMallAndABuyFromItsWindowGoesOutAs15_1()
         {
             Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item);
