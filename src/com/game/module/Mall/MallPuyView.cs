@@ -311,8 +311,8 @@ namespace com.game.module.Mall
 				{
 					if (_equipVo != null)
 					{
-						// These write the field directly, so the setter's floor and cap are not
-						// applied here. The bar and labels below take the value as it is.
+						// These write the field directly, so the setter's floor is not applied here;
+						// the value is capped below to the maximum that the label shows.
 						_buyNum = _equipVo.num;
 					}
 					else
@@ -330,6 +330,11 @@ namespace com.game.module.Mall
 					{
 						_buyNum = newCount;
 					}
+				}
+
+				if (_buyNum > plGoods.count)
+				{
+					_buyNum = (int)plGoods.count;
 				}
 
 				NGUITools.SetLayer(labelPreViewGo, LayerMask.NameToLayer("TopUI"));
@@ -362,6 +367,11 @@ namespace com.game.module.Mall
 					{
 						_buyNum = newCount;
 					}
+				}
+
+				if (_buyNum > newCount)
+				{
+					_buyNum = newCount;
 				}
 
 				NGUITools.SetLayer(labelPreViewGo, LayerMask.NameToLayer("TopUI"));
