@@ -295,7 +295,8 @@ namespace Assets.Scripts.com.game.module.Alchemy
                 }
                 else
                 {
-                    curTab.value = true;
+                    if (curTab != null)
+                        curTab.value = true;
                 }
             }
             else
