@@ -193,6 +193,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             tipViewClose.onClick = (go) =>
             {
                 tipView.SetActive(false);
+                isDoRefine = false;
                 isAutoUseLucky = false;
                 ckbAutoLucky.value = false;
                 iscanDoRefineByLucky = true;
