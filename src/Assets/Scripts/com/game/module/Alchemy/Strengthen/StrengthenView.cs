@@ -870,7 +870,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 //自动购买功能 在Vip6之后增加绑钻购买"魂力石""极品魂力石"不需要 它的购买地点
 
                 PLimitGoods goods = Singleton<MallMode>.Instance.GetPLimitgoods(1, type);
-                bool isBind = goods.moneyType == 11 ? true : false;
+                bool isBind = goods != null && goods.moneyType == 11;
                 // The strengthen request is sent only from the purchase callback. The second
                 // callback ends auto mode only if this run was automatic, and the third callback
                 // always ends it.
