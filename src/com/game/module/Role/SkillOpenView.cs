@@ -275,7 +275,7 @@ namespace Com.Game.Module.Role
 			tp.from = tempIcon.transform.localPosition;
             // The buff bar icon's world position is converted into cloneParent local space, so the
             // TweenPosition target lands on the bar.
-            Vector3 localPos = cloneParent.transform.worldToLocalMatrix * Singleton<com.game.module.main.GlobalBuffView>.Instance.buffIcon.transform.position;
+            Vector3 localPos = cloneParent.transform.InverseTransformPoint(Singleton<com.game.module.main.GlobalBuffView>.Instance.buffIcon.transform.position);
             tp.to = localPos;
 			TweenScale ts = tempIcon.gameObject.AddComponent<TweenScale>();
 			ts.duration = 1;
