@@ -590,6 +590,13 @@ namespace Game.Tests
             Assert.Equal("45/100", GameFixture.Text(wing.transform, "advanced/train/0/slider/hh"));
             Assert.Equal("18/60", GameFixture.Text(wing.transform, "advanced/train/2/slider/hh"));
 
+            // an auto run trains ten at a time, which takes twenty feathers: with ten and auto-buy
+            // unticked it trains once; a click stops the run
+            socket.frames.Clear();
+            Player.Click(wing.transform.Find("advanced/train/btn_Autotrain").gameObject);
+            Assert.Equal(new byte[] { 51, 3, 0, 1 }, socket.frames[0]);
+            Player.Click(wing.transform.Find("advanced/train/btn_train").gameObject);
+
             com.game.vo.MeVo.instance.gold = gold;
             outlook.CloseView();
             Frames(1);
