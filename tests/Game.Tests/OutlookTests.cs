@@ -597,6 +597,12 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 51, 3, 0, 1 }, socket.frames[0]);
             Player.Click(wing.transform.Find("advanced/train/btn_train").gameObject);
 
+            // the awaken tab opens the awaken panel in the advanced one's place
+            Player.Click(wing.transform.Find("tab/juexing").gameObject);
+            Assert.True(wing.transform.Find("awaken").gameObject.activeSelf);
+            Assert.False(wing.transform.Find("advanced").gameObject.activeSelf);
+            Player.Click(wing.transform.Find("tab/jinjie").gameObject);
+
             com.game.vo.MeVo.instance.gold = gold;
             outlook.CloseView();
             Frames(1);
