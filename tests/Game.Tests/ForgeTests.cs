@@ -324,6 +324,23 @@ namespace Game.Tests
             Assert.Equal("[5e4641]60%[-]", Text(refine, "showItem/rate"));
             Assert.Equal("5/3", Text(refine, "showItem/useit/items/0/num"));
             Assert.Equal("[ee0001]2000[-]", Text(refine, "showItem/gold"));
+
+            // with the lucky charm ticked, the next refine click asks for the charms to use;
+            // cancelled, that click is dropped: ticking the box again and confirming sends nothing
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 15, 100327, 2, 10); }));
+            MeVo.instance.gold = 2000;
+            Player.Click(refine.Find("showItem/autoLuckyfu").gameObject);
+            Player.Click(refine.Find("ConfirmView/tanchuang1/btn_queding").gameObject);
+            socket.frames.Clear();
+            Player.Click(refine.Find("btn").gameObject);
+            Player.Click(refine.Find("btn").gameObject);
+            Player.Click(refine.Find("ConfirmView/tanchuang1/btn_quxiao").gameObject);
+            Player.Click(refine.Find("showItem/autoLuckyfu").gameObject);
+            Player.Click(refine.Find("ConfirmView/tanchuang1/btn_queding").gameObject);
+            Assert.Equal(new byte[] { 14, 3, 1, 0, 0, 0, 1 }, Assert.Single(socket.frames));
+            Player.Click(refine.Find("showItem/autoLuckyfu").gameObject);
+            MeVo.instance.gold = gold;
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 15, 100327, 0, 10); }));
             Singleton<AlchemyView>.Instance.CloseView();
             GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); Goods(ms, 14, 100015, 0, 9); }));
             GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101));
