@@ -87,6 +87,11 @@ namespace com.game.module.GiftSevenDay
                 item2.SetActive(false);
             }
 
+            // No record from the server for this day and subtype counts as nothing done yet.
+            if (achieve == null)
+            {
+                achieve = new PCustomDataType.PAchieve();
+            }
             // doneList holds claimed task ids, doList holds finished but unclaimed ones; a task in
             // neither is still in progress.
             bool isGetState = achieve.doneList.Contains(data.id);
