@@ -599,7 +599,8 @@ namespace Com.Game.Module.TeamCopy
         {
 
             GuildMode.Instance.CheckMemberInfos();
-            List<PGuildMember> glist = GuildMode.Instance.GetGuildMembersList(MeVo.instance.guildId).list;
+            GuildMemberListMsg_31_7 membersMsg = GuildMode.Instance.GetGuildMembersList(MeVo.instance.guildId);
+            List<PGuildMember> glist = membersMsg != null ? membersMsg.list : null;
             List<PGuildMember> list = new List<PGuildMember>();
             if (glist == null)
             {
