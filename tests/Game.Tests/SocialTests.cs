@@ -1346,9 +1346,12 @@ namespace Game.Tests
             Assert.False(Singleton<WaitingView>.Instance.IsOpened);
 
             view.Find("inp_msg").GetComponent<UIInput>().value = "My mount vanished";
+            // the fourth type is Other (3)
+            Player.Run(1);
+            Player.Click(view.Find("Type/4").gameObject);
             socket.frames.Clear();
             Player.Click(view.Find("btn_send").gameObject);
-            Assert.Equal(new byte[] { 10, 8 }, socket.frames[0][..2]);
+            Assert.Equal(new byte[] { 10, 8, 3 }, socket.frames[0][..3]);
             Assert.Equal(Frame(ms => proto_util.writeString(ms, "My mount vanished")), socket.frames[0][3..]);
             Player.Click(view.Find("btn_close").gameObject);
             Assert.False(Singleton<GameHelpView>.Instance.IsOpened);
