@@ -590,6 +590,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRankTabsMoreButtonAsksForTheNextPageWhileMorePagesExist()
+        {
+            Transform view = OpenBoss(1, true);
+            Player.Click(view.Find("function/Rank").gameObject);
+            // page 1 of 2: one row
+            GameFixture.Receive(31, 28, ms =>
+            {
+                ms.writeUByte(1); ms.writeUByte(2); ms.writeUShort(1);
+                ms.writeULong(9001); ms.writeUShort(1); ms.writeString("Ayla"); ms.writeUByte(0); ms.writeULong(2500000);
+            });
+            Transform add = view.Find("rank/ScrollView/Grid/add");
+            Assert.True(add.gameObject.activeSelf);
+            Player.Click(add.gameObject);
+            Assert.Equal(new byte[] { 31, 28, 2 }, socket.frames[socket.frames.Count - 1]);
+            CloseBoss();
+        }
+
+        [Fact]
         public void AMemberWithoutRightsSeesTheLockARefusedOpenShowsItsErrorAndAnEmptyRankingShowsNone()
         {
             Transform view = OpenBoss(3, false);
