@@ -215,6 +215,18 @@ namespace Game.Tests
             Player.Click(view.Find("left/panel/grid/3").gameObject);
             Assert.True(view.Find("left/panel/grid/1").GetComponent<UIToggle>().value);
             Assert.Equal(1u, Singleton<GiftSevenDayView>.Instance.CurDay);
+
+            // Day 1's growth targets with no record from the server list by id as not begun.
+            GameFixture.Receive(29 * 256 + 63, Body((byte)2, (ushort)2,
+                (byte)1, (byte)2, 0u, (ushort)0, (ushort)0,
+                (byte)2, (byte)1, 10u, (ushort)0, (ushort)0,
+                (ushort)3, (byte)1, 3u, 3u, (byte)1, (byte)2, 1u, 3u, (byte)0, (byte)8, 0u, 21u, (byte)0));
+            Player.Click(view.Find("left/panel/grid/2").gameObject);
+            Player.Click(view.Find("left/panel/grid/1").gameObject);
+            Player.Run(10);
+            Assert.Equal("Reach level 10", GameFixture.Text(view, "list/grid/0/name"));
+            Assert.Equal("0/10", GameFixture.Text(view, "list/grid/0/progress"));
+            Assert.Equal("0/40", GameFixture.Text(view, "list/grid/0(Clone)/progress"));
             Singleton<GiftSevenDayView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
