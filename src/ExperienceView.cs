@@ -1332,8 +1332,8 @@ public class ExperienceView : BaseView<ExperienceView>
         else if (code == 3)
         {
             // The box is found by its name, which is the claimed reward's id.
-            GameObject obj = this.FindInChild<ItemContainer>("activitys/liveness/SliderScrollView/slider/items/" + Singleton<ExperienceMode>.Instance.GetRewardId).gameObject;
-            setBoxStatus(obj, obj.GetComponent<ItemContainer>());
+            ItemContainer ic = this.FindInChild<ItemContainer>("activitys/liveness/SliderScrollView/slider/items/" + Singleton<ExperienceMode>.Instance.GetRewardId);
+            setBoxStatus((ic != null) ? ic.gameObject : null, ic);
         }
         else if (code == 4)
         {
