@@ -645,7 +645,7 @@ namespace com.game.module.Fortunecat
     	    if (ts.Seconds <= 9)
     	        str3 = "0";
 
-    	    return ts.Hours + LanguageManager.GetWord("FortunecatGoldView_2100") + ts.Minutes + LanguageManager.GetWord("FortunecatGoldView_2200") + ts.Seconds + LanguageManager.GetWord("FortunecatGoldView_2300");
+    	    return (int)ts.TotalHours + LanguageManager.GetWord("FortunecatGoldView_2100") + ts.Minutes + LanguageManager.GetWord("FortunecatGoldView_2200") + ts.Seconds + LanguageManager.GetWord("FortunecatGoldView_2300");
     	}
 
     	private void TurnToIndex(int index) {
