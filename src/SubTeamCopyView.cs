@@ -2069,7 +2069,7 @@ public class SubTeamCopyView : SimpleView
                         Singleton<MallMode>.Instance.ShowAutoBuyViewSangDang(100238, "sangdang" + 100238, true, delegate()
                         {
                             entrust(NowPanelID, type);
-                        }, null);
+                        }, null, (uint)(ItemNeedNum - ItemCanUseNum));
                     }
                     else
                     {
