@@ -28,9 +28,9 @@ namespace com.game.module.FightAwake
 		public ImpressItemAll(UnityEngine.GameObject go)
 		{
 			obj = go;
-			// The child gets a fresh ItemContainer each time this wrapper is built, so construct
-			// one wrapper per GameObject.
-			NGUITools.FindChild(obj, "item").AddComponent<ItemContainer>().initContainer();
+			// The child gets its ItemContainer only once, so a wrapper built again on a reused row
+			// adds none.
+			NGUITools.FindChild(obj, "item").AddMissingComponent<ItemContainer>().initContainer();
 			item = NGUITools.FindChild(obj, "item").GetComponent<ItemContainer>();
 			lv = NGUITools.FindInChild<UILabel>(obj, "lv");
 			name = NGUITools.FindInChild<UILabel>(obj, "name");
