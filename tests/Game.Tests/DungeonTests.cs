@@ -988,6 +988,8 @@ namespace Game.Tests
             EnterMap(10000);
             uint diamond = MeVo.instance.diamond;
             MeVo.instance.diamond = 100;
+            // up to level 50 the reward window counts 15 s down and then closes
+            MeVo.instance.Level = 50;
             Receive(88, 4, ms => ms.writeUInt(360));
             Receive(88, 5, ms => { ms.writeUShort(2); ms.writeUInt(100001); ms.writeUInt(2); ms.writeUByte(1); ms.writeUInt(100002); ms.writeUInt(1); ms.writeUByte(1); });
             Transform view = Singleton<FiveRefineRewardView>.Instance.gameObject.transform;
@@ -1007,8 +1009,12 @@ namespace Game.Tests
             Player.Click(got.Find("mask").gameObject);
             Assert.False(Singleton<DailyGetRewardView>.Instance.IsOpened);
 
+            // the first window, claimed before its 15 s end, does not close the next end's window
+            Player.Run(300);
             // the next end's double claim shows its goods got again
             Receive(88, 5, ms => { ms.writeUShort(1); ms.writeUInt(100001); ms.writeUInt(3); ms.writeUByte(1); });
+            Player.Run(210);
+            Assert.True(Singleton<FiveRefineRewardView>.Instance.IsOpened);
             Player.Click(Singleton<FiveRefineRewardView>.Instance.gameObject.transform.Find("top/rank_up/btn_duobei").gameObject);
             got = Singleton<DailyGetRewardView>.Instance.gameObject.transform;
             Assert.Contains("Healing Pill", Text(got, "grid/1/name"));
