@@ -464,6 +464,18 @@ namespace Game.Tests
             GameFixture.Receive(16, 2, ms => { ms.writeUShort(1); ms.writeUShort(1); ms.writeUShort(1); });
             Player.Run(1);
             Assert.Equal(2, Singleton<ExchangeMode>.Instance.ActExchanges[0].count);
+            // the offer now gives a charm and a stone: both show, the third reward place stays hidden
+            GameFixture.Receive(16, 1, ms =>
+            {
+                ms.writeUShort(1);
+                ms.writeUShort(1); ms.writeString("Stones for a charm"); ms.writeUByte(1); ms.writeUShort(2); ms.writeUShort(10); ms.writeUInt(3600);
+                ms.writeUShort(1); ms.writeUInt(100002); ms.writeUInt(5); ms.writeUByte(0);
+                ms.writeUShort(2); ms.writeUInt(100095); ms.writeUInt(1); ms.writeUByte(1); ms.writeUInt(100002); ms.writeUInt(1); ms.writeUByte(1);
+                ms.writeUShort(1); ms.writeUInt(1); ms.writeUInt(1);
+            });
+            Player.Run(1);
+            Assert.True(item.Find("dest1").gameObject.activeSelf);
+            Assert.False(item.Find("dest2").gameObject.activeSelf);
             Singleton<IdentifyMainView>.Instance.CloseView();
         }
 
