@@ -267,6 +267,9 @@ namespace Game.Tests
             Assert.Equal(1, gold.Find("bg/effect").childCount);
             Assert.Contains("Hero", GameFixture.Text(gold, "record/ScrollView/Table/0"));
             Assert.True(Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.IsOpened);
+            Singleton<Fortunecatview>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
+            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
             // With ten free draws or more, drawing again from the won gold's window costs nothing: the ten
             // draws go out at once, no price asked.
             Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].freeTimes = 12;
@@ -276,9 +279,6 @@ namespace Game.Tests
             Player.Click(Singleton<FortunecatRewardView>.Instance.gameObject.transform.Find("btn_again").gameObject);
             Assert.Equal(new byte[] { 79, 6, 0, 0, 0, 1, 10 }, socket.frames[0]);
             Singleton<FortunecatRewardView>.Instance.CloseView();
-            Singleton<Fortunecatview>.Instance.CloseView();
-            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.CloseView();
-            Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
             Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist = new List<PGoldRoulette>();
         }
 
