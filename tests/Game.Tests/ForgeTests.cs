@@ -203,6 +203,23 @@ namespace Game.Tests
             Assert.Equal("110101", forge.Find("GemView/slot/item2/icon").GetComponent<UISprite>().spriteName);
             Singleton<AlchemyView>.Instance.CloseView();
         }
+
+        [Fact]
+        public void TheGemTabOpenedOnAnEmptyWeaponSlotSendsNoOneKeyMergeAndSaysNoGemCanBeUpgraded()
+        {
+            Transform forge = OpenForge();
+            // the sword taken off (5_1, bag 2, count 0): the gem tab opens on the empty weapon slot
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(2); ms.writeUShort(1); Goods(ms, 10, 21001, 0, 1); }));
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_Fuwen").gameObject);
+            Player.Run(1);
+            socket.frames.Clear();
+            Player.Click(forge.Find("GemView/btn_onekey_compostion").gameObject);
+            Assert.Equal("No gems can be upgraded", ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message").GetComponent<UILabel>().text);
+            Assert.Empty(socket.frames);
+            Singleton<AlchemyView>.Instance.CloseView();
+            GameFixture.Receive(5 * 256 + 1, Worn(21001, 0));
+        }
     
 
         [Fact]
