@@ -1125,6 +1125,11 @@ namespace com.game.consts
             dic[PropertyConst.att_m_min] = 0;
             foreach(PGoods equip in Singleton<RoleMode>.Instance.equipList)
             {
+                // Pieces with no equip entry have no reborn exp and are skipped.
+                if (equip.equip.Count == 0)
+                {
+                    continue;
+                }
                 // Reborn exp 1 or below adds nothing. Above that, each stat adds base × (exp - 1).
                 // Example: hp 500 with exp 3 adds 1000.
                 int value = (int)RebornMode.GetRebornExp(equip) - 1;

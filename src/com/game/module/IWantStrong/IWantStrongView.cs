@@ -157,8 +157,8 @@ namespace com.game.module.IWantStrong
             {
                 var equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(goods.goodsId);
                 // If more than one equipped item has pos 12, the last one in equipList wins. Only
-                // goods.equip[0] is read, so equip must have at least one element.
-                if (equipVo.pos == 12)
+                // goods.equip[0] is read, so an item with no equip entry is passed over.
+                if (equipVo.pos == 12 && goods.equip.Count > 0)
                 {
                     fightPoint[65] = goods.equip[0].fightPoint;
                 }
