@@ -770,6 +770,43 @@ namespace Game.Tests
             MeVo.instance.Level = level;
         }
 
+        /// <summary>
+        /// A worn piece that comes with no equip record (5_1, bag 2, the sword 21001 as id 12) leaves the
+        /// strength guide's power sums whole: the guide opens and lists its ways.
+        /// </summary>
+        [Fact]
+        public void TheStrengthGuideOpensAndListsItsWaysWithAWornPieceThatHasNoEquipRecord()
+        {
+            AppNet.gameNet = socket;
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 1;
+            if (MountMode.Instance.MountList == null)
+            {
+                Receive(66, 1, s => s.writeUShort(0));
+            }
+            if (Singleton<Assets.Scripts.com.game.module.BossBook.BossBookMode>.Instance.ListBossBooks == null)
+            {
+                Receive(87, 1, s => s.writeUShort(0));
+            }
+            if (Singleton<ExperienceMode>.Instance.Infos == null)
+            {
+                Receive(0x3501, Liveness(40));
+            }
+            Receive(5, 1, s => { s.writeUByte(2); s.writeUShort(1); WornWithoutRecord(s, 1); });
+            Singleton<IWantStrongView>.Instance.OpenWin(IWantStrongView.WinType.level);
+            Player.Run(1);
+            Assert.Equal("Daily activities", Text(Singleton<IWantStrongView>.Instance.gameObject.transform, "strongGO/5/grid/0/name"));
+            Singleton<IWantStrongView>.Instance.CloseView();
+            Receive(5, 1, s => { s.writeUByte(2); s.writeUShort(1); WornWithoutRecord(s, 0); });
+            MeVo.instance.Level = level;
+        }
+
+        private static void WornWithoutRecord(MemoryStream s, ushort count)
+        {
+            s.writeUInt(12); s.writeUInt(21001); s.writeUShort(count); s.writeUByte(1); s.writeUByte(0);
+            s.writeUInt(0); s.writeUShort(0); s.writeUInt(0); s.writeUInt(0); s.writeUShort(0);
+        }
+
         [Fact]
         public void TheBloodMoonPanelAsksForItsTaskShowsItsProgressAndClaimsADoneTaskNoTaskClosesIt()
         {
