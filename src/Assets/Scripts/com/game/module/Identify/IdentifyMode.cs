@@ -24,8 +24,8 @@ static class IdentifyPGoods
 
         bool isIsIdentify = false;
         // Only the first entry of equip is inspected; the item counts as appraised once it holds
-        // at least one appraise attribute.
-        if (pGoods != null && pGoods.equip[0].appraiseAttr.Count > 0)
+        // at least one appraise attribute, and one with no entry counts as not appraised.
+        if (pGoods != null && pGoods.equip.Count > 0 && pGoods.equip[0].appraiseAttr.Count > 0)
         {
             isIsIdentify = true;
         }
