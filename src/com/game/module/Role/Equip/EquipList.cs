@@ -172,11 +172,14 @@ namespace Com.Game.Module.Role.Equip
         }
 
         /// <summary>
-        /// The spin target is set before the null check, so a callback that arrives after
-        /// DestroyRole has cleared RoleModel throws here.
+        /// A callback that arrives after DestroyRole has cleared RoleModel does nothing.
         /// </summary>
         public void LoadRoleCallBack(GameObject go)
         {
+            if (RoleModel == null || RoleModel.GoBase == null)
+            {
+                return;
+            }
             modelSpin.target = RoleModel.GoBase.transform.GetChild(0);
             modelSpin.speed = 3;
 
@@ -389,15 +392,24 @@ namespace Com.Game.Module.Role.Equip
         }
 
         /// <summary>
-        /// Always builds the non-relic form, even when RelicModelId is set.
+        /// Builds the relic form when RelicModelId is set, as the open path does.
         /// </summary>
         private void UpdateRoleMode()
         {
             DestroyRole();
             RoleModel = new RoleDisplay();
-            RoleModel.CreateRole(MeVo.instance.job, MeVo.instance.WeaponId, MeVo.instance.WeaponStar, MeVo.instance.fashionId,
-                MeVo.instance.FashionStar, MeVo.instance.WingId,
-                MeVo.instance.WingStar, LoadRoleCallBack, 1, false, false);
+            if (MeVo.instance.RelicModelId == 0)
+            {
+                RoleModel.CreateRole(MeVo.instance.job, MeVo.instance.WeaponId, MeVo.instance.WeaponStar, MeVo.instance.fashionId,
+                    MeVo.instance.FashionStar, MeVo.instance.WingId,
+                    MeVo.instance.WingStar, LoadRoleCallBack, 1, false, false);
+            }
+            else
+            {
+                RoleModel.CreateRole(MeVo.instance.job, MeVo.instance.RelicModelId, MeVo.instance.WeaponStar, MeVo.instance.fashionId,
+                    MeVo.instance.FashionStar, MeVo.instance.WingId,
+                    MeVo.instance.WingStar, LoadRoleCallBack, 1, false, true);
+            }
         }
 
         protected override void HandleBeforeCloseView()
@@ -551,11 +563,11 @@ namespace Com.Game.Module.Role.Equip
 
         /// <summary>
         /// Fills only the slots that have current equipment. Items with no config entry or no
-        /// matching slot index (-1) are skipped, and slots that are not filled keep their earlier
-        /// contents.
+        /// matching slot index (-1) are skipped, and slots that are not filled are reset to empty.
         /// </summary>
         private void UpdateEquipInfo()
         {
+            InitDefalutEquipItem();
 
             List<PCustomDataType.PGoods> curEquipList = Singleton<RoleMode>.Instance.GetCurEquipSetList();
             List<PCustomDataType.PEquipPos> equipPos = Singleton<RoleMode>.Instance.equipPos;
