@@ -183,6 +183,7 @@ public class EquipPutOnMode : BaseMode<EquipPutOnMode>{
             }
             pGoodList.RemoveAt(i);
         }
+        tipsEquipNewList.AddRange(pGoodList);
     }
 
     int ABetterThanB (PGoods a,PGoods b) {
