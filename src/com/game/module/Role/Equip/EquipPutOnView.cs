@@ -38,6 +38,7 @@ using com.game.utils;
             });
             ic= NGUITools.AddMissingComponent<ItemContainer>(FindChild("anchor/item")).initContainer();
             checkBox=NGUITools.FindInChild<UIToggle>(gameObject,"anchor/notTips/ckb_danxuan_gou");
+            checkBox.value=defultCkbValue;
             btnEquip=FindInChild<Button>("anchor/btn_equip");
             btnEquip.onClick=OnEquipClick;
             btnEquip.label.text=LanguageManager.GetWord("EquipPutOnView_100");
