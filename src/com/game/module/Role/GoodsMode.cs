@@ -604,16 +604,14 @@ namespace Com.Game.Module.Role
 
 
         /// <summary>
-        /// Sort order: composable debris comes first, then higher counts. The right item is checked
-        /// first, so when both can be composed the result is 1. This is not symmetric, so the order
-        /// between two composable items is not stable.
+        /// Sort order: composable debris comes first, then higher counts. When both or neither can
+        /// be composed, the higher count comes first.
         /// </summary>
         public int CompareDebris(PGoods left, PGoods right)
         {
             bool isComPoste = CheckDebirsComposite(right.goodsId);
-            if (isComPoste) return 1;
             bool isComPosteLeft = CheckDebirsComposite(left.goodsId);
-            if (isComPosteLeft) return -1;
+            if (isComPoste != isComPosteLeft) return isComPoste ? 1 : -1;
             return right.count - left.count;
         }
 
@@ -1979,6 +1977,7 @@ namespace Com.Game.Module.Role
         public void compositeAllDebris()
         {
             uint totalArtifact = 0;
+            HashSet<string> combinedKeys = new HashSet<string>();
             foreach (PGoods good in AllDic.Values)
             {
                 SysItemVo info = BaseDataMgr.instance.getGoodsVo(good.goodsId);
@@ -2003,6 +2002,10 @@ namespace Com.Game.Module.Role
                     }
                     int[] formula = StringUtils.GetArrayStringToInt(composeVo.formula);
                     int needcount = formula[1];
+                    if (!combinedKeys.Add(good.goodsId + "_" + good.bind))
+                    {
+                        continue;
+                    }
                     int count = getGoodsCountInBag(good.goodsId, good.bind);
                     // Integer division runs before the float conversion, so the fraction is
                     // already dropped. Example: 25 held with 10 needed gives 2.
