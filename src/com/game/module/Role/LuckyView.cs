@@ -278,6 +278,7 @@ namespace Com.Game.Module.Role
                     this.isAutoUse = false;
                     ConfirmMgr.Instance.ShowCommonAlert(LanguageManager.GetWord("LuckyView_1300"), "luckyView", () => {
                         isAutoUse = true;
+                        vp_Timer.In(0.3f, new vp_Timer.Callback(this.DoUseItem), null);
                     }, LanguageManager.GetWord("LuckyView_1400"), () => {
                         isAutoUse = false;
                     }, LanguageManager.GetWord("LuckyView_1500"));
