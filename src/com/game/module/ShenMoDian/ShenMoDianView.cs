@@ -336,9 +336,9 @@ namespace com.game.module.ShenMoDian
             for (int i = 0; i < trumps.Count; i++)
             {
                 PTrumpSetInfo _data = trumps[i];
-                // index is reset to 0 on each pass, so every trump is written to the first pet
-                // slot.
-                int index = 0;
+                // index follows the loop, so each trump is written to the pet slot at its own
+                // position.
+                int index = i;
                 if (petList.Count > index)
                 {
                     SetPetInfo(petList[index], _data);
