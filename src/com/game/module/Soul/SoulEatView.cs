@@ -253,6 +253,9 @@ namespace Com.Game.Module.Soul
             // Food picks live in the shared SoulMode.EatList, so they are cleared on close to keep
             // them from leaking into the next opening.
             Singleton<SoulMode>.Instance.ClearEatList();
+            EatSoulList.Clear();
+            AddEatSoul.Clear();
+            Info = null;
 
         }
         public override void RegisterUpdateHandler()
