@@ -506,15 +506,14 @@ namespace Com.Game.Module.Soul
 
                     // Jumps to the page that holds the last soul, e.g. 45 souls with 20 per page
                     // gives page 2. When the count is an exact multiple such as 40, the index
-                    // lands on page 2, which is past the last filled slot and can be beyond
-                    // i_PageSize - 1.
+                    // lands on page 1, which holds the last filled slot.
                     if (Singleton<SoulMode>.Instance.m_AllSoulInfo[0].Count > ((i_PageIndex + 1) * i_bagPageSize) && (i_PageIndex + 1) < 10)
                     {
-                        i_PageIndex = Singleton<SoulMode>.Instance.m_AllSoulInfo[0].Count / i_bagPageSize;
+                        i_PageIndex = (Singleton<SoulMode>.Instance.m_AllSoulInfo[0].Count - 1) / i_bagPageSize;
                     }
                     else if(Singleton<SoulMode>.Instance.m_AllSoulInfo[0].Count < ((i_PageIndex + 1) * i_bagPageSize) && (i_PageIndex + 1) <= 10)
                     {
-                        i_PageIndex = Singleton<SoulMode>.Instance.m_AllSoulInfo[0].Count / i_bagPageSize;
+                        i_PageIndex = (Singleton<SoulMode>.Instance.m_AllSoulInfo[0].Count - 1) / i_bagPageSize;
                     }
                     UpdateBagSoulInfo(0);
                     lab_page.text = string.Format("{0}/{1}", i_PageIndex + 1, i_PageSize);
