@@ -139,6 +139,11 @@ namespace com.game.module.StarWar
         private void UpdateTasks()
         {
             bool flag = false;
+            if (Singleton<StarWarMode>.Instance.Tasks == null)
+            {
+                this.task.text = string.Empty;
+                return;
+            }
             // Tasks with state above 2 are left out of the list.
             List<PStarWarTask> source = Singleton<StarWarMode>.Instance.Tasks.FindAll(delegate (PStarWarTask e) {
                 return e.state <= 2;
