@@ -215,7 +215,7 @@ namespace com.game.module.StarWar
 				}
 				else
 				{
-					((UIWidgetContainer)button).SetActive(false);
+					((UIWidgetContainer)button).SetActive(true);
 					NGUITools.SetActive(sprite, false);
 					button.label.text = LanguageManager.GetWord("StarWarView_400");
 				}
