@@ -358,6 +358,10 @@ namespace Com.Game.Module.StormDay
 
         private PCustomDataType.PStormDay GetStormDayByID(int id)
         {
+            if (Singleton<StormDayMode>.Instance.m_InfoList == null)
+            {
+                return null;
+            }
             foreach (var item in Singleton<StormDayMode>.Instance.m_InfoList)
             {
                 if (item.id == id)
