@@ -54,7 +54,11 @@ namespace Com.Game.Module.Story
 		{
 			base.ParseNode(node);
             Id = node.GetValue("@id");
-            targetType = node.GetValue("@targetType");
+            string type = node.GetValue("@targetType");
+            if (!string.IsNullOrEmpty(type))
+            {
+                targetType = type;
+            }
             // The att value must parse as a non-negative integer. This runs outside Run's try
             // block, so a bad value throws here.
             attRadio = uint.Parse(node.GetValue("@att"));
