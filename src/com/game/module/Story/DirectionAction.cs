@@ -27,6 +27,8 @@ namespace Com.Game.Module.Story
         {
             get
             {
+                if (tf == null)
+                    return true;
                 curEulerAngles = Vector3.MoveTowards(curEulerAngles, eulerAngles, 15f);
                 tf.eulerAngles = curEulerAngles;
 
@@ -117,7 +119,13 @@ namespace Com.Game.Module.Story
                     else
                     {
                         var monsterData = Singleton<StoryMode>.Instance.GetCreateAction(createId);
-                        tf = AppMap.Instance.GetMonster(monsterData.MonsterId).Controller.transform;
+                        if (monsterData == null)
+                            return;
+                        var monster = AppMap.Instance.GetMonster(monsterData.MonsterId);
+                        if (monster == null)
+                            return;
+
+                        tf = monster.Controller.transform;
                     }
                 }
 
