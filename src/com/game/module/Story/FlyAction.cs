@@ -98,6 +98,7 @@ namespace Com.Game.Module.Story
             {
                 if (AppMap.Instance.me.StroyPetDisplay == null)
                 {
+                    Finish();
                     return;
                 }
 
@@ -115,6 +116,7 @@ namespace Com.Game.Module.Story
                     var player = AppMap.Instance.GetPlayer(id.ToString());
                     if (player == null)
                     {
+                        Finish();
                         return;
                     }
 
@@ -128,6 +130,7 @@ namespace Com.Game.Module.Story
 
                     if (monster == null)
                     {
+                        Finish();
                         return;
                     }
 
