@@ -111,8 +111,9 @@ namespace Com.Game.Module.Story
             {
                 if (AppMap.Instance.me.StroyPetDisplay == null)
                 {
-                    // Returning here never starts the coroutine, so Finish is not called from this
-                    // action.
+                    // Returning here never starts the coroutine, so Finish is called here before
+                    // leaving the action.
+                    Finish();
                     return;
                 }
 
@@ -132,6 +133,7 @@ namespace Com.Game.Module.Story
                     var player = AppMap.Instance.GetPlayer(id.ToString());
                     if (player == null)
                     {
+                        Finish();
                         return;
                     }
 
@@ -145,6 +147,7 @@ namespace Com.Game.Module.Story
 
                     if (monster == null)
                     {
+                        Finish();
                         return;
                     }
 
