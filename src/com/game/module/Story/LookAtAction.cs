@@ -26,6 +26,9 @@ namespace Com.Game.Module.Story
             {
                 // Each read of CanInterrupt moves the angles at most 15 units toward the goal, so
                 // the turn is spread over successive polls instead of snapping.
+                if (tf == null)
+                    return true;
+
                 curEulerAngles = Vector3.MoveTowards(curEulerAngles, eulerAngles, 15f);
                 tf.eulerAngles = curEulerAngles;
 
@@ -67,6 +70,9 @@ namespace Com.Game.Module.Story
                     else
                     {
                         var monsterData = Singleton<StoryMode>.Instance.GetCreateAction(target);
+                        if (monsterData == null)
+                            return;
+
                         targetTf = AppMap.Instance.GetMonster(monsterData.MonsterId).Controller.transform;
                     }
 
@@ -92,6 +98,9 @@ namespace Com.Game.Module.Story
                     else
                     {
                         var monsterData = Singleton<StoryMode>.Instance.GetCreateAction(target);
+                        if (monsterData == null)
+                            return;
+
                         targetTf = AppMap.Instance.GetMonster(monsterData.MonsterId).Controller.transform;
                     }
 
