@@ -56,7 +56,11 @@ namespace Com.Game.Module.Story
                 else
                 {
                     var monsterData = Singleton<StoryMode>.Instance.GetCreateAction(createId);
+                    if (monsterData == null)
+                        return;
                     var monsterDisplay = AppMap.Instance.GetMonster(monsterData.MonsterId);
+                    if (monsterDisplay == null)
+                        return;
                     actMgr = monsterDisplay.Controller.ACTControler;
                 }
             }
