@@ -267,7 +267,11 @@ namespace Com.Game.Module.Story
                 ulong specialRoleID = Singleton<StoryMode>.Instance.GetSpecialRole(followId);
                 if (specialRoleID > 0)
                 {
-                    role = AppMap.Instance.GetPlayer(specialRoleID.ToString()).Controller.gameObject;
+                    PlayerDisplay player = AppMap.Instance.GetPlayer(specialRoleID.ToString());
+                    if (null != player)
+                    {
+                        role = player.Controller.gameObject;
+                    }
                 }
                 else
                 {
@@ -451,8 +455,8 @@ namespace Com.Game.Module.Story
             {
                 if (null == AppMap.Instance.me.StroyPetDisplay)
                 {
-                    // Returning here never calls Finish, so a non-blocking zoom on a missing pet
-                    // is never marked finished.
+                    // Without a story pet there is nothing to scale, so the action finishes at once.
+                    Finish();
                     return;
                 }
                 role = AppMap.Instance.me.StroyPetDisplay.Controller.gameObject;
@@ -465,6 +469,7 @@ namespace Com.Game.Module.Story
                     PlayerDisplay player = AppMap.Instance.GetPlayer(specialRoleID.ToString());
                     if (null == player)
                     {
+                        Finish();
                         return;
                     }
                     Transform playerTransform = player.Controller.transform;
@@ -473,7 +478,12 @@ namespace Com.Game.Module.Story
                 else
                 {
                     CreateAction createAction = Singleton<StoryMode>.Instance.GetCreateAction(id);
-                    MonsterDisplay monster = AppMap.Instance.GetMonster(createAction.MonsterId);
+                    MonsterDisplay monster = null == createAction ? null : AppMap.Instance.GetMonster(createAction.MonsterId);
+                    if (null == monster)
+                    {
+                        Finish();
+                        return;
+                    }
                     Transform monsterTransform = monster.Controller.transform;
                     role = monsterTransform.gameObject;
                 }
