@@ -103,7 +103,7 @@ namespace Com.Game.Module.SystemSetting
 
         private void CheckCommitPush()
         {
-            if(GetPushDeviceId() == String.Empty)
+            if(GetPushDeviceId() == String.Empty || String.IsNullOrEmpty(pushSetting))
                 return;
             string setting = String.Empty;
             for (int n = 0; n < list.Count; n++)
