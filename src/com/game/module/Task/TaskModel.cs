@@ -456,11 +456,7 @@ namespace com.game.module.Task
             if (this.CurrentMainTaskVo == null)
             {
                 SysTask nextSysTask = BaseDataMgr.instance.GetSysTaskVo(this.NextMainTaskId);
-                if (nextSysTask == null)
-                {
-                    return;
-                }
-                if (nextSysTask.type == 1)
+                if (nextSysTask != null && nextSysTask.type == 1)
                 {
                     TaskVo mainVo = TaskVoFactory.CreateTaskVoUnAccepted(this.NextMainTaskId);
                     this.TaskList.Add(mainVo.type, mainVo);
@@ -911,15 +907,15 @@ namespace com.game.module.Task
             {
                 return new TaskVo { type = TaskType.ConvoyTask, Statu = TaskStatu.StatuAccepted };
             }
-            // This loop matches the tracked type, not the type parameter. The type parameter only
-            // chooses the team and convoy branches above.
+            // This loop matches the type parameter. The team and convoy types are first handled by
+            // the branches above.
             foreach (TaskVo vo in list)
             {
                 if (vo.TaskId == SpecialTaskId)
                 {
                     continue;
                 }
-                if (this.CurTaskType == vo.type)
+                if (type == vo.type)
                 {
                     int level = (vo.SysTaskVo.level != "[]") ? StringUtils.GetStringToInt(vo.SysTaskVo.level)[0] : 1;
                     if (level <= roleLv)
