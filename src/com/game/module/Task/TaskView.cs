@@ -446,7 +446,7 @@ namespace com.game.module.Task
                     // Row names hold the numeric task type written by SetGrid, so uint.Parse here
                     // depends on that naming; a row with a non-numeric name would throw.
                     TaskType type = (TaskType)uint.Parse(a1.name);
-                    if (selectTask.type == type)
+                    if (selectTask.type == type && a1.activeSelf)
                     {
                         break;
                     }
