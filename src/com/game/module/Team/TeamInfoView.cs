@@ -119,7 +119,7 @@ namespace com.game.module.Team
             // 头像切换
             teamListGridTip = FindInChild<UIGrid>("headerTips/teamlisttip/gridtip");
             teamListGridTip.onReposition = FindInChild<UIScrollView>("headerTips/teamlisttip").ResetPosition;
-            teamListMode = FindChild("headerTips/teamlisttip/gridtip/0");
+            temalistModeTip = FindChild("headerTips/teamlisttip/gridtip/0");
             for (int i = 0; i < teamListGridTip.transform.childCount; i++)
             {
                 memberListObj.Add(teamListGridTip.transform.GetChild(i).gameObject);
