@@ -183,6 +183,7 @@ namespace com.game.module.Team
             // range stays ordered even if the stored values are not.
             LowValu = Singleton<TeamMode>.Instance.MyTeamInfo.minLvl;
             HightValu = Singleton<TeamMode>.Instance.MyTeamInfo.maxLvl;
+            selectMapID = Singleton<TeamMode>.Instance.MyTeamInfo.mapId;
 
             UpdateMapList(Singleton<TeamMode>.Instance.GetTeampMapList(), true);
             // Assumes the current mapId is in the list. Find returns null otherwise, and the
@@ -460,11 +461,22 @@ namespace com.game.module.Team
                             {
                                 labName.color = ColorConst.Color1_color;
                                 // Collapses a header only when it was open, so this close does not
-                                // fire again for a header that is already shut.
+                                // fire again for a header that is already shut. A header left
+                                // checked while another one shows its maps opens again instead.
                                 if (ts.mapId == 0 && ts.isOpen)
                                 {
                                     ts.isOpen = false;
-                                    AutoMoveAppointedPosionY(UIToggle.current.name);
+                                    if (indexName == tog.name)
+                                    {
+                                        indexName = string.Empty;
+                                        ShowItem(indexName);
+                                    }
+                                    else
+                                    {
+                                        ts.isOpen = true;
+                                        indexName = tog.name;
+                                        AutoMoveAppointedPosionY(indexName);
+                                    }
                                 }
                             }
                         };
