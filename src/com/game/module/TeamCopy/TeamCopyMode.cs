@@ -806,6 +806,7 @@ namespace Com.Game.Module.TeamCopy
                     vo.Name = string.Empty;
                 }
                 nameList.Add(vo.Name);
+                dicRobotDeathState[vo.Name] = false;
                 ListTeammate.Add(vo);
             }
         }
@@ -829,9 +830,9 @@ namespace Com.Game.Module.TeamCopy
         {
             if (IsTeamCopyMap() && IsTeammateRobot())
             {
-                // Failure is sent only when no tracked entry is still false (all entries recorded
-                // so far are dead) and the local player is in the Death state; an empty dictionary
-                // passes the first check.
+                // Failure is sent only when no tracked entry is still false (UpdateRobot records
+                // every robot alive, so all robots are dead) and the local player is in the Death
+                // state; an empty dictionary passes the first check.
                 if (!dicRobotDeathState.ContainsValue(false)&&
                     AppMap.Instance.me.Controller.ACTControler.State == ActionControlMode.Death)
                 {
