@@ -115,14 +115,14 @@ namespace Com.Game.Module.TeamCopy
 
                         int myNum = 0;
                         int ij = 0;
-                        for (int i = 0; i < vars.Count; i++)					
+                        for (int i = 0; ij < vars.Count; i++)					
                         {
                             if (i >= 4)
                                 break;
 
                             // ij runs ahead of i when the player's own name appears more than
                             // once. From the second match on, that entry is skipped and the next
-                            // one is shown. The skip can push ij past the end of vars.
+                            // one is shown. The loop stops once ij reaches the end of vars.
                             CacheDamageVo v = vars[ij];
                             if (vars[ij].Name == MeVo.instance.Name)
                             {
@@ -132,6 +132,8 @@ namespace Com.Game.Module.TeamCopy
 									if(vars[ij] != null)
 									{
 										ij +=1;
+										if (ij >= vars.Count)
+											break;
 										v = vars[ij];
 									}
 								}							
