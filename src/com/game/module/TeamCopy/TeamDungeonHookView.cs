@@ -120,9 +120,9 @@ namespace Com.Game.Module.TeamCopy
 			UpdateItem();
 			FindInChild<Button>("btn_go").onClick = delegate (GameObject o)
 			{
-				// Blocks solo entry once sum is below times; UpdateInfo shows sum minus times as
+				// Blocks solo entry once times reaches sum; UpdateInfo shows sum minus times as
 				// the runs left.
-				if (Singleton<TeamDungeonModel>.Instance.m_HookTime.sum < Singleton<TeamDungeonModel>.Instance.m_HookTime.times)
+				if (Singleton<TeamDungeonModel>.Instance.m_HookTime.sum <= Singleton<TeamDungeonModel>.Instance.m_HookTime.times)
 				{
 					ConfirmMgr.Instance.ShowSelectOneAlert(LanguageManager.GetWord("TeamDungeonHookView_100"), LanguageManager.GetWord("TeamDungeonHookView_200"), delegate()
 					{
