@@ -182,7 +182,7 @@ namespace Com.Game.Module.Tips {
         public void openTrumpTips(object data, UIWidgetContainer container, PopupRule popupRule) {
             if(data is int || data is uint)
             {
-                Singleton<TrumpTipsView>.Instance.openViewByTrumpId((uint)data, popupRule, container.transform.position.x, container.transform.position.y);
+                Singleton<TrumpTipsView>.Instance.openViewByTrumpId(data is int ? (uint)(int)data : (uint)data, popupRule, container.transform.position.x, container.transform.position.y);
             }
             else if(data is PCustomDataType.PTrump)
             {
