@@ -46,6 +46,7 @@ namespace Com.Game.Module.TopList{
         
         private Proto.RankInfoMsg_20_1 RankMsg;
         private PetDisplay petDisplay;
+        private TrumpVo loadingTrumpVo;
         private Boolean isNew;
         public PetRankView()
         {
@@ -324,7 +325,18 @@ namespace Com.Game.Module.TopList{
                 petDisplay.Dispose();
                 petDisplay = null;
             }
-            trumpModelVo.ModelLoadCallBack = onTrumpModelLoadBack;
+            loadingTrumpVo = trumpModelVo;
+            trumpModelVo.ModelLoadCallBack = display =>
+            {
+                if (trumpModelVo == loadingTrumpVo)
+                {
+                    onTrumpModelLoadBack(display);
+                }
+                else
+                {
+                    ((PetDisplay)display).Dispose();
+                }
+            };
             PetDisplay.CreatePet(trumpModelVo);
         }
 
