@@ -317,7 +317,7 @@ namespace Com.Game.Module.TopList
         private void InitItem(GameObject item, SysListActivityVo sv, SysListActivityVo lastSv)
         {
             uint[][][] _reward = sv.reward;
-            int _rewardCount = _reward.Length;
+            int _rewardCount = _reward[MeVo.instance.job - 1].Length;
 
             // The band runs from the previous entry's rank plus one up to this rank. For example,
             // prior rank 10 and this rank 20 give "11-20". The first entry shows its rank alone.
