@@ -124,7 +124,9 @@ namespace Com.Game.Module.Trump
                 if (assit.Contains(ChangeTrump))
                 {
                     // The old member is removed before the new one is checked. If the new
-                    // companion is already in the team, the view closes without sending a request.
+                    // companion is already in the team, the old member is put back and the view
+                    // closes without sending a request.
+                    int index = assit.IndexOf(ChangeTrump);
                     assit.Remove(ChangeTrump);
                     if (assit.Contains(uint.Parse(go.name)) == false)
                     {
@@ -132,6 +134,7 @@ namespace Com.Game.Module.Trump
                     }
                     else
                     {
+                        assit.Insert(index, ChangeTrump);
                         if (Singleton<ChooseTrumpView>.Instance.IsOpened)
                         {
                             Singleton<ChooseTrumpView>.Instance.CloseView();
