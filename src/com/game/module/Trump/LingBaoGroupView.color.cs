@@ -84,6 +84,8 @@ namespace Com.Game.Module.Trump
 				lab_jiesuo.SetActive(false);
 				lab_desc.SetActive(false);
 
+				grid.SetActive(true);
+
 				TrumpVo tvo = Singleton<TrumpMode>.Instance.GetTrumpById(vo.lingbaoID);
 				lingbao.setTrumpVO(tvo,true);
 
