@@ -381,7 +381,7 @@ namespace Com.Game.Module.Trump
             TrumpContainer component = go.GetComponent<TrumpContainer>();
             if (component.selected)
             {
-                this.GetItemByVO(component.trumpVo).TrumpDown(component.trumpVo);
+                this.itemGroup.SelectMany(items => items).First(item => item.vo.trumpIDList.Contains(component.trumpVo.pTrump.id)).TrumpDown(component.trumpVo);
                 component.selected = false;
                 // Removing the borrowed artifact in use clears the lock, and the borrowed entries
                 // are no longer grayed.
