@@ -210,7 +210,7 @@ namespace Com.Game.Module.Trump
             lingbaoLvl.text = trump.level.ToString();
             lingbaoFighting.text = trump.fightPoint.ToString();
             lingbaoIcon.spriteName = UIUtils.GetAttTypeImageName(trumpVo.type);
-            lingbaoName.text = TrumpLogic.GetPetName(trumpModelVo.pTrump.quality, trumpModelVo.Name, trumpModelVo.SysTrump.title);
+            lingbaoName.text = TrumpLogic.GetPetName(trumpModelVo.pTrump.evolution, trumpModelVo.Name, trumpModelVo.SysTrump.title);
             lingbaoDesc.text = TrumpLogic.GetPetTypeDesc(trumpVo.type);
             int i = 1;
             for (i = 1; i <= 7; i++)
@@ -317,7 +317,7 @@ namespace Com.Game.Module.Trump
                 int num = int.Parse(go.name) - 1;
                 if (num >= 1)
                 {
-                    if (trumpModelVo.normalSkillList[num - 1].isOpen)
+                    if (num <= trumpModelVo.normalSkillList.Count && trumpModelVo.normalSkillList[num - 1].isOpen)
                     {
                         // The tip moves right 45 units per slot. For example, num 2 gives x = -60
                         // + 90 = 30.
