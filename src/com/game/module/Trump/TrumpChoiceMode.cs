@@ -90,8 +90,7 @@ namespace Com.Game.Module.Trump
         {
             if (LingBaoGroupMode.Instance.groupDic.ContainsKey(type))
             {
-                LingBaoGroupVO vo = null;
-                return vo.CheckTrumpByID(id);
+                return LingBaoGroupMode.Instance.CheckIsInBattle(id, type);
             }
             return false;
         }
