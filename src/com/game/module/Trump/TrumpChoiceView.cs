@@ -523,6 +523,7 @@ namespace Com.Game.Module.Trump
                 return;
             }
 
+            fightIdList.Add(id);
             setTrumpSelected(obj, true);
             updateRentTrumpsGray();
             updateFightTrumps();
@@ -559,6 +560,18 @@ namespace Com.Game.Module.Trump
                 {
                     Singleton<ItemManager>.Instance.InitItem(FightTrumpObjs[i], Singleton<ItemManager>.Instance.EMPTY_ICON, ItemType.Trump);
                     NGUITools.RemoveComponent<SimpleRepeatButton>(FightTrumpObjs[i]);
+                }
+                else
+                {
+                    Singleton<ItemManager>.Instance.InitItemByUId(FightTrumpObjs[i], fightIdList[i], ItemType.Trump);
+                    TrumpVo slotVo = Singleton<TrumpChoiceMode>.Instance.getTrumpVoById(fightIdList[i]);
+                    if (slotVo != null)
+                    {
+                        SimpleRepeatButton rBtn = NGUITools.AddMissingComponent<SimpleRepeatButton>(FightTrumpObjs[i]);
+                        rBtn.onRelease = this.OnTrumpRelease;
+                        rBtn.onRepeatPress = this.OnTrumpRepeatePress;
+                        rBtn.SetData(slotVo.pTrump);
+                    }
                 }
             }
             // The total is reset before summing. Only the fighting companion's power is added, so
