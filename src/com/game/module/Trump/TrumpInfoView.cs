@@ -685,6 +685,9 @@ namespace Com.Game.Module.Trump
             titleLabel.text = LanguageManager.GetWord("TrumpInfoView_3500") + pTrump.evolution;
             if (pTrump.evolution == 0)
             {
+                NGUITools.SetActive(maxLabel, false);
+                NGUITools.SetActive(curLabel, true);
+                NGUITools.SetActive(addLabel, true);
                 array2 = sysTrump.evolve[(int)pTrump.evolution];
                 if (array == null)
                 {
@@ -801,14 +804,15 @@ namespace Com.Game.Module.Trump
 
         /// <summary>
         /// Shared handler for companion, goods and player events. The companion is re-read by its
-        /// instance Id after every companion event, and the placeholder vo is rebuilt if the
-        /// companion is no longer owned.
+        /// instance Id, or by its companion id when that finds none, after every companion event,
+        /// and the placeholder vo is rebuilt if the companion is no longer owned.
         /// </summary>
         private void DataUpdated(object sender, int code)
         {
             if (sender == TrumpMode.Instance)
             {
-                this.currentTrumpVo = TrumpMode.Instance.GetTrumpById((uint)this.currentTrumpVo.Id);
+                this.currentTrumpVo = TrumpMode.Instance.GetTrumpById((uint)this.currentTrumpVo.Id) ?? TrumpMode.Instance.GetTrumpByTrumpId(this.trumpId);
+                this.curPetIsOwn = this.currentTrumpVo != null;
                 if (this.currentTrumpVo == null)
                 {
                     this.currentTrumpVo = TrumpLogic.CreateTrumpVo(this.trumpId, 1, 0, 0);
