@@ -1423,13 +1423,12 @@ namespace Com.Game.Module.Trump
                 }
                 else
                 {
-                    // When titles differ this branch still compares fightPoint, so the title order
-                    // set two lines above is only partly applied here.
-                    if (a.pTrump.fightPoint > b.pTrump.fightPoint)
+                    // Here a has the lower title, so it sorts after b.
+                    if (a.SysTrump.title > b.SysTrump.title)
                     {
                         return -1;
                     }
-                    else if (a.pTrump.fightPoint == b.pTrump.fightPoint)
+                    else if (a.SysTrump.title == b.SysTrump.title)
                     {
                         return 0;
                     }
@@ -1841,6 +1840,7 @@ namespace Com.Game.Module.Trump
             {
                 @do.enabled = false;
             }
+            uISprite.GetComponent<BoxCollider>().enabled = true;
             NGUITools.AddMissingComponent<TrumpItem>(uISprite.gameObject).id = id;
             UISlider uISlider = NGUITools.FindInChild<UISlider>(petobj, "stone");
             UILabel uILabel = NGUITools.FindInChild<UILabel>(petobj, "stone/num");
@@ -1942,8 +1942,8 @@ namespace Com.Game.Module.Trump
 					if (Singleton<LingBaoGroupMode>.Instance.getPetHp(this.curTrumpType, pTrump.id) <= 0u)
 					{
 						uISprite.IsGray = true;
-						// The collider stays disabled when this item is later reused, because
-						// nothing shown here re-enables it.
+						// The collider is enabled again when this item is next built, at the
+						// top of this method.
 						uISprite.GetComponent<BoxCollider>().enabled = false;
 					}
 					else
