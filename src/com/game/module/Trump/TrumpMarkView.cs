@@ -269,7 +269,7 @@ namespace Com.Game.Module.Trump
             // Upgrade and replace are disabled when viewing another player's item.
             btnChange.isEnabled = !IsOtherPet;
             btnUp.isEnabled = !IsOtherPet;
-            bool temp = false;
+            bool temp = !IsOtherPet;
             btnChange.isEnabled = temp;
             NGUITools.SetActive(labelState, pMarks == null);
 
