@@ -475,13 +475,12 @@ namespace Com.Game.Module.Trump
         }
         private bool isCanCall()
         {
-            // The first call only loads the table and returns false; the real check starts from
-            // the second call.
+            // The first call loads the table and then runs the check as well.
             if (all == null)
             {
                 all = BaseDataMgr.instance.GetDataListByType<SysTrumpVo>();
             }
-            else
+            if (all != null)
             {
                 foreach (SysTrumpVo v in all)
                 {
