@@ -22,6 +22,7 @@ namespace Com.Game.Module.Trump
         public GameObject gameObject;
         public TrumpVo currentTrumpVo;
         private PetDisplay petDisplay;
+        private TrumpVo loadingTrumpVo;
         private TweenPlay tweenPlay;
         private UIWidgetContainer modelContianer;
 
@@ -101,23 +102,27 @@ namespace Com.Game.Module.Trump
             {
                 // Subscribed before CreatePet so that the callback is registered in time even if
                 // it fires during creation.
-                this.currentTrumpVo.ModelLoadCallBack += new Action<BaseDisplay>(this.onTrumpModelLoadBack);
+                this.loadingTrumpVo = this.currentTrumpVo;
+                this.loadingTrumpVo.ModelLoadCallBack += new Action<BaseDisplay>(this.onTrumpModelLoadBack);
                 PetDisplay.CreatePet(this.currentTrumpVo);
             }
         }
 
         /// <summary>
-        /// Assumes petDisplay is set; a tap before the model has loaded has no display to act on.
+        /// A tap before the model has loaded does nothing.
         /// </summary>
         private void onModelTouch(GameObject go)
         {
-            this.petDisplay.Controller.ACTControler.SetState(30);
+            if (this.petDisplay != null)
+            {
+                this.petDisplay.Controller.ACTControler.SetState(30);
+            }
         }
 
         private void onTrumpModelLoadBack(BaseDisplay go)
         {
             // Unsubscribes at once, so each CreatePet call yields at most one handling.
-            this.currentTrumpVo.ModelLoadCallBack -= new Action<BaseDisplay>(this.onTrumpModelLoadBack);
+            this.loadingTrumpVo.ModelLoadCallBack -= new Action<BaseDisplay>(this.onTrumpModelLoadBack);
             // A second load result that arrives while a model is already held is ignored rather
             // than replacing it.
             if (this.petDisplay == null)
