@@ -155,6 +155,7 @@ namespace Com.Game.Module.Trump
 
             if (MyReBirth != 0)//0级以上
             {
+                SetAttrNow(attrsCur, MyReBirth, curSysTrump);
                 // At stage 20 only the level and cost labels are hidden before returning, so the
                 // other labels keep whatever text they had from before.
                 if (MyReBirth == 20)//最后一阶
