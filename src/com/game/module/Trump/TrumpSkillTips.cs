@@ -89,9 +89,11 @@ namespace Com.Game.Module.Trump
                 return;
             }
             this.skillId = (uint)skillVo.id;
-            // Unlike the null checks in init, btnDetails is assumed here; a prefab without it
-            // throws.
-            this.btnDetails.SetActive(false);
+            // As in init, btnDetails may be missing from the prefab, so it is null-checked.
+            if (this.btnDetails != null)
+            {
+                this.btnDetails.SetActive(false);
+            }
             this.txtName.text = "[5e4641]" + skillVo.name + "[-]";
             this.txtDesc.text = "[8b7560]" + skillVo.desc + "[-]";
             if (this.txtOpenCondition != null)
@@ -158,7 +160,10 @@ namespace Com.Game.Module.Trump
             }
             this.skillId = trumpVo.talentSkill;
             skillGo.SetActive(true);
-            this.btnDetails.SetActive(true);
+            if (this.btnDetails != null)
+            {
+                this.btnDetails.SetActive(true);
+            }
             SysSkillBaseVo skillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(trumpVo.talentSkill);
             this.txtName.text = ColorUtils.GetEquipColor(skillVo.color, skillVo.name);
             var word = LanguageManager.GetWord("TrumpSkillView_1000");
