@@ -588,6 +588,9 @@ namespace com.game.module.TurnPlate
         public override void Destroy()
         {
             toggleDic.Clear();
+            logItemList.Clear();
+            _pvo = null;
+            base.Destroy();
         }
 
         private float lastTime = 0;
