@@ -74,6 +74,7 @@ namespace Com.Game.Module.Waiting
     public class TopMaskView : BaseView<TopMaskView>
     {
         private GameObject maskPanel;
+        private int openSerial;
 
         public override string url
         {
@@ -101,9 +102,13 @@ namespace Com.Game.Module.Waiting
 
         protected override void HandleAfterOpenView()
         {
+            int serial = ++openSerial;
             vp_Timer.In(10f, () =>
             {
-                this.CloseView();
+                if (serial == openSerial)
+                {
+                    this.CloseView();
+                }
             });
         }
 
