@@ -131,6 +131,7 @@ namespace Com.Game.Module.ZeroGift
         private void updateLeftItem()
         {
             leftToggle.Clear();
+            leftDic.Clear();
             foreach (Transform o in function.transform)
             {
                 leftToggle.Add(o.GetComponent<UIToggle>());
@@ -139,7 +140,7 @@ namespace Com.Game.Module.ZeroGift
             foreach (UIToggle t in leftToggle)
             {
                  // Toggle object names must be numeric pack ids, or uint.Parse throws. leftDic
-                 // keeps the first object added for each id across repeated opens.
+                 // is rebuilt from the current objects on each open.
                  var index = uint.Parse(t.name);
                 UILabel lab = NGUITools.FindInChild<UILabel>(t.gameObject, "label");
                 if (!leftDic.ContainsKey(index))
@@ -320,6 +321,7 @@ namespace Com.Game.Module.ZeroGift
                 rightObj2.SetActive(false);
                 rightObj1.SetActive(true);
                 bottom_btn_get.SetActive(true);
+                bottom_btn_get.isEnabled = true;
                 if (ZeroVo.state == 1)
                 {
                     bottom_btn_get.label.text = LanguageManager.GetWord("ZeroGiftView_300");
