@@ -143,7 +143,7 @@ namespace com.game.module.battle
 			bool dead = true;
 			foreach(TrumpVo vo in l)
 			{
-				dead = dead && vo.CurHp ==0;
+				dead = dead && (vo == null || vo.CurHp ==0);
 			}
 
 			return dead;
