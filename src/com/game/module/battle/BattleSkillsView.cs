@@ -673,11 +673,13 @@ namespace com.game.module.battle
 						SysSkillBaseVo dataById6 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(list2[i]);
 						uISprite.spriteName = dataById6.icon.ToString(CultureInfo.InvariantCulture);
 						uISprite.color = ColorConst.GRAY_COLOR;
+						this._canUse[i] = false;
 						gameObject.SetActive(true);
 						NGUITools.FindInChild<UILabel>(gameObject, "Label").text = string.Format("{0}", Singleton<GuideSkillOpen>.Instance.FightAwakeOpenLevel(num2));
 					}
 					else
 					{
+						this._canUse[i] = false;
 						this._skillButtons[i].SetActive(false);
 					}
 					// A story awakening never shows locks, even on unreached break skills.
@@ -791,12 +793,12 @@ namespace com.game.module.battle
 				Singleton<FightAwakeMode>.Instance.SpiritAnger -= (Time.realtimeSinceStartup - this.lastUpdateTime) * 10f;
 				this.UpdateSpiritAnger();
 			}
-			// Outside awakening, rage rises by 1 each game second up to 299. The next +1 reaches
-			// 300, which is full; it never goes past 300 by this path.
-			if (Time.time > this.nextShowTipsTime && MeVo.instance.FightSpirit == null && Singleton<FightAwakeMode>.Instance.SpiritAnger < 299f && OpenLevelLimitManager.CheckOpenState(234, false))
+			// Outside awakening, rage rises by 1 each game second while below 300, which is
+			// full; it never goes past 300 by this path.
+			if (Time.time > this.nextShowTipsTime && MeVo.instance.FightSpirit == null && Singleton<FightAwakeMode>.Instance.SpiritAnger < FIGHT_SPIRIT_FULL_VALUE && OpenLevelLimitManager.CheckOpenState(234, false))
 			{
 				this.nextShowTipsTime = Time.time + 1f;
-				Singleton<FightAwakeMode>.Instance.SpiritAnger += 1f;
+				Singleton<FightAwakeMode>.Instance.SpiritAnger = Mathf.Min(Singleton<FightAwakeMode>.Instance.SpiritAnger + 1f, FIGHT_SPIRIT_FULL_VALUE);
 				this.UpdateSpiritAnger();
 			}
 			this.lastUpdateTime = Time.realtimeSinceStartup;
