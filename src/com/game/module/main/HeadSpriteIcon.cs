@@ -105,6 +105,7 @@ namespace com.game.module.main
 
 		private void OnDestroy()
 		{
+			Singleton<RoleMode>.Instance.dataUpdatedWithParam -= new DataUpateHandlerWithParam(this.OnImageUpdate);
 			this.ClearCache();
 		}
 
@@ -119,6 +120,7 @@ namespace com.game.module.main
 			if (HeadSpriteIcon.cachedLinks[this.loadETag] == 1)
 			{
 				HeadSpriteIcon.cachedLinks.Remove(this.loadETag);
+				UnityEngine.Object.Destroy(HeadSpriteIcon.cachedAssets[this.loadETag]);
 				HeadSpriteIcon.cachedAssets.Remove(this.loadETag);
 				// unIndex belongs to each instance, so unused assets are unloaded after more than
 				// ten releases by the same icon.
@@ -186,16 +188,17 @@ namespace com.game.module.main
 				}
 				else
 				{
-					if (www.error == null && www.texture != null)
+					Texture2D texture = (www.error == null) ? www.texture : null;
+					if (texture != null)
 					{
 						this.spr_img.enabled = false;
 						this.tex_img.enabled = true;
-						www.texture.filterMode = FilterMode.Bilinear;
+						texture.filterMode = FilterMode.Bilinear;
 						this.loadETag = tag;
 						if (tag == this.eTag)
 						{
-							this.tex_img.mainTexture = www.texture;
-							HeadSpriteIcon.cachedAssets.Add(tag, www.texture);
+							this.tex_img.mainTexture = texture;
+							HeadSpriteIcon.cachedAssets.Add(tag, texture);
 							HeadSpriteIcon.cachedLinks.Add(tag, 1);
 						}
 					}
