@@ -422,6 +422,8 @@ namespace com.game.module.main
                !btn_Gami.gameObject.activeSelf &&
                !btn_Maid.gameObject.activeSelf &&
                !btn_Temper.gameObject.activeSelf &&
+               !btn_Medicine.gameObject.activeSelf &&
+               !Go_TrumpEquip.gameObject.activeSelf &&
                !btn_Charger.gameObject.activeSelf)
             {
                 // Sent only when no listed hint is active. Nothing here ever tells the reminder
