@@ -21,6 +21,7 @@ namespace com.game.module.main
         private Button btn_rmcf;
         private UILabel labCf;
         private bool meIsLeader;
+        private int autoCheckSerial;
 
         public override ViewLayer layerType
         {
@@ -92,6 +93,7 @@ namespace com.game.module.main
         {
             UpdateMyTeam(Singleton<TeamMode>.Instance.MyTeamInfo);
             UpdateExp(Singleton<TeamMode>.Instance.ExpAddRate);
+            autoCheckSerial++;
             AutoCheckTeamMemberInfo();
         }
 
@@ -103,6 +105,7 @@ namespace com.game.module.main
         public override void CancelUpdateHandler()
         {
             Singleton<TeamMode>.Instance.dataUpdatedWithParam -= DataUpdatedWithParam;
+            autoCheckSerial++;
         }
 
         private void DataUpdatedWithParam(object sender, int code, object param)
@@ -135,6 +138,7 @@ namespace com.game.module.main
         /// </summary>
         void AutoCheckTeamMemberInfo()
         {
+            int serial = autoCheckSerial;
             if (Singleton<TeamMode>.Instance.MyTeamInfo != null)
             {
                 if (Singleton<TeamMode>.Instance.MyTeamInfo.list.Count >= 1 && !Singleton<TeamMode>.Instance.IsMirrorTeam())
@@ -142,7 +146,7 @@ namespace com.game.module.main
                     UpdateListObj(Singleton<TeamMode>.Instance.MyTeamInfo.list);
                     vp_Timer.In(10.0f, delegate ()
                     {
-                        AutoCheckTeamMemberInfo();
+                        if (serial == autoCheckSerial) AutoCheckTeamMemberInfo();
                     });
                 }                
             }
@@ -150,7 +154,7 @@ namespace com.game.module.main
             {
                 vp_Timer.In(15.0f, delegate ()
                 {
-                    AutoCheckTeamMemberInfo();
+                    if (serial == autoCheckSerial) AutoCheckTeamMemberInfo();
                 });
             }
         }
