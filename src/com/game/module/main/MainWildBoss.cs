@@ -144,6 +144,7 @@ using com.game;
         /// </summary>
         public void RegisterEvent()
         {
+            Singleton<WildBossMode>.Instance.dataUpdated -= DataUpdated;
             Singleton<WildBossMode>.Instance.dataUpdated += DataUpdated;
         }
 
