@@ -107,8 +107,11 @@ namespace com.game.module.main
             {
                 // Turning the effect off and then on restarts its animation even if it is already
                 // playing.
-                seqEffect.SetActive(false);
-                seqEffect.SetActive(true);
+                if (seqEffect)
+                {
+                    seqEffect.SetActive(false);
+                    seqEffect.SetActive(true);
+                }
                 labKill.text = null;
             }
         }
