@@ -86,12 +86,11 @@ namespace com.game.module.map
             uint mapId = MapParser.Instance.MapId;
             string mapIdStr = mapId.ToString();
             ServerNpcDisplay currNpcDisplay = AppMap.Instance.GetServerNpc(id);
-            if (currNpcDisplay == null)
-            {
-                return;
-            }
             //如果已在地图上
-            AppMap.Instance.remove(currNpcDisplay, true);
+            if (currNpcDisplay != null)
+            {
+                AppMap.Instance.remove(currNpcDisplay, true);
+            }
             // Only the current map's queue is searched; entries queued for other maps stay.
             IList<DisplayVo> list = _serverNpcVoList.ContainsKey(mapIdStr) ? _serverNpcVoList[mapIdStr] : null;
             if (list == null)
