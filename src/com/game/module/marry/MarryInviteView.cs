@@ -176,6 +176,7 @@ namespace com.game.module.marry {
         [XLua.Hotfix]
         private void SetOkBtnState()
 		{
+			btn_ok.SetActive(true);
 			if (MapParser.Instance.IsMarryMap)
 			{
 				if(Singleton<MarryMode>.Instance.MarryWeddingStateMsg.state == 2 )
