@@ -230,6 +230,7 @@ namespace com.game.module.marry
                 obj.FindInChild<UILabel>("Label").transform.localPosition = new Vector3(0, 0, 0);
                 obj.GetComponent<UIWidgetContainer>().onClick = OnClick;
                 obj.GetComponent<UIWidgetContainer>().onHover = OnHover;
+                obj.GetComponent<UIWidgetContainer>().enabled = true;
                 // The level threshold comes from guide limit entry 110. Friends below it get the
                 // marker text instead of their intimacy, but the row can still be clicked.
                 int lvl = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(110).lvl;
