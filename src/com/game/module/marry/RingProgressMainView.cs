@@ -310,7 +310,10 @@ namespace com.game.module.marry
                     {
                         // A failed level check moves the selection back to the previous tab, and
                         // preTog stays as it was.
-                        this.preTog.value = true;
+                        if (this.preTog != null)
+                        {
+                            this.preTog.value = true;
+                        }
                         return;
                     }
                     // The other pages close before this one opens, so only one child view is ever
