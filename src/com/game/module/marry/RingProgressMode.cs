@@ -49,8 +49,8 @@ namespace com.game.module.marry
         }
 
         /// <summary>
-        /// True only when every needed item has at least one copy in the bag. The count asked for
-        /// is not compared, so needing 3 with 1 held still passes. An empty list returns true.
+        /// True only when every needed item has at least the count asked for in the bag.
+        /// An empty list returns true.
         /// </summary>
         private bool GetBtn()
         {
@@ -63,7 +63,7 @@ namespace com.game.module.marry
             {
                 while (enumerator.MoveNext())
                 {
-                    if (Singleton<GoodsMode>.Instance.getGoodsCountInBag(enumerator.Current.key, -1) <= 0)
+                    if (Singleton<GoodsMode>.Instance.getGoodsCountInBag(enumerator.Current.key, -1) < enumerator.Current.val)
                     {
                         return false;
                     }
