@@ -227,10 +227,10 @@ namespace game.module.Alchemy.Reborn
                 resultGoods = tmp;
             }
             PCustomDataType.PEquip resultEquip = resultGoods.equip[0];
-            // Each GetRebornExp adds 1, so subtracting 1 leaves one extra unit overall. Example:
-            // level rows of exp 0 and 10, both items at level 0 with transExp 3, gives 4 + 4 - 1 =
-            // 7.
-            uint totalExp = GetRebornExp(g1) + GetRebornExp(g2) - 1;
+            // Each GetRebornExp adds 1, so subtracting 2 gives the exact total. Example:
+            // level rows of exp 0 and 10, both items at level 0 with transExp 3, gives 4 + 4 - 2 =
+            // 6.
+            uint totalExp = GetRebornExp(g1) + GetRebornExp(g2) - 2;
             Dictionary<uint, object> DataDic = BaseDataMgr.instance.GetDicByType<SysEquipTrans>();
             var lastSuitable = (SysEquipTrans)null;
             // Row keys are assumed to be 0 to Count-1 in rising exp order. When row i first
@@ -257,7 +257,7 @@ namespace game.module.Alchemy.Reborn
         /// <summary> 计算物品重生经验  </summary>
         public static uint GetRebornExp(PCustomDataType.PGoods goods)
         {
-            // A null item counts as 1, so a single item with TryReborn's minus 1 keeps its exact
+            // A null item counts as 1, so a single item with TryReborn's minus 2 keeps its exact
             // experience.
             if (goods == null)
             {
