@@ -358,10 +358,9 @@ namespace game.module.Alchemy.Reborn
                     return;
                 }
 
-                // Adds up the transExp of the main item and the items already placed. The new pick
-                // is left out of this sum, so the cap is only checked against what is placed so
-                // far.
-                uint trans = equip.transExp;
+                // Adds up the transExp of the main item, the new pick and the items already placed,
+                // so the cap is checked against the grade the pick would lead to.
+                uint trans = equip.transExp + pGoods.equip[0].transExp;
 
                 foreach (ItemContainer item in m_items)
                 {
@@ -374,7 +373,7 @@ namespace game.module.Alchemy.Reborn
 
                 int grade = RebornMode.Instance.ReturnGrade(trans);
                 SysEquipTrans eqTrans = BaseDataMgr.instance.GetDataById<SysEquipTrans>((uint)grade);
-                // The pick is dropped without any message when the grade is already at
+                // The pick is dropped without any message when adding it would reach
                 // REBORN_MAXLVL. It is also dropped when all five slots are full.
                 if (eqTrans.unikey < RebornMode.Instance.REBORN_MAXLVL)
                 {
@@ -724,9 +723,14 @@ namespace game.module.Alchemy.Reborn
 
             grade = RebornMode.Instance.ReturnGrade(trans);
 
-            // The bar's maximum is the exp of the row for the next grade. If that row has no exp,
-            // the bar division has no meaningful result.
+            // The bar's maximum is the exp of the row for the next grade; at the top grade, which
+            // has no next row, it is the top row's own exp. If that row has no exp, the bar
+            // division has no meaningful result.
             SysEquipTrans trans2 = BaseDataMgr.instance.GetDataById<SysEquipTrans>((uint)(grade + 1));
+            if (trans2 == null)
+            {
+                trans2 = BaseDataMgr.instance.GetDataById<SysEquipTrans>((uint)grade);
+            }
             // The target item is found by the number of grades gained over the main item's
             // transLvl. Its required level limits the player only when the main item is worn or in
             // the constellation list. For an item in the bag, getEquipIsWhere returns 0 and the
