@@ -426,6 +426,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARebirthOfASwordAtTheTopTierShowsItsExpAgainstTheTopTiersRow()
+        {
+            // an appraised purple sword of the top tier (2, 300 transfer exp) in the bag, picked in the rebirth tab
+            Wear(21004);
+            GameFixture.Receive(5 * 256 + 1, Body(ms =>
+            {
+                ms.writeUByte(1); ms.writeUShort(1);
+                ms.writeUInt(15); ms.writeUInt(21004); ms.writeUShort(1); ms.writeUByte(10); ms.writeUByte(1);
+                ms.writeUInt(0); ms.writeUShort(0); ms.writeUInt(0); ms.writeUInt(0);
+                ms.writeUShort(1); ms.writeUByte(1); ms.writeUByte(2); ms.writeUInt(300); ms.writeUInt(280);
+                ms.writeUShort(1); ms.writeUByte(4); ms.writeUInt(80); ms.writeUByte(4); ms.writeBool(false);
+                ms.writeUShort(0); ms.writeUShort(0); ms.writeUShort(0);
+            }));
+            Singleton<AlchemyView>.Instance.currentClickNavID = AlchemyView.NAVIGATION_TYPE.NAV_ALCHEMY;
+            UIGuideConst.openByUIGuideID(2);
+            Player.Run(3);
+            Transform forge = Singleton<AlchemyView>.Instance.gameObject.transform;
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_reborn").gameObject);
+            Player.Run(3);
+            Transform reborn = forge.Find("Reborn");
+            Player.Click(reborn.Find("SimpleBag/tab/onbag").gameObject);
+            Player.Click(reborn.Find("SimpleBag/equipList/0").gameObject);
+            Assert.Equal("21004", reborn.Find("item1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("300/300", Text(reborn, "expinfo/exp/label"));
+            Singleton<AlchemyView>.Instance.CloseView();
+            GameFixture.Receive(5 * 256 + 2, Body(ms => { ms.writeUByte(1); ms.writeUShort(1); ms.writeUInt(15); }));
+        }
+
+        [Fact]
         public void TheTemperTabShowsAPurpleSwordsSlotsAndATemperGoesOutAs14_50()
         {
             Transform forge = OpenForge(21004);
