@@ -438,6 +438,9 @@ namespace Game.Tests
             Receive(5, 1, ms => { proto_util.writeUByte(ms, 2); proto_util.writeShort(ms, 1); Goods(ms, 3, 22001, 2); });
             Assert.Equal("22001", Sprite(bag, "EquipList/Background/left/6/icon"));
             Assert.Equal(string.Empty, Sprite(bag, "content/PageView/0/2/icon"));
+            // taken off again (a stack of none on the body), its slot empties
+            Receive(5, 1, ms => { proto_util.writeUByte(ms, 2); proto_util.writeShort(ms, 1); Item(ms, 3, 22001, 0, 2); });
+            Assert.Equal(string.Empty, Sprite(bag, "EquipList/Background/left/6/icon"));
 
             // a refused put-on shows the server's reason (5: the bag is full)
             Receive(5, 6, ms => proto_util.writeUShort(ms, 5));
