@@ -70,6 +70,10 @@ namespace Com.Game.Module.Story
 		            trans = AppMap.Instance.me.StroyPetDisplay.Controller.transform;
 		        } else {
 		            var createAction = Singleton<StoryMode>.Instance.GetCreateAction(targetId);
+		            if (createAction == null) {
+		                Finish();
+		                return;
+		            }
 		            trans = AppMap.Instance.GetMonster(createAction.MonsterId).Controller.transform;
 		        }
 		        if (trans != null) {
