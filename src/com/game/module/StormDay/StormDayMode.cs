@@ -57,6 +57,10 @@ namespace Com.Game.Module.StormDay
 
         public void UpdateValue(uint id, uint n)
         {
+            if (m_InfoList == null)
+            {
+                return;
+            }
             foreach (var item in m_InfoList)
             {
                 if (item.id == id)
