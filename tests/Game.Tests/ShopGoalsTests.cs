@@ -478,6 +478,13 @@ namespace Game.Tests
             Assert.True(goal.gameObject.activeSelf);
             GameFixture.Receive(29 * 256 + 94, Body((ushort)0, 5u, (byte)1));
             Assert.False(view.Find("two/right/grid/2") != null && view.Find("two/right/grid/2").gameObject.activeSelf);
+
+            // The event ends (an empty list) while its tab is chosen: the next opening shows the overview.
+            GameFixture.Receive(29 * 256 + 93, Body((ushort)0));
+            Singleton<StormDayView>.Instance.CloseView();
+            UIGuideConst.openByUIGuideID(370);
+            Player.Run(1);
+            Assert.True(Singleton<StormDayView>.Instance.gameObject.transform.Find("one").gameObject.activeSelf);
             Singleton<StormDayView>.Instance.CloseView();
         }
 
