@@ -212,6 +212,12 @@ namespace Game.Tests
             socket.frames.Clear();
             Player.Click(grid.Find("1/btn").gameObject);
             Assert.Equal(new byte[] { 112, 5, 2 }, socket.frames[0]);
+            // a task the server holds none of shows its accept button, which asks for it as 112_4
+            Receive(112, 2, ms => { ms.writeUShort(1); ms.writeUInt(2); ms.writeUInt(5); ms.writeUInt(5); ms.writeUByte(2); });
+            Assert.True(grid.Find("0/btn").gameObject.activeSelf);
+            socket.frames.Clear();
+            Player.Click(grid.Find("0/btn").gameObject);
+            Assert.Equal(new byte[] { 112, 4, 1 }, socket.frames[0]);
 
             // opened before the war began (its enter button off), the screen's enter button enters the war's map once it begins
             Receive(112, 1, ms => ms.writeUShort(600));
