@@ -223,6 +223,16 @@ namespace Game.Tests
             Assert.Equal(sent, socket.frames.Count);
             Player.Click(souls.GetChild(1).Find("icon").gameObject);
             Assert.Equal("[1aba00]20[-]/100", Text(eat, "MainInfo/Exp/value"));
+            // the main and food picked are let go on closing: the next opening starts empty and
+            // feeds anew (soul 6 went back to the bag's end)
+            Player.Click(eat.Find("btn_close").gameObject);
+            Player.Click(Singleton<SoulHuntView>.Instance.gameObject.transform.Find("btn_autoeat").gameObject);
+            Player.Run(3);
+            eat = Singleton<SoulEatView>.Instance.gameObject.transform;
+            souls = eat.Find("soulsView/grid");
+            Assert.Equal("", Text(eat, "MainInfo/name"));
+            Player.Click(souls.GetChild(2).Find("icon").gameObject);
+            Player.Click(souls.GetChild(1).Find("icon").gameObject);
             Player.Click(eat.Find("btn_eat").gameObject);
             Assert.Equal(new byte[] { 81, 15, 0, 0, 0, 0, 6, 0, 1, 0, 0, 0, 9 }, socket.frames[socket.frames.Count - 1]);
             Receive(81, 2, ms => { proto_util.writeUByte(ms, 0); proto_util.writeShort(ms, 1); proto_util.writeUInt(ms, 9); });
