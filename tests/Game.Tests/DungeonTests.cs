@@ -881,6 +881,11 @@ namespace Game.Tests
             Transform screen = Singleton<TeamDungeonHookView>.Instance.gameObject.transform;
             Assert.Equal("[1ABA00]0[-][5e4641]/3", Text(screen, "lab_time"));
             Assert.Equal("Hunting Realm", Text(screen, "scrollview/grid/item(Clone)/lab_name"));
+            // with every run used its go sends nothing either: it tells so
+            socket.frames.Clear();
+            Player.Click(screen.Find("btn_go").gameObject);
+            Assert.DoesNotContain(socket.frames, f => f[0] == 49 && f[1] == 22);
+            Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
             Singleton<TeamDungeonHookView>.Instance.CloseView();
         }
 
