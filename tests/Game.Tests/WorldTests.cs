@@ -189,6 +189,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASnapshotPastTheLastMainTaskStillListsTheTaskThatCanBeTaken()
+        {
+            TaskModel tasks = Singleton<TaskModel>.Instance;
+            TaskType type = tasks.CurTaskType;
+            uint taskId = tasks.CurTaskId;
+            try
+            {
+                // 6_1 whose next main task 199999 has no row (the story is done), with the branch task 300001 to take
+                Receive(6, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 199999); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 1); proto_util.writeUInt(ms, 300001); });
+                Singleton<TaskView>.Instance.OpenView(TaskView.TaskTogView.canTake);
+                Player.Run(2);
+                Transform row = Singleton<TaskView>.Instance.gameObject.transform.Find("window/left/body/ScrollView/Grid/9");
+                Assert.True(row != null && row.gameObject.activeSelf);
+            }
+            finally
+            {
+                Singleton<TaskView>.Instance.CloseView();
+                Receive(6, 1, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 100001); proto_util.writeUShort(ms, 0); proto_util.writeUShort(ms, 0); });
+                tasks.CurTaskType = type;
+                tasks.CurTaskId = taskId;
+            }
+        }
+
+        [Fact]
         public void ARefusedTaskStaysUntakenAndAFigureWithNoHpFalls()
         {
             EnterCity();
