@@ -421,6 +421,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePetsListPutsTheOwlsHigherTitleBeforeTheStrongerFox()
+        {
+            Receive(38, 1, ms =>
+            {
+                proto_util.writeBool(ms, false);
+                proto_util.writeShort(ms, 2);
+                WriteCompanion(ms, 501, 1001, "Foxy", 150, 1, 2, 20000);
+                WriteCompanion(ms, 502, 1002, "Hooty", 12, 15, 2, 9000);
+            });
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            Transform grid = Singleton<TrumpView>.Instance.gameObject.transform.Find("trumplist/panel/right/container/grid");
+            Assert.Equal("1002", grid.GetChild(0).name);
+            Assert.Equal("1001", grid.GetChild(1).name);
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
         public void LevelUpOnTheFoxAndOnTheOwlPastLevel30SendsTheOneKeyLevelUpAndWithTooLittleGoldSendsNothing()
         {
             int level = MeVo.instance.Level;
