@@ -246,6 +246,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheEvolutionTipOfTheFoxAtEvolution0ShowsItsFirstStageAfterTheFullyEvolvedOwl()
+        {
+            Receive(38, 1, ms =>
+            {
+                proto_util.writeBool(ms, false);
+                proto_util.writeShort(ms, 2);
+                WriteCompanion(ms, 501, 1001, "Foxy", 12, 1, 0, 3456);
+                WriteCompanion(ms, 502, 1002, "Hooty", 150, 15, 6, 9000);
+            });
+            UIGuideConst.openByUIGuideID(4);
+            Frames(2);
+            Transform view = Singleton<TrumpView>.Instance.gameObject.transform;
+            Player.Click(view.Find("trumplist/panel/right/container/grid/1002/head/icon").gameObject);
+            Player.Click(view.Find("trumplist/panel/right/container/grid/1001/head/icon").gameObject);
+            Player.Click(view.Find("trumplist/panel/attr/Detailed").gameObject);
+            Transform tip = view.Find("trumplist/panel/attr/DetailedTip/evlove");
+            Assert.True(tip.Find("txt2").gameObject.activeSelf);
+            Assert.Equal("+10\n", Text(tip, "txt3"));
+            Assert.False(tip.Find("txt4").gameObject.activeSelf);
+            Singleton<TrumpView>.Instance.CloseView();
+            Frames(1);
+        }
+
+        [Fact]
         public void AFreeAssistSlotOfTheOwlTakesTheCompanionChosenInThePickList()
         {
             ReceiveCompanions(150);
