@@ -298,7 +298,7 @@ namespace Com.Game.Module.TopList{
                 int index = int.Parse(go.name) - 1;
                 if (index >= 1)
                 {
-                    if (trumpModelVo.normalSkillList[index - 1].isOpen)
+                    if (index <= trumpModelVo.normalSkillList.Count && trumpModelVo.normalSkillList[index - 1].isOpen)
                     {
                         TrumpSkillTips.Instance.ShowNormalSkillTips(trumpModelVo.normalSkillList[index - 1], index, -60 + index * 45, -100);
                     }
