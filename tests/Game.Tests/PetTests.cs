@@ -239,6 +239,7 @@ namespace Game.Tests
             Assert.Equal("20000", Text(reborn, "cost"));
             Assert.Equal("3", Text(reborn, "needEvoLv"));
             Assert.EndsWith("[1aba00]1000[-]", Text(reborn, "attrsReborn/0"));
+            Assert.Equal("[8b7560]HP:[-][5e4641]500[-]", Text(reborn, "attrsCur/0"));
 
             Singleton<TrumpRebornView>.Instance.CloseView();
             Singleton<TrumpView>.Instance.CloseView();
