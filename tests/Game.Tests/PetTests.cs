@@ -332,6 +332,10 @@ namespace Game.Tests
             Assert.Equal("[1aba00]Empty[-]", Text(mark, "right/marks/4/status"));
             Assert.Equal("[7c7c7c]Opens at level 25[-]", Text(mark, "right/marks/5/status"));
             Assert.Equal("[7c7c7c]Opens at level 35[-]", Text(mark, "right/marks/6/status"));
+            // an open empty hole's add button sets a mark into it
+            socket.frames.Clear();
+            Player.Click(mark.Find("right/marks/4/btn_change").gameObject);
+            Assert.Equal(new byte[] { 38, 30, 0, 0, 1, 246, 4 }, socket.frames[0]);
 
             socket.frames.Clear();
             Button summon = mark.Find("left/summon/btn_summon").GetComponent<Button>();
