@@ -57,7 +57,8 @@ namespace com.game.module.Community
             url = url + "_" + texture.width + "_" + texture.height;
             var www = new WWW(url);
             yield return www;
-            if (www.error != null || www.texture == null)
+            Texture2D tex = (www.error == null) ? www.texture : null;
+            if (tex == null)
             {
                 if (errorCallBack != null)
                 {
@@ -70,8 +71,8 @@ namespace com.game.module.Community
             }
             else
             {
-                www.texture.filterMode = FilterMode.Bilinear;
-                texture.mainTexture = www.texture;
+                tex.filterMode = FilterMode.Bilinear;
+                texture.mainTexture = tex;
             }
             www.Dispose();
         }
