@@ -179,6 +179,36 @@ namespace Game.Tests
             Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.resetGoods();
         }
 
+        /// <summary>
+        /// Opened a second time, the newcomer gifts build their tabs anew; a pack whose time is up
+        /// greys the get button, and the free gift's tab, still running, frees it for its claim.
+        /// </summary>
+        [Fact]
+        public void TheReopenedNewcomerGiftsFreeTheGetButtonOnTheFreeGiftsTabAfterAnExpiredPack()
+        {
+            GameFixture.Receive(29 * 256 + 76, Body((ushort)0, (ushort)3,
+                (ushort)10001, (byte)1, 86400u, (ushort)1, 100001u, 5u, (byte)1, (ushort)1, 900001u, 100u, (byte)0,
+                (ushort)20001, (byte)0, 0u, (ushort)1, 100003u, 1u, (byte)1, (ushort)1, 900001u, 300u, (byte)0,
+                (ushort)20002, (byte)0, 86400u, (ushort)1, 100003u, 2u, (byte)1, (ushort)1, 900001u, 600u, (byte)0));
+            foreach (ushort id in new ushort[] { 20001, 20002, 10001 })
+            {
+                GameFixture.Receive(29 * 256 + 77, Body((ushort)0, id, (ushort)1, (ushort)1, 900001u, 50u, (byte)0));
+            }
+            Singleton<ExperienceMode>.Instance.OpenExperieItem(310);
+            Singleton<ZeroGiftView>.Instance.CloseView();
+            Player.Run(1);
+            Singleton<ExperienceMode>.Instance.OpenExperieItem(310);
+            Player.Run(1);
+            Transform view = Singleton<ZeroGiftView>.Instance.gameObject.transform;
+            Player.Click(view.Find("leftScrollerView/20001").gameObject);
+            Assert.False(view.Find("bottom_btn_get").GetComponent<Button>().isEnabled);
+            Player.Click(view.Find("leftScrollerView/10001").gameObject);
+            socket.frames.Clear();
+            Player.Click(view.Find("bottom_btn_get").gameObject);
+            Assert.Equal(new byte[] { 29, 79, 0x27, 0x11 }, socket.frames[0]);
+            Singleton<ZeroGiftView>.Instance.CloseView();
+        }
+
         [Fact]
         public void TheSevenDayTargetsListTheDaysTargetsAndATakenOneMovesDownMarkedTaken()
         {
