@@ -227,6 +227,26 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Outside awakening the rage (108_2) rises by one a second up to the full 300; the awaken
+        /// button then asks the server to awaken (108_3).
+        /// </summary>
+        [Fact]
+        public void RageRisesToFullAndTheAwakenButtonThenAsksToAwaken()
+        {
+            EnterMap(20001);
+            Receive(108, 2, ms => proto_util.writeUInt(ms, 297));
+            Player.Run(150);
+            socket.frames.Clear();
+            Player.Click(Singleton<MainView>.Instance.gameObject.transform.Find("skill/container/jineng/btn_fa").gameObject);
+            Player.Run(30);
+            Assert.Contains(new byte[] { 108, 3, 1 }, socket.frames);
+            Receive(108, 3, ms => { proto_util.writeUShort(ms, 1); proto_util.writeULong(ms, 0); proto_util.writeShort(ms, 0); });
+            Receive(108, 2, ms => proto_util.writeUInt(ms, 0));
+            EnterMap(10000);
+            Singleton<MainView>.Instance.CloseView();
+        }
+
+        /// <summary>
         /// A skill that is not open yet at the role's level stays locked on the bar and a tap
         /// sends nothing; in the city (a safe map) no skill is cast either.
         /// </summary>
