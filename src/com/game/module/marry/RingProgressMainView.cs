@@ -369,7 +369,10 @@ namespace com.game.module.marry
                     Singleton<BabyView>.Instance.CloseView();
                     if (!OpenLevelLimitManager.CheckOpenState(0x163, true))
                     {
-                        this.preTog.value = true;
+                        if (this.preTog != null)
+                        {
+                            this.preTog.value = true;
+                        }
                         return;
                     }
                     this.lab_title.text = LanguageManager.GetWord("RingProgressMainView_400", new string[0]);
@@ -386,7 +389,10 @@ namespace com.game.module.marry
                     Singleton<LoveRewardBoxView>.Instance.CloseView();
                     if (!OpenLevelLimitManager.CheckOpenState(0x166, true))
                     {
-                        this.preTog.value = true;
+                        if (this.preTog != null)
+                        {
+                            this.preTog.value = true;
+                        }
                         return;
                     }
                     this.lab_title.text = LanguageManager.GetWord("RingProgressMainView_500", new string[0]);
