@@ -1655,7 +1655,8 @@ namespace Game.Tests
         /// blessing window on the couple, its send button the gifts (asking the blessings, 61_9), and a gift's
         /// button blesses with it (61_10); once blessed (61_9) the gifts are shut. The player's own wedding's tip opens
         /// the invite screen, asking its guests (61_17) and applicants (61_18): each tab clicked shows its list's panel and
-        /// turns the tab before off, and an applicant's button invites her (61_15). The wedding over (state 4) puts the tip out.
+        /// turns the tab before off, and an applicant's button invites her (61_15); on the wedding's map its start shows the
+        /// ritual's button that the ready state hid. The wedding over (state 4) puts the tip out.
         /// </summary>
         [Fact]
         public void AWeddingHeldLightsTheTipWhoseBlessingWindowSendsTheGiftChosenAndTheCouplesInviteScreenTillItIsOver()
@@ -1728,6 +1729,14 @@ namespace Game.Tests
             Player.Click(invite.Find("btn_add").gameObject);
             Player.Click(Player.Find("UIRoot/ConfirmView(Clone)/tanchuang1/btn_queding"));
             Assert.Equal(new byte[] { 61, 14 }, socket.frames[socket.frames.Count - 1]);
+            // on the wedding's map the ready wedding hides the main button; its start (2) shows the ritual's
+            MapParser.Instance.IsMarryMap = true;
+            wedding(1, MeVo.instance.Id);
+            Assert.False(invite.Find("btn_ok").gameObject.activeSelf);
+            wedding(2, MeVo.instance.Id);
+            Assert.True(invite.Find("btn_ok").gameObject.activeSelf);
+            Assert.Equal(LanguageManager.GetWord("MarryInviteView_300"), GameFixture.Text(invite, "btn_ok/label"));
+            MapParser.Instance.IsMarryMap = false;
             Singleton<MarryInviteView>.Instance.CloseView();
             wedding(4, 2201);
             Player.Run(90);
