@@ -23,7 +23,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Battle, skills, buffs and effects (issue 12): the wolf den entered through the map frames,
+    /// Battle, skills, buffs and effects: the wolf den entered through the map frames,
     /// a skill tap and the cast frame out, the server's hit, kill streak and buff frames in and the
     /// main screen's widgets; the skill screen's list and upgrade request; then the timed parts the
     /// battle screens rest on, run through the frame loop — a health bar sliding to its new value,

@@ -40,7 +40,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Dungeons, towers and bosses (issue 19): each screen opened as the player opens it, a reply
+    /// Dungeons, towers and bosses: each screen opened as the player opens it, a reply
     /// frame in and the view's widgets, a click and the request frame out; then the rules the
     /// copies rest on (an error reply changes nothing, the entries left count down).
     /// </summary>

@@ -35,7 +35,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Activities (issue 20): the rune (zifu) info reply fills ZiFuMode and a log request goes out
+    /// Activities: the rune (zifu) info reply fills ZiFuMode and a log request goes out
     /// as 123_12; an error reply changes nothing; the challenge-god floor reply reaches its mode.
     /// </summary>
     [Collection("Game")]

@@ -21,7 +21,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Equipment forging (issue 15): the role wears the iron sword (21001, one attack gem set, strengthen
+    /// Equipment forging: the role wears the iron sword (21001, one attack gem set, strengthen
     /// level 5) with gems and strengthen stones in the bag; each forge screen opened as the player opens
     /// it, a click and the request frame out, the reply frames in and the screen's widgets.
     /// </summary>

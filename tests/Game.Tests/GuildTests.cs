@@ -16,7 +16,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Guild (issue 18): the guild list a role without a guild opens from the main screen (panel 7),
+    /// Guild: the guild list a role without a guild opens from the main screen (panel 7),
     /// the pages and the search the server answers, and the apply it sends.
     /// </summary>
     [Collection("Game")]

@@ -24,7 +24,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Appearance, companions and pets (issue 14): each screen opened as the main screen's icon
+    /// Appearance, companions and pets: each screen opened as the main screen's icon
     /// opens it, a reply frame (written as in the reply files) in through Main's command table,
     /// the mode and the widgets; a click and the request frame out; the rules the screens rest on.
     /// </summary>

@@ -17,7 +17,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Companion equipment, rebirth and contracts (issue 14): the companion screen opened as the
+    /// Companion equipment, rebirth and contracts: the companion screen opened as the
     /// main screen's icon opens it, the owl shown, its equipment panel or rebirth window opened by
     /// their buttons; a click and the request frame out; the server's reply in and the widgets.
     /// </summary>

@@ -23,7 +23,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// PvP (issue 21): the duel, melee and brave duel screens opened as their openers open them
+    /// PvP: the duel, melee and brave duel screens opened as their openers open them
     /// (an activity's opening hint, the activity list), the reply frames in and the widgets, a
     /// click and the request frame out; the automatic-kill invitation's bubble; the king war
     /// result's bubble and alert; the tournament's replies read into KingWarMode and raise the codes its views listen for; the live finals

@@ -21,7 +21,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// The role's growth screens (issue 13, second helper): the constellation hub with its soul and
+    /// The role's growth screens: the constellation hub with its soul and
     /// elixir tabs, filled by what the server pushes at entry; the VIP screen with its level's shop offer.
     /// </summary>
     [Collection("Game")]

@@ -19,7 +19,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Character, attributes and inventory (issue 13): reply frames go through Main's command
+    /// Character, attributes and inventory: reply frames go through Main's command
     /// table to the role part's handlers and land in the modes; the requests they send.
     /// </summary>
     [Collection("Game")]

@@ -28,8 +28,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// Daily and growth goals, the storm day, red packets, the lucky roulette and the red packet
-    /// rooms (issue 16, second half), the sign-in's claim, gift codes, the download, days and login
-    /// gifts and the daily goals' claims (issue 30): each screen opened as the player opens it, a reply frame in
+    /// rooms, the sign-in's claim, gift codes, the download, days and login
+    /// gifts and the daily goals' claims: each screen opened as the player opens it, a reply frame in
     /// and its widgets, a click and the request out; the replies as the server writes them, read by
     /// their messages into the modes, and the rules the views rest on.
     /// </summary>

@@ -28,7 +28,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Shops, payments and gifts (issue 16): the grocer's shop, the mall, recharge through the
+    /// Shops, payments and gifts: the grocer's shop, the mall, recharge through the
     /// billing stand-in (which answers unpaid) and the first-pay gift, each opened as the player
     /// opens it, a reply frame in and the view's widgets, a click and the request frame out; the
     /// auction house's buy page (a page of the first kind's goods, a buy); the rules the mall rests on (an

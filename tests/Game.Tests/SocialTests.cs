@@ -38,7 +38,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Friends, chat, mail and rankings (issue 17): reply frames handed to the controls' handlers
+    /// Friends, chat, mail and rankings: reply frames handed to the controls' handlers
     /// as the socket hands them (cmd bytes, then the body), then the modes' state; requests the
     /// modes send, as frames on the socket.
     /// </summary>

@@ -28,7 +28,7 @@ using static GameFixture;
 namespace Game.Tests
 {
     /// <summary>
-    /// Map, movement, characters, NPCs, tasks, story and guide (issue 11): entering the city with
+    /// Map, movement, characters, NPCs, tasks, story and guide: entering the city with
     /// its figures, a walk, the task row walking to its NPC whose talk takes and hands in the task;
     /// then the rules auto-walk rests on (path finding on a map's tiles) and the widgets over the
     /// figures.
