@@ -320,14 +320,14 @@ namespace Com.Game.Module.Trump
             this.tab_all.onStateChange = (this.tab_physic.onStateChange = (this.tab_magic.onStateChange = (this.tab_shenshou.onStateChange = new UIToggle.OnStateChange(this.OnChangeTab))));
             for (int j = 0; j < 2; j++)
             {
-                UIToggle uIToggle = NGUITools.FindInChild<UIToggle>(this.left2Panel, "tab/" + (j + 1).ToString());
-                this.groupToggles[j] = uIToggle;
+                UIToggle groupToggle = NGUITools.FindInChild<UIToggle>(this.left2Panel, "tab/" + (j + 1).ToString());
+                this.groupToggles[j] = groupToggle;
             }
             UIToggle[] array = this.groupToggles;
             for (int k = 0; k < array.Length; k++)
             {
-                UIToggle uIToggle2 = array[k];
-                uIToggle2.onStateChange = new UIToggle.OnStateChange(this.OnGroupSelected);
+                UIToggle groupToggle = array[k];
+                groupToggle.onStateChange = new UIToggle.OnStateChange(this.OnGroupSelected);
             }
             this.petfunction = this.FindChild("panel/petfunction");
             this.petfunction.SetActive(false);
@@ -489,11 +489,11 @@ namespace Com.Game.Module.Trump
             // The same comparer runs after SortGroupTrump, so for groups the final order is the
             // one SortTrumpList produces on the copy.
             allTrumps.Sort(new Comparison<TrumpVo>(this.SortTrumpList));
-            foreach (TrumpVo current2 in allTrumps)
+            foreach (TrumpVo trump in allTrumps)
             {
-                if (!this.PetFilterShenShouFunc(current2.SysTrump, this.petShowType))
+                if (!this.PetFilterShenShouFunc(trump.SysTrump, this.petShowType))
                 {
-                    this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, current2.SysTrump, num, true, this.grid.transform, true, current2.pTrump.id));
+                    this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, trump.SysTrump, num, true, this.grid.transform, true, trump.pTrump.id));
                     num++;
                 }
             }
@@ -505,37 +505,37 @@ namespace Com.Game.Module.Trump
                 // This sorts the shared static SysTrumps in place, so other readers of that list
                 // also see the title-descending order.
                 TrumpLogic.SysTrumps.Sort((SysTrumpVo a, SysTrumpVo b) => b.title.CompareTo(a.title));
-                foreach (SysTrumpVo current3 in TrumpLogic.SysTrumps)
+                foreach (SysTrumpVo sysTrump in TrumpLogic.SysTrumps)
                 {
-                    if (GameConfig.IsDisplayClose(current3.id, DisplayCloseType.Pet))
+                    if (GameConfig.IsDisplayClose(sysTrump.id, DisplayCloseType.Pet))
                     {
                         continue;
                     }
 
-                    if (TrumpLogic.IsOwn(current3))
+                    if (TrumpLogic.IsOwn(sysTrump))
                         continue;
 
-                    if (TrumpLogic.CanOwn(current3))
+                    if (TrumpLogic.CanOwn(sysTrump))
                     {
-                        if (!this.PetFilterShenShouFunc(current3, this.petShowType))
+                        if (!this.PetFilterShenShouFunc(sysTrump, this.petShowType))
                         {
-                            this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, current3, num, true, this.grid.transform, false, 0u));
+                            this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, sysTrump, num, true, this.grid.transform, false, 0u));
                             num++;
                         }
                     }
                     else
                     {
-                        list.Add(current3);
+                        list.Add(sysTrump);
                     }
                 }
             }
             if (type == TrumpListViewNav.allpet)
             {
-                foreach (SysTrumpVo current4 in list)
+                foreach (SysTrumpVo sysTrump in list)
                 {
-                    if (!this.PetFilterShenShouFunc(current4, this.petShowType))
+                    if (!this.PetFilterShenShouFunc(sysTrump, this.petShowType))
                     {
-                        this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, current4, num, false, this.grid.transform, false, 0u));
+                        this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, sysTrump, num, false, this.grid.transform, false, 0u));
                         num++;
                     }
                 }
@@ -944,11 +944,11 @@ namespace Com.Game.Module.Trump
         {
             // The guide shows the soul stones owned against compound_soul[0]. The count turns red
             // while it is below that need.
-            SysTrumpVo dataById = BaseDataMgr.instance.GetDataById<SysTrumpVo>(id);
-            this.GuideItem.setGoods((uint)dataById.soul_id, 0u, true);
+            SysTrumpVo sysTrump = BaseDataMgr.instance.GetDataById<SysTrumpVo>(id);
+            this.GuideItem.setGoods((uint)sysTrump.soul_id, 0u, true);
             this.GuideItem.updateGoodsSprite(true);
-            int num = dataById.compound_soul[0];
-            int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)dataById.soul_id, -1);
+            int num = sysTrump.compound_soul[0];
+            int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)sysTrump.soul_id, -1);
             UILabel uILabel = NGUITools.FindInChild<UILabel>(this.GuideItem.gameObject, "num");
             if (goodsCountInBag >= num)
             {
@@ -959,16 +959,16 @@ namespace Com.Game.Module.Trump
                 uILabel.color = Color.red;
             }
             uILabel.text = goodsCountInBag.ToString() + "/" + num.ToString();
-            SysItemVo dataById2 = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)dataById.soul_id);
+            SysItemVo soulItem = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)sysTrump.soul_id);
             this.lbl_GuideMsg.text = string.Concat(new object[]
 			{
 				LanguageManager.GetWord("TrumpListView_2100"),
 				num,
 				LanguageManager.GetWord("TrumpListView_2200"),
-				ColorUtils.GetEquipColor(dataById2.color, dataById2.name),
+				ColorUtils.GetEquipColor(soulItem.color, soulItem.name),
 				"\n",
 				LanguageManager.GetWord("TrumpListView_2300"),
-				ColorUtils.GetEquipColor(dataById.title, dataById.name)
+				ColorUtils.GetEquipColor(sysTrump.title, sysTrump.name)
 			});
             this.GuideMsg.SetActive(true);
         }
@@ -999,8 +999,8 @@ namespace Com.Game.Module.Trump
             {
                 for (int i = 0; i < this.TeamList.Count; i++)
                 {
-                    UISprite uISprite = NGUITools.FindInChild<UISprite>(this.TeamList[i].gameObject, "hhhd");
-                    NGUITools.SetActive(uISprite, false);
+                    UISprite redDot = NGUITools.FindInChild<UISprite>(this.TeamList[i].gameObject, "hhhd");
+                    NGUITools.SetActive(redDot, false);
                 }
             }
             else
@@ -1015,25 +1015,25 @@ namespace Com.Game.Module.Trump
                         // ReturnListCount reports candidates for the assist list. It applies only
                         // while the active companion is the one shown.
                         bool flag = (ulong)num < (ulong)((long)(j + 1));
-                        UISprite uISprite2 = NGUITools.FindInChild<UISprite>(this.TeamList[j].gameObject, "hhhd");
+                        UISprite redDot = NGUITools.FindInChild<UISprite>(this.TeamList[j].gameObject, "hhhd");
                         if (flag)
                         {
-                            NGUITools.SetActive(uISprite2, false);
+                            NGUITools.SetActive(redDot, false);
                         }
                         else if (j >= trumpVo.pTrump.assist.Count)
                         {
                             if (Singleton<TrumpMode>.Instance.ReturnListCount(trumpVo.pTrump.assist) == 0)
                             {
-                                NGUITools.SetActive(uISprite2, false);
+                                NGUITools.SetActive(redDot, false);
                             }
                             else
                             {
-                                NGUITools.SetActive(uISprite2, true);
+                                NGUITools.SetActive(redDot, true);
                             }
                         }
                         else
                         {
-                            NGUITools.SetActive(uISprite2, false);
+                            NGUITools.SetActive(redDot, false);
                         }
                     }
                 }
@@ -1041,8 +1041,8 @@ namespace Com.Game.Module.Trump
                 {
                     for (int k = 0; k < this.TeamList.Count; k++)
                     {
-                        UISprite uISprite3 = NGUITools.FindInChild<UISprite>(this.TeamList[k].gameObject, "hhhd");
-                        NGUITools.SetActive(uISprite3, false);
+                        UISprite redDot = NGUITools.FindInChild<UISprite>(this.TeamList[k].gameObject, "hhhd");
+                        NGUITools.SetActive(redDot, false);
                     }
                 }
             }
@@ -1057,44 +1057,44 @@ namespace Com.Game.Module.Trump
             }
             for (int i = 0; i < this.TeamList.Count; i++)
             {
-                GameObject gameObject = this.TeamList[i];
-                UISprite uISprite = NGUITools.FindInChild<UISprite>(gameObject, "icon");
-                UISprite uISprite2 = NGUITools.FindInChild<UISprite>(gameObject, "bg/effect_background");
-                Button btn = NGUITools.FindInChild<Button>(gameObject, null);
-                GameObject gameObject2 = NGUITools.FindChild<GameObject>(gameObject, "effect");
+                GameObject slot = this.TeamList[i];
+                UISprite icon = NGUITools.FindInChild<UISprite>(slot, "icon");
+                UISprite frame = NGUITools.FindInChild<UISprite>(slot, "bg/effect_background");
+                Button btn = NGUITools.FindInChild<Button>(slot, null);
+                GameObject effectGo = NGUITools.FindChild<GameObject>(slot, "effect");
                 // Slot i+1 is locked when the companion's assist limit is below it. With OnlyID 0
                 // the limit is 0, so all six slots are locked.
                 bool flag = (ulong)num < (ulong)((long)(i + 1));
-                NGUITools.SetActive(NGUITools.FindInChild<UISprite>(gameObject, "lock"), flag);
-                gameObject2.SetActive(false);
+                NGUITools.SetActive(NGUITools.FindInChild<UISprite>(slot, "lock"), flag);
+                effectGo.SetActive(false);
                 if (assist == null)
                 {
-                    gameObject2.SetActive(!flag);
+                    effectGo.SetActive(!flag);
                     // An empty slot is named "0". OnTeamItemClick passes the name to
                     // ChooseTrumpView as the occupant id, so 0 means empty.
-                    gameObject.name = "0";
-                    uISprite.atlas = null;
-                    uISprite2.atlas = null;
-                    NGUITools.SetActive(uISprite2, false);
+                    slot.name = "0";
+                    icon.atlas = null;
+                    frame.atlas = null;
+                    NGUITools.SetActive(frame, false);
                 }
                 else if (assist.Count > i)
                 {
                     TrumpVo trumpById = Singleton<TrumpMode>.Instance.GetTrumpById(assist[i]);
-                    gameObject.name = trumpById.Id.ToString();
-                    uISprite.atlas = Singleton<ItemManager>.Instance.GetAtlasFromeIconId((uint)trumpById.SysTrump.icon);
-                    uISprite2.atlas = Singleton<AtlasManager>.Instance.GetAtlas("common");
-                    uISprite.spriteName = trumpById.SysTrump.icon.ToString();
-                    NGUITools.SetActive(uISprite2, true);
+                    slot.name = trumpById.Id.ToString();
+                    icon.atlas = Singleton<ItemManager>.Instance.GetAtlasFromeIconId((uint)trumpById.SysTrump.icon);
+                    frame.atlas = Singleton<AtlasManager>.Instance.GetAtlas("common");
+                    icon.spriteName = trumpById.SysTrump.icon.ToString();
+                    NGUITools.SetActive(frame, true);
                     // The frame sprite name is the color frame name with "1" appended.
-                    uISprite2.spriteName = UIUtils.getItemFrameNameByColor(trumpById.SysTrump.title) + 1;
+                    frame.spriteName = UIUtils.getItemFrameNameByColor(trumpById.SysTrump.title) + 1;
                 }
                 else
                 {
-                    gameObject2.SetActive(!flag);
-                    gameObject.name = "0";
-                    uISprite.atlas = null;
-                    uISprite2.atlas = null;
-                    NGUITools.SetActive(uISprite2, false);
+                    effectGo.SetActive(!flag);
+                    slot.name = "0";
+                    icon.atlas = null;
+                    frame.atlas = null;
+                    NGUITools.SetActive(frame, false);
                 }
                 // This runs once per slot inside the loop. It rebuilds every slot's red dot each
                 // time, so the last call decides the final state.
@@ -1117,14 +1117,14 @@ namespace Com.Game.Module.Trump
             {
                 if (j > 1L)
                 {
-                    GameObject gameObject3 = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + j);
-                    GameObject gameObject4 = NGUITools.FindChild<GameObject>(gameObject3, "head/icon");
-                    BoxCollider component = gameObject3.GetComponent<BoxCollider>();
+                    GameObject assistItem = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + j);
+                    GameObject headIcon = NGUITools.FindChild<GameObject>(assistItem, "head/icon");
+                    BoxCollider itemCollider = assistItem.GetComponent<BoxCollider>();
                     bool enabled = (ulong)num >= (ulong)j;
-                    gameObject4.GetComponent<BoxCollider>().enabled = enabled;
-                    component.enabled = enabled;
-                    NGUITools.FindChild<GameObject>(gameObject3, "head/suo").SetActive((ulong)num < (ulong)j);
-                    NGUITools.FindChild<GameObject>(gameObject3, "head/suotxt").SetActive((ulong)num < (ulong)j);
+                    headIcon.GetComponent<BoxCollider>().enabled = enabled;
+                    itemCollider.enabled = enabled;
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive((ulong)num < (ulong)j);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive((ulong)num < (ulong)j);
                 }
             }
         }
@@ -1157,12 +1157,12 @@ namespace Com.Game.Module.Trump
                 if (this.subViewType == TrumpSubViewType.Yulan)
                 {
                     uint trumpId = uint.Parse(obj.name);
-                    SysTrumpVo dataById = BaseDataMgr.instance.GetDataById<SysTrumpVo>(trumpId);
+                    SysTrumpVo sysTrump = BaseDataMgr.instance.GetDataById<SysTrumpVo>(trumpId);
                     // On the Yulan view a click on a summonable companion also requests the
                     // summon, but only when the player's level has reached call_lvl.
-                    if (TrumpLogic.CanOwn(dataById))
+                    if (TrumpLogic.CanOwn(sysTrump))
                     {
-                        if (dataById.call_lvl <= MeVo.instance.Level)
+                        if (sysTrump.call_lvl <= MeVo.instance.Level)
                         {
                             Singleton<TrumpControl>.Instance.SendSummonTrump(trumpId);
                         }
@@ -1182,10 +1182,10 @@ namespace Com.Game.Module.Trump
                 else if (this.subViewType == TrumpSubViewType.Shuxing)
                 {
                     uint num = uint.Parse(obj.name);
-                    SysTrumpVo dataById2 = BaseDataMgr.instance.GetDataById<SysTrumpVo>(num);
-                    if (TrumpLogic.CanOwn(dataById2))
+                    SysTrumpVo sysTrump = BaseDataMgr.instance.GetDataById<SysTrumpVo>(num);
+                    if (TrumpLogic.CanOwn(sysTrump))
                     {
-                        if (dataById2.call_lvl <= MeVo.instance.Level)
+                        if (sysTrump.call_lvl <= MeVo.instance.Level)
                         {
                             Singleton<TrumpControl>.Instance.SendSummonTrump(num);
                         }
@@ -1240,8 +1240,8 @@ namespace Com.Game.Module.Trump
             this.lefTrumpId = trumpId;
             SysTrumpVo dataById = BaseDataMgr.instance.GetDataById<SysTrumpVo>(trumpId);
             NGUITools.FindInChild<UISprite>(this.left1Panel, "top/icon").spriteName = UIUtils.GetAttTypeImageName(dataById.type);
-            UILabel uILabel = NGUITools.FindInChild<UILabel>(this.left1Panel, "top/name");
-            UILabel uILabel2 = NGUITools.FindInChild<UILabel>(this.left1Panel, "fightValue");
+            UILabel nameLabel = NGUITools.FindInChild<UILabel>(this.left1Panel, "top/name");
+            UILabel fightLabel = NGUITools.FindInChild<UILabel>(this.left1Panel, "fightValue");
             // Unowned companions are previewed with a temporary level-1 vo so the name, fight
             // value and model still display.
             if (TrumpLogic.IsOwn(dataById))
@@ -1258,8 +1258,8 @@ namespace Com.Game.Module.Trump
                 this.btnChangeName.SetActive(false);
                 this.btnEquip.SetActive(false);
             }
-            uILabel.text = TrumpLogic.GetPetName(trumpModelVo.pTrump.evolution, trumpModelVo.Name, trumpModelVo.SysTrump.title);
-            uILabel2.text = LanguageManager.GetWord("TrumpListView_800") + trumpModelVo.pTrump.fightPoint;
+            nameLabel.text = TrumpLogic.GetPetName(trumpModelVo.pTrump.evolution, trumpModelVo.Name, trumpModelVo.SysTrump.title);
+            fightLabel.text = LanguageManager.GetWord("TrumpListView_800") + trumpModelVo.pTrump.fightPoint;
             this.loadTrumpModel();
         }
 
@@ -1313,26 +1313,26 @@ namespace Com.Game.Module.Trump
             this.SetTrumpsInfo(TrumpListViewNav.group, false);
             this.UpdateChuZhanTag();
             TrumpVo trumpVo = (pTrumpSet == null || pTrumpSet.mainId == 0u) ? null : Singleton<TrumpMode>.Instance.GetTrumpById(pTrumpSet.mainId);
-            GameObject gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/pet");
-            this.SetTrumpInfo(gameObject, trumpVo, 0u);
+            GameObject petSlot = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/pet");
+            this.SetTrumpInfo(petSlot, trumpVo, 0u);
             TrumpVo leadVo = trumpVo;
             this.UpdateTrumpGridLock((pTrumpSet == null) ? 0u : pTrumpSet.mainId);
             List<PKeyValue> list = (pTrumpSet == null) ? null : pTrumpSet.assistList;
-            for (uint num2 = 1u; num2 <= 6L; num2 += 1u)
+            for (uint pos = 1u; pos <= 6L; pos += 1u)
             {
-                PKeyValue pKeyValue = Singleton<TrumpMode>.Instance.FindFromListByPos(list, num2);
-                gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + num2);
+                PKeyValue pKeyValue = Singleton<TrumpMode>.Instance.FindFromListByPos(list, pos);
+                petSlot = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + pos);
                 trumpVo = ((pKeyValue != null) ? Singleton<TrumpMode>.Instance.GetTrumpById(pKeyValue.val) : null);
-                this.SetTrumpInfo2(gameObject, trumpVo, num2);
+                this.SetTrumpInfo2(petSlot, trumpVo, pos);
             }
             UILabel uILabel = NGUITools.FindInChild<UILabel>(this.left2Panel, "assist/fightPoint");
             bool flag = pTrumpSet != null && pTrumpSet.mainId != 0u;
             NGUITools.SetActive(uILabel, flag);
-            GameObject gameObject2 = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/skills");
-            gameObject2.SetActive(flag);
+            GameObject leaderSkills = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/skills");
+            leaderSkills.SetActive(flag);
             if (flag)
             {
-                this.setBaseSkill(gameObject2, leadVo);
+                this.setBaseSkill(leaderSkills, leadVo);
                 Dictionary<PropertyConst, int> trumpSetPropertyDic = TrumpLogic.GetTrumpSetPropertyDic(pTrumpSet);
                 uILabel.text = string.Format(LanguageManager.GetWord("TrumpListView_2700"), GoodsConst.CalcFightPoint(trumpSetPropertyDic, leadVo.AttType, (int)leadVo.pTrump.level, false, false));
             }
@@ -1536,8 +1536,8 @@ namespace Com.Game.Module.Trump
 
         private void UpdateStars(GameObject stars, int star)
         {
-            int num = 5;
-            string text = "star03";
+            int rowSize = 5;
+            string baseSprite = "star03";
             string[] array = new string[]
             {
                 "star07",
@@ -1548,28 +1548,28 @@ namespace Com.Game.Module.Trump
             // Stars come in rows of 5 and the tier picks the sprite set. For example star=7 gives
             // tier (7+4)/5-1 = 1, so the lit sprite is "star08", and the unlit sprite is array[0]
             // = "star07". star=0 or star=5 gives tier 0, which uses "star03" for unlit stars.
-            int num2 = Math.Max((star + num - 1) / num - 1, 0);
+            int tier = Math.Max((star + rowSize - 1) / rowSize - 1, 0);
             // The tier is clamped to the last sprite, so any star count above 20 draws like tier
             // 3.
-            if (num2 >= array.Length)
+            if (tier >= array.Length)
             {
-                num2 = array.Length - 1;
+                tier = array.Length - 1;
             }
-            string spriteName = (num2 > 0) ? array[num2 - 1] : text;
+            string spriteName = (tier > 0) ? array[tier - 1] : baseSprite;
             // An exact multiple of 5 lights all five stars of its tier instead of none. For
             // example star=10 gives 10%5=0, which becomes 5, with tier 1. Only star=0 leaves every
             // star unlit.
-            int num3 = star % num;
-            if (num3 == 0 && star != 0)
+            int litCount = star % rowSize;
+            if (litCount == 0 && star != 0)
             {
-                num3 = 5;
+                litCount = 5;
             }
-            for (int i = 1; i <= num; i++)
+            for (int i = 1; i <= rowSize; i++)
             {
                 UISprite uISprite = NGUITools.FindInChild<UISprite>(stars, i.ToString());
-                if (i <= num3)
+                if (i <= litCount)
                 {
-                    uISprite.spriteName = array[num2];
+                    uISprite.spriteName = array[tier];
                 }
                 else
                 {
@@ -1620,39 +1620,39 @@ namespace Com.Game.Module.Trump
 
 		private void SetTrumpInfo2(GameObject petobj, TrumpVo trump, uint pos)
 		{
-			GameObject gameObject = NGUITools.FindChild<GameObject>(petobj, "head");
+			GameObject itemGo = NGUITools.FindChild<GameObject>(petobj, "head");
 			TeamItem teamItem = NGUITools.AddMissingComponent<TeamItem>(petobj);
 			teamItem.id = ((trump == null) ? 0u : trump.pTrump.id);
 			teamItem.pos = pos;
-			UISprite uISprite = NGUITools.FindInChild<UISprite>(petobj, "head/icon");
-			GameObject gameObject2 = NGUITools.FindChild<GameObject>(petobj, "level");
-			UILabel uILabel2 = NGUITools.FindInChild<UILabel>(petobj, "level/label");
-			UISprite uISprite2 = NGUITools.FindInChild<UISprite>(petobj, "head/attackType");
-			GameObject gameObject3 = NGUITools.FindChild<GameObject>(petobj, "stars");
-			UISprite uISprite3 = NGUITools.FindInChild<UISprite>(petobj, "head/effectObj");
+			UISprite itemIcon = NGUITools.FindInChild<UISprite>(petobj, "head/icon");
+			GameObject levelGo = NGUITools.FindChild<GameObject>(petobj, "level");
+			UILabel levelLabel = NGUITools.FindInChild<UILabel>(petobj, "level/label");
+			UISprite attackType = NGUITools.FindInChild<UISprite>(petobj, "head/attackType");
+			GameObject starsGo = NGUITools.FindChild<GameObject>(petobj, "stars");
+			UISprite effectBg = NGUITools.FindInChild<UISprite>(petobj, "head/effectObj");
 			bool flag = trump != null;
-			gameObject2.SetActive(false);
-			NGUITools.SetActive(uISprite2, false);
-			gameObject3.SetActive(false);
+			levelGo.SetActive(false);
+			NGUITools.SetActive(attackType, false);
+			starsGo.SetActive(false);
 			NGUITools.FindChild<GameObject>(petobj, "head/pzk").SetActive(flag);
-			NGUITools.SetActive(uISprite3, flag);
+			NGUITools.SetActive(effectBg, flag);
 			if (flag)
 			{
-				Singleton<ItemManager>.Instance.InitItemByUId(gameObject, trump.pTrump.id, ItemType.Trump);
-				this.UpdateStars(gameObject3, trump.pTrump.evolution);
-				uISprite2.spriteName = ((trump.SysTrump.type == 1) ? "chongwu_wg" : "chongwu_fg");
-				uILabel2.text = Singleton<TrumpMode>.Instance.GetTrumplevel(trump.pTrump);
-				MyUIDragDropItem myUIDragDropItem = NGUITools.AddMissingComponent<MyUIDragDropItem>(uISprite.gameObject);
-				uISprite3.spriteName = UIUtils.getItemFrameNameByColor(trump.SysTrump.title) + 1;
+				Singleton<ItemManager>.Instance.InitItemByUId(itemGo, trump.pTrump.id, ItemType.Trump);
+				this.UpdateStars(starsGo, trump.pTrump.evolution);
+				attackType.spriteName = ((trump.SysTrump.type == 1) ? "chongwu_wg" : "chongwu_fg");
+				levelLabel.text = Singleton<TrumpMode>.Instance.GetTrumplevel(trump.pTrump);
+				MyUIDragDropItem myUIDragDropItem = NGUITools.AddMissingComponent<MyUIDragDropItem>(itemIcon.gameObject);
+				effectBg.spriteName = UIUtils.getItemFrameNameByColor(trump.SysTrump.title) + 1;
 				myUIDragDropItem.cloneOnDrag = true;
 				myUIDragDropItem.onDragCloneStart = new MyUIDragDropItem.OnDragCloneStartFunc(this.OnDragTrumpStart);
 				myUIDragDropItem.onDragCloneEnd = new MyUIDragDropItem.OnDragCloneEndFunc(this.OnDragTrumpEnd);
 			}
 			else
 			{
-				uISprite3.spriteName = string.Empty;
-				uISprite.spriteName = string.Empty;
-				NGUITools.RemoveComponent<MyUIDragDropItem>(uISprite.gameObject);
+				effectBg.spriteName = string.Empty;
+				itemIcon.spriteName = string.Empty;
+				NGUITools.RemoveComponent<MyUIDragDropItem>(itemIcon.gameObject);
 			}
             NGUITools.AddMissingComponent<UIDragDropContainer>(petobj);
         }
@@ -1681,13 +1681,13 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private void OnDragTrumpEnd(GameObject go, GameObject dropContainer)
         {
-            TrumpItem component = go.GetComponent<TrumpItem>();
-            bool srcFromTeam = component == null;
+            TrumpItem trumpItem = go.GetComponent<TrumpItem>();
+            bool srcFromTeam = trumpItem == null;
             uint id = uint.Parse(go.name);
             GameObject srcGo = srcFromTeam ? this.FindGameObjectFromTeam(id) : null;
-            TeamItem component2 = dropContainer.GetComponent<TeamItem>();
-            uint tarId = component2.id;
-            bool isLeaderUI = component2.pos == 0u;
+            TeamItem teamItem = dropContainer.GetComponent<TeamItem>();
+            uint tarId = teamItem.id;
+            bool isLeaderUI = teamItem.pos == 0u;
             PTrumpSet set = Singleton<LingBaoGroupMode>.Instance.GetGroupData(this.curOperateGroup);
             bool srcIsLeader = set != null && id == set.mainId;
             // Dropping a companion onto its own slot does nothing.
@@ -1717,7 +1717,7 @@ namespace Com.Game.Module.Trump
                     {
                         ConfirmMgr.Instance.ShowCommonAlert(string.Format(LanguageManager.GetWord("TrumpListView_3000") , maxCount), "OK_CANCEL", delegate
                         {
-                            this.RequestChangeTeam(set, srcGo, dropContainer, id, tarId, srcFromTeam, isLeaderUI, component2.pos);
+                            this.RequestChangeTeam(set, srcGo, dropContainer, id, tarId, srcFromTeam, isLeaderUI, teamItem.pos);
                         }, string.Empty, null, string.Empty);
                         return;
                     }
@@ -1728,7 +1728,7 @@ namespace Com.Game.Module.Trump
                     return;
                 }
             }
-            this.RequestChangeTeam(set, srcGo, dropContainer, id, tarId, srcFromTeam, isLeaderUI, component2.pos);
+            this.RequestChangeTeam(set, srcGo, dropContainer, id, tarId, srcFromTeam, isLeaderUI, teamItem.pos);
         }
 
         /// <summary>
@@ -1785,9 +1785,9 @@ namespace Com.Game.Module.Trump
             // and 2.
             uint maxAssistCount = Singleton<TrumpMode>.Instance.GetMaxAssistCount(set.mainId);
             bool flag = false;
-            foreach (PKeyValue current in set.assistList)
+            foreach (PKeyValue entry in set.assistList)
             {
-                if (current.key > maxAssistCount)
+                if (entry.key > maxAssistCount)
                 {
                     flag = true;
                     break;
@@ -1799,13 +1799,13 @@ namespace Com.Game.Module.Trump
             {
                 Singleton<TrumpMode>.Instance.SortByPos(set.assistList);
                 List<PKeyValue> list = new List<PKeyValue>();
-                uint num3 = 1u;
-                foreach (PKeyValue current2 in set.assistList)
+                uint newKey = 1u;
+                foreach (PKeyValue entry in set.assistList)
                 {
-                    list.Add(current2);
-                    current2.key = num3;
-                    num3 += 1u;
-                    if (num3 > maxAssistCount)
+                    list.Add(entry);
+                    entry.key = newKey;
+                    newKey += 1u;
+                    if (newKey > maxAssistCount)
                     {
                         break;
                     }
@@ -1831,27 +1831,27 @@ namespace Com.Game.Module.Trump
             {
                 petobj = paret.transform.GetChild(num).gameObject;
             }
-            GameObject gameObject = NGUITools.FindChild<GameObject>(petobj, "head");
-            UISprite uISprite = NGUITools.FindInChild<UISprite>(petobj, "head/icon");
+            GameObject itemGo = NGUITools.FindChild<GameObject>(petobj, "head");
+            UISprite itemIcon = NGUITools.FindInChild<UISprite>(petobj, "head/icon");
             // A reused item may carry a drag handler from group mode. It is disabled here, and
             // only the group branch below turns it back on.
-            MyUIDragDropItem @do = uISprite.gameObject.GetComponent<MyUIDragDropItem>();
+            MyUIDragDropItem @do = itemIcon.gameObject.GetComponent<MyUIDragDropItem>();
             if (@do != null)
             {
                 @do.enabled = false;
             }
-            uISprite.GetComponent<BoxCollider>().enabled = true;
-            NGUITools.AddMissingComponent<TrumpItem>(uISprite.gameObject).id = id;
+            itemIcon.GetComponent<BoxCollider>().enabled = true;
+            NGUITools.AddMissingComponent<TrumpItem>(itemIcon.gameObject).id = id;
             UISlider uISlider = NGUITools.FindInChild<UISlider>(petobj, "stone");
-            UILabel uILabel = NGUITools.FindInChild<UILabel>(petobj, "stone/num");
-            GameObject gameObject2 = NGUITools.FindChild<GameObject>(petobj, "level");
-            UILabel uILabel2 = NGUITools.FindInChild<UILabel>(petobj, "level/label");
-            UISprite uISprite2 = NGUITools.FindInChild<UISprite>(petobj, "head/attackType");
-            GameObject gameObject3 = NGUITools.FindChild<GameObject>(petobj, "stars");
-            GameObject gameObject4 = NGUITools.FindChild<GameObject>(petobj, "uptipsTemplate");
-            GameObject gameObject5 = NGUITools.FindChild<GameObject>(petobj, "hhhd");
+            UILabel stoneLabel = NGUITools.FindInChild<UILabel>(petobj, "stone/num");
+            GameObject levelGo = NGUITools.FindChild<GameObject>(petobj, "level");
+            UILabel levelLabel = NGUITools.FindInChild<UILabel>(petobj, "level/label");
+            UISprite attackType = NGUITools.FindInChild<UISprite>(petobj, "head/attackType");
+            GameObject starsGo = NGUITools.FindChild<GameObject>(petobj, "stars");
+            GameObject upTips = NGUITools.FindChild<GameObject>(petobj, "uptipsTemplate");
+            GameObject redDot = NGUITools.FindChild<GameObject>(petobj, "hhhd");
             UISprite tag = NGUITools.FindInChild<UISprite>(petobj, "tag");
-            uISprite.GetComponent<Button>().onClick = new UIWidgetContainer.VoidDelegate(OnPetClick);
+            itemIcon.GetComponent<Button>().onClick = new UIWidgetContainer.VoidDelegate(OnPetClick);
             // BtnGoList is looked up by object name, but the name is set to the id only further
             // down. The lookup therefore uses the name the item had before this call.
             if (!this.BtnGoList.Find(o => o.name == petobj.name))
@@ -1865,43 +1865,43 @@ namespace Com.Game.Module.Trump
             // with uint.Parse, so it must always be numeric.
             petobj.name = sysTrump.id.ToString();
             this.setPetHeadHighlight(sysTrump.id, true);
-            UISprite uISprite3 = NGUITools.FindInChild<UISprite>(petobj, "stone/foreground");
-            uISprite3.GetComponent<TweenAlpha>().enabled = false;
+            UISprite stoneForeground = NGUITools.FindInChild<UISprite>(petobj, "stone/foreground");
+            stoneForeground.GetComponent<TweenAlpha>().enabled = false;
             this.setGridItemChuZhan(petobj, false);
           
-            uISprite2.spriteName = ((sysTrump.type == 1) ? "chongwu_wg" : "chongwu_fg");
+            attackType.spriteName = ((sysTrump.type == 1) ? "chongwu_wg" : "chongwu_fg");
             // Entries that are not owned, or that can still be summoned, show a collection
             // progress bar of soul stones in the bag over the stones needed.
             if (!own || TrumpLogic.CanOwn(sysTrump))
             {
                 NGUITools.SetActive(tag, false);
-                Singleton<ItemManager>.Instance.InitItem(gameObject, sysTrump.id, ItemType.Trump, null, true);
-                uISprite.IsGray = true;
-                gameObject5.SetActive(TrumpLogic.CanOwn(sysTrump));
+                Singleton<ItemManager>.Instance.InitItem(itemGo, sysTrump.id, ItemType.Trump, null, true);
+                itemIcon.IsGray = true;
+                redDot.SetActive(TrumpLogic.CanOwn(sysTrump));
 
-                gameObject2.SetActive(false);
-				gameObject3.SetActive(false);
-				gameObject4.SetActive(false);
+                levelGo.SetActive(false);
+				starsGo.SetActive(false);
+				upTips.SetActive(false);
 				uISlider.SetActive(true);
 				int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)sysTrump.soul_id, -1);
 				int needStone = TrumpLogic.GetNeedStone(sysTrump, 0u, false);
 				// If needStone is 0 the float division gives Infinity or NaN rather than throwing
 				// an exception.
 				uISlider.value = (float)goodsCountInBag / (float)needStone;
-				uILabel.text = goodsCountInBag + "/" + needStone;
+				stoneLabel.text = goodsCountInBag + "/" + needStone;
 				if (TrumpLogic.CanOwn(sysTrump))
 				{
 					if (sysTrump.call_lvl > MeVo.instance.Level)
 					{
-						uILabel.text = string.Format(LanguageManager.GetWord("TrumpListView_900"), sysTrump.call_lvl);
+						stoneLabel.text = string.Format(LanguageManager.GetWord("TrumpListView_900"), sysTrump.call_lvl);
 					}
 					else
 					{
-						uILabel.text = LanguageManager.GetWord("TrumpListView_400");
+						stoneLabel.text = LanguageManager.GetWord("TrumpListView_400");
 					}
 					if (TrumpLogic.CanOwn2(sysTrump))
 					{
-						uISprite3.GetComponent<TweenAlpha>().enabled = true;
+						stoneForeground.GetComponent<TweenAlpha>().enabled = true;
 						// The first CanOwn2 entry built becomes the guide target. It is never
 						// replaced until guideButton is cleared.
 						if (this.guideButton == null)
@@ -1920,19 +1920,19 @@ namespace Com.Game.Module.Trump
                 else
                     NGUITools.SetActive(tag, false);
 
-                gameObject5.SetActive(false);
-				Singleton<ItemManager>.Instance.InitItemByUId(gameObject, pTrump.id, ItemType.Trump);
-				uISprite.IsGray = false;
-				NGUITools.SetActive(uISprite2, true);
-				gameObject2.SetActive(true);
-				gameObject3.SetActive(true);
-				this.UpdateStars(gameObject3, pTrump.evolution);
-				gameObject4.SetActive(TrumpLogic.CanUpgradeOrTopo(pTrump) || TrumpLogic.CanEvolve(pTrump) || Singleton<TrumpEquipMode>.Instance.CheckEquipTips(exitTrump));
-				uILabel2.text = Singleton<TrumpMode>.Instance.GetTrumplevel(pTrump);
+                redDot.SetActive(false);
+				Singleton<ItemManager>.Instance.InitItemByUId(itemGo, pTrump.id, ItemType.Trump);
+				itemIcon.IsGray = false;
+				NGUITools.SetActive(attackType, true);
+				levelGo.SetActive(true);
+				starsGo.SetActive(true);
+				this.UpdateStars(starsGo, pTrump.evolution);
+				upTips.SetActive(TrumpLogic.CanUpgradeOrTopo(pTrump) || TrumpLogic.CanEvolve(pTrump) || Singleton<TrumpEquipMode>.Instance.CheckEquipTips(exitTrump));
+				levelLabel.text = Singleton<TrumpMode>.Instance.GetTrumplevel(pTrump);
 				uISlider.SetActive(false);
 				if (type == TrumpListViewNav.group)
 				{
-					MyUIDragDropItem myUIDragDropItem = NGUITools.AddMissingComponent<MyUIDragDropItem>(uISprite.gameObject);
+					MyUIDragDropItem myUIDragDropItem = NGUITools.AddMissingComponent<MyUIDragDropItem>(itemIcon.gameObject);
 					myUIDragDropItem.enabled = true;
 					myUIDragDropItem.cloneOnDrag = true;
 					myUIDragDropItem.onDragCloneStart = new MyUIDragDropItem.OnDragCloneStartFunc(this.OnDragTrumpStart);
@@ -1941,14 +1941,14 @@ namespace Com.Game.Module.Trump
 					// greyed out and cannot be clicked.
 					if (Singleton<LingBaoGroupMode>.Instance.getPetHp(this.curTrumpType, pTrump.id) <= 0u)
 					{
-						uISprite.IsGray = true;
+						itemIcon.IsGray = true;
 						// The collider is enabled again when this item is next built, at the
 						// top of this method.
-						uISprite.GetComponent<BoxCollider>().enabled = false;
+						itemIcon.GetComponent<BoxCollider>().enabled = false;
 					}
 					else
 					{
-						uISprite.IsGray = false;
+						itemIcon.IsGray = false;
 					}
 				}
 			}
@@ -2205,14 +2205,14 @@ namespace Com.Game.Module.Trump
             {
                 if (num > 1L)
                 {
-                    GameObject gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + num);
-                    GameObject gameObject2 = NGUITools.FindChild<GameObject>(gameObject, "head/icon");
-                    BoxCollider component = gameObject.GetComponent<BoxCollider>();
+                    GameObject assistItem = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + num);
+                    GameObject headIcon = NGUITools.FindChild<GameObject>(assistItem, "head/icon");
+                    BoxCollider itemCollider = assistItem.GetComponent<BoxCollider>();
                     bool enabled = (ulong)maxAssistCount >= (ulong)num;
-                    gameObject2.GetComponent<BoxCollider>().enabled = enabled;
-                    component.enabled = enabled;
-                    NGUITools.FindChild<GameObject>(gameObject, "head/suo").SetActive((ulong)maxAssistCount < (ulong)num);
-                    NGUITools.FindChild<GameObject>(gameObject, "head/suotxt").SetActive((ulong)maxAssistCount < (ulong)num);
+                    headIcon.GetComponent<BoxCollider>().enabled = enabled;
+                    itemCollider.enabled = enabled;
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive((ulong)maxAssistCount < (ulong)num);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive((ulong)maxAssistCount < (ulong)num);
                 }
             }
         }
@@ -2311,26 +2311,26 @@ namespace Com.Game.Module.Trump
             this.SetTrumpsInfo(TrumpListViewNav.group, false);
             this.UpdateChuZhanTag();
             TrumpVo trumpVo = (pTrumpSet == null || pTrumpSet.mainId == 0u) ? null : Singleton<TrumpMode>.Instance.GetTrumpById(pTrumpSet.mainId);
-            GameObject gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/pet");
-            this.SetTrumpInfo(gameObject, trumpVo, 0u);
+            GameObject petSlot = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/pet");
+            this.SetTrumpInfo(petSlot, trumpVo, 0u);
             TrumpVo leadVo = trumpVo;
             this.UpdateTrumpGridLock((pTrumpSet == null) ? 0u : pTrumpSet.mainId);
             List<PKeyValue> list = (pTrumpSet == null) ? null : pTrumpSet.assistList;
-            for (uint num = 1u; num <= 6L; num += 1u)
+            for (uint pos = 1u; pos <= 6L; pos += 1u)
             {
-                PKeyValue pKeyValue = Singleton<TrumpMode>.Instance.FindFromListByPos(list, num);
-                gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + num);
+                PKeyValue pKeyValue = Singleton<TrumpMode>.Instance.FindFromListByPos(list, pos);
+                petSlot = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + pos);
                 trumpVo = ((pKeyValue != null) ? Singleton<TrumpMode>.Instance.GetTrumpById(pKeyValue.val) : null);
-                this.SetTrumpInfo2(gameObject, trumpVo, num);
+                this.SetTrumpInfo2(petSlot, trumpVo, pos);
             }
             UILabel uILabel = NGUITools.FindInChild<UILabel>(this.left2Panel, "assist/fightPoint");
             bool flag = pTrumpSet != null && pTrumpSet.mainId != 0u;
             NGUITools.SetActive(uILabel, flag);
-            GameObject gameObject2 = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/skills");
-            gameObject2.SetActive(flag);
+            GameObject leaderSkills = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/skills");
+            leaderSkills.SetActive(flag);
             if (flag)
             {
-                this.setBaseSkill(gameObject2, leadVo);
+                this.setBaseSkill(leaderSkills, leadVo);
                 Dictionary<PropertyConst, int> trumpSetPropertyDic = TrumpLogic.GetTrumpSetPropertyDic(pTrumpSet);
                 uILabel.text = string.Format(LanguageManager.GetWord("TrumpListView_3600"), GoodsConst.CalcFightPoint(trumpSetPropertyDic, leadVo.AttType, (int)leadVo.pTrump.level, false, false));
             }
