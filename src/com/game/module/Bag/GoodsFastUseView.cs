@@ -452,37 +452,37 @@ namespace com.game.module.Bag
                             }
                             // Amount to use: the rest count, capped at the table's max_use.
                             // Example: restCount 7, max_use 5 gives 5.
-                            uint num = (dataById.max_use > this.CurUseVo.restCount) ? this.CurUseVo.restCount : dataById.max_use;
-                            uint num2 = 0u;
-                            uint num3 = 0u;
+                            uint useCount = (dataById.max_use > this.CurUseVo.restCount) ? this.CurUseVo.restCount : dataById.max_use;
+                            uint heldHours = 0u;
+                            uint heldMinutes = 0u;
                             bool flag11 = this.CurUseVo.goodsId == 100242u;
                             if (flag11)
                             {
-                                RoleOffHookInfoMsg_3_57 info = Singleton<OffHookMode>.Instance.info;
+                                RoleOffHookInfoMsg_3_57 hookInfo = Singleton<OffHookMode>.Instance.info;
                                 // Remaining offline time in whole hours, a part hour counting as
                                 // one. Example: 5400 s is 1 h 30 min, counted as 2.
-                                num2 = info.remainTime / 3600u;
-                                num3 = (info.remainTime - num2 * 3600u) / 60u;
-                                bool flag12 = num3 > 0u;
+                                heldHours = hookInfo.remainTime / 3600u;
+                                heldMinutes = (hookInfo.remainTime - heldHours * 3600u) / 60u;
+                                bool flag12 = heldMinutes > 0u;
                                 if (flag12)
                                 {
-                                    num2 += 1u;
+                                    heldHours += 1u;
                                 }
                                 // Keeps the total time within 20 hours and a single use to at most
                                 // 10 items. Example: 17 h held allows 3 more.
-                                bool flag13 = num > 20u - num2;
+                                bool flag13 = useCount > 20u - heldHours;
                                 if (flag13)
                                 {
-                                    num = 20u - num2;
+                                    useCount = 20u - heldHours;
                                 }
-                                bool flag14 = num > 10u;
+                                bool flag14 = useCount > 10u;
                                 if (flag14)
                                 {
-                                    num = 10u;
+                                    useCount = 10u;
                                 }
                                 // This test runs after the caps: when 20 hours are already held, a
                                 // notice is shown and nothing is used.
-                                bool flag15 = num2 == 20u;
+                                bool flag15 = heldHours == 20u;
                                 if (flag15)
                                 {
                                     MessageManager.Show(LanguageManager.GetWord("GoodsFastUseView_1100"));
@@ -492,41 +492,41 @@ namespace com.game.module.Bag
                             bool flag16 = this.CurUseVo.goodsId == 100309u || this.CurUseVo.goodsId == 100310u || this.CurUseVo.goodsId == 100311u;
                             if (flag16)
                             {
-                                RoleOffHookInfoMsg_3_57 info2 = Singleton<OffHookMode>.Instance.info;
-                                // num2 is the time this item kind has added, rounded up to hours
-                                // like above, and num4 is the remaining time in hours. The use
-                                // count is then trimmed so num2 plus the use stays within both 20
-                                // and num4.
-                                num2 = Singleton<OffHookMode>.Instance.GetItemAddRemainTime(this.CurUseVo.goodsId) / 3600u;
-                                num3 = (Singleton<OffHookMode>.Instance.GetItemAddRemainTime(this.CurUseVo.goodsId) - num2 * 3600u) / 60u;
-                                int num4 = (int)info2.remainTime / 3600;
-                                int num5 = (int)(info2.remainTime - (uint)num4 * 3600u) / 60;
-                                bool flag17 = num5 > 0;
+                                RoleOffHookInfoMsg_3_57 hookInfo = Singleton<OffHookMode>.Instance.info;
+                                // heldHours is the time this item kind has added, rounded up to hours
+                                // like above, and remainHours is the remaining time in hours. The use
+                                // count is then trimmed so heldHours plus the use stays within both 20
+                                // and remainHours.
+                                heldHours = Singleton<OffHookMode>.Instance.GetItemAddRemainTime(this.CurUseVo.goodsId) / 3600u;
+                                heldMinutes = (Singleton<OffHookMode>.Instance.GetItemAddRemainTime(this.CurUseVo.goodsId) - heldHours * 3600u) / 60u;
+                                int remainHours = (int)hookInfo.remainTime / 3600;
+                                int remainMinutes = (int)(hookInfo.remainTime - (uint)remainHours * 3600u) / 60;
+                                bool flag17 = remainMinutes > 0;
                                 if (flag17)
                                 {
-                                    num4++;
+                                    remainHours++;
                                 }
-                                bool flag18 = num3 > 0u;
+                                bool flag18 = heldMinutes > 0u;
                                 if (flag18)
                                 {
-                                    num2 += 1u;
+                                    heldHours += 1u;
                                 }
-                                bool flag19 = num > 20u - num2;
+                                bool flag19 = useCount > 20u - heldHours;
                                 if (flag19)
                                 {
-                                    num = 20u - num2;
+                                    useCount = 20u - heldHours;
                                 }
-                                bool flag20 = (long)(num + num2) > num4;
+                                bool flag20 = (long)(useCount + heldHours) > remainHours;
                                 if (flag20)
                                 {
-                                    num = (uint)num4 - num2;
+                                    useCount = (uint)remainHours - heldHours;
                                 }
-                                bool flag21 = num4 == (long)num2;
+                                bool flag21 = remainHours == (long)heldHours;
                                 if (flag21)
                                 {
-                                    num = 0u;
+                                    useCount = 0u;
                                 }
-                                bool flag22 = num2 == 20u && num2 == 20u;
+                                bool flag22 = heldHours == 20u && heldHours == 20u;
                                 if (flag22)
                                 {
                                     MessageManager.Show(LanguageManager.GetWord("GoodsFastUseView_1200"));
@@ -535,7 +535,7 @@ namespace com.game.module.Bag
                                 }
                                 // A use count brought to 0 shows a notice and closes the panel
                                 // instead of sending an empty request.
-                                bool flag23 = num == 0u;
+                                bool flag23 = useCount == 0u;
                                 if (flag23)
                                 {
                                     MessageManager.Show(LanguageManager.GetWord("GoodsFastUseView_1300"));
@@ -543,20 +543,20 @@ namespace com.game.module.Bag
                                     return;
                                 }
                             }
-                            bool flag24 = num > 0u;
+                            bool flag24 = useCount > 0u;
                             if (flag24)
                             {
                                 // A single item is sent by UseGoods and larger amounts by
-                                // UseGoodsMany. The (ushort) cast is exact here, because num is at
+                                // UseGoodsMany. The (ushort) cast is exact here, because useCount is at
                                 // most max_use and, for the timed items, at most 20.
-                                bool flag25 = num == 1u;
+                                bool flag25 = useCount == 1u;
                                 if (flag25)
                                 {
                                     Singleton<GoodsControl>.Instance.UseGoods(this.CurUseVo.id, string.Empty);
                                 }
                                 else
                                 {
-                                    Singleton<GoodsControl>.Instance.UseGoodsMany(this.CurUseVo.id, (ushort)num, null);
+                                    Singleton<GoodsControl>.Instance.UseGoodsMany(this.CurUseVo.id, (ushort)useCount, null);
                                 }
                             }
                         }
