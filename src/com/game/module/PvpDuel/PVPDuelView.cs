@@ -348,19 +348,19 @@ namespace Com.Game.Module.PvpDuel
             // with 5 shown and 18 in the list, rows 6 to 15 are added. The next click adds rows 16
             // to 18 and hides the "more" link.
             int currShowRankIndex = this.currShowRankIndex;
-            int num2 = 0;
+            int endIndex = 0;
             if ((Singleton<PVPDuelMode>.Instance.MyInfo.list.Count - currShowRankIndex) >= 10)
             {
-                num2 = currShowRankIndex + 10;
+                endIndex = currShowRankIndex + 10;
             }
             else
             {
-                num2 = Singleton<PVPDuelMode>.Instance.MyInfo.list.Count;
+                endIndex = Singleton<PVPDuelMode>.Instance.MyInfo.list.Count;
                 // Fewer than 10 entries remain, so this page is the last one and the "more" link
                 // is no longer needed.
                 this.moreLab.SetActive(false);
             }
-            for (int i = currShowRankIndex; i < num2; i++)
+            for (int i = currShowRankIndex; i < endIndex; i++)
             {
                 this.ItemCount++;
                 PPvpDuelRank vo = Singleton<PVPDuelMode>.Instance.MyInfo.list[i];
@@ -382,7 +382,7 @@ namespace Com.Game.Module.PvpDuel
 
         private void updateInfo()
         {
-            int num2;
+            int row;
             this.ItemCount = 0;
             this.nameLabel.text = MeVo.instance.Name;
             this.lvLabel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv() + LanguageManager.GetWord("PVPDuelView_900");
@@ -406,7 +406,7 @@ namespace Com.Game.Module.PvpDuel
                 // Rebuild at least as many rows as were shown before, and never fewer than 5. The
                 // index is read before it is reset, so a list already paged out to 23 rows clears
                 // all 23 slots and does not leave stale rows under the first five.
-                int num = (this.currShowRankIndex <= 5) ? 5 : this.currShowRankIndex;
+                int rowCount = (this.currShowRankIndex <= 5) ? 5 : this.currShowRankIndex;
                 // Reset so that setRankItem numbers the rows again from 1. Each filled row
                 // advances this index by one, so after the loop it equals the number of entries
                 // shown.
@@ -415,19 +415,19 @@ namespace Com.Game.Module.PvpDuel
                 // A rank of 0 means the player is unranked, so a text label is shown instead of a
                 // number.
                 this.mypm.text = (Singleton<PVPDuelMode>.Instance.MyInfo.myRank != 0) ? Singleton<PVPDuelMode>.Instance.MyInfo.myRank.ToString() : LanguageManager.GetWord("PVPDuelView_200");
-                for (num2 = 0; num2 < num; num2++)
+                for (row = 0; row < rowCount; row++)
                 {
                     this.ItemCount++;
                     // Rows are found by a two-digit zero-padded name ("01" to "09", then "10" and
                     // up). This matches the names setRankItem gives rows, so rows built earlier by
                     // paging can be found and reused here.
-                    string str = ((num2 + 1) < 10) ? ("0" + (num2 + 1)) : ((num2 + 1)).ToString();
-                    GameObject item = this.rankGrid.FindChild(str);
+                    string rowName = ((row + 1) < 10) ? ("0" + (row + 1)) : ((row + 1)).ToString();
+                    GameObject item = this.rankGrid.FindChild(rowName);
                     // Only the first page of at most 5 entries is filled. Every other slot found
                     // is hidden, and GetMoreRankItem adds the rest.
-                    if (num2 < ((Singleton<PVPDuelMode>.Instance.MyInfo.list.Count > 5) ? 5 : Singleton<PVPDuelMode>.Instance.MyInfo.list.Count))
+                    if (row < ((Singleton<PVPDuelMode>.Instance.MyInfo.list.Count > 5) ? 5 : Singleton<PVPDuelMode>.Instance.MyInfo.list.Count))
                     {
-                        this.setRankItem(item, Singleton<PVPDuelMode>.Instance.MyInfo.list[num2]);
+                        this.setRankItem(item, Singleton<PVPDuelMode>.Instance.MyInfo.list[row]);
                     }
                     else
                     {
@@ -442,24 +442,24 @@ namespace Com.Game.Module.PvpDuel
         {
             item.SetActive(true);
             string n = string.Empty;
-            string str2 = string.Empty;
-            string str3 = string.Empty;
-            string str4 = string.Empty;
+            string winText = string.Empty;
+            string scoreText = string.Empty;
+            string rankText = string.Empty;
             if (vo != null)
             {
                 n = vo.name;
-                str2 = vo.winTimes + LanguageManager.GetWord("PVPDuelView_400");
-                str3 = vo.score.ToString();
+                winText = vo.winTimes + LanguageManager.GetWord("PVPDuelView_400");
+                scoreText = vo.score.ToString();
                 // The display rank comes from this running counter, not from the entry data. A
                 // row's rank therefore depends on how many rows were filled before it since the
                 // last reset in updateInfo.
-                int num = this.currShowRankIndex + 1;
-                this.currShowRankIndex = num;
-                str4 = num + ".";
+                int rank = this.currShowRankIndex + 1;
+                this.currShowRankIndex = rank;
+                rankText = rank + ".";
             }
-            NGUITools.FindInChild<UILabel>(item, "top").text = str4;
-            NGUITools.FindInChild<UILabel>(item, "time").text = str2;
-            NGUITools.FindInChild<UILabel>(item, "fen").text = str3;
+            NGUITools.FindInChild<UILabel>(item, "top").text = rankText;
+            NGUITools.FindInChild<UILabel>(item, "time").text = winText;
+            NGUITools.FindInChild<UILabel>(item, "fen").text = scoreText;
             NGUITools.FindInChild<UILabel>(item, "name").text = n;
             UISprite sprite = NGUITools.FindInChild<UISprite>(item, "Sprite");
             // ItemCount is the running row count, so odd and even rows get alternating
