@@ -300,8 +300,8 @@ namespace com.game.module.Fortunecat
 				var cost = "[f96900]" + plog.price + LanguageManager.GetWord("FortunecatDiamView_500");
 				// Rates are stored scaled by 10000. For example, 15000 is shown as 1.5.
 				var rate = "[f96900]" + plog.rate / 10000f + "[-]";
-				SysItemVo vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(plog.goodsId);
-				var rewards = "[f96900]" + plog.num + vo2.name + "[-]";
+				SysItemVo rewardItem = BaseDataMgr.instance.GetDataById<SysItemVo>(plog.goodsId);
+				var rewards = "[f96900]" + plog.num + rewardItem.name + "[-]";
 				perfab.GetComponent<UILabel>().text = string.Format(LanguageManager.GetWord("FortunecatDiamView_600"), name,cost,rate,rewards).Color9Text();
 			}
 			// Reposition fires onReposition, which Init wires to ResetPosition, so the scroll view
