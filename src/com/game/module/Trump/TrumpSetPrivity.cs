@@ -61,12 +61,12 @@ namespace Com.Game.Module.Trump
         private void SetData(GameObject go, SysTrumpAssistVo vo, bool isNull = false)
         {
             UILabel component = NGUITools.FindInChild<UILabel>(go, "level/value");
-            GameObject obj2 = NGUITools.FindChild(go, "condition");
-            GameObject obj3 = NGUITools.FindChild(go, "attr1");
-            GameObject obj4 = NGUITools.FindChild(go, "attr2");
-            obj2.SetActive(vo != null);
-            obj3.SetActive(vo != null);
-            obj4.SetActive(vo != null);
+            GameObject conditionGo = NGUITools.FindChild(go, "condition");
+            GameObject petAttrGo = NGUITools.FindChild(go, "attr1");
+            GameObject roleAttrGo = NGUITools.FindChild(go, "attr2");
+            conditionGo.SetActive(vo != null);
+            petAttrGo.SetActive(vo != null);
+            roleAttrGo.SetActive(vo != null);
             // A null vo without isNull means there is no further level.
             if ((vo == null) && !isNull)
             {
@@ -74,31 +74,31 @@ namespace Com.Game.Module.Trump
             }
             else
             {
-                UILabel label2 = NGUITools.FindInChild<UILabel>(obj2, "value");
-                UILabel label3 = NGUITools.FindInChild<UILabel>(obj3, "value");
-                UILabel label4 = NGUITools.FindInChild<UILabel>(obj4, "value");
+                UILabel conditionLabel = NGUITools.FindInChild<UILabel>(conditionGo, "value");
+                UILabel petAttrLabel = NGUITools.FindInChild<UILabel>(petAttrGo, "value");
+                UILabel roleAttrLabel = NGUITools.FindInChild<UILabel>(roleAttrGo, "value");
                 if (isNull)
                 {
                     component.text = string.Format(LanguageManager.GetWord("TrumpSetPrivity_200"), 0);
-                    label2.text = (label4.text = (label3.text = LanguageManager.GetWord("TrumpSetPrivity_300")));
+                    conditionLabel.text = (roleAttrLabel.text = (petAttrLabel.text = LanguageManager.GetWord("TrumpSetPrivity_300")));
                 }
                 else
                 {
                     // unlock must hold at least two entries.
-                    label2.text = string.Format(LanguageManager.GetWord("TrumpSetPrivity_400"), vo.unlock[0], vo.unlock[1]);
+                    conditionLabel.text = string.Format(LanguageManager.GetWord("TrumpSetPrivity_400"), vo.unlock[0], vo.unlock[1]);
                     component.text = string.Format(LanguageManager.GetWord("TrumpSetPrivity_500"), vo.lvl.ToString());
                     string str = string.Empty;
-                    foreach (uint[] numArray in vo.pet_attr)
+                    foreach (uint[] petAttr in vo.pet_attr)
                     {
-                        str = str + VoUtils.GetAttrStr(numArray, false) + "\n";
+                        str = str + VoUtils.GetAttrStr(petAttr, false) + "\n";
                     }
-                    label3.text = str;
+                    petAttrLabel.text = str;
                     str = string.Empty;
-                    foreach (uint[] numArray2 in vo.role_attr)
+                    foreach (uint[] roleAttr in vo.role_attr)
                     {
-                        str = str + VoUtils.GetAttrStr(numArray2, false) + "\n";
+                        str = str + VoUtils.GetAttrStr(roleAttr, false) + "\n";
                     }
-                    label4.text = str;
+                    roleAttrLabel.text = str;
                 }
             }
         }
