@@ -90,26 +90,26 @@ namespace Com.Game.Module.Guild
             if (guildListByType != null)
             {
                 int count = this.itemList.Count;
-                int num2 = guildListByType.Count;
-                for (int i = 0; i < (num2 - count); i++)
+                int entryCount = guildListByType.Count;
+                for (int i = 0; i < (entryCount - count); i++)
                 {
                     // Each clone keeps the template's name and parent and gets an identity local
                     // transform, so the grid lays it out like the original.
-                    GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.itemObj);
+                    GameObject clone = UnityEngine.Object.Instantiate<GameObject>(this.itemObj);
                     GuildBenefitItem item = new GuildBenefitItem();
-                    item.Init(obj2);
-                    obj2.gameObject.name = this.itemObj.gameObject.name;
-                    obj2.transform.parent = this.itemObj.transform.parent.transform;
-                    obj2.transform.localPosition = UnityEngine.Vector3.zero;
-                    obj2.transform.localRotation = UnityEngine.Quaternion.identity;
-                    obj2.transform.localScale = UnityEngine.Vector3.one;
+                    item.Init(clone);
+                    clone.gameObject.name = this.itemObj.gameObject.name;
+                    clone.transform.parent = this.itemObj.transform.parent.transform;
+                    clone.transform.localPosition = UnityEngine.Vector3.zero;
+                    clone.transform.localRotation = UnityEngine.Quaternion.identity;
+                    clone.transform.localScale = UnityEngine.Vector3.one;
                     // The NGUI layer puts the clone on the same layer as the rest of the UI.
-                    NGUITools.SetLayer(obj2, LayerMask.NameToLayer("NGUI"));
+                    NGUITools.SetLayer(clone, LayerMask.NameToLayer("NGUI"));
                     this.itemList.Add(item);
                 }
                 for (int j = 0; j < this.itemList.Count; j++)
                 {
-                    if (j < num2)
+                    if (j < entryCount)
                     {
                         this.itemList[j].SetInfo(guildListByType[j]);
                     }
