@@ -49,8 +49,8 @@ namespace com.game.module.Community {
 			foreach (Transform child in ((Component) this.dynamicLayout).transform) {
 				this.items.Add(new TipsItem(child.gameObject, this.dynamicLayout));
 			}
-			foreach (Transform child2 in ((Component) this.followGrid).transform) {
-				this.followItems.Add(new FollowItem(child2.gameObject));
+			foreach (Transform child in ((Component) this.followGrid).transform) {
+				this.followItems.Add(new FollowItem(child.gameObject));
 			}
 			// Asks for follow data once on open; the rows are filled when UpdateTips runs.
 			Singleton<CommunityControl>.Instance.GetFollowInfo(1);
@@ -58,44 +58,44 @@ namespace com.game.module.Community {
 		}
 
 		public void UpdateTips() {
-			List<PZoneMoment> list;
-			int num;
-			TipsItem item;
-			List<PZoneMomentFollow> list2;
-			int num2;
-			FollowItem item2;
-			list = Singleton<CommunityMode>.Instance.zoneMomentCommentTips;
+			List<PZoneMoment> tips;
+			int tipRow;
+			TipsItem tipsItem;
+			List<PZoneMomentFollow> follows;
+			int followRow;
+			FollowItem followItem;
+			tips = Singleton<CommunityMode>.Instance.zoneMomentCommentTips;
 			// Runs to the longer of data and rows: rows past the data are hidden, and missing rows
 			// are cloned from row 0 and kept for reuse.
-			for (num = 0; num < list.Count || num < this.items.Count; num++) {
-				if (num < list.Count) {
-					item = null;
-					if (num < this.items.Count) {
-						item = this.items[num];
+			for (tipRow = 0; tipRow < tips.Count || tipRow < this.items.Count; tipRow++) {
+				if (tipRow < tips.Count) {
+					tipsItem = null;
+					if (tipRow < this.items.Count) {
+						tipsItem = this.items[tipRow];
 					} else {
-						item = new TipsItem(NGUITools.AddChild(((Component) this.dynamicLayout).gameObject, this.items[0].gameObject), this.dynamicLayout);
-						this.items.Add(item);
+						tipsItem = new TipsItem(NGUITools.AddChild(((Component) this.dynamicLayout).gameObject, this.items[0].gameObject), this.dynamicLayout);
+						this.items.Add(tipsItem);
 					}
-					item.gameObject.SetActive(true);
-					item.SetData(list[num]);
+					tipsItem.gameObject.SetActive(true);
+					tipsItem.SetData(tips[tipRow]);
 				} else {
-					this.items[num].gameObject.SetActive(false);
+					this.items[tipRow].gameObject.SetActive(false);
 				}
 			}
-			list2 = Singleton<CommunityMode>.Instance.followInfo;
-			for (num2 = 0; num2 < list2.Count || num2 < this.followItems.Count; num2++) {
-				if (num2 < list2.Count) {
-					item2 = null;
-					if (num2 < this.followItems.Count) {
-						item2 = this.followItems[num2];
+			follows = Singleton<CommunityMode>.Instance.followInfo;
+			for (followRow = 0; followRow < follows.Count || followRow < this.followItems.Count; followRow++) {
+				if (followRow < follows.Count) {
+					followItem = null;
+					if (followRow < this.followItems.Count) {
+						followItem = this.followItems[followRow];
 					} else {
-						item2 = new FollowItem(NGUITools.AddChild(((Component) this.followGrid).gameObject, this.followItems[0].gameObject));
-						this.followItems.Add(item2);
+						followItem = new FollowItem(NGUITools.AddChild(((Component) this.followGrid).gameObject, this.followItems[0].gameObject));
+						this.followItems.Add(followItem);
 					}
-					item2.gameObject.SetActive(true);
-					item2.SetData(list2[num2]);
+					followItem.gameObject.SetActive(true);
+					followItem.SetData(follows[followRow]);
 				} else {
-					this.followItems[num2].gameObject.SetActive(false);
+					this.followItems[followRow].gameObject.SetActive(false);
 				}
 			}
 			// The grid is repositioned after all rows change state; the history layout is
