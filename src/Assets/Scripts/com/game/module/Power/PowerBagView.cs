@@ -224,44 +224,44 @@ namespace Assets.Scripts.com.game.module.Power
                 item.setTipsActive(false);
                 this.icList.Add(item);
             }
-            int num2 = 0;
-            int num3 = this.icList.Count;
-            while (num2 < num3)
+            int index = 0;
+            int cellCount = this.icList.Count;
+            while (index < cellCount)
             {
-                ItemContainer container2 = this.icList[num2];
-                if (num2 >= count)
+                ItemContainer container = this.icList[index];
+                if (index >= count)
                 {
-                    container2.SetActive(false);
+                    container.SetActive(false);
                 }
-                else if (num2 >= this.powerList.Count)
+                else if (index >= this.powerList.Count)
                 {
-                    container2.SetActive(true);
-                    Singleton<ItemManager>.Instance.InitItem(container2, Singleton<ItemManager>.Instance.EMPTY_ICON, ItemType.BaseGoods, true);
-                    container2.buttonType = Button.ButtonType.None;
-                    container2.setItemCount(0, true, false);
-                    container2.GoodsId = 0;
-                    container2.onClick = null;
+                    container.SetActive(true);
+                    Singleton<ItemManager>.Instance.InitItem(container, Singleton<ItemManager>.Instance.EMPTY_ICON, ItemType.BaseGoods, true);
+                    container.buttonType = Button.ButtonType.None;
+                    container.setItemCount(0, true, false);
+                    container.GoodsId = 0;
+                    container.onClick = null;
                 }
                 else
                 {
-                    PPower power = this.powerList[num2];
-                    container2.SetActive(true);
+                    PPower power = this.powerList[index];
+                    container.SetActive(true);
                     // A count of 1 shows no number.
                     if (power.count > 1)
                     {
-                        container2.FindInChild<UILabel>("num").text = string.Empty + power.count;
+                        container.FindInChild<UILabel>("num").text = string.Empty + power.count;
                     }
                     else
                     {
-                        container2.FindInChild<UILabel>("num").text = string.Empty;
+                        container.FindInChild<UILabel>("num").text = string.Empty;
                     }
-                    container2.setGoods(power.powerId, 0, true);
-                    container2.setItemCount(power.count, true, false);
-                    container2.updateGoodsSprite(true);
-                    container2.buttonType = Button.ButtonType.Normal;
-                    container2.onClick = new UIWidgetContainer.VoidDelegate(this.onItemClick);
+                    container.setGoods(power.powerId, 0, true);
+                    container.setItemCount(power.count, true, false);
+                    container.updateGoodsSprite(true);
+                    container.buttonType = Button.ButtonType.Normal;
+                    container.onClick = new UIWidgetContainer.VoidDelegate(this.onItemClick);
                 }
-                num2++;
+                index++;
             }
             // Data-driven refreshes skip this, so the scroll position survives; tab switches
             // scroll back to the top and re-lay the grid.
