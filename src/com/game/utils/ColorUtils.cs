@@ -124,23 +124,23 @@ namespace com.game.utils
 
 			return content;
 		}
-		/// <param name="str1">String 1.</param>
-		/// <param name="str2">String 2.</param>
-		public static string SetTextColor(string str1, string str2,string color1="",string color2="" )
+		/// <param name="label">String 1.</param>
+		/// <param name="value">String 2.</param>
+		public static string SetTextColor(string label, string value,string labelColor="",string valueColor="" )
 		{
 			// Only an empty string selects the default. A custom colour must be a format string
 			// containing {0}, or its text is left out.
-			if (color1 == string.Empty)
+			if (labelColor == string.Empty)
 			{
-				color1 = "[8b7560]{0}[-]";
+				labelColor = "[8b7560]{0}[-]";
 			}
 
-			if (color2 == string.Empty)
+			if (valueColor == string.Empty)
 			{
-				color2 = "[5e4641]{0}[-]";
+				valueColor = "[5e4641]{0}[-]";
 			}
 
-			return string.Format(color1, str1) + string.Format(color2, str2);
+			return string.Format(labelColor, label) + string.Format(valueColor, value);
 		}
 	}
 }
