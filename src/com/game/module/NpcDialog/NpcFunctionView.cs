@@ -93,14 +93,14 @@ namespace com.game.module.NpcDialog
             bool flag = false;
             Button btn = null;
             int[] stringToInt = StringUtils.GetStringToInt(this._currentSysNpcVo.function);
-            int num2 = 0;
+            int shownCount = 0;
             // The pair form "0,mapId" is a team dungeon entry: one button named after the map,
             // which requests entry to that map on click.
             if (stringToInt.Length == 2 && (stringToInt[0] == 0))
             {
                 // GetDataById is not checked for null here, so the map id must exist in the map
                 // table.
-                SysMapVo vo = BaseDataMgr.instance.GetDataById<SysMapVo>((uint)stringToInt[1]);
+                SysMapVo mapVo = BaseDataMgr.instance.GetDataById<SysMapVo>((uint)stringToInt[1]);
                 if (0 < this._btnListGo.transform.childCount)
                 {
                     btn = this._btnListGo.transform.GetChild(0).GetComponent<Button>();
@@ -112,9 +112,9 @@ namespace com.game.module.NpcDialog
                 }
                 btn.SetActive(true);
                 btn.transform.localPosition = new Vector3((float)0f, (float)0f, (float)0f);
-                btn.label.text = vo.name;
+                btn.label.text = mapVo.name;
                 btn.onClick = new UIWidgetContainer.VoidDelegate(this.OnTeamDungeonTask);
-                num2++;
+                shownCount++;
                 flag = true;
             }
             else
@@ -124,14 +124,14 @@ namespace com.game.module.NpcDialog
                 // the wrong function.
                 for (int i = 0; i < stringToInt.Length; i++)
                 {
-                    SysGuideLimitVo vo2 = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)stringToInt[i]);
+                    SysGuideLimitVo limitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)stringToInt[i]);
                     // Entries whose function is closed are skipped, and their slot index is left
                     // unused.
                     if (!GameConfig.isFuncOpen(stringToInt[i]))
                     {
                         continue;
                     }
-                    if (vo2 != null)
+                    if (limitVo != null)
                     {
                         if (i < this._btnListGo.transform.childCount)
                         {
@@ -145,15 +145,15 @@ namespace com.game.module.NpcDialog
                         btn.SetActive(true);
                         // Shown buttons are stacked 65 units apart by count, not by index, so
                         // skipped entries leave no gaps.
-                        btn.transform.localPosition = new Vector3(0, (float)(0x41 * num2), 0);
-                        btn.label.text = vo2.name;
-                        this.BtnChange(btn, vo2);
+                        btn.transform.localPosition = new Vector3(0, (float)(0x41 * shownCount), 0);
+                        btn.label.text = limitVo.name;
+                        this.BtnChange(btn, limitVo);
                         btn.onClick = new UIWidgetContainer.VoidDelegate(this.onFunctionClick);
                         // BtnChange may hide the button, for example 0xa6 when IsSingleDog, so
                         // only buttons still active move the next one up.
                         if (btn.gameObject.activeSelf)
                         {
-                            num2++;
+                            shownCount++;
                         }
                         flag = flag || btn.gameObject.activeInHierarchy;
                     }
@@ -241,39 +241,39 @@ namespace com.game.module.NpcDialog
             if ((this._currentSysNpcVo != null) && (this._currentSysNpcVo.function.Length > 2))
             {
                 // The button name is its index in the function string; see ShowView.
-                int num = int.Parse(go.name);
+                int funcIndex = int.Parse(go.name);
                 int[] stringToInt = StringUtils.GetStringToInt(this._currentSysNpcVo.function);
                 // The first chain handles scene changes, robber fights and convoy hand-in. The
                 // second chain is separate, so an id in neither chain, such as 0x8a, also falls
                 // through to openByUIGuideID2.
-                if (stringToInt[num] == 0x8a)
+                if (stringToInt[funcIndex] == 0x8a)
                 {
                     Singleton<MapMode>.Instance.changeScene(97100u, true, 0f, 0f, this.npcDialogView.ServerNpcId, null);
                 }
-                else if (stringToInt[num] == 0xce)
+                else if (stringToInt[funcIndex] == 0xce)
                 {
                     Singleton<MapMode>.Instance.changeScene(0x4a39, true, 0f, 0f, 0, null);
                 }
-                else if (stringToInt[num] == 0xad)
+                else if (stringToInt[funcIndex] == 0xad)
                 {
                     Singleton<GuildMode>.Instance.FightGuildRobberForTeam(this.npcDialogView.ServerNpcId);
                 }
-                else if ((stringToInt[num] == 0x9f) || (stringToInt[num] == 160))
+                else if ((stringToInt[funcIndex] == 0x9f) || (stringToInt[funcIndex] == 160))
                 {
                     List<TaskVo> doingTaskTZNPC = Singleton<TaskModel>.Instance.GetDoingTaskTZNPC();
-                    foreach (TaskVo vo in doingTaskTZNPC)
+                    foreach (TaskVo task in doingTaskTZNPC)
                     {
                         // The guide is opened only for a task whose npcMid resolves to this NPC.
                         // If no task matches, nothing opens.
-                        SysNpcVo npc = BaseDataMgr.instance.GetNpcVoById(uint.Parse(vo.SysTaskVo.npcMid));
+                        SysNpcVo npc = BaseDataMgr.instance.GetNpcVoById(uint.Parse(task.SysTaskVo.npcMid));
                         if (npc.npcId == this._currentNpcId)
                         {
-                            UIGuideConst.openByUIGuideID2(stringToInt[num], vo);
+                            UIGuideConst.openByUIGuideID2(stringToInt[funcIndex], task);
                             break;
                         }
                     }
                 }
-                else if (stringToInt[num] == 0xb8)
+                else if (stringToInt[funcIndex] == 0xb8)
                 {
                     if (Singleton<ConvoyMode>.Instance.IsConvoying)
                     {
@@ -284,7 +284,7 @@ namespace com.game.module.NpcDialog
                         MessageManager.Show(LanguageManager.GetWord("NpcFunctionView_200"), MessageManager.ShowType.NORMAL, 0, null, null);
                     }
                 }
-                if (stringToInt[num] == 0x164)
+                if (stringToInt[funcIndex] == 0x164)
                 {
                     if (MapParser.Instance.IsGuildSiege && (MeVo.instance.Collect != 0))
                     {
@@ -295,26 +295,26 @@ namespace com.game.module.NpcDialog
                         MessageManager.Show(LanguageManager.GetWord("NpcFunctionView_500"), MessageManager.ShowType.NORMAL, 0, null, null);
                     }
                 }
-                else if ((stringToInt[num] == 0x9f) || (stringToInt[num] == 160))
+                else if ((stringToInt[funcIndex] == 0x9f) || (stringToInt[funcIndex] == 160))
                 {
-                    List<TaskVo> list2 = Singleton<TaskModel>.Instance.GetDoingTaskTZNPC();
-                    foreach (TaskVo vo3 in list2)
+                    List<TaskVo> doingTaskTZNPC = Singleton<TaskModel>.Instance.GetDoingTaskTZNPC();
+                    foreach (TaskVo task in doingTaskTZNPC)
                     {
-                        SysNpcVo vo4 = BaseDataMgr.instance.GetNpcVoById(uint.Parse(vo3.SysTaskVo.npcMid));
-                        if (vo4.npcId == this._currentNpcId)
+                        SysNpcVo npc = BaseDataMgr.instance.GetNpcVoById(uint.Parse(task.SysTaskVo.npcMid));
+                        if (npc.npcId == this._currentNpcId)
                         {
-                            UIGuideConst.openByUIGuideID2(stringToInt[num], vo3);
+                            UIGuideConst.openByUIGuideID2(stringToInt[funcIndex], task);
                             break;
                         }
                     }
                 }
-                else if ((stringToInt[num] == 0x9c) && Singleton<StarMazeMode>.Instance.TodayPass)
+                else if ((stringToInt[funcIndex] == 0x9c) && Singleton<StarMazeMode>.Instance.TodayPass)
                 {
                     Singleton<StarMazeControl>.Instance.RequestSaoDang();
                 }
                 else
                 {
-                    UIGuideConst.openByUIGuideID2(stringToInt[num], null);
+                    UIGuideConst.openByUIGuideID2(stringToInt[funcIndex], null);
                 }
                 // The dialogue closes after any click, even when the action only showed a message.
                 this.npcDialogView.CloseView();
