@@ -349,9 +349,9 @@ public class ChallengeCopyView : SimpleView
                 effectObj = null;
 
                 string url = UrlUtils.GetMainEffectUrl("20032");
-                AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                 {
-                    if (null != obj1)
+                    if (null != prefab)
                     {
                         
                         // The view may be cleared before the asset arrives; effectBg then reads as
@@ -361,7 +361,7 @@ public class ChallengeCopyView : SimpleView
                             return;
                         }
 
-                        GameObject go = GameObject.Instantiate(obj1) as GameObject;
+                        GameObject go = GameObject.Instantiate(prefab) as GameObject;
 
                         CommonEffectControler.DoGameObject(go, url);
 
@@ -852,15 +852,15 @@ public class ChallengeCopyView : SimpleView
             effectObj = null;
 
             string url = UrlUtils.GetMainEffectUrl("20032");
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
             {
-                if (null != obj1)
+                if (null != prefab)
                 {
                     if (effectBg == null)
                     {
                         return;
                     }
-                    GameObject go = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
 
                     CommonEffectControler.DoGameObject(go, url);
 
