@@ -129,16 +129,16 @@ namespace Com.Game.Module.Guild
         /// </summary>
         private void BidValueChange()
         {
-            uint num = uint.Parse(labBaseValue.text);
-            uint num2 = uint.Parse(labHave.text);
-            uint num3;
-            if(!uint.TryParse(inpBidValue.value,out num3))
+            uint basePrice = uint.Parse(labBaseValue.text);
+            uint heldPoints = uint.Parse(labHave.text);
+            uint bid;
+            if(!uint.TryParse(inpBidValue.value,out bid))
             {
                 inpBidValue.value = labBaseValue.text;
                 return;
             }
 
-            if (num3 > num2)
+            if (bid > heldPoints)
             {
                 inpBidValue.value = labHave.text;
             }
