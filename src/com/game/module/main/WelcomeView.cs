@@ -226,7 +226,7 @@ namespace com.game.module.main
         private void loadEffect(GameObject parent, string effectId)
         {
             string url = UrlUtils.GetUIEffectUrl(effectId);
-            AssetManager.Instance.LoadAsset<GameObject>(url, obj1 =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, prefab =>
             {
                 // The UI may be gone before the asynchronous load finishes, so a null parent skips
                 // placement.
@@ -234,7 +234,7 @@ namespace com.game.module.main
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     //find & 删除
                     effectGo = NGUITools.FindChild(parent, effectId);
@@ -244,7 +244,7 @@ namespace com.game.module.main
                         effectGo = null;
                     }
 
-                    GameObject go = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
                     CommonEffectControler.DoGameObject(go, url);
                     // Effects under an NGUI-layer parent render on Viewport. All others go on
                     // TopUI.
