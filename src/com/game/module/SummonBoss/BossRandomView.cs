@@ -534,8 +534,8 @@ namespace Com.Game.Module.SummonBoss
         public void SetMoney(int bitNum, int bossNum)
         {
             SetBossRewardInfo((uint)bitNum);
-            uint sum = 0;
-            uint sum2 = 0;
+            uint mainSum = 0;
+            uint bindSum = 0;
             // Only the first bossNum entries of list_betMoney are priced, one per selected boss.
             for (int i = 0; i < rightInfo.list_betMoney.Count; i++)
             {
@@ -546,11 +546,11 @@ namespace Com.Game.Module.SummonBoss
                     // bet; afterwards it is added to the main currency sum.
                     if (keyValue.key == 11 && isFirst)
                     {
-                        sum2 += keyValue.val;
+                        bindSum += keyValue.val;
                     }
                     else
                     {
-                        sum += keyValue.val;
+                        mainSum += keyValue.val;
                     }                    
                 }
                 else
@@ -560,12 +560,12 @@ namespace Com.Game.Module.SummonBoss
             }
            
             // On the first bet, one multiplier step of the key 11 cost is free: for example, a
-            // sum2 of 50 at multiplier 3 costs 100. At multiplier 0 this would wrap around,
+            // bindSum of 50 at multiplier 3 costs 100. At multiplier 0 this would wrap around,
             // because bitNum - 1 is negative before the uint cast.
-            bindLinshi = (uint)(isFirst ? sum2 * (bitNum - 1) : sum2 * bitNum);
+            bindLinshi = (uint)(isFirst ? bindSum * (bitNum - 1) : bindSum * bitNum);
             // For example, two selected bosses costing 20 and 30 at multiplier 2 give linshi =
             // 100.
-            linshi = sum * (uint)bitNum;
+            linshi = mainSum * (uint)bitNum;
             
 			// The bound currency line appears only on the first bet; the diamond price is always
 			// shown.
@@ -880,7 +880,7 @@ namespace Com.Game.Module.SummonBoss
             {
                 uint effectId = 30048;
                 string url = UrlUtils.GetUIEffectUrl(effectId.ToString());
-                AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                 {
                     if (!IsOpened)
                     {
@@ -895,18 +895,18 @@ namespace Com.Game.Module.SummonBoss
                         mobj.SetActive(false);
                         UnityEngine.Object.Destroy(mobj);
                     }
-                    if (obj1 != null)
+                    if (prefab != null)
                     {
-                        GameObject obj = UnityEngine.Object.Instantiate(obj1) as GameObject;
-                        CommonEffectControler.DoGameObject(obj, url);
-                        obj.SetActive(false);
-                        obj.name = "effect";
-                        var parentscale = obj.transform.localScale;
-                        obj.transform.parent = parentObj.transform;
-                        obj.transform.localPosition = Vector3.zero;
-                        obj.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
-                        obj.transform.localEulerAngles = Vector3.zero;
-                        obj.SetActive(true);
+                        GameObject effectGo = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                        CommonEffectControler.DoGameObject(effectGo, url);
+                        effectGo.SetActive(false);
+                        effectGo.name = "effect";
+                        var parentscale = effectGo.transform.localScale;
+                        effectGo.transform.parent = parentObj.transform;
+                        effectGo.transform.localPosition = Vector3.zero;
+                        effectGo.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
+                        effectGo.transform.localEulerAngles = Vector3.zero;
+                        effectGo.SetActive(true);
                     }
                 }, null, true);
 
