@@ -93,12 +93,12 @@ namespace com.game.module.NpcDialog {
                 return false;
             }
             // A mounted player is measured from the mount, otherwise from the player's own model.
-            GameObject obj2 = (AppMap.Instance.me.GoMount == null) ? AppMap.Instance.me.GoCloth : AppMap.Instance.me.GoMount;
+            GameObject playerGo = (AppMap.Instance.me.GoMount == null) ? AppMap.Instance.me.GoCloth : AppMap.Instance.me.GoMount;
             GameObject goCloth = npcDisplay.GoCloth;
-            if ((obj2 == null) || (goCloth == null)) {
+            if ((playerGo == null) || (goCloth == null)) {
                 return false;
             }
-            Vector3 vector = obj2.transform.position - goCloth.transform.position;
+            Vector3 vector = playerGo.transform.position - goCloth.transform.position;
             float sqrMagnitude = vector.sqrMagnitude;
             // Squared distances avoid a square root; 1.5488 allows about 1.24 units, since 1.2445
             // × 1.2445 ≈ 1.5488.
