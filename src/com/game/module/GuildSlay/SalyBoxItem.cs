@@ -108,7 +108,7 @@ namespace com.game.module.GuildSlay
 
                 // The effect loads asynchronously; the callback checks the object is active and
                 // reuses an existing "r_effect" so repeated SetInfo calls do not add another.
-                AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                 {
                     if (!gameObject.activeSelf)
                     {
@@ -119,9 +119,9 @@ namespace com.game.module.GuildSlay
                     {
                         eff.SetActive(showEffect);
                     }                   
-                    else if (obj1 != null)
+                    else if (prefab != null)
                     {
-                        eff = (GameObject)GameObject.Instantiate(obj1);
+                        eff = (GameObject)GameObject.Instantiate(prefab);
                         com.game.module.effect.CommonEffectControler.DoGameObject(eff, url);
 
                         eff.SetActive(false);
