@@ -319,9 +319,9 @@ public class ItemContainer : Button {
 			// The load is asynchronous: the slot may be destroyed or emptied before it finishes.
 			// In that case the effect is dropped and strenEffectId is reset so the next request
 			// for the same id is not ignored.
-			AssetManager.Instance.LoadAsset<GameObject>(url, obj1 => 
+			AssetManager.Instance.LoadAsset<GameObject>(url, prefab => 
 			{
-				if(obj1 != null) 
+				if(prefab != null) 
 				{
 					if (isDestroy || _goodsId == 0) {
 						strenEffectId = string.Empty;
@@ -329,7 +329,7 @@ public class ItemContainer : Button {
 					}
 					if (strenEffectId != effectId) return;
 					if (effect != null) UnityEngine.Object.Destroy(effect);
-					effect = UnityEngine.GameObject.Instantiate(obj1) as GameObject;
+					effect = UnityEngine.GameObject.Instantiate(prefab) as GameObject;
 					CommonEffectControler.DoGameObject(effect,url);
 					//解决装备界面下点击无武器合身装备后 再次点击有武器合身装备无特效
 					switch (LayerMask.LayerToName(this.gameObject.layer))
