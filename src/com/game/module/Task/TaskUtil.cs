@@ -152,7 +152,7 @@ namespace com.game.module.Task
         /// <returns></returns>
         public static string GetTaskDescribe(TaskVo taskVo, string Color_format_prefix = null, string Color_format_TaskDescribe = null)
         {
-            string str = string.Empty;
+            string result = string.Empty;
             string describe = GetTracePrefix(taskVo);
             if (Color_format_prefix != null)
             {
@@ -224,10 +224,10 @@ namespace com.game.module.Task
                 SysMonsterVo _sysMonsterVo = BaseDataMgr.instance.GetDataById<SysMonsterVo>(monsterId);
                 if (_sysMonsterVo != null)
                 {
-                  var str2 = string.Format(LanguageManager.GetWord("TaskUtil_3800"), _sysMonsterVo.name);
+                  var killText = string.Format(LanguageManager.GetWord("TaskUtil_3800"), _sysMonsterVo.name);
                   // Prefixed with uncom_text rather than describe; with no monster configured, an
                   // empty string is returned.
-                  return taskVo.SysTaskVo.uncom_text + str2;
+                  return taskVo.SysTaskVo.uncom_text + killText;
                 }
               }
               return string.Empty;
@@ -235,8 +235,8 @@ namespace com.game.module.Task
             // Side tasks show uncom_text plus any progress and skip trace parsing.
             if (taskVo.IsZhiXian)
             {
-              str = GetUncomText(taskVo, Color_format_prefix);
-              return str; //earlier exit
+              result = GetUncomText(taskVo, Color_format_prefix);
+              return result; //earlier exit
             }
             else
             {
@@ -252,59 +252,59 @@ namespace com.game.module.Task
                         // ItemId.
                         taskVo.ItemId = int.Parse(items[2]);
                     }
-                    str = describe + GetCollectionTaskDescribe(items, taskVo, Color_format_TaskDescribe);
+                    result = describe + GetCollectionTaskDescribe(items, taskVo, Color_format_TaskDescribe);
                     break;
                 case "n":
-                    str = describe + GetFindNpcTaskDescribe(items, Color_format_TaskDescribe);
+                    result = describe + GetFindNpcTaskDescribe(items, Color_format_TaskDescribe);
                     break;
                 case "tznpc":
                     {
                         SysNpcVo npc = BaseDataMgr.instance.GetNpcVoById(uint.Parse(taskVo.SysTaskVo.npcMid));
-                        str = describe + GetTzNpcTaskDescribe(npc.name, Color_format_TaskDescribe);
+                        result = describe + GetTzNpcTaskDescribe(npc.name, Color_format_TaskDescribe);
                     }
                     break;
                 case "protect":
-                    str = describe + GetProtectTaskDescribe(items, Color_format_TaskDescribe);
+                    result = describe + GetProtectTaskDescribe(items, Color_format_TaskDescribe);
                     break;
                 case "fb":
-                    str = describe + GetFindCopyTaskDescribe(items, Color_format_TaskDescribe);
+                    result = describe + GetFindCopyTaskDescribe(items, Color_format_TaskDescribe);
                     break;
                 case "fbt":
                     // Unlike "fb", no prefix is added here.
-                    str = GetFindCopyTaskDescribe2(items, Color_format_TaskDescribe);
+                    result = GetFindCopyTaskDescribe2(items, Color_format_TaskDescribe);
                     break;
                 case "fbjq":
-                    str = describe + GetMapEnterTaskDescribe(items, Color_format_TaskDescribe);
+                    result = describe + GetMapEnterTaskDescribe(items, Color_format_TaskDescribe);
                     break;
                 case "zs":
-                    str = describe + GetFindFlowerzsTaskDescribe(items, Color_format_TaskDescribe);
+                    result = describe + GetFindFlowerzsTaskDescribe(items, Color_format_TaskDescribe);
                     break;
                 case "sd":
-                    str = describe + GetFindFlowersdTaskDescribe(items, taskVo, Color_format_TaskDescribe);
+                    result = describe + GetFindFlowersdTaskDescribe(items, taskVo, Color_format_TaskDescribe);
                     break;
                 case "gm":
-                    str = describe + GetFindGoodsTaskDescribe(items, taskVo, Color_format_TaskDescribe);
+                    result = describe + GetFindGoodsTaskDescribe(items, taskVo, Color_format_TaskDescribe);
                     break;
                 case "hd":
-                    str = describe + GetFindActivityTaskDescribe(items, taskVo, Color_format_TaskDescribe);
+                    result = describe + GetFindActivityTaskDescribe(items, taskVo, Color_format_TaskDescribe);
                     break;
                 case "sh":
-                    str = describe + LanguageManager.GetWord("TaskUtil_1900");
+                    result = describe + LanguageManager.GetWord("TaskUtil_1900");
                     break;
                 case "cj":
                     // Only the fixed text is shown, with no prefix.
-                    str = LanguageManager.GetWord("TaskUtil_2000");
+                    result = LanguageManager.GetWord("TaskUtil_2000");
                     break;
                 case "sr":
-                    str = describe + getSilkRoadDesc(taskVo, Color_format_TaskDescribe);
+                    result = describe + getSilkRoadDesc(taskVo, Color_format_TaskDescribe);
                     break;
                 case "pfb":
                 case "jfb":
                 case "kfb":
-                    str = describe + GetFindFbTaskDescribe(items, taskVo, Color_format_TaskDescribe);
+                    result = describe + GetFindFbTaskDescribe(items, taskVo, Color_format_TaskDescribe);
                     break;
                 case "m":
-                    str = describe + GetKillMonstTaskDescribe(items, taskVo);
+                    result = describe + GetKillMonstTaskDescribe(items, taskVo);
                     // A req string longer than 4 characters holds a nested array; the first number
                     // becomes ItemId.
                     if (taskVo.SysTaskVo.req.Length > 4)
@@ -313,14 +313,14 @@ namespace com.game.module.Task
                     }
                     break;
                 case "ts":
-                    str = describe;
+                    result = describe;
                     break;
                 case "gd":
-                    str = GetUncomText(taskVo, Color_format_prefix);
+                    result = GetUncomText(taskVo, Color_format_prefix);
                     break;
             }
             // Unknown trace types return an empty string.
-            return str;
+            return result;
         }
 
         private static string GetUncomText(TaskVo taskVo,string Color_format_prefix)
