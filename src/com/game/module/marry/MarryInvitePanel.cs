@@ -51,34 +51,34 @@ namespace com.game.module.marry
 			// previous list get hidden.
 			for (int i = 0; i < grid.transform.childCount || i < list.Count; i++)
 			{
-				GameObject obj = FindChild("scroll/grid/" + string.Format("{0:d4}", i));
+				GameObject row = FindChild("scroll/grid/" + string.Format("{0:d4}", i));
 				if (i < list.Count)
 				{
 					MarryInviteData data = list[i];
 					
 					// A missing row is cloned from the last existing row seen; with an empty grid
 					// temp is still null when the first row is added.
-					if (obj == null)
+					if (row == null)
 					{
-						obj = NGUITools.AddChild(grid.gameObject, temp);
+						row = NGUITools.AddChild(grid.gameObject, temp);
 					}
 					else 
 					{
-						temp = obj;
+						temp = row;
 					}
 					
-					obj.SetActive(true);
+					row.SetActive(true);
 					// Name must match the "{0:d4}" lookup above, e.g. index 7 becomes "0007", or
 					// the row will not be found and reused next time.
-					obj.name = string.Format("{0:d4}", i);
-					NGUITools.FindInChild<UILabel>(obj, "name").text = data.txt;
-					RoleReborn.RoleRebornControl.Instance.setLvView(data.lvl, obj, "[FFFFFF]");
-					UISprite headIcon = NGUITools.FindInChild<UISprite>(obj, "head");
+					row.name = string.Format("{0:d4}", i);
+					NGUITools.FindInChild<UILabel>(row, "name").text = data.txt;
+					RoleReborn.RoleRebornControl.Instance.setLvView(data.lvl, row, "[FFFFFF]");
+					UISprite headIcon = NGUITools.FindInChild<UISprite>(row, "head");
 					headIcon.atlas = AtlasManager.Instance.GetAtlas("CommonIcon");
 					headIcon.spriteName = RoleMode.Instance.GetPlayerHeadSpriteName(data.job);
 					headIcon.IsGray = !data.isOnline;
 
-					var ba = NGUITools.FindInChild<Button>(obj, "btn_ok");
+					var ba = NGUITools.FindInChild<Button>(row, "btn_ok");
 					// State 0 shows an enabled invite button, state 1 hides it, state 2 shows it
 					// disabled with a different label.
 					ba.isEnabled = data.state == 0;
@@ -86,7 +86,7 @@ namespace com.game.module.marry
 					// Copied to a local so the click handler keeps this row's id.
 					var id = data.id;
 					if (data.state == 0) {
-						ba.onClick = delegate(GameObject obj2) {
+						ba.onClick = delegate(GameObject go) {
 							MarryControl.Instance.InvitePlayer(id);
 						};
 						ba.label.text = LanguageManager.GetWord ("MarryInvitePanel_100");
@@ -94,9 +94,9 @@ namespace com.game.module.marry
 						ba.label.text = LanguageManager.GetWord ("MarryInvitePanel_200");
 					}
 				}
-				else if(obj != null) 
+				else if(row != null) 
 				{
-					obj.SetActive(false);
+					row.SetActive(false);
 				}
 			}
 			
