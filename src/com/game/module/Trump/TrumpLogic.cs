@@ -148,11 +148,11 @@ namespace Com.Game.Module.Trump
 
         public static TrumpVo CreateTrumpVOByPTrumpSetInfo(PCustomDataType.PTrumpSetInfo setInfo)
         {
-            TrumpVo vo1 = GeneralActiveTrumpVo(setInfo);
+            TrumpVo trumpVo = GeneralActiveTrumpVo(setInfo);
             // CurHp from the server overrides whatever the general builder set.
-            vo1.group = setInfo.set;
-            vo1.CurHp = setInfo.hp;
-            return vo1;
+            trumpVo.group = setInfo.set;
+            trumpVo.CurHp = setInfo.hp;
+            return trumpVo;
         } 
 
         public static SysTrumpVo GetSysTrumpVoBySoulId(uint soulId)
@@ -181,9 +181,9 @@ namespace Com.Game.Module.Trump
             ptrump.skills = info.skills;
             ptrump.fightPoint = info.fightPoint;
             ptrump.evolution = info.evolution;
-            TrumpVo vo1 = new TrumpVo();
-            vo1.attr = info.attr;
-            return GeneralActiveTrumpVo(ptrump, vo1, 0, true, false, 0);
+            TrumpVo trumpVo = new TrumpVo();
+            trumpVo.attr = info.attr;
+            return GeneralActiveTrumpVo(ptrump, trumpVo, 0, true, false, 0);
         }
 
         /// <summary>
@@ -281,176 +281,176 @@ namespace Com.Game.Module.Trump
             {
                 case 12:
                     effectVo.rate = skill.buff_condition;
-                    int[] str = skill.buff_id;
+                    int[] args12 = skill.buff_id;
                     // Buff ids and the name are only taken when at least two ids exist. Otherwise
                     // they stay at their defaults.
-                    if (str.Length > 1)
+                    if (args12.Length > 1)
                     {
-                        effectVo.intArg1 = str[0];
-                        effectVo.intArg2 = str[1];
+                        effectVo.intArg1 = args12[0];
+                        effectVo.intArg2 = args12[1];
                         effectVo.strArg = skill.name;
                     }
                     effectVo.intArg3 = skill.buff_target;
                     break;
 
                 case 13:
-                    int[] arrayStringToInt3 = skill.spcArg;
-                    if (arrayStringToInt3.Length > 2)
+                    int[] args13 = skill.spcArg;
+                    if (args13.Length > 2)
                     {
-                        effectVo.rate = arrayStringToInt3[0];
-                        effectVo.intArg1 = arrayStringToInt3[1];
-                        effectVo.intArg2 = arrayStringToInt3[2];
+                        effectVo.rate = args13[0];
+                        effectVo.intArg1 = args13[1];
+                        effectVo.intArg2 = args13[2];
                     }
                     break;
 
                 case 14:
-                    int[] arrayStringToInt4 = skill.spcArg;
-                    if (arrayStringToInt4.Length > 1)
+                    int[] args14 = skill.spcArg;
+                    if (args14.Length > 1)
                     {
-                        effectVo.rate = arrayStringToInt4[0];
-                        effectVo.intArg1 = arrayStringToInt4[1];
+                        effectVo.rate = args14[0];
+                        effectVo.intArg1 = args14[1];
                     }
                     break;
 
                 case 15:
-                    int[] arrayStringToInt5 = skill.spcArg;
+                    int[] args15 = skill.spcArg;
                     // Type 15 needs five arguments: three ints and two effect ids.
-                    if (arrayStringToInt5.Length > 4)
+                    if (args15.Length > 4)
                     {
-                        effectVo.intArg1 = arrayStringToInt5[0];
-                        effectVo.intArg2 = arrayStringToInt5[1];
-                        effectVo.intArg3 = arrayStringToInt5[2];
+                        effectVo.intArg1 = args15[0];
+                        effectVo.intArg2 = args15[1];
+                        effectVo.intArg3 = args15[2];
                         effectVo.effects = new int[]
                         {
-                            arrayStringToInt5[3],
-                            arrayStringToInt5[4]
+                            args15[3],
+                            args15[4]
                         };
                     }
                     break;
 
                 case 16:
                     effectVo.rate = skill.buff_condition;
-                    int[] arrayStringToInt6 = skill.buff_id;
-                    if (arrayStringToInt6.Length > 1)
+                    int[] args16 = skill.buff_id;
+                    if (args16.Length > 1)
                     {
-                        effectVo.intArg1 = arrayStringToInt6[0];
-                        effectVo.intArg2 = arrayStringToInt6[1];
+                        effectVo.intArg1 = args16[0];
+                        effectVo.intArg2 = args16[1];
                     }
-                    arrayStringToInt6 = skill.spcArg;
-                    if (arrayStringToInt6.Length > 0)
+                    args16 = skill.spcArg;
+                    if (args16.Length > 0)
                     {
-                        effectVo.intArg3 = arrayStringToInt6[0];
+                        effectVo.intArg3 = args16[0];
                     }
                     break;
 
                 case 17:
-                    int[] arrayStringToInt7 = skill.spcArg;
-                    if (arrayStringToInt7.Length > 3)
+                    int[] args17 = skill.spcArg;
+                    if (args17.Length > 3)
                     {
-                        effectVo.intArg1 = arrayStringToInt7[0];
-                        effectVo.intArg2 = arrayStringToInt7[1];
-                        effectVo.intArg3 = arrayStringToInt7[2];
-                        effectVo.startEffect = arrayStringToInt7[3];
+                        effectVo.intArg1 = args17[0];
+                        effectVo.intArg2 = args17[1];
+                        effectVo.intArg3 = args17[2];
+                        effectVo.startEffect = args17[3];
                     }
                     break;
 
                 case 18:
-                    int[] arrayStringToInt8 = skill.spcArg;
-                    if (arrayStringToInt8.Length > 2)
+                    int[] args18 = skill.spcArg;
+                    if (args18.Length > 2)
                     {
-                        effectVo.intArg1 = arrayStringToInt8[0];
-                        effectVo.intArg2 = arrayStringToInt8[1];
-                        effectVo.intArg3 = arrayStringToInt8[2];
+                        effectVo.intArg1 = args18[0];
+                        effectVo.intArg2 = args18[1];
+                        effectVo.intArg3 = args18[2];
                     }
                     break;
 
                 case 30:
-                    int[] arrayStringToInt9 = skill.spcArg;
-                    if (arrayStringToInt9.Length > 2)
+                    int[] args30 = skill.spcArg;
+                    if (args30.Length > 2)
                     {
-                        effectVo.intArg1 = arrayStringToInt9[0];
-                        effectVo.intArg2 = arrayStringToInt9[1];
-                        effectVo.intArg3 = arrayStringToInt9[2];
+                        effectVo.intArg1 = args30[0];
+                        effectVo.intArg2 = args30[1];
+                        effectVo.intArg3 = args30[2];
                     }
                     break;
 
                 case 31:
-                    int[] arrayStringToInt10 = skill.spcArg;
-                    if (arrayStringToInt10.Length > 2)
+                    int[] args31 = skill.spcArg;
+                    if (args31.Length > 2)
                     {
-                        effectVo.intArg1 = arrayStringToInt10[0];
-                        effectVo.intArg2 = arrayStringToInt10[1];
-                        effectVo.intArg3 = arrayStringToInt10[2];
+                        effectVo.intArg1 = args31[0];
+                        effectVo.intArg2 = args31[1];
+                        effectVo.intArg3 = args31[2];
                     }
                     break;
                 case 19:
-                    int[] arrayStringToInt11 = skill.spcArg;
-                    if (arrayStringToInt11.Length > 3)
+                    int[] args19 = skill.spcArg;
+                    if (args19.Length > 3)
                     {
-                        effectVo.rate = arrayStringToInt11[0];
-                        effectVo.intArg1 = arrayStringToInt11[1];
-                        effectVo.intArg2 = arrayStringToInt11[2];
-                        effectVo.intArg3 = arrayStringToInt11[3];
+                        effectVo.rate = args19[0];
+                        effectVo.intArg1 = args19[1];
+                        effectVo.intArg2 = args19[2];
+                        effectVo.intArg3 = args19[3];
                     }
                     break;
 
                 case 20:
-                    int[] arrayStringToInt12 = skill.spcArg;
-                    if (arrayStringToInt12.Length > 1)
+                    int[] args20 = skill.spcArg;
+                    if (args20.Length > 1)
                     {
-                        effectVo.intArg1 = arrayStringToInt12[0];
-                        effectVo.intArg2 = arrayStringToInt12[1];
+                        effectVo.intArg1 = args20[0];
+                        effectVo.intArg2 = args20[1];
                     }
                     break;
 
                 case 21:
-                    int[] arrayStringToInt13 = skill.spcArg;
-                    if (arrayStringToInt13.Length > 1)
+                    int[] args21 = skill.spcArg;
+                    if (args21.Length > 1)
                     {
-                        effectVo.rate = arrayStringToInt13[0];
-                        effectVo.intArg1 = arrayStringToInt13[1];
+                        effectVo.rate = args21[0];
+                        effectVo.intArg1 = args21[1];
                     }
                     break;
 
                 case 22:
-                    int[] arrayStringToInt14 = skill.spcArg;
-                    if (arrayStringToInt14.Length > 0)
+                    int[] args22 = skill.spcArg;
+                    if (args22.Length > 0)
                     {
-                        effectVo.rate = arrayStringToInt14[0];
+                        effectVo.rate = args22[0];
                     }
                     break;
 
                 case 23:
-                    int[] arrayStringToInt1 = skill.spcArg;
-                    if (arrayStringToInt1.Length > 1)
+                    int[] args23 = skill.spcArg;
+                    if (args23.Length > 1)
                     {
-                        effectVo.intArg1 = arrayStringToInt1[0];
-                        effectVo.startEffect = arrayStringToInt1[1];
+                        effectVo.intArg1 = args23[0];
+                        effectVo.startEffect = args23[1];
                     }
                     break;
 
                 case 24:
-                    int[] arrayStringToInt2 = skill.spcArg;
-                    if (arrayStringToInt2.Length > 0)
+                    int[] args24 = skill.spcArg;
+                    if (args24.Length > 0)
                     {
-                        effectVo.intArg1 = arrayStringToInt2[0];
+                        effectVo.intArg1 = args24[0];
                     }
                     break;
 
                 case 26:
-                    int[] arrayStringToInt15 = skill.spcArg;
-                    if (arrayStringToInt15.Length > 0)
+                    int[] args26 = skill.spcArg;
+                    if (args26.Length > 0)
                     {
-                        effectVo.intArg1 = arrayStringToInt15[0];
+                        effectVo.intArg1 = args26[0];
                     }
                     break;
 
                 case 27:
-                    int[] arrayStringToInt16 = skill.spcArg;
-                    if (arrayStringToInt16.Length > 1)
+                    int[] args27 = skill.spcArg;
+                    if (args27.Length > 1)
                     {
-                        effectVo.intArg1 = arrayStringToInt16[0];
-                        effectVo.intArg2 = arrayStringToInt16[1];
+                        effectVo.intArg1 = args27[0];
+                        effectVo.intArg2 = args27[1];
                     }
                     break;
 
@@ -460,11 +460,11 @@ namespace Com.Game.Module.Trump
                     break;
 
                 case 25:
-                    int[] arrayStringToInt17 = skill.spcArg;
-                    if (arrayStringToInt17.Length > 1)
+                    int[] args25 = skill.spcArg;
+                    if (args25.Length > 1)
                     {
-                        effectVo.rate = arrayStringToInt17[0];
-                        effectVo.intArg1 = arrayStringToInt17[1];
+                        effectVo.rate = args25[0];
+                        effectVo.intArg1 = args25[1];
                     }
                     break;
 
@@ -472,12 +472,12 @@ namespace Com.Game.Module.Trump
                     effectVo.intArg1 = skill.data_fixed;
                     break;
                 case 32:
-                    int[] effectList5 = skill.spcArg;
-                    if (effectList5.Length > 0)
+                    int[] args32 = skill.spcArg;
+                    if (args32.Length > 0)
                     {
                         // spcArg is out of 10000 and is truncated to uint, so values below 10000
                         // give 0.
-                        trumpVo.addMasterMpRecover = (uint)(effectList5[0] / 10000.0f);
+                        trumpVo.addMasterMpRecover = (uint)(args32[0] / 10000.0f);
                     }
                     // Type 32 writes straight into the companion and records no special effect.
                     return;
@@ -719,7 +719,7 @@ namespace Com.Game.Module.Trump
         /// </summary>
         public static Dictionary<PropertyConst, int> CalcTrumpAllPropertyWithAssist(TrumpVo vo)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> total = new Dictionary<PropertyConst, int>();
             //宝物来源基础属性
             Dictionary<PropertyConst, int> strBase = getTrumpBasePropertyDic(vo);
             List<Dictionary<PropertyConst, int>> list = new List<Dictionary<PropertyConst, int>>();
@@ -728,7 +728,7 @@ namespace Com.Game.Module.Trump
                 if (i < strBase.Count)
                 {
                     KeyValuePair<PropertyConst, int> keyValuePair = strBase.ElementAt(i);
-                    DicAddValue(dictionary, keyValuePair.Key, keyValuePair.Value);
+                    DicAddValue(total, keyValuePair.Key, keyValuePair.Value);
                 }
             }
 
@@ -743,13 +743,13 @@ namespace Com.Game.Module.Trump
                     {
                         continue;
                     }
-                    Dictionary<PropertyConst, int> dictionary2 = getTrumpBasePropertyDic(item);
-                    for (int l = 0; l < Mathf.Max(new int[] { dictionary2.Count }); l++)
+                    Dictionary<PropertyConst, int> assistBase = getTrumpBasePropertyDic(item);
+                    for (int l = 0; l < Mathf.Max(new int[] { assistBase.Count }); l++)
                     {
-                        if (l < dictionary2.Count)
+                        if (l < assistBase.Count)
                         {
-                            KeyValuePair<PropertyConst, int> keyValuePair = dictionary2.ElementAt(l);
-                            DicAddValue(dictionary, keyValuePair.Key, keyValuePair.Value);
+                            KeyValuePair<PropertyConst, int> keyValuePair = assistBase.ElementAt(l);
+                            DicAddValue(total, keyValuePair.Key, keyValuePair.Value);
                         }
                     }
                 }
@@ -763,34 +763,34 @@ namespace Com.Game.Module.Trump
                 // stats are applied. An add_hp with fewer than two entries throws here.
                 mapId = uint.Parse(StringUtils.GetValueListFromString(map.add_hp, ',')[1]);
             }
-            vo.setAttrByDict(dictionary);
+            vo.setAttrByDict(total);
             vo.Hp += mapId;
             //基础属性计算结束
 
-            return dictionary;
+            return total;
         }
 
         //去掉灵符等级对宠物属性的影响
         public static Dictionary<PropertyConst, int> calcTrumpAllProperty(TrumpVo trump)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> total = new Dictionary<PropertyConst, int>();
             Dictionary<PropertyConst, int> dictionary2 = new Dictionary<PropertyConst, int>();
             Dictionary<PropertyConst, int> strBase = getTrumpBasePropertyDic(trump);
-            Dictionary<PropertyConst, int> dictionary3 = getTrumpEquipPropertyDic(trump);
+            Dictionary<PropertyConst, int> equipDic = getTrumpEquipPropertyDic(trump);
 
             // Base and equipment dictionaries are merged index by index. DicAddValue sums shared
             // keys, so the order only affects insertion order.
-            for (int i = 0; i < Mathf.Max(strBase.Count, dictionary3.Count); i++)
+            for (int i = 0; i < Mathf.Max(strBase.Count, equipDic.Count); i++)
             {
                 if (i < strBase.Count)
                 {
                     KeyValuePair<PropertyConst, int> keyValuePair = strBase.ElementAt(i);
-                    DicAddValue(dictionary, keyValuePair.Key, keyValuePair.Value);
+                    DicAddValue(total, keyValuePair.Key, keyValuePair.Value);
                 }
-                if (i < dictionary3.Count)
+                if (i < equipDic.Count)
                 {
-                    KeyValuePair<PropertyConst, int> keyValuePair = dictionary3.ElementAt(i);
-                    DicAddValue(dictionary, keyValuePair.Key, keyValuePair.Value);
+                    KeyValuePair<PropertyConst, int> keyValuePair = equipDic.ElementAt(i);
+                    DicAddValue(total, keyValuePair.Key, keyValuePair.Value);
                 }
             }
             uint mapId = 0;
@@ -801,9 +801,9 @@ namespace Com.Game.Module.Trump
                 // setAttrByDict so it is not overwritten.
                 mapId = uint.Parse(StringUtils.GetValueListFromString(map.add_hp, ',')[1]);
             }
-            trump.setAttrByDict(dictionary);
+            trump.setAttrByDict(total);
             trump.Hp += mapId;
-            return dictionary;
+            return total;
         }
         /// <summary>
         /// 获取当前宝物基础属性字典
@@ -865,10 +865,10 @@ namespace Com.Game.Module.Trump
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.ratio_thunder);
             dictionary.Add(PropertyConst.ratio_thunder, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             //数值修正  进阶等级设置
-            int num4 = 0;
+            int row = 0;
             //进阶属性选择
             uint[][][] imgArray = sysTrump.advance;
-            int num6 = 0;
+            int tiers = 0;
             // A level above 150 counts completed 150-level tiers, with an exact multiple not yet
             // counted as the next tier: 151..300 gives 1, 301..450 gives 2, and 300 gives
             // 300/150-1 = 1.
@@ -876,22 +876,22 @@ namespace Com.Game.Module.Trump
             {
                 if (ptrump.level % 150 == 0)
                 {
-                    num6 = ptrump.level / 150 - 1;
+                    tiers = ptrump.level / 150 - 1;
                 }
                 else
                 {
-                    num6 = ptrump.level / 150;
+                    tiers = ptrump.level / 150;
                 }
             }
             // Below level 151 only the advance rows up to the current quality are added, for
             // example quality 3 adds rows 0, 1 and 2.
-            if (num6 < 1)
+            if (tiers < 1)
             {
-                for (num4 = 0; num4 < Math.Min(imgArray.Length, ptrump.quality); num4++)
+                for (row = 0; row < Math.Min(imgArray.Length, ptrump.quality); row++)
                 {
-                    foreach (uint[] numArray3 in imgArray[num4])
+                    foreach (uint[] attr in imgArray[row])
                     {
-                        DicAddValue(dictionary, (PropertyConst)numArray3[0], (int)numArray3[1]);
+                        DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
                     }
                 }
             }
@@ -900,13 +900,13 @@ namespace Com.Game.Module.Trump
                 ushort nowQuality = Singleton<TrumpMode>.Instance.GetNowQuality(ptrump);
                 // Each completed tier adds the first 14 advance rows again, so tier 2 adds them
                 // twice before the current quality's rows are added on top.
-                for (int index = 0; index < num6; index++)
+                for (int index = 0; index < tiers; index++)
                 {
                     for (int i = 0; i < Math.Min(imgArray.Length, 14); i++)
                     {
-                        foreach (uint[] numArray3 in imgArray[i])
+                        foreach (uint[] attr in imgArray[i])
                         {
-                            DicAddValue(dictionary, (PropertyConst)numArray3[0], (int)numArray3[1]);
+                            DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
                         }
                     }
                 }
@@ -914,41 +914,41 @@ namespace Com.Game.Module.Trump
                 // so above level 150 the partial tier is counted by that value.
                 for (int i = 0; i < Math.Min(imgArray.Length, nowQuality); i++)
                 {
-                    foreach (uint[] numArray3 in imgArray[i])
+                    foreach (uint[] attr in imgArray[i])
                     {
-                        DicAddValue(dictionary, (PropertyConst)numArray3[0], (int)numArray3[1]);
+                        DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
                     }
                 }
             }
 
-            uint[][][] numArray2 = sysTrump.rebirth_attr;
+            uint[][][] rebirthAttr = sysTrump.rebirth_attr;
             // Rebirth bonuses use the same tier count as above: level 160 gives 160/150 = 1 row,
             // and level 300 gives 300/150-1 = 1 row. Only entries whose third value is 1 are
             // added.
             if (ptrump.level % 150 > 0 && ptrump.level >= 151)
             {
-                int num8 = ptrump.level / 150;
-                for (int index = 0; index < Math.Min(numArray2.Length, num8); index++)
+                int rebirthTiers = ptrump.level / 150;
+                for (int index = 0; index < Math.Min(rebirthAttr.Length, rebirthTiers); index++)
                 {
-                    foreach (uint[] numArray3 in numArray2[index])
+                    foreach (uint[] attr in rebirthAttr[index])
                     {
-                        if (numArray3[2] == 1)
+                        if (attr[2] == 1)
                         {
-                            DicAddValue(dictionary, (PropertyConst)numArray3[0], (int)numArray3[1]);
+                            DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
                         }
                     }
                 }
             }
             else if (ptrump.level % 150 == 0 && ptrump.level >= 151)
             {
-                int num9 = ptrump.level / 150 - 1;
-                for (int index = 0; index < Math.Min(numArray2.Length, num9); index++)
+                int rebirthTiers = ptrump.level / 150 - 1;
+                for (int index = 0; index < Math.Min(rebirthAttr.Length, rebirthTiers); index++)
                 {
-                    foreach (uint[] numArray3 in numArray2[index])
+                    foreach (uint[] attr in rebirthAttr[index])
                     {
-                        if (numArray3[2] == 1)
+                        if (attr[2] == 1)
                         {
-                            DicAddValue(dictionary, (PropertyConst)numArray3[0], (int)numArray3[1]);
+                            DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
                         }
                     }
                 }
@@ -959,13 +959,13 @@ namespace Com.Game.Module.Trump
             imgArray = sysTrump.evolve;
             // Evolve rows are added up to the evolution count, capped by the table length. Only
             // entries flagged 1 in the third column count.
-            for (num4 = 0; num4 < Math.Min(imgArray.Length, trump.pTrump.evolution); num4++)
+            for (row = 0; row < Math.Min(imgArray.Length, trump.pTrump.evolution); row++)
             {
-                foreach (uint[] numArray4 in imgArray[num4])
+                foreach (uint[] attr in imgArray[row])
                 {
-                    if (numArray4[2] == 1)
+                    if (attr[2] == 1)
                     {
-                        DicAddValue(dictionary, (PropertyConst)numArray4[0], (int)numArray4[1]);
+                        DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
                     }
                 }
             }
@@ -978,13 +978,13 @@ namespace Com.Game.Module.Trump
         /// <returns></returns>
         public static Dictionary<PropertyConst, int> GetTrumpSetPropertyDic(PCustomDataType.PTrumpSet set)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> total = new Dictionary<PropertyConst, int>();
             TrumpVo vo = Singleton<TrumpMode>.Instance.GetTrumpById(set.mainId);
-            Dictionary<PropertyConst, int> dictionary2 = calcTrumpAllProperty(vo);
-            Dictionary<PropertyConst, int> dictionary3 = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> partDic = calcTrumpAllProperty(vo);
+            Dictionary<PropertyConst, int> percentAttrDic = new Dictionary<PropertyConst, int>();
             List<Dictionary<PropertyConst, int>> list = new List<Dictionary<PropertyConst, int>>();
-            list.Add(dictionary2);
-            int num = dictionary2.Count;
+            list.Add(partDic);
+            int num = partDic.Count;
             int[] values = new int[set.assistList.Count];
             int i = 0;
             foreach (PCustomDataType.PKeyValue current in set.assistList)
@@ -994,47 +994,47 @@ namespace Com.Game.Module.Trump
                 // companions, in list order.
                 values[i] = vo.pTrump.evolution;
                 i++;
-                dictionary2 = calcTrumpAllProperty(vo);
-                list.Add(dictionary2);
-                if (dictionary2.Count > num)
+                partDic = calcTrumpAllProperty(vo);
+                list.Add(partDic);
+                if (partDic.Count > num)
                 {
-                    num = dictionary2.Count;
+                    num = partDic.Count;
                 }
             }
             SysTrumpAssistVo trumpAssistVoByCondition = Singleton<TrumpMode>.Instance.GetTrumpAssistVoByCondition(values);
             if (trumpAssistVoByCondition != null)
             {
-                // Fixed assist values join the sum. Percent values go to dictionary3 and are
+                // Fixed assist values join the sum. Percent values go to percentAttrDic and are
                 // applied after the totals.
-                dictionary2 = GetTrumpAssistPropertyDic(trumpAssistVoByCondition, ref dictionary3);
-                list.Add(dictionary2);
-                if (dictionary2.Count > num)
+                partDic = GetTrumpAssistPropertyDic(trumpAssistVoByCondition, ref percentAttrDic);
+                list.Add(partDic);
+                if (partDic.Count > num)
                 {
-                    num = dictionary2.Count;
+                    num = partDic.Count;
                 }
             }
             for (i = 0; i < num; i++)
             {
-                foreach (Dictionary<PropertyConst, int> current2 in list)
+                foreach (Dictionary<PropertyConst, int> part in list)
                 {
-                    if (i < current2.Count)
+                    if (i < part.Count)
                     {
-                        KeyValuePair<PropertyConst, int> keyValuePair = current2.ElementAt(i);
-                        DicAddValue(dictionary, keyValuePair.Key, keyValuePair.Value);
+                        KeyValuePair<PropertyConst, int> keyValuePair = part.ElementAt(i);
+                        DicAddValue(total, keyValuePair.Key, keyValuePair.Value);
                     }
                 }
             }
             //再计算百分比数值
-            foreach (PropertyConst key in dictionary3.Keys)
+            foreach (PropertyConst key in percentAttrDic.Keys)
             {
-                if (dictionary.ContainsKey(key))
+                if (total.ContainsKey(key))
                 {
                     // Percent is out of 10000: 1500 turns 2000 into (int)(2000*1.15) = 2300. Keys
                     // with no summed base value are ignored.
-                    dictionary[key] = (int)(dictionary[key] * (1f + dictionary3[key] / 10000f));
+                    total[key] = (int)(total[key] * (1f + percentAttrDic[key] / 10000f));
                 }
             }
-            return dictionary;
+            return total;
         }
 
         private static Dictionary<PropertyConst, int> GetTrumpAssistPropertyDic(SysTrumpAssistVo vo, ref Dictionary<PropertyConst, int> percentAttrDic)
@@ -1151,24 +1151,24 @@ namespace Com.Game.Module.Trump
             {
                 for (int i = 0; i < sysTrumpFetter.fetter_trump.Length; i++)
                 {
-                    uint num = sysTrumpFetter.fetter_trump[i];
-                    uint num2 = 0U;
+                    uint fetterTrumpId = sysTrumpFetter.fetter_trump[i];
+                    uint fetterEvolution = 0U;
 
                     uint[] evolution = sysTrumpFetter.evolution[i];
-                    int num4 = -1;
+                    int step = -1;
                     for (int j = 0; j < evolution.Length; j++)
                     {
-                        // Takes the last step whose evolution threshold is not above num2. -1
+                        // Takes the last step whose evolution threshold is not above fetterEvolution. -1
                         // means no step is reached and nothing is added.
-                        if (evolution[j] > num2)
+                        if (evolution[j] > fetterEvolution)
                         {
                             break;
                         }
-                        num4 = j;
+                        step = j;
                     }
-                    if (num4 != -1)
+                    if (step != -1)
                     {
-                        uint[] array = sysTrumpFetter.fetter_add[i][num4];
+                        uint[] array = sysTrumpFetter.fetter_add[i][step];
                         PropertyConst target = (PropertyConst)array[0];
                         int val = (int)array[2];
                         // Type 1 is a percent value. Types 0 and 2 are both added as flat values.
@@ -1358,17 +1358,17 @@ namespace Com.Game.Module.Trump
                 // title, not the quality.
                 name = name + "+" + quality;
             }
-            string str2 = ColorUtils.GetEquipColor(color, name);
-            return str2;
+            string coloredName = ColorUtils.GetEquipColor(color, name);
+            return coloredName;
         }
 
         public static string GetNormalSkillOpenCondition(int index)
         {
             string word = LanguageManager.GetWord("TrumpLogic_1400");
-            byte index2 = NormalSkillOpenQuality[index - 1];
+            byte openQuality = NormalSkillOpenQuality[index - 1];
             // index is 1-based. The shown requirement is the configured quality times 10, for
             // example quality 3 is shown as 30.
-            return string.Format(word, (index2 * 10) + LanguageManager.GetWord("TrumpLogic_1500"));
+            return string.Format(word, (openQuality * 10) + LanguageManager.GetWord("TrumpLogic_1500"));
         }
 
         /// <summary>
@@ -1572,11 +1572,11 @@ namespace Com.Game.Module.Trump
 
         public static int SortTrump(TrumpVo a, TrumpVo b)
         {
-            var trump = a.pTrump;
-            var trump1 = b.pTrump;
+            var trumpA = a.pTrump;
+            var trumpB = b.pTrump;
             // Higher level sorts first, then higher quality. Level dominates because the
             // difference is scaled by 1000.
-            var result = (trump1.level - trump.level) * 1000 + (trump1.quality - trump.quality) * 10;
+            var result = (trumpB.level - trumpA.level) * 1000 + (trumpB.quality - trumpA.quality) * 10;
             // Ties fall back to lower title first, then to lower config id.
             return result == 0 ? ((a.SysTrump.title - b.SysTrump.title) * 10000 + (int)(a.trumpId - b.trumpId)) : result;
         }
