@@ -375,12 +375,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       {
         if (lvl > 100)
         {
-          int num3 = lvl / 100;
-          int num4 = lvl % 100;
-          if (num4 != 0)
-            return num3.ToString() + LanguageManager.GetWord("PolishView_2200") + num4.ToString() + LanguageManager.GetWord("PolishView_2300");
-          int num5 = num3 - 1;
-          return num5.ToString() + LanguageManager.GetWord("PolishView_2400");
+          int hundreds = lvl / 100;
+          int remainder = lvl % 100;
+          if (remainder != 0)
+            return hundreds.ToString() + LanguageManager.GetWord("PolishView_2200") + remainder.ToString() + LanguageManager.GetWord("PolishView_2300");
+          int shownHundreds = hundreds - 1;
+          return shownHundreds.ToString() + LanguageManager.GetWord("PolishView_2400");
         }
         if (lvl <= 100)
           return lvl.ToString() + LanguageManager.GetWord("PolishView_2500");
@@ -417,9 +417,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         this.btn_PolishAbout.isEnabled = true;
         this.btnPolishSave.isEnabled = true;
       }
-      int num1 = 0;
-      uint num2 = 0;
-      uint num3 = 0;
+      int fullStarCount = 0;
+      uint curPolishId = 0;
+      uint newPolishId = 0;
       // The is_Update flags mark rows already filled during this pass. They are reset here so
       // every row can be assigned again.
       foreach (PolishView.PolishAttributeObj attrObj in this.attrObjs)
@@ -427,75 +427,75 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       PPolish curSlot = this.GetCurSlot();
       for (int index = 0; index < this.attributeNum; ++index)
       {
-        SysPolishVo sysPolishVo1 = (SysPolishVo) null;
+        SysPolishVo curPolishVo = (SysPolishVo) null;
         // An index past the end of the list, or a zero id, means the slot is empty. Zero is passed
         // on so that row is cleared.
         if (index >= curSlot.polish.Count || (int) curSlot.polish[index] == 0)
         {
-          num2 = 0U;
+          curPolishId = 0U;
         }
         else
         {
-          this.GetPropertyString(curSlot.polish[index], out sysPolishVo1);
-          num2 = sysPolishVo1 == null ? 0U : curSlot.polish[index];
-          // num1 counts current attributes at star 12. When all attributeNum rows reach it, the
+          this.GetPropertyString(curSlot.polish[index], out curPolishVo);
+          curPolishId = curPolishVo == null ? 0U : curSlot.polish[index];
+          // fullStarCount counts current attributes at star 12. When all attributeNum rows reach it, the
           // upgrade button is shown fully, not greyed.
-          if (sysPolishVo1 != null && (int) sysPolishVo1.star == 12)
-            ++num1;
+          if (curPolishVo != null && (int) curPolishVo.star == 12)
+            ++fullStarCount;
         }
         if (index >= curSlot.polishTmp.Count || (int) curSlot.polishTmp[index] == 0)
         {
-          num3 = 0U;
+          newPolishId = 0U;
           NGUITools.SetActive((UIRect) this.attribnew, false);
         }
         else
         {
           NGUITools.SetActive((UIRect) this.attribnew, true);
-          num3 = curSlot.polishTmp[index];
+          newPolishId = curSlot.polishTmp[index];
         }
-        PolishView.PolishAttributeObj polishAttributeObj2 = (PolishView.PolishAttributeObj) null;
+        PolishView.PolishAttributeObj attrRow = (PolishView.PolishAttributeObj) null;
         // Keep each current attribute on the row that already shows the same id, so lock flags
         // stay with their attribute after a reroll. Only unmatched values fall through to the
         // first free row.
         foreach (PolishView.PolishAttributeObj attrObj in this.attrObjs)
         {
-          if (!attrObj.is_Update1 && attrObj.Attribute1 != null && sysPolishVo1 != null && attrObj.Attribute1.id == sysPolishVo1.id)
+          if (!attrObj.is_Update1 && attrObj.Attribute1 != null && curPolishVo != null && attrObj.Attribute1.id == curPolishVo.id)
           {
-            polishAttributeObj2 = attrObj;
-            polishAttributeObj2.SetPolishVo1((uint) num2);
-            polishAttributeObj2.is_Update1 = true;
+            attrRow = attrObj;
+            attrRow.SetPolishVo1((uint) curPolishId);
+            attrRow.is_Update1 = true;
             break;
           }
         }
-        if (polishAttributeObj2 == null)
+        if (attrRow == null)
         {
           foreach (PolishView.PolishAttributeObj attrObj in this.attrObjs)
           {
             if (!attrObj.is_Update1)
             {
-              polishAttributeObj2 = attrObj;
-              polishAttributeObj2.SetPolishVo1((uint) num2);
-              polishAttributeObj2.is_Update1 = true;
+              attrRow = attrObj;
+              attrRow.SetPolishVo1((uint) curPolishId);
+              attrRow.is_Update1 = true;
               break;
             }
           }
         }
-        this.m_zhiyinObj.SetActive(num2 != 0);
+        this.m_zhiyinObj.SetActive(curPolishId != 0);
         foreach (PolishView.PolishAttributeObj attrObj in this.attrObjs)
         {
           if (!attrObj.is_Update2)
           {
-            polishAttributeObj2 = attrObj;
-            polishAttributeObj2.SetPolishVo2((uint) num3);
-            polishAttributeObj2.is_Update2 = true;
+            attrRow = attrObj;
+            attrRow.SetPolishVo2((uint) newPolishId);
+            attrRow.is_Update2 = true;
             break;
           }
         }
         // Auto mode stops when a new attribute in an unlocked row reaches the chosen colour.
         // Locked rows are skipped because they are kept from the current attributes.
-        if (this.AutoPolish && index >= this.attrLockNum && (int) num3 != 0)
+        if (this.AutoPolish && index >= this.attrLockNum && (int) newPolishId != 0)
         {
-          SysPolishVo dataById = BaseDataMgr.instance.GetDataById<SysPolishVo>((uint) num3);
+          SysPolishVo dataById = BaseDataMgr.instance.GetDataById<SysPolishVo>((uint) newPolishId);
           if (Singleton<PolishMode>.Instance.autoSelectStar <= (int) dataById.color)
             this.AutoPolish = false;
         }
@@ -531,8 +531,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             attrDic2[(PropertyConst) (int) attrObj.Attribute2.attr] = (int) attrObj.Attribute2.value;
         }
       }
-      uint num4 = this.CalcFight(attrDic1);
-      this.lab_fight1.text = "[5e4541]" + num4.ToString();
+      uint curFight = this.CalcFight(attrDic1);
+      this.lab_fight1.text = "[5e4541]" + curFight.ToString();
       NGUITools.SetActive((UIRect) this.lab_fight2, false);
       NGUITools.SetActive((UIRect) this.attribnew, false);
       if (attrDic2.Count != 0)
@@ -550,12 +550,12 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         this.btn_DoPolish.SetActive(true);
       else
         this.btn_DoPolish.SetActive(false);
-      if (num1 == this.attributeNum)
+      if (fullStarCount == this.attributeNum)
       {
         this.btn_UpPolish.SetActive(true && this.i_isSlotNext);
         this.btn_UpPolish.background.IsGray = false;
       }
-      else if (num1 > 0)
+      else if (fullStarCount > 0)
       {
         this.btn_UpPolish.SetActive(true && this.i_isSlotNext);
         this.btn_UpPolish.background.IsGray = true;
@@ -791,7 +791,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
     }
 
     /// <summary>
-    /// Picks the shown slot. num 0 means the highest slot the equipment has, and num1 tracks that
+    /// Picks the shown slot. num 0 means the highest slot the equipment has, and maxSlot tracks that
     /// highest slot. If num is not one of the equipment's slots but a control row exists above the
     /// current slot, only a level hint is shown and the current slot is kept.
     /// </summary>
@@ -799,10 +799,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
     {
       this.i_isSlotNext = false;
       bool flag1 = false;
-      byte num1 = 0;
+      byte maxSlot = 0;
       foreach (PPolish polishAttr in this.curSelectEquipPos.polishAttrs)
       {
-        num1 = (int) polishAttr.slot <= (int) num1 ? num1 : polishAttr.slot;
+        maxSlot = (int) polishAttr.slot <= (int) maxSlot ? maxSlot : polishAttr.slot;
         if ((int) polishAttr.slot == num)
         {
           flag1 = true;
@@ -813,7 +813,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       if (num == 0)
       {
         flag1 = true;
-        this.m_CurSlot = num1;
+        this.m_CurSlot = maxSlot;
       }
       if (flag1)
       {
@@ -834,7 +834,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
           return;
         }
         this.i_isSlotNext = false;
-        this.m_CurSlot = num1;
+        this.m_CurSlot = maxSlot;
       }
       PPolish curSlot = this.GetCurSlot();
       // A slot with isUpgrade 0 is not yet opened. It shows the breakthrough cost panel in place
