@@ -90,18 +90,18 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             }
             if (msg.repos == 12)
             {
-                foreach (PGoods goods2 in msg.goodsInfo)
+                foreach (PGoods goods in msg.goodsInfo)
                 {
-                    if (!this._marryRingListNew.Contains(goods2))
+                    if (!this._marryRingListNew.Contains(goods))
                     {
-                        this._marryRingListNew.Add(goods2);
+                        this._marryRingListNew.Add(goods);
                         continue;
                     }
                     for (int j = 0; j < this._marryRingListNew.Count; j++)
                     {
-                        if (goods2 == this._marryRingListNew[j])
+                        if (goods == this._marryRingListNew[j])
                         {
-                            this._marryRingListNew[j] = goods2;
+                            this._marryRingListNew[j] = goods;
                         }
                     }
                 }
@@ -115,15 +115,15 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         {
             if (msg.repos == 10)
             {
-                foreach (uint num in msg.id)
+                foreach (uint deletedId in msg.id)
                 {
                     // Walks backwards so RemoveAt does not shift entries that are still to be
                     // checked.
-                    for (int num2 = this.MarryRingList.Count - 1; num2 > -1; num2--)
+                    for (int i = this.MarryRingList.Count - 1; i > -1; i--)
                     {
-                        if (this.MarryRingList[num2].id == num)
+                        if (this.MarryRingList[i].id == deletedId)
                         {
-                            this.MarryRingList.RemoveAt(num2);
+                            this.MarryRingList.RemoveAt(i);
                         }
                     }
                 }
@@ -168,13 +168,13 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         {
             PEquipAppraise appraise = this.attrList[index];
             string roleAttr = VoUtils.GetRoleAttr(appraise.type);
-            string str2 = appraise.val + string.Empty;
+            string valueText = appraise.val + string.Empty;
             if (appraise.isPerc)
             {
-                str2 = VoUtils.GetAttrPercent(appraise.val);
+                valueText = VoUtils.GetAttrPercent(appraise.val);
             }
-            string str3 = roleAttr + "\n+" + str2;
-            return ColorUtils.GetEquipColor(appraise.color, str3);
+            string desc = roleAttr + "\n+" + valueText;
+            return ColorUtils.GetEquipColor(appraise.color, desc);
         }
 
         public string getDrawPropDesc()
@@ -188,13 +188,13 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             }
             PEquipAppraise appraise = this.attrList[index];
             string roleAttr = VoUtils.GetRoleAttr(appraise.type);
-            string str2 = appraise.val + string.Empty;
+            string valueText = appraise.val + string.Empty;
             if (appraise.isPerc)
             {
-                str2 = VoUtils.GetAttrPercent(appraise.val);
+                valueText = VoUtils.GetAttrPercent(appraise.val);
             }
-            string str3 = roleAttr + "\n+" + str2;
-            return ColorUtils.GetEquipColor(appraise.color, str3);
+            string desc = roleAttr + "\n+" + valueText;
+            return ColorUtils.GetEquipColor(appraise.color, desc);
         }
 
         public byte getPos()
@@ -209,8 +209,8 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         public string[] getRingAttrs()
         {
             string[] strArray = new string[2];
-            string str2 = string.Empty;
-            string str3 = string.Empty;
+            string firstColumn = string.Empty;
+            string secondColumn = string.Empty;
             // Equip slot 13 is read as the ring; goods.equip[0] is taken without a length check.
             PGoods goods = Singleton<Com.Game.Module.Role.RoleMode>.Instance.getEquipByPos(13, MeVo.instance.EquipSet);
             PEquip equip = goods.equip[0];
@@ -232,11 +232,11 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                         msg = ColorUtils.SetTextColor(attrName, labelValue, string.Empty, string.Empty) + "\n";
                         if (flag)
                         {
-                            str2 = str2 + msg;
+                            firstColumn = firstColumn + msg;
                         }
                         else
                         {
-                            str3 = str3 + msg;
+                            secondColumn = secondColumn + msg;
                         }
                         flag = !flag;
                     }
@@ -246,18 +246,18 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                         msg = ColorUtils.SetTextColor(attrName, labelValue, string.Empty, string.Empty) + "\n";
                         if (flag)
                         {
-                            str2 = str2 + msg;
+                            firstColumn = firstColumn + msg;
                         }
                         else
                         {
-                            str3 = str3 + msg;
+                            secondColumn = secondColumn + msg;
                         }
                         flag = !flag;
                     }
                 }
             }
-            strArray[0] = str2;
-            strArray[1] = str3;
+            strArray[0] = firstColumn;
+            strArray[1] = secondColumn;
             return strArray;
         }
 
