@@ -233,10 +233,10 @@ namespace com.game.module.GetTrumpEffectView
                 {
                     return child;
                 }
-                Transform transform2 = this.FindWeapon(child);
-                if (transform2 != null)
+                Transform weapon = this.FindWeapon(child);
+                if (weapon != null)
                 {
-                    return transform2;
+                    return weapon;
                 }
             }
             return null;
@@ -324,8 +324,8 @@ namespace com.game.module.GetTrumpEffectView
                 this.petGo.SetActive(true);
                 this.trumpItem.gameObject.SetActive(false);
                 this.LoadGuardSpriteModel();
-                SysSpiritSystemVo vo3 = BaseDataMgr.instance.GetDataById<SysSpiritSystemVo>(this.spriteId);
-                this.txtName.text = vo3.name;
+                SysSpiritSystemVo spiritVo = BaseDataMgr.instance.GetDataById<SysSpiritSystemVo>(this.spriteId);
+                this.txtName.text = spiritVo.name;
                 this.curTreasureType = TreasureType.outlook;
             }
             else if (this.openType == OpenType.Maid)
@@ -333,8 +333,8 @@ namespace com.game.module.GetTrumpEffectView
                 this.petGo.SetActive(true);
                 this.trumpItem.gameObject.SetActive(false);
                 this.LoadMaidMode();
-                SysMaidSystemVo vo4 = BaseDataMgr.instance.GetDataById<SysMaidSystemVo>(this.maidId);
-                this.txtName.text = vo4.name;
+                SysMaidSystemVo maidVo = BaseDataMgr.instance.GetDataById<SysMaidSystemVo>(this.maidId);
+                this.txtName.text = maidVo.name;
                 this.petGo.gameObject.transform.localPosition = new Vector3(-20f, 40f, -1000f);
                 this.txtName.transform.localPosition = new Vector3(-24.4f, 20f, 0f);
                 this.curTreasureType = TreasureType.outlook;
@@ -350,10 +350,10 @@ namespace com.game.module.GetTrumpEffectView
                 this.petGo.SetActive(true);
                 this.trumpItem.gameObject.SetActive(false);
                 this.loadRoleModel();
-                SysWardrobeVo vo6 = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(this.fashionId);
+                SysWardrobeVo wardrobeVo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(this.fashionId);
                 this.petGo.gameObject.transform.localPosition = new Vector3(-20f, 40f, -1000f);
                 this.txtName.transform.localPosition = new Vector3(-24.4f, 20f, 0f);
-                this.txtName.text = vo6.name;
+                this.txtName.text = wardrobeVo.name;
                 this.curTreasureType = TreasureType.outlook;
             }
             else if (this.openType == OpenType.Gami)
@@ -363,9 +363,9 @@ namespace com.game.module.GetTrumpEffectView
                 NGUITools.SetLayer(base.gameObject, LayerMask.NameToLayer("NGUI"));
                 this.petGo.SetActive(true);
                 this.trumpItem.gameObject.SetActive(false);
-                SysShiShenVo vo7 = BaseDataMgr.instance.GetDataById<SysShiShenVo>(this.gamiLv);
-                this.txtName.text = vo7.name;
-                string str = vo7.display.ToString();
+                SysShiShenVo shiShenVo = BaseDataMgr.instance.GetDataById<SysShiShenVo>(this.gamiLv);
+                this.txtName.text = shiShenVo.name;
+                string str = shiShenVo.display.ToString();
                 // uint.Parse throws if display is not numeric.
                 if (D_GamiIDList.Contains(uint.Parse(str)))
                 {
@@ -595,30 +595,30 @@ namespace com.game.module.GetTrumpEffectView
                     else
                     {
                         Transform item = this.FindWeapon(this.RoleModel.GoCloth.transform);
-                        Transform transform2 = null;
+                        Transform parent = null;
                         if (item != null)
                         {
                             while (true)
                             {
-                                transform2 = item.parent;
-                                if (transform2 == null)
+                                parent = item.parent;
+                                if (parent == null)
                                 {
                                     break;
                                 }
-                                Transform transform3 = null;
-                                for (int i = 0; i < transform2.childCount; i++)
+                                Transform sibling = null;
+                                for (int i = 0; i < parent.childCount; i++)
                                 {
-                                    transform3 = transform2.GetChild(i);
-                                    if (transform3 != item)
+                                    sibling = parent.GetChild(i);
+                                    if (sibling != item)
                                     {
-                                        transform3.gameObject.SetActive(false);
+                                        sibling.gameObject.SetActive(false);
                                     }
                                 }
-                                if (transform2 == this.RoleModel.GoCloth.transform)
+                                if (parent == this.RoleModel.GoCloth.transform)
                                 {
                                     break;
                                 }
-                                item = transform2;
+                                item = parent;
                             }
                         }
                         if (MeVo.instance.job == 1)
