@@ -81,9 +81,9 @@ namespace com.game.module.Ping
             string[] strArray = value.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
             if ((strArray != null) && (strArray.Length == 2))
             {
-                int num = int.Parse(strArray[0]);
-                int num2 = int.Parse(strArray[1]);
-                this.current = ((float) num) / ((float) num2);
+                int charge = int.Parse(strArray[0]);
+                int maxCharge = int.Parse(strArray[1]);
+                this.current = ((float) charge) / ((float) maxCharge);
             }
             this.SetCurrentBatteryUI();
         }
@@ -117,51 +117,51 @@ namespace com.game.module.Ping
                 this.UpdateTime();
                 // The delay is read in seconds and converted to milliseconds, e.g. 0.32 becomes
                 // 320.
-                uint num = (uint) (global::com.game.module.test.Singleton<global::com.game.module.login.LoginControl>.Instance.getLastDelayTime() * 1000f);
+                uint delayMs = (uint) (global::com.game.module.test.Singleton<global::com.game.module.login.LoginControl>.Instance.getLastDelayTime() * 1000f);
                 // Capped at 2000 ms; a lost connection is forced to the same 2000 ms.
-                num = Math.Min(num, (uint) 0x7d0);
+                delayMs = Math.Min(delayMs, (uint) 0x7d0);
                 if ((global::com.game.AppNet.main != null) && !global::com.game.AppNet.main.connected)
                 {
-                    num = (uint) 0x7d0;
+                    delayMs = (uint) 0x7d0;
                 }
-                int num2 = 1;
+                int signalLevel = 1;
                 // Level 5 for delays up to 250 ms or during the grace window, 4 up to 500, 3 up to
                 // 750, otherwise 1.
-                if ((num <= 250) || ((this.updateTime - this._enterSceneTime) < this._keepTime))
+                if ((delayMs <= 250) || ((this.updateTime - this._enterSceneTime) < this._keepTime))
                 {
-                    num2 = 5;
+                    signalLevel = 5;
                 }
-                else if (num <= 500)
+                else if (delayMs <= 500)
                 {
-                    num2 = 4;
+                    signalLevel = 4;
                 }
-                else if (num <= 750)
+                else if (delayMs <= 750)
                 {
-                    num2 = 3;
+                    signalLevel = 3;
                 }
-                else if (num <= 0x3e8)
+                else if (delayMs <= 0x3e8)
                 {
-                    num2 = 1;
+                    signalLevel = 1;
                 }
                 else
                 {
-                    num2 = 1;
+                    signalLevel = 1;
                 }
                 // Levels 3 to 5 show sprite (level - 2) plus sprite 3, e.g. level 4 shows items 2
                 // and 3. Level 1 shows sprite 3 alone.
                 for (int i = 0; i < 4; i++)
                 {
-                    if (num2 == 1)
+                    if (signalLevel == 1)
                     {
                         global::NGUITools.SetActive(this.items[i], i == 3);
                     }
                     else
                     {
-                        global::NGUITools.SetActive(this.items[i], (i == (num2 - 2)) || (i == 3));
+                        global::NGUITools.SetActive(this.items[i], (i == (signalLevel - 2)) || (i == 3));
                     }
                 }
                 // Sprite 3 is white only at full strength and gray otherwise.
-                if (num2 == 5)
+                if (signalLevel == 5)
                 {
                     this.items[3].color = this.white_color;
                 }
