@@ -1157,11 +1157,11 @@ class SingleMountView : BaseView<SingleMountView> {
             if (sysMountStar.goods.Length > 0)
             {
                 uint soulId = (uint)sysMountStar.goods[0];
-                int num1 = Singleton<GoodsMode>.Instance.getGoodsCountInBag(soulId);
-                int num2 = sysMountStar.goods[1];
+                int haveCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(soulId);
+                int needCount = sysMountStar.goods[1];
 
                 evolutionItem.setGoods(soulId, 0, true);
-                evolutionItem.labelNumber.text = num1 + "/" + num2;
+                evolutionItem.labelNumber.text = haveCount + "/" + needCount;
                 evolutionItem.updateGoodsSprite(true);
             }
         }
@@ -1882,11 +1882,11 @@ class SingleMountView : BaseView<SingleMountView> {
 
 
 				uint goodsId = (uint)ms.goods[0];
-				int num1 = Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodsId);
-				int num2 = ms.goods[1];
+				int haveCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodsId);
+				int needCount = ms.goods[1];
 				
 				evolutionItem.setGoods(goodsId, 0, true);
-				evolutionItem.labelNumber.text = num1 + "/" + num2;
+				evolutionItem.labelNumber.text = haveCount + "/" + needCount;
 				evolutionItem.updateGoodsSprite(true);
 
 				string itName = evolutionItem.ItemVo.name;
@@ -2243,15 +2243,15 @@ class SingleMountView : BaseView<SingleMountView> {
 		}
 
 		uint goodId = (uint)sysMountStar.goods[0];
-		int num1 = Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodId);
-		int num2 = sysMountStar.goods[1];
+		int haveCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodId);
+		int needCount = sysMountStar.goods[1];
 		if (autoBuy.value)
 		{
             PCustomDataType.PLimitGoods ls = Singleton<MallMode>.Instance.GetPLimitgoods(1, goodId);
             // A moneyType of 11 is passed as the bind-gold flag for the auto-buy prompt.
             bool isBindGold = (ls.moneyType == 11 ? true : false);
 
-			if (num2 > num1)
+			if (needCount > haveCount)
 			{
                 Singleton<MallMode>.Instance.ShowAutoBuyViewAndClose(goodId, "BuyMountEvolutionGoods" + goodId, isBindGold, () =>
                 {
@@ -2285,7 +2285,7 @@ class SingleMountView : BaseView<SingleMountView> {
         }
         else if (!autoBuy.value)
 		{
-			if (num2 > num1)
+			if (needCount > haveCount)
 			{
 				// Auto-continue calls do not pop the acquisition guide. The run just stops when
 				// materials run out.
