@@ -409,26 +409,26 @@ namespace Assets.Scripts.com.game.module.Alchemy.Compose
                 NGUITools.SetActive(consume2, true);
                 num2.text = num1.text = string.Empty;
 
-                var vo = BaseDataMgr.instance.GetDataById<SysEquipVo>(id);
-                var spend = vo.spend;
+                var equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(id);
+                var spend = equipVo.spend;
 
                 var goodsId = (uint)spend[0][0];
                 var num = spend[0][1];
-                var vo2 = GoodsConst.GetItemVO(goodsId);
-                consume1.spriteName = vo2.icon;
-                num1.text = vo2.getNumStr(num);
+                var itemVo = GoodsConst.GetItemVO(goodsId);
+                consume1.spriteName = itemVo.icon;
+                num1.text = itemVo.getNumStr(num);
                 // The first shortage found wins; the second cost only sets it when the first is
                 // covered.
-                if (num > vo2.num)
+                if (num > itemVo.num)
                 {
                     notEnoughId = goodsId;
                 }
                 goodsId = (uint)spend[1][0];
                 num = spend[1][1];
-                vo2 = GoodsConst.GetItemVO(goodsId);
-                consume2.spriteName = vo2.icon;
-                num2.text = vo2.getNumStr(num);
-                if (notEnoughId == 0 && num > vo2.num)
+                itemVo = GoodsConst.GetItemVO(goodsId);
+                consume2.spriteName = itemVo.icon;
+                num2.text = itemVo.getNumStr(num);
+                if (notEnoughId == 0 && num > itemVo.num)
                 {
                     notEnoughId = goodsId;
                 }
