@@ -104,12 +104,12 @@ namespace Com.Game.Module.FiveRefine
         private void loadEffect(GameObject parent, string effectId)
         {
             string url = UrlUtils.GetUIEffectUrl(effectId);
-            AssetManager.Instance.LoadAsset<GameObject>(url, delegate (GameObject obj1) {
+            AssetManager.Instance.LoadAsset<GameObject>(url, delegate (GameObject prefab) {
                 if (parent == null)
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     this.effectGo = NGUITools.FindChild(parent, effectId);
                     if (this.effectGo != null)
@@ -117,7 +117,7 @@ namespace Com.Game.Module.FiveRefine
                         UnityEngine.Object.Destroy(this.effectGo);
                         this.effectGo = null;
                     }
-                    GameObject go = UnityEngine.Object.Instantiate<GameObject>(obj1);
+                    GameObject go = UnityEngine.Object.Instantiate<GameObject>(prefab);
                     CommonEffectControler.DoGameObject(go, url);
                     // Effects under an NGUI-layer parent go to the Viewport layer, all others to
                     // TopUI.
@@ -266,12 +266,12 @@ namespace Com.Game.Module.FiveRefine
                 if (i < this.rewardList.Count)
                 {
                     this.items[i].SetActive(true);
-                    uint num2 = this.rewardList[i].id;
-                    this.items[i].setGoods(num2, 0, true);
+                    uint goodsId = this.rewardList[i].id;
+                    this.items[i].setGoods(goodsId, 0, true);
                     this.items[i].setItemCount(this.rewardList[i].count, true, false, null);
                     this.items[i].SetBind(this.rewardList[i].bind);
                     this.items[i].updateGoodsSprite(true);
-                    this.items[i].gameObject.FindInChild<UILabel>("name").text = ColorUtils.GetGoodsColorName(BaseDataMgr.instance.getGoodsVo(num2));
+                    this.items[i].gameObject.FindInChild<UILabel>("name").text = ColorUtils.GetGoodsColorName(BaseDataMgr.instance.getGoodsVo(goodsId));
                     continue;
                 }
                 this.items[i].SetActive(false);
