@@ -212,15 +212,15 @@ namespace Assets.Scripts.com.game.module.ZiFu
                 bool showItems = pzifuLog.type < 2 ? isFail : !isFail;
                 NGUITools.SetActive((UIRect)lostLabel, !showItems);
                 NGUITools.FindChild(itemGo, "items").SetActive(showItems);
-                for (int index1 = 0; index1 < 3; ++index1)
+                for (int slot = 0; slot < 3; ++slot)
                 {
-                    ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(itemGo, "items/" + (index1 + 1))).initContainer();
-                    if (index1 < pzifuLog.robbedReward.Count)
+                    ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(itemGo, "items/" + (slot + 1))).initContainer();
+                    if (slot < pzifuLog.robbedReward.Count)
                     {
-                        itemContainer.setGoods(pzifuLog.robbedReward[index1].id, 0u, true);
-                        itemContainer.SetBind(pzifuLog.robbedReward[index1].bind);
+                        itemContainer.setGoods(pzifuLog.robbedReward[slot].id, 0u, true);
+                        itemContainer.SetBind(pzifuLog.robbedReward[slot].bind);
                         itemContainer.updateGoodsSprite(true);
-                        itemContainer.setItemCount(pzifuLog.robbedReward[index1].count, true, false, null);
+                        itemContainer.setItemCount(pzifuLog.robbedReward[slot].count, true, false, null);
                     }
                     else
                         itemContainer.Clear();
