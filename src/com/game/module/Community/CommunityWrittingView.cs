@@ -123,16 +123,16 @@ namespace com.game.module.Community
             {
                 emotionPkgView.SetActive(false);
             };
-            Transform transform = NGUITools.FindInChild<Transform>(emotionPkgView, "bq_packge");
-            foreach (Transform transform2 in transform)
+            Transform emotionPkg = NGUITools.FindInChild<Transform>(emotionPkgView, "bq_packge");
+            foreach (Transform emotion in emotionPkg)
             {
-                UISprite component = transform2.GetComponent<UISprite>();
+                UISprite component = emotion.GetComponent<UISprite>();
                 component.atlas = Singleton<AtlasManager>.Instance.GetAtlas("ChatAtlas");
                 this.ResetSpriteSize(component, 36);
-                transform2.GetComponent<Button>().onClick = new UIWidgetContainer.VoidDelegate(this.EmotionOnClick);
+                emotion.GetComponent<Button>().onClick = new UIWidgetContainer.VoidDelegate(this.EmotionOnClick);
                 // Registers each emoticon sprite name in the chat emoticon table, keyed by the
                 // child object's name.
-                Singleton<ChatMode>.Instance.emoDic[transform2.name] = true;
+                Singleton<ChatMode>.Instance.emoDic[emotion.name] = true;
             }
         }
 
@@ -154,10 +154,10 @@ namespace com.game.module.Community
         /// </summary>
         protected void ResetSpriteSize(UISprite sprite, int size)
         {
-            UISpriteData sprite2 = sprite.atlas.GetSprite(sprite.spriteName);
-            if (sprite2 != null)
+            UISpriteData spriteData = sprite.atlas.GetSprite(sprite.spriteName);
+            if (spriteData != null)
             {
-                if (sprite2.width > sprite2.height)
+                if (spriteData.width > spriteData.height)
                 {
                     sprite.aspectRatio = 1f;
                     sprite.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
