@@ -292,7 +292,7 @@ namespace Com.Game.Module.Trump
         void loadEffect(GameObject parent)
         {
             string girdResPath = UrlUtils.GetUIEffectUrl("60031");
-            AssetManager.Instance.LoadAsset<GameObject>(girdResPath, delegate(GameObject obj1)
+            AssetManager.Instance.LoadAsset<GameObject>(girdResPath, delegate(GameObject prefab)
             {
                 // The load finishes later; the parent may be gone or the view closed by then, so
                 // the result is dropped.
@@ -300,7 +300,7 @@ namespace Com.Game.Module.Trump
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     GameObject removeObj = NGUITools.FindChild(parent, "30053");
                     if (removeObj != null)
@@ -309,7 +309,7 @@ namespace Com.Game.Module.Trump
                         removeObj = null;
                     }
 
-                    var colorEffObj = GameObject.Instantiate(obj1) as GameObject;
+                    var colorEffObj = GameObject.Instantiate(prefab) as GameObject;
                     CommonEffectControler.DoGameObject(colorEffObj, girdResPath);
                     // The effect goes on a different render layer depending on whether its parent
                     // sits on the NGUI layer.
