@@ -85,8 +85,8 @@ namespace Com.Game.Module.Soul
         /// </summary>
         void loadEffect(GameObject parent, string effectId)
         {
-            string uiEffectUrl2 = UrlUtils.GetUIEffectUrl(effectId);
-            com.game.manager.AssetManager.Instance.LoadAsset<GameObject>(uiEffectUrl2, (GameObject obj1) =>
+            string url = UrlUtils.GetUIEffectUrl(effectId);
+            com.game.manager.AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject prefab) =>
             {
                 // The callback may fire after the cell is gone; Unity's null check is also true
                 // for a destroyed object.
@@ -94,14 +94,14 @@ namespace Com.Game.Module.Soul
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     if (data == null)
                     {
                         return;
                     }
-                    GameObject effect = GameObject.Instantiate(obj1);
-                    CommonEffectControler.DoGameObject(effect, uiEffectUrl2);
+                    GameObject effect = GameObject.Instantiate(prefab);
+                    CommonEffectControler.DoGameObject(effect, url);
                     effect.SetActive(false);
                     effect.name = effectId;
                     // The prefab's own scale is saved and reapplied after reparenting, because
