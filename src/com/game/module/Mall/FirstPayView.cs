@@ -304,7 +304,7 @@ namespace com.game.module.Mall
                         break;
                     case 2:
                         wingId = showGiftVo.model[MeVo.instance.job - 1];
-                        SysWardrobeVo wvo1 = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
+                        SysWardrobeVo wardrobeVo = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(wingId);
                         RoleModel.CreateRole(MeVo.instance.job, 0, 0, wingId, 0, 0, 0, (go) =>
                         {
                             if (oldShowVipLevel != _showVipGiftLevel && go != null) {
@@ -680,9 +680,9 @@ namespace com.game.module.Mall
                 if (!string.IsNullOrEmpty(effectClip))
                 {
                     string url = com.game.utils.UrlUtils.GetUIEffectUrl(effectClip);
-					AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+					AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                     {
-                        if (IsOpened && (obj1 != null))
+                        if (IsOpened && (prefab != null))
                         {
                             // This check runs again inside the callback because two loads on the
                             // same slot can finish out of order. The later one replaces the
@@ -693,7 +693,7 @@ namespace com.game.module.Mall
                                 GameObject.Destroy(effect);
                                 effect = null;
                             }
-                            GameObject clone = GameObject.Instantiate(obj1) as GameObject;
+                            GameObject clone = GameObject.Instantiate(prefab) as GameObject;
 							CommonEffectControler.DoGameObject(clone, url);
                             // The layer follows the view root's layer so the effect renders with
                             // the camera that draws this panel.
