@@ -532,13 +532,13 @@ namespace Com.Game.Module.Guild.GuildBoss
             // Loop 1 and below leave the monster's attributes unchanged.
             if (this.CurLoop > 1)
             {
-                float num = 10000f;
+                float numerator = 10000f;
                 // Each loop past the first adds 500 to a divisor of 10000, capped at 30000. Loop 3
                 // gives 11000, so attributes are passed 10000/11000 ≈ 0.909. From loop 41 on the
                 // cap holds the factor at 1/3.
-                uint num2 = 0x2710 + ((this.CurLoop - 1) * 500);
-                num2 = Math.Min(num2, (uint) 0x7530);
-                enemyVo.setAttrWithDiv(num / ((float) num2), true);
+                uint divisor = 0x2710 + ((this.CurLoop - 1) * 500);
+                divisor = Math.Min(divisor, (uint) 0x7530);
+                enemyVo.setAttrWithDiv(numerator / ((float) divisor), true);
             }
             return enemyVo;
         }
