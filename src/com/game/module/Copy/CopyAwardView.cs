@@ -455,13 +455,13 @@ namespace Com.Game.Module.Copy
         private void loadEffect(GameObject parent, String effectId)
         {
             String url = UrlUtils.GetUIEffectUrl(effectId);
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
             {
                 // The load finishes asynchronously. A parent destroyed in the meantime compares
                 // equal to null in Unity, so the effect is dropped.
                 if (parent == null)
                     return;
-                if (null != obj1)
+                if (null != prefab)
                 {
                     // 按照名字删除老特效
                     this.effectGo = NGUITools.FindChild(parent, effectId);
@@ -471,7 +471,7 @@ namespace Com.Game.Module.Copy
                         this.effectGo = null;
                     }
 
-                    var effectItem = GameObject.Instantiate(obj1) as GameObject;
+                    var effectItem = GameObject.Instantiate(prefab) as GameObject;
                     CommonEffectControler.DoGameObject(effectItem, url);
                     // 设置层级
                     switch (LayerMask.LayerToName(parent.layer))
