@@ -114,11 +114,11 @@ namespace Assets.Scripts.com.game.module.ZiFu
         /// </summary>
         protected override void Init()
         {
-            (FindInChild<Button>("btn_close") as UIWidgetContainer).onClick = delegate (GameObject go1)
+            (FindInChild<Button>("btn_close") as UIWidgetContainer).onClick = delegate (GameObject go)
             {
                 CloseView();
             };
-            FindInChild<UIWidgetContainer>("rule").onClick = delegate (GameObject go2)
+            FindInChild<UIWidgetContainer>("rule").onClick = delegate (GameObject go)
             {
                 RulesView.instance.ShowWindow(108, null);
             };
@@ -442,13 +442,13 @@ namespace Assets.Scripts.com.game.module.ZiFu
         private void loadEffect(GameObject parent)
         {
             string resUrl = UrlUtils.GetUIEffectUrl("30053");
-            AssetManager.Instance.LoadAsset<GameObject>(resUrl, delegate (GameObject obj1)
+            AssetManager.Instance.LoadAsset<GameObject>(resUrl, delegate (GameObject prefab)
             {
                 if (parent == null || !IsOpened)
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     // Destroys any copy already there, so repeated loads leave a single instance.
                     GameObject oldEffect = NGUITools.FindChild(parent, "30053");
@@ -457,7 +457,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
                         UnityEngine.Object.Destroy(oldEffect);
                         oldEffect = null;
                     }
-                    GameObject effect = UnityEngine.Object.Instantiate<GameObject>(obj1);
+                    GameObject effect = UnityEngine.Object.Instantiate<GameObject>(prefab);
                     CommonEffectControler.DoGameObject(effect, resUrl);
                     string layerName = LayerMask.LayerToName(parent.layer);
                     if (layerName == "NGUI")
