@@ -54,13 +54,13 @@ namespace Assets.Scripts.com.game.module.Hotfix
             //之后所有生成的Describe里面都有转换为编号的字段，所有pType
             InitPType(pType);
 
-            foreach (Dictionary<string, List<List<string>>> desc in protoDescribe.Values)
+            foreach (Dictionary<string, List<List<string>>> msgDescs in protoDescribe.Values)
             {
-                foreach (var key in desc.Keys)
+                foreach (var key in msgDescs.Keys)
                 {
-                    List<List<string>> desc2 = desc[key];
-                    List<string> sendList = desc2[0];
-                    List<string> receiveList = desc2[1];
+                    List<List<string>> msgDesc = msgDescs[key];
+                    List<string> sendList = msgDesc[0];
+                    List<string> receiveList = msgDesc[1];
                     // A leading "true" in the receive list marks the message as
                     // checksum-protected. It is removed so it is not parsed as a field.
                     if ((receiveList.Count > 0) && (receiveList[0] == "true"))
@@ -463,14 +463,14 @@ namespace Assets.Scripts.com.game.module.Hotfix
             }
         }
 
-        private static void InitDescribe(Describe[] descArr, List<string> list2)
+        private static void InitDescribe(Describe[] descArr, List<string> describeList)
         {
             char[] split = new char[] { ':' };
-            for (int i = 0; i < list2.Count; i++)
+            for (int i = 0; i < describeList.Count; i++)
             {
                 // Each entry has the form "name:type"; empty parts are dropped, so an entry
                 // without a type fails at arr[1].
-                string[] arr = list2[i].Split(split, StringSplitOptions.RemoveEmptyEntries);
+                string[] arr = describeList[i].Split(split, StringSplitOptions.RemoveEmptyEntries);
                 Describe desc = new Describe(arr[0], GetDataType(arr[1]));
                 descArr[i] = desc;
             }
