@@ -64,12 +64,12 @@ namespace com.game.module.ResourceDomain
             }
             if (this.data.state == 1)
             {
-                uint num = BaseDataMgr.instance.GetDataById<SysPriceVo>(4760U).diam[0];
+                uint rate = BaseDataMgr.instance.GetDataById<SysPriceVo>(4760U).diam[0];
                 // The remaining time is divided by the configured diamond rate and rounded up. For
                 // example, restTime 125 with a rate of 60 gives 3 diamonds. A rate of zero gives
                 // float infinity.
-                int num2 = Mathf.CeilToInt((float)this.data.restTime / (num * 1f));
-                string text = string.Format(LanguageManager.GetWord("ResourceTowerItem_400"), num2);
+                int diamonds = Mathf.CeilToInt((float)this.data.restTime / (rate * 1f));
+                string text = string.Format(LanguageManager.GetWord("ResourceTowerItem_400"), diamonds);
                 ConfirmMgr.Instance.ShowOkCancelAlert(
                     text, "OK_CANCEL",
                     delegate ()
