@@ -56,26 +56,26 @@ namespace com.game.module.Bag
 
 		protected override void HandleAfterOpenView()
 		{
-			int num = 0;
-			string text = string.Empty;
-			SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>(goodsID);
-			if (dataById != null)
+			int color = 0;
+			string goodsName = string.Empty;
+			SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(goodsID);
+			if (itemVo != null)
 			{
-				num = dataById.color;
-				text = dataById.name;
-				use_tips = dataById.use_tips;
+				color = itemVo.color;
+				goodsName = itemVo.name;
+				use_tips = itemVo.use_tips;
 			}
 			else
 			{
 				// Falls back to equipment data when the id is not an item. If neither table has
 				// the id, this throws.
-				SysEquipVo dataById2 = BaseDataMgr.instance.GetDataById<SysEquipVo>(goodsID);
-				num = dataById2.color;
-				text = dataById2.name;
-				use_tips = dataById2.use_tips;
+				SysEquipVo equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(goodsID);
+				color = equipVo.color;
+				goodsName = equipVo.name;
+				use_tips = equipVo.use_tips;
 			}
-			string text2 = GoodsConst.ConvertColorFormat(num, false);
-			lab_goodsName.text = string.Format(text2, text);
+			string nameFormat = GoodsConst.ConvertColorFormat(color, false);
+			lab_goodsName.text = string.Format(nameFormat, goodsName);
 			CreateCopyItems();
 			// The list is laid out again after the rows are added, so new rows get positions.
 			gr_list.Reposition();
@@ -104,17 +104,17 @@ namespace com.game.module.Bag
 					UIWidgetContainer uIWidgetContainer = gr_list.Add<UIWidgetContainer>();
 					uIWidgetContainer.SetActive(true);
 					uIWidgetContainer.name = goodsCopySource[i].ToString();
-					SysMapVo dataById = BaseDataMgr.instance.GetDataById<SysMapVo>((uint)goodsCopySource[i]);
-					SysDungeonTreeVo dataById2 = BaseDataMgr.instance.GetDataById<SysDungeonTreeVo>((uint)goodsCopySource[i]);
+					SysMapVo mapVo = BaseDataMgr.instance.GetDataById<SysMapVo>((uint)goodsCopySource[i]);
+					SysDungeonTreeVo dungeonVo = BaseDataMgr.instance.GetDataById<SysDungeonTreeVo>((uint)goodsCopySource[i]);
 					// A row is added and made active before this check. Skipping it leaves that
 					// row on screen with its template text.
-					if (dataById == null || dataById2 == null)
+					if (mapVo == null || dungeonVo == null)
 					{
 						continue;
 					}
-					NGUITools.FindInChild<UILabel>(uIWidgetContainer.gameObject, "num").text = dataById2.name;
+					NGUITools.FindInChild<UILabel>(uIWidgetContainer.gameObject, "num").text = dungeonVo.name;
 					// Map data was checked for null above.
-					NGUITools.FindInChild<UILabel>(uIWidgetContainer.gameObject, "name").text = StringUtils.removeMiddleString(dataById.name, ']', '·');
+					NGUITools.FindInChild<UILabel>(uIWidgetContainer.gameObject, "name").text = StringUtils.removeMiddleString(mapVo.name, ']', '·');
 					UISprite uISprite = NGUITools.FindInChild<UISprite>(uIWidgetContainer.gameObject, "fbicn");
 					uISprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("MonsterHeadAtlas");
 					uISprite.spriteName = BaseDataMgr.instance.getSysMonsterVo(uint.Parse(BaseDataMgr.instance.GetSysDungeonTree((uint)goodsCopySource[i]).icon)).icon.ToString();
