@@ -358,18 +358,18 @@ namespace Com.Game.Module.Maid
                 // at the top and 7 and above pin to the bottom at 285.
                 if(NowGrade>3&&NowGrade<7)
                 {
-                    Vector3 vector = new Vector3(-38, -155+84*(NowGrade-3), 0);
-                    SpringPanel.Begin(copydetailViews.panel.cachedGameObject, vector, 8);
+                    Vector3 scrollPos = new Vector3(-38, -155+84*(NowGrade-3), 0);
+                    SpringPanel.Begin(copydetailViews.panel.cachedGameObject, scrollPos, 8);
                 }
                 else if(NowGrade<=3)
                 {
-                    Vector3 vector2 = new Vector3(-38, -155, 0);
-                    SpringPanel.Begin(copydetailViews.panel.cachedGameObject, vector2, 8);
+                    Vector3 scrollPos = new Vector3(-38, -155, 0);
+                    SpringPanel.Begin(copydetailViews.panel.cachedGameObject, scrollPos, 8);
                 }
                 else
                 {
-                    Vector3 vector3 = new Vector3(-38, 285, 0);
-                    SpringPanel.Begin(copydetailViews.panel.cachedGameObject, vector3, 8);
+                    Vector3 scrollPos = new Vector3(-38, 285, 0);
+                    SpringPanel.Begin(copydetailViews.panel.cachedGameObject, scrollPos, 8);
                 }
             }
         }
