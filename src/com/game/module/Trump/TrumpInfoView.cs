@@ -132,7 +132,7 @@ namespace Com.Game.Module.Trump
         private void loadEffect(GameObject parent)
         {
             string uIEffectUrl = UrlUtils.GetUIEffectUrl("30053");
-            AssetManager.Instance.LoadAsset<GameObject>(uIEffectUrl, delegate(GameObject obj1)
+            AssetManager.Instance.LoadAsset<GameObject>(uIEffectUrl, delegate(GameObject prefab)
             {
                 // The load finishes later, so parent may have been destroyed by then. Unity's
                 // overloaded == reports a destroyed object as null, so this check also covers that
@@ -141,7 +141,7 @@ namespace Com.Game.Module.Trump
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     // Removes the earlier instance by its fixed name so that repeated calls never
                     // stack several copies of the effect.
@@ -151,7 +151,7 @@ namespace Com.Game.Module.Trump
                         UnityEngine.Object.Destroy(this.effectGo);
                         this.effectGo = null;
                     }
-                    GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(obj1);
+                    GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(prefab);
                     CommonEffectControler.DoGameObject(gameObject, uIEffectUrl);
                     string layerName = LayerMask.LayerToName(parent.layer);
                     // An effect placed under an NGUI parent goes on the Viewport layer; anything
@@ -272,12 +272,12 @@ namespace Com.Game.Module.Trump
             UILabel ratioLabel = base.FindInChild<UILabel>("DetailedTip/txt3");
             UILabel hurtLabel = base.FindInChild<UILabel>("DetailedTip/txt4");
             UILabel defLabel = base.FindInChild<UILabel>("DetailedTip/txt5");
-            string text = string.Empty;
-            string text2 = string.Empty;
-            string text3 = string.Empty;
-            string text4 = string.Empty;
-            string text5 = string.Empty;
-            string text6 = string.Empty;
+            string leftText = string.Empty;
+            string rightText = string.Empty;
+            string ratioText = string.Empty;
+            string hurtText = string.Empty;
+            string defText = string.Empty;
+            string attackText = string.Empty;
             // Type 1 shows the physical attack range and physical hurt; every other type shows the
             // magic versions.
             bool flag = vo.SysTrump.type == 1;
@@ -287,9 +287,9 @@ namespace Com.Game.Module.Trump
                 // 150 and att 20 display as "120-170".
                 if (dictionary.ContainsKey(PropertyConst.att))
                 {
-                    text6 = string.Concat(new object[]
+                    attackText = string.Concat(new object[]
 					{
-						text6,
+						attackText,
 						"[8b7560]",
 						LanguageManager.GetWord("RolePropView.wugongji"),
 						" ：[-][5e4641]",
@@ -301,9 +301,9 @@ namespace Com.Game.Module.Trump
                 }
                 else
                 {
-                    text6 = string.Concat(new object[]
+                    attackText = string.Concat(new object[]
 					{
-						text6,
+						attackText,
 						"[8b7560]",
 						LanguageManager.GetWord("RolePropView.wugongji"),
 						" ：[-][5e4641]",
@@ -316,9 +316,9 @@ namespace Com.Game.Module.Trump
             }
             else if (dictionary.ContainsKey(PropertyConst.att))
             {
-                text6 = string.Concat(new object[]
+                attackText = string.Concat(new object[]
 				{
-					text6,
+					attackText,
 					"[8b7560]",
 					LanguageManager.GetWord("RolePropView.mogongji"),
 					" ：[-][5e4641]",
@@ -330,9 +330,9 @@ namespace Com.Game.Module.Trump
             }
             else
             {
-                text6 = string.Concat(new object[]
+                attackText = string.Concat(new object[]
 				{
-					text6,
+					attackText,
 					"[8b7560]",
 					LanguageManager.GetWord("RolePropView.mogongji"),
 					" ：[-][5e4641]",
@@ -342,47 +342,47 @@ namespace Com.Game.Module.Trump
 					"[-]\n"
 				});
             }
-            text6 += this.GetAttStr(dictionary, PropertyConst.hp);
-            text += this.GetAttStr(dictionary, PropertyConst.def_p);
-            text += "\n";
-            text += this.GetAttStr(dictionary, PropertyConst.hit);
-            text += "\n";
-            text += this.GetAttStr(dictionary, PropertyConst.crit);
-            text += "\n";
-            text += this.GetAttStr(dictionary, PropertyConst.hurt_re_p);
-            text += "\n";
+            attackText += this.GetAttStr(dictionary, PropertyConst.hp);
+            leftText += this.GetAttStr(dictionary, PropertyConst.def_p);
+            leftText += "\n";
+            leftText += this.GetAttStr(dictionary, PropertyConst.hit);
+            leftText += "\n";
+            leftText += this.GetAttStr(dictionary, PropertyConst.crit);
+            leftText += "\n";
+            leftText += this.GetAttStr(dictionary, PropertyConst.hurt_re_p);
+            leftText += "\n";
             // This slot follows the same physical or magic choice as the attack line.
-            text += ((!flag) ? this.GetAttStr(dictionary, PropertyConst.hurt_m) : this.GetAttStr(dictionary, PropertyConst.hurt_p));
-            text2 += this.GetAttStr(dictionary, PropertyConst.def_m);
-            text2 += "\n";
-            text2 += this.GetAttStr(dictionary, PropertyConst.dodge);
-            text2 += "\n";
-            text2 += this.GetAttStr(dictionary, PropertyConst.flex);
-            text2 += "\n";
-            text2 += this.GetAttStr(dictionary, PropertyConst.hurt_re_m);
-            text2 += "\n";
-            text2 += this.GetAttStr(dictionary, PropertyConst.hurt_final);
-            text3 += this.GetAttStr(dictionary, PropertyConst.ratio_fire_wall);
-            text3 += "\n";
-            text3 += this.GetAttStr(dictionary, PropertyConst.ratio_thunder);
-            text3 += "\n";
-            text3 += this.GetAttStr(dictionary, PropertyConst.ratio_ice_frost);
-            text4 += this.GetAttStr(dictionary, PropertyConst.hurt_fire_wall);
-            text4 += "\n";
-            text4 += this.GetAttStr(dictionary, PropertyConst.hurt_thunder);
-            text4 += "\n";
-            text4 += this.GetAttStr(dictionary, PropertyConst.hurt_ice_frost);
-            text5 += this.GetAttStr(dictionary, PropertyConst.def_fire_wall);
-            text5 += "\n";
-            text5 += this.GetAttStr(dictionary, PropertyConst.def_thunder);
-            text5 += "\n";
-            text5 += this.GetAttStr(dictionary, PropertyConst.def_ice_frost);
-            leftLabel.text = text;
-            rightLabel.text = text2;
-            ratioLabel.text = text3;
-            hurtLabel.text = text4;
-            defLabel.text = text5;
-            attackLabel.text = text6;
+            leftText += ((!flag) ? this.GetAttStr(dictionary, PropertyConst.hurt_m) : this.GetAttStr(dictionary, PropertyConst.hurt_p));
+            rightText += this.GetAttStr(dictionary, PropertyConst.def_m);
+            rightText += "\n";
+            rightText += this.GetAttStr(dictionary, PropertyConst.dodge);
+            rightText += "\n";
+            rightText += this.GetAttStr(dictionary, PropertyConst.flex);
+            rightText += "\n";
+            rightText += this.GetAttStr(dictionary, PropertyConst.hurt_re_m);
+            rightText += "\n";
+            rightText += this.GetAttStr(dictionary, PropertyConst.hurt_final);
+            ratioText += this.GetAttStr(dictionary, PropertyConst.ratio_fire_wall);
+            ratioText += "\n";
+            ratioText += this.GetAttStr(dictionary, PropertyConst.ratio_thunder);
+            ratioText += "\n";
+            ratioText += this.GetAttStr(dictionary, PropertyConst.ratio_ice_frost);
+            hurtText += this.GetAttStr(dictionary, PropertyConst.hurt_fire_wall);
+            hurtText += "\n";
+            hurtText += this.GetAttStr(dictionary, PropertyConst.hurt_thunder);
+            hurtText += "\n";
+            hurtText += this.GetAttStr(dictionary, PropertyConst.hurt_ice_frost);
+            defText += this.GetAttStr(dictionary, PropertyConst.def_fire_wall);
+            defText += "\n";
+            defText += this.GetAttStr(dictionary, PropertyConst.def_thunder);
+            defText += "\n";
+            defText += this.GetAttStr(dictionary, PropertyConst.def_ice_frost);
+            leftLabel.text = leftText;
+            rightLabel.text = rightText;
+            ratioLabel.text = ratioText;
+            hurtLabel.text = hurtText;
+            defLabel.text = defText;
+            attackLabel.text = attackText;
         }
 
         /// <summary>
@@ -430,7 +430,7 @@ namespace Com.Game.Module.Trump
                     this.rebornObj.SetActive(flag2);
                     this.btn_allUp.label.text = ((!flag) ? LanguageManager.GetWord("TrumpInfoView_2300") : LanguageManager.GetWord("TrumpInfoView_2200"));
                     ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(base.FindChild("bottom/upgrade/cost/item")).initContainer();
-                    UISprite uISprite = base.FindInChild<UISprite>("bottom/upgrade/cost/item/bg/effect_background");
+                    UISprite upgradeFrame = base.FindInChild<UISprite>("bottom/upgrade/cost/item/bg/effect_background");
                     // The breakthrough cost is the first entry of advance_needs for the current
                     // quality stage: [0] is the item id and [1] is the required count. The label
                     // shows "in bag/required".
@@ -439,16 +439,16 @@ namespace Com.Game.Module.Trump
                         base.FindInChild<Button>("bottom/upgrade/cost/item/add").SetActive(true);
                         uint[][][] advance_needs = sysTrump.advance_needs;
                         ushort index = TrumpMode.Instance.GetNowQuality(pTrump);
-                        SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)advance_needs[(int)index][0][0]);
+                        SysItemVo advanceItem = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)advance_needs[(int)index][0][0]);
                         itemContainer.setGoods((uint)advance_needs[(int)index][0][0], 0u, true);
                         itemContainer.updateGoodsSprite(true);
-                        uISprite.spriteName = UIUtils.getItemFrameNameByColor(dataById.color) + "1";
+                        upgradeFrame.spriteName = UIUtils.getItemFrameNameByColor(advanceItem.color) + "1";
                         int goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag((uint)advance_needs[(int)index][0][0], -1);
                         this.FindInChild<UILabel>("bottom/upgrade/cost").text = goodsCountInBag.ToString() + "/" + advance_needs[(int)index][0][1].ToString();
                     }
                     else
                     {
-                        uISprite.spriteName = "frame_item_O1";
+                        upgradeFrame.spriteName = "frame_item_O1";
                         itemContainer.setGoods(900003u, 0u, true);
                         itemContainer.updateGoodsSprite(true);
                         uint id;
@@ -462,31 +462,31 @@ namespace Com.Game.Module.Trump
                         {
                             id = (uint)(pTrump.level % 150);
                         }
-                        SysTrumpGropUp dataById2 = BaseDataMgr.instance.GetDataById<SysTrumpGropUp>(id);
+                        SysTrumpGropUp upgradeCost = BaseDataMgr.instance.GetDataById<SysTrumpGropUp>(id);
                         // The cost turns red when it exceeds the player's gold.
-                        string str = (dataById2.golds > (long)((ulong)MeVo.instance.gold)) ? "[ee0001]" : "[FFFFFF]";
+                        string str = (upgradeCost.golds > (long)((ulong)MeVo.instance.gold)) ? "[ee0001]" : "[FFFFFF]";
                         // Costs of 100000 or more are shown in units of 10000 through a format
                         // word. Integer division drops the remainder, so 125000 shows as 12.
-                        if (dataById2.golds >= 100000L)
+                        if (upgradeCost.golds >= 100000L)
                         {
-                            this.FindInChild<UILabel>("bottom/upgrade/cost").text = ColorUtils.GetColorText(str, string.Format(LanguageManager.GetWord("TrumpInfoView_3400"), dataById2.golds / 10000L));
+                            this.FindInChild<UILabel>("bottom/upgrade/cost").text = ColorUtils.GetColorText(str, string.Format(LanguageManager.GetWord("TrumpInfoView_3400"), upgradeCost.golds / 10000L));
                         }
                         else
                         {
-                            this.FindInChild<UILabel>("bottom/upgrade/cost").text = ColorUtils.GetColorText(str, dataById2.golds.ToString());
+                            this.FindInChild<UILabel>("bottom/upgrade/cost").text = ColorUtils.GetColorText(str, upgradeCost.golds.ToString());
                         }
                         base.FindInChild<Button>("bottom/upgrade/cost/item/add").SetActive(false);
                     }
-                    int goodsCountInBag2 = GoodsMode.Instance.getGoodsCountInBag((uint)sysTrump.soul_id, -1);
-                    UISprite uISprite2 = base.FindInChild<UISprite>("bottom/evolve/cost/item/icon");
-                    UISprite uISprite3 = base.FindInChild<UISprite>("bottom/evolve/cost/item/bg/effect_background");
-                    UISprite uISprite4 = base.FindInChild<UISprite>("bottom/evolve/cost/item/lv_tag");
-                    uISprite2.atlas = ItemManager.Instance.GetAtlasFromeIconId((uint)sysTrump.icon);
-                    uISprite2.spriteName = sysTrump.icon.ToString();
-                    SysItemVo dataById3 = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)sysTrump.soul_id);
-                    uISprite3.spriteName = UIUtils.getItemFrameNameByColor(dataById3.color) + "1";
-                    uISprite4.atlas = AtlasManager.Instance.GetAtlas("CommonIcon");
-                    uISprite4.spriteName = "lvl_102";
+                    int soulCount = GoodsMode.Instance.getGoodsCountInBag((uint)sysTrump.soul_id, -1);
+                    UISprite evolveIcon = base.FindInChild<UISprite>("bottom/evolve/cost/item/icon");
+                    UISprite evolveFrame = base.FindInChild<UISprite>("bottom/evolve/cost/item/bg/effect_background");
+                    UISprite evolveTag = base.FindInChild<UISprite>("bottom/evolve/cost/item/lv_tag");
+                    evolveIcon.atlas = ItemManager.Instance.GetAtlasFromeIconId((uint)sysTrump.icon);
+                    evolveIcon.spriteName = sysTrump.icon.ToString();
+                    SysItemVo soulItem = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)sysTrump.soul_id);
+                    evolveFrame.spriteName = UIUtils.getItemFrameNameByColor(soulItem.color) + "1";
+                    evolveTag.atlas = AtlasManager.Instance.GetAtlas("CommonIcon");
+                    evolveTag.spriteName = "lvl_102";
                     // The red-dot markers on the evolve and all-up buttons follow the same checks
                     // those buttons use before sending a request.
                     this.hhhEvolve.SetActive(TrumpLogic.CanEvolve(this.currentTrumpVo.pTrump));
@@ -497,7 +497,7 @@ namespace Com.Game.Module.Trump
                     if (pTrump.evolution < TrumpLogic.MaxEvlove)
                     {
                         num = TrumpLogic.GetNeedStone(sysTrump.id, pTrump.evolution, true);
-                        NGUITools.FindInChild<UILabel>(this.bottomGo1, "evolve/cost").text = goodsCountInBag2 + "/" + num;
+                        NGUITools.FindInChild<UILabel>(this.bottomGo1, "evolve/cost").text = soulCount + "/" + num;
                     }
                     else
                     {
@@ -506,27 +506,27 @@ namespace Com.Game.Module.Trump
                 }
                 else
                 {
-                    UISprite uISprite5 = base.FindInChild<UISprite>("bottom_2/btn_get/item/icon");
-                    UISprite uISprite6 = base.FindInChild<UISprite>("bottom_2/btn_get/item/bg/effect_background");
-                    UISprite uISprite7 = base.FindInChild<UISprite>("bottom_2/btn_get/item/lv_tag");
-                    UILabel uILabel = base.FindInChild<UILabel>("bottom_2/btn_get/item/Label");
-                    uISprite5.atlas = ItemManager.Instance.GetAtlasFromeIconId((uint)sysTrump.icon);
-                    uISprite5.spriteName = BaseDataMgr.instance.getGoodsVo((uint)sysTrump.soul_id).icon.ToString();
-                    SysItemVo dataById4 = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)sysTrump.soul_id);
-                    uISprite6.spriteName = UIUtils.getItemFrameNameByColor(dataById4.color) + "1";
-                    uISprite7.atlas = AtlasManager.Instance.GetAtlas("CommonIcon");
-                    uISprite7.spriteName = "lvl_102";
-                    int goodsCountInBag3 = GoodsMode.Instance.getGoodsCountInBag((uint)sysTrump.soul_id, -1);
+                    UISprite soulIcon = base.FindInChild<UISprite>("bottom_2/btn_get/item/icon");
+                    UISprite soulFrame = base.FindInChild<UISprite>("bottom_2/btn_get/item/bg/effect_background");
+                    UISprite soulTag = base.FindInChild<UISprite>("bottom_2/btn_get/item/lv_tag");
+                    UILabel countLabel = base.FindInChild<UILabel>("bottom_2/btn_get/item/Label");
+                    soulIcon.atlas = ItemManager.Instance.GetAtlasFromeIconId((uint)sysTrump.icon);
+                    soulIcon.spriteName = BaseDataMgr.instance.getGoodsVo((uint)sysTrump.soul_id).icon.ToString();
+                    SysItemVo soulItem = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)sysTrump.soul_id);
+                    soulFrame.spriteName = UIUtils.getItemFrameNameByColor(soulItem.color) + "1";
+                    soulTag.atlas = AtlasManager.Instance.GetAtlas("CommonIcon");
+                    soulTag.spriteName = "lvl_102";
+                    int soulCount = GoodsMode.Instance.getGoodsCountInBag((uint)sysTrump.soul_id, -1);
                     // The first compound_soul entry is the number of souls needed to obtain the
                     // companion. The count turns red while the bag holds fewer than that.
-                    uILabel.text = goodsCountInBag3 + "/" + sysTrump.compound_soul[0];
-                    if (goodsCountInBag3 >= sysTrump.compound_soul[0])
+                    countLabel.text = soulCount + "/" + sysTrump.compound_soul[0];
+                    if (soulCount >= sysTrump.compound_soul[0])
                     {
-                        uILabel.color = Color.white;
+                        countLabel.color = Color.white;
                     }
                     else
                     {
-                        uILabel.color = Color.red;
+                        countLabel.color = Color.red;
                     }
                     // The delegate is reassigned on every refresh, replacing the previous one, so
                     // a single click never opens the source view twice.
@@ -550,35 +550,35 @@ namespace Com.Game.Module.Trump
             GameObject go = NGUITools.FindChild(parent, "head");
             UISprite uISprite = NGUITools.FindInChild<UISprite>(parent, "icon");
             uISprite.spriteName = UIUtils.GetAttTypeImageName(sysTrump.type);
-            UILabel uILabel = NGUITools.FindInChild<UILabel>(parent, "name");
-            UILabel uILabel2 = NGUITools.FindInChild<UILabel>(parent, "dengji");
-            UILabel uILabel3 = NGUITools.FindInChild<UILabel>(parent, "jinhua");
-            UILabel uILabel4 = NGUITools.FindInChild<UILabel>(parent, "fightvalue");
-            Button button = NGUITools.FindInChild<Button>(parent, "btn_follow");
-            Button button2 = NGUITools.FindInChild<Button>(parent, "btn_property");
+            UILabel nameLabel = NGUITools.FindInChild<UILabel>(parent, "name");
+            UILabel levelLabel = NGUITools.FindInChild<UILabel>(parent, "dengji");
+            UILabel evolutionLabel = NGUITools.FindInChild<UILabel>(parent, "jinhua");
+            UILabel fightLabel = NGUITools.FindInChild<UILabel>(parent, "fightvalue");
+            Button followButton = NGUITools.FindInChild<Button>(parent, "btn_follow");
+            Button propertyButton = NGUITools.FindInChild<Button>(parent, "btn_property");
             // The praise label is taken from whichever header was filled most recently.
             this.txt_Praise = NGUITools.FindInChild<UILabel>(parent, "praise");
-            if (button != null)
+            if (followButton != null)
             {
-                button.SetActive(!this.IsOtherPet);
-                button.onClick = new UIWidgetContainer.VoidDelegate(this.onBtnFollowClick);
+                followButton.SetActive(!this.IsOtherPet);
+                followButton.onClick = new UIWidgetContainer.VoidDelegate(this.onBtnFollowClick);
             }
-            if (button2 != null)
+            if (propertyButton != null)
             {
-                button2.onClick = new UIWidgetContainer.VoidDelegate(this.OnBtnPropertyClick);
-                button2.onPress = new UIWidgetContainer.BoolDelegate(this.OnBtnPropertyPress);
+                propertyButton.onClick = new UIWidgetContainer.VoidDelegate(this.OnBtnPropertyClick);
+                propertyButton.onPress = new UIWidgetContainer.BoolDelegate(this.OnBtnPropertyPress);
             }
             ItemManager.Instance.InitItem(go, trumpVo.trumpId, ItemType.Trump, null, true);
             NGUITools.FindInChild<UISprite>(go, ItemContainer.IC_COLOR_BORDER).spriteName = TrumpLogic.GetTrumpColorBorder(pTrump.quality);
-            uILabel.text = TrumpLogic.GetPetName((int)pTrump.evolution, trumpVo.Name, (int)trumpVo.SysTrump.title);
-            uILabel4.text = "[8b7560]" + LanguageManager.GetWord("TrumpInfoView_2500") + "[-][5e4641]" + trumpVo.fight + "[-]";
-            if (uILabel2 != null)
+            nameLabel.text = TrumpLogic.GetPetName((int)pTrump.evolution, trumpVo.Name, (int)trumpVo.SysTrump.title);
+            fightLabel.text = "[8b7560]" + LanguageManager.GetWord("TrumpInfoView_2500") + "[-][5e4641]" + trumpVo.fight + "[-]";
+            if (levelLabel != null)
             {
-                uILabel2.text = "[8b7560]" + LanguageManager.GetWord("TrumpInfoView_100") + "[-][5e4641]" + pTrump.level.ToString() + "[-]";
+                levelLabel.text = "[8b7560]" + LanguageManager.GetWord("TrumpInfoView_100") + "[-][5e4641]" + pTrump.level.ToString() + "[-]";
             }
-            if (uILabel3 != null)
+            if (evolutionLabel != null)
             {
-                uILabel3.text = "[8b7560]" + LanguageManager.GetWord("TrumpInfoView_2700") + "[-][5e4641]" + pTrump.evolution.ToString() + "[-]";
+                evolutionLabel.text = "[8b7560]" + LanguageManager.GetWord("TrumpInfoView_2700") + "[-][5e4641]" + pTrump.evolution.ToString() + "[-]";
             }
         }
 
@@ -613,18 +613,18 @@ namespace Com.Game.Module.Trump
                 }
                 return;
             }
-            SysTrumpVo sysTrump2 = BaseDataMgr.instance.GetSysTrump(trumpVo.trumpId);
-            int[] stringToInt = StringUtils.GetStringToInt(sysTrump2.normal_skill);
+            SysTrumpVo trumpConfig = BaseDataMgr.instance.GetSysTrump(trumpVo.trumpId);
+            int[] stringToInt = StringUtils.GetStringToInt(trumpConfig.normal_skill);
             for (int j = 0; j < stringToInt.Length; j++)
             {
                 // The config list drives this loop, so normalSkillList must hold at least as many
                 // entries as normal_skill lists.
                 TrumpNormalSkillVo trumpNormalSkillVo = trumpVo.normalSkillList[j];
                 int num = j + 1;
-                GameObject skill2 = NGUITools.FindChild(this.FindChild("left/topleft/skills"), "skill" + num);
-                TrumpLogic.setSkillItem(trumpNormalSkillVo.skillInfo, skill2, false, false);
+                GameObject skill = NGUITools.FindChild(this.FindChild("left/topleft/skills"), "skill" + num);
+                TrumpLogic.setSkillItem(trumpNormalSkillVo.skillInfo, skill, false, false);
                 SysSkillBaseVo SkillInfoVo = BaseDataMgr.instance.GetSysSkillBaseVo((uint)stringToInt[j]);
-                skill2.GetComponent<UIWidgetContainer>().onClick = delegate (GameObject obj)
+                skill.GetComponent<UIWidgetContainer>().onClick = delegate (GameObject obj)
                 {
                     TrumpSkillTips.Instance.ShowNormalSkill3Tips((uint)SkillInfoVo.id, num, 0, 0);
                 };
@@ -677,48 +677,48 @@ namespace Com.Game.Module.Trump
             curLabel.text = string.Empty;
             addLabel.text = string.Empty;
             maxLabel.text = string.Empty;
-            string text = string.Empty;
-            string text2 = string.Empty;
-            string text3 = string.Empty;
-            uint[][] array = null;
-            uint[][] array2 = null;
+            string curText = string.Empty;
+            string addText = string.Empty;
+            string maxText = string.Empty;
+            uint[][] prevStage = null;
+            uint[][] nextStage = null;
             titleLabel.text = LanguageManager.GetWord("TrumpInfoView_3500") + pTrump.evolution;
             if (pTrump.evolution == 0)
             {
                 NGUITools.SetActive(maxLabel, false);
                 NGUITools.SetActive(curLabel, true);
                 NGUITools.SetActive(addLabel, true);
-                array2 = sysTrump.evolve[(int)pTrump.evolution];
-                if (array == null)
+                nextStage = sysTrump.evolve[(int)pTrump.evolution];
+                if (prevStage == null)
                 {
-                    uint[][] array3 = array2;
-                    for (int i = 0; i < array3.Length; i++)
+                    uint[][] entries = nextStage;
+                    for (int i = 0; i < entries.Length; i++)
                     {
-                        uint[] array4 = array3[i];
+                        uint[] entry = entries[i];
                         // Entries with a zero value are skipped. Each entry is [attribute id,
                         // value].
-                        if (array4[1] != 0u)
+                        if (entry[1] != 0u)
                         {
-                            text += "[8b7560]";
-                            string text4 = text;
-                            text = string.Concat(new string[]
+                            curText += "[8b7560]";
+                            string previousCur = curText;
+                            curText = string.Concat(new string[]
 							{
-								text4,
-								VoUtils.GetRoleAttr((int)array4[0]),
+								previousCur,
+								VoUtils.GetRoleAttr((int)entry[0]),
 								" : [-][5e4641]0[-]\n"
 							});
-                            string previous = text2;
-                            text2 = string.Concat(new object[]
+                            string previous = addText;
+                            addText = string.Concat(new object[]
 							{
 								previous,
 								"+",
-								array4[1],
+								entry[1],
 								"\n"
 							});
                         }
                     }
-                    curLabel.text = text;
-                    addLabel.text = text2;
+                    curLabel.text = curText;
+                    addLabel.text = addText;
                 }
             }
             else if (pTrump.evolution < sysTrump.evolve.Length)
@@ -726,80 +726,80 @@ namespace Com.Game.Module.Trump
                 NGUITools.SetActive(maxLabel, false);
                 NGUITools.SetActive(curLabel, true);
                 NGUITools.SetActive(addLabel, true);
-                array2 = sysTrump.evolve[(int)pTrump.evolution];
-                array = sysTrump.evolve[(int)(pTrump.evolution - 1)];
-                uint[][] array5 = array2;
-                for (int j = 0; j < array5.Length; j++)
+                nextStage = sysTrump.evolve[(int)pTrump.evolution];
+                prevStage = sysTrump.evolve[(int)(pTrump.evolution - 1)];
+                uint[][] nextEntries = nextStage;
+                for (int j = 0; j < nextEntries.Length; j++)
                 {
-                    uint[] incressArr = array5[j];
+                    uint[] incressArr = nextEntries[j];
                     if (incressArr[1] != 0u)
                     {
-                        uint[][] array6 = array;
-                        for (int k = 0; k < array6.Length; k++)
+                        uint[][] prevEntries = prevStage;
+                        for (int k = 0; k < prevEntries.Length; k++)
                         {
-                            uint[] array7 = array6[k];
+                            uint[] prevEntry = prevEntries[k];
                             // Current and next stages are matched by attribute id, not by
                             // position. An attribute that is missing from the previous stage is
                             // not listed. For example, previous 50 and next 80 show ": 50" and
                             // "+30".
-                            if (array7[0] == incressArr[0])
+                            if (prevEntry[0] == incressArr[0])
                             {
-                                text += "[8b7560]";
-                                string text4 = text;
-                                text = string.Concat(new object[]
+                                curText += "[8b7560]";
+                                string previousCur = curText;
+                                curText = string.Concat(new object[]
 								{
-									text4,
+									previousCur,
 									VoUtils.GetRoleAttr((int)incressArr[0]),
 									" : [-][5e4641]",
-									array7[1],
+									prevEntry[1],
 									"[-]\n"
 								});
-                                string previous = text2;
-                                text2 = string.Concat(new object[]
+                                string previous = addText;
+                                addText = string.Concat(new object[]
 								{
 									previous,
 									"+",
-									incressArr[1] - array7[1],
+									incressArr[1] - prevEntry[1],
 									"\n"
 								});
                             }
                         }
                     }
                 }
-                curLabel.text = text;
-                addLabel.text = text2;
+                curLabel.text = curText;
+                addLabel.text = addText;
             }
             else
             {
                 NGUITools.SetActive(addLabel, false);
                 NGUITools.SetActive(curLabel, false);
                 NGUITools.SetActive(maxLabel, true);
-                uint[][] array8 = sysTrump.evolve[(int)(pTrump.evolution - 1)];
-                uint[][] array9 = array8;
-                for (int l = 0; l < array9.Length; l++)
+                uint[][] lastStage = sysTrump.evolve[(int)(pTrump.evolution - 1)];
+                uint[][] lastEntries = lastStage;
+                for (int l = 0; l < lastEntries.Length; l++)
                 {
-                    uint[] array10 = array9[l];
-                    if (array10[0] != 0u)
+                    uint[] lastEntry = lastEntries[l];
+                    if (lastEntry[0] != 0u)
                     {
-                        string previous = text3;
-                        text3 = string.Concat(new object[]
+                        string previous = maxText;
+                        maxText = string.Concat(new object[]
 						{
 							previous,
 							"[8b7560]",
-							VoUtils.GetRoleAttr((int)array10[0]),
+							VoUtils.GetRoleAttr((int)lastEntry[0]),
 							" : [-][5e4641]",
-							array10[1],
+							lastEntry[1],
 							"[-]\n"
 						});
                     }
                 }
-                maxLabel.text = text3;
+                maxLabel.text = maxText;
             }
         }
 
-        public string setTextColor(string str1, string str2)
+        public string setTextColor(string name, string value)
         {
-            return ColorUtils.SetTextColor(str1, str2, string.Empty, string.Empty);
+            return ColorUtils.SetTextColor(name, value, string.Empty, string.Empty);
         }
 
         /// <summary>
@@ -956,10 +956,10 @@ namespace Com.Game.Module.Trump
             // player to where the item can be obtained.
             if (flag)
             {
-                byte tupoNeedEvo2 = TrumpLogic.GetTupoNeedEvo((byte)(this.currentTrumpVo.pTrump.quality + 1), this.currentTrumpVo.pTrump.level);
-                if (this.currentTrumpVo.pTrump.evolution < tupoNeedEvo2)
+                byte needEvolution = TrumpLogic.GetTupoNeedEvo((byte)(this.currentTrumpVo.pTrump.quality + 1), this.currentTrumpVo.pTrump.level);
+                if (this.currentTrumpVo.pTrump.evolution < needEvolution)
                 {
-                    MessageManager.Show(string.Format(LanguageManager.GetWord("TrumpInfoView_2800"), tupoNeedEvo2), MessageManager.ShowType.NORMAL, 0, null, null);
+                    MessageManager.Show(string.Format(LanguageManager.GetWord("TrumpInfoView_2800"), needEvolution), MessageManager.ShowType.NORMAL, 0, null, null);
                 }
                 else if (flag2)
                 {
@@ -1140,12 +1140,12 @@ namespace Com.Game.Module.Trump
         private void ShowPropertyTips(GameObject go)
         {
             go.SetActive(true);
-            UILabel uILabel = NGUITools.FindInChild<UILabel>(go, "window/txt1");
-            UILabel uILabel2 = NGUITools.FindInChild<UILabel>(go, "window/txt2");
+            UILabel leftLabel = NGUITools.FindInChild<UILabel>(go, "window/txt1");
+            UILabel rightLabel = NGUITools.FindInChild<UILabel>(go, "window/txt2");
             List<KeyValuePair<PropertyConst, UlongMixer>> list = this.currentTrumpVo.AllAtts.ToList<KeyValuePair<PropertyConst, UlongMixer>>();
             list.Sort((KeyValuePair<PropertyConst, UlongMixer> a, KeyValuePair<PropertyConst, UlongMixer> b) => (int)a.Key - (int)b.Key);
-            string str = string.Empty;
-            string str2 = string.Empty;
+            string leftText = string.Empty;
+            string rightText = string.Empty;
             int num = 0;
             foreach (KeyValuePair<PropertyConst, UlongMixer> current in list)
             {
@@ -1153,19 +1153,19 @@ namespace Com.Game.Module.Trump
                 {
                     if (num < 12)
                     {
-                        str += VoUtils.RoleAttrFormat(current.Key, current.Value.Value, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
-                        str += "\n";
+                        leftText += VoUtils.RoleAttrFormat(current.Key, current.Value.Value, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
+                        leftText += "\n";
                     }
                     else
                     {
-                        str2 += VoUtils.RoleAttrFormat(current.Key, current.Value.Value, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
-                        str2 += "\n";
+                        rightText += VoUtils.RoleAttrFormat(current.Key, current.Value.Value, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
+                        rightText += "\n";
                     }
                     num++;
                 }
             }
-            uILabel.text = str;
-            uILabel2.text = str2;
+            leftLabel.text = leftText;
+            rightLabel.text = rightText;
         }
 
         /// <summary>
