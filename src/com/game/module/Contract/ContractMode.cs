@@ -54,8 +54,8 @@ namespace com.game.module.Contract
         public Dictionary<int, Dictionary<uint, PKeyValue>> GetGoodsLevelDic(List<PGoods> PGoodsList, bool isValue = true)
         {
             PGoods goods;
-            PKeyValue value2;
-            Dictionary<int, Dictionary<uint, PKeyValue>> dictionary = new Dictionary<int, Dictionary<uint, PKeyValue>>();
+            PKeyValue entry;
+            Dictionary<int, Dictionary<uint, PKeyValue>> levelDic = new Dictionary<int, Dictionary<uint, PKeyValue>>();
             for (int i = 0; i < PGoodsList.Count; i++)
             {
                 goods = PGoodsList[i];
@@ -69,28 +69,28 @@ namespace com.game.module.Contract
                 {
                     key = dataById.lvl;
                 }
-                if (dictionary.ContainsKey(key))
+                if (levelDic.ContainsKey(key))
                 {
-                    Dictionary<uint, PKeyValue> dictionary2 = dictionary[key];
-                    if (dictionary2.ContainsKey(goods.goodsId))
+                    Dictionary<uint, PKeyValue> group = levelDic[key];
+                    if (group.ContainsKey(goods.goodsId))
                     {
-                        dictionary2[goods.goodsId].val += goods.count;
+                        group[goods.goodsId].val += goods.count;
                         continue;
                     }
-                    value2 = new PKeyValue();
-                    value2.key = goods.goodsId;
-                    value2.val = goods.count;
-                    dictionary2.Add(goods.goodsId, value2);
+                    entry = new PKeyValue();
+                    entry.key = goods.goodsId;
+                    entry.val = goods.count;
+                    group.Add(goods.goodsId, entry);
                     continue;
                 }
-                Dictionary<uint, PKeyValue> dictionary3 = new Dictionary<uint, PKeyValue>();
-                PKeyValue value3 = new PKeyValue();
-                value3.key = goods.goodsId;
-                value3.val = goods.count;
-                dictionary3.Add(goods.goodsId, value3);
-                dictionary.Add(key, dictionary3);
+                Dictionary<uint, PKeyValue> newGroup = new Dictionary<uint, PKeyValue>();
+                PKeyValue firstEntry = new PKeyValue();
+                firstEntry.key = goods.goodsId;
+                firstEntry.val = goods.count;
+                newGroup.Add(goods.goodsId, firstEntry);
+                levelDic.Add(key, newGroup);
             }
-            return dictionary;
+            return levelDic;
         }
 
         /// <summary>
@@ -113,28 +113,28 @@ namespace com.game.module.Contract
                 return list;
             }
             SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(id);
-            int num = needMatNum;
+            int craftNum = needMatNum;
             do
             {
-                int[] numArray = StringUtils.GetArrayStringToInt(vo.formula);
+                int[] formula = StringUtils.GetArrayStringToInt(vo.formula);
                 // An item without a formula ends the chain with needMatNum still positive, which
                 // callers treat as not craftable.
-                if ((numArray == null) || (numArray.Length == 0))
+                if ((formula == null) || (formula.Length == 0))
                 {
                     break;
                 }
-                uint key = (uint) numArray[0];
-                int num2 = Singleton<GoodsMode>.Instance.getGoodsCountInBag(key, -1);
-                needMatNum *= numArray[1];
-                needMatNum -= num2;
+                uint key = (uint) formula[0];
+                int bagCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(key, -1);
+                needMatNum *= formula[1];
+                needMatNum -= bagCount;
                 POneKeyGemUpgrade item = new POneKeyGemUpgrade();
-                PKeyValue value2 = new PKeyValue();
-                value2.key = (uint) vo.id;
-                value2.val = (uint) num;
-                item.gems.Add(value2);
+                PKeyValue gem = new PKeyValue();
+                gem.key = (uint) vo.id;
+                gem.val = (uint) craftNum;
+                item.gems.Add(gem);
                 list.Insert(0, item);
-                money += int.Parse(vo.other) * ((int) value2.val);
-                num = needMatNum;
+                money += int.Parse(vo.other) * ((int) gem.val);
+                craftNum = needMatNum;
                 if (needMatNum <= 0)
                 {
                     needMatNum = 0;
@@ -206,77 +206,77 @@ namespace com.game.module.Contract
                 return list;
             }
             Dictionary<uint, uint> compositeRelations = BaseDataMgr.instance.getCompositeRelations();
-            Dictionary<int, Dictionary<uint, PKeyValue>> dictionary2 = Singleton<ContractMode>.Instance.GetGoodsLevelDic(PGoodsList, isValue);
+            Dictionary<int, Dictionary<uint, PKeyValue>> levelDic = Singleton<ContractMode>.Instance.GetGoodsLevelDic(PGoodsList, isValue);
             for (int i = 1; i <= maxLevel; i++)
             {
-                Dictionary<uint, PKeyValue> dictionary;
-                if (dictionary2.ContainsKey(i))
+                Dictionary<uint, PKeyValue> group;
+                if (levelDic.ContainsKey(i))
                 {
-                    dictionary = dictionary2[i];
+                    group = levelDic[i];
                 }
                 else
                 {
-                    dictionary = null;
+                    group = null;
                 }
-                if (dictionary == null)
+                if (group == null)
                 {
                     continue;
                 }
-                foreach (PKeyValue goodsKV in dictionary.Values)
+                foreach (PKeyValue goodsKV in group.Values)
                 {
-                    SysItemVo vo2 = null;
+                    SysItemVo target = null;
                     if (!compositeRelations.ContainsKey(goodsKV.key))
                     {
                         continue;
                     }
-                    vo2 = BaseDataMgr.instance.GetDataById<SysItemVo>(compositeRelations[goodsKV.key]);
-                    if (vo2 == null)
+                    target = BaseDataMgr.instance.GetDataById<SysItemVo>(compositeRelations[goodsKV.key]);
+                    if (target == null)
                     {
                         continue;
                     }
-                    int num2 = StringUtils.GetArrayStringToInt(vo2.formula)[1];
-                    if (goodsKV.val < num2)
+                    int needCount = StringUtils.GetArrayStringToInt(target.formula)[1];
+                    if (goodsKV.val < needCount)
                     {
                         continue;
                     }
                     POneKeyGemUpgrade item = new POneKeyGemUpgrade();
-                    PKeyValue value3 = new PKeyValue();
-                    value3.key = (uint) vo2.id;
-                    value3.val = (uint) (goodsKV.val / num2);
-                    item.gems.Add(value3);
+                    PKeyValue gem = new PKeyValue();
+                    gem.key = (uint) target.id;
+                    gem.val = (uint) (goodsKV.val / needCount);
+                    item.gems.Add(gem);
                     list.Add(item);
-                    int num3;
+                    int targetLevel;
                     if (isValue)
                     {
-                        num3 = int.Parse(vo2.value);
+                        targetLevel = int.Parse(target.value);
                     }
                     else
                     {
-                        num3 = vo2.lvl;
+                        targetLevel = target.lvl;
                     }
-                    if (dictionary2.ContainsKey(num3))
+                    if (levelDic.ContainsKey(targetLevel))
                     {
-                        Dictionary<uint, PKeyValue> dictionary3 = dictionary2[num3];
-                        if (dictionary3.ContainsKey(value3.key))
+                        Dictionary<uint, PKeyValue> targetGroup = levelDic[targetLevel];
+                        if (targetGroup.ContainsKey(gem.key))
                         {
-                            dictionary3[value3.key].val += value3.val;
+                            targetGroup[gem.key].val += gem.val;
                         }
                         else
                         {
                             // A copy is stored so later additions to the map do not change the val
                             // already placed in the request list.
-                            PKeyValue local2 = value3.DeepCopy();
-                            dictionary3.Add(local2.key, local2);
+                            PKeyValue copy = gem.DeepCopy();
+                            targetGroup.Add(copy.key, copy);
                         }
                     }
                     else
                     {
-                        PKeyValue local3 = value3.DeepCopy();
-                        Dictionary<uint, PKeyValue> dictionary4 = new Dictionary<uint, PKeyValue>();
-                        dictionary4.Add(local3.key, local3);
-                        dictionary2.Add(num3, dictionary4);
+                        PKeyValue copy = gem.DeepCopy();
+                        Dictionary<uint, PKeyValue> newGroup = new Dictionary<uint, PKeyValue>();
+                        newGroup.Add(copy.key, copy);
+                        levelDic.Add(targetLevel, newGroup);
                     }
-                    money += int.Parse(vo2.other) * ((int) value3.val);
+                    money += int.Parse(target.other) * ((int) gem.val);
                 }
             }
             return list;
