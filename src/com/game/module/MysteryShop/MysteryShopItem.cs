@@ -89,63 +89,63 @@ namespace Com.Game.Module.MysteryShop
 
         public static string GetTimeMmss(int leftTime)
         {
-            string str;
-            string str2;
-            string str3;
+            string hourText;
+            string minuteText;
+            string secondText;
             // Whole days are split off and dropped, so the hours field stays under 24. For
             // example, 90061 s shows 01:01:01, and 3725 s shows 01:02:05.
-            int num = leftTime / 0x15180;
-            int num2 = (leftTime - (num * 0x15180)) / 0xe10;
-            int num3 = ((leftTime - (num * 0x15180)) - (num2 * 0xe10)) / 60;
-            int num4 = leftTime % 60;
+            int days = leftTime / 0x15180;
+            int hours = (leftTime - (days * 0x15180)) / 0xe10;
+            int minutes = ((leftTime - (days * 0x15180)) - (hours * 0xe10)) / 60;
+            int seconds = leftTime % 60;
             // Each field is zero-padded to two digits. Values from 0 to 9 come out as "00" to
             // "09".
-            if (num2 >= 1)
+            if (hours >= 1)
             {
-                if (num2 >= 10)
+                if (hours >= 10)
                 {
-                    str = num2.ToString();
+                    hourText = hours.ToString();
                 }
                 else
                 {
-                    str = "0" + num2;
+                    hourText = "0" + hours;
                 }
             }
             else
             {
-                str = "00";
+                hourText = "00";
             }
-            if (num3 >= 1)
+            if (minutes >= 1)
             {
-                if (num3 >= 10)
+                if (minutes >= 10)
                 {
-                    str2 = num3.ToString();
+                    minuteText = minutes.ToString();
                 }
                 else
                 {
-                    str2 = "0" + num3;
+                    minuteText = "0" + minutes;
                 }
             }
             else
             {
-                str2 = "00";
+                minuteText = "00";
             }
-            if (num4 >= 1)
+            if (seconds >= 1)
             {
-                if (num4 >= 10)
+                if (seconds >= 10)
                 {
-                    str3 = num4.ToString();
+                    secondText = seconds.ToString();
                 }
                 else
                 {
-                    str3 = "0" + num4;
+                    secondText = "0" + seconds;
                 }
             }
             else
             {
-                str3 = "00";
+                secondText = "00";
             }
-            return (str + ":" + str2 + ":" + str3);
+            return (hourText + ":" + minuteText + ":" + secondText);
         }
 
         private void OnBuyClick(GameObject go)
