@@ -526,9 +526,9 @@ namespace com.game.module.Fortunecat
 			for(int index = 0; index < rewardNum; ++index)
 			{
 				TweenPosition tp = FindInChild<TweenPosition>("icon/" + index);
-				// index2 is the slot after the one whose tween just finished. It is captured per
+				// nextIndex is the slot after the one whose tween just finished. It is captured per
 				// iteration for the closure.
-				int index2 = index + 1;
+				int nextIndex = index + 1;
 				tp.AddOnFinished(new EventDelegate(new EventDelegate.Callback(delegate
 				{
 					// Guards against the tween finishing after the view object is gone.
@@ -539,13 +539,13 @@ namespace com.game.module.Fortunecat
 							obj.transform.position = tp.transform.position;
 							NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
 						},false,false,false,false,true);
-						if(index2 < reward.Count)
+						if(nextIndex < reward.Count)
 						{
-							FindChild("icon/" + index2).SetActive(true);
+							FindChild("icon/" + nextIndex).SetActive(true);
 						}
-						CheckItem(index2 + 1, delegate
+						CheckItem(nextIndex + 1, delegate
 						{
-							FindChild("icon/" + index2).SetActive(true);
+							FindChild("icon/" + nextIndex).SetActive(true);
 							if(!Singleton<MoneyView>.Instance.gameObject.activeInHierarchy)
 							{
 								Singleton<MoneyView>.Instance.OpenView();
@@ -553,7 +553,7 @@ namespace com.game.module.Fortunecat
 						});
 						// When the item before the last finishes, background effects are destroyed
 						// after 2.3 s and closing is allowed.
-						if(index2 == reward.Count-1)
+						if(nextIndex == reward.Count-1)
 						{
 							vp_Timer.In(2.3f, delegate{
                                 for (int i = 0; i < effectobjects.Count; i++)
