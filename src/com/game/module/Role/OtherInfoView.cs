@@ -158,50 +158,50 @@ namespace Com.Game.Module.Role
         private void updateLoveTips()
         {
             bool flag = !string.IsNullOrEmpty(Singleton<RoleMode>.Instance.otherAttr[0].loveName);
-            string text = LanguageManager.GetWord("OtherInfoView_100");
+            string nameText = LanguageManager.GetWord("OtherInfoView_100");
             uint num = 0;
             if (flag)
             {
-                text = ColorUtils.GetColorText("[c400e1]", Singleton<RoleMode>.Instance.otherAttr[0].loveName) + LanguageManager.GetWord("OtherInfoView_200");
+                nameText = ColorUtils.GetColorText("[c400e1]", Singleton<RoleMode>.Instance.otherAttr[0].loveName) + LanguageManager.GetWord("OtherInfoView_200");
                 num = (uint)Singleton<RoleMode>.Instance.otherAttr[0].loveIntimate;
             }
-            this.txtLoverName.text = text;
+            this.txtLoverName.text = nameText;
             Dictionary<uint, object> dicByType = BaseDataMgr.instance.GetDicByType<SysIntimateTargetVo>();
-            SysIntimateTargetVo vo = null;
-            string text2 = string.Empty;
-            // Tiers are listed in the dictionary's enumeration order. vo keeps the last reached
+            SysIntimateTargetVo reachedTier = null;
+            string listText = string.Empty;
+            // Tiers are listed in the dictionary's enumeration order. reachedTier keeps the last reached
             // tier in that order, so the total is only the highest tier if the table enumerates
             // thresholds in ascending order. For example, with thresholds 100, 300 and 600 and
             // intimacy 350, the first two lines are green, the 600 line is grey, and the total
             // comes from the 300 tier.
-            foreach (SysIntimateTargetVo vo2 in dicByType.Values)
+            foreach (SysIntimateTargetVo tier in dicByType.Values)
             {
                 // att is read as an attribute id at [0] and a value at [1]. A tier whose att
                 // parses to fewer than two numbers would throw here.
-                int[] stringToInt = StringUtils.GetStringToInt(vo2.att);
-                if (num >= vo2.intimate)
+                int[] stringToInt = StringUtils.GetStringToInt(tier.att);
+                if (num >= tier.intimate)
                 {
-                    vo = vo2;
-                    text2 += ColorUtils.GetColorText("[1aba00]", string.Format(LanguageManager.GetWord("OtherInfoView_300"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1]));
+                    reachedTier = tier;
+                    listText += ColorUtils.GetColorText("[1aba00]", string.Format(LanguageManager.GetWord("OtherInfoView_300"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1]));
                     continue;
                 }
-                text2 += ColorUtils.GetColorText("[7c7c7c]", string.Format(LanguageManager.GetWord("OtherInfoView_400"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1], vo2.intimate));
+                listText += ColorUtils.GetColorText("[7c7c7c]", string.Format(LanguageManager.GetWord("OtherInfoView_400"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1], tier.intimate));
             }
-            this.txtLoveAttrList.text = text2;
+            this.txtLoveAttrList.text = listText;
             this.txtIntimate.text = string.Format(LanguageManager.GetWord("OtherInfoView_500"), ColorUtils.GetColorText("[1aba00]", num.ToString()));
-            string text3;
-            if (vo == null)
+            string totalText;
+            if (reachedTier == null)
             {
-                text3 = ColorUtils.GetColorText("[FED600]", LanguageManager.GetWord("OtherInfoView_600"));
+                totalText = ColorUtils.GetColorText("[FED600]", LanguageManager.GetWord("OtherInfoView_600"));
             }
             else
             {
                 // att_sum is the cumulative bonus of the reached tier, in the same id,value layout
                 // as att.
-                int[] numArray2 = StringUtils.GetStringToInt(vo.att_sum);
-                text3 = string.Format(ColorUtils.GetColorText("[FED600]", LanguageManager.GetWord("OtherInfoView_700")), VoUtils.GetRoleAttr(numArray2[0]), numArray2[1]);
+                int[] totalAttr = StringUtils.GetStringToInt(reachedTier.att_sum);
+                totalText = string.Format(ColorUtils.GetColorText("[FED600]", LanguageManager.GetWord("OtherInfoView_700")), VoUtils.GetRoleAttr(totalAttr[0]), totalAttr[1]);
             }
-            this.txtLoveAttrTotal.text = text3;
+            this.txtLoveAttrTotal.text = totalText;
         }
 
         /// <summary>
@@ -212,36 +212,36 @@ namespace Com.Game.Module.Role
         {
             NGUITools.SetLayer(this.flowerTips, LayerMask.NameToLayer("TopUI"));
             Dictionary<uint, object> dicByType = BaseDataMgr.instance.GetDicByType<SysFlowerTargetVo>();
-            SysFlowerTargetVo vo = null;
+            SysFlowerTargetVo reachedTier = null;
             string text = string.Empty;
-            foreach (SysFlowerTargetVo vo2 in dicByType.Values)
+            foreach (SysFlowerTargetVo tier in dicByType.Values)
             {
                 // A tier counts as reached when charm is equal to or above its threshold. A charm
                 // of 0 still reaches any tier whose threshold is 0.
-                if (curCharm >= vo2.charm)
+                if (curCharm >= tier.charm)
                 {
-                    vo = vo2;
+                    reachedTier = tier;
                 }
-                int[] stringToInt = StringUtils.GetStringToInt(vo2.att);
-                if (curCharm >= vo2.charm)
+                int[] stringToInt = StringUtils.GetStringToInt(tier.att);
+                if (curCharm >= tier.charm)
                 {
                     text += string.Format("[1aba00]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_100"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1]));
                 }
                 else
                 {
-                    text += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_200"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1], vo2.charm));
+                    text += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_200"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1], tier.charm));
                 }
             }
             this.txtFlowerAttrList.text = text;
             this.txtFlowerCharm.text = LanguageManager.GetWord("OtherEquipList_300") + string.Format("[1aba00]{0}[-]", curCharm);
-            if (vo == null)
+            if (reachedTier == null)
             {
                 text = string.Format("[FED600]{0}[-]", LanguageManager.GetWord("OtherEquipList_400"));
             }
             else
             {
-                int[] numArray2 = StringUtils.GetStringToInt(vo.att_sum);
-                text = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_500"), VoUtils.GetRoleAttr(numArray2[0]), numArray2[1]));
+                int[] totalAttr = StringUtils.GetStringToInt(reachedTier.att_sum);
+                text = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_500"), VoUtils.GetRoleAttr(totalAttr[0]), totalAttr[1]));
             }
             this.txtFlowerAttrTotal.text = text;
         }
