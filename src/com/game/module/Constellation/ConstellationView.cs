@@ -285,7 +285,7 @@ namespace com.game.module.Constellation
                 o.Available = true;
                 o.LabelPrice.text = priceVo.diam[i].ToString();
                 o.IsLock = lockState;
-                ((UIWidgetContainer)o.Item).onClick = (o1 => { OnClickItem(o1, true); });
+                ((UIWidgetContainer)o.Item).onClick = (go => { OnClickItem(go, true); });
 
                 // Extra grids map to equip positions 13 and up: grid 0 is pos 13 and grid 11 is
                 // pos 24. The main slots use pos 1 to 12.
@@ -414,7 +414,7 @@ namespace com.game.module.Constellation
             power1 = 0;
             for (int i = 0; i < itemList.Length; i++)
             {
-                var vo = BaseDataMgr.instance.GetDataById<SysStarLvlVo>((uint)(i + 1));
+                var lvlVo = BaseDataMgr.instance.GetDataById<SysStarLvlVo>((uint)(i + 1));
                 ItemContainer con = itemList[i];
                 con.onClick = (o) => OnClickItem(o, true);
 
@@ -430,7 +430,7 @@ namespace com.game.module.Constellation
                     icon.SetDimensions(60, 60);
                     NGUITools.FindChild(con.gameObject, "name").SetActive(false);
                 }
-                else if (vo != null && MeVo.instance.Level >= vo.lvl)
+                else if (lvlVo != null && MeVo.instance.Level >= lvlVo.lvl)
                 {
                     if (!isNotLv)
                     {
@@ -447,9 +447,9 @@ namespace com.game.module.Constellation
                     Dictionary<PropertyConst, int> dic = new Dictionary<PropertyConst, int>();
                     if (pgoods != null)
                     {
-                        SysEquipVo vo2 = VoUtils.GetEquiptVo(pgoods);
+                        SysEquipVo equipVo = VoUtils.GetEquiptVo(pgoods);
                         dic = GoodsConst.GetEquipProperty(pgoods);
-                        power1 += (int)GoodsConst.CalcEquipFightPoint(dic, vo2);
+                        power1 += (int)GoodsConst.CalcEquipFightPoint(dic, equipVo);
                         exitGoodsIdList.Add(con.GoodsInfo.goodsId);
                     }
 
@@ -949,16 +949,16 @@ namespace com.game.module.Constellation
         void GetAttr(uint lv, int num = -1)
         {
             var constStarDavidsVo = BaseDataMgr.instance.GetDataById<SysStarDavidsVo>(lv);
-            Dictionary<PropertyConst, uint> dic = new Dictionary<PropertyConst, uint>();
-            Dictionary<PropertyConst, int> dic2 = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, uint> rangeDic = new Dictionary<PropertyConst, uint>();
+            Dictionary<PropertyConst, int> attrDic = new Dictionary<PropertyConst, int>();
             // The attack range entries default to 0 so the checks below can read them without a
             // key lookup failing.
-            dic[PropertyConst.att_p_min] = 0;
-            dic[PropertyConst.att_p_max] = 0;
-            dic[PropertyConst.att_m_min] = 0;
-            dic[PropertyConst.att_m_max] = 0;
-            dic[PropertyConst.att_min] = 0;
-            dic[PropertyConst.att_max] = 0;
+            rangeDic[PropertyConst.att_p_min] = 0;
+            rangeDic[PropertyConst.att_p_max] = 0;
+            rangeDic[PropertyConst.att_m_min] = 0;
+            rangeDic[PropertyConst.att_m_max] = 0;
+            rangeDic[PropertyConst.att_min] = 0;
+            rangeDic[PropertyConst.att_max] = 0;
             if (constStarDavidsVo == null)
             {
                 return;
@@ -974,7 +974,7 @@ namespace com.game.module.Constellation
                 }
                 return;
             }
-            int num1 = 0;
+            int labelIndex = 0;
             foreach (var attr in constStarDavidsVo.attr)
             {
                 var type = (PropertyConst)attr[0];
@@ -984,57 +984,57 @@ namespace com.game.module.Constellation
                     continue;
                 if (type == PropertyConst.att_p_max || type == PropertyConst.att_p_min || type == PropertyConst.att_m_max || type == PropertyConst.att_m_min || type == PropertyConst.att_max || type == PropertyConst.att_min)
                 {
-                    dic[type] = attr[2];
+                    rangeDic[type] = attr[2];
                 }
                 else
                 {
                     // Add throws if the table row lists the same non-attack type twice.
-                    dic2.Add(type, (int)attr[2]);
+                    attrDic.Add(type, (int)attr[2]);
                 }
             }
-            string attr1 = "";
+            string rangeText = "";
             string attrMax = "";
             string attrNone = "";
             // Only one attack range line is built, checked in order: physical, then magic, then
             // generic. The generic range uses the physical attack name.
-            if (dic[PropertyConst.att_p_max] != 0 || dic[PropertyConst.att_p_min] != 0)
+            if (rangeDic[PropertyConst.att_p_max] != 0 || rangeDic[PropertyConst.att_p_min] != 0)
             {
-                attr1 += PlayerConst.getPropertyNameById(PropertyConst.att_p_max, true) + ":" +
-                    string.Format("[5e4641]{0}[-]", dic[PropertyConst.att_p_min]) + string.Format("[5e4641]{0}[-]", "-") + string.Format("[5e4641]{0}[-]", dic[PropertyConst.att_p_max]);
+                rangeText += PlayerConst.getPropertyNameById(PropertyConst.att_p_max, true) + ":" +
+                    string.Format("[5e4641]{0}[-]", rangeDic[PropertyConst.att_p_min]) + string.Format("[5e4641]{0}[-]", "-") + string.Format("[5e4641]{0}[-]", rangeDic[PropertyConst.att_p_max]);
             }
-            else if (dic[PropertyConst.att_m_max] != 0 || dic[PropertyConst.att_m_min] != 0)
+            else if (rangeDic[PropertyConst.att_m_max] != 0 || rangeDic[PropertyConst.att_m_min] != 0)
             {
-                attr1 += PlayerConst.getPropertyNameById(PropertyConst.att_m_max, true) + ":" +
-                    string.Format("[5e4641]{0}[-]", dic[PropertyConst.att_m_min]) + string.Format("[5e4641]{0}[-]", "-") + string.Format("[5e4641]{0}[-]", dic[PropertyConst.att_m_max]);
+                rangeText += PlayerConst.getPropertyNameById(PropertyConst.att_m_max, true) + ":" +
+                    string.Format("[5e4641]{0}[-]", rangeDic[PropertyConst.att_m_min]) + string.Format("[5e4641]{0}[-]", "-") + string.Format("[5e4641]{0}[-]", rangeDic[PropertyConst.att_m_max]);
             }
-            else if (dic[PropertyConst.att_max] != 0 || dic[PropertyConst.att_min] != 0)
+            else if (rangeDic[PropertyConst.att_max] != 0 || rangeDic[PropertyConst.att_min] != 0)
             {
-                attr1 += PlayerConst.getPropertyNameById(PropertyConst.att_p_max, true) + ":" +
-                    string.Format("[5e4641]{0}[-]", dic[PropertyConst.att_min]) + string.Format("[5e4641]{0}[-]", "-") + string.Format("[5e4641]{0}[-]", dic[PropertyConst.att_max]);
+                rangeText += PlayerConst.getPropertyNameById(PropertyConst.att_p_max, true) + ":" +
+                    string.Format("[5e4641]{0}[-]", rangeDic[PropertyConst.att_min]) + string.Format("[5e4641]{0}[-]", "-") + string.Format("[5e4641]{0}[-]", rangeDic[PropertyConst.att_max]);
             }
 
             //计算战力
-            power2 = (int)GoodsConst.CalcFightPoint(dic2, MeVo.instance.AttType, MeVo.instance.Level);
+            power2 = (int)GoodsConst.CalcFightPoint(attrDic, MeVo.instance.AttType, MeVo.instance.Level);
             foreach (var attr in constStarDavidsVo.attr)
             {
                 var type = (PropertyConst)attr[0];
                 if (attr[2] == 0)
                     continue;
-                if (num1 < xinghunattrs.Count)
+                if (labelIndex < xinghunattrs.Count)
                 {
-                    NGUITools.SetActive(xinghunattrs[num1], true);
+                    NGUITools.SetActive(xinghunattrs[labelIndex], true);
                     attrNone = string.Format("[8b7560]{0}[-]", VoUtils.GetRoleAttr((int)type));
                     attrMax = VoUtils.RoleAttrFormat(type, attr[2]);
                     // The attack-range entry is recognised by its display word and shows the
                     // combined min-max line instead of a single value.
                     if (VoUtils.GetRoleAttr((int)type) == LanguageManager.GetWord("ConstellationView_900"))
                     {
-                        xinghunattrs[num1].text = string.Format("[8b7560]{0}[-]", attr1);
+                        xinghunattrs[labelIndex].text = string.Format("[8b7560]{0}[-]", rangeText);
                     }
                     else
                     {
 
-                        xinghunattrs[num1].text = string.Format("[8b7560]{0}[-]", attrNone + ":") + string.Format("[5e4641]{0}[-]", attrMax);
+                        xinghunattrs[labelIndex].text = string.Format("[8b7560]{0}[-]", attrNone + ":") + string.Format("[5e4641]{0}[-]", attrMax);
                     }
 
                 }
@@ -1042,13 +1042,13 @@ namespace com.game.module.Constellation
                 {
                     var attrname = NGUITools.AddChild(xinghunattrs[0].transform.parent.gameObject, xinghunattrs[0].gameObject).GetComponent<UILabel>();
                     xinghunattrs.Add(attrname);
-                    attrname.text = string.Format("[8b7560]{0}[-]", VoUtils.GetRoleAttr((int)type) + ":") + attr1 + VoUtils.RoleAttrFormat(type, attr[2]);
+                    attrname.text = string.Format("[8b7560]{0}[-]", VoUtils.GetRoleAttr((int)type) + ":") + rangeText + VoUtils.RoleAttrFormat(type, attr[2]);
                 }
-                num1++;
+                labelIndex++;
             }
-            for (; num1 < xinghunattrs.Count; num1++)
+            for (; labelIndex < xinghunattrs.Count; labelIndex++)
             {
-                NGUITools.SetActive(xinghunattrs[num1], false);
+                NGUITools.SetActive(xinghunattrs[labelIndex], false);
             }
         }
 
