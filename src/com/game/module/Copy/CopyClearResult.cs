@@ -174,19 +174,19 @@ namespace Com.Game.Module.Copy
                 // Items beyond the slot count are not shown. Unused slots are hidden.
                 for (int i = 0; i < this.items.Count; i++)
                 {
-                    GameObject obj2 = this.items[i];
+                    GameObject slot = this.items[i];
                     if (i < extraAward.Count)
                     {
-                        ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(obj2).initContainer();
+                        ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(slot).initContainer();
                         container.setGoods(extraAward[i].id, 0, true);
                         container.setItemCount(extraAward[i].count, true, false);
                         container.SetBind(extraAward[i].bind);
                         container.updateGoodsSprite(true);
-                        obj2.gameObject.SetActive(true);
+                        slot.gameObject.SetActive(true);
                     }
                     else
                     {
-                        obj2.SetActive(false);
+                        slot.SetActive(false);
                     }
                 }
                 this.grid.Reposition();
@@ -206,13 +206,13 @@ namespace Com.Game.Module.Copy
             {
                 return bridge.__Gen_Delegate_Imp113(this, a, b);
             }
-            int color = this.GetColor(a.id);
-            int num2 = this.GetColor(b.id);
-            if (color == num2)
+            int colorA = this.GetColor(a.id);
+            int colorB = this.GetColor(b.id);
+            if (colorA == colorB)
             {
                 return 0;
             }
-            return ((color >= num2) ? -1 : 1);
+            return ((colorA >= colorB) ? -1 : 1);
         }
 
         private void UpdateView()
@@ -236,13 +236,13 @@ namespace Com.Game.Module.Copy
                     gold += reward.gold;
                     for (int j = 0; j < reward.goods.Count; j++)
                     {
-                        PGoodsSimple simple = reward.goods[j];
-                        this.MergeItems(simple, dictionary, ref exp, ref gold);
+                        PGoodsSimple goods = reward.goods[j];
+                        this.MergeItems(goods, dictionary, ref exp, ref gold);
                     }
                 }
-                foreach (PGoodsSimple simple2 in this.extraAward)
+                foreach (PGoodsSimple extraGoods in this.extraAward)
                 {
-                    this.MergeItems(simple2, dictionary, ref exp, ref gold);
+                    this.MergeItems(extraGoods, dictionary, ref exp, ref gold);
                 }
                 // Sorts the merged items, not the raw list, so repeated ids appear once with their
                 // combined count.
