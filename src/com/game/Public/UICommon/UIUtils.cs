@@ -115,11 +115,11 @@ namespace com.game.Public.UICommon
             while (curItemGroupNum < itemGroupNum)
             {
                 curItemGroupNum++;
-                var obj = CloneObj(itemGroup);
-                obj.name = curItemGroupNum.ToString();
+                var newGroup = CloneObj(itemGroup);
+                newGroup.name = curItemGroupNum.ToString();
 
-                var obj1 = CloneObj(fanyeTemp);
-                obj1.name = curItemGroupNum.ToString();
+                var newMarker = CloneObj(fanyeTemp);
+                newMarker.name = curItemGroupNum.ToString();
             }
             for (int j = 1; j <= curItemGroupNum; j++)
             {
