@@ -175,16 +175,16 @@ namespace Com.Game.Module.Soul
             // The cell name carries the exchange id, and the click handler parses it back. The
             // same id is also used to look up the SysSoul.
             go.name = data.id + string.Empty;
-            UILabel component = NGUITools.FindInChild<UILabel>(go, "name");
-            UILabel component2 = NGUITools.FindInChild<UILabel>(go, "attr");
-            UILabel component3 = NGUITools.FindInChild<UILabel>(go, "price");
+            UILabel nameLabel = NGUITools.FindInChild<UILabel>(go, "name");
+            UILabel attrLabel = NGUITools.FindInChild<UILabel>(go, "attr");
+            UILabel priceLabel = NGUITools.FindInChild<UILabel>(go, "price");
             SysSoul dataById = BaseDataMgr.instance.GetDataById<SysSoul>(data.id);
-            component.text = ColorUtils.GetEquipColor((int)dataById.color, dataById.name);
-            component3.text = string.Format(ColorConst.Color4Text(LanguageManager.GetWord("SoulExchangeView_200")), (Singleton<SoulMode>.Instance.m_SoulChip >= data.material) ? ColorConst.GreenText(data.material + string.Empty) : ColorConst.RedText(data.material + string.Empty));
+            nameLabel.text = ColorUtils.GetEquipColor((int)dataById.color, dataById.name);
+            priceLabel.text = string.Format(ColorConst.Color4Text(LanguageManager.GetWord("SoulExchangeView_200")), (Singleton<SoulMode>.Instance.m_SoulChip >= data.material) ? ColorConst.GreenText(data.material + string.Empty) : ColorConst.RedText(data.material + string.Empty));
             // Type 100 souls show the experience they give when swallowed instead of stats.
             if (dataById.type == 100)
             {
-                component2.text = string.Format(ColorConst.Color4Text(LanguageManager.GetWord("SoulExpTipsView_100")), ColorConst.Color1Text(dataById.swallow_exp.ToString()));
+                attrLabel.text = string.Format(ColorConst.Color4Text(LanguageManager.GetWord("SoulExpTipsView_100")), ColorConst.Color1Text(dataById.swallow_exp.ToString()));
             }
             else
             {
@@ -204,7 +204,7 @@ namespace Com.Game.Module.Soul
                         text += VoUtils.RoleAttrFormat(current.Key, (uint)current.Value, true, true, false, "：", string.Empty, string.Empty);
                     }
                 }
-                component2.text = text;
+                attrLabel.text = text;
             }
             GameObject gameObject = NGUITools.FindChild(go, "1");
             SoulItemBase soulItemBase = NGUITools.AddMissingComponent<SoulItemBase>(gameObject);
@@ -216,16 +216,16 @@ namespace Com.Game.Module.Soul
         {
             // The name set in setGridItemInfo must still parse as a uint here.
             uint id = uint.Parse(go.name);
-            SysSoulExchange dataById = BaseDataMgr.instance.GetDataById<SysSoulExchange>(id);
-            SysSoul dataById2 = BaseDataMgr.instance.GetDataById<SysSoul>(id);
+            SysSoulExchange exchange = BaseDataMgr.instance.GetDataById<SysSoulExchange>(id);
+            SysSoul soul = BaseDataMgr.instance.GetDataById<SysSoul>(id);
             // Fragments are checked again on click because the count can change after the price
             // color was drawn.
-            if (dataById.material > Singleton<SoulMode>.Instance.m_SoulChip)
+            if (exchange.material > Singleton<SoulMode>.Instance.m_SoulChip)
             {
                 MessageManager.Show(LanguageManager.GetWord("SoulExchangeView_300"));
                 return;
             }
-            string msg = string.Format(LanguageManager.GetWord("SoulExchangeView_400"), dataById.material, ColorUtils.GetEquipColor((int)dataById2.color, dataById2.name));
+            string msg = string.Format(LanguageManager.GetWord("SoulExchangeView_400"), exchange.material, ColorUtils.GetEquipColor((int)soul.color, soul.name));
             // The purchase request is sent only when the player confirms.
             ConfirmMgr.Instance.ShowOkCancelAlert(msg, "OK_CANCEL", delegate
             {
