@@ -101,8 +101,8 @@ namespace com.game.module.InvestPlan {
             // Plan ids step by 1000 from 1001 (1001, 2001, 3001...). With 3 plans the loop probes
             // i < 3*1001+100 = 3103, so ids 1001, 2001 and 3001.
             uint rID = 1001;
-            List<uint> list = new List<uint>();
-            List<uint> list2 = new List<uint>();
+            List<uint> planIds = new List<uint>();
+            List<uint> otherIds = new List<uint>();
             for (uint i = rID; i < count*rID+100; i+= 1000)
             {
                 SysInvestmentVo vo = BaseDataMgr.instance.GetDataById<SysInvestmentVo>(i);
@@ -112,23 +112,23 @@ namespace com.game.module.InvestPlan {
                     // other plans keep their id order after them.
                     if (vo.price[0][0] == 1)
                     {
-                        list.Add(i);
+                        planIds.Add(i);
                     }
                     else
                     {
-                        list2.Add(i);
+                        otherIds.Add(i);
                     }
                     
                 }
             }
-            list.Sort(SortToggleList2);
-            list.AddRange(list2);
-            ActivityList = list;
+            planIds.Sort(SortToggleList2);
+            planIds.AddRange(otherIds);
+            ActivityList = planIds;
 
-            list2.Clear();
-            for (int index = 0; index < list.Count; index++)
+            otherIds.Clear();
+            for (int index = 0; index < planIds.Count; index++)
             {
-                SysInvestmentVo vo = BaseDataMgr.instance.GetDataById<SysInvestmentVo>(list[index]);
+                SysInvestmentVo vo = BaseDataMgr.instance.GetDataById<SysInvestmentVo>(planIds[index]);
                 // Tabs are only created for ids not already under the grid. The view is not
                 // destroyed, so tabs from an earlier opening are reused.
                 if (vo != null && NGUITools.FindChild(grid.gameObject, vo.id.ToString()) == null)
@@ -212,29 +212,29 @@ namespace com.game.module.InvestPlan {
         /// </summary>
         private int SortToggleList2(uint a, uint b)
         {
-            bool a1 = Singleton<InvestPlanMode>.Instance.HasInvestPlanReward(a);
-            bool a2 = Singleton<InvestPlanMode>.Instance.HasInvestPlanReward(b);
+            bool rewardA = Singleton<InvestPlanMode>.Instance.HasInvestPlanReward(a);
+            bool rewardB = Singleton<InvestPlanMode>.Instance.HasInvestPlanReward(b);
 
-            SysInvestmentVo vo1 = BaseDataMgr.instance.GetDataById<SysInvestmentVo>(a);
-            SysInvestmentVo vo2 = BaseDataMgr.instance.GetDataById<SysInvestmentVo>(b);
-            if (GetPriceByPayMode(vo1.price) < GetPriceByPayMode(vo2.price))
+            SysInvestmentVo planA = BaseDataMgr.instance.GetDataById<SysInvestmentVo>(a);
+            SysInvestmentVo planB = BaseDataMgr.instance.GetDataById<SysInvestmentVo>(b);
+            if (GetPriceByPayMode(planA.price) < GetPriceByPayMode(planB.price))
             {
                 return -1;
             }
-            if (GetPriceByPayMode(vo1.price) > GetPriceByPayMode(vo2.price))
+            if (GetPriceByPayMode(planA.price) > GetPriceByPayMode(planB.price))
             {
                 return 1;
             }
 
-            if (a1 && !a2)
+            if (rewardA && !rewardB)
             {
                 return -1;
             }
-            else if (a1 && a2)
+            else if (rewardA && rewardB)
             {
                 return 0;
             }
-            else if (!a1 && !a2)
+            else if (!rewardA && !rewardB)
             {
                 return 0;
             }
