@@ -78,17 +78,17 @@ namespace com.game.module.ChangeName
                 TrumpVo vo = (TrumpVo)pet.GetMeVoByType<TrumpVo>();
                 // The label has two lines: evolution, level and name, then the master's name in
                 // subscript, green for the local player's pet and white for others.
-                string str = TrumpLogic.GetPetName((int)vo.pTrump.evolution, "Lv." + vo.pTrump.level + " " + pet.GetVo().Name, (int)vo.SysTrump.title) + "\n";
-                string str2 = "[sub][" + vo.MasterVo.Name + "][/sub]";
+                string nameLine = TrumpLogic.GetPetName((int)vo.pTrump.evolution, "Lv." + vo.pTrump.level + " " + pet.GetVo().Name, (int)vo.SysTrump.title) + "\n";
+                string masterLine = "[sub][" + vo.MasterVo.Name + "][/sub]";
                 if (vo.MasterVo.Id == MeVo.instance.Id)
                 {
-                    str2 = string.Format("[1aba00]{0}[-]", str2);
+                    masterLine = string.Format("[1aba00]{0}[-]", masterLine);
                 }
                 else
                 {
-                    str2 = string.Format("[FFFFFF]{0}[-]", str2);
+                    masterLine = string.Format("[FFFFFF]{0}[-]", masterLine);
                 }
-                NGUITools.FindInChild<UILabel>(pet.Controller.GoName, "label").text = str + str2;
+                NGUITools.FindInChild<UILabel>(pet.Controller.GoName, "label").text = nameLine + masterLine;
             }
             
         }
@@ -115,8 +115,8 @@ namespace com.game.module.ChangeName
             {
                 Singleton<WaitingView>.Instance.OpenView();
 
-                MemoryStream msg1 = Module_38.write_38_25(this.id, this.curName);
-                gameNet.send(msg1);
+                MemoryStream request = Module_38.write_38_25(this.id, this.curName);
+                gameNet.send(request);
             });
         }
 
@@ -201,8 +201,8 @@ namespace com.game.module.ChangeName
             {
                 Singleton<WaitingView>.Instance.OpenView();
 
-                MemoryStream msg1 = Module_3.write_3_7(curName);
-                gameNet.send(msg1);
+                MemoryStream request = Module_3.write_3_7(curName);
+                gameNet.send(request);
             });
 
         }
