@@ -181,13 +181,13 @@ namespace Com.Game.Module.Soul
             destoryEffectGo();
 
             string url = UrlUtils.GetUIEffectUrl(effectId);
-            AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject obj1)
+            AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
             {
                 if (parent == null)
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     destoryEffectGo();
 
@@ -195,7 +195,7 @@ namespace Com.Game.Module.Soul
                     {
                         return;
                     }
-                    GameObject go = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
 
                     CommonEffectControler.DoGameObject(go, url);
 
@@ -215,7 +215,7 @@ namespace Com.Game.Module.Soul
 
                     /*设置粒子特效*/
                     float scrW = Screen.width / (Screen.height * 1.0f);
-                    float scale2 = scrW / (4 / 3f) * 0.7f;
+                    float particleScale = scrW / (4 / 3f) * 0.7f;
                     // This searches the whole cell, not only the new effect, so any other particle
                     // systems under the cell are scaled again on every load.
                     ParticleSystem[] particle = GetComponentsInChildren<ParticleSystem>(true);
@@ -223,8 +223,8 @@ namespace Com.Game.Module.Soul
                     {
                         p.Stop();
 
-                        p.startSize *= scale2;
-                        p.startSpeed *= scale2;
+                        p.startSize *= particleScale;
+                        p.startSpeed *= particleScale;
 
                         p.Play();
 
