@@ -492,12 +492,12 @@ namespace com.game.module.LoginAward
 			{
 				var effObj = NGUITools.AddChild(spriteOutGlow.gameObject);
 				string url = UrlUtils.GetUIEffectUrl("30039");
-				AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+				AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
 					{
                         // The asset loads asynchronously, so the result is dropped if the view was
                         // closed meanwhile.
-                        if (IsOpened && obj1 != null) {
-                            GameObject effectObject = GameObject.Instantiate(obj1);
+                        if (IsOpened && prefab != null) {
+                            GameObject effectObject = GameObject.Instantiate(prefab);
                             CommonEffectControler.DoGameObject(effectObject, url);
                             effectObject.SetActive(false);
                             Vector3 localScale = effectObject.transform.localScale;
