@@ -112,9 +112,9 @@ namespace Com.Game.Module.GuardShengZong
             // destroyed instance in the meantime.
             this.effectObj = null;
             string effectUrl = UrlUtils.GetMainEffectUrl("20032");
-            AssetManager.Instance.LoadAsset<UnityEngine.GameObject>(effectUrl, new LoadAssetFinish<UnityEngine.GameObject>(obj1 =>
+            AssetManager.Instance.LoadAsset<UnityEngine.GameObject>(effectUrl, new LoadAssetFinish<UnityEngine.GameObject>(prefab =>
             {
-                if (obj1 == null)
+                if (prefab == null)
                 {
                     return;
                 }
@@ -125,7 +125,7 @@ namespace Com.Game.Module.GuardShengZong
                 {
                     return;
                 }
-                UnityEngine.GameObject effect = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(obj1);
+                UnityEngine.GameObject effect = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(prefab);
                 CommonEffectControler.DoGameObject(effect, effectUrl);
                 effect.SetActive(false);
                 effect.name = "effect";
