@@ -83,7 +83,7 @@ namespace com.game.module.Baby
                 // Loading is asynchronous. The callback looks for the child again because an
                 // earlier load may have created it in the meantime.
                 var ui_effectURL = UrlUtils.GetUIEffectUrl("30054");
-                AssetManager.Instance.LoadAsset<GameObject>(ui_effectURL, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(ui_effectURL, (prefab) =>
                 {
                     eff = NGUITools.FindChild(ic.gameObject, "r_effect");
                     if (eff != null)
@@ -92,9 +92,9 @@ namespace com.game.module.Baby
                         // changed since.
                         eff.SetActive(showEffect);
                     }
-                    else if (obj1 != null)
+                    else if (prefab != null)
                     {
-                        eff = Instantiate(obj1) as GameObject;
+                        eff = Instantiate(prefab) as GameObject;
                         CommonEffectControler.DoGameObject(eff, ui_effectURL);
                         eff.SetActive(false);
                         // The scale is saved before reparenting and restored afterwards, so the
