@@ -162,14 +162,13 @@ namespace Assets.Scripts.com.game.module.VIP
         void UpdateHHHD()
         {
             // The goal ids are 17 for the monthly card, 18 for the unlimited card and 32 for the
-            // third tier. The local names goal17 and goal18 do not match the ids they hold. The
-            // red dot shows only when a goal is in state 1 (claimable).
-            PDailyGoal goal = Singleton<DailyGoalMode>.Instance.GetPDailyGoal(17);
-            PDailyGoal goal17 = Singleton<DailyGoalMode>.Instance.GetPDailyGoal(18);
-            PDailyGoal goal18 = Singleton<DailyGoalMode>.Instance.GetPDailyGoal(32);
-            NGUITools.SetActive(yuekaHHHD, (goal != null && goal.state == 1));
-            NGUITools.SetActive(wxkHHHD, (goal17 != null && goal17.state == 1));
-            NGUITools.SetActive(cenHHHD, (goal18 != null && goal18.state == 1));
+            // third tier. The red dot shows only when a goal is in state 1 (claimable).
+            PDailyGoal yuekaGoal = Singleton<DailyGoalMode>.Instance.GetPDailyGoal(17);
+            PDailyGoal wxkGoal = Singleton<DailyGoalMode>.Instance.GetPDailyGoal(18);
+            PDailyGoal cenGoal = Singleton<DailyGoalMode>.Instance.GetPDailyGoal(32);
+            NGUITools.SetActive(yuekaHHHD, (yuekaGoal != null && yuekaGoal.state == 1));
+            NGUITools.SetActive(wxkHHHD, (wxkGoal != null && wxkGoal.state == 1));
+            NGUITools.SetActive(cenHHHD, (cenGoal != null && cenGoal.state == 1));
         }
 
         public override void DataUpdated(object sender, int code)
@@ -234,9 +233,9 @@ namespace Assets.Scripts.com.game.module.VIP
                 if (!string.IsNullOrEmpty(effectName))
                 {
                     string url = UrlUtils.GetUIEffectUrl(effectName);
-                    AssetManager.Instance.LoadAsset<GameObject>(url, delegate (GameObject obj1)
+                    AssetManager.Instance.LoadAsset<GameObject>(url, delegate (GameObject prefab)
                     {
-                        if (obj1 != null)
+                        if (prefab != null)
                         {
                             // The check is repeated inside the load callback because another load
                             // for the same item may have attached an effect in the meantime.
@@ -247,31 +246,31 @@ namespace Assets.Scripts.com.game.module.VIP
                                 effect = null;
                             }
 
-                            GameObject obj = UnityEngine.Object.Instantiate<GameObject>(obj1);
-                            CommonEffectControler.DoGameObject(obj, url);
+                            GameObject newEffect = UnityEngine.Object.Instantiate<GameObject>(prefab);
+                            CommonEffectControler.DoGameObject(newEffect, url);
 
                             switch (LayerMask.LayerToName(item.gameObject.layer))
                             {
                                 case "NGUI":
-                                    NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                                    NGUITools.SetLayer(newEffect, LayerMask.NameToLayer("Viewport"));
                                     break;
 
                                 default:
-                                    NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                                    NGUITools.SetLayer(newEffect, LayerMask.NameToLayer("TopUI"));
                                     break;
                             }
                             // The effect is kept inactive while it is reparented and reset, and
                             // only switched on at the end.
-                            obj.SetActive(false);
-                            obj.name = "effect";
-                            Vector3 scale = obj.transform.localScale;
+                            newEffect.SetActive(false);
+                            newEffect.name = "effect";
+                            Vector3 scale = newEffect.transform.localScale;
                             // The scale read above is not used; the effect is always set to 0.8 of
                             // its parent.
-                            obj.transform.parent = item.transform;
-                            obj.transform.localPosition = Vector3.zero;
-                            obj.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-                            obj.transform.localEulerAngles = Vector3.zero;
-                            obj.SetActive(true);
+                            newEffect.transform.parent = item.transform;
+                            newEffect.transform.localPosition = Vector3.zero;
+                            newEffect.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+                            newEffect.transform.localEulerAngles = Vector3.zero;
+                            newEffect.SetActive(true);
                         }
                     }, null);
                 }
