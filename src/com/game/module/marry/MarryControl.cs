@@ -451,10 +451,10 @@ namespace com.game.module.marry
                         // first entry of its gold array is shown. If that row is missing or its
                         // array is empty, this line throws before the prompt appears.
                         SysPriceVo dataById = BaseDataMgr.instance.GetDataById<SysPriceVo>(0x11cc);
-                        uint[] numArray1 = dataById.gold;
+                        uint[] goldPrice = dataById.gold;
                         // The amount and the currency word are wrapped in NGUI colour tags
                         // ([rrggbb]...[-]) so they render coloured inside the localized sentence.
-                        string msg = string.Format(LanguageManager.GetWord("MarryControl_100"), string.Format("[1aba00]{0}[-]", numArray1[0] + string.Format("[8b7560]{0}[-]", LanguageManager.GetWord("MarryControl_500"))));
+                        string msg = string.Format(LanguageManager.GetWord("MarryControl_100"), string.Format("[1aba00]{0}[-]", goldPrice[0] + string.Format("[8b7560]{0}[-]", LanguageManager.GetWord("MarryControl_500"))));
                         ConfirmMgr.Instance.ShowOkCancelAlert(msg, "OK_CANCEL", delegate {
                             // Confirming resends the divorce request with isForce set to true. The
                             // type is always Normal here, whatever type the first request used.
