@@ -115,7 +115,7 @@ namespace Com.Game.Module.Trump
             alertGo = FindChild("alert");
             // The upgrade alert starts hidden. DataUpdated only rebuilds it while it is active.
             alertGo.SetActive(false);
-            NGUITools.FindInChild<Button>(alertGo, "btn_close").onClick = (GameObject go1) => 
+            NGUITools.FindInChild<Button>(alertGo, "btn_close").onClick = (GameObject go) => 
             { 
                 alertGo.SetActive(false); 
             };
@@ -269,8 +269,8 @@ namespace Com.Game.Module.Trump
             // Upgrade and replace are disabled when viewing another player's item.
             btnChange.isEnabled = !IsOtherPet;
             btnUp.isEnabled = !IsOtherPet;
-            bool temp = !IsOtherPet;
-            btnChange.isEnabled = temp;
+            bool canChange = !IsOtherPet;
+            btnChange.isEnabled = canChange;
             NGUITools.SetActive(labelState, pMarks == null);
 
             if (pMarks == null)
@@ -300,23 +300,23 @@ namespace Com.Game.Module.Trump
                 SysTrumpMarkVo vo = BaseDataMgr.instance.GetDataById<SysTrumpMarkVo>((uint)pMarks.markId);
                 // The level suffix is coloured by the mark quality, which indexes
                 // ColorUtils.ColorStrings.
-                string str1 = ColorUtils.ColorStrings[vo.quality] + "{0}[-]";
-                labelName.text = Singleton<TrumpMarkMode>.Instance.getMarkNameWithColor(vo) + string.Format(str1, string.Format(" Lv.{0}/{1}", pMarks.lvl, vo.lvl_limit));
+                string levelFormat = ColorUtils.ColorStrings[vo.quality] + "{0}[-]";
+                labelName.text = Singleton<TrumpMarkMode>.Instance.getMarkNameWithColor(vo) + string.Format(levelFormat, string.Format(" Lv.{0}/{1}", pMarks.lvl, vo.lvl_limit));
 
                 int[] attrs = StringUtils.GetStringToInt(vo.value);
-                string temp1 = VoUtils.GetRoleAttr(vo.attr);
+                string attrName = VoUtils.GetRoleAttr(vo.attr);
                 // Attributes 37 and 36 use their own label words instead of the generic role
                 // attribute name.
                 if (vo.attr==37)
                 {
-                    temp1 = LanguageManager.GetWord("TrumpMarkView_2000");
+                    attrName = LanguageManager.GetWord("TrumpMarkView_2000");
                 }else if (vo.attr==36)
                 {
-                    temp1 = LanguageManager.GetWord("TrumpMarkView_2100");
+                    attrName = LanguageManager.GetWord("TrumpMarkView_2100");
                 } 
                 // Value at level L is base + growth * (L - 1). With value "10,5" at Lv.3 this
                 // gives 10 + 5 * 2 = 20.
-                labelAttr.text = string.Format("{0}：{1}",temp1, (attrs[0] + attrs[1] * (pMarks.lvl - 1)));
+                labelAttr.text = string.Format("{0}：{1}",attrName, (attrs[0] + attrs[1] * (pMarks.lvl - 1)));
 
 
             }
