@@ -353,22 +353,22 @@ namespace com.game.module.Guide
         private ActionDisplay FindNearestEnemyInMapRange()
         {
             ActionDisplay result = null;
-            float num = 1E+06f;
+            float nearestSqr = 1E+06f;
             IList<ActionDisplay> enemyDisplay = AppMap.Instance.me.Controller.SkillController.GetEnemyDisplay(null, false);
-            int num2 = 0;
+            int aliveCount = 0;
             foreach (ActionDisplay current in enemyDisplay)
             {
                 if (!(current.Controller == null))
                 {
                     if (current.GetMeVoByType<BaseRoleVo>().CurHp != 0u)
                     {
-                        num2++;
+                        aliveCount++;
                         Vector3 vector = current.Controller.transform.position - AppMap.Instance.me.Controller.transform.position;
                         float sqrMagnitude = vector.sqrMagnitude;
-                        if (sqrMagnitude < num)
+                        if (sqrMagnitude < nearestSqr)
                         {
                             result = current;
-                            num = sqrMagnitude;
+                            nearestSqr = sqrMagnitude;
                         }
                     }
                 }
