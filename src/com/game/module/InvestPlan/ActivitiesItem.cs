@@ -54,7 +54,7 @@ namespace com.game.module.InvestPlan
             {
                 btnGet.background.color = com.game.consts.ColorConst.WHITE_COLOR;
             }
-            btnGet.onClick = delegate (GameObject obj1)
+            btnGet.onClick = delegate (GameObject go)
             {
                 // This captures data.index, not the row's position in the grid, because sorting
                 // moves rows and the server identifies the tier by index.
@@ -133,24 +133,24 @@ namespace com.game.module.InvestPlan
             {
                 // The prefab must have exactly four slots named item0 to item3; rewards beyond
                 // four are not shown, and slots with no reward are hidden below.
-                var item2 = item.FindChild("item" + i).AddMissingComponent<ItemContainer>().initContainer();
+                var slot = item.FindChild("item" + i).AddMissingComponent<ItemContainer>().initContainer();
                 if (i < data.reward.Count)
                 {
-                    item2.setGoods(data.reward[i].id, 0, true);
-                    item2.SetBind(data.reward[i].bind);
-                    item2.updateGoodsSprite(true);
-                    item2.setItemCount((uint)data.reward[i].count);
-                    createItemEffect(item2);
+                    slot.setGoods(data.reward[i].id, 0, true);
+                    slot.SetBind(data.reward[i].bind);
+                    slot.updateGoodsSprite(true);
+                    slot.setItemCount((uint)data.reward[i].count);
+                    createItemEffect(slot);
 
                     // At one million or more the plain count overflows the slot label, so it is
                     // replaced with the shortened currency form, for example 1500000 shown
                     // compact.
                     if (data.reward[i].count >= 1000000)
                     {
-                        item2.labelNumber.text = com.game.utils.StringUtils.formatCurrency(data.reward[i].count);
+                        slot.labelNumber.text = com.game.utils.StringUtils.formatCurrency(data.reward[i].count);
                     }
                 }
-                item2.SetActive(i < data.reward.Count);
+                slot.SetActive(i < data.reward.Count);
             }
            
         }
