@@ -581,9 +581,9 @@ namespace Assets.Scripts.com.game.module.Divination
             {
                 lab_label.gameObject.SetActive(false);
                 spr_countIcon.gameObject.SetActive(true);
-                var dic10 = BaseDataMgr.instance.GetDataById<SysPriceVo>(4794u);
+                var priceVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4794u);
 
-                labl_count.text = string.Format("{0}", dic10.diam[0]);
+                labl_count.text = string.Format("{0}", priceVo.diam[0]);
 
                 spr_countIcon.spriteName = StoreShopConst.getMoneyIconByMoneyType(StoreShopConst.MoneyType.Diam_Bind);
             }
@@ -761,30 +761,30 @@ namespace Assets.Scripts.com.game.module.Divination
             var cardItem = NGUITools.FindChild(cardObj, "item");
             cardItem.SetActive(true);
 
-            var ts1 = topCard.GetComponent<TweenScale>();
-            var ts2 = cardItem.GetComponent<TweenScale>();
+            var backTween = topCard.GetComponent<TweenScale>();
+            var faceTween = cardItem.GetComponent<TweenScale>();
 
             // Scale x 0 leaves a card edge-on. A flip shrinks one face to the edge, then grows the
             // other face from it.
-            var v1 = new Vector3(0, 1, 1);
-            var v2 = new Vector3(1, 1, 1);
+            var edgeScale = new Vector3(0, 1, 1);
+            var fullScale = new Vector3(1, 1, 1);
 
-            ts1.ResetToBeginning();
-            ts2.ResetToBeginning();
+            backTween.ResetToBeginning();
+            faceTween.ResetToBeginning();
 
             if (isOpen)
             {
-                topCard.transform.localScale = ts1.from = Vector3.one;
-                ts1.to = v1;
+                topCard.transform.localScale = backTween.from = Vector3.one;
+                backTween.to = edgeScale;
 
-                cardItem.transform.localScale = ts2.from = v1;
-                ts2.to = v2;
+                cardItem.transform.localScale = faceTween.from = edgeScale;
+                faceTween.to = fullScale;
 
                 // The true flag registers the handler as one-shot. Without it, handlers would pile
                 // up on the shared tween across flips.
-                EventDelegate.Add(ts1.onFinished, () =>
+                EventDelegate.Add(backTween.onFinished, () =>
                 {
-                    ts2.PlayForward();
+                    faceTween.PlayForward();
                     topCard.SetActive(false);
                     NGUITools.FindChild(cardObj, "effect/30043").SetActive(playEffect43);
                     NGUITools.FindChild(cardObj, "effect/30044").SetActive(playEffect44);
@@ -792,25 +792,25 @@ namespace Assets.Scripts.com.game.module.Divination
                     // The fly-to-bag icon is spawned only after the back has finished turning.
                     moveItemToBag(NGUITools.FindInChild<UISprite>(cardItem, "icon"), index);
                 }, true);
-                ts1.PlayForward();
+                backTween.PlayForward();
             }
             else
             {
-                topCard.transform.localScale = ts1.from = v1;
-                ts1.to = Vector3.one;
+                topCard.transform.localScale = backTween.from = edgeScale;
+                backTween.to = Vector3.one;
 
-                cardItem.transform.localScale = ts2.from = Vector3.one;
-                ts2.to = v1;
+                cardItem.transform.localScale = faceTween.from = Vector3.one;
+                faceTween.to = edgeScale;
 
                 // On close, the face shrinks first and the back grows once the face is edge-on.
-                EventDelegate.Add(ts2.onFinished, () =>
+                EventDelegate.Add(faceTween.onFinished, () =>
                 {
-                    ts1.PlayForward();
+                    backTween.PlayForward();
                     NGUITools.FindChild(cardObj, "effect/30043").SetActive(false);
                     NGUITools.FindChild(cardObj, "effect/30044").SetActive(false);
 
                 }, true);
-                ts2.PlayForward();
+                faceTween.PlayForward();
             }
         }
 
