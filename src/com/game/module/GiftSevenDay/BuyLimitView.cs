@@ -437,12 +437,12 @@ namespace com.game.module.GiftSevenDay
                     // ratio to the last box id.
                     this.allLivenessNum = buyTargetBoxList.Count - 1;
                     this.slider.value = ((float) Singleton<MallMode>.Instance.CurLivenessValue) / ((float) this.allLivenessNum);
-                    List<PBuyTarget> list2 = Singleton<MallMode>.Instance.BuyTargetBoxList;
-                    float num2 = 0f;
-                    num2 = Singleton<MallMode>.Instance.CurLivenessValue;
+                    List<PBuyTarget> targetList = Singleton<MallMode>.Instance.BuyTargetBoxList;
+                    float livenessValue = 0f;
+                    livenessValue = Singleton<MallMode>.Instance.CurLivenessValue;
                     // The fill is the current liveness over the last target's id. Ids act as
                     // liveness thresholds in ascending order.
-                    this.slider.value = ((float) num2) / ((float) list2[list2.Count - 1].id);
+                    this.slider.value = ((float) livenessValue) / ((float) targetList[targetList.Count - 1].id);
                     this.NewScrollview = this.FindInChild<UIScrollView>("activitys/liveness/SliderScroll View");
                     this.livenessScrollviewPointX = 51f;
                     // Integer division: with a last id of 101, 750 / 100 gives 7 units of scroll
@@ -502,27 +502,27 @@ namespace com.game.module.GiftSevenDay
                     {
                         return;
                     }
-                    GameObject obj2 = null;
+                    GameObject effect = null;
                     // An existing child named "30018" is reused, so repeated calls never stack a
                     // second effect on one box.
                     for (int j = 0; j < box.transform.childCount; j++)
                     {
-                        GameObject obj3 = box.transform.GetChild(j).gameObject;
-                        if (obj3.name == 30018.ToString())
+                        GameObject child = box.transform.GetChild(j).gameObject;
+                        if (child.name == 30018.ToString())
                         {
-                            obj2 = obj3;
+                            effect = child;
                             break;
                         }
                     }
-                    if (obj2 == null)
+                    if (effect == null)
                     {
-                        obj2 = UnityEngine.Object.Instantiate(go);
-                        CommonEffectControler.DoGameObject(obj2, url);
-                        obj2.name = 30018.ToString();
-                        obj2.transform.parent = box.transform;
-                        obj2.transform.localScale = Vector3.one;
-                        obj2.transform.localPosition = Vector3.zero;
-                        ParticleSystem[] componentsInChildren = obj2.GetComponentsInChildren<ParticleSystem>(true);
+                        effect = UnityEngine.Object.Instantiate(go);
+                        CommonEffectControler.DoGameObject(effect, url);
+                        effect.name = 30018.ToString();
+                        effect.transform.parent = box.transform;
+                        effect.transform.localScale = Vector3.one;
+                        effect.transform.localPosition = Vector3.zero;
+                        ParticleSystem[] componentsInChildren = effect.GetComponentsInChildren<ParticleSystem>(true);
                         for (int i = 0; i < componentsInChildren.Length; i++)
                         {
                             // Particle size and speed are halved to fit the box's UI scale.
@@ -531,7 +531,7 @@ namespace com.game.module.GiftSevenDay
                         }
                         // Moved to the "Viewport" layer so the effect renders with the scroll
                         // view's camera.
-                        NGUITools.SetLayer(obj2, LayerMask.NameToLayer("Viewport"));
+                        NGUITools.SetLayer(effect, LayerMask.NameToLayer("Viewport"));
                     }
                 }, null, true, true, false, false, true);
             }
@@ -597,7 +597,7 @@ namespace com.game.module.GiftSevenDay
                 // The slider spans -width/2 to +width/2, and each box is placed along it in
                 // proportion to its id.
                 float width = this.slider.backgroundWidget.width;
-                float num2 = -0.5f * width;
+                float startX = -0.5f * width;
                 for (int i = 0; i < buyTargetBoxList.Count; i++)
                 {
                     PBuyTarget target = buyTargetBoxList[i];
@@ -610,14 +610,14 @@ namespace com.game.module.GiftSevenDay
                     }
                     else
                     {
-                        GameObject obj3 = this.FindChild("activitys/liveness/SliderScroll View/slider/items/" + target.id);
-                        if (obj3 == null)
+                        GameObject existingBox = this.FindChild("activitys/liveness/SliderScroll View/slider/items/" + target.id);
+                        if (existingBox == null)
                         {
                             gameObject = NGUITools.AddChild(gameObject.transform.parent.gameObject, gameObject);
                         }
                         else
                         {
-                            gameObject = obj3;
+                            gameObject = existingBox;
                         }
                     }
                     // boxItem keeps the build order, which is the target list order that
@@ -639,7 +639,7 @@ namespace com.game.module.GiftSevenDay
                     Vector3 localPosition = gameObject.transform.localPosition;
                     // Example: a width of 600, an id of 60 and a last id of 120 give -300 + 10 +
                     // 300 = 10.
-                    localPosition.x = num2 + 10f + ((width * buyTargetBoxList[i].id) / ((float) buyTargetBoxList[buyTargetBoxList.Count - 1].id));
+                    localPosition.x = startX + 10f + ((width * buyTargetBoxList[i].id) / ((float) buyTargetBoxList[buyTargetBoxList.Count - 1].id));
                     gameObject.transform.localPosition = localPosition;
                     UISprite boxClose = NGUITools.FindInChild<UISprite>(ic.gameObject, "bg");
                     UISprite boxOpen = NGUITools.FindInChild<UISprite>(ic.gameObject, "ht");
@@ -684,15 +684,15 @@ namespace com.game.module.GiftSevenDay
                             // hidden again.
                             this.boxItem[j].gameObject.SetActive(true);
                         }
-                        int num3 = 0;
-                        int num4 = 0;
+                        int leftHidden = 0;
+                        int rightHidden = 0;
                         for (int k = 0; k < this.leftValueList.Count; k++)
                         {
                             // Each limit the scroll position has moved left of means one more box
                             // clipped at the start of the row.
                             if (this.NewScrollview.transform.localPosition.x < this.leftValueList[k])
                             {
-                                num3++;
+                                leftHidden++;
                             }
                         }
                         for (int m = 0; m < this.rightValueList.Count; m++)
@@ -701,22 +701,22 @@ namespace com.game.module.GiftSevenDay
                             // clipped at the end of the row.
                             if (this.NewScrollview.transform.localPosition.x > this.rightValueList[m])
                             {
-                                num4++;
+                                rightHidden++;
                             }
                         }
-                        if (num3 != 0)
+                        if (leftHidden != 0)
                         {
-                            for (int n = 0; n < num3; n++)
+                            for (int n = 0; n < leftHidden; n++)
                             {
                                 this.boxItem[n].gameObject.SetActive(false);
                             }
                         }
-                        if (num4 != 0)
+                        if (rightHidden != 0)
                         {
-                            // Hides the last num4 entries, counting down from the end of boxItem.
-                            for (int num6 = this.boxItem.Count; num6 > (this.boxItem.Count - num4); num6--)
+                            // Hides the last rightHidden entries, counting down from the end of boxItem.
+                            for (int last = this.boxItem.Count; last > (this.boxItem.Count - rightHidden); last--)
                             {
-                                this.boxItem[num6 - 1].gameObject.SetActive(false);
+                                this.boxItem[last - 1].gameObject.SetActive(false);
                             }
                         }
                     }
@@ -762,7 +762,7 @@ namespace com.game.module.GiftSevenDay
                 }
                 TweenScale tsc = boxClose.gameObject.GetComponent<TweenScale>();
                 TweenPlay tpl = boxClose.gameObject.GetComponent<TweenPlay>();
-                GameObject obj2 = NGUITools.FindChild(box, 30018.ToString());
+                GameObject effect = NGUITools.FindChild(box, 30018.ToString());
                 // A claimable box pulses, shows its glow effect, and claims the reward on click.
                 // The sprite swap on click happens before the server replies.
                 if (flag)
@@ -778,10 +778,10 @@ namespace com.game.module.GiftSevenDay
                         tpl = boxClose.gameObject.AddComponent<TweenPlay>().GetComponent<TweenPlay>();
                         this.SetTweenInfo(tsc, tpl);
                     }
-                    if (obj2 != null)
+                    if (effect != null)
                     {
-                        obj2.SetActive(true);
-                        NGUITools.SetLayer(obj2, LayerMask.NameToLayer("Viewport"));
+                        effect.SetActive(true);
+                        NGUITools.SetLayer(effect, LayerMask.NameToLayer("Viewport"));
                     }
                     else
                     {
@@ -800,9 +800,9 @@ namespace com.game.module.GiftSevenDay
                     ic.onClick = delegate (GameObject o) {
                         MessageManager.Show(LanguageManager.GetWord("BuyLimitView_700"), MessageManager.ShowType.NORMAL, 0, null, null);
                     };
-                    if (obj2 != null)
+                    if (effect != null)
                     {
-                        obj2.SetActive(false);
+                        effect.SetActive(false);
                     }
                     if (tpl != null)
                     {
@@ -1027,12 +1027,12 @@ namespace com.game.module.GiftSevenDay
                     // of server time.
                     if (((this.nowtype != this.function.transform.childCount) && (this.nowtype != 0)) && (this.nowtype != (this.function.transform.childCount + 1)))
                     {
-                        List<PLimitGoods> list4 = Singleton<MallMode>.Instance.getPlimitgoods(4).FindAll(delegate (PLimitGoods p) {
+                        List<PLimitGoods> roundGoods = Singleton<MallMode>.Instance.getPlimitgoods(4).FindAll(delegate (PLimitGoods p) {
                             return p.subType == this.nowtype;
                         });
                         // Seconds left until this round ends. It is cast to int, so a gap beyond
                         // int range would wrap.
-                        this.nextTime = (int) (list4[0].endTime - SystemData.ServerTime.Instance.Timestamp);
+                        this.nextTime = (int) (roundGoods[0].endTime - SystemData.ServerTime.Instance.Timestamp);
                     }
                     else if ((this.nowtype == this.function.transform.childCount) && (this.nextTime <= 0))
                     {
@@ -1112,15 +1112,15 @@ namespace com.game.module.GiftSevenDay
             {
                 List<PBuyLog> buyLogList = Singleton<MallMode>.Instance.buyLogList;
                 int count = buyLogList.Count;
-                int num2 = 0;
+                int index = 0;
                 // Same reuse-or-clone pattern as the goods grid, one row for each purchase log
                 // entry.
-                while ((num2 < this.leftGrid.transform.childCount) || (num2 < count))
+                while ((index < this.leftGrid.transform.childCount) || (index < count))
                 {
                     GameObject gameObject;
-                    if (num2 < this.leftGrid.transform.childCount)
+                    if (index < this.leftGrid.transform.childCount)
                     {
-                        gameObject = this.leftGrid.transform.GetChild(num2).gameObject;
+                        gameObject = this.leftGrid.transform.GetChild(index).gameObject;
                         gameObject.SetActive(true);
                     }
                     else
@@ -1130,17 +1130,17 @@ namespace com.game.module.GiftSevenDay
                         gameObject.transform.localPosition = Vector3.zero;
                         gameObject.transform.localScale = Vector3.one;
                     }
-                    if (num2 < count)
+                    if (index < count)
                     {
                         BuyLabelItem item = new BuyLabelItem(gameObject);
-                        item.SetData(buyLogList[num2]);
+                        item.SetData(buyLogList[index]);
                         this.labelItems.Add(item);
                     }
                     else
                     {
                         gameObject.SetActive(false);
                     }
-                    num2++;
+                    index++;
                 }
                 this.leftGrid.Reposition();
             }
