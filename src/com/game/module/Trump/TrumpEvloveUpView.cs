@@ -257,67 +257,67 @@ namespace Com.Game.Module.Trump
             }
             else
             {
-                GameObject obj2 = NGUITools.FindChild(base.gameObject, "info/1");
-                GameObject obj3 = NGUITools.FindChild(base.gameObject, "info/2");
-                TrumpContainer container = NGUITools.AddMissingComponent<TrumpContainer>(obj2).initContainer(0.5f);
-                TrumpContainer container2 = NGUITools.AddMissingComponent<TrumpContainer>(obj3).initContainer(0.5f);
-                container.setTrumpVO(oldVo, false);
-                container2.setTrumpVO(newVo, false);
+                GameObject oldSlot = NGUITools.FindChild(base.gameObject, "info/1");
+                GameObject newSlot = NGUITools.FindChild(base.gameObject, "info/2");
+                TrumpContainer oldContainer = NGUITools.AddMissingComponent<TrumpContainer>(oldSlot).initContainer(0.5f);
+                TrumpContainer newContainer = NGUITools.AddMissingComponent<TrumpContainer>(newSlot).initContainer(0.5f);
+                oldContainer.setTrumpVO(oldVo, false);
+                newContainer.setTrumpVO(newVo, false);
                 Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int> trumpBasePropertyDic = TrumpLogic.getTrumpBasePropertyDic(oldVo);
-                Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int> dictionary2 = TrumpLogic.getTrumpBasePropertyDic(newVo);
-                uint num = GoodsConst.CalcFightPoint(trumpBasePropertyDic, oldVo.AttType, oldVo.Level, false, false);
-                uint num2 = GoodsConst.CalcFightPoint(dictionary2, newVo.AttType, newVo.Level, false, false);
-                NGUITools.FindInChild<UILabel>(base.gameObject, "info/attr1/label1").text = LanguageManager.GetWord("TrumpEvloveUpView_100") + num2.ToString();
-                // num2 - num is unsigned. If the new fight point is lower than the old one, the
+                Dictionary<Assets.Scripts.com.game.consts.PropertyConst, int> newPropertyDic = TrumpLogic.getTrumpBasePropertyDic(newVo);
+                uint oldFightPoint = GoodsConst.CalcFightPoint(trumpBasePropertyDic, oldVo.AttType, oldVo.Level, false, false);
+                uint newFightPoint = GoodsConst.CalcFightPoint(newPropertyDic, newVo.AttType, newVo.Level, false, false);
+                NGUITools.FindInChild<UILabel>(base.gameObject, "info/attr1/label1").text = LanguageManager.GetWord("TrumpEvloveUpView_100") + newFightPoint.ToString();
+                // newFightPoint - oldFightPoint is unsigned. If the new fight point is lower than the old one, the
                 // subtraction wraps instead of going negative.
-                NGUITools.FindInChild<UILabel>(base.gameObject, "info/attr1/label2").text = "[1aba00]+" + ((num2 - num)).ToString();
-                string text = string.Empty;
-                string str2 = string.Empty;
+                NGUITools.FindInChild<UILabel>(base.gameObject, "info/attr1/label2").text = "[1aba00]+" + ((newFightPoint - oldFightPoint)).ToString();
+                string attrText = string.Empty;
+                string gainText = string.Empty;
                 if (this.type == Type.UpStar)
                 {
-                    uint[][] numArray = oldVo.SysTrump.evolve[oldVo.pTrump.evolution];
+                    uint[][] oldRows = oldVo.SysTrump.evolve[oldVo.pTrump.evolution];
                     // The evolve table is indexed by the current evolution level. When the new
                     // level has no row, the treasure is at the last step and a fixed text is shown
                     // instead of rows.
                     if (newVo.pTrump.evolution < newVo.SysTrump.evolve.Length)
                     {
-                        uint[][] numArray2 = newVo.SysTrump.evolve[newVo.pTrump.evolution];
-                        foreach (uint[] numArray3 in numArray2)
+                        uint[][] newRows = newVo.SysTrump.evolve[newVo.pTrump.evolution];
+                        foreach (uint[] entry in newRows)
                         {
                             // Each entry is [attribute id, amount]. Only entries with a non-zero
                             // amount become rows.
-                            if (numArray3[1] != 0)
+                            if (entry[1] != 0)
                             {
-                                Assets.Scripts.com.game.consts.PropertyConst nConst = (Assets.Scripts.com.game.consts.PropertyConst) ((int) numArray3[0]);
+                                Assets.Scripts.com.game.consts.PropertyConst attrType = (Assets.Scripts.com.game.consts.PropertyConst) ((int) entry[0]);
                                 // The gain is the new total minus the old total, with 0 used as
                                 // the old value when the old treasure lacked the attribute. The
                                 // new treasure must contain every listed attribute, or the
                                 // dictionary lookup throws.
-                                long num3 = (long) (newVo.AllAtts[nConst].Value - (!oldVo.AllAtts.ContainsKey(nConst) ? ((ulong) 0) : oldVo.AllAtts[nConst].Value));
-                                string text3 = text;
-                                text = text3 + VoUtils.GetRoleAttr((int) nConst) + " : " + newVo.AllAtts[nConst].Value + "\n";
-                                str2 = str2 + "+" + num3.ToString() + "\n";
+                                long gain = (long) (newVo.AllAtts[attrType].Value - (!oldVo.AllAtts.ContainsKey(attrType) ? ((ulong) 0) : oldVo.AllAtts[attrType].Value));
+                                string previousText = attrText;
+                                attrText = previousText + VoUtils.GetRoleAttr((int) attrType) + " : " + newVo.AllAtts[attrType].Value + "\n";
+                                gainText = gainText + "+" + gain.ToString() + "\n";
                             }
                         }
                     }
                     else
                     {
-                        text = LanguageManager.GetWord("TrumpEvloveUpView_200");
+                        attrText = LanguageManager.GetWord("TrumpEvloveUpView_200");
                     }
                 }
                 else if (newVo.pTrump.quality <= 14)
                 {
-                    uint[][] numArray3 = oldVo.SysTrump.advance[oldVo.pTrump.quality];
-                    uint[][] numArray4 = newVo.SysTrump.advance[newVo.pTrump.quality];
-                    foreach (uint[] numArray5 in numArray4)
+                    uint[][] oldRows = oldVo.SysTrump.advance[oldVo.pTrump.quality];
+                    uint[][] newRows = newVo.SysTrump.advance[newVo.pTrump.quality];
+                    foreach (uint[] entry in newRows)
                     {
-                        if (numArray5[1] != 0)
+                        if (entry[1] != 0)
                         {
-                            Assets.Scripts.com.game.consts.PropertyConst nConst1 = (Assets.Scripts.com.game.consts.PropertyConst) ((int) numArray5[0]);
-                            long num4 = (long) (newVo.AllAtts[nConst1].Value - (!oldVo.AllAtts.ContainsKey(nConst1) ? ((ulong) 0) : oldVo.AllAtts[nConst1].Value));
-                            string text4 = text;
-                            text = text4 + VoUtils.GetRoleAttr((int) nConst1) + " : " + newVo.AllAtts[nConst1].Value + "\n";
-                            str2 = str2 + "+" + num4.ToString() + "\n";
+                            Assets.Scripts.com.game.consts.PropertyConst attrType = (Assets.Scripts.com.game.consts.PropertyConst) ((int) entry[0]);
+                            long gain = (long) (newVo.AllAtts[attrType].Value - (!oldVo.AllAtts.ContainsKey(attrType) ? ((ulong) 0) : oldVo.AllAtts[attrType].Value));
+                            string previousText = attrText;
+                            attrText = previousText + VoUtils.GetRoleAttr((int) attrType) + " : " + newVo.AllAtts[attrType].Value + "\n";
+                            gainText = gainText + "+" + gain.ToString() + "\n";
                         }
                     }
                 }
@@ -328,19 +328,19 @@ namespace Com.Game.Module.Trump
                     // rather than a difference between old and new totals. Quality exactly 15
                     // matches neither branch and leaves both labels empty.
                     int index = newVo.pTrump.quality % 15;
-                    uint[][] numArray6 = newVo.SysTrump.advance[index];
-                    foreach (uint[] numArray7 in numArray6)
+                    uint[][] rows = newVo.SysTrump.advance[index];
+                    foreach (uint[] entry in rows)
                     {
-                        if (numArray7[1] != 0)
+                        if (entry[1] != 0)
                         {
-                            string text6 = text;
-                            text = text6 + VoUtils.GetRoleAttr((int) numArray7[0]) + " : " + newVo.AllAtts[(Assets.Scripts.com.game.consts.PropertyConst) ((int) numArray7[0])].Value + "\n";
-                            str2 = str2 + "+" + numArray7[1].ToString() + "\n";
+                            string previousText = attrText;
+                            attrText = previousText + VoUtils.GetRoleAttr((int) entry[0]) + " : " + newVo.AllAtts[(Assets.Scripts.com.game.consts.PropertyConst) ((int) entry[0])].Value + "\n";
+                            gainText = gainText + "+" + entry[1].ToString() + "\n";
                         }
                     }
                 }
-                NGUITools.FindInChild<UILabel>(base.gameObject, "info/attr2/label1").text = text;
-                NGUITools.FindInChild<UILabel>(base.gameObject, "info/attr2/label2").text = "[1aba00]" + str2;
+                NGUITools.FindInChild<UILabel>(base.gameObject, "info/attr2/label1").text = attrText;
+                NGUITools.FindInChild<UILabel>(base.gameObject, "info/attr2/label2").text = "[1aba00]" + gainText;
             }
         }
 
