@@ -138,17 +138,17 @@ namespace Assets.Scripts.com.game.module.MagicCrystalExchange
 
 		private void UpdateItem(PDailyExchange data)
 		{
-			GameObject gameObject = base.FindChild("right/ScrollView/Grid");
+			GameObject gridObject = base.FindChild("right/ScrollView/Grid");
 			// Rows are reused and only the leading ones are active, so the first inactive row ends
 			// the live part of the list.
-			for (int i = 0; i < gameObject.transform.childCount; i++)
+			for (int i = 0; i < gridObject.transform.childCount; i++)
 			{
-				GameObject gameObject2 = gameObject.transform.GetChild(i).gameObject;
-				if (!gameObject2.activeSelf)
+				GameObject row = gridObject.transform.GetChild(i).gameObject;
+				if (!row.activeSelf)
 				{
 					break;
 				}
-				ExchangeItem component = gameObject2.GetComponent<ExchangeItem>();
+				ExchangeItem component = row.GetComponent<ExchangeItem>();
 				// Updates every active row with a matching id, leaving the others untouched.
 				if (component.vo.id == data.id)
 				{
@@ -182,38 +182,38 @@ namespace Assets.Scripts.com.game.module.MagicCrystalExchange
 		private void UpdateLeft()
 		{
 			List<SysExchangeCrystalTypeVo> exchangeTypes = Singleton<ExchangeMode>.Instance.GetExchangeTypes();
-			GameObject gameObject = base.FindChild("left/grid/0");
+			GameObject template = base.FindChild("left/grid/0");
 			// Adds the component to the template row; later rows are cloned from it and inherit
 			// it.
-			gameObject.AddComponent<TypeItem>();
-			GameObject gameObject2 = base.FindChild("left/grid");
-			int childCount = gameObject2.transform.childCount;
+			template.AddComponent<TypeItem>();
+			GameObject gridObject = base.FindChild("left/grid");
+			int childCount = gridObject.transform.childCount;
 			for (int i = 0; i < exchangeTypes.Count; i++)
 			{
-				GameObject gameObject3 = null;
+				GameObject row = null;
 				if (i < childCount)
 				{
-					gameObject3 = gameObject2.transform.GetChild(i).gameObject;
+					row = gridObject.transform.GetChild(i).gameObject;
 				}
 				else
 				{
 					// Rows beyond the existing children are cloned from the template and named by
 					// index.
-					gameObject3 = NGUITools.AddChild(gameObject2, gameObject);
-					gameObject3.name = i.ToString();
+					row = NGUITools.AddChild(gridObject, template);
+					row.name = i.ToString();
 				}
-				NGUITools.FindInChild<UIToggle>(gameObject3, null).onStateChange = new UIToggle.OnStateChange(this.OnSelectType);
-				gameObject3.SetActive(true);
-				gameObject3.GetComponent<TypeItem>().SetData(exchangeTypes[i]);
+				NGUITools.FindInChild<UIToggle>(row, null).onStateChange = new UIToggle.OnStateChange(this.OnSelectType);
+				row.SetActive(true);
+				row.GetComponent<TypeItem>().SetData(exchangeTypes[i]);
 				if (this.type == exchangeTypes[i].type)
 				{
-					NGUITools.FindInChild<UIToggle>(gameObject3, null).value = true;
+					NGUITools.FindInChild<UIToggle>(row, null).value = true;
 				}
 			}
 			// Rows left over from a longer earlier list are hidden, not destroyed.
 			for (int j = exchangeTypes.Count; j < childCount; j++)
 			{
-				gameObject2.transform.GetChild(j).gameObject.SetActive(false);
+				gridObject.transform.GetChild(j).gameObject.SetActive(false);
 			}
 			UIGrid leftGrid = this.FindInChild<UIGrid>("left/grid");
 			UIScrollView leftScrollView = this.FindInChild<UIScrollView>("left");
@@ -255,31 +255,31 @@ namespace Assets.Scripts.com.game.module.MagicCrystalExchange
 
 		private void UpdateRight(List<PDailyExchange> list)
 		{
-			GameObject gameObject = base.FindChild("right/ScrollView/Grid/0");
+			GameObject template = base.FindChild("right/ScrollView/Grid/0");
 			// Same template pattern as the left list.
-			gameObject.AddComponent<ExchangeItem>();
-			GameObject gameObject2 = base.FindChild("right/ScrollView/Grid");
-			int childCount = gameObject2.transform.childCount;
+			template.AddComponent<ExchangeItem>();
+			GameObject gridObject = base.FindChild("right/ScrollView/Grid");
+			int childCount = gridObject.transform.childCount;
 			// A null list hides every row.
 			int num = (list != null) ? list.Count : 0;
 			for (int i = 0; i < num; i++)
 			{
-				GameObject gameObject3 = null;
+				GameObject row = null;
 				if (i < childCount)
 				{
-					gameObject3 = gameObject2.transform.GetChild(i).gameObject;
+					row = gridObject.transform.GetChild(i).gameObject;
 				}
 				else
 				{
-					gameObject3 = NGUITools.AddChild(gameObject2, gameObject);
-					gameObject3.name = i.ToString();
+					row = NGUITools.AddChild(gridObject, template);
+					row.name = i.ToString();
 				}
-				gameObject3.SetActive(true);
-				gameObject3.GetComponent<ExchangeItem>().SetData(list[i]);
+				row.SetActive(true);
+				row.GetComponent<ExchangeItem>().SetData(list[i]);
 			}
 			for (int j = num; j < childCount; j++)
 			{
-				gameObject2.transform.GetChild(j).gameObject.SetActive(false);
+				gridObject.transform.GetChild(j).gameObject.SetActive(false);
 			}
 			this.grid.onReposition = new UIGrid.OnReposition(this.scrollView.ResetPosition);
 			this.grid.Reposition();
