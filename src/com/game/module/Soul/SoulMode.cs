@@ -166,20 +166,20 @@ namespace Com.Game.Module.Soul
             {
                 return false;
             }
-            List<PSoul> list = this.m_AllSoulInfo[0];
-            List<PSoul> list2 = new List<PSoul>();
+            List<PSoul> bagSouls = this.m_AllSoulInfo[0];
+            List<PSoul> equipableSouls = new List<PSoul>();
             if (this.equipListInfo.Count > 0)
             {
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < bagSouls.Count; i++)
                 {
-                    if (((list[i].soulId != 0x65) && (list[i].soulId != 0x66)) && (list[i].soulId != 0x67))
+                    if (((bagSouls[i].soulId != 0x65) && (bagSouls[i].soulId != 0x66)) && (bagSouls[i].soulId != 0x67))
                     {
-                        list2.Add(list[i]);
+                        equipableSouls.Add(bagSouls[i]);
                     }
                 }
                 for (byte j = 1; j <= this.equipListInfo.Count; j = (byte) (j + 1))
                 {
-                    if ((this.equipListInfo[j].Count < this.GetEquipCanSet(j)) && (list2.Count > 0))
+                    if ((this.equipListInfo[j].Count < this.GetEquipCanSet(j)) && (equipableSouls.Count > 0))
                     {
                         return true;
                     }
@@ -216,14 +216,14 @@ namespace Com.Game.Module.Soul
             if (this.m_AllSoulInfo.ContainsKey(0) && this.m_AllSoulInfo.ContainsKey(1))
             {
                 List<PSoul> list = this.m_AllSoulInfo[0];
-                foreach (PSoul temp in list)
+                foreach (PSoul bagSoul in list)
                 {
-                    if ((temp.lvl >= 10) && (list.FindAll(o => ((o.soulId == temp.soulId) && ((o.lvl == temp.lvl) && (o.id != temp.id)))).Count > 0))
+                    if ((bagSoul.lvl >= 10) && (list.FindAll(o => ((o.soulId == bagSoul.soulId) && ((o.lvl == bagSoul.lvl) && (o.id != bagSoul.id)))).Count > 0))
                     {
                         this.isCombineTips = true;
                         return;
                     }
-                    if (!this.isCombineTips && (temp.lvl >= 10) && (this.m_AllSoulInfo[1].FindAll(o => ((o.soulId == temp.soulId) && ((o.lvl == temp.lvl) && (o.id != temp.id)))).Count > 0))
+                    if (!this.isCombineTips && (bagSoul.lvl >= 10) && (this.m_AllSoulInfo[1].FindAll(o => ((o.soulId == bagSoul.soulId) && ((o.lvl == bagSoul.lvl) && (o.id != bagSoul.id)))).Count > 0))
                     {
                         this.isCombineTips = true;
                         return;
@@ -231,9 +231,9 @@ namespace Com.Game.Module.Soul
                 }
                 if (!this.isCombineTips)
                 {
-                    foreach (PSoul temp2 in this.m_AllSoulInfo[1])
+                    foreach (PSoul equippedSoul in this.m_AllSoulInfo[1])
                     {
-                        if ((temp2.lvl >= 10) && (list.FindAll(o => ((o.soulId == temp2.soulId) && ((o.lvl == temp2.lvl) && (o.id != temp2.id)))).Count > 0))
+                        if ((equippedSoul.lvl >= 10) && (list.FindAll(o => ((o.soulId == equippedSoul.soulId) && ((o.lvl == equippedSoul.lvl) && (o.id != equippedSoul.id)))).Count > 0))
                         {
                             this.isCombineTips = true;
                             return;
@@ -321,11 +321,11 @@ namespace Com.Game.Module.Soul
                 return null;
             }
             List<PSoul> list = this.m_AllSoulInfo[0];
-            foreach (PSoul soul2 in list)
+            foreach (PSoul partner in list)
             {
-                if ((soul2.soulId == soul.soulId) && ((soul2.lvl == soul.lvl) && (soul2.id != soul.id)))
+                if ((partner.soulId == soul.soulId) && ((partner.lvl == soul.lvl) && (partner.id != soul.id)))
                 {
-                    return soul2;
+                    return partner;
                 }
             }
             return null;
@@ -368,11 +368,11 @@ namespace Com.Game.Module.Soul
                 foreach (PSoul soul in msg.list)
                 {
                     flag = false;
-                    foreach (PSoul soul2 in list)
+                    foreach (PSoul stored in list)
                     {
-                        if (soul2.id == soul.id)
+                        if (stored.id == soul.id)
                         {
-                            list.Remove(soul2);
+                            list.Remove(stored);
                             list.Add(soul);
                             flag = true;
                             break;
@@ -530,24 +530,24 @@ namespace Com.Game.Module.Soul
             {
                 return 0;
             }
-            SysSoul soul2 = BaseDataMgr.instance.GetDataById<SysSoul>(eatSoul.soulId);
+            SysSoul eatData = BaseDataMgr.instance.GetDataById<SysSoul>(eatSoul.soulId);
             SysSoulExp soulExpVo = BaseDataMgr.instance.GetSoulExpVo(dataById.color, mainSoul.lvl);
-            uint num = 0;
+            uint added = 0;
             // The pool to spend is the eaten soul's base swallow_exp plus everything it had
             // already earned. For example, swallow_exp 50 with 30 earned gives 80.
-            uint i = soul2.swallow_exp + this.GetSoulExp(eatSoul);
+            uint i = eatData.swallow_exp + this.GetSoulExp(eatSoul);
             while (i > 0)
             {
                 // The gap left in the current level. With a level cost of 100 and 70 already held,
                 // the gap is 30. If the pool covers it, the soul levels up, the exp resets to 0
                 // and the rest carries over.
-                uint num3 = soulExpVo.exp - mainSoul.exp;
-                if (num3 <= i)
+                uint gap = soulExpVo.exp - mainSoul.exp;
+                if (gap <= i)
                 {
                     mainSoul.lvl++;
                     mainSoul.exp = 0;
-                    num += num3;
-                    i -= num3;
+                    added += gap;
+                    i -= gap;
                     soulExpVo = BaseDataMgr.instance.GetSoulExpVo(dataById.color, mainSoul.lvl);
                     // No row exists for the new level, so the soul is now at its top level. The
                     // leftover pool is dropped and not counted in the result.
@@ -558,10 +558,10 @@ namespace Com.Game.Module.Soul
                     continue;
                 }
                 mainSoul.exp += i;
-                num += i;
+                added += i;
                 i = 0;
             }
-            return num;
+            return added;
         }
 
         /// <summary>
@@ -571,16 +571,16 @@ namespace Com.Game.Module.Soul
         /// </summary>
         public uint GetSoulExp(PSoul p)
         {
-            uint num = 0;
-            uint num2 = 1;
+            uint total = 0;
+            uint level = 1;
             SysSoul dataById = BaseDataMgr.instance.GetDataById<SysSoul>(p.soulId);
-            while (num2 < p.lvl)
+            while (level < p.lvl)
             {
-                SysSoulExp soulExpVo = BaseDataMgr.instance.GetSoulExpVo(dataById.color, num2);
-                num += soulExpVo.exp;
-                num2++;
+                SysSoulExp soulExpVo = BaseDataMgr.instance.GetSoulExpVo(dataById.color, level);
+                total += soulExpVo.exp;
+                level++;
             }
-            return (num + p.exp);
+            return (total + p.exp);
         }
 
         public Dictionary<PropertyConst, int> GetPSoulListAttrDic(List<PSoul> list)
@@ -608,14 +608,14 @@ namespace Com.Game.Module.Soul
             foreach (uint[][] numArray in s.grow)
             {
                 PropertyConst key = (PropertyConst) numArray[0][0];
-                int num2 = (int) numArray[0][lv];
+                int amount = (int) numArray[0][lv];
                 if (dic.ContainsKey(key))
                 {
-                    dic[key] += num2;
+                    dic[key] += amount;
                 }
                 else
                 {
-                    dic[key] = num2;
+                    dic[key] = amount;
                 }
             }
         }
