@@ -306,24 +306,24 @@ namespace com.game.module.Relic
             ////解构
             ////dic 1:模型，2：ID，3：自己实际的模型
             var dic = new Dictionary<uint, List<uint>>();
-            var list1 = new List<uint>();   ////模型
-            var list2 = new List<uint>();   ////ID
-            var list3 = new List<uint>() { relicID };
+            var modelIds = new List<uint>();   ////模型
+            var stageIds = new List<uint>();   ////ID
+            var relicIds = new List<uint>() { relicID };
 
-            var list = BaseDataMgr.instance.GetDataListByType<SysRelicBreak>();
+            var breakRows = BaseDataMgr.instance.GetDataListByType<SysRelicBreak>();
             var temple = new List<SysRelicBreak>();
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < breakRows.Count; i++)
             {
-                if (list[i].type == type)
+                if (breakRows[i].type == type)
                 {
-                    temple.Add(list[i]);
+                    temple.Add(breakRows[i]);
                 }
             }
 
             // The first stage is always entry 0 with id 1. This requires at least one break row of
             // this type and job to be in 1..relic_id length.
-            list1.Add(temple[0].relic_id[job - 1]);
-            list2.Add(1);
+            modelIds.Add(temple[0].relic_id[job - 1]);
+            stageIds.Add(1);
             for (int i = 0; i < temple.Count; i++)
             {
                 if (i + 1 < temple.Count)
@@ -332,21 +332,21 @@ namespace com.game.module.Relic
                     // consecutive rows, so the lists hold one entry per distinct look.
                     if (temple[i].relic_id[0] != temple[i + 1].relic_id[0])
                     {
-                        if (!list1.Contains(temple[i + 1].relic_id[job - 1]))
+                        if (!modelIds.Contains(temple[i + 1].relic_id[job - 1]))
                         {
-                            list1.Add(temple[i + 1].relic_id[job - 1]);
+                            modelIds.Add(temple[i + 1].relic_id[job - 1]);
                         }
-                        if (!list2.Contains(temple[i + 1].id))
+                        if (!stageIds.Contains(temple[i + 1].id))
                         {
-                            list2.Add(temple[i + 1].id);
+                            stageIds.Add(temple[i + 1].id);
                         }
                     }
                 }
             }
 
-            dic.Add(1, list1);
-            dic.Add(2, list2);
-            dic.Add(3, list3);
+            dic.Add(1, modelIds);
+            dic.Add(2, stageIds);
+            dic.Add(3, relicIds);
             return dic;
         }
 
