@@ -108,19 +108,19 @@ namespace Com.Game.Module.SummonBoss {
             {
                 while (enumerator.MoveNext())
                 {
-                    PCustomDataType.PRandomBoss current = enumerator.Current;
-                    if (current.bornBoss > 0)
+                    PCustomDataType.PRandomBoss boss = enumerator.Current;
+                    if (boss.bornBoss > 0)
                     {
                         this.bossHistoryVo = new BOSSHistoryVo();
-                        this.bossHistoryVo.id = current.id;
-                        this.bossHistoryVo.boren_boss = current.bornBoss;
-                        this.bossHistoryVo.bet_rateNum = current.betRate;
-                        this.bossHistoryVo.list_betBoss = current.betBoss;
+                        this.bossHistoryVo.id = boss.id;
+                        this.bossHistoryVo.boren_boss = boss.bornBoss;
+                        this.bossHistoryVo.bet_rateNum = boss.betRate;
+                        this.bossHistoryVo.list_betBoss = boss.betBoss;
                         // The first recorded entry for an id wins. Later full loads do not
                         // overwrite it, and the 47_4 update refreshes the born boss.
-                        if (!this.dictHistory.ContainsKey(current.id))
+                        if (!this.dictHistory.ContainsKey(boss.id))
                         {
-                            this.dictHistory.Add(current.id, this.bossHistoryVo);
+                            this.dictHistory.Add(boss.id, this.bossHistoryVo);
                         }
                     }
                 }
@@ -142,24 +142,24 @@ namespace Com.Game.Module.SummonBoss {
             Singleton<ExperienceMode>.Instance.BossRandomNextTime(this.getListTimeShort(this.List_RandomBossInfo));
             if (this.List_RandomBossInfo != null)
             {
-                using (List<PCustomDataType.PRandomBoss>.Enumerator enumerator2 = this.List_RandomBossInfo.GetEnumerator())
+                using (List<PCustomDataType.PRandomBoss>.Enumerator enumerator = this.List_RandomBossInfo.GetEnumerator())
                 {
-                    while (enumerator2.MoveNext())
+                    while (enumerator.MoveNext())
                     {
-                        PCustomDataType.PRandomBoss current2 = enumerator2.Current;
-                        if (current2.bossState == 1)
+                        PCustomDataType.PRandomBoss boss = enumerator.Current;
+                        if (boss.bossState == 1)
                         {
                             DateTime time = TimeUtil.GetTime(ServerTime.Instance.Timestamp);
-                            int num = (current2.bornHour * 60) + current2.bornMin;
-                            int num2 = (time.Hour * 60) + time.Minute;
+                            int bornMinute = (boss.bornHour * 60) + boss.bornMin;
+                            int nowMinute = (time.Hour * 60) + time.Minute;
                             // The hint fires only when nothing has been bet yet and the born time
                             // is 1 to 9 minutes ahead of server time. Minutes are counted from
                             // midnight, so a born time just after midnight never matches from the
                             // previous evening.
-                            if (((current2.betBoss.Count == 0) && (num > num2)) && ((num < (num2 + 10)) && !Singleton<AllBossView>.Instance.IsOpened))
+                            if (((boss.betBoss.Count == 0) && (bornMinute > nowMinute)) && ((bornMinute < (nowMinute + 10)) && !Singleton<AllBossView>.Instance.IsOpened))
                             {
-                                SysDailyActivityVo vo2 = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>((uint) 0x4a);
-                                Singleton<ActivityOpenHintView>.Instance.OpenTheView(vo2);
+                                SysDailyActivityVo activityVo = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>((uint) 0x4a);
+                                Singleton<ActivityOpenHintView>.Instance.OpenTheView(activityVo);
                             }
                             // Only the first boss in state 1 in list order is considered, whether
                             // or not the hint opened.
@@ -214,9 +214,9 @@ namespace Com.Game.Module.SummonBoss {
             }
             // Same rule as on the full load, recomputed after the single boss was replaced so that
             // tips reflect the merged list.
-            foreach (PCustomDataType.PRandomBoss boss2 in this.List_RandomBossInfo)
+            foreach (PCustomDataType.PRandomBoss boss in this.List_RandomBossInfo)
             {
-                if ((boss2.bossState == 2) && (boss2.betRate == 1))
+                if ((boss.bossState == 2) && (boss.betRate == 1))
                 {
                     this._showTips = true;
                     break;
@@ -339,11 +339,11 @@ namespace Com.Game.Module.SummonBoss {
             // received.
             RightInfo info = this.dictRightInfo[id];
             PCustomDataType.PRandomBoss vo = null;
-            foreach (PCustomDataType.PRandomBoss boss2 in this.List_RandomBossInfo)
+            foreach (PCustomDataType.PRandomBoss boss in this.List_RandomBossInfo)
             {
-                if (boss2.id == id)
+                if (boss.id == id)
                 {
-                    vo = boss2;
+                    vo = boss;
                     break;
                 }
             }
@@ -392,10 +392,10 @@ namespace Com.Game.Module.SummonBoss {
         {
             for (int i = 0; i < this.List_RandomBossInfo.Count; i++)
             {
-                PCustomDataType.PRandomBoss boss2 = this.List_RandomBossInfo[i];
-                if (boss2.bossState == 2)
+                PCustomDataType.PRandomBoss boss = this.List_RandomBossInfo[i];
+                if (boss.bossState == 2)
                 {
-                    return boss2.id;
+                    return boss.id;
                 }
             }
             for (int j = 0; j < this.List_RandomBossInfo.Count; j++)
@@ -416,16 +416,16 @@ namespace Com.Game.Module.SummonBoss {
                 return false;
             }
             int timestamp = ServerTime.Instance.Timestamp;
-            // The timestamp is shifted and reduced modulo 0x15180, so num2 is always in 0 to
+            // The timestamp is shifted and reduced modulo 0x15180, so secondsOfDay is always in 0 to
             // 0x1517F and is compared against a boss's born time expressed as seconds since
             // midnight.
-            int num2 = (timestamp + 0x7080) % 0x15180;
+            int secondsOfDay = (timestamp + 0x7080) % 0x15180;
             for (int i = 0; i < this.List_RandomBossInfo.Count; i++)
             {
                 // The icon shows only for a boss still in state 1 whose born time falls in the
-                // half-open window (num2, num2 + 0x708], and only if the 0x4a activity is open.
+                // half-open window (secondsOfDay, secondsOfDay + 0x708], and only if the 0x4a activity is open.
                 // The first matching boss decides the result.
-                if ((((num2 + 0x708) >= (((this.List_RandomBossInfo[i].bornHour * 60) * 60) + (this.List_RandomBossInfo[i].bornMin * 60))) && (num2 < (((this.List_RandomBossInfo[i].bornHour * 60) * 60) + (this.List_RandomBossInfo[i].bornMin * 60)))) && (this.List_RandomBossInfo[i].bossState == 1))
+                if ((((secondsOfDay + 0x708) >= (((this.List_RandomBossInfo[i].bornHour * 60) * 60) + (this.List_RandomBossInfo[i].bornMin * 60))) && (secondsOfDay < (((this.List_RandomBossInfo[i].bornHour * 60) * 60) + (this.List_RandomBossInfo[i].bornMin * 60)))) && (this.List_RandomBossInfo[i].bossState == 1))
                 {
                     return OpenLevelLimitManager.CheckOpenState(0x4a, false);
                 }
