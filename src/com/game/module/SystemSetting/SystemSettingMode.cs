@@ -406,30 +406,30 @@ namespace Com.Game.Module.SystemSetting
         /// </summary>
         public void ReadSystemSettingFromLocal()
         {
-            int @int = LocalVarManager.GetInt("SceneVolumn", 50, false);
-            int num2 = LocalVarManager.GetInt("EffectVolumn", 70, false);
-            int num3 = LocalVarManager.GetInt("HidePlayer", 0, false);
-            int num4 = LocalVarManager.GetInt("HideMainViewChat", 0, false);
-            uint num5 = (uint) LocalVarManager.GetInt("sectionGameQuality", 0, true);
+            int sceneVolume = LocalVarManager.GetInt("SceneVolumn", 50, false);
+            int effectVolume = LocalVarManager.GetInt("EffectVolumn", 70, false);
+            int hidePlayerValue = LocalVarManager.GetInt("HidePlayer", 0, false);
+            int hideChatValue = LocalVarManager.GetInt("HideMainViewChat", 0, false);
+            uint quality = (uint) LocalVarManager.GetInt("sectionGameQuality", 0, true);
             int autoEatHpPer = LocalVarManager.GetInt("autoEatHpPercent", 50, false);
             int autoEatMpPer = LocalVarManager.GetInt("autoEatMpPercent", 50, false);
             this.WorldVoice = LocalVarManager.GetBool("WorldVoice", true);
             this.GuildVoice = LocalVarManager.GetBool("GuildVoice", true);
             this.TeamVoice = LocalVarManager.GetBool("TeamVoice", true);
             this.PrivateVoice = LocalVarManager.GetBool("PrivateVoice", true);
-            this.SceneVolumn = (uint) @int;
-            this.EffectVolumn = (uint) num2;
+            this.SceneVolumn = (uint) sceneVolume;
+            this.EffectVolumn = (uint) effectVolume;
             // Any stored nonzero value counts as hidden here, and assigning it runs the map
             // show/hide side effect.
-            this.HidePlayer = (num3 == 0) ? false : true;
-            this.HideMainViewChat = (num4 == 0) ? false : true;
+            this.HidePlayer = (hidePlayerValue == 0) ? false : true;
+            this.HideMainViewChat = (hideChatValue == 0) ? false : true;
             // Only FILTER and GOOD survive loading. GAME_QUALITY_BAD or any unknown stored value
             // falls back to FILTER.
-            if ((num5 != GAME_QUALITY_FILTER) && (num5 != GAME_QUALITY_GOOD))
+            if ((quality != GAME_QUALITY_FILTER) && (quality != GAME_QUALITY_GOOD))
             {
-                num5 = GAME_QUALITY_FILTER;
+                quality = GAME_QUALITY_FILTER;
             }
-            this.GameQuality = num5;
+            this.GameQuality = quality;
             // Stored as whole percents. Example: the default 50 becomes 0.5f.
             this.AutoEatHpPer = (autoEatHpPer * 1f) / 100f;
             this.AutoEatMpPer = (autoEatMpPer * 1f) / 100f;
