@@ -40,10 +40,10 @@ namespace Assets.Scripts.com.game.module.Alchemy
         {
             if (base.gameObject != null)
             {
-                GameObject obj2 = NGUITools.AddChild(base.gameObject, obj);
-                CommonEffectControler.DoGameObject(obj2, UrlUtils.GetUIEffectUrl("30017"));
-                obj2.transform.localPosition = new Vector3(-12.5f, 200f);
-                ParticleSystem[] componentsInChildren = obj2.GetComponentsInChildren<ParticleSystem>(true);
+                GameObject effect = NGUITools.AddChild(base.gameObject, obj);
+                CommonEffectControler.DoGameObject(effect, UrlUtils.GetUIEffectUrl("30017"));
+                effect.transform.localPosition = new Vector3(-12.5f, 200f);
+                ParticleSystem[] componentsInChildren = effect.GetComponentsInChildren<ParticleSystem>(true);
                 for (int i = 0; i < componentsInChildren.Length; i++)
                 {
                     // Particle size and speed are both scaled by 1.2, so a start size of 10
@@ -53,7 +53,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
                 }
                 // The effect is moved onto the TopUI layer so it renders with the popup rather
                 // than under it.
-                NGUITools.SetLayer(obj2, LayerMask.NameToLayer("TopUI"));
+                NGUITools.SetLayer(effect, LayerMask.NameToLayer("TopUI"));
             }
         }
 
@@ -76,13 +76,13 @@ namespace Assets.Scripts.com.game.module.Alchemy
             }
             if (info.def_p != 0)
             {
-                int num2 = GoodsConst.getEquipAdditionProperty(info.def_p, info, equipPos);
-                str = str + num2;
+                int defValue = GoodsConst.getEquipAdditionProperty(info.def_p, info, equipPos);
+                str = str + defValue;
             }
             if (info.hp != 0)
             {
-                int num3 = GoodsConst.getEquipAdditionProperty(info.hp, info, equipPos);
-                str = str + num3;
+                int hpValue = GoodsConst.getEquipAdditionProperty(info.hp, info, equipPos);
+                str = str + hpValue;
             }
             return str;
         }
@@ -103,44 +103,44 @@ namespace Assets.Scripts.com.game.module.Alchemy
             // after the server applied the upgrade.
             PCustomDataType.PGoods equipById = Singleton<Com.Game.Module.Role.RoleMode>.Instance.getEquipById(this.equipmentOld.id);
             SysEquipVo dataById = BaseDataMgr.instance.GetDataById<SysEquipVo>(this.equipmentOld.goodsId);
-            SysEquipVo vo3 = BaseDataMgr.instance.GetDataById<SysEquipVo>(equipById.goodsId);
+            SysEquipVo newEquipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(equipById.goodsId);
             // Only the first entry of equip is read on both sides, so each item needs at least
             // one.
             NGUITools.FindInChild<UILabel>(base.gameObject, "info/fightValue/label1").text = LanguageManager.GetWord("EquipmentUpAlert_100") + this.equipmentOld.equip[0].fightPoint;
             NGUITools.FindInChild<UILabel>(base.gameObject, "info/fightValue/label2").text = equipById.equip[0].fightPoint.ToString();
             this.txtName1.color = GoodsConst.ConvertColor(dataById.color, false);
-            this.txtName2.color = GoodsConst.ConvertColor(vo3.color, false);
+            this.txtName2.color = GoodsConst.ConvertColor(newEquipVo.color, false);
             if (this.viewType == EquipmentUpType.Strengthen)
             {
                 this.txtName1.text = ColorUtils.GetEquipColor(dataById.color, dataById.name);
-                this.txtName2.text = ColorUtils.GetEquipColor(vo3.color, vo3.name);
+                this.txtName2.text = ColorUtils.GetEquipColor(newEquipVo.color, newEquipVo.name);
             }
             else
             {
                 // Quality mode shows the colour's effect value minus 100 as a percent, so an
                 // effect of 125 displays as 25%.
                 this.txtName1.text = ColorUtils.GetEquipColor(dataById.color, (BaseDataMgr.instance.getColorVo((uint) dataById.color).effect - 100) + "%" + LanguageManager.GetWord("EquipmentUpAlert_200"));
-                this.txtName2.text = ColorUtils.GetEquipColor(vo3.color, (BaseDataMgr.instance.getColorVo((uint) vo3.color).effect - 100) + "%" + LanguageManager.GetWord("EquipmentUpAlert_300"));
+                this.txtName2.text = ColorUtils.GetEquipColor(newEquipVo.color, (BaseDataMgr.instance.getColorVo((uint) newEquipVo.color).effect - 100) + "%" + LanguageManager.GetWord("EquipmentUpAlert_300"));
             }
-            ItemContainer component = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(base.gameObject, "info/1")).initContainer();
-            component.setTipsActive(false);
-            component.setGoods((uint) dataById.id, 0, true);
-            component.updateGoodsSprite(true);
-            component.FindInChild<UISprite>(ItemContainer.IC_COLOR_BORDER).spriteName = UIUtils.getItemFrameNameByColor(dataById.color);
-            component.setItemCount(0, false, false, null);
-            ItemContainer container2 = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(base.gameObject, "info/2")).initContainer();
-            container2.setTipsActive(false);
-            container2.setGoods((uint) vo3.id, 0, true);
-            container2.updateGoodsSprite(true);
-            container2.FindInChild<UISprite>(ItemContainer.IC_COLOR_BORDER).spriteName = UIUtils.getItemFrameNameByColor(vo3.color);
-            container2.setItemCount(0, false, false, null);
+            ItemContainer oldContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(base.gameObject, "info/1")).initContainer();
+            oldContainer.setTipsActive(false);
+            oldContainer.setGoods((uint) dataById.id, 0, true);
+            oldContainer.updateGoodsSprite(true);
+            oldContainer.FindInChild<UISprite>(ItemContainer.IC_COLOR_BORDER).spriteName = UIUtils.getItemFrameNameByColor(dataById.color);
+            oldContainer.setItemCount(0, false, false, null);
+            ItemContainer newContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(base.gameObject, "info/2")).initContainer();
+            newContainer.setTipsActive(false);
+            newContainer.setGoods((uint) newEquipVo.id, 0, true);
+            newContainer.updateGoodsSprite(true);
+            newContainer.FindInChild<UISprite>(ItemContainer.IC_COLOR_BORDER).spriteName = UIUtils.getItemFrameNameByColor(newEquipVo.color);
+            newContainer.setItemCount(0, false, false, null);
             // The stat label is named after the old item's first strengthen type and used for both
             // columns.
             int strenType = (int) dataById.stren_type[0];
             string propertyNameById = PlayerConst.getPropertyNameById((PropertyConst)strenType, false);
             PCustomDataType.PEquipPos equipPos = Singleton<Com.Game.Module.Role.RoleMode>.Instance.GetEquipPos(this.equipmentOld.pos);
             NGUITools.FindInChild<UILabel>(gameObject, "info/attrValue/label1").text = propertyNameById + "：" + this.getEquipmentAttrValue(dataById, equipPos);
-            NGUITools.FindInChild<UILabel>(base.gameObject, "info/attrValue/label2").text = this.getEquipmentAttrValue(vo3, equipPos);
+            NGUITools.FindInChild<UILabel>(base.gameObject, "info/attrValue/label2").text = this.getEquipmentAttrValue(newEquipVo, equipPos);
             // Toggling the object off and on makes NGUI refresh the widgets just filled.
             base.gameObject.SetActive(false);
             base.gameObject.SetActive(true);
