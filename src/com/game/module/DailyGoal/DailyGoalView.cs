@@ -156,21 +156,21 @@ namespace com.game.module.DailyGoal
         private void OnGetExp(byte type)
         {
             
-            string str1 = null;
-            string str2 = null;
+            string costText = null;
+            string expText = null;
             // Type 2 pays diamonds for half the missed exp; anything else pays coins for a
             // quarter. With integer division, GetExp_Exp 10 shows 5 and 2.
             if (type == 2)
             {
-                str1 = string.Format("[1aba00]{0}[-]",DailyGoalMode.Instance.GetExp_Diam) + LanguageManager.GetWord("DailyGoalView_400");
-                str2 = string.Format("[f96900]{0}[-]", DailyGoalMode.Instance.GetExp_Exp/2) + "(50%)";
+                costText = string.Format("[1aba00]{0}[-]",DailyGoalMode.Instance.GetExp_Diam) + LanguageManager.GetWord("DailyGoalView_400");
+                expText = string.Format("[f96900]{0}[-]", DailyGoalMode.Instance.GetExp_Exp/2) + "(50%)";
             }
             else
             {
-                str1 = string.Format("[1aba00]{0}[-]", DailyGoalMode.Instance.GetExp_Coin) + LanguageManager.GetWord("DailyGoalView_500");
-                str2 = string.Format("[f96900]{0}[-]", DailyGoalMode.Instance.GetExp_Exp / 4) + "(25%)";
+                costText = string.Format("[1aba00]{0}[-]", DailyGoalMode.Instance.GetExp_Coin) + LanguageManager.GetWord("DailyGoalView_500");
+                expText = string.Format("[f96900]{0}[-]", DailyGoalMode.Instance.GetExp_Exp / 4) + "(25%)";
             }
-            ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("DailyGoalView_600"), str1, str2), "OK_CANCEL", delegate(){
+            ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("DailyGoalView_600"), costText, expText), "OK_CANCEL", delegate(){
                 // The exp request is sent only if the player confirms; cancel does nothing.
                 DailyGoalMode.Instance.GetExp(type);
             }, NGUIText.Alignment.Automatic);
