@@ -36,11 +36,11 @@ namespace com.game.module.battle
             }
             else
             {
-                UILabel local1 = this.GoodsItem.FindInChild<UILabel>("num");
+                UILabel countLabel = this.GoodsItem.FindInChild<UILabel>("num");
                 // Gold text uses a smaller font than the item count set in SetMessage, which uses
                 // 22.
-                local1.fontSize = 20;
-                local1.text = desc;
+                countLabel.fontSize = 20;
+                countLabel.text = desc;
             }
         }
 
@@ -95,9 +95,9 @@ namespace com.game.module.battle
                 // draws above both and the frame above the background.
                 this.GoodsItem.FindInChild<UISprite>("effect_background").depth = 0x5dd;
                 this.GoodsItem.FindInChild<UISprite>("pzk").depth = 0x5df;
-                UILabel local1 = this.GoodsItem.FindInChild<UILabel>("num");
-                local1.depth = 0xbb8;
-                local1.fontSize = 0x16;
+                UILabel countLabel = this.GoodsItem.FindInChild<UILabel>("num");
+                countLabel.depth = 0xbb8;
+                countLabel.fontSize = 0x16;
                 // The table row is looked up after the icon is set, so a missing id still shows
                 // whatever setGoods drew.
                 this.Vo = BaseDataMgr.instance.GetDataById<SysItemVo>(goodsId);
