@@ -363,13 +363,13 @@ public class ExperienceView : BaseView<ExperienceView>
             dailyListLimit2 = list.FindAll(o => !ExperienceMode.Checklevel(o.id));
             dailyListLimit1.Sort((x, y) => Comparison1(x, y));
             dailyListLimit2.Sort((x, y) => Comparison2(x, y));
-            List<SysDailyActivityVo> temp = dailyListLimit1.FindAll(o => checkWeek(o.week,currentDay));
-            List<SysDailyActivityVo> temp1 = dailyListLimit1.FindAll(o => !checkWeek(o.week, currentDay));
-            temp.Sort((z, a) => comparison3(z, a));
-            temp1.Sort((j, l) => comparison4(j, l));
+            List<SysDailyActivityVo> todayList = dailyListLimit1.FindAll(o => checkWeek(o.week,currentDay));
+            List<SysDailyActivityVo> otherDayList = dailyListLimit1.FindAll(o => !checkWeek(o.week, currentDay));
+            todayList.Sort((z, a) => comparison3(z, a));
+            otherDayList.Sort((j, l) => comparison4(j, l));
             dailyListLimit1.Clear();
-            dailyListLimit1 = temp;
-            dailyListLimit1.AddRange(temp1);
+            dailyListLimit1 = todayList;
+            dailyListLimit1.AddRange(otherDayList);
            
             list.Clear();
             list = dailyListLimit1;
@@ -636,32 +636,32 @@ public class ExperienceView : BaseView<ExperienceView>
             {
                 boxItem[i].gameObject.SetActive(true);
             }
-            int value = 0;
-            int value1 = 0;
+            int leftHidden = 0;
+            int rightHidden = 0;
             for (int i = 0; i < leftValue.Length; i++)
             {
                 if (NewScrollview.transform.localPosition.x < leftValue[i])
                 {
-                    value++;
+                    leftHidden++;
                 }
             }
             for (int i = 0; i < rightValue.Length; i++)
             {
                 if (NewScrollview.transform.localPosition.x > rightValue[i])
                 {
-                    value1++;
+                    rightHidden++;
                 }
             }
-            if (value != 0)
+            if (leftHidden != 0)
             {
-                for (int i = 0; i < value; i++)
+                for (int i = 0; i < leftHidden; i++)
                 {
                     boxItem[i].gameObject.SetActive(false);
                 }
             }
-            if (value1 != 0)
+            if (rightHidden != 0)
             {
-                for (int i = boxItem.Count; i > boxItem.Count - value1; i--)
+                for (int i = boxItem.Count; i > boxItem.Count - rightHidden; i--)
                 {
                     boxItem[i - 1].gameObject.SetActive(false);
                 }
@@ -675,7 +675,7 @@ public class ExperienceView : BaseView<ExperienceView>
     /// <param name="isFirst">是否首次打开界面</param>
     void RetSetLivenessReward(bool isFirst)
     {
-        GameObject obj = null;
+        GameObject box = null;
 
         List<SysLivenessVo> list = BaseDataMgr.instance.GetDataListByType<SysLivenessVo>();
         float width = slider.backgroundWidget.width;
@@ -688,43 +688,43 @@ public class ExperienceView : BaseView<ExperienceView>
             {
                 continue;
             }
-            if (isFirst && obj == null)
+            if (isFirst && box == null)
             {
-                obj = FindChild("activitys/liveness/SliderScrollView/slider/items/0");
+                box = FindChild("activitys/liveness/SliderScrollView/slider/items/0");
             }
             else
             {
-                GameObject obj2 = FindChild("activitys/liveness/SliderScrollView/slider/items/" + vo.unikey);
-                if (obj2 == null)
+                GameObject existingBox = FindChild("activitys/liveness/SliderScrollView/slider/items/" + vo.unikey);
+                if (existingBox == null)
                 {
-                    obj = NGUITools.AddChild(obj.transform.parent.gameObject, obj);
+                    box = NGUITools.AddChild(box.transform.parent.gameObject, box);
                 }
                 else
                 {
-                    obj = obj2;
+                    box = existingBox;
                 }
             }
-            boxItem.Add(obj);
+            boxItem.Add(box);
             // The box is renamed to its unikey, and that name is later parsed as a ushort to
             // identify the tier, so unikey must fit in a ushort.
-            obj.name = vo.unikey.ToString();
+            box.name = vo.unikey.ToString();
 
-            ItemContainer ic = NGUITools.AddMissingComponent<ItemContainer>(obj).initContainer();
+            ItemContainer ic = NGUITools.AddMissingComponent<ItemContainer>(box).initContainer();
             ic.setTipsActive(false);
             ic.updateGoodsSprite(true);
             ic.FindChild("icon").SetActive(false);
             ic.FindChild("background").SetActive(false);
             ic.FindChild("hightlight").GetComponent<UISprite>().spriteName = string.Empty;
 
-            UILabel full = NGUITools.FindInChild<UILabel>(obj, "label");
+            UILabel full = NGUITools.FindInChild<UILabel>(box, "label");
             full.text = string.Format("[ffffff]{0}[-]", vo.unikey + LanguageManager.GetWord("ExperienceView_100"));
 
-            Vector3 pos = obj.transform.localPosition;
+            Vector3 pos = box.transform.localPosition;
             // The boxes are spread over the slider width, starting from its left edge plus 15.
             // Box i sits at the slider fill point i / (LivenessNumNeed - 1), or at the left edge
             // when only one tier is unlocked.
             pos.x = orignX + (LivenessNumNeed > 1 ? width * i / (LivenessNumNeed - 1) : 0f) + 15;
-            obj.transform.localPosition = pos;
+            box.transform.localPosition = pos;
 
 
             UISprite boxClose = NGUITools.FindInChild<UISprite>(ic.gameObject, "bg");
@@ -791,7 +791,7 @@ public class ExperienceView : BaseView<ExperienceView>
             {
 
                 string url = UrlUtils.GetUIEffectUrl("30054");
-                AssetManager.Instance.LoadAsset<GameObject>(url, delegate (GameObject obj1)
+                AssetManager.Instance.LoadAsset<GameObject>(url, delegate (GameObject prefab)
                 {
                     // The load finishes asynchronously, so the view may have closed by then. The
                     // effect is searched for again so that two overlapping loads do not attach it
@@ -804,9 +804,9 @@ public class ExperienceView : BaseView<ExperienceView>
                     }
                     else
                     {
-                        if (obj1 != null)
+                        if (prefab != null)
                         {
-                            eff = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                            eff = UnityEngine.Object.Instantiate(prefab) as GameObject;
                             CommonEffectControler.DoGameObject(eff, url);
                             eff.SetActive(false);
 
@@ -1092,8 +1092,8 @@ public class ExperienceView : BaseView<ExperienceView>
 
                 item.Update();
             }
-            bool state = false;
-            bool state2 = false;
+            bool dailyTips = false;
+            bool limitedTips = false;
             foreach (SysDailyActivityVo vo in datas)
             {
                 // Activity 18 needs attention only while the arena has something to collect.
@@ -1108,7 +1108,7 @@ public class ExperienceView : BaseView<ExperienceView>
                         }
                     }
 
-                    state = true;
+                    dailyTips = true;
                 }
                 // Activities 178 and 181 need attention only while the count the mode records is
                 // under their limit.
@@ -1125,13 +1125,13 @@ public class ExperienceView : BaseView<ExperienceView>
 
                         if (vo.type == 1)//策划说一直显示日常活动
                         {
-                            state = true;
+                            dailyTips = true;
                         }
                         else
                         {
                             if (vo.type == 2 && Singleton<ExperienceMode>.Instance.onceRedPoint_XSHD)
                             {
-                                state2 = true;
+                                limitedTips = true;
                             }
                         }
                         foreach (uint t in vo.tab)
@@ -1147,10 +1147,10 @@ public class ExperienceView : BaseView<ExperienceView>
                 else if (vo.id == 280)
                 {
                     // For activity 280, the daily hint follows the copy-point and college-reborn
-                    // flags. These flags overwrite state rather than adding to it.
+                    // flags. These flags overwrite dailyTips rather than adding to it.
                     if (ExperienceMode.CheckIsOpen(vo.id))
                     {
-                        state = Singleton<CopyPointMode>.Instance.ShowTips || Singleton<RoleRebornMode>.Instance.ShowCollegeReborn;
+                        dailyTips = Singleton<CopyPointMode>.Instance.ShowTips || Singleton<RoleRebornMode>.Instance.ShowCollegeReborn;
                     }
                 }
                
@@ -1161,13 +1161,13 @@ public class ExperienceView : BaseView<ExperienceView>
 
                         if (vo.type == 1)//策划说一直显示日常活动
                         {
-                            state = true;
+                            dailyTips = true;
                         }
                         else
                         {
                             if (vo.type == 2 && Singleton<ExperienceMode>.Instance.onceRedPoint_XSHD)
                             {
-                                state2 = true;
+                                limitedTips = true;
                             }
                         }
                         foreach (uint t in vo.tab)
@@ -1191,7 +1191,7 @@ public class ExperienceView : BaseView<ExperienceView>
             // Category 5's dot is on whenever any category needs attention, on top of its own
             // entry.
             leftToggle[5].FindChild("tips").SetActive(toggleTipes.Count > 0);
-            tips1.SetActive(state);
+            tips1.SetActive(dailyTips);
             // The next refresh is scheduled one second later.
             updateTime = Time.time + 1f;
         }
