@@ -443,10 +443,10 @@ namespace Com.Game.Module.Copy
 				// moves it up by the extra: with h = 120, height becomes 176 and y becomes 36.
 				if (h > 84) {
 					propertyBg.SetDimensions (296, (140 + h) - 84);
-					Vector3 v3 = Vector3.zero;
-					v3.y = h - 84;
+					Vector3 offset = Vector3.zero;
+					offset.y = h - 84;
 					if (showAnimal) {
-						TweenPosition tw = TweenPosition.Begin (properGo, 0.5f, v3, 0, UITweener.Method.BounceIn);
+						TweenPosition tw = TweenPosition.Begin (properGo, 0.5f, offset, 0, UITweener.Method.BounceIn);
 						tw.style = UITweener.Style.Once;
 						tw.OnEnd.Add (new EventDelegate (delegate() {
 							// The tween can end after the view is gone, so the callback checks it
@@ -458,7 +458,7 @@ namespace Com.Game.Module.Copy
 							}
 						}));
 					} else {
-						properGo.transform.localPosition = v3;
+						properGo.transform.localPosition = offset;
 					} 
 				}
 			} else {
@@ -582,15 +582,15 @@ namespace Com.Game.Module.Copy
 			if (copydetailViews != null && copydetailViews.panel != null) {
 				uint curMapId = Singleton<CopyPointMode>.Instance.GetCurMapId ();
 				// If the current stage is not on this page, the first row is selected instead.
-				int index2 = list.IndexOf (curMapId);
-				if (index2 == -1) {
-					index2 = 0;
+				int selectedIndex = list.IndexOf (curMapId);
+				if (selectedIndex == -1) {
+					selectedIndex = 0;
 				}
-				items [index2].GetComponent<CopyItem> ().SelectThisView ();
+				items [selectedIndex].GetComponent<CopyItem> ().SelectThisView ();
 				if (Singleton<CopyPointMode>.Instance.NeedScroll) {//是否要平滑拖动
 					// Fixed scroll offsets by row slot: slots 0 and 1 share -93, and slot 4 uses
 					// -650.
-					Vector3 scrollPos = new Vector3 (index2 <= 1 ? -93 : (index2 == 2 ? -389 : (index2 == 3 ? -573 : -650)), 33, 0);
+					Vector3 scrollPos = new Vector3 (selectedIndex <= 1 ? -93 : (selectedIndex == 2 ? -389 : (selectedIndex == 3 ? -573 : -650)), 33, 0);
 					SpringPanel.Begin (copydetailViews.panel.cachedGameObject, scrollPos, 8f);
 				}
 			}
