@@ -173,10 +173,10 @@ namespace Com.Game.Module.ClimbTower
                 string url = UrlUtils.GetUIEffectUrl(effectName);
 
                 AssetManager.Instance.LoadAsset<GameObject>
-                    (url, (obj1) =>
+                    (url, (prefab) =>
                     {
                        
-                        if (obj1 != null)
+                        if (prefab != null)
                         {
                             //当对象不存在时，不处理。
                             if (!item.gameObject)
@@ -184,7 +184,7 @@ namespace Com.Game.Module.ClimbTower
                                 return;
                             }
 
-                            RuelEffect = obj1;
+                            RuelEffect = prefab;
 
                             effect = item.gameObject.FindChild("Effect");
                             if (effect != null)
@@ -193,7 +193,7 @@ namespace Com.Game.Module.ClimbTower
                                 effect = null;
                             }
 
-                            GameObject tempEffect = GameObject.Instantiate(obj1) as GameObject;
+                            GameObject tempEffect = GameObject.Instantiate(prefab) as GameObject;
                             CommonEffectControler.DoGameObject(tempEffect, url);
                             NGUITools.SetLayer(tempEffect, LayerMask.NameToLayer("UIEffect"));
                             // The instance is kept inactive while it is renamed and reparented,
