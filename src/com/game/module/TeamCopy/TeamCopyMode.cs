@@ -156,10 +156,10 @@ namespace Com.Game.Module.TeamCopy
                 return;
             }
             //检测有无提示
-            for (int i = 0, count = this._teamInfo.list.Count; i < count; i++)
+            for (int i = 0, oldCount = this._teamInfo.list.Count; i < oldCount; i++)
             {
                 bool exit = false;
-                for (int t = 0, count1 = teamInfo.list.Count; t < count1; t++)
+                for (int t = 0, newCount = teamInfo.list.Count; t < newCount; t++)
                 {
                     if (teamInfo.list[t].id == _teamInfo.list[i].id)
                     {
@@ -388,10 +388,10 @@ namespace Com.Game.Module.TeamCopy
             return false;
         }
 
-        public void UpdateCanInviteList(List<ulong> list1, List<ulong> list2)
+        public void UpdateCanInviteList(List<ulong> friendIds, List<ulong> guildMemberIds)
         {
-            friendList = list1;
-            guildMemberList = list2;
+            friendList = friendIds;
+            guildMemberList = guildMemberIds;
             DataUpdate(UPDATE_CAN_INVITE);
         }
 
