@@ -539,11 +539,11 @@ namespace Com.Game.Module.RechangeAdd
 	            if (!String.IsNullOrEmpty(effectId))
 	            {
 		            string effectUrl = UrlUtils.GetUIEffectUrl(effectId);
-		            AssetManager.Instance.LoadAsset<GameObject>(effectUrl, (obj1) => {
+		            AssetManager.Instance.LoadAsset<GameObject>(effectUrl, (prefab) => {
 			            // The asset loads asynchronously. A result that arrives after close, or a
 			            // failed load, is dropped, and any existing effect is removed again first,
 			            // so repeated refreshes do not stack effects.
-			            if (IsOpened && obj1 != null)
+			            if (IsOpened && prefab != null)
 			            {
 				            effect = NGUITools.FindChild(item.gameObject, "Effect");
 				            if (effect != null)
@@ -551,7 +551,7 @@ namespace Com.Game.Module.RechangeAdd
 					            UnityEngine.Object.Destroy(effect);
 					            effect = null;
 				            }
-				            GameObject go = UnityEngine.Object.Instantiate(obj1) as GameObject;
+				            GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
 				            CommonEffectControler.DoGameObject(go, effectUrl);
 				            NGUITools.SetLayer(go, LayerMask.NameToLayer("UIEffect"));
 				            go.SetActive(false);
