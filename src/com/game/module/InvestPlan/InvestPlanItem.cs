@@ -43,8 +43,8 @@ public class InvestPlanItem
         labInfo = NGUITools.FindInChild<UILabel>(guildGameObejct, "info");
         hasGet = NGUITools.FindInChild<UISprite>(guildGameObejct, "hasget");
 
-        GameObject item1 = NGUITools.FindChild(guildGameObejct, "reward");
-        rewardContainer = NGUITools.AddMissingComponent<ItemContainer>(item1);
+        GameObject rewardObject = NGUITools.FindChild(guildGameObejct, "reward");
+        rewardContainer = NGUITools.AddMissingComponent<ItemContainer>(rewardObject);
         rewardContainer.initContainer();
         // Starts with an empty icon so the container has a valid look before any goods are set.
         Singleton<ItemManager>.Instance.InitItem(rewardContainer, Singleton<ItemManager>.Instance.EMPTY_ICON, ItemType.BaseGoods, true);
@@ -150,9 +150,9 @@ public class InvestPlanItem
             {
 
                 string url = UrlUtils.GetUIEffectUrl(effectId);
-                AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject prefab) =>
                 {
-                    if (obj1 != null)
+                    if (prefab != null)
                     {
                         if (item != null)
                         {
@@ -169,31 +169,31 @@ public class InvestPlanItem
                             UnityEngine.Object.Destroy(effect);
                             effect = null;
                         }
-                        GameObject obj = Object.Instantiate(obj1) as GameObject;
-                        CommonEffectControler.DoGameObject(obj, url);
+                        GameObject newEffect = Object.Instantiate(prefab) as GameObject;
+                        CommonEffectControler.DoGameObject(newEffect, url);
                         // Items under the NGUI layer get their effect on Viewport; any other layer
                         // puts it on TopUI.
                         switch (LayerMask.LayerToName(item.gameObject.layer))
                         {
                             case "NGUI":
-                                NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                                NGUITools.SetLayer(newEffect, LayerMask.NameToLayer("Viewport"));
                                 break;
                             default:
-                                NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                                NGUITools.SetLayer(newEffect, LayerMask.NameToLayer("TopUI"));
                                 break;
                         }
                         // Kept inactive while it is renamed and parented, then activated once
                         // placed.
-                        obj.SetActive(false);
-                        obj.name = "effect";
+                        newEffect.SetActive(false);
+                        newEffect.name = "effect";
 
-                        Vector3 scale = obj.transform.localScale;
-                        obj.transform.parent = item.transform;
-                        obj.transform.localPosition = Vector3.zero;
+                        Vector3 scale = newEffect.transform.localScale;
+                        newEffect.transform.parent = item.transform;
+                        newEffect.transform.localPosition = Vector3.zero;
                         // Fixed 0.8 scale; the saved original scale is not applied.
-                        obj.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-                        obj.transform.localEulerAngles = Vector3.zero;
-                        obj.SetActive(true);
+                        newEffect.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+                        newEffect.transform.localEulerAngles = Vector3.zero;
+                        newEffect.SetActive(true);
                     }
                 }, null, true,true,false,false,true);
             }
