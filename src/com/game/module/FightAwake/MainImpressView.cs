@@ -221,17 +221,17 @@ namespace com.game.module.FightAwake
         private int GetOpenNum()
         {
             int result = 0;
-            int num = 0;
-            int num2 = 0;
+            int firstLevel = 0;
+            int entryLevel = 0;
             List<SysImprintingOpen> dataListByType = BaseDataMgr.instance.GetDataListByType<SysImprintingOpen>();
             // Reading index 0 throws if the open table is empty.
-            num = dataListByType[0].lvl;
+            firstLevel = dataListByType[0].lvl;
             for (int i = 0; i < Singleton<ImpressMode>.Instance.FightIdList.Count; i++)
             {
                 for (int j = 0; j < dataListByType.Count; j++)
                 {
-                    num2 = Singleton<ImpressMode>.Instance.FightIdList[i].lvl;
-                    if (num2 >= dataListByType[j].lvl)
+                    entryLevel = Singleton<ImpressMode>.Instance.FightIdList[i].lvl;
+                    if (entryLevel >= dataListByType[j].lvl)
                     {
                         result++;
                     }
