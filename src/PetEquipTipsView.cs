@@ -104,8 +104,8 @@ class PetEquipTipsView : BaseView<PetEquipTipsView>
 
         // Only the first pair of the parsed attribute list is shown, read as property id then
         // value; an empty attr string would leave no first row to index.
-        int[][] attrInt2 = StringUtils.GetArrayStringToInt2(_itemVo.attr);
-        lab_val.text = VoUtils.RoleAttrFormat((PropertyConst)attrInt2[0][0], ((uint)attrInt2[0][1]));
+        int[][] attrPairs = StringUtils.GetArrayStringToInt2(_itemVo.attr);
+        lab_val.text = VoUtils.RoleAttrFormat((PropertyConst)attrPairs[0][0], ((uint)attrPairs[0][1]));
 
         lab_desc.text = _itemVo.desc;
         lab_num.text = Singleton<TrumpEquipMode>.Instance.GetPetEquipCount((uint)_itemVo.id).ToString();
@@ -275,14 +275,14 @@ class PetEquipTipsView : BaseView<PetEquipTipsView>
     {
         string url = UrlUtils.GetUIEffectUrl("30053");
 
-        AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+        AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
         {
             // The load is asynchronous; the result is dropped if the parent is gone or the view
             // closed meanwhile.
             if (parent == null || !IsOpened)
                 return;
 
-            if (obj1 != null)
+            if (prefab != null)
             {
                 // Any earlier copy is destroyed first so repeated loads never stack two effects
                 // under one parent.
@@ -293,7 +293,7 @@ class PetEquipTipsView : BaseView<PetEquipTipsView>
                     oldEffect = null;
                 }
 
-                GameObject go = GameObject.Instantiate(obj1);
+                GameObject go = GameObject.Instantiate(prefab);
                 CommonEffectControler.DoGameObject(go, url);
 
                 switch (LayerMask.LayerToName(parent.layer))
