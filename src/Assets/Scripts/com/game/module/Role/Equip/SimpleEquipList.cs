@@ -435,9 +435,9 @@ namespace Assets.Scripts.com.game.module.Role.Equip
 
                 strenEffectId = effectId;
                 var url = UrlUtils.GetUIEffectUrl(effectId);
-                AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (GameObject prefab) =>
                 {
-                    if (obj1 != null)
+                    if (prefab != null)
                     {
                         // The load is asynchronous; the slot may be gone by the time it finishes,
                         // so the result is dropped.
@@ -454,39 +454,39 @@ namespace Assets.Scripts.com.game.module.Role.Equip
                             return;
                         }
 
-                        var obj = NGUITools.AddChild(go.go, effect_background);
-                        obj = (GameObject)Object.Instantiate(obj1);
-                        CommonEffectControler.DoGameObject(obj, url);
+                        var newEffect = NGUITools.AddChild(go.go, effect_background);
+                        newEffect = (GameObject)Object.Instantiate(prefab);
+                        CommonEffectControler.DoGameObject(newEffect, url);
                         // The effect is put on "Viewport" when this view is on the NGUI layer, and
                         // on "TopUI" otherwise.
                         switch (LayerMask.LayerToName(gameObject.layer))
                         {
                             case "NGUI":
-                                NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                                NGUITools.SetLayer(newEffect, LayerMask.NameToLayer("Viewport"));
                                 break;
                             default:
-                                NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
+                                NGUITools.SetLayer(newEffect, LayerMask.NameToLayer("TopUI"));
                                 break;
                         }
                         // The object is kept inactive while it is reparented and transformed, then
                         // activated.
-                        obj.SetActive(false);
+                        newEffect.SetActive(false);
 
-                        obj.name = "effect";
-                        obj.transform.parent = go.go.transform;
-                        obj.transform.localPosition = Vector3.zero;
-                        obj.transform.localScale = new Vector3(0.8f, 0.8f, 1);
-                        obj.transform.localEulerAngles = Vector3.zero;
-                        obj.SetActive(true);
+                        newEffect.name = "effect";
+                        newEffect.transform.parent = go.go.transform;
+                        newEffect.transform.localPosition = Vector3.zero;
+                        newEffect.transform.localScale = new Vector3(0.8f, 0.8f, 1);
+                        newEffect.transform.localEulerAngles = Vector3.zero;
+                        newEffect.SetActive(true);
 
                         //修改特效图的深度到最上
-                        var spr = obj.GetComponentInChildren<UISprite>();
+                        var spr = newEffect.GetComponentInChildren<UISprite>();
                         if (spr != null)
                         {
                             // Sets the first sprite one above the highest depth among all sprites
                             // in the effect; for example depths 3 and 7 give 8.
                             var depth = 0;
-                            var sprs = obj.GetComponentsInChildren<UISprite>();
+                            var sprs = newEffect.GetComponentsInChildren<UISprite>();
                             foreach (var sp in sprs)
                             {
                                 if (depth <= sp.depth)
