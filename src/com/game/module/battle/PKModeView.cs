@@ -226,12 +226,12 @@ namespace com.game.module.battle
                 {
                     container.SetActive(false);
                 }
-                foreach (uint num2 in MapParser.Instance.MapVo.choice_pk)
+                foreach (uint modeId in MapParser.Instance.MapVo.choice_pk)
                 {
                     length++;
                     // Each choice_pk value is a 1-based mode id mapped to its grid child;
                     // duplicates still increase length and make the background taller.
-                    this.pkModesCont[num2 - 1].SetActive(true);
+                    this.pkModesCont[modeId - 1].SetActive(true);
                 }
                 // The background grows by one cell per allowed mode plus 8 pixels of padding, for
                 // example three modes with 40-pixel cells give 128.
