@@ -1322,10 +1322,10 @@ namespace com.game.consts
                 result[PropertyConst.att_m_max] = (int)equipVo.att_m_max + (int)(((int)next.att_m_max - (int)equipVo.att_m_max) * value);
                 // Luck is not interpolated. It always comes from extra_attr, in both branches.
                 result[PropertyConst.luck] = calcuEquipExtraAttr(equipVo.extra_attr, _pGoodsInfo);
-                int currentValue = (int)equipVo.att_p_min;
-                result[PropertyConst.att_p_min] = currentValue + (int)((next.att_p_min - currentValue) * value);
-                int currentValue2 = (int)equipVo.att_m_min;
-                result[PropertyConst.att_m_min] = currentValue2 + (int)((next.att_m_min - currentValue2) * value);
+                int baseAttPMin = (int)equipVo.att_p_min;
+                result[PropertyConst.att_p_min] = baseAttPMin + (int)((next.att_p_min - baseAttPMin) * value);
+                int baseAttMMin = (int)equipVo.att_m_min;
+                result[PropertyConst.att_m_min] = baseAttMMin + (int)((next.att_m_min - baseAttMMin) * value);
             }
             else
             {
@@ -1335,10 +1335,10 @@ namespace com.game.consts
                 result[PropertyConst.att_p_max] = (int)equipVo.att_p_max;
                 result[PropertyConst.att_m_max] = (int)equipVo.att_m_max;
                 result[PropertyConst.luck] = calcuEquipExtraAttr(equipVo.extra_attr, _pGoodsInfo);
-                int Value = (int)equipVo.att_p_min;
-                result[PropertyConst.att_p_min] = Value;
-                int Value2 = (int)equipVo.att_m_min;
-                result[PropertyConst.att_m_min] = Value2;
+                int baseAttPMin = (int)equipVo.att_p_min;
+                result[PropertyConst.att_p_min] = baseAttPMin;
+                int baseAttMMin = (int)equipVo.att_m_min;
+                result[PropertyConst.att_m_min] = baseAttMMin;
             }
 
             return result;
@@ -1785,29 +1785,29 @@ namespace com.game.consts
             for (int i = 0; i < propertys.Length; i++)
             {
                 PropertyConst propertyType = (PropertyConst)propertys[i][0];
-                float Value = 0;
+                float amount = 0;
                 switch (propertys[i][0])
                 {
                     case 0:
-                        Value = propertys[i][2];
+                        amount = propertys[i][2];
                         break;
                     case 1:
-                        float Value2 = propertys[i][2] / 10000f;
-                        Value = MeVo.instance.GetAttrValueById(propertyType) * Value2;
+                        float ratio = propertys[i][2] / 10000f;
+                        amount = MeVo.instance.GetAttrValueById(propertyType) * ratio;
                         break;
                     case 2:
-                        float Value3 = propertys[i][2] / 100f;
-                        Value = MeVo.instance.GetAttrValueById(propertyType) * Value3;
+                        float percent = propertys[i][2] / 100f;
+                        amount = MeVo.instance.GetAttrValueById(propertyType) * percent;
                         break;
                 }
 
                 if (attrDic.ContainsKey(propertyType))
                 {
-                    attrDic[propertyType] += (int)Value;
+                    attrDic[propertyType] += (int)amount;
                 }
                 else
                 {
-                    attrDic.Add(propertyType, (int)Value);
+                    attrDic.Add(propertyType, (int)amount);
                 }
             }
             return CalcFightPoint(attrDic, true);
