@@ -216,10 +216,10 @@ namespace com.game.module.login
         {
             if (!result)
             {
-                string serverLstUrl2 = SeverListUrl2;
-                if (serverLstUrl2 != null)
+                string backupUrl = SeverListUrl2;
+                if (backupUrl != null)
                 {
-                    StartCoroutine(RequestServerInfo(serverLstUrl2, null));
+                    StartCoroutine(RequestServerInfo(backupUrl, null));
                 }
                 else
                 {
