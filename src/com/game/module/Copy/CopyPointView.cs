@@ -714,7 +714,7 @@ namespace Com.Game.Module.Copy
                 //到达章节领奖条件领取章节领奖
                 labGet.text = LanguageManager.GetWord("CopyPointView_200");
                 status.text = LanguageManager.GetWord("CopyPointView_300");
-                btnOk.onClick = delegate (GameObject obj1)
+                btnOk.onClick = delegate (GameObject button)
                 {
                     Singleton<CopyMode>.Instance.ApplyGetAllstarsReward(selectCopyTypeId, (byte)phase);
                 };
