@@ -171,9 +171,9 @@ namespace Assets.Scripts.com.game.module.BossBook
             {
                 isInited = true;
                 var scrollView = FindInChild<UIScrollView>("list");
-                var grid1 = FindInChild<UIGrid>("list/grid");
-                grid1.onReposition = scrollView.ResetPosition;
-                grid1.Reposition();
+                var uiGrid = FindInChild<UIGrid>("list/grid");
+                uiGrid.onReposition = scrollView.ResetPosition;
+                uiGrid.Reposition();
             }
 
             NGUITools.SetActive(btnhhhd, Singleton<BossBookMode>.Instance.ShowTips);
