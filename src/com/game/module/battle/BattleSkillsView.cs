@@ -507,15 +507,15 @@ namespace com.game.module.battle
 			// that has not run.
 			this.CallBackEve.Clear();
 			UISprite uISprite = this._skillIcons[index - 1];
-			UISprite uISprite2 = NGUITools.FindInChild<UISprite>(this._skillButtons[index - 1].gameObject, "ShowIcon");
-			uISprite2.atlas = Singleton<AtlasManager>.Instance.GetAtlas("SkillIcon");
+			UISprite flyIcon = NGUITools.FindInChild<UISprite>(this._skillButtons[index - 1].gameObject, "ShowIcon");
+			flyIcon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("SkillIcon");
 			// MeVo.skills[0] is the normal attack, so button `index` shows skills[index].
 			SysSkillBaseVo dataById = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(MeVo.instance.skills[index]);
-			uISprite2.spriteName = dataById.icon.ToString();
-			NGUITools.SetActive(uISprite2, true);
-			TweenPosition component = uISprite2.GetComponent<TweenPosition>();
-			TweenScale component2 = uISprite2.GetComponent<TweenScale>();
-			TweenPlay component3 = uISprite2.GetComponent<TweenPlay>();
+			flyIcon.spriteName = dataById.icon.ToString();
+			NGUITools.SetActive(flyIcon, true);
+			TweenPosition tweenPosition = flyIcon.GetComponent<TweenPosition>();
+			TweenScale tweenScale = flyIcon.GetComponent<TweenScale>();
+			TweenPlay tweenPlay = flyIcon.GetComponent<TweenPlay>();
 			GameObject gameObject = NGUITools.FindChild(this._skillButtons[index - 1].gameObject, "lock");
 			uISprite.color = ColorConst.GRAY_COLOR;
 			this._canUse[index - 1] = false;
@@ -524,7 +524,7 @@ namespace com.game.module.battle
 				gameObject.SetActive(true);
 				NGUITools.FindInChild<UILabel>(gameObject, "Label").text = string.Format("Lv.{0}", Singleton<GuideSkillOpen>.Instance.GetSkillOpenLevel(index));
 			}
-			this.SetTweenInfoOpenView(component2, component, component3, index, uISprite2);
+			this.SetTweenInfoOpenView(tweenScale, tweenPosition, tweenPlay, index, flyIcon);
 		}
 		/// <summary>
 		/// Shrinks the flying icon from 1 to 0.7 and moves it to the button centre in 0.75 s. When
@@ -553,11 +553,11 @@ namespace com.game.module.battle
 			tpl.onFinished = this.CallBackEve;
 		}
 		/// <summary>
-		/// Rebuilds attack and skill icons for the current state. Without awakening, list holds the
-		/// learned skills with the attack at index 0, so button i shows list[i+1]. With awakening,
-		/// list holds the awakening skills minus the break-level-1 set, and list2 holds the
-		/// break-level-10 set minus the same set; button i shows list[i], or, if that is missing,
-		/// the still-locked list2[i].
+		/// Rebuilds attack and skill icons for the current state. Without awakening, skillIds holds the
+		/// learned skills with the attack at index 0, so button i shows skillIds[i+1]. With awakening,
+		/// skillIds holds the awakening skills minus the break-level-1 set, and lockedSkillIds holds the
+		/// break-level-10 set minus the same set; button i shows skillIds[i], or, if that is missing,
+		/// the still-locked lockedSkillIds[i].
 		/// </summary>
 		public void SetSkillIcon()
 		{
@@ -572,45 +572,45 @@ namespace com.game.module.battle
 			// Default attack icon name is the job number followed by "000"; awakening below
 			// overrides it.
 			this._normalAttackIcon.spriteName = (this._normalAttackIconChange.spriteName = MeVo.instance.job + "000");
-			List<uint> list = new List<uint>();
-			List<uint> list2 = new List<uint>();
+			List<uint> skillIds = new List<uint>();
+			List<uint> lockedSkillIds = new List<uint>();
 			if (MeVo.instance.FightSpirit == null)
 			{
-				list.AddRange(MeVo.instance.skills);
+				skillIds.AddRange(MeVo.instance.skills);
 			}
 			else
 			{
-				list.AddRange(MeVo.instance.FightSpirit.skills);
+				skillIds.AddRange(MeVo.instance.FightSpirit.skills);
 				SysFightAwakeBreak breakInfo = BaseDataMgr.instance.GetBreakInfo(MeVo.instance.FightSpirit.fsId, 1);
-				SysFightAwakeBreak breakInfo2 = BaseDataMgr.instance.GetBreakInfo(MeVo.instance.FightSpirit.fsId, 10);
+				SysFightAwakeBreak breakInfo10 = BaseDataMgr.instance.GetBreakInfo(MeVo.instance.FightSpirit.fsId, 10);
 				// Jobs are 1-based, so the per-job row is job - 1.
 				uint[] array = breakInfo.getskill[MeVo.instance.job - 1];
-				list2.AddRange(breakInfo2.getskill[MeVo.instance.job - 1]);
-				int num = breakInfo.getskill[MeVo.instance.job - 1].Length;
-				for (int i = 0; i < num; i++)
+				lockedSkillIds.AddRange(breakInfo10.getskill[MeVo.instance.job - 1]);
+				int breakSkillCount = breakInfo.getskill[MeVo.instance.job - 1].Length;
+				for (int i = 0; i < breakSkillCount; i++)
 				{
-					if (list.Contains(array[i]))
+					if (skillIds.Contains(array[i]))
 					{
-						list.Remove(array[i]);
+						skillIds.Remove(array[i]);
 					}
-					if (list2.Contains(array[i]))
+					if (lockedSkillIds.Contains(array[i]))
 					{
-						list2.Remove(array[i]);
+						lockedSkillIds.Remove(array[i]);
 					}
 				}
 				// The first awakening skill left after removal becomes the attack icon; if none is
 				// left, entry 2 of the break-level-1 set is used.
-				if (list.Count != 0)
+				if (skillIds.Count != 0)
 				{
-					SysSkillBaseVo dataById = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(list[0]);
+					SysSkillBaseVo dataById = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skillIds[0]);
 					string iconName = dataById.icon.ToString(CultureInfo.InvariantCulture);
 					this._normalAttackIcon.spriteName = (this._normalAttackIconChange.spriteName = iconName);
 				}
 				else
 				{
-					SysSkillBaseVo dataById2 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(array[2]);
-					string iconName2 = dataById2.icon.ToString(CultureInfo.InvariantCulture);
-					this._normalAttackIcon.spriteName = (this._normalAttackIconChange.spriteName = iconName2);
+					SysSkillBaseVo fallbackSkill = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(array[2]);
+					string fallbackIcon = fallbackSkill.icon.ToString(CultureInfo.InvariantCulture);
+					this._normalAttackIcon.spriteName = (this._normalAttackIconChange.spriteName = fallbackIcon);
 				}
 			}
 			this._normalAttackIcon.atlas = this._skillAtlas;
@@ -618,16 +618,16 @@ namespace com.game.module.battle
 			{
 				UISprite uISprite = this._skillIcons[i];
 				uISprite.atlas = this._skillAtlas;
-				int num2 = i + 1;
+				int slot = i + 1;
 				GameObject gameObject = NGUITools.FindChild(this._skillButtons[i].gameObject, "lock");
 				if (MeVo.instance.FightSpirit == null)
 				{
 					// A skill id of 0 means an empty slot. A skill also needs its tutorial unlock
 					// to count as usable.
-					if (list.Count > num2 && list[num2] != 0u && Singleton<GuideSkillOpen>.Instance.IsSkillOpen(num2))
+					if (skillIds.Count > slot && skillIds[slot] != 0u && Singleton<GuideSkillOpen>.Instance.IsSkillOpen(slot))
 					{
-						SysSkillBaseVo dataById3 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(list[num2]);
-						uISprite.spriteName = dataById3.icon.ToString(CultureInfo.InvariantCulture);
+						SysSkillBaseVo skillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skillIds[slot]);
+						uISprite.spriteName = skillVo.icon.ToString(CultureInfo.InvariantCulture);
 						uISprite.color = ColorConst.WHITE_COLOR;
 						this._canUse[i] = true;
 						if (gameObject != null && MeVo.instance.FightSpirit == null)
@@ -638,17 +638,17 @@ namespace com.game.module.battle
 					}
 					else
 					{
-						if (list.Count > num2)
+						if (skillIds.Count > slot)
 						{
-							SysSkillBaseVo dataById4 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(list[num2]);
-							uISprite.spriteName = dataById4.icon.ToString(CultureInfo.InvariantCulture);
+							SysSkillBaseVo skillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skillIds[slot]);
+							uISprite.spriteName = skillVo.icon.ToString(CultureInfo.InvariantCulture);
 						}
 						uISprite.color = ColorConst.GRAY_COLOR;
 						this._canUse[i] = false;
 						if (gameObject != null)
 						{
 							gameObject.SetActive(true);
-							NGUITools.FindInChild<UILabel>(gameObject, "Label").text = string.Format("Lv.{0}", Singleton<GuideSkillOpen>.Instance.GetSkillOpenLevel(num2));
+							NGUITools.FindInChild<UILabel>(gameObject, "Label").text = string.Format("Lv.{0}", Singleton<GuideSkillOpen>.Instance.GetSkillOpenLevel(slot));
 						}
 					}
 					// Normal mode never hides a button; a locked one stays visible with its level
@@ -657,10 +657,10 @@ namespace com.game.module.battle
 				}
 				else
 				{
-					if (list.Count > i && list[i] != 0u)
+					if (skillIds.Count > i && skillIds[i] != 0u)
 					{
-						SysSkillBaseVo dataById5 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(list[i]);
-						uISprite.spriteName = dataById5.icon.ToString(CultureInfo.InvariantCulture);
+						SysSkillBaseVo skillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skillIds[i]);
+						uISprite.spriteName = skillVo.icon.ToString(CultureInfo.InvariantCulture);
 						uISprite.color = ColorConst.WHITE_COLOR;
 						this._canUse[i] = true;
 						// In awakening mode the lock child is used without a null check, so each
@@ -668,14 +668,14 @@ namespace com.game.module.battle
 						gameObject.SetActive(false);
 						this._skillButtons[i].SetActive(true);
 					}
-					else if (list2.Count > i && list2[i] != 0u)
+					else if (lockedSkillIds.Count > i && lockedSkillIds[i] != 0u)
 					{
-						SysSkillBaseVo dataById6 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(list2[i]);
-						uISprite.spriteName = dataById6.icon.ToString(CultureInfo.InvariantCulture);
+						SysSkillBaseVo skillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(lockedSkillIds[i]);
+						uISprite.spriteName = skillVo.icon.ToString(CultureInfo.InvariantCulture);
 						uISprite.color = ColorConst.GRAY_COLOR;
 						this._canUse[i] = false;
 						gameObject.SetActive(true);
-						NGUITools.FindInChild<UILabel>(gameObject, "Label").text = string.Format("{0}", Singleton<GuideSkillOpen>.Instance.FightAwakeOpenLevel(num2));
+						NGUITools.FindInChild<UILabel>(gameObject, "Label").text = string.Format("{0}", Singleton<GuideSkillOpen>.Instance.FightAwakeOpenLevel(slot));
 					}
 					else
 					{
@@ -817,56 +817,56 @@ namespace com.game.module.battle
 				// CD arrays are indexed by skill type; normal buttons use types 4..7. While
 				// awakened they shift down one, to 3..6, to match the skill type - 1 sent in
 				// CallSkill.
-				int num = 4;
-				int num2 = 5;
-				int num3 = 6;
-				int num4 = 7;
-                int num5 = 4;
+				int skill1Type = 4;
+				int skill2Type = 5;
+				int skill3Type = 6;
+				int skill4Type = 7;
+                int firstSkillType = 4;
 				if (MeVo.instance.FightSpirit != null)
 				{
-					num--;
-					num2--;
-					num3--;
-					num4--;
-					num5 = 3;
+					skill1Type--;
+					skill2Type--;
+					skill3Type--;
+					skill4Type--;
+					firstSkillType = 3;
 				}
 				// Shade fraction is remaining / total / ratio. For example 3 s left of 6 s at
 				// ratio 1 gives 0.5.
-				this._skill1Cd.GetComponent<UISprite>().fillAmount = leftCdTimes[num] / totalCdTimes[num] / totalCdTimeRadio[num];
-				this._skill2Cd.GetComponent<UISprite>().fillAmount = leftCdTimes[num2] / totalCdTimes[num2] / totalCdTimeRadio[num2];
-				this._skill3Cd.GetComponent<UISprite>().fillAmount = leftCdTimes[num3] / totalCdTimes[num3] / totalCdTimeRadio[num3];
-				this._skill4Cd.GetComponent<UISprite>().fillAmount = leftCdTimes[num4] / totalCdTimes[num4] / totalCdTimeRadio[num4];
+				this._skill1Cd.GetComponent<UISprite>().fillAmount = leftCdTimes[skill1Type] / totalCdTimes[skill1Type] / totalCdTimeRadio[skill1Type];
+				this._skill2Cd.GetComponent<UISprite>().fillAmount = leftCdTimes[skill2Type] / totalCdTimes[skill2Type] / totalCdTimeRadio[skill2Type];
+				this._skill3Cd.GetComponent<UISprite>().fillAmount = leftCdTimes[skill3Type] / totalCdTimes[skill3Type] / totalCdTimeRadio[skill3Type];
+				this._skill4Cd.GetComponent<UISprite>().fillAmount = leftCdTimes[skill4Type] / totalCdTimes[skill4Type] / totalCdTimeRadio[skill4Type];
                 for (int i = 0; i < 4; i++)
 				{
                     // A CD within 0.2 s of its full length counts as just started; the flag clears
                     // when it reaches zero.
-                    if ((double)leftCdTimes[i + num5] > (double)totalCdTimes[i + num5] - 0.2 && totalCdTimes[i + num5] > 0f)
+                    if ((double)leftCdTimes[i + firstSkillType] > (double)totalCdTimes[i + firstSkillType] - 0.2 && totalCdTimes[i + firstSkillType] > 0f)
 					{
 						this._isIncd[i] = true;
 					}
-                    if (this._isIncd[i] && leftCdTimes[i + num5] <= 0f)
+                    if (this._isIncd[i] && leftCdTimes[i + firstSkillType] <= 0f)
 					{
 						this._isIncd[i] = false;
 					}
-                    if (leftCdTimes[i + num5] > 0f)
+                    if (leftCdTimes[i + firstSkillType] > 0f)
 					{
                         // The seconds label shows only when the ratio is exactly 1. It rounds up,
                         // so 2.3 s shows "3".
-                        if ((double)leftCdTimeRadio[i + num5] != 1.0)
+                        if ((double)leftCdTimeRadio[i + firstSkillType] != 1.0)
 						{
 							this._skillCdTimeLabels[i].gameObject.SetActive(false);
 						}
 						else
 						{
 							this._skillCdTimeLabels[i].gameObject.SetActive(true);
-                            this._skillCdTimeLabels[i].text = (int)(leftCdTimes[i + num5] + 1f) + string.Empty;
+                            this._skillCdTimeLabels[i].text = (int)(leftCdTimes[i + firstSkillType] + 1f) + string.Empty;
 						}
 					}
 					else
 					{
                         // With no CD running, the shade becomes full when current MP is below the
                         // skill's cost, and empty otherwise.
-                        this._skillCdGameObjects[i].GetComponent<UISprite>().fillAmount = ((skillMpCost[i + num5] > (long)((ulong)MeVo.instance.CurMp)) ? 1 : 0);
+                        this._skillCdGameObjects[i].GetComponent<UISprite>().fillAmount = ((skillMpCost[i + firstSkillType] > (long)((ulong)MeVo.instance.CurMp)) ? 1 : 0);
 						this._skillCdTimeLabels[i].gameObject.SetActive(false);
 					}
 				}
@@ -1423,23 +1423,23 @@ namespace com.game.module.battle
 		private void UpdateButtonOpenState()
 		{
 			this.isUpdatingBtn = false;
-			List<int> list = new List<int>();
-			foreach (int current in this.openCheckList.Keys)
+			List<int> openedIds = new List<int>();
+			foreach (int id in this.openCheckList.Keys)
 			{
-				bool flag = OpenLevelLimitManager.CheckOpenState(current, false);
+				bool flag = OpenLevelLimitManager.CheckOpenState(id, false);
 				if (flag)
 				{
-					list.Add(current);
-					Button button = this.openCheckList[current];
+					openedIds.Add(id);
+					Button button = this.openCheckList[id];
 					if (FunOpenMgr.Instance.CheckNeedAddToOpenList(button.gameObject))
 					{
 						button.SetActive(true);
 					}
 				}
 			}
-			foreach (int current2 in list)
+			foreach (int openedId in openedIds)
 			{
-				this.openCheckList.Remove(current2);
+				this.openCheckList.Remove(openedId);
 			}
 		}
 		/// <summary>
@@ -1590,10 +1590,10 @@ namespace com.game.module.battle
 					}
 				}
 				AppMap.Instance.me.Controller.SkillController.InitTotalCdTime();
-				UISprite uISprite2 = NGUITools.FindInChild<UISprite>(this._btnAttackChange.gameObject, "icon");
-				uISprite2.atlas = this._skillAtlas;
-				SysSkillBaseVo dataById2 = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(learnedSkillList[0]);
-				uISprite2.spriteName = dataById2.icon.ToString(CultureInfo.InvariantCulture) + "00";
+				UISprite attackIcon = NGUITools.FindInChild<UISprite>(this._btnAttackChange.gameObject, "icon");
+				attackIcon.atlas = this._skillAtlas;
+				SysSkillBaseVo attackSkill = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(learnedSkillList[0]);
+				attackIcon.spriteName = attackSkill.icon.ToString(CultureInfo.InvariantCulture) + "00";
 				if (MeVo.instance.ChangedTriggerType == 1)
 				{
 					this.sliderChange.SetActive(true);
