@@ -75,24 +75,24 @@ namespace Com.Game.Module.Exchange
 
         private void addInpNum(int add)
         {
-            int num = int.Parse(this.inpNum.value);
-            num += add;
-            int num2 = 0;
+            int amount = int.Parse(this.inpNum.value);
+            amount += add;
+            int cap = 0;
             // The cap on the picker is sum when it lies in 1..99, otherwise 99. For example, sum 5
             // gives 5, while sum 0 or sum 150 gives 99.
-            num2 = ((this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63)) ? this.exchangeInfo.sum : 0x63;
+            cap = ((this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63)) ? this.exchangeInfo.sum : 0x63;
             // A step is applied only when the new value stays within 1, maxNum and the cap;
             // otherwise the field keeps its old value.
-            if (((num > 0) && (num <= this.maxNum)) && (num <= num2))
+            if (((amount > 0) && (amount <= this.maxNum)) && (amount <= cap))
             {
-                this.inpNum.value = num.ToString();
+                this.inpNum.value = amount.ToString();
                 this.ShowNumInfo(false);
             }
             // Stepping onto or past the cap pins the field to the cap, even when that cap is above
             // maxNum.
-            if (num >= num2)
+            if (amount >= cap)
             {
-                this.inpNum.value = num2.ToString();
+                this.inpNum.value = cap.ToString();
                 this.ShowNumInfo(false);
             }
         }
@@ -143,15 +143,15 @@ namespace Com.Game.Module.Exchange
                 this.sourceItems[n] = container;
                 this.labNums[n] = NGUITools.FindInChild<UILabel>(this.obj, "num" + n);
             }
-            for (int num3 = 0; num3 < this.destItem.Length; num3++)
+            for (int destIndex = 0; destIndex < this.destItem.Length; destIndex++)
             {
-                GameObject obj3 = NGUITools.FindChild(this.obj, "dest" + num3);
-                ItemContainer container2 = NGUITools.AddMissingComponent<ItemContainer>(obj3);
-                container2.initContainer();
-                container2.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-                this.destItem[num3] = container2;
-                this.labDestNum[num3] = NGUITools.FindInChild<UILabel>(this.obj, "numdest" + num3);
-                this.labDestNum[num3].color = ColorConst.WHITE_COLOR;
+                GameObject destChild = NGUITools.FindChild(this.obj, "dest" + destIndex);
+                ItemContainer destContainer = NGUITools.AddMissingComponent<ItemContainer>(destChild);
+                destContainer.initContainer();
+                destContainer.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+                this.destItem[destIndex] = destContainer;
+                this.labDestNum[destIndex] = NGUITools.FindInChild<UILabel>(this.obj, "numdest" + destIndex);
+                this.labDestNum[destIndex].color = ColorConst.WHITE_COLOR;
             }
             // The first reward's position is recorded.
             GameObject dest = NGUITools.FindChild(this.obj, "dest0");
@@ -215,14 +215,14 @@ namespace Com.Game.Module.Exchange
                 this.remainSecond = (uint) this.exchangeInfo.countdown;
                 this.lastTime = Time.time;
                 this.SetTime();
-                int num = 0;
-                int num2 = 0;
+                int sumCap = 0;
+                int countCap = 0;
                 // The same 1..99 rule applies here to both sum and count for the button text.
-                num = (this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63) ? ((int) this.exchangeInfo.sum) : 0x63;
-                num2 = (this.exchangeInfo.count != 0) && (this.exchangeInfo.count <= 0x63) ? ((int) this.exchangeInfo.count) : 0x63;
+                sumCap = (this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63) ? ((int) this.exchangeInfo.sum) : 0x63;
+                countCap = (this.exchangeInfo.count != 0) && (this.exchangeInfo.count <= 0x63) ? ((int) this.exchangeInfo.count) : 0x63;
                 this.labName.text = this.exchangeInfo.name;
                 ExchangeMode.LimitType type = (ExchangeMode.LimitType) this.exchangeInfo.type;
-                this.btnExchange.label.text = LanguageManager.GetWord("ActExchangeItem_800") + num2 + "/" + num;
+                this.btnExchange.label.text = LanguageManager.GetWord("ActExchangeItem_800") + countCap + "/" + sumCap;
                 this.dengyuObj.transform.localPosition = this.dengyuPos;
                 bool flag = true;
                 this.num = 0;
@@ -307,7 +307,7 @@ namespace Com.Game.Module.Exchange
         {
             // The warning flag and the button state are rebuilt from scratch on every call.
             this.isDiambind_Mgr = false;
-            int num = int.Parse(this.inpNum.value);
+            int quantity = int.Parse(this.inpNum.value);
             this.btnExchange.label.color = new Color(254f, 1f, 0.4901961f);
             this.btnExchange.label.effectStyle = UILabel.Effect.Outline;
             NGUITools.SetButtonEnabled(this.btnExchange, true);
@@ -327,63 +327,63 @@ namespace Com.Game.Module.Exchange
                 {
                     // This starts as the bag count. The currency ids below replace it with the
                     // wallet amount and show only the unit cost.
-                    uint num2 = (uint) Singleton<GoodsMode>.Instance.getGoodsCountInBag(this.exchangeInfo.costList[i].id, -1);
-                    int num3 = ((int) this.exchangeInfo.costList[i].count) * num;
+                    uint owned = (uint) Singleton<GoodsMode>.Instance.getGoodsCountInBag(this.exchangeInfo.costList[i].id, -1);
+                    int totalCost = ((int) this.exchangeInfo.costList[i].count) * quantity;
                     if (this.exchangeInfo.costList[i].id == 900001)
                     {
-                        num2 = MeVo.instance.GetMoneyByType(StoreShopConst.MoneyType.Diam_Bind_First);
+                        owned = MeVo.instance.GetMoneyByType(StoreShopConst.MoneyType.Diam_Bind_First);
                         this.labNums[i].text = this.exchangeInfo.costList[i].count.ToString();
                     }
                     else if (this.exchangeInfo.costList[i].id == 900002)
                     {
-                        num2 = MeVo.instance.GetMoneyByType(StoreShopConst.MoneyType.Diam_Bind_First);
+                        owned = MeVo.instance.GetMoneyByType(StoreShopConst.MoneyType.Diam_Bind_First);
                         this.labNums[i].text = this.exchangeInfo.costList[i].count.ToString();
                         // This marks that the bound currency held is less than the total cost,
                         // which makes the confirm flow show a second warning.
-                        this.isDiambind_Mgr = num3 > num2;
+                        this.isDiambind_Mgr = totalCost > owned;
                     }
                     else if (this.exchangeInfo.costList[i].id == 900003)
                     {
-                        num2 = MeVo.instance.gold;
+                        owned = MeVo.instance.gold;
                         this.labNums[i].text = this.exchangeInfo.costList[i].count.ToString();
                     }
                     else
                     {
-                        this.labNums[i].text = num2 + "/" + this.exchangeInfo.costList[i].count;
+                        this.labNums[i].text = owned + "/" + this.exchangeInfo.costList[i].count;
                     }
                     // This is how many times the player can afford this cost. For example, owning
                     // 25 when each exchange costs 10 gives 2.
-                    int num6 = (int) (num2 / this.exchangeInfo.costList[i].count);
-                    num6 = num6 > 0 ? num6 : 0;
-                    this.maxNum = Mathf.Min(this.maxNum, num6);
+                    int affordable = (int) (owned / this.exchangeInfo.costList[i].count);
+                    affordable = affordable > 0 ? affordable : 0;
+                    this.maxNum = Mathf.Min(this.maxNum, affordable);
                     // When a classify entry with key 1 or 2 exists, the remaining count further
                     // caps maxNum, and a count of 0 counts as 99. Otherwise maxNum is set straight
                     // to count, replacing the affordable amount worked out above.
                     if (this.exchangeInfo.classifyList.Find(o => ((o.key == 1) || (o.key == 2))) != null)
                     {
-                        int num10;
+                        int countCap;
                         if (this.exchangeInfo.count == 0)
                         {
-                            num10 = 0x63;
+                            countCap = 0x63;
                         }
                         else
                         {
-                            num10 = this.exchangeInfo.count;
+                            countCap = this.exchangeInfo.count;
                         }
-                        int b = num10;
+                        int b = countCap;
                         this.maxNum = Mathf.Min(this.maxNum, b);
                     }
                     else
                     {
                         this.maxNum = this.exchangeInfo.count;
                     }
-                    int num9 = 0;
-                    num9 = (this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63) ? ((int) this.exchangeInfo.sum) : 0x63;
-                    this.btnExchange.label.text = LanguageManager.GetWord("ActExchangeItem_900") + this.maxNum + "/" + num9;
-                    this.labNums[i].color = num2 >= num3 ? Color.white : Color.red;
+                    int sumCap = 0;
+                    sumCap = (this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63) ? ((int) this.exchangeInfo.sum) : 0x63;
+                    this.btnExchange.label.text = LanguageManager.GetWord("ActExchangeItem_900") + this.maxNum + "/" + sumCap;
+                    this.labNums[i].color = owned >= totalCost ? Color.white : Color.red;
                     // Any shortfall, or a limited type with no exchanges left, greys out the
                     // button and disables it.
-                    if ((num2 < num3) || ((this.exchangeInfo.type != 0) && (this.exchangeInfo.count == 0)))
+                    if ((owned < totalCost) || ((this.exchangeInfo.type != 0) && (this.exchangeInfo.count == 0)))
                     {
                         // A shortfall in id 900002 does not disable the button; it only leads to
                         // the extra warning when the player confirms.
@@ -419,10 +419,10 @@ namespace Com.Game.Module.Exchange
             string content = string.Empty;
             for (int i = 0; i < this.exchangeInfo.targeList.Count; i++)
             {
-                string str;
-                string str3;
-                GoodsConst.GetNameColor(this.exchangeInfo.targeList[i].id, out str, out str3);
-                content = content + str3 + str + ((this.exchangeInfo.targeList[i].count != 1) ? (" × " + this.exchangeInfo.targeList[i].count) : string.Empty) + "[-] ×" + this.inpNum.value;
+                string goodsName;
+                string nameColor;
+                GoodsConst.GetNameColor(this.exchangeInfo.targeList[i].id, out goodsName, out nameColor);
+                content = content + nameColor + goodsName + ((this.exchangeInfo.targeList[i].count != 1) ? (" × " + this.exchangeInfo.targeList[i].count) : string.Empty) + "[-] ×" + this.inpNum.value;
             }
             // When bound currency runs short, a second alert must be accepted before the request
             // is sent.
