@@ -525,33 +525,33 @@ namespace com.game.module.Mall
 			if (Singleton<OffHookMode>.Instance.isGuideBuy && plGoods.id == 401u)
 			{
                 string url = UrlUtils.GetUIEffectUrl("30083");
-				AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject obj1)
+				AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
 				{
 					// The load finishes asynchronously; by then the container may be destroyed, or
 					// another load may already have attached an effect, so this checks again
 					// before attaching.
 					if (ic == null)
 						return;
-		            GameObject effect1 = NGUITools.FindChild(ic.gameObject, "effect");
-		            if (effect1 != null)
+		            GameObject oldEffect = NGUITools.FindChild(ic.gameObject, "effect");
+		            if (oldEffect != null)
 		            {
-			            effect1.name = "_effect";
-			            UnityEngine.Object.Destroy(effect1);
-			            effect1 = null;
+			            oldEffect.name = "_effect";
+			            UnityEngine.Object.Destroy(oldEffect);
+			            oldEffect = null;
 		            }
 					
-					if (obj1 != null)
+					if (prefab != null)
 					{
-                        GameObject gameObject1 = MonoBehaviour.Instantiate(obj1) as GameObject;
-                        CommonEffectControler.DoGameObject(gameObject1, url);
-                        gameObject1.SetActive(false);
-	                    gameObject1.name = "effect";
-	                    Vector3 scale1 = gameObject1.transform.localScale;
-                        gameObject1.transform.parent = ic.transform;
-                        gameObject1.transform.localPosition = new Vector3(100f, -6f, 0);
-                        gameObject1.transform.localScale = new Vector3(1.1f, 1.2f, 1.2f);
-                        gameObject1.transform.localEulerAngles = Vector3.zero;
-                        gameObject1.SetActive(true);
+                        GameObject newEffect = MonoBehaviour.Instantiate(prefab) as GameObject;
+                        CommonEffectControler.DoGameObject(newEffect, url);
+                        newEffect.SetActive(false);
+	                    newEffect.name = "effect";
+	                    Vector3 scale = newEffect.transform.localScale;
+                        newEffect.transform.parent = ic.transform;
+                        newEffect.transform.localPosition = new Vector3(100f, -6f, 0);
+                        newEffect.transform.localScale = new Vector3(1.1f, 1.2f, 1.2f);
+                        newEffect.transform.localEulerAngles = Vector3.zero;
+                        newEffect.SetActive(true);
 					}
 				}, null, true, true, false, false, true);
 			}
@@ -561,30 +561,30 @@ namespace com.game.module.Mall
 				{
 					
                     string url = UrlUtils.GetUIEffectUrl(plGoods.effect.ToString());
-					AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject obj1)
+					AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
 					{
 						if (ic == null)
 							return;
-						GameObject effect1 = NGUITools.FindChild(ic.gameObject, "effect");
-						if (effect1 != null)
+						GameObject oldEffect = NGUITools.FindChild(ic.gameObject, "effect");
+						if (oldEffect != null)
 						{
-							effect1.name = "_effect";
-							UnityEngine.Object.Destroy(effect1);
-							effect1 = null;
+							oldEffect.name = "_effect";
+							UnityEngine.Object.Destroy(oldEffect);
+							oldEffect = null;
 						}
 						
-						if (obj1 != null)
+						if (prefab != null)
 						{
-                            GameObject gameObject1 = MonoBehaviour.Instantiate(obj1) as GameObject;
-                            CommonEffectControler.DoGameObject(gameObject1, url);
-							gameObject1.SetActive(false);
-							gameObject1.name = "effect";
-							Vector3 scale1 = gameObject1.transform.localScale;
-							gameObject1.transform.parent = ic.transform;
-							gameObject1.transform.localPosition = new Vector3(0,0,0);
-							gameObject1.transform.localScale = new Vector3(0.8f, 0.8f,0.8f);
-							gameObject1.transform.localEulerAngles = Vector3.zero;
-							gameObject1.SetActive(true);
+                            GameObject newEffect = MonoBehaviour.Instantiate(prefab) as GameObject;
+                            CommonEffectControler.DoGameObject(newEffect, url);
+							newEffect.SetActive(false);
+							newEffect.name = "effect";
+							Vector3 scale = newEffect.transform.localScale;
+							newEffect.transform.parent = ic.transform;
+							newEffect.transform.localPosition = new Vector3(0,0,0);
+							newEffect.transform.localScale = new Vector3(0.8f, 0.8f,0.8f);
+							newEffect.transform.localEulerAngles = Vector3.zero;
+							newEffect.SetActive(true);
 						}
 					}, null, true, true, false, false, true);
 				}
