@@ -170,9 +170,9 @@ namespace com.game.module.InvestPlan
 					// The load is asynchronous, and the slot may be rebound or refreshed before it
 					// completes. The effect child is looked up and destroyed again here, so two
 					// quick loads cannot leave two effects.
-					AssetManager.Instance.LoadAsset<GameObject>(assetUrl, delegate(GameObject obj1)
+					AssetManager.Instance.LoadAsset<GameObject>(assetUrl, delegate(GameObject prefab)
 					{
-						if (obj1 != null)
+						if (prefab != null)
 						{
 							if (item != null)
 							{
@@ -187,7 +187,7 @@ namespace com.game.module.InvestPlan
 								UnityEngine.Object.Destroy(effect);
 								effect = null;
 							}
-							GameObject gameObject = UnityEngine.Object.Instantiate(obj1) as GameObject;
+							GameObject gameObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
 							CommonEffectControler.DoGameObject(gameObject, assetUrl);
 							// The effect is put on the layer that draws over the slot's own layer.
 							// Without this it would be culled by a different camera.
@@ -372,10 +372,10 @@ namespace com.game.module.InvestPlan
 
 		public string LastTime()
 		{
-			DateTime time = TimeUtil.GetTime(ServerTime.Instance.Timestamp);
+			DateTime now = TimeUtil.GetTime(ServerTime.Instance.Timestamp);
 			uint endTime = this.activityInfo.endTime;
-			DateTime time2 = TimeUtil.GetTime(endTime);
-			TimeSpan timeSpan = time2 - time;
+			DateTime endDate = TimeUtil.GetTime(endTime);
+			TimeSpan timeSpan = endDate - now;
 			// An exactly zero remaining time returns empty text. A negative span is not caught
 			// here and is formatted with minus signs.
 			if (timeSpan.Days == 0 && timeSpan.Hours == 0 && timeSpan.Minutes == 0 && timeSpan.Seconds == 0)
@@ -428,26 +428,26 @@ namespace com.game.module.InvestPlan
 				HaoliItem item = new HaoliItem(this.itemMode);
 				this.haoliItems.Add(item);
 			}
-			int count = this.haoliItems.Count;
-			int count2 = this.activityInfo.data.Count;
-			for (int i = 0; i < count2 - count; i++)
+			int itemCount = this.haoliItems.Count;
+			int dataCount = this.activityInfo.data.Count;
+			for (int i = 0; i < dataCount - itemCount; i++)
 			{
 				GameObject gameObject = UnityEngine.Object.Instantiate(this.itemMode) as GameObject;
-				HaoliItem item2 = new HaoliItem(gameObject);
+				HaoliItem haoliItem = new HaoliItem(gameObject);
 				gameObject.transform.name = this.itemMode.transform.name;
 				gameObject.transform.parent = this.itemMode.transform.parent;
 				gameObject.transform.localPosition = Vector3.zero;
 				gameObject.transform.localRotation = Quaternion.identity;
 				gameObject.transform.localScale = Vector3.one;
 				NGUITools.SetLayer(gameObject, LayerMask.NameToLayer("NGUI"));
-				this.haoliItems.Add(item2);
+				this.haoliItems.Add(haoliItem);
 			}
 			// Sorting happens in place on the shared activity data, so that list's order changes
 			// for other readers too.
 			this.activityInfo.data.Sort(new Comparison<PSuperGiftData>(this.SortToggleList2));
 			for (int i = 0; i < this.haoliItems.Count; i++)
 			{
-				if (i < count2)
+				if (i < dataCount)
 				{
 					this.haoliItems[i].SetData(this.activityInfo.data[i]);
 				}
