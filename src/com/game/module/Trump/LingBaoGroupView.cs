@@ -54,12 +54,12 @@ namespace Com.Game.Module.Trump
             this.TrumpSuitObjs = gameObjectList;
             List<SysTrumpSuit> sysTrumpSuitList = new List<SysTrumpSuit>();
             this.suits = sysTrumpSuitList;
-            Dictionary<uint, TrumpContainer> dictionary1 = new Dictionary<uint, TrumpContainer>();
-            this.trumpDic = dictionary1;
-            Dictionary<uint, TrumpContainer> dictionary2 = new Dictionary<uint, TrumpContainer>();
-            this.trumpRentDic = dictionary2;
-            Dictionary<uint, TrumpContainer> dictionary3 = new Dictionary<uint, TrumpContainer>();
-            this.lingBaoDic = dictionary3;
+            Dictionary<uint, TrumpContainer> trumpMap = new Dictionary<uint, TrumpContainer>();
+            this.trumpDic = trumpMap;
+            Dictionary<uint, TrumpContainer> trumpRentMap = new Dictionary<uint, TrumpContainer>();
+            this.trumpRentDic = trumpRentMap;
+            Dictionary<uint, TrumpContainer> lingBaoMap = new Dictionary<uint, TrumpContainer>();
+            this.lingBaoDic = lingBaoMap;
             List<PTrump> pTrumpList = new List<PTrump>();
             this.rentList = pTrumpList;
         }
@@ -192,17 +192,17 @@ namespace Com.Game.Module.Trump
         private void initGroupItem()
         {
             List<List<LingBaoGroupItemVO>> group = this.groupVO.group;
-            for (int index1 = 0; index1 < group.Count; ++index1)
+            for (int groupIndex = 0; groupIndex < group.Count; ++groupIndex)
             {
                 this.itemGroup.Add(new List<LingBaoGroupItem>());
-                for (int index2 = 0; index2 < group[index1].Count; ++index2)
+                for (int slotIndex = 0; slotIndex < group[groupIndex].Count; ++slotIndex)
                 {
                     // A slot object already placed in the prefab is used when present. Otherwise
                     // the template is cloned into that group's grid.
-                    GameObject go = this.FindChild(string.Format("group{0}/lingbaoItem{1}", (object)(index1 + 1), (object)(index2 + 1)));
+                    GameObject go = this.FindChild(string.Format("group{0}/lingbaoItem{1}", (object)(groupIndex + 1), (object)(slotIndex + 1)));
                     if ((UnityEngine.Object)null == (UnityEngine.Object)go)
                     {
-                        UIGrid inChild = this.FindInChild<UIGrid>(string.Format("group{0}", (object)(index1 + 1)));
+                        UIGrid inChild = this.FindInChild<UIGrid>(string.Format("group{0}", (object)(groupIndex + 1)));
                         go = NGUITools.AddChild(inChild.gameObject, this.lingbaoGroupTemp);
                         go.SetActive(true);
                         inChild.Reposition();
@@ -213,8 +213,8 @@ namespace Com.Game.Module.Trump
                     lingBaoGroupItem.OnLingBaoDownHandler = new Action<LingBaoGroupItem>(this.OnLingBaoDownHandler);
                     lingBaoGroupItem.OnTrumpDownHandler = new Action<uint>(this.OnTrumpDownHandler);
                     lingBaoGroupItem.OnFightPointChange = new Action(this.UpdateTotalFightPoint);
-                    lingBaoGroupItem.setInfo(group[index1][index2]);
-                    this.itemGroup[index1].Add(lingBaoGroupItem);
+                    lingBaoGroupItem.setInfo(group[groupIndex][slotIndex]);
+                    this.itemGroup[groupIndex].Add(lingBaoGroupItem);
                     // A saved spirit with 0 health is grayed and taken off its slot, so a
                     // formation never starts with a dead spirit. A living one is only marked as
                     // placed.
@@ -235,16 +235,16 @@ namespace Com.Game.Module.Trump
 
         public void UpdateGroupFightPoint()
         {
-            int count1 = this.itemGroup.Count;
+            int groupIndex = this.itemGroup.Count;
             // All loops over itemGroup run from the last index down to 0. The order does not
             // change the result.
-            while (--count1 > -1)
+            while (--groupIndex > -1)
             {
-                List<LingBaoGroupItem> lingBaoGroupItemList = this.itemGroup[count1];
-                int count2 = lingBaoGroupItemList.Count;
-                while (--count2 > -1)
+                List<LingBaoGroupItem> lingBaoGroupItemList = this.itemGroup[groupIndex];
+                int slotIndex = lingBaoGroupItemList.Count;
+                while (--slotIndex > -1)
                 {
-                    LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[count2];
+                    LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[slotIndex];
                     lingBaoGroupItem.UpdateFightPoint();
                 }
             }
@@ -260,14 +260,14 @@ namespace Com.Game.Module.Trump
             if (this.groupType == TRUMP_GROUP_TYPE.ZiFuAttack || this.groupType == TRUMP_GROUP_TYPE.ZiFuDefense)
             {
                 ulong num = 0;
-                int count1 = this.itemGroup.Count;
-                while (--count1 > -1)
+                int groupIndex = this.itemGroup.Count;
+                while (--groupIndex > -1)
                 {
-                    List<LingBaoGroupItem> lingBaoGroupItemList = this.itemGroup[count1];
-                    int count2 = lingBaoGroupItemList.Count;
-                    while (--count2 > -1)
+                    List<LingBaoGroupItem> lingBaoGroupItemList = this.itemGroup[groupIndex];
+                    int slotIndex = lingBaoGroupItemList.Count;
+                    while (--slotIndex > -1)
                     {
-                        LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[count2];
+                        LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[slotIndex];
                         num += lingBaoGroupItem.vo.getFight();
                     }
                 }
@@ -476,14 +476,14 @@ namespace Com.Game.Module.Trump
 
         private LingBaoGroupItem GetItemByVO(com.game.vo.TrumpVo vo)
         {
-            int count1 = this.itemGroup.Count;
-            while (--count1 > -1)
+            int groupIndex = this.itemGroup.Count;
+            while (--groupIndex > -1)
             {
-                List<LingBaoGroupItem> lingBaoGroupItemList = this.itemGroup[count1];
-                int count2 = lingBaoGroupItemList.Count;
-                while (--count2 > -1)
+                List<LingBaoGroupItem> lingBaoGroupItemList = this.itemGroup[groupIndex];
+                int slotIndex = lingBaoGroupItemList.Count;
+                while (--slotIndex > -1)
                 {
-                    LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[count2];
+                    LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[slotIndex];
                     if (lingBaoGroupItem.vo.lingbaoID == vo.pTrump.id)
                         return lingBaoGroupItem;
                 }
@@ -506,20 +506,20 @@ namespace Com.Game.Module.Trump
             // trumpIDList are marked selected.
             foreach (TrumpContainer trumpContainer in dictionary.Values)
                 ((UIWidgetContainer)trumpContainer).SetActive(true);
-            int count1 = this.itemGroup.Count;
-            while (--count1 > -1)
+            int groupIndex = this.itemGroup.Count;
+            while (--groupIndex > -1)
             {
-                List<LingBaoGroupItem> lingBaoGroupItemList = this.itemGroup[count1];
-                int count2 = lingBaoGroupItemList.Count;
-                while (--count2 > -1)
+                List<LingBaoGroupItem> lingBaoGroupItemList = this.itemGroup[groupIndex];
+                int slotIndex = lingBaoGroupItemList.Count;
+                while (--slotIndex > -1)
                 {
-                    LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[count2];
+                    LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[slotIndex];
                     if (lingBaoGroupItem.vo.trumpIDList != null)
                     {
-                        int count3 = lingBaoGroupItem.vo.trumpIDList.Count;
-                        while (--count3 > -1)
+                        int trumpIndex = lingBaoGroupItem.vo.trumpIDList.Count;
+                        while (--trumpIndex > -1)
                         {
-                            uint trumpId = lingBaoGroupItem.vo.trumpIDList[count3];
+                            uint trumpId = lingBaoGroupItem.vo.trumpIDList[trumpIndex];
                             if (dictionary.ContainsKey(trumpId))
                             {
                                 TrumpContainer trumpContainer = dictionary[trumpId];
@@ -543,13 +543,13 @@ namespace Com.Game.Module.Trump
                     return;
                 this.suitTips.show(this.suits[num]);
                 Transform transform = this.suitTips.gameObect.transform;
-                Vector3 localPosition1 = this.suitTips.gameObect.transform.localPosition;
-                float x = localPosition1.x;
-                Vector3 localPosition2 = go.transform.localPosition;
+                Vector3 tipsPosition = this.suitTips.gameObect.transform.localPosition;
+                float x = tipsPosition.x;
+                Vector3 buttonPosition = go.transform.localPosition;
                 // The tip keeps its own x and sits 75 units above the pressed button.
-                float y = localPosition2.y + 75f;
-                Vector2 vector2 = new Vector2(x, y);
-                transform.localPosition = vector2;
+                float y = buttonPosition.y + 75f;
+                Vector2 newPosition = new Vector2(x, y);
+                transform.localPosition = newPosition;
             }
             else
                 this.suitTips.hide();
