@@ -54,7 +54,7 @@ public class StarhunView : BaseView<StarhunView>
     /// </summary>
     private string GetAttr(uint lv, int num = -1, bool isFullEquip = true)
     {
-        string str = "0";
+        string headerText = "0";
         // Level 0 without all 12 pieces equipped has no active bonus, so a fixed message is
         // returned instead of a stat list.
         if ((lv == 0) && (Singleton<ConstellationMode>.Instance.equipList.Count != 12))
@@ -84,23 +84,23 @@ public class StarhunView : BaseView<StarhunView>
         }
         if (lv == 0)
         {
-            str = "[0ea4cf]" + LanguageManager.GetWord("StarhunView_300");
+            headerText = "[0ea4cf]" + LanguageManager.GetWord("StarhunView_300");
         }
         else
         {
-            str = "[0ea4cf]" + string.Format(LanguageManager.GetWord("StarhunView_400"), lv);
+            headerText = "[0ea4cf]" + string.Format(LanguageManager.GetWord("StarhunView_400"), lv);
         }
         // Example: num 7 gives a header followed by "(7/12)" with the 7 in red.
         if (num >= 0)
         {
-            str = str + "[8b7560]" + string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", num), 12) + "\n";
+            headerText = headerText + "[8b7560]" + string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", num), 12) + "\n";
         }
         else
         {
-            str = string.Format("[8b7560]{0}[-]", str) + "\n";
+            headerText = string.Format("[8b7560]{0}[-]", headerText) + "\n";
         }
-        string str2 = string.Empty;
-        string str3 = string.Empty;
+        string otherText = string.Empty;
+        string attackText = string.Empty;
         foreach (uint[] numArray in dataById.attr)
         {
             PropertyConst key = (PropertyConst) ((int) numArray[0]);
@@ -111,7 +111,7 @@ public class StarhunView : BaseView<StarhunView>
                 // as one "min-max" range line. All other stats are listed one per line.
                 if ((((key != PropertyConst.att_p_max) && (key != PropertyConst.att_p_min)) && ((key != PropertyConst.att_m_max) && (key != PropertyConst.att_m_min))) && ((key != PropertyConst.att_max) && (key != PropertyConst.att_min)))
                 {
-                    str2 = str2 + VoUtils.GetAttrStr(numArray, false) + "\n";
+                    otherText = otherText + VoUtils.GetAttrStr(numArray, false) + "\n";
                 }
                 else
                 {
@@ -123,21 +123,21 @@ public class StarhunView : BaseView<StarhunView>
         // a tier had more than one pair, the later ones would be dropped.
         if ((dictionary[PropertyConst.att_p_max] != 0) || (dictionary[PropertyConst.att_p_min] != 0))
         {
-            PropertyConst propertyConst = PropertyConst.att_p_max;
-            str3 = str3 + PlayerConst.getPropertyNameById(propertyConst, true) + ":" + ((uint) dictionary[PropertyConst.att_p_min]) + "-" + ((uint) dictionary[PropertyConst.att_p_max]) + "\n";
+            PropertyConst rangeKey = PropertyConst.att_p_max;
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + ((uint) dictionary[PropertyConst.att_p_min]) + "-" + ((uint) dictionary[PropertyConst.att_p_max]) + "\n";
         }
         else if ((dictionary[PropertyConst.att_m_max] != 0) || (dictionary[PropertyConst.att_m_min] != 0))
         {
-            PropertyConst propertyConst2 = PropertyConst.att_m_max;
-            str3 = str3 + PlayerConst.getPropertyNameById(propertyConst2, true) + ":" + ((uint) dictionary[PropertyConst.att_m_min]) + "-" + ((uint) dictionary[PropertyConst.att_m_max]) + "\n";
+            PropertyConst rangeKey = PropertyConst.att_m_max;
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + ((uint) dictionary[PropertyConst.att_m_min]) + "-" + ((uint) dictionary[PropertyConst.att_m_max]) + "\n";
         }
         else if ((dictionary[PropertyConst.att_max] != 0) || (dictionary[PropertyConst.att_min] != 0))
         {
-            PropertyConst propertyConst3 = PropertyConst.att_max;
-            str3 = str3 + PlayerConst.getPropertyNameById(propertyConst3, true) + ":" + ((uint) dictionary[PropertyConst.att_min]) + "-" + ((uint) dictionary[PropertyConst.att_max]) + "\n";
+            PropertyConst rangeKey = PropertyConst.att_max;
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + ((uint) dictionary[PropertyConst.att_min]) + "-" + ((uint) dictionary[PropertyConst.att_max]) + "\n";
         }
         // The attack range line, if any, goes before the other stats.
-        return (str + (string.IsNullOrEmpty(str3) ? str2 : (str3 + str2)));
+        return (headerText + (string.IsNullOrEmpty(attackText) ? otherText : (attackText + otherText)));
     }
 
     /// <summary>
@@ -157,10 +157,10 @@ public class StarhunView : BaseView<StarhunView>
             lv = list[0];
         }
         NGUITools.FindInChild<UILabel>(transform.gameObject, "attnow").text = this.GetAttr(lv, -1, true);
-        // The next tier is one above the current one. num2 counts how many pieces already meet it,
+        // The next tier is one above the current one. reachedCount counts how many pieces already meet it,
         // for the "(n/12)" progress display.
         lv += 1;
-        int num2 = 0;
+        int reachedCount = 0;
         using (List<uint>.Enumerator enumerator = list.GetEnumerator())
         {
             while (enumerator.MoveNext())
@@ -168,7 +168,7 @@ public class StarhunView : BaseView<StarhunView>
                 uint current = enumerator.Current;
                 if (current >= lv)
                 {
-                    num2++;
+                    reachedCount++;
                 }
             }
         }
@@ -176,9 +176,9 @@ public class StarhunView : BaseView<StarhunView>
         // equipped.
         if ((lv == 1) && (Singleton<ConstellationMode>.Instance.equipList.Count != 12))
         {
-            num2 = Singleton<ConstellationMode>.Instance.equipList.Count;
+            reachedCount = Singleton<ConstellationMode>.Instance.equipList.Count;
         }
-        NGUITools.FindInChild<UILabel>(transform.gameObject, "attnext").text = this.GetAttr(lv, num2, true);
+        NGUITools.FindInChild<UILabel>(transform.gameObject, "attnext").text = this.GetAttr(lv, reachedCount, true);
         // Reposition runs after both labels are filled, because their heights change with the
         // text.
         table.Reposition();
