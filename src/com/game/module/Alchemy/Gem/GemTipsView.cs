@@ -95,20 +95,20 @@ namespace com.game.module.Alchemy.Gem
                     int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)dataById.id, -1);
                     // The second number in the target's formula is how many of this gem one
                     // combine needs.
-                    int num2 = StringUtils.GetArrayStringToInt(data.formula)[1];
+                    int needCount = StringUtils.GetArrayStringToInt(data.formula)[1];
                     // For a gem that is already set, one fewer in the bag is enough, so the one in
                     // the slot seems to count toward the total; with a need of 3, two in the bag
                     // shows green.
-                    string str = ColorUtils.GetColorText((goodsCountInBag >= (isUesd ? (num2 -1) : num2)) ? "[1aba00]" : "[ee0001]", dataById.name + " X" + num2);
+                    string gemText = ColorUtils.GetColorText((goodsCountInBag >= (isUesd ? (needCount -1) : needCount)) ? "[1aba00]" : "[ee0001]", dataById.name + " X" + needCount);
                     uint gold = MeVo.instance.gold;
                     // The target's "other" field holds the gold cost; int.Parse throws if it is
                     // not a number.
-                    int num3 = int.Parse(data.other);
-                    string str2 = ColorUtils.GetColorText((gold >= num3) ? "[1aba00]" : "[ee0001]", LanguageManager.GetWord("RuneView_1100") + num3);
-                    this.txtTipsRuneDesc.text = string.Format(LanguageManager.GetWord("RuneView_1200"), str, str2);
+                    int goldCost = int.Parse(data.other);
+                    string goldText = ColorUtils.GetColorText((gold >= goldCost) ? "[1aba00]" : "[ee0001]", LanguageManager.GetWord("RuneView_1100") + goldCost);
+                    this.txtTipsRuneDesc.text = string.Format(LanguageManager.GetWord("RuneView_1200"), gemText, goldText);
                     // Unlike the label above, the glow requires the full count in the bag even for
                     // a gem that is set, so the label can show green while the glow stays off.
-                    if (num2 <= goodsCountInBag && num3 <= gold)
+                    if (needCount <= goodsCountInBag && goldCost <= gold)
                     {
                         this.showEffect(true);
                     }
@@ -142,8 +142,8 @@ namespace com.game.module.Alchemy.Gem
             {
                 if (compositeRelations.ContainsKey((uint)dataById.id))
                 {
-                    uint num2 = compositeRelations[(uint)dataById.id];
-                    Singleton<RuneControl>.Instance.request14_23(this._pGoods.id, this.gemGoodsID, num2);
+                    uint targetId = compositeRelations[(uint)dataById.id];
+                    Singleton<RuneControl>.Instance.request14_23(this._pGoods.id, this.gemGoodsID, targetId);
                     this.CloseView();
                 }
             }
@@ -197,18 +197,18 @@ namespace com.game.module.Alchemy.Gem
         private void showEffect(bool isShow)
         {
             string url = UrlUtils.GetUIEffectUrl("30053");
-            LoadAssetFinish<GameObject> finished = delegate (GameObject obj1) {
+            LoadAssetFinish<GameObject> finished = delegate (GameObject prefab) {
                 GameObject bagSlotGrid = this.btnCompostion.gameObject;
                 if (!(bagSlotGrid == null))
                 {
-                    if (obj1 != null)
+                    if (prefab != null)
                     {
                         if (this.effectGo != null)
                         {
                             UnityEngine.Object.Destroy(this.effectGo);
                             this.effectGo = null;
                         }
-                        this.effectGo = UnityEngine.Object.Instantiate<GameObject>(obj1);
+                        this.effectGo = UnityEngine.Object.Instantiate<GameObject>(prefab);
                         CommonEffectControler.DoGameObject(this.effectGo, url);
                         // The effect's layer follows the button's layer, using Viewport under NGUI
                         // and TopUI for any other layer, so it renders with the same camera.
