@@ -71,16 +71,16 @@ namespace com.game.module.Community {
 		/// 1, 2, 3, 4, and so on.
 		/// </summary>
 		private void InstantiateData(UILabel[] labs, int dat, int min, int max) {
-			int num;
-			int num2;
-			for (num = 0; num < 4; num++) {
+			int step;
+			int i;
+			for (step = 0; step < 4; step++) {
 				dat--;
 				if (dat < min) {
 					dat = max;
 				}
 			}
-			for (num2 = 0; num2 < labs.Length; num2++) {
-				labs[num2].text = dat.ToString();
+			for (i = 0; i < labs.Length; i++) {
+				labs[i].text = dat.ToString();
 				dat++;
 				if (dat > max) {
 					dat = min;
@@ -90,19 +90,19 @@ namespace com.game.module.Community {
 		}
 
 		private void OnItem(GameObject go, Vector2 delta, UILabel[] labs, ref int item, int min, int max) {
-			int num;
-			int num2;
-			int num3;
+			int steps;
+			int direction;
+			int step;
 			// Each drag event moves one step whatever the size of the drag; only the sign of
 			// delta.y counts.
-			num = (delta.y > 0f) ? 1 : -1;
-			num2 = 1;
-			if (num < 0) {
-				num = -num;
-				num2 = -1;
+			steps = (delta.y > 0f) ? 1 : -1;
+			direction = 1;
+			if (steps < 0) {
+				steps = -steps;
+				direction = -1;
 			}
-			for (num3 = 0; num3 < num; num3++) {
-				item += num2;
+			for (step = 0; step < steps; step++) {
+				item += direction;
 				// Wraps past either end, so dragging past max lands on min and the reverse.
 				if (item > max) {
 					item = min;
