@@ -47,28 +47,28 @@ namespace Com.Game.Module.Trump
         {
             this.currentTrumpVo = trump;
             NGUITools.FindInChild<UILabel>(this.gameObject, "txtname").text = TrumpLogic.GetPetName((int) trump.pTrump.evolution, trump.Name, (int) trump.SysTrump.title);
-            List<GameObject> list = new List<GameObject>();
-            list.Add(NGUITools.FindChild(this.gameObject, "stars/1"));
-            list.Add(NGUITools.FindChild(this.gameObject, "stars/2"));
-            list.Add(NGUITools.FindChild(this.gameObject, "stars/3"));
-            list.Add(NGUITools.FindChild(this.gameObject, "stars/4"));
-            list.Add(NGUITools.FindChild(this.gameObject, "stars/5"));
-            list.Add(NGUITools.FindChild(this.gameObject, "stars/6"));
-            list.Add(NGUITools.FindChild(this.gameObject, "stars/7"));
-            for (int i = 0; i < list.Count; i++)
+            List<GameObject> stars = new List<GameObject>();
+            stars.Add(NGUITools.FindChild(this.gameObject, "stars/1"));
+            stars.Add(NGUITools.FindChild(this.gameObject, "stars/2"));
+            stars.Add(NGUITools.FindChild(this.gameObject, "stars/3"));
+            stars.Add(NGUITools.FindChild(this.gameObject, "stars/4"));
+            stars.Add(NGUITools.FindChild(this.gameObject, "stars/5"));
+            stars.Add(NGUITools.FindChild(this.gameObject, "stars/6"));
+            stars.Add(NGUITools.FindChild(this.gameObject, "stars/7"));
+            for (int i = 0; i < stars.Count; i++)
             {
-                list[i].SetActive(i < 0);
+                stars[i].SetActive(i < 0);
             }
-            List<GameObject> list2 = new List<GameObject>();
-            list2.Add(NGUITools.FindChild(this.gameObject, "jineng/1"));
-            list2.Add(NGUITools.FindChild(this.gameObject, "jineng/2"));
-            list2.Add(NGUITools.FindChild(this.gameObject, "jineng/3"));
-            list2.Add(NGUITools.FindChild(this.gameObject, "jineng/4"));
+            List<GameObject> skillSlots = new List<GameObject>();
+            skillSlots.Add(NGUITools.FindChild(this.gameObject, "jineng/1"));
+            skillSlots.Add(NGUITools.FindChild(this.gameObject, "jineng/2"));
+            skillSlots.Add(NGUITools.FindChild(this.gameObject, "jineng/3"));
+            skillSlots.Add(NGUITools.FindChild(this.gameObject, "jineng/4"));
             // Slot 0 takes the talent skill icon; slots 1 to 3 read normalSkillList[0..2], so that
             // list needs at least three entries.
-            for (int j = 0; j < list2.Count; j++)
+            for (int j = 0; j < skillSlots.Count; j++)
             {
-                UISprite sprite = NGUITools.FindInChild<UISprite>(list2[j], "icon");
+                UISprite sprite = NGUITools.FindInChild<UISprite>(skillSlots[j], "icon");
                 sprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
                 if (j == 0)
                 {
