@@ -78,18 +78,18 @@ namespace Com.Game.Module.Closet
         {
             // Rows are taken by position, and a new one is created only when the index goes past
             // the existing children.
-            GameObject obj3 = (index < this.grid.transform.childCount) ? this.grid.transform.GetChild(index).gameObject : NGUITools.AddChild(this.grid.gameObject, this.gridItemTemplate);
-            obj3.SetActive(true);
+            GameObject row = (index < this.grid.transform.childCount) ? this.grid.transform.GetChild(index).gameObject : NGUITools.AddChild(this.grid.gameObject, this.gridItemTemplate);
+            row.SetActive(true);
             // Renaming the row to the set id also renames a reused template row, but the cached
             // gridItemTemplate reference stays valid.
-            obj3.name = sysSuit.id.ToString();
-            NGUITools.FindInChild<UILabel>(obj3, "name").text = Singleton<ClosetMode>.Instance.GetClosetName(sysSuit.name) + (active ? string.Format("[1aba00]{0}[-]", LanguageManager.GetWord("ClosetSuitView_100")) : string.Format("[7c7c7c]{0}[-]", LanguageManager.GetWord("ClosetSuitView_200")));
-            NGUITools.FindInChild<UILabel>(obj3, "effect").text = string.Format(active ? "[f96900]{0}[-]" : "[7c7c7c]{0}[-]", Singleton<ClosetMode>.Instance.GetSuitEffectDesc(sysSuit));
+            row.name = sysSuit.id.ToString();
+            NGUITools.FindInChild<UILabel>(row, "name").text = Singleton<ClosetMode>.Instance.GetClosetName(sysSuit.name) + (active ? string.Format("[1aba00]{0}[-]", LanguageManager.GetWord("ClosetSuitView_100")) : string.Format("[7c7c7c]{0}[-]", LanguageManager.GetWord("ClosetSuitView_200")));
+            NGUITools.FindInChild<UILabel>(row, "effect").text = string.Format(active ? "[f96900]{0}[-]" : "[7c7c7c]{0}[-]", Singleton<ClosetMode>.Instance.GetSuitEffectDesc(sysSuit));
             // The piece slots are named "items/1", "items/2" and so on, and the layout needs at
             // least form.Length of them.
             for (var i = 0; i < sysSuit.form.Length; i++)
             {
-                GameObject goForm = NGUITools.FindChild(obj3, "items/" + (i + 1));
+                GameObject goForm = NGUITools.FindChild(row, "items/" + (i + 1));
                 Singleton<ItemManager>.Instance.InitItem(goForm, sysSuit.form[i], ItemType.Wardrobe, null, true);
                 var sprite = NGUITools.FindInChild<UISprite>(goForm, "icon");
                 // In active sets every piece shows in colour; in inactive sets pieces the player
@@ -105,7 +105,7 @@ namespace Com.Game.Module.Closet
             }
             // The extra background marks active sets and is hidden on reused rows for inactive
             // ones.
-            NGUITools.FindChild(obj3, "bg2").SetActive(active);
+            NGUITools.FindChild(row, "bg2").SetActive(active);
         }
 
         public override ViewLayer layerType
