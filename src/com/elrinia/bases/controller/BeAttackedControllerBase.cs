@@ -38,12 +38,12 @@ namespace com.elrinia.bases.controller
         public bool CheckHurtStiff(uint skillId, bool isFollow)
         {
             SysSkillBaseVo sysSkillBaseVo = BaseDataMgr.instance.GetSysSkillBaseVo(skillId);
-            int num = (sysSkillBaseVo != null) ? sysSkillBaseVo.stiff_pro : 0;
+            int stiffChance = (sysSkillBaseVo != null) ? sysSkillBaseVo.stiff_pro : 0;
             if (isFollow)
             {
-                num = 0xbb8;
+                stiffChance = 0xbb8;
             }
-            if ((sysSkillBaseVo == null) || (num == 0))
+            if ((sysSkillBaseVo == null) || (stiffChance == 0))
             {
                 return false;
             }
@@ -69,20 +69,20 @@ namespace com.elrinia.bases.controller
                 this.meController.StiffProtectEndTime = Time.time + 0.5f;
                 return false;
             }
-            int num2 = MathUtils.Random();
-            if (num2 <= num)
+            int roll = MathUtils.Random();
+            if (roll <= stiffChance)
             {
                 meVoByType.stiffOpp += 0x3e8;
-                uint num3 = 800;
+                uint stiffTime = 800;
                 if (meVoByType.Type == 400L)
                 {
-                    num3 = (uint) ((MonsterVo) meVoByType).MonsterVO.stiff_time;
+                    stiffTime = (uint) ((MonsterVo) meVoByType).MonsterVO.stiff_time;
                 }
                 // Animation speed scales with the stun length: 800 ms gives 400/800 = 0.5 and ends
                 // 0.8 s later.
-                this.meController.ACTControler.speed = 400f / ((float) num3);
+                this.meController.ACTControler.speed = 400f / ((float) stiffTime);
                 this.meController.bStiff = true;
-                this.meController.StiffEndTime = Time.time + (num3 / 1000f);
+                this.meController.StiffEndTime = Time.time + (stiffTime / 1000f);
                 return true;
             }
             return false;
