@@ -85,8 +85,8 @@ namespace Com.Game.Module.Copy
         private void openDiamSD(int count)
         {
             string name = BaseDataMgr.instance.getGoodsVo(100238u).name;
-            uint num = BaseDataMgr.instance.GetSysPriceVos(0x44c).diam[0];
-            int num2 = ((int) num) * count;
+            uint unitPrice = BaseDataMgr.instance.GetSysPriceVos(0x44c).diam[0];
+            int totalPrice = ((int) unitPrice) * count;
             Singleton<MallMode>.Instance.ShowAutoBuyViewSangDang(100238u, "sangdang" + 100238u, true, new ClickCallback(this.diamSDCallBack), null, (uint) count);
         }
 
@@ -103,9 +103,9 @@ namespace Com.Game.Module.Copy
                 int resetCount = copyPointData.resetCount;
                 // The price is the entry at the current reset count, so resetCount must stay below
                 // the length of that price table.
-                uint num2 = BaseDataMgr.instance.GetSysPriceVos(0x44d).diam[resetCount];
+                uint resetPrice = BaseDataMgr.instance.GetSysPriceVos(0x44d).diam[resetCount];
                 string[] param = new string[] { MeVo.instance.DiamNeedForVigour.ToString(), "120" };
-                ConfirmMgr.Instance.ShowCommonAlert(LanguageManager.GetWord("FastFightView_800") + num2 + LanguageManager.GetWord("FastFightView_900"), "RESET_COPY_COUNT", new ClickCallback(this.resetCopyCountCallback), LanguageManager.GetWord("ConfirmView.BuyVigourButton"), null, LanguageManager.GetWord("ConfirmView.Cancel"));
+                ConfirmMgr.Instance.ShowCommonAlert(LanguageManager.GetWord("FastFightView_800") + resetPrice + LanguageManager.GetWord("FastFightView_900"), "RESET_COPY_COUNT", new ClickCallback(this.resetCopyCountCallback), LanguageManager.GetWord("ConfirmView.BuyVigourButton"), null, LanguageManager.GetWord("ConfirmView.Cancel"));
             }
         }
 
