@@ -412,12 +412,12 @@ namespace com.game.module.GuildSiege
 				{
 					btn.label.text = LanguageManager.GetWord("GuildSiegeView_900");
 				}
-				btn.onClick = delegate (GameObject go1) {
+				btn.onClick = delegate (GameObject clickedGo) {
 					string message = string.Format(LanguageManager.GetWord("GuildSiegeView_1000"), unionInfo.val, btn.label.text);
 					ConfirmMgr.Instance.ShowSelectOneAlert(message, "SELECT_ONE", delegate {
 						// Sends the parsed key only when the button shows the GuildSiegeView_1100
 						// word; any other label sends 0.
-						uint pos_id = (btn.label.text == LanguageManager.GetWord("GuildSiegeView_1100")) ? uint.Parse(go1.transform.parent.name) : 0;
+						uint pos_id = (btn.label.text == LanguageManager.GetWord("GuildSiegeView_1100")) ? uint.Parse(clickedGo.transform.parent.name) : 0;
 						Singleton<GuildSiegeControl>.Instance.RequestUnion(pos_id);
 						Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.DelayOpenView(new Button[] { btn });
 					}, string.Empty, null, string.Empty);
@@ -479,18 +479,18 @@ namespace com.game.module.GuildSiege
 		/// </summary>
 		private void ShowCommitRankList()
 		{
-			int num;
+			int i;
 			List<PGuildSiegeCommitRank> list = Singleton<GuildSiegeMode>.Instance.CommitRankInfo.list;
 			this.goNoRank.SetActive(0 == list.Count);
-			int num2 = list.Count;
+			int dataCount = list.Count;
 			int count = this.listRanks.Count;
 			// Loops over the larger of the data count and the row count. For example, with 3 rows
 			// and 5 entries, rows 3 and 4 are cloned; with 5 rows and 2 entries, rows 2 to 4 are
 			// hidden.
-			int num3 = Math.Max(num2, count);
-			for (num = 0; num < num3; num++)
+			int maxCount = Math.Max(dataCount, count);
+			for (i = 0; i < maxCount; i++)
 			{
-				if (num >= count)
+				if (i >= count)
 				{
 					// New rows are cloned from the template, which is itself entry 0 of listRanks
 					// and takes the first data item.
@@ -498,15 +498,15 @@ namespace com.game.module.GuildSiege
 					RankVo item = new RankVo();
 					item.Init(go);
 					this.listRanks.Add(item);
-					item.SetInfo(list[num]);
+					item.SetInfo(list[i]);
 				}
-				else if (num >= num2)
+				else if (i >= dataCount)
 				{
-					this.listRanks[num].Go.SetActive(false);
+					this.listRanks[i].Go.SetActive(false);
 				}
 				else
 				{
-					this.listRanks[num].SetInfo(list[num]);
+					this.listRanks[i].SetInfo(list[i]);
 				}
 			}
 			// Reposition triggers the scroll view's ResetPosition through onReposition, set up in
@@ -529,8 +529,8 @@ namespace com.game.module.GuildSiege
 			// Both tables are read with the same id, 0x11f.
 			SysDailyActivityVo dataById = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(0x11f);
 			this.labTime.text = dataById.info;
-			SysGuideLimitVo vo2 = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(0x11f);
-			this.labRule.text = vo2.rules;
+			SysGuideLimitVo ruleVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(0x11f);
+			this.labRule.text = ruleVo.rules;
 			this.ShowUnionInfo();
 		}
 
