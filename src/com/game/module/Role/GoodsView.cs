@@ -340,14 +340,14 @@ namespace Com.Game.Module.Role
                 if (this._effectGo == null && iseffectGonull)
                 {
                     iseffectGonull = false;
-                    AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("30039"), (obj1) =>
+                    AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("30039"), (prefab) =>
                     {
                         // The load is asynchronous, so the view may already be closed when this
                         // callback runs. In that case nothing is instantiated.
-                        if (IsOpened && obj1 != null)
+                        if (IsOpened && prefab != null)
                         {
 
-                            this._effectGo = GameObject.Instantiate(obj1) as GameObject;
+                            this._effectGo = GameObject.Instantiate(prefab) as GameObject;
                             CommonEffectControler.DoGameObject(_effectGo, this.url);
                             // The effect is kept inactive while it is parented and placed, and
                             // shown only after its transform is final.
