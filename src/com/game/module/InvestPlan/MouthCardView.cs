@@ -130,9 +130,9 @@ namespace com.game.module.InvestPlan
                 if (!string.IsNullOrEmpty(effectName))
                 {
                     string url = UrlUtils.GetUIEffectUrl(effectName);
-                    AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                    AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                     {
-                        if (obj1 != null)
+                        if (prefab != null)
                         {
                             // Checked again inside the load callback, because another load may
                             // have attached an effect in the meantime.
@@ -142,7 +142,7 @@ namespace com.game.module.InvestPlan
                                 GameObject.Destroy(goEffect);
                                 goEffect = null;
                             }
-                            GameObject objEffect = GameObject.Instantiate(obj1) as GameObject;
+                            GameObject objEffect = GameObject.Instantiate(prefab) as GameObject;
                             module.effect.CommonEffectControler.DoGameObject(objEffect, url);
                             switch (LayerMask.LayerToName(item.gameObject.layer))
                             {
