@@ -729,7 +729,7 @@ namespace com.game.module.GiftSevenDay
                 // Only activities ending on table day 9 to 29 become extra day tabs on the left;
                 // infoListAll keeps every activity for badge and tab lookups.
                 List<SysListActivityVo> infoListnew = BaseDataMgr.instance.GetDataListByType<SysListActivityVo>().FindAll(o => o.activity_end[0] > 8 && o.activity_end[0] < 30);
-                List<SysListActivityVo> infoListnew1 = BaseDataMgr.instance.GetDataListByType<SysListActivityVo>();
+                List<SysListActivityVo> allInfos = BaseDataMgr.instance.GetDataListByType<SysListActivityVo>();
 
                 // Activities are deduplicated by type, so only the first row of each type is kept;
                 // the rank rows themselves come from RankMode, not from these lists.
@@ -737,9 +737,9 @@ namespace com.game.module.GiftSevenDay
                     if (infoList.Find(o => o.type == infoListnew[i].type) == null)
                         infoList.Add(infoListnew[i]);
 
-                for (int i = 0; i < infoListnew1.Count; i++)
-                    if (infoListAll.Find(o => o.type == infoListnew1[i].type) == null)
-                        infoListAll.Add(infoListnew1[i]);
+                for (int i = 0; i < allInfos.Count; i++)
+                    if (infoListAll.Find(o => o.type == allInfos[i].type) == null)
+                        infoListAll.Add(allInfos[i]);
             }
             if (infoList != null)
             {
@@ -1134,12 +1134,12 @@ namespace com.game.module.GiftSevenDay
                     for (int j = 0; j < Info.openDays; j++)
                     {
 
-                        var reward2 = Info.dailyReward.Find(p => p.day == j+1);
-                        if (reward2 == null)
+                        var dayReward = Info.dailyReward.Find(p => p.day == j+1);
+                        if (dayReward == null)
                         {
                             continue;
                         }
-                        reward.n = reward.n + reward2.n;
+                        reward.n = reward.n + dayReward.n;
                     }
 
                     daily.SetData(vo, reward);
@@ -1201,7 +1201,7 @@ namespace com.game.module.GiftSevenDay
             else if (showEffect)
             {
                 string strEffectUrl = UrlUtils.GetUIEffectUrl("30054");
-                AssetManager.Instance.LoadAsset<GameObject>(strEffectUrl, (obj1) => {
+                AssetManager.Instance.LoadAsset<GameObject>(strEffectUrl, (prefab) => {
                     // Loading is asynchronous; the callback checks again for an existing effect in
                     // case another call created one in the meantime, and does nothing if the view
                     // has closed.
@@ -1212,9 +1212,9 @@ namespace com.game.module.GiftSevenDay
                     {
                         eff.SetActive(showEffect);
                     }
-                    else if (obj1 != null)
+                    else if (prefab != null)
                     {
-                        eff = (GameObject)GameObject.Instantiate(obj1);
+                        eff = (GameObject)GameObject.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(eff, strEffectUrl);
                         eff.SetActive(false);
                         Vector3 scale = eff.transform.localScale;
