@@ -1604,8 +1604,8 @@ namespace com.elrinia.bases.display.character
     				1,
     				5
     			};
-            float num = 0f;
-            float num2 = 22.5f;
+            float lowerBound = 0f;
+            float bucketWidth = 22.5f;
             for (int i = 0; i < array.Length; i++)
             {
                 if (i != 0)
@@ -1614,14 +1614,14 @@ namespace com.elrinia.bases.display.character
                     // each bucket is centred on a multiple of 45. For example, a yaw of 100 falls
                     // in [67.5, 112.5), which is index 2 and maps to 7. The last entry repeats the
                     // first so that yaws of 337.5 up to 360 wrap back to 5.
-                    num2 = 45f;
+                    bucketWidth = 45f;
                 }
-                if (a >= num)
+                if (a >= lowerBound)
                 {
-                    // The bound is advanced inside the comparison, so num moves forward on every
-                    // pass where a >= num, whether or not this bucket matches. Moving the
+                    // The bound is advanced inside the comparison, so lowerBound moves forward on every
+                    // pass where a >= lowerBound, whether or not this bucket matches. Moving the
                     // increment out of the condition would shift every bucket.
-                    if (a < (num += num2))
+                    if (a < (lowerBound += bucketWidth))
                     {
                         dir = array[i];
                     }
