@@ -420,9 +420,9 @@ namespace Assets.Scripts.com.game.module.VIP
                 case 4:
                     weapon.SetActive(true);
                     NGUITools.SetActive(itemBg, false);
-                    TrumpVo vo1 = TrumpLogic.CreateTrumpVo(showGiftVo.model[0], 1);
-                    labWeaponName.text = vo1.SysTrump.name;
-                    vo1.ModelLoadCallBack = delegate(BaseDisplay go)
+                    TrumpVo trumpVo = TrumpLogic.CreateTrumpVo(showGiftVo.model[0], 1);
+                    labWeaponName.text = trumpVo.SysTrump.name;
+                    trumpVo.ModelLoadCallBack = delegate(BaseDisplay go)
                     {
                         if (oldShowVipLevel != _showVipGiftLevel && go != null)
                         {
@@ -433,29 +433,29 @@ namespace Assets.Scripts.com.game.module.VIP
                             this.onTrumpModelLoadBack(go);
                         }
                     };
-                    petModel = PetDisplay.CreatePet(vo1);
+                    petModel = PetDisplay.CreatePet(trumpVo);
                     break;
                 case 5:
                     weapon.SetActive(true);
                     NGUITools.SetActive(itemBg, false);
-                    MonsterVo vo2 = new MonsterVo();
+                    MonsterVo monster = new MonsterVo();
                     // A type 400 monster with isFast set is used only as a display. Its AI
                     // controller is removed once it loads.
-                    vo2.Type = 400;
-                    vo2.isFast = true;
-                    vo2.monsterId = showGiftVo.model[0];
+                    monster.Type = 400;
+                    monster.isFast = true;
+                    monster.monsterId = showGiftVo.model[0];
                     SysMonsterVo monsterVo = BaseDataMgr.instance.GetDataById<SysMonsterVo>(showGiftVo.model[0]);
                     labWeaponName.text = monsterVo.name;
-                    loadMonsterMode(vo2);
+                    loadMonsterMode(monster);
                     break;
                 case 6:
                     {
                         weapon.SetActive(true);
                         NGUITools.SetActive(itemBg, false);
-                        SysFightAwakeVo vo3 = BaseDataMgr.instance.GetDataById<SysFightAwakeVo>(showGiftVo.model[0]);
-                        labWeaponName.text = vo3.name;
-                        NowFightID = vo3.id;
-                        DisplayCreater.CreateFightSpiritObj(vo3, new DisplayCreater.FightAssetFinish(CreateMode));
+                        SysFightAwakeVo awakeVo = BaseDataMgr.instance.GetDataById<SysFightAwakeVo>(showGiftVo.model[0]);
+                        labWeaponName.text = awakeVo.name;
+                        NowFightID = awakeVo.id;
+                        DisplayCreater.CreateFightSpiritObj(awakeVo, new DisplayCreater.FightAssetFinish(CreateMode));
                         break;
                     }
                 default:
@@ -1203,9 +1203,9 @@ namespace Assets.Scripts.com.game.module.VIP
                 if (!string.IsNullOrEmpty(effectUrl))
                 {
                     string path = UrlUtils.GetUIEffectUrl(effectUrl);
-                    AssetManager.Instance.LoadAsset<GameObject>(path, obj1 =>
+                    AssetManager.Instance.LoadAsset<GameObject>(path, prefab =>
                     {
-                        if (this.IsOpened && obj1 != null)
+                        if (this.IsOpened && prefab != null)
                         {
                             // The effect child is looked up again inside the callback. Another
                             // load may have attached one while this one was pending.
@@ -1216,7 +1216,7 @@ namespace Assets.Scripts.com.game.module.VIP
                                 effect = null;
                             }
 
-                            GameObject go = GameObject.Instantiate(obj1) as GameObject;
+                            GameObject go = GameObject.Instantiate(prefab) as GameObject;
                             CommonEffectControler.DoGameObject(go, path);
                             // Effects are placed on the Viewport layer when this view is on the
                             // NGUI layer, and on TopUI otherwise.
