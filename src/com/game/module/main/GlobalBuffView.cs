@@ -169,11 +169,11 @@ namespace com.game.module.main
                 GlobalBuffItem poolItem = this.buffListCreater.GetPoolItem<GlobalBuffItem>(i);
                 poolItem.SetInfo(this.buffVOList[i]);
             }
-            int num2 = Mathf.Min(this.buffVOList.Count, 3);
+            int shownCount = Mathf.Min(this.buffVOList.Count, 3);
             // The background grows by one cell per buff up to three, plus 40 when there are more
             // than three. For example, five buffs with a 60 cell height give 0x88 + 2*60 + 40 =
             // 296.
-            this.listBG.height = 0x88 + ((num2 - 1) * ((int) this.buffListCreater.grid.cellHeight)) + ((this.buffVOList.Count <= 3) ? 0 : 40);
+            this.listBG.height = 0x88 + ((shownCount - 1) * ((int) this.buffListCreater.grid.cellHeight)) + ((this.buffVOList.Count <= 3) ? 0 : 40);
             this.buffListCreater.Reposition();
         }
 
