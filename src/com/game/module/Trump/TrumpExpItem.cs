@@ -244,8 +244,8 @@ namespace Com.Game.Module.Trump
             // List scrolling stays disabled while feeding and is re-enabled in expUseFinished.
             Singleton<TrumpExpView>.Instance.disableTrumpScroll(true);
             int maxExp = TrumpLogic.GetMaxExp(this.trumpInfo.pTrump.level);
-            int num2 = this.totalExp * this.number;
-            this.hadAdd += num2;
+            int feedExp = this.totalExp * this.number;
+            this.hadAdd += feedExp;
             // Once the accumulated amount reaches totalExp, this feed is done. A held press
             // schedules the next feed after 0.03 s; a released press ends after 0.1 s. Otherwise
             // it re-runs after 0.03 s. With number of at least 1 and a non-negative totalExp, the
