@@ -443,8 +443,8 @@ namespace Com.Game.Module.Closet
         /// </summary>
         private void closetDelayHandler()
         {
-            List<uint> list = new List<uint>(timePass.Keys);
-            foreach (var item in list)
+            List<uint> trackedIds = new List<uint>(timePass.Keys);
+            foreach (var item in trackedIds)
             {
                 // timePass stores how many seconds of timer delay each tracked item has
                 // accumulated since the last full refresh. Each tick adds the delay that just
@@ -454,9 +454,9 @@ namespace Com.Game.Module.Closet
             // This is reset to MaxValue as a sentinel. If it is still MaxValue after the loop, no
             // item remains to watch and no timer is scheduled.
             expireMin = UInt32.MaxValue;
-            foreach (var list2 in closetInfo.Values)
+            foreach (var wardrobeList in closetInfo.Values)
             {
-                foreach (var it in list2)
+                foreach (var it in wardrobeList)
                 {
                     if (!timePass.ContainsKey(it.id))
                         continue;
