@@ -104,9 +104,9 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             this.btn_change.isEnabled = false;
             // Each of the six slots spans 60 degrees; index 2 lands at TURN_ROTATION + 120,
             // negated so the arrow turns clockwise.
-            int num = 360 / this.ITEM_NUM;
-            int num2 = num * index;
-            Vector3 vector = new Vector3(0f, 0f, (float) ((this.TURN_ROTATION + num2) * -1));
+            int slotAngle = 360 / this.ITEM_NUM;
+            int angle = slotAngle * index;
+            Vector3 vector = new Vector3(0f, 0f, (float) ((this.TURN_ROTATION + angle) * -1));
             Hashtable args = new Hashtable();
             args.Add("time", 5f);
             args.Add("rotation", vector);
