@@ -101,8 +101,8 @@ public class MountMode : BaseMode<MountMode>
     {
 		var sysData = BaseDataMgr.instance.GetDataById<SysMount>(mountId);
 		// grade is 1-based, so grade 1 reads model_ratio2[0]; grade 0 would index -1.
-		int rate2 = sysData.model_ratio2[grade-1];
-        vo.MountRatio = (uint)rate2;
+		int ratio = sysData.model_ratio2[grade-1];
+        vo.MountRatio = (uint)ratio;
     }
 
 	public bool isCanTrain
