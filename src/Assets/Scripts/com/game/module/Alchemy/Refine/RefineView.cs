@@ -319,19 +319,19 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             itemNext = FindChild("it2").AddMissingComponent<ItemContainer>().initContainer();
             itemNext.setTipsActive(false);
             itemProtec = FindChild("showItem/itemProtec").AddMissingComponent<ItemContainer>().initContainer();
-            var tem = FindInChild<UILabel>("showItem/itemProtec/num");
-            tem.fontSize = 19;
-            tem.pivot = UIWidget.Pivot.Center;
-            tem.transform.localPosition = new Vector3(0, -21, 0);
+            var protectNumLabel = FindInChild<UILabel>("showItem/itemProtec/num");
+            protectNumLabel.fontSize = 19;
+            protectNumLabel.pivot = UIWidget.Pivot.Center;
+            protectNumLabel.transform.localPosition = new Vector3(0, -21, 0);
             //护幸符的数量显示
 
 
             itemLucky = FindChild("showItem/itemLucky").AddMissingComponent<ItemContainer>().initContainer();
-            var tem2 = FindInChild<UILabel>("showItem/itemLucky/num");
+            var luckyNumLabel = FindInChild<UILabel>("showItem/itemLucky/num");
 
-            tem2.fontSize = 19;
-            tem2.pivot = UIWidget.Pivot.Center;
-            tem2.transform.localPosition = new Vector3(0, -21, 0);
+            luckyNumLabel.fontSize = 19;
+            luckyNumLabel.pivot = UIWidget.Pivot.Center;
+            luckyNumLabel.transform.localPosition = new Vector3(0, -21, 0);
 
             needLvl = FindInChild<UILabel>("showItem/needLvl");
             labReborn = FindInChild<UILabel>("reborn");
@@ -655,13 +655,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             foreach (var id in itemOneList)
             {
 
-                foreach (var id2 in Singleton<RefineMode>.Instance.itemList)
+                foreach (var listedId in Singleton<RefineMode>.Instance.itemList)
                 {
                     // Removes only the first matching entry per id and breaks at once, which
                     // avoids changing the list while it is still being enumerated.
-                    if (id == id2)
+                    if (id == listedId)
                     {
-                        Singleton<RefineMode>.Instance.itemList.Remove(id2);
+                        Singleton<RefineMode>.Instance.itemList.Remove(listedId);
                         break;
                     }
                 }
@@ -1137,7 +1137,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                     // The rate is stored in hundredths. GetRate returns an int here, so dividing
                     // by 100 truncates before the float conversion.
                     float getRateValue = RefineMode.Instance.GetRate(refine + 1) / 100;
-                    float getRateValue2 = CommonMode.Instance.GetfloatMinValue(getRateValue);
+                    float shownRate = CommonMode.Instance.GetfloatMinValue(getRateValue);
                     string addRate = string.Empty;
                     if (RefineMode.Instance.ListAddRate != null)
                     {
@@ -1154,7 +1154,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 
                         }
                     }
-                    rate.text = $"[5e4641]{getRateValue2}%[-]{addRate}";
+                    rate.text = $"[5e4641]{shownRate}%[-]{addRate}";
 
                     if (!ckbAutoLucky.value)
                     {
