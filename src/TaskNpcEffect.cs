@@ -31,22 +31,19 @@ public class TaskNpcEffect : MonoBehaviour
 		}
 		set
 		{
-			bool flag = this.effectId == value;
-			if (flag)
+			if (this.effectId == value)
 			{
 				return;
 			}
 			// Without a child collider there is no head height to measure, so the id is left
 			// unchanged and a later set with the same value tries again.
 			BoxCollider boxCollider = base.transform.GetComponentInChildren<BoxCollider>();
-			bool flag2 = boxCollider == null;
-			if (flag2)
+			if (boxCollider == null)
 			{
 				return;
 			}
 			this.effectId = value;
-			bool flag3 = this.effectId > 0;
-			if (flag3)
+			if (this.effectId > 0)
 			{
 				Vector3 offset = Vector3.zero;
 				// Top of the collider in local units; a collider centred at y 1 with height 2
@@ -71,8 +68,7 @@ public class TaskNpcEffect : MonoBehaviour
 		this.OnDestroy();
 		// The callback can arrive after this component or its object is gone; the new effect is
 		// then not kept.
-		bool flag = this == null || base.gameObject == null;
-		if (!flag)
+		if (!(this == null || base.gameObject == null))
 		{
 			this.effect = effectObj;
 		}
@@ -80,12 +76,10 @@ public class TaskNpcEffect : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		bool flag = this.effect != null;
-		if (flag)
+		if (this.effect != null)
 		{
 			EffectControler component = this.effect.GetComponent<EffectControler>();
-			bool flag2 = component != null;
-			if (flag2)
+			if (component != null)
 			{
 				component.Clear(true);
 			}

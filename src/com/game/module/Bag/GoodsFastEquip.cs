@@ -98,8 +98,7 @@ namespace com.game.module.Bag
 		{
 			vp_Timer.In(delay, delegate
 			{
-				bool flag = Singleton<RoleMode>.Instance.IsNotOnEuiped(item.goodsId);
-				if (flag)
+				if (Singleton<RoleMode>.Instance.IsNotOnEuiped(item.goodsId))
 				{
 					this.AddItems(item);
 				}
@@ -111,8 +110,7 @@ namespace com.game.module.Bag
 			// Duplicates match on goodsId, not instance id, so only the latest copy of a given
 			// equipment kind is kept, moved to the back of the queue.
 			int num = this.goodsList.FindIndex((PGoods p) => item.goodsId == p.goodsId);
-			bool flag = num != -1;
-			if (flag)
+			if (num != -1)
 			{
 				this.goodsList.RemoveAt(num);
 			}
@@ -140,14 +138,12 @@ namespace com.game.module.Bag
 		private void UpdateGoods()
 		{
 			this.curGoods = null;
-			bool flag = this.goodsList.Count > 0;
-			if (flag)
+			if (this.goodsList.Count > 0)
 			{
 				this.curGoods = this.goodsList[0];
 				this.goodsList.RemoveAt(0);
 			}
-			bool flag2 = this.curGoods == null;
-			if (flag2)
+			if (this.curGoods == null)
 			{
 				this.CloseView();
 			}

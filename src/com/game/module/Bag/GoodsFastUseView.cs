@@ -117,39 +117,33 @@ namespace com.game.module.Bag
             {
                 return;
             }
-            bool flag = item == null;
-            if (flag)
+            if (item == null)
             {
                 return;
             }
             // An item already queued or showing only has its count refreshed; it is not queued
             // again.
             GoodsUseVO goodsUseVO = this.FindItem(item.id);
-            bool flag2 = goodsUseVO != null;
-            if (flag2)
+            if (goodsUseVO != null)
             {
                 goodsUseVO.restCount = item.count;
             }
             else
             {
                 SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>(item.goodsId);
-                bool flag3 = dataById == null;
-                if (!flag3)
+                if (dataById != null)
                 {
                     // Items above the player's level are skipped and never queued.
-                    bool flag4 = MeVo.instance.Level < (int)dataById.lvl;
-                    if (!flag4)
+                    if (!(MeVo.instance.Level < (int)dataById.lvl))
                     {
                         // Only items flagged fast_use qualify, plus 100021 and 100022, which are
                         // admitted whatever their flag.
-                        bool flag5 = dataById.fast_use || dataById.id == 100021 || dataById.id == 100022;
-                        if (flag5)
+                        if (dataById.fast_use || dataById.id == 100021 || dataById.id == 100022)
                         {
                             goodsUseVO = new GoodsUseVO(item.id, item.count);
                             goodsUseVO.goodsId = item.goodsId;
                             this.items.Add(goodsUseVO);
-                            bool flag6 = !base.IsOpened && this.items.Count > 0;
-                            if (flag6)
+                            if (!base.IsOpened && this.items.Count > 0)
                             {
                                 base.OpenView();
                             }
@@ -171,8 +165,7 @@ namespace com.game.module.Bag
             }
             foreach (GoodsUseVO current in this.items)
             {
-                bool flag = current.id == id;
-                if (flag)
+                if (current.id == id)
                 {
                     return current;
                 }
@@ -222,8 +215,7 @@ namespace com.game.module.Bag
         /// </summary>
         private void UpdateGoodsInfo(object sender, int code)
         {
-            bool flag = sender == Singleton<GoodsMode>.Instance && code == Singleton<GoodsMode>.Instance.UPDATE_GOODS;
-            if (flag)
+            if (sender == Singleton<GoodsMode>.Instance && code == Singleton<GoodsMode>.Instance.UPDATE_GOODS)
             {
                 this.UpdateGoods();
             }
@@ -233,19 +225,16 @@ namespace com.game.module.Bag
         {
             // UpdateHook runs before the match test and reads CurUseVo.goodsId, so a success for
             // another item still gets the message chosen by the shown item.
-            bool flag = Singleton<GoodsMode>.Instance.ITEM_USE_SUCCESS == code;
-            if (flag)
+            if (Singleton<GoodsMode>.Instance.ITEM_USE_SUCCESS == code)
             {
                 this.UpdateHook();
                 GoodsUseVO goodsUseVO = (GoodsUseVO)param;
-                bool flag2 = this.CurUseVo.id == goodsUseVO.id;
-                if (flag2)
+                if (this.CurUseVo.id == goodsUseVO.id)
                 {
                     this.CurUseVo.restCount = goodsUseVO.restCount;
                     // A used-up item is dropped so UpdateGoods moves on to the next in the queue
                     // or closes the panel.
-                    bool flag3 = this.CurUseVo.restCount == 0;
-                    if (flag3)
+                    if (this.CurUseVo.restCount == 0)
                     {
                         this.CurUseVo = null;
                     }
@@ -260,8 +249,7 @@ namespace com.game.module.Bag
         /// </summary>
         private void UpdateHook()
         {
-            bool flag = this.CurUseVo.goodsId == 100242u;
-            if (flag)
+            if (this.CurUseVo.goodsId == 100242u)
             {
                 bool isAutoUseOffHook_Time = Singleton<GoodsMode>.Instance.IsAutoUseOffHook_Time;
                 if (isAutoUseOffHook_Time)
@@ -277,8 +265,7 @@ namespace com.game.module.Bag
             }
             else
             {
-                bool flag2 = this.CurUseVo.goodsId == 100309u;
-                if (flag2)
+                if (this.CurUseVo.goodsId == 100309u)
                 {
                     bool isAutoUseOffHook_Vip = Singleton<GoodsMode>.Instance.IsAutoUseOffHook_Vip;
                     if (isAutoUseOffHook_Vip)
@@ -294,8 +281,7 @@ namespace com.game.module.Bag
                 }
                 else
                 {
-                    bool flag3 = this.CurUseVo.goodsId == 100310u;
-                    if (flag3)
+                    if (this.CurUseVo.goodsId == 100310u)
                     {
                         bool isAutoUseOffHook_Double = Singleton<GoodsMode>.Instance.IsAutoUseOffHook_Double;
                         if (isAutoUseOffHook_Double)
@@ -311,8 +297,7 @@ namespace com.game.module.Bag
                     }
                     else
                     {
-                        bool flag4 = this.CurUseVo.goodsId == 100311u;
-                        if (flag4)
+                        if (this.CurUseVo.goodsId == 100311u)
                         {
                             bool isAutoUseOffHook_Three = Singleton<GoodsMode>.Instance.IsAutoUseOffHook_Three;
                             if (isAutoUseOffHook_Three)
@@ -335,21 +320,18 @@ namespace com.game.module.Bag
         {
             // Advances only when nothing is showing, so a refresh leaves the current item in
             // place.
-            bool flag = this.CurUseVo == null && this.items.Count > 0;
-            if (flag)
+            if (this.CurUseVo == null && this.items.Count > 0)
             {
                 this.CurUseVo = this.items[0];
                 this.items.RemoveAt(0);
             }
-            bool flag2 = this.CurUseVo == null;
-            if (flag2)
+            if (this.CurUseVo == null)
             {
                 this.CloseView();
             }
             else
             {
-                bool flag3 = this.CurUseVo.goodsId == 100017u;
-                if (flag3)
+                if (this.CurUseVo.goodsId == 100017u)
                 {
                     Singleton<GoodsMode>.Instance.ZhufuYouID = this.CurUseVo.id;
                 }
@@ -374,8 +356,7 @@ namespace com.game.module.Bag
         {
             SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>(this.CurUseVo.goodsId);
             // Item 610000 needs a guild. Without one, an error is shown and the item is skipped.
-            bool flag = dataById.id == 610000u && MeVo.instance.guildId == 0u;
-            if (flag)
+            if (dataById.id == 610000u && MeVo.instance.guildId == 0u)
             {
                 MessageManager.ShowError(LanguageManager.GetWord("GoodsDetailView_600"));
                 this.ClearGoods();
@@ -384,8 +365,7 @@ namespace com.game.module.Bag
             {
                 // Gift packs of type 1, subtype 9 are not used here but handed to SelectGiftView
                 // for the player to choose contents.
-                bool flag2 = dataById.type == 1u && dataById.subtype == 9u;
-                if (flag2)
+                if (dataById.type == 1u && dataById.subtype == 9u)
                 {
                     Singleton<SelectGiftView>.Instance.RequestGiftContent((uint)dataById.id, this.CurUseVo.id, dataById.name);
                     this.ClearGoods();
@@ -394,29 +374,25 @@ namespace com.game.module.Bag
                 {
                     // Items 100021 and 100022 go to auto digging only when listDiggerPosCountsId
                     // allows it; otherwise they fall through to the normal use path below.
-                    bool flag3 = dataById.id == 100021L && Singleton<DiggerModle>.Instance.listDiggerPosCountsId(100021u);
-                    if (flag3)
+                    if (dataById.id == 100021L && Singleton<DiggerModle>.Instance.listDiggerPosCountsId(100021u))
                     {
                         Singleton<DiggerModle>.Instance.AutoWabao(100021u);
                         this.ClearGoods();
                     }
                     else
                     {
-                        bool flag4 = dataById.id == 100022L && Singleton<DiggerModle>.Instance.listDiggerPosCountsId(100022u);
-                        if (flag4)
+                        if (dataById.id == 100022L && Singleton<DiggerModle>.Instance.listDiggerPosCountsId(100022u))
                         {
                             Singleton<DiggerModle>.Instance.AutoWabao(100022u);
                             this.ClearGoods();
                         }
                         else
                         {
-                            bool flag5 = dataById.id == 100136L;
-                            if (flag5)
+                            if (dataById.id == 100136L)
                             {
                                 // 100136 and the auto-eat items are refused on maps whose is_blood
                                 // is 0.
-                                bool flag6 = Singleton<com.game.module.map.MapControl>.Instance.CurMapVo.is_blood == 0u;
-                                if (flag6)
+                                if (Singleton<com.game.module.map.MapControl>.Instance.CurMapVo.is_blood == 0u)
                                 {
                                     MessageManager.Show(LanguageManager.GetWord("GoodsFastUseView_900"));
                                     this.ClearGoods();
@@ -424,8 +400,7 @@ namespace com.game.module.Bag
                                 }
                                 // Used only when its cooldown is clear and Hp is below CurHp; it
                                 // is then put on cooldown.
-                                bool flag7 = !Singleton<SkillMode>.Instance.IsUseEatCDByGoodsID(this.CurUseVo.goodsId) && MeVo.instance.Hp < MeVo.instance.CurHp;
-                                if (flag7)
+                                if (!Singleton<SkillMode>.Instance.IsUseEatCDByGoodsID(this.CurUseVo.goodsId) && MeVo.instance.Hp < MeVo.instance.CurHp)
                                 {
                                     Singleton<GoodsControl>.Instance.UseGoods((uint)this.CurUseVo.goodsId, string.Empty);
                                     Singleton<SkillMode>.Instance.SetUseEatCDByGoodsID(this.CurUseVo.goodsId);
@@ -433,18 +408,15 @@ namespace com.game.module.Bag
                             }
                             else
                             {
-                                bool flag8 = GoodsConst.IsAutoEatGoodsId(this.CurUseVo.goodsId);
-                                if (flag8)
+                                if (GoodsConst.IsAutoEatGoodsId(this.CurUseVo.goodsId))
                                 {
-                                    bool flag9 = Singleton<com.game.module.map.MapControl>.Instance.CurMapVo.is_blood == 0u;
-                                    if (flag9)
+                                    if (Singleton<com.game.module.map.MapControl>.Instance.CurMapVo.is_blood == 0u)
                                     {
                                         MessageManager.Show(LanguageManager.GetWord("GoodsFastUseView_1000"));
                                         this.ClearGoods();
                                         return;
                                     }
-                                    bool flag10 = !Singleton<SkillMode>.Instance.IsUseEatCDByGoodsID(this.CurUseVo.goodsId) && GoodsConst.CheckUseAutoEatGoods(this.CurUseVo.goodsId);
-                                    if (flag10)
+                                    if (!Singleton<SkillMode>.Instance.IsUseEatCDByGoodsID(this.CurUseVo.goodsId) && GoodsConst.CheckUseAutoEatGoods(this.CurUseVo.goodsId))
                                     {
                                         Singleton<SkillMode>.Instance.UseRecoverItem((uint)this.CurUseVo.goodsId, false);
                                     }
@@ -455,42 +427,36 @@ namespace com.game.module.Bag
                             uint useCount = (dataById.max_use > this.CurUseVo.restCount) ? this.CurUseVo.restCount : dataById.max_use;
                             uint heldHours = 0u;
                             uint heldMinutes = 0u;
-                            bool flag11 = this.CurUseVo.goodsId == 100242u;
-                            if (flag11)
+                            if (this.CurUseVo.goodsId == 100242u)
                             {
                                 RoleOffHookInfoMsg_3_57 hookInfo = Singleton<OffHookMode>.Instance.info;
                                 // Remaining offline time in whole hours, a part hour counting as
                                 // one. Example: 5400 s is 1 h 30 min, counted as 2.
                                 heldHours = hookInfo.remainTime / 3600u;
                                 heldMinutes = (hookInfo.remainTime - heldHours * 3600u) / 60u;
-                                bool flag12 = heldMinutes > 0u;
-                                if (flag12)
+                                if (heldMinutes > 0u)
                                 {
                                     heldHours += 1u;
                                 }
                                 // Keeps the total time within 20 hours and a single use to at most
                                 // 10 items. Example: 17 h held allows 3 more.
-                                bool flag13 = useCount > 20u - heldHours;
-                                if (flag13)
+                                if (useCount > 20u - heldHours)
                                 {
                                     useCount = 20u - heldHours;
                                 }
-                                bool flag14 = useCount > 10u;
-                                if (flag14)
+                                if (useCount > 10u)
                                 {
                                     useCount = 10u;
                                 }
                                 // This test runs after the caps: when 20 hours are already held, a
                                 // notice is shown and nothing is used.
-                                bool flag15 = heldHours == 20u;
-                                if (flag15)
+                                if (heldHours == 20u)
                                 {
                                     MessageManager.Show(LanguageManager.GetWord("GoodsFastUseView_1100"));
                                     return;
                                 }
                             }
-                            bool flag16 = this.CurUseVo.goodsId == 100309u || this.CurUseVo.goodsId == 100310u || this.CurUseVo.goodsId == 100311u;
-                            if (flag16)
+                            if (this.CurUseVo.goodsId == 100309u || this.CurUseVo.goodsId == 100310u || this.CurUseVo.goodsId == 100311u)
                             {
                                 RoleOffHookInfoMsg_3_57 hookInfo = Singleton<OffHookMode>.Instance.info;
                                 // heldHours is the time this item kind has added, rounded up to hours
@@ -501,33 +467,27 @@ namespace com.game.module.Bag
                                 heldMinutes = (Singleton<OffHookMode>.Instance.GetItemAddRemainTime(this.CurUseVo.goodsId) - heldHours * 3600u) / 60u;
                                 int remainHours = (int)hookInfo.remainTime / 3600;
                                 int remainMinutes = (int)(hookInfo.remainTime - (uint)remainHours * 3600u) / 60;
-                                bool flag17 = remainMinutes > 0;
-                                if (flag17)
+                                if (remainMinutes > 0)
                                 {
                                     remainHours++;
                                 }
-                                bool flag18 = heldMinutes > 0u;
-                                if (flag18)
+                                if (heldMinutes > 0u)
                                 {
                                     heldHours += 1u;
                                 }
-                                bool flag19 = useCount > 20u - heldHours;
-                                if (flag19)
+                                if (useCount > 20u - heldHours)
                                 {
                                     useCount = 20u - heldHours;
                                 }
-                                bool flag20 = (long)(useCount + heldHours) > remainHours;
-                                if (flag20)
+                                if ((long)(useCount + heldHours) > remainHours)
                                 {
                                     useCount = (uint)remainHours - heldHours;
                                 }
-                                bool flag21 = remainHours == (long)heldHours;
-                                if (flag21)
+                                if (remainHours == (long)heldHours)
                                 {
                                     useCount = 0u;
                                 }
-                                bool flag22 = heldHours == 20u && heldHours == 20u;
-                                if (flag22)
+                                if (heldHours == 20u && heldHours == 20u)
                                 {
                                     MessageManager.Show(LanguageManager.GetWord("GoodsFastUseView_1200"));
                                     this.CloseView();
@@ -535,22 +495,19 @@ namespace com.game.module.Bag
                                 }
                                 // A use count brought to 0 shows a notice and closes the panel
                                 // instead of sending an empty request.
-                                bool flag23 = useCount == 0u;
-                                if (flag23)
+                                if (useCount == 0u)
                                 {
                                     MessageManager.Show(LanguageManager.GetWord("GoodsFastUseView_1300"));
                                     this.CloseView();
                                     return;
                                 }
                             }
-                            bool flag24 = useCount > 0u;
-                            if (flag24)
+                            if (useCount > 0u)
                             {
                                 // A single item is sent by UseGoods and larger amounts by
                                 // UseGoodsMany. The (ushort) cast is exact here, because useCount is at
                                 // most max_use and, for the timed items, at most 20.
-                                bool flag25 = useCount == 1u;
-                                if (flag25)
+                                if (useCount == 1u)
                                 {
                                     Singleton<GoodsControl>.Instance.UseGoods(this.CurUseVo.id, string.Empty);
                                 }

@@ -324,8 +324,7 @@ namespace Com.Game.Module.Soul
         {
             bool flag = false;
             int openLevel = 0;
-            bool flag2 = Singleton<SoulMode>.Instance.IsOpenedByPos(equipPos.pos, out openLevel);
-            if (!flag2)
+            if (!Singleton<SoulMode>.Instance.IsOpenedByPos(equipPos.pos, out openLevel))
                 return false;
 
             List<PCustomDataType.PSoul> _lstPSoul = Singleton<SoulMode>.Instance.m_AllSoulInfo[equipPos.pos];            

@@ -71,8 +71,7 @@ namespace com.game.module.Task
 			this.itemTemp.SetActive(false);
 			UILabel uilabel = base.FindInChild<UILabel>("msg");
 			// Values of 1000 or more get a different message with no level number.
-			bool flag = this.needLv >= 1000;
-			if (flag)
+			if (this.needLv >= 1000)
 			{
 				uilabel.text = LanguageManager.GetWord("NeedLevelUpPanel_200") + ColorConst.GreenText(LanguageManager.GetWord("NeedLevelUpPanel_300")) + "：";
 			}
@@ -98,8 +97,7 @@ namespace com.game.module.Task
 				string text = Singleton<RoleRebornMode>.Instance.GetShowLv(openLevel);
 				// Red marks a feature the player has not yet reached; otherwise the level shows in
 				// the normal colour.
-				bool flag2 = openLevel > MeVo.instance.Level;
-				if (flag2)
+				if (openLevel > MeVo.instance.Level)
 				{
 					text = ColorConst.RedText(text);
 				}
@@ -122,13 +120,11 @@ namespace com.game.module.Task
 		private void MoveEndCallBack(BaseControler controler)
 		{
 			MeAiController meAiController = null;
-			bool flag = AppMap.Instance.me != null && AppMap.Instance.me.Controller != null;
-			if (flag)
+			if (AppMap.Instance.me != null && AppMap.Instance.me.Controller != null)
 			{
 				meAiController = (AppMap.Instance.me.Controller.AiController as MeAiController);
 			}
-			bool flag2 = meAiController != null;
-			if (flag2)
+			if (meAiController != null)
 			{
 				meAiController.SetHalfAi(true);
 			}
@@ -139,8 +135,7 @@ namespace com.game.module.Task
 			// The flag is saved after the check, so guide script 42 runs only the first time this
 			// panel is shown.
 			bool @bool = LocalVarManager.GetBool("NEED_LEVEL_UP_PANEL_OPEN");
-			bool flag = !@bool;
-			if (flag)
+			if (!@bool)
 			{
 				GuideScriptManager.Instance.BeginScript(42, 0f);
 			}

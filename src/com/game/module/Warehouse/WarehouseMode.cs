@@ -45,8 +45,7 @@ namespace com.game.module.Warehouse
         {
             get
             {
-                bool flag = isUpdate;
-                if (flag)
+                if (isUpdate)
                 {
                     goodsPosDic.Clear();
                     foreach (PGoods pgoods in AllGoods.Values)
@@ -85,8 +84,7 @@ namespace com.game.module.Warehouse
             foreach (PGoods pgoods in goodsInfo)
             {
                 AllGoods.Remove(pgoods.id);
-                bool flag = pgoods.count > 0;
-                if (flag)
+                if (pgoods.count > 0)
                 {
                     AllGoods[pgoods.id] = pgoods;
                 }
@@ -107,8 +105,7 @@ namespace com.game.module.Warehouse
         /// </summary>
         public void ReqUnLockBag(int pos)
         {
-            bool flag = pos <= 20;
-            if (!flag)
+            if (!(pos <= 20))
             {
                 uint[] diam = BaseDataMgr.instance.GetDataById<SysPriceVo>(4771U).diam;
                 int num = 0;

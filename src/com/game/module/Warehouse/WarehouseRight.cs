@@ -115,16 +115,14 @@ namespace com.game.module.Warehouse
         /// </summary>
         private void UpdateGoodsHandler(object sender, int code)
         {
-            bool flag = code == Singleton<GoodsMode>.Instance.UPDATE_GOODS;
-            if (flag)
+            if (code == Singleton<GoodsMode>.Instance.UPDATE_GOODS)
             {
                 this.UpdateGoodsInfo();
                 this.UpdateCapacity();
             }
             else
             {
-                bool flag2 = code == Singleton<GoodsMode>.Instance.UPDATE_BAG_COUNT;
-                if (flag2)
+                if (code == Singleton<GoodsMode>.Instance.UPDATE_BAG_COUNT)
                 {
                     this.UpdateCapacity();
                     this.UpdateLockState();
@@ -138,11 +136,9 @@ namespace com.game.module.Warehouse
         /// </summary>
         protected override void OnAddCompleteEx(BagItemView cell)
         {
-            bool flag = cell.item != null && cell.item.GoodsInfo != null;
-            if (flag)
+            if (cell.item != null && cell.item.GoodsInfo != null)
             {
-                bool flag2 = this.isSaveMode;
-                if (flag2)
+                if (this.isSaveMode)
                 {
                     cell.item.onPress = null;
                 }

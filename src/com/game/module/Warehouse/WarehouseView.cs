@@ -102,8 +102,7 @@ namespace com.game.module.Warehouse
         /// </summary>
         protected override void HandleAfterOpenView()
         {
-            bool flag = !LocalVarManager.GetBool("GUIDE_WAREHOUSE");
-            if (flag)
+            if (!LocalVarManager.GetBool("GUIDE_WAREHOUSE"))
             {
                 LocalVarManager.SetBool("GUIDE_WAREHOUSE", true);
                 GuideScriptManager.Instance.BeginScript(123, 0f);

@@ -1426,8 +1426,7 @@ namespace com.game.module.battle
 			List<int> openedIds = new List<int>();
 			foreach (int id in this.openCheckList.Keys)
 			{
-				bool flag = OpenLevelLimitManager.CheckOpenState(id, false);
-				if (flag)
+				if (OpenLevelLimitManager.CheckOpenState(id, false))
 				{
 					openedIds.Add(id);
 					Button button = this.openCheckList[id];
