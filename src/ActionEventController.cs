@@ -90,8 +90,8 @@ public class ActionEventController : UnityEngine.MonoBehaviour
             // A Player2 entity that uses role mode is treated as an ordinary player when choosing
             // the status marker.
             int type = MeControler.GetMeVo().Type;            
-            if (type == (int)EntityType.EntityType_Player2 && MeControler.GetMeVo().NpcUseRoleMode)
-                type = (int)EntityType.EntityType_Player;
+            if (type == EntityType.EntityType_Player2 && MeControler.GetMeVo().NpcUseRoleMode)
+                type = EntityType.EntityType_Player;
             int showType = 0;
             // showType 2 is chosen when the entity has changed body to a nonzero target type, or
             // otherwise when its PlayerVo has a FightSpirit; any other case keeps 0.
@@ -149,19 +149,19 @@ public class ActionEventController : UnityEngine.MonoBehaviour
         // Death handling branches on entity type: monsters and player NPC followers are removed,
         // trumps show their death object, and every other type goes through player death handling.
         var vo = MeControler.GetMeVo();
-        if (vo.Type == (int)EntityType.EntityType_Monster)
+        if (vo.Type == EntityType.EntityType_Monster)
         {
             SysMonsterVo monVo = MeControler.GetMeVoByType<MonsterVo>().MonsterVO;
             // Monsters are removed by their id as an invariant-culture string, so the key does not
             // vary with the device locale.
             MonsterMgr.Instance.RemoveMonster(vo.Id.ToString(CultureInfo.InvariantCulture));
         }
-        else if (vo.Type == (int)EntityType.EntityType_PlayerNpc)
+        else if (vo.Type == EntityType.EntityType_PlayerNpc)
         {
             PlayerVo pvo = vo as PlayerVo;
             PlayerMgr.instance.removeFollow(pvo.Id, pvo.followMasterId);
         }
-        else if (vo.Type == (int) EntityType.EntityType_Trump)
+        else if (vo.Type == EntityType.EntityType_Trump)
         {
             TrumpVo bvo = vo as TrumpVo;
             // The trump authority check runs only on non-synced maps, when the trump's master

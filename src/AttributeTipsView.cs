@@ -283,34 +283,34 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         // Hp is ulong, so it is subtracted before the cast. A drop wraps to a huge ulong, which
         // after the cast is negative and is filtered out.
         ShowAttributeTips(PropertyConst.hp, (long)(MeVo.instance.Hp - Hp));
-        ShowAttributeTips(PropertyConst.att_min, (long)MeVo.instance.AttMin - (long)AttMin);
-        ShowAttributeTips(PropertyConst.att_max, (long)MeVo.instance.AttMax - (long)AttMax);
-        ShowAttributeTips(PropertyConst.luck, (long)MeVo.instance.Luck - (long)Luck);
-        ShowAttributeTips(PropertyConst.def_p, (long)MeVo.instance.DefP - (long)DefP);
-        ShowAttributeTips(PropertyConst.def_m, (long)MeVo.instance.DefM - (long)DefM);
-        ShowAttributeTips(PropertyConst.def_re, (long)MeVo.instance.DefRe - (long)DefRe);
-        ShowAttributeTips(PropertyConst.hit, (long)MeVo.instance.Hit - (long)Hit);
-        ShowAttributeTips(PropertyConst.dodge, (long)MeVo.instance.Dodge - (long)Dodge);
-        ShowAttributeTips(PropertyConst.crit, (long)MeVo.instance.Crit - (long)Crit);
-        ShowAttributeTips(PropertyConst.flex, (long)MeVo.instance.Flex - (long)Flex);
-        ShowAttributeTips(PropertyConst.hurt_re_p, (long)MeVo.instance.HurtReP - (long)HurtReP);
-        ShowAttributeTips(PropertyConst.hurt_re_m, (long)MeVo.instance.HurtReM - (long)HurtReM);
+        ShowAttributeTips(PropertyConst.att_min, MeVo.instance.AttMin - (long)AttMin);
+        ShowAttributeTips(PropertyConst.att_max, MeVo.instance.AttMax - (long)AttMax);
+        ShowAttributeTips(PropertyConst.luck, MeVo.instance.Luck - (long)Luck);
+        ShowAttributeTips(PropertyConst.def_p, MeVo.instance.DefP - (long)DefP);
+        ShowAttributeTips(PropertyConst.def_m, MeVo.instance.DefM - (long)DefM);
+        ShowAttributeTips(PropertyConst.def_re, MeVo.instance.DefRe - (long)DefRe);
+        ShowAttributeTips(PropertyConst.hit, MeVo.instance.Hit - (long)Hit);
+        ShowAttributeTips(PropertyConst.dodge, MeVo.instance.Dodge - (long)Dodge);
+        ShowAttributeTips(PropertyConst.crit, MeVo.instance.Crit - (long)Crit);
+        ShowAttributeTips(PropertyConst.flex, MeVo.instance.Flex - (long)Flex);
+        ShowAttributeTips(PropertyConst.hurt_re_p, MeVo.instance.HurtReP - (long)HurtReP);
+        ShowAttributeTips(PropertyConst.hurt_re_m, MeVo.instance.HurtReM - (long)HurtReM);
         // Only the damage stat that matches the attack type is reported. The other one still has
         // its snapshot refreshed by setValue.
         if (MeVo.instance.AttType == AttType.phy)
         {
-            ShowAttributeTips(PropertyConst.hurt_p, (long)MeVo.instance.HurtP - (long)HurtP);
+            ShowAttributeTips(PropertyConst.hurt_p, MeVo.instance.HurtP - (long)HurtP);
         }
         else
         {
-            ShowAttributeTips(PropertyConst.hurt_m, (long)MeVo.instance.HurtM - (long)HurtM);
+            ShowAttributeTips(PropertyConst.hurt_m, MeVo.instance.HurtM - (long)HurtM);
         }
-        ShowAttributeTips(PropertyConst.ratio_fire_wall, (long)MeVo.instance.RatioFireWall - (long)RatioFire);
-        ShowAttributeTips(PropertyConst.ratio_thunder, (long)MeVo.instance.RatioThunder - (long)RatioThunder);
-        ShowAttributeTips(PropertyConst.ratio_ice_frost, (long)MeVo.instance.RatioIceFrost - (long)RatioIce);
-        ShowAttributeTips(PropertyConst.hurt_fire_wall, (long)MeVo.instance.HurtFireWall - (long)HurtFire);
-        ShowAttributeTips(PropertyConst.hurt_thunder, (long)MeVo.instance.HurtThunder - (long)HurtThunder);
-        ShowAttributeTips(PropertyConst.hurt_ice_frost, (long)MeVo.instance.HurtIceFrost - (long)HurtIce);
+        ShowAttributeTips(PropertyConst.ratio_fire_wall, MeVo.instance.RatioFireWall - (long)RatioFire);
+        ShowAttributeTips(PropertyConst.ratio_thunder, MeVo.instance.RatioThunder - (long)RatioThunder);
+        ShowAttributeTips(PropertyConst.ratio_ice_frost, MeVo.instance.RatioIceFrost - (long)RatioIce);
+        ShowAttributeTips(PropertyConst.hurt_fire_wall, MeVo.instance.HurtFireWall - (long)HurtFire);
+        ShowAttributeTips(PropertyConst.hurt_thunder, MeVo.instance.HurtThunder - (long)HurtThunder);
+        ShowAttributeTips(PropertyConst.hurt_ice_frost, MeVo.instance.HurtIceFrost - (long)HurtIce);
         setValue();
     }
 

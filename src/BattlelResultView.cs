@@ -125,7 +125,7 @@ public class BattlelResultView : BaseView<BattlelResultView>
                 GameObject go = NGUITools.AddChild(grid.gameObject, rewardTemp);
                 go.SetActive(true);
                 ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(go).initContainer();
-                item.setGoods((uint)reward.key, 0);
+                item.setGoods(reward.key, 0);
                 item.setItemCount(reward.val, true);
                 item.updateGoodsSprite();
             }

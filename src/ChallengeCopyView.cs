@@ -102,7 +102,7 @@ public class ChallengeCopyView : SimpleView
     private Button btnSweep;
     private UILabel sweepInfo;
     private GameObject thGameObject;
-    public uint _LastOpenState = (uint) OpenLevelLimitManager.OPEN_CHALLENGE_TOWER;
+    public uint _LastOpenState = OpenLevelLimitManager.OPEN_CHALLENGE_TOWER;
 
     public uint LastOpenState
     {
@@ -361,7 +361,7 @@ public class ChallengeCopyView : SimpleView
                             return;
                         }
 
-                        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                        GameObject go = GameObject.Instantiate(prefab);
 
                         CommonEffectControler.DoGameObject(go, url);
 
@@ -411,14 +411,14 @@ public class ChallengeCopyView : SimpleView
 
         if (type == ChallengeType.ClimbTower)
         {
-            ShowByType((uint)OpenLevelLimitManager.OPEN_CHALLENGE_TOWER);
+            ShowByType(OpenLevelLimitManager.OPEN_CHALLENGE_TOWER);
         }
         else
         {
             // Kept as the last mode too: on a view built this frame the toggles start later, and the
             // challenge tab's own toggle then shows the view again by LastOpenState.
-            LastOpenState = (uint)OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME;
-            ShowByType((uint)OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME);
+            LastOpenState = OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME;
+            ShowByType(OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME);
         }
     }
 
@@ -649,9 +649,9 @@ public class ChallengeCopyView : SimpleView
         if (state)
         {
             UIToggle ui = UIToggle.current;
-            if (ui.name == ((int)OpenLevelLimitManager.OPEN_CHALLENGE_TOWER).ToString())
+            if (ui.name == OpenLevelLimitManager.OPEN_CHALLENGE_TOWER.ToString())
             {
-                if (OpenLevelLimitManager.CheckOpenState((int)OpenLevelLimitManager.OPEN_CHALLENGE_TOWER, true))
+                if (OpenLevelLimitManager.CheckOpenState(OpenLevelLimitManager.OPEN_CHALLENGE_TOWER, true))
                 {
                     SetTyoe(ChallengeType.ClimbTower);
                 }
@@ -662,7 +662,7 @@ public class ChallengeCopyView : SimpleView
             }
             else
             {
-                if (OpenLevelLimitManager.CheckOpenState((int)OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME, true))
+                if (OpenLevelLimitManager.CheckOpenState(OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME, true))
                 {
                     SetTyoe(ChallengeType.DaMing);
                 }
@@ -799,7 +799,7 @@ public class ChallengeCopyView : SimpleView
         if (type == ChallengeType.ClimbTower)
         {
             // The setter also logs the open state through CheckLog.
-            LastOpenState = (uint)OpenLevelLimitManager.OPEN_CHALLENGE_TOWER;
+            LastOpenState = OpenLevelLimitManager.OPEN_CHALLENGE_TOWER;
             if (MeVo.instance.guildId != 0)
             {
                 Singleton<GuildMode>.Instance.GetGuildMembersInfo(MeVo.instance.guildId);
@@ -831,7 +831,7 @@ public class ChallengeCopyView : SimpleView
         }
         else
         {
-            LastOpenState = (uint)OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME;
+            LastOpenState = OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME;
             ClimbTower.SetActive(false);
             DaMing.SetActive(true);
             //怪物攻城
@@ -860,7 +860,7 @@ public class ChallengeCopyView : SimpleView
                     {
                         return;
                     }
-                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab);
 
                     CommonEffectControler.DoGameObject(go, url);
 
@@ -1023,7 +1023,7 @@ public class ChallengeCopyView : SimpleView
                 // When the view is refreshed after returning from a fight (isUpdate) the current
                 // map is always shown and focused, even if it belongs to a different stage than
                 // the one being walked.
-                if (isInit && towerIndexVo.id == (long)Singleton<ClimbTowerMode>.Instance.MapId &&
+                if (isInit && towerIndexVo.id == Singleton<ClimbTowerMode>.Instance.MapId &&
                     Singleton<ClimbTowerMode>.Instance.isUpdate)
                 {
                     focusIndex = i;
@@ -1031,21 +1031,21 @@ public class ChallengeCopyView : SimpleView
                     UpdateCurLayer(towerIndexVo);
 
                 }
-                else if (towerIndexVo.id >= (long)Singleton<ClimbTowerMode>.Instance.MapId)//服务器的映射信息大于当前
+                else if (towerIndexVo.id >= Singleton<ClimbTowerMode>.Instance.MapId)//服务器的映射信息大于当前
                 {
                     if (towerIndexVo.stage == stage)
                     {
                         item.Set(towerIndexVo);
                     }
 
-                    if (towerIndexVo.id == (long)Singleton<ClimbTowerMode>.Instance.MapId)//如果服务器存储的id 等于当前现实的 选中改框
+                    if (towerIndexVo.id == Singleton<ClimbTowerMode>.Instance.MapId)//如果服务器存储的id 等于当前现实的 选中改框
                     {
                         focusIndex = i; //切换centerOnChild对象
                         UpdateCurLayer(towerIndexVo);
                     }
 
                 }
-                else if (towerIndexVo.id <= (long)Singleton<ClimbTowerMode>.Instance.LastMapId) //小于已过关卡
+                else if (towerIndexVo.id <= Singleton<ClimbTowerMode>.Instance.LastMapId) //小于已过关卡
                 {
                     item.Set(towerIndexVo);
                     //已过关卡 显示勾
@@ -1192,8 +1192,8 @@ public class ChallengeCopyView : SimpleView
         itemList.Clear();
         for (int i = 0; i < grid.transform.childCount; i++)
         {
-            ClimbTowerItem item = (ClimbTowerItem)NGUITools.AddMissingComponent<ClimbTowerItem>(grid.transform.Find(i.ToString()).gameObject);
-            Button btn = (Button)NGUITools.AddMissingComponent<Button>(item.gameObject);
+            ClimbTowerItem item = NGUITools.AddMissingComponent<ClimbTowerItem>(grid.transform.Find(i.ToString()).gameObject);
+            Button btn = NGUITools.AddMissingComponent<Button>(item.gameObject);
             btn.onClick = this.ChallengeOnClick;
 
             itemList.Add(item);
@@ -1263,7 +1263,7 @@ public class ChallengeCopyView : SimpleView
 
         // Start and help are only offered on the player's current map and only for layers 1 to 9,
         // so the box layer never shows them.
-        if (tv.id == (long)Singleton<ClimbTowerMode>.Instance.MapId && tv.layer <= 9)
+        if (tv.id == Singleton<ClimbTowerMode>.Instance.MapId && tv.layer <= 9)
         {
             btn_Start.SetActive(true);
             btnAddPlayer.SetActive(true);

@@ -40,7 +40,7 @@ public class CollectControl : BaseControl<CollectControl>
         msg.read(data.GetMemoryStream());
         if (msg.code != 0)
         {
-            Singleton<CollectMode>.Instance.DataUpdateWithParam((int)CollectMode.EVENT_COLLECTSTOP, msg.id);
+            Singleton<CollectMode>.Instance.DataUpdateWithParam(CollectMode.EVENT_COLLECTSTOP, msg.id);
             ErrorCodeManager.ShowError(msg.code);
             return;
         }
@@ -68,7 +68,7 @@ public class CollectControl : BaseControl<CollectControl>
         {
             Singleton<CollectView>.Instance.OpenView();
         }
-        Singleton<CollectMode>.Instance.DataUpdateWithParam((int)CollectMode.EVENT_COLLECTSTART, msg.id);
+        Singleton<CollectMode>.Instance.DataUpdateWithParam(CollectMode.EVENT_COLLECTSTART, msg.id);
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ public class CollectControl : BaseControl<CollectControl>
     {
         CollectEndMsg_62_2 msg = new CollectEndMsg_62_2();
         msg.read(data.GetMemoryStream());
-        Singleton<CollectMode>.Instance.DataUpdateWithParam((int)CollectMode.EVENT_COLLECTSTOP, msg.id);
+        Singleton<CollectMode>.Instance.DataUpdateWithParam(CollectMode.EVENT_COLLECTSTOP, msg.id);
         if (msg.code != 0)
         {
             ErrorCodeManager.ShowError(msg.code);
@@ -116,7 +116,7 @@ public class CollectControl : BaseControl<CollectControl>
             {
                 // This assumes the trap display carries a TrapVo with a SysTrapVo; a null there
                 // would throw.
-                TrapVo trapVo = trap.GetMeVoByType<TrapVo>() as TrapVo;
+                TrapVo trapVo = trap.GetMeVoByType<TrapVo>();
                 if (10 == trapVo.SysTrapVo.type)//军团采集物资
                 {
                     MessageManager.Show(string.Format(LanguageManager.GetWord("CollectControl_200"),
@@ -167,6 +167,6 @@ public class CollectControl : BaseControl<CollectControl>
     {
         CollectQuitMsg_62_3 msg = new CollectQuitMsg_62_3();
         msg.read(data.GetMemoryStream());
-        Singleton<CollectMode>.Instance.DataUpdateWithParam((int)CollectMode.EVENT_COLLECTSTOP, 0);
+        Singleton<CollectMode>.Instance.DataUpdateWithParam(CollectMode.EVENT_COLLECTSTOP, 0);
     }
 }

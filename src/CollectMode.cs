@@ -43,10 +43,10 @@ public class CollectMode : BaseMode<CollectMode>
         switch (type)
         {
             case CollectType.Trap:
-                DataUpdateWithParam((int)EVENT_COLLECTIN_TRAP, vo);
+                DataUpdateWithParam(EVENT_COLLECTIN_TRAP, vo);
                 break;
             case CollectType.Monster:
-                DataUpdateWithParam((int)EVENT_COLLECTIN_MONSTER, vo);
+                DataUpdateWithParam(EVENT_COLLECTIN_MONSTER, vo);
                 break;
         }
     }
@@ -56,7 +56,7 @@ public class CollectMode : BaseMode<CollectMode>
     /// </summary>
     public void CollectOut(uint id)
     {
-        DataUpdateWithParam((int)EVENT_COLLECTOUT, id);
+        DataUpdateWithParam(EVENT_COLLECTOUT, id);
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public class CollectMode : BaseMode<CollectMode>
     /// </summary>
     public void CollectOut()
     {
-        DataUpdateWithParam((int)EVENT_COLLECTOUT, Singleton<CollectView>.Instance.collectId);
+        DataUpdateWithParam(EVENT_COLLECTOUT, Singleton<CollectView>.Instance.collectId);
     }
 
     /// <summary>

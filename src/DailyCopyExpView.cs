@@ -151,14 +151,14 @@ public class DailyCopyExpView : BaseView<DailyCopyExpView>
         else
         {
             // Type 2 is the mall category passed both to the limit lookup and to BuyMallView.
-            byte type = (byte)2;
+            byte type = 2;
             PLimitGoods pLimitGoods = null ;
             pLimitGoods = Singleton<MallMode>.Instance.GetPLimitgoods(type, (uint)item1Vo.id);
             if (pLimitGoods != null)
             {
                 // Purchase opens when some of the limit remains (count above zero) or the item has
                 // no limit (sum zero).
-                if ((uint)pLimitGoods.count > 0 || (uint)pLimitGoods.sum == 0)//剩余大于零可买或不限购
+                if (pLimitGoods.count > 0 || pLimitGoods.sum == 0)//剩余大于零可买或不限购
                 {
                         Singleton<BuyMallView>.Instance.OpenView(pLimitGoods, type);
                 }
@@ -203,13 +203,13 @@ public class DailyCopyExpView : BaseView<DailyCopyExpView>
         }
         else
         {
-            byte type = (byte)2;
+            byte type = 2;
             PLimitGoods pLimitGoods = null;
             pLimitGoods = Singleton<MallMode>.Instance.GetPLimitgoods(type, (uint)item2Vo.id);
             if (pLimitGoods != null)
             {
                 // Unlike item 1, a used-up purchase limit does nothing here.
-                if ((uint)pLimitGoods.count > 0 || (uint)pLimitGoods.sum == 0)//剩余大于零可买或不限购
+                if (pLimitGoods.count > 0 || pLimitGoods.sum == 0)//剩余大于零可买或不限购
                 {
                     Singleton<BuyMallView>.Instance.OpenView(pLimitGoods, type);
                 }

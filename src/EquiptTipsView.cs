@@ -342,7 +342,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
 			
 			if (i > 0)
 			{
-				g = GameObject.Instantiate(starGo) as GameObject;
+				g = GameObject.Instantiate(starGo);
 				
 				g.transform.parent = starGo.transform.parent;
 				
@@ -1660,7 +1660,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
 
 			byte luck = _equipPos.luck;
 
-            float luckExp = (float)_equipPos.luckExp;
+            float luckExp = _equipPos.luckExp;
 
 			byte _luck = luck;
 

@@ -78,7 +78,7 @@ internal class ExchangeItem : MonoBehaviour
 			this.item1.SetActive(false);
 			this.UpdateItem(this.item2, this.vo.costList[0]);
 		}
-		this.UpdateItem(this.targetItem, this.vo.goodsId, (uint)this.vo.num, this.vo.bind);
+		this.UpdateItem(this.targetItem, this.vo.goodsId, this.vo.num, this.vo.bind);
 	}
 
 	private void UpdateItem(ItemContainer item, PGoodsSimple goods)

@@ -806,7 +806,7 @@ public class ExperienceView : BaseView<ExperienceView>
                     {
                         if (prefab != null)
                         {
-                            eff = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                            eff = UnityEngine.Object.Instantiate(prefab);
                             CommonEffectControler.DoGameObject(eff, url);
                             eff.SetActive(false);
 
@@ -945,7 +945,7 @@ public class ExperienceView : BaseView<ExperienceView>
 
             if (effcObj == null)
             {
-                effcObj = GameObject.Instantiate(go) as GameObject;
+                effcObj = GameObject.Instantiate(go);
 
                 CommonEffectControler.DoGameObject(effcObj, url);
                 effcObj.name = "30018";

@@ -27,23 +27,23 @@ public class FightAwakeMessageView : UnityEngine.MonoBehaviour
 		switch (times)
 		{
 		case 2:
-			((UIWidget)MessageInfo).color = new UnityEngine.Color(0.101960786f, 0.7294118f, 0f);
+			MessageInfo.color = new UnityEngine.Color(0.101960786f, 0.7294118f, 0f);
 			MessageInfo.fontSize = 20;
 			break;
 		case 4:
-			((UIWidget)MessageInfo).color = new UnityEngine.Color(0.101960786f, 0.85882354f, 0f);
+			MessageInfo.color = new UnityEngine.Color(0.101960786f, 0.85882354f, 0f);
 			MessageInfo.fontSize = 24;
 			break;
 		case 5:
-			((UIWidget)MessageInfo).color = new UnityEngine.Color(0.101960786f, 0.85882354f, 0f);
+			MessageInfo.color = new UnityEngine.Color(0.101960786f, 0.85882354f, 0f);
 			MessageInfo.fontSize = 26;
 			break;
 		case 10:
-			((UIWidget)MessageInfo).color = new UnityEngine.Color(0.101960786f, 0.85882354f, 0f);
+			MessageInfo.color = new UnityEngine.Color(0.101960786f, 0.85882354f, 0f);
 			MessageInfo.fontSize = 30;
 			break;
 		default:
-			((UIWidget)MessageInfo).color = new UnityEngine.Color(0.09803922f, 0.6901961f, 0.003921569f);
+			MessageInfo.color = new UnityEngine.Color(0.09803922f, 0.6901961f, 0.003921569f);
 			MessageInfo.fontSize = 16;
 			m_scale = 0f;
 			break;
@@ -73,11 +73,11 @@ public class FightAwakeMessageView : UnityEngine.MonoBehaviour
 			}
 			base.transform.localScale = new UnityEngine.Vector3(num, num, num);
 			UILabel messageInfo = MessageInfo;
-			((UIRect)messageInfo).alpha = ((UIRect)messageInfo).alpha - 0.025f;
+			messageInfo.alpha = messageInfo.alpha - 0.025f;
 		}
 		// This check runs even when isShow is false, so the object is destroyed as soon as the
 		// label is fully transparent.
-		if (((UIRect)MessageInfo).alpha <= 0f)
+		if (MessageInfo.alpha <= 0f)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}

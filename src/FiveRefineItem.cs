@@ -389,7 +389,7 @@ public class FiveRefineItem : UnityEngine.MonoBehaviour
 		// shows within 0.32 of the centre, so cards scrolled toward the edges hide their models.
 		float ScaleX = posVp.x - 0.5f;
 		// The Unity object cast makes the null check also catch a destroyed GameObject.
-		if (display != null && (UnityEngine.Object)display.GoBase != (UnityEngine.Object)null) {
+		if (display != null && display.GoBase != null) {
 			display.GoBase.SetActive (ScaleX >= -0.32f && ScaleX <= 0.32f);
 		}
 

@@ -123,7 +123,7 @@ public class GhostTrail : MonoBehaviour {
             MeshFilter mf = meshFilters[i];
             Mesh m = mf.sharedMesh != null ? mf.sharedMesh : mf.mesh;
             
-            Mesh copy = GameObject.Instantiate(m) as Mesh;
+            Mesh copy = GameObject.Instantiate(m);
             combineArry[ndx] = new CombineInstance() { mesh = copy, transform = mf.gameObject.transform.localToWorldMatrix, subMeshIndex = 0 };
             ndx += 1;
         }

@@ -106,7 +106,7 @@ public class ItemAsynCreater : MonoBehaviour
 	{
 		// The synchronous path builds the item immediately and bypasses the queue and the
 		// interval.
-		GameObject go=Add((Action<GameObject>)null);
+		GameObject go=Add(null);
 		return go.AddMissingComponent<T>();
 	}
 	

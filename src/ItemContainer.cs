@@ -329,7 +329,7 @@ public class ItemContainer : Button {
 					}
 					if (strenEffectId != effectId) return;
 					if (effect != null) UnityEngine.Object.Destroy(effect);
-					effect = UnityEngine.GameObject.Instantiate(prefab) as GameObject;
+					effect = UnityEngine.GameObject.Instantiate(prefab);
 					CommonEffectControler.DoGameObject(effect,url);
 					//解决装备界面下点击无武器合身装备后 再次点击有武器合身装备无特效
 					switch (LayerMask.LayerToName(this.gameObject.layer))
@@ -381,7 +381,7 @@ public class ItemContainer : Button {
 	{
 		isBind = isbind;
 		// Only 1 counts as bound; any other byte hides the marker.
-		SetBind (isbind == (byte)1 ? true : false);
+		SetBind (isbind == 1 ? true : false);
 	}
 	
 	public void SetTipsStyle (int v)
@@ -656,7 +656,7 @@ public class ItemContainer : Button {
 		Singleton<ItemManager>.Instance.InitItem(this.gameObject, Singleton<ItemManager>.Instance.EMPTY_ICON, ItemType.BaseGoods);
 		setItemCount(0);
 		clearStrenEffect();
-		SetBind((byte)0);
+		SetBind(0);
 		onPress = null;
 	}
 

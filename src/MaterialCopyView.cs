@@ -298,7 +298,7 @@ public class MaterialCopyView : SimpleView
         // first unlocked category is chosen.
         if ((int)LastOpenState != Singleton<CopyMode>.Instance.MaterialCopyList[0].ID)
         {
-            ShowByType((uint)LastOpenState);
+            ShowByType(LastOpenState);
         }
         else
         {
@@ -1009,7 +1009,7 @@ public class MaterialCopyView : SimpleView
                 Singleton<FiveRefineMode>.Instance.UpdateWaveInfo((ushort)(tempInfo.wave == 0 ? 1 : tempInfo.wave), tempInfo.waveSum);
 
                 Singleton<OtherCopyView>.Instance._isDestory = true;
-                Singleton<MapMode>.Instance.changeScene((uint)tempInfo.mapid);
+                Singleton<MapMode>.Instance.changeScene(tempInfo.mapid);
             }
         }
     }

@@ -263,7 +263,7 @@ public class MemoryStreamTipsView : com.game.module.test.BaseView<MemoryStreamTi
 		Com.Game.Module.Role.RoleMode roleMode = com.game.module.test.Singleton<Com.Game.Module.Role.RoleMode>.Instance;
 		// Any relife, paid or automatic, clears both countdowns and returns the state to Normal so
 		// a later death can start a new countdown.
-		if (sender == (object)roleMode && code == roleMode.UPDATE_ROLE_RELIFE) {
+		if (sender == roleMode && code == roleMode.UPDATE_ROLE_RELIFE) {
 			com.game.module.test.Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
 			reviveTime = time = 0;
 			cdType = CDType.Normal;
@@ -283,11 +283,11 @@ public class MemoryStreamTipsView : com.game.module.test.BaseView<MemoryStreamTi
 		MemoryStreamMode mode = com.game.module.test.Singleton<MemoryStreamMode>.Instance;
 		// The TeamDungeonModel branch is checked even though RegisterUpdateHandler does not
 		// subscribe to it, so it fires only if another path calls this handler.
-		if ((object)com.game.module.test.Singleton<com.game.module.TeamDungeon.TeamDungeonModel>.Instance == sender) {
+		if (com.game.module.test.Singleton<com.game.module.TeamDungeon.TeamDungeonModel>.Instance == sender) {
 			if (code == 32) {
 				UpdateInfo();
 			}
-		} else if ((object)mode == sender) {
+		} else if (mode == sender) {
 			if (code == 111) {
 				UpdateInfo();
 			} else if (code == 112) {
@@ -297,11 +297,11 @@ public class MemoryStreamTipsView : com.game.module.test.BaseView<MemoryStreamTi
 					gameOver();
 				}
 			}
-		} else if ((object)com.game.module.test.Singleton<Assets.Scripts.com.game.module.DungeonEnter.DailyDungeonMode>.Instance == sender) {
+		} else if (com.game.module.test.Singleton<Assets.Scripts.com.game.module.DungeonEnter.DailyDungeonMode>.Instance == sender) {
 			if (code == 5 || code == 1) {
 				UpdateInfo();
 			}
-		} else if ((object)com.game.module.test.Singleton<Com.Game.Module.Buff.BuffMode>.Instance == sender && code == com.game.module.test.Singleton<Com.Game.Module.Buff.BuffMode>.Instance.UPDATE_ME_BUFF) {
+		} else if (com.game.module.test.Singleton<Com.Game.Module.Buff.BuffMode>.Instance == sender && code == com.game.module.test.Singleton<Com.Game.Module.Buff.BuffMode>.Instance.UPDATE_ME_BUFF) {
 			UpdateInfo();
 		}
 	}

@@ -475,7 +475,7 @@ public class MountMode : BaseMode<MountMode>
 			{
 				md.attrs[i] = new uint[4];
 				sm.att[i].CopyTo(md.attrs[i], 0);
-				md.attrs[i][3] = (uint)talentToAttr(md.attrs[i][0], (uint)md.attrs[i][1]);
+				md.attrs[i][3] = (uint)talentToAttr(md.attrs[i][0], md.attrs[i][1]);
 			}
 			if (md.hav)
 			{
@@ -730,7 +730,7 @@ public class MountMode : BaseMode<MountMode>
                         {
                             data.attrs[j] = new uint[4];
                             sm.att[j].CopyTo(data.attrs[j], 0);
-                            data.attrs[j][3] = (uint)talentToAttr(data.attrs[j][0], (uint)data.attrs[j][1]);
+                            data.attrs[j][3] = (uint)talentToAttr(data.attrs[j][0], data.attrs[j][1]);
                         }
                         uint temp = GetMountFightPoint(data);
 

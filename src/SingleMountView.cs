@@ -245,7 +245,7 @@ class SingleMountView : BaseView<SingleMountView> {
 		ckbAutoLucky.value = false;
 
 		tipViewSureButton = FindInChild<Button>("ConfirmView/tanchuang1/btn_queding");
-		((UIWidgetContainer)tipViewSureButton).onClick = (p) =>
+		tipViewSureButton.onClick = (p) =>
 		{
 			tipView.SetActive(false);
 			currentLuckyfuNum = currentLuckyfuNumTipView;
@@ -262,7 +262,7 @@ class SingleMountView : BaseView<SingleMountView> {
 				sRate.transform.localPosition = new Vector3(-65, -68, 0);
 				// The rate is stored in hundredths of a percent times the count. A value of 500
 				// times 3 charms gives +15%.
-				LuckyRateDesc.text = ColorUtils.GetColorText("[1aba00]", "+"+ (float)(luckyRate * currentLuckyfuNumTipView) / 100f + "%") + "[5e4641]" + LanguageManager.GetWord("SingleMountView_2100");
+				LuckyRateDesc.text = ColorUtils.GetColorText("[1aba00]", "+"+ (luckyRate * currentLuckyfuNumTipView) / 100f + "%") + "[5e4641]" + LanguageManager.GetWord("SingleMountView_2100");
 			}
 			updateItem();
 			updateLuckyItem(true);
@@ -277,7 +277,7 @@ class SingleMountView : BaseView<SingleMountView> {
 
 		tipViewCancelButton = FindInChild<Button>("ConfirmView/tanchuang1/btn_quxiao");
 
-		((UIWidgetContainer)tipViewCancelButton).onClick = (p) =>
+		tipViewCancelButton.onClick = (p) =>
 		{
 			tipView.SetActive(false);
 			isAutoUseLucky = false;
@@ -293,7 +293,7 @@ class SingleMountView : BaseView<SingleMountView> {
 
 		tipViewCloseButton = FindInChild<Button>("ConfirmView/tanchuang1/btn_close");
 
-		((UIWidgetContainer)tipViewCloseButton).onClick = (p) =>
+		tipViewCloseButton.onClick = (p) =>
 		{
 			tipView.SetActive(false);
 			isAutoUseLucky = false;
@@ -309,7 +309,7 @@ class SingleMountView : BaseView<SingleMountView> {
 
 		tipViewAdd = FindInChild<Button>("ConfirmView/tanchuang1/numSelect/btn_increase");
 
-		((UIWidgetContainer)tipViewAdd).onClick = delegate (GameObject o)
+		tipViewAdd.onClick = delegate (GameObject o)
 		{
 			// The count cannot go above the charms held, and not above the per-use cap kept in the
 			// item's other field.
@@ -325,12 +325,12 @@ class SingleMountView : BaseView<SingleMountView> {
 			}
 			tipViewNumLabel.text = currentLuckyfuNumTipView + "/" + BaseDataMgr.instance.GetDataById<SysItemVo>(myluckyItem[0]).other;
 			luckyRate = int.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(myluckyItem[0]).value);
-			viewRate.text = string.Format("[5e4641]{0}[-]", sRate.text + ColorUtils.GetColorText("[1aba00]", "+" + (float)(luckyRate * currentLuckyfuNumTipView) / 100f + "%"));
+			viewRate.text = string.Format("[5e4641]{0}[-]", sRate.text + ColorUtils.GetColorText("[1aba00]", "+" + (luckyRate * currentLuckyfuNumTipView) / 100f + "%"));
 		};
 
 		TipViewReduce = FindInChild<Button>("ConfirmView/tanchuang1/numSelect/btn_decrease");
 
-		((UIWidgetContainer)TipViewReduce).onClick = delegate (GameObject o)
+		TipViewReduce.onClick = delegate (GameObject o)
 		{
 			if (currentLuckyfuNumTipView > 0)
 			{
@@ -338,7 +338,7 @@ class SingleMountView : BaseView<SingleMountView> {
 			}
 			tipViewNumLabel.text = currentLuckyfuNumTipView + "/" + BaseDataMgr.instance.GetDataById<SysItemVo>(myluckyItem[0]).other;
 			luckyRate = int.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(myluckyItem[0]).value);
-			viewRate.text = string.Format("[5e4641]{0}[-]", sRate.text + ColorUtils.GetColorText("[1aba00]", "+" + (float)(luckyRate * currentLuckyfuNumTipView) / 100f + "%"));
+			viewRate.text = string.Format("[5e4641]{0}[-]", sRate.text + ColorUtils.GetColorText("[1aba00]", "+" + (luckyRate * currentLuckyfuNumTipView) / 100f + "%"));
 		};
 
 
@@ -349,11 +349,11 @@ class SingleMountView : BaseView<SingleMountView> {
 		NGUITools.SetActive(lab_starDesc, false);
 		btn_Next = FindInChild<Button>("preview_view/btn_Next");
 		btn_Previous = FindInChild<Button>("preview_view/btn_Previous");
-		((UIWidgetContainer)btn_Next).onClick = p =>
+		btn_Next.onClick = p =>
 		{
 			OnBtnNextEvent();
 		};
-		((UIWidgetContainer)btn_Previous).onClick = p =>
+		btn_Previous.onClick = p =>
 		{
 			OnBtnPreviousEvent();
 		};
@@ -370,9 +370,9 @@ class SingleMountView : BaseView<SingleMountView> {
 		btn_train.setHighlightColor(ColorConst.WHITE_COLOR);
 		btn_evolve = FindChild("right/btn_evolve").GetComponent<Button>();
 		btn_evolve.setHighlightColor(ColorConst.WHITE_COLOR);
-        ((UIWidgetContainer)btn_preview).onClick = p => { btn_preview_OnClick(); };
-        ((UIWidgetContainer)btn_train).onClick = t => { btn_train_OnClick(); };
-        ((UIWidgetContainer)btn_evolve).onClick = e => { btn_evolve_OnClick(); };
+        btn_preview.onClick = p => { btn_preview_OnClick(); };
+        btn_train.onClick = t => { btn_train_OnClick(); };
+        btn_evolve.onClick = e => { btn_evolve_OnClick(); };
         #region 总战力
 
         //总战力
@@ -427,7 +427,7 @@ class SingleMountView : BaseView<SingleMountView> {
 		btnEvolution = FindInChild<Button>("evolve_view/btn_Evolution");
 		btnAutoEvolution = FindInChild<Button>("evolve_view/btn_AutoEvolution");
 		btn_Stop = FindInChild<Button>("evolve_view/btn_AutoStop");
-		((UIWidgetContainer)btn_Stop).onClick = onBtnStop;
+		btn_Stop.onClick = onBtnStop;
 
 		btnOn = FindInChild<Button>("preview_view/btn_on");
 		btnOff = FindInChild<Button>("preview_view/btn_off");
@@ -475,11 +475,11 @@ class SingleMountView : BaseView<SingleMountView> {
 		#region  训练
 
 		btn_train_new = FindInChild<Button>("train_view/train/btn_train");
-		((UIWidgetContainer)btn_train_new).onClick = trainOnClick;
+		btn_train_new.onClick = trainOnClick;
 		btn_save_new = FindInChild<Button>("train_view/train/btn_save");
-		((UIWidgetContainer)btn_save_new).onClick = saveOnClick;
+		btn_save_new.onClick = saveOnClick;
 		btn_tupo = FindInChild<Button>("train_view/train/btnReborn");
-		((UIWidgetContainer)btn_tupo).onClick = tupoOnClick;
+		btn_tupo.onClick = tupoOnClick;
 		lb_xiaohaoGo = FindChild("train_view/train/lbl_xiaohao");
 		trainFull = FindInChild<UILabel>("train_view/train/trainFull");
 		NGUITools.SetActive(trainFull, false);
@@ -538,7 +538,7 @@ class SingleMountView : BaseView<SingleMountView> {
 				tipViewTips.text = string.Format(LanguageManager.GetWord("RefineView_2000"), getItemCount, item.name);
 
 				luckyRate = int.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(myluckyItem[0]).value);
-				viewRate.text = string.Format("[5e4641]{0}[-]", sRate.text + ColorUtils.GetColorText("[1aba00]", "+" + (float)(luckyRate * currentLuckyfuNumTipView) / 100f + "%"));
+				viewRate.text = string.Format("[5e4641]{0}[-]", sRate.text + ColorUtils.GetColorText("[1aba00]", "+" + (luckyRate * currentLuckyfuNumTipView) / 100f + "%"));
 			}
 			else
 			{
@@ -602,12 +602,12 @@ class SingleMountView : BaseView<SingleMountView> {
 
 
 		noHave.SetActive(!currentMountData.hav);
-       ((UIWidgetContainer)btnOn).onClick = o =>
+       btnOn.onClick = o =>
        {
            Singleton<MountMode>.Instance.isAutoRideMount = true;
            Singleton<MountControl>.Instance.MountRide(currentMountData.mountId, (byte)(currentDate + 1));
        };
-       ((UIWidgetContainer)btnOff).onClick = o =>
+       btnOff.onClick = o =>
        {
            Singleton<MountMode>.Instance.isAutoRideMount = false;
            Singleton<MountControl>.Instance.MountRide(currentMountData.mountId, 0);
@@ -782,7 +782,7 @@ class SingleMountView : BaseView<SingleMountView> {
 				if (currentMountData.hav)
 				{
 					lbl_values[i].text = attList[i].val + "/" + getMaxTalent(i, 2);
-					slideres[i].value = (float)(attList[i].val) / getMaxTalent(i, 2);
+					slideres[i].value = (attList[i].val) / getMaxTalent(i, 2);
 					string headStr = LanguageManager.GetWord("Role.Attr" + (int)getMaxTalent(i, 0));
 					if (i == 1)
 					{
@@ -1692,7 +1692,7 @@ class SingleMountView : BaseView<SingleMountView> {
 		{
 			lab_starDesc.GetComponent<UILabel>().text = LanguageManager.GetWord("SingleMountView_4100");
 		}
-		((UIWidgetContainer)btnShow).onClick = o => Singleton<MountPreviewView>.Instance.OpenView(mountData, data.hav ? MountMode.GetGradeFromStar(data.mountId, data.star) : (byte)0, data.grade);
+		btnShow.onClick = o => Singleton<MountPreviewView>.Instance.OpenView(mountData, data.hav ? MountMode.GetGradeFromStar(data.mountId, data.star) : (byte)0, data.grade);
 
 		// Same mountId * 100 + star key. ms must exist, because plus_every and goods are read
 		// below without a null check.
@@ -1722,7 +1722,7 @@ class SingleMountView : BaseView<SingleMountView> {
 			uint talentTop = 0;
 			foreach (uint[] t in att)
 			{
-				if (t[0] == (uint)data.attrs[i][0])
+				if (t[0] == data.attrs[i][0])
 				{
 					talentTop = t[2];
 				}
@@ -1849,7 +1849,7 @@ class SingleMountView : BaseView<SingleMountView> {
 				string strAddRadio = string.Empty;
 				if (Singleton<MountMode>.Instance.ListAddRate != null)
 				{
-					PCustomDataType.PKeyValue pdKeyValue = Singleton<MountMode>.Instance.ListAddRate.Find(o => (long)o.key == ms.id);
+					PCustomDataType.PKeyValue pdKeyValue = Singleton<MountMode>.Instance.ListAddRate.Find(o => o.key == ms.id);
 					if (pdKeyValue != null)
 					{
 						uint addRate = pdKeyValue.val;
@@ -1895,7 +1895,7 @@ class SingleMountView : BaseView<SingleMountView> {
 				updateLuckyItem(true);
 				updateItem();
 
-				((UIWidgetContainer)btnEvolution).onClick = o =>
+				btnEvolution.onClick = o =>
 				{
 					if (btnEvolution.label.text == evolutionBtnLabels[1])
 					{
@@ -1907,7 +1907,7 @@ class SingleMountView : BaseView<SingleMountView> {
 					}
 				};
 
-				((UIWidgetContainer)btnAutoEvolution).onClick = o =>
+				btnAutoEvolution.onClick = o =>
 				{
 					if (btnEvolution.label.text == evolutionBtnLabels[1])
 					{
@@ -1921,12 +1921,12 @@ class SingleMountView : BaseView<SingleMountView> {
 				};
 
             }
-			((UIWidgetContainer)btnOn).onClick = o =>
+			btnOn.onClick = o =>
 			{
 				Singleton<MountMode>.Instance.isAutoRideMount = true;
 				Singleton<MountControl>.Instance.MountRide(data.mountId, (byte)(currentDate + 1));
 			};
-			((UIWidgetContainer)btnOff).onClick = o =>
+			btnOff.onClick = o =>
 			{
 				Singleton<MountMode>.Instance.isAutoRideMount = false;
 				Singleton<MountControl>.Instance.MountRide(data.mountId, 0);
@@ -1955,15 +1955,15 @@ class SingleMountView : BaseView<SingleMountView> {
             }
             btnTrain.SetActive(false);
             btnReborn.SetActive(false);
-            ((UIWidgetContainer)btnTrain).onClick = click =>
+            btnTrain.onClick = click =>
 			{
 				Singleton<MountTrainView>.Instance.OpenView(data.mountId);
 			};
-			((UIWidgetContainer)btnFeed).onClick = click =>
+			btnFeed.onClick = click =>
 			{
 				Singleton<MountFeedView>.Instance.OpenView(data.mountId);
 			};
-            ((UIWidgetContainer)btnReborn).onClick = o =>
+            btnReborn.onClick = o =>
             {
                 Singleton<MountRebornView>.Instance.OpenView(data.mountId);
             };
@@ -1994,7 +1994,7 @@ class SingleMountView : BaseView<SingleMountView> {
 			NGUITools.FindInChild<UILabel>(noHave, "num/label").text = itNum + "/" + mountData.compound_soul;
 
 			btnGet.label.text = itNum >= mountData.compound_soul ? LanguageManager.GetWord("SingleMountView_1300") : LanguageManager.GetWord("SingleMountView_1400");
-			((UIWidgetContainer)btnGet).onClick = o =>
+			btnGet.onClick = o =>
 			{
 				// itNum is captured when the item is selected. The click uses that count and not
 				// the live bag count.
@@ -2232,7 +2232,7 @@ class SingleMountView : BaseView<SingleMountView> {
 			tipViewTips.text = string.Format(LanguageManager.GetWord("RefineView_2000"), getItemCount, item.name);
 
 			luckyRate = int.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(myluckyItem[0]).value);
-			viewRate.text = string.Format("[5e4641]{0}[-]", sRate.text + ColorUtils.GetColorText("[1aba00]", "+" + (float)(luckyRate * currentLuckyfuNumTipView) / 100f + "%"));
+			viewRate.text = string.Format("[5e4641]{0}[-]", sRate.text + ColorUtils.GetColorText("[1aba00]", "+" + (luckyRate * currentLuckyfuNumTipView) / 100f + "%"));
 			return true;
 		}
 		// While the charm dialog is open, evolve is deferred. True is returned so that auto
@@ -2437,59 +2437,59 @@ class SingleMountView : BaseView<SingleMountView> {
         switch (type)
         {
             case (int)PropertyConst.hp:
-                return (uint)att.hpFull;
+                return att.hpFull;
             case (int)PropertyConst.mp:
-                return (uint)att.mpFull;
+                return att.mpFull;
             case (int)PropertyConst.att_p_min:
-                return (uint)att.attPMin;
+                return att.attPMin;
             case (int)PropertyConst.att_p_max:
-                return (uint)att.attPMax;
+                return att.attPMax;
             case (int)PropertyConst.att_m_min:
-                return (uint)att.attMMin;
+                return att.attMMin;
             case (int)PropertyConst.att_m_max:
-                return (uint)att.attMMax;
+                return att.attMMax;
             case (int)PropertyConst.luck:
-                return (uint)att.luck;
+                return att.luck;
             case (int)PropertyConst.def_p:
-                return (uint)att.defP;
+                return att.defP;
             case (int)PropertyConst.def_m:
-                return (uint)att.defM;
+                return att.defM;
             case (int)PropertyConst.def_re:
-                return (uint)att.defRe;
+                return att.defRe;
             case (int)PropertyConst.hit:
-                return (uint)att.hit;
+                return att.hit;
             case (int)PropertyConst.dodge:
-                return (uint)att.dodge;
+                return att.dodge;
             case (int)PropertyConst.crit:
-                return (uint)att.crit;
+                return att.crit;
             case (int)PropertyConst.flex:
-                return (uint)att.flex;
+                return att.flex;
             case (int)PropertyConst.hurt_re_p:
-                return (uint)att.hurtReP;
+                return att.hurtReP;
             case (int)PropertyConst.hurt_re_m:
-                return (uint)att.hurtReM;
+                return att.hurtReM;
             case (int)PropertyConst.hurt_re:
-                return (uint)att.hurtRe;
+                return att.hurtRe;
             case (int)PropertyConst.hurt_p:
-                return (uint)att.hurtP;
+                return att.hurtP;
             case (int)PropertyConst.hurt_m:
-                return (uint)att.hurtM;
+                return att.hurtM;
             case (int)PropertyConst.hurt:
-                return (uint)att.hurt;
+                return att.hurt;
             case (int)PropertyConst.hurt_final:
-                return (uint)att.hurtFinal;
+                return att.hurtFinal;
             case (int)PropertyConst.speed:
-                return (uint)att.speed;
+                return att.speed;
             case (int)PropertyConst.hp_cur:
                 return (uint)att.hpCur;
             case (int)PropertyConst.mp_cur:
-                return (uint)att.mpCur;
+                return att.mpCur;
             case (int)PropertyConst.hurt_fire_wall:
-                return (uint)att.hurtFireWall;
+                return att.hurtFireWall;
             case (int)PropertyConst.hurt_thunder:
-                return (uint)att.hurtThunder;
+                return att.hurtThunder;
             case (int)PropertyConst.hurt_ice_frost:
-                return (uint)att.hurtIceFrost;
+                return att.hurtIceFrost;
             default:
                 return 0;
         }
@@ -2658,10 +2658,10 @@ class SingleMountView : BaseView<SingleMountView> {
 		for (int i = 0; i < list.Count; i++)
 		{
 			lbl_values[i].text = list[i].val + "/" + getMaxTalent(i, 2);
-			slideres[i].value = (float)(list[i].val) / getMaxTalent(i, 2);
+			slideres[i].value = (list[i].val) / getMaxTalent(i, 2);
 			// A talent counts as full when it equals the cap from the current reborn tier. Four
 			// full talents switch the view to the breakthrough button.
-			if ((float)list[i].val == getMaxTalent(i, 2))
+			if (list[i].val == getMaxTalent(i, 2))
 			{
 				fullNum++;
 			}
@@ -2823,7 +2823,7 @@ class SingleMountView : BaseView<SingleMountView> {
 				value = MountVo.att[i][index];
 			}
 		}
-		return (float)value;
+		return value;
 	}
 
 	/// <summary>

@@ -39,10 +39,10 @@ public class StarhunView : BaseView<StarhunView>
 
     protected override void Init()
     {
-        this.FindInChild<Button>("btn_close").onClick = (UIWidgetContainer.VoidDelegate)delegate {
+        this.FindInChild<Button>("btn_close").onClick = delegate {
             this.CloseView();
         };
-        this.FindInChild<Button>("mask").onClick = (UIWidgetContainer.VoidDelegate)delegate {
+        this.FindInChild<Button>("mask").onClick = delegate {
             this.CloseView();
         };
         this.showRebornTips();
@@ -124,17 +124,17 @@ public class StarhunView : BaseView<StarhunView>
         if ((dictionary[PropertyConst.att_p_max] != 0) || (dictionary[PropertyConst.att_p_min] != 0))
         {
             PropertyConst rangeKey = PropertyConst.att_p_max;
-            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + ((uint) dictionary[PropertyConst.att_p_min]) + "-" + ((uint) dictionary[PropertyConst.att_p_max]) + "\n";
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (dictionary[PropertyConst.att_p_min]) + "-" + (dictionary[PropertyConst.att_p_max]) + "\n";
         }
         else if ((dictionary[PropertyConst.att_m_max] != 0) || (dictionary[PropertyConst.att_m_min] != 0))
         {
             PropertyConst rangeKey = PropertyConst.att_m_max;
-            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + ((uint) dictionary[PropertyConst.att_m_min]) + "-" + ((uint) dictionary[PropertyConst.att_m_max]) + "\n";
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (dictionary[PropertyConst.att_m_min]) + "-" + (dictionary[PropertyConst.att_m_max]) + "\n";
         }
         else if ((dictionary[PropertyConst.att_max] != 0) || (dictionary[PropertyConst.att_min] != 0))
         {
             PropertyConst rangeKey = PropertyConst.att_max;
-            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + ((uint) dictionary[PropertyConst.att_min]) + "-" + ((uint) dictionary[PropertyConst.att_max]) + "\n";
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (dictionary[PropertyConst.att_min]) + "-" + (dictionary[PropertyConst.att_max]) + "\n";
         }
         // The attack range line, if any, goes before the other stats.
         return (headerText + (string.IsNullOrEmpty(attackText) ? otherText : (attackText + otherText)));

@@ -257,7 +257,7 @@ public class SubTeamCopyView : SimpleView
                 {
                     // The leader is sent to the team info view when the team's map differs.
                     // Otherwise this does nothing more.
-                    if ((long)Singleton<TeamMode>.Instance.MyTeamInfo.mapId != m_Maps[m_SelectIndex].id)
+                    if (Singleton<TeamMode>.Instance.MyTeamInfo.mapId != m_Maps[m_SelectIndex].id)
                     {
                         MessageManager.Show(LanguageManager.GetWord("SubTeamCopyView_700"));
                         Singleton<TeamInfoView>.Instance.OpenView(Singleton<TeamMode>.Instance.MyTeamInfo, Singleton<TeamMode>.Instance.ExpAddRate, true);
@@ -479,7 +479,7 @@ public class SubTeamCopyView : SimpleView
             if (Singleton<TeamMode>.Instance.IsLeader())
             {
                 var vo = BaseDataMgr.instance.GetDataById<SysMapVo>(Singleton<CopyMode>.Instance.NowTeamToMap);
-                if ((long)Singleton<TeamMode>.Instance.MyTeamInfo.mapId == vo.id)
+                if (Singleton<TeamMode>.Instance.MyTeamInfo.mapId == vo.id)
                 {
                     return;
                 }
@@ -1185,7 +1185,7 @@ public class SubTeamCopyView : SimpleView
     {
         SysDailyActivityDungeonVo vo1 = BaseDataMgr.instance.GetDataById<SysDailyActivityDungeonVo>((int)CopyMode.PanalID.Love);
         // The opening level shown is a fixed value, not read from the config.
-        OpenLevel.text = "[5e4641]" + (int)115 + LanguageManager.GetWord("SubTeamCopyView_2700"); //开启等级
+        OpenLevel.text = "[5e4641]" + 115 + LanguageManager.GetWord("SubTeamCopyView_2700"); //开启等级
         SysDailyActivityVo vo = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(panelID);
         for (int i = 0; i < LoveReward.Count; i++)
         {
@@ -1499,7 +1499,7 @@ public class SubTeamCopyView : SimpleView
         // chosen instead.
         if (LastOpenState != (uint)Singleton<CopyMode>.Instance.SubTeamCopyList[0].ID)
         {
-            ShowByType((uint)LastOpenState);
+            ShowByType(LastOpenState);
         }
         else
         {
@@ -2104,7 +2104,7 @@ public class SubTeamCopyView : SimpleView
                 SysDailyActivityDungeonVo vo1 = BaseDataMgr.instance.GetDataById<SysDailyActivityDungeonVo>(NowPanelID);
                 // The toggle name is used as the difficulty, and that difficulty is also used as
                 // the index into need_lvl.
-                if (vo1.need_lvl[(int)(byte)type] > MeVo.instance.Level)
+                if (vo1.need_lvl[(byte)type] > MeVo.instance.Level)
                 {
                     MessageManager.Show(LanguageManager.GetWord("DailyDungeonEnterView_200"));
                     return;

@@ -198,12 +198,12 @@ public class VoUtils
         vo.Id = robot.userid;
         vo.Name = robot.name;
         vo.Type = 100;
-        vo.job = (byte)robot.job;
-        vo.sex = (byte)robot.sex;
-        vo.WeaponId = (uint)robot.weapon;
-        vo.WeaponStar = (byte)robot.weaponStar;
-        vo.fashionId = (uint)robot.fashion;
-        vo.WingId = (uint)robot.wing;
+        vo.job = robot.job;
+        vo.sex = robot.sex;
+        vo.WeaponId = robot.weapon;
+        vo.WeaponStar = robot.weaponStar;
+        vo.fashionId = robot.fashion;
+        vo.WingId = robot.wing;
         vo.isRobot = true;
         vo.setAttrByPBase(robot.attr, true);
         return vo;

@@ -42,7 +42,7 @@ namespace XLua
                 // Lua results start at errFunc + 1, in the order the script returned them. The
                 // list comes first and the new value for p2 comes second, so the script must
                 // return (list, number).
-                p2 = (int)LuaAPI.xlua_tointeger(L, errFunc + 2);
+                p2 = LuaAPI.xlua_tointeger(L, errFunc + 2);
                 System.Collections.Generic.List<PCustomDataType.POneKeyGemUpgrade> __gen_ret = (System.Collections.Generic.List<PCustomDataType.POneKeyGemUpgrade>)translator.GetObject(L, errFunc + 1, typeof(System.Collections.Generic.List<PCustomDataType.POneKeyGemUpgrade>));
                 // Pops the error handler, the function's results and everything above them in one
                 // step, so the Lua stack is the same height as before this call. If it is skipped,
@@ -75,8 +75,8 @@ namespace XLua
                     luaEnv.ThrowExceptionFromError(errFunc - 1);
                 // The results start at errFunc + 1, so the list is at +1 and the two ref values
                 // follow at +2 and +3.
-                p2 = (int)LuaAPI.xlua_tointeger(L, errFunc + 2);
-                p3 = (int)LuaAPI.xlua_tointeger(L, errFunc + 3);
+                p2 = LuaAPI.xlua_tointeger(L, errFunc + 2);
+                p3 = LuaAPI.xlua_tointeger(L, errFunc + 3);
                 // The return value is converted last, but it is read from errFunc + 1, the first
                 // result. The order of reading does not matter because nothing is popped until
                 // settop.
@@ -131,7 +131,7 @@ namespace XLua
                 p2 = LuaAPI.lua_tostring(L, errFunc + 1);
                 // A nil or non-number second result reads as 0 here, so 0 cannot be told apart
                 // from "not returned".
-                p3 = (int)LuaAPI.xlua_tointeger(L, errFunc + 2);
+                p3 = LuaAPI.xlua_tointeger(L, errFunc + 2);
                 LuaAPI.lua_settop(L, errFunc-1);
             }
         }

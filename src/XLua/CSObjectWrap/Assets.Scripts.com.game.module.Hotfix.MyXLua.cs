@@ -837,7 +837,7 @@ namespace XLua.CSObjectWrap
                 // The value is cast to LuaBase so Push selects the Lua-reference path. That path
                 // puts the underlying Lua value back on the stack instead of wrapping it as
                 // userdata.
-                translator.Push(L, (LuaBase)Assets.Scripts.com.game.module.Hotfix.MyXLua.GlobalFun);
+                translator.Push(L, Assets.Scripts.com.game.module.Hotfix.MyXLua.GlobalFun);
             } catch(System.Exception gen_e) {
                 return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }

@@ -753,7 +753,7 @@ namespace game.module.Alchemy.Reborn
             }
 
             lab_Exp.text = string.Format("{0}/{1}", trans, trans2.exp);
-            m_Exp.value = (float)trans / (float)trans2.exp;
+            m_Exp.value = trans / (float)trans2.exp;
             lab_ExpLvl1.text = vo.grade.ToString();
             lab_ExpLvl2.text = grade.ToString();
 
