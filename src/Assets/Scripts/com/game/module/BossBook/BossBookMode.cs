@@ -636,7 +636,7 @@ namespace Assets.Scripts.com.game.module.BossBook
                     }
                 }
             }
-            return GoodsConst.CalcFightPoint(temp, VoUtils.getAttType((int)MeVo.instance.job), MeVo.instance.Level) ;
+            return GoodsConst.CalcFightPoint(temp, VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level) ;
         }
 
         /// <summary>

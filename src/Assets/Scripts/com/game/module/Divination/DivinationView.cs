@@ -852,10 +852,10 @@ namespace Assets.Scripts.com.game.module.Divination
             for (var i = 0; i < info.diam.Length; ++i)
             {
                 // The minimum sums every cost except those whose type is 11.
-                minMoney += (uint)(((i % 2) == 1) ? ((info.diam[i] == 11) ? 0 : info.diam[i - 1]) : 0);
+                minMoney += (((i % 2) == 1) ? ((info.diam[i] == 11) ? 0 : info.diam[i - 1]) : 0);
                 // The maximum sums every cost except those whose type is 1. Both bounds only read
                 // odd indices and take the cost from the slot just before.
-                maxMoney += (uint)(((i % 2) == 1) ? ((info.diam[i] == 1) ? 0 : info.diam[i - 1]) : 0);
+                maxMoney += (((i % 2) == 1) ? ((info.diam[i] == 1) ? 0 : info.diam[i - 1]) : 0);
             }
             var tips = String.Format(LanguageManager.GetWord("DivinationView_1600"), minMoney, maxMoney);
             ConfirmMgr.Instance.ShowOkCancelAlert2(tips, "DIVINATION_All", () =>

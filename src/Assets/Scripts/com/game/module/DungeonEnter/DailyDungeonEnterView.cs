@@ -457,7 +457,7 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
             curEntrustType = type;
 
             // Sweep token cost grows with difficulty: Normal 1, Elite 2, Hard 3.
-            int needNumSD = (int)(byte)type + 1;
+            int needNumSD = (byte)type + 1;
             int haveNumSD = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100238u, -1);
             if (haveNumSD < needNumSD)
             {

@@ -634,7 +634,7 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
             SysDailyActivityDungeonVo daily = BaseDataMgr.instance.GetDataById<SysDailyActivityDungeonVo>((uint)id);
             if (daily == null) return 0;
             SysMapVo mapVo = BaseDataMgr.instance.GetMapVo(daily.map_id[0]);
-            return (int)mapVo.subtype;
+            return mapVo.subtype;
         }
 
         /// <summary>

@@ -163,7 +163,7 @@ namespace Assets.Scripts.com.game.module.FastBuy
 			}
 			else
 			{
-				bar.value = (float)_buyNum / (float)count;
+				bar.value = _buyNum / (float)count;
 			}
 			if (_buyNum > count)
 			{
@@ -175,7 +175,7 @@ namespace Assets.Scripts.com.game.module.FastBuy
 			}
 			else
 			{
-				bar.value = (float)_buyNum / (float)count;
+				bar.value = _buyNum / (float)count;
 			}
 			labelInput.text = _buyNum + "/" + count;
 			labelNeed.text = (_buyNum * price).ToString();
@@ -303,7 +303,7 @@ namespace Assets.Scripts.com.game.module.FastBuy
 				bar.onChange.Add(new EventDelegate(onChangeSlid));
 				bar.value = Mathf.Clamp(bar.value, 0f, 1f);
 				// Dividing by count when count is 0 gives NaN or infinity in float arithmetic.
-				bar.value = (float)_buyNum / (float)count;
+				bar.value = _buyNum / (float)count;
 			}
 			else
 			{
@@ -340,7 +340,7 @@ namespace Assets.Scripts.com.game.module.FastBuy
 			}
 			else
 			{
-				bar.value = (float)buyNum / (float)count;
+				bar.value = buyNum / (float)count;
 			}
 			IsAutoBuy = false;
 			labelInput.text = _buyNum + "/" + count;
@@ -360,7 +360,7 @@ namespace Assets.Scripts.com.game.module.FastBuy
 			}
 			else
 			{
-				bar.value = (float)buyNum / (float)count;
+				bar.value = buyNum / (float)count;
 			}
 			IsAutoBuy = false;
 			labelInput.text = _buyNum + "/" + count;

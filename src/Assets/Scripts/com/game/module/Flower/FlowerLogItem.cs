@@ -55,7 +55,7 @@ namespace Assets.Scripts.com.game.module.Flower
             {
                 // The template is kept inactive by the view, so the clone has to be activated here
                 // or it would stay hidden.
-                gameObject = UnityEngine.Object.Instantiate(templateGo) as GameObject;
+                gameObject = UnityEngine.Object.Instantiate(templateGo);
                 gameObject.SetActive(true);
                 spHead = gameObject.FindInChild<UISprite>("headicon");
                 txtOne = gameObject.FindInChild<UILabel>("name");

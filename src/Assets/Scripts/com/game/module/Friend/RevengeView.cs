@@ -114,7 +114,7 @@ namespace Assets.Scripts.com.game.module.Friend
 
                 // A null path returns the row's own sprite; rows alternate two backgrounds by
                 // index.
-                NGUITools.FindInChild<UISprite>(item, (string)null).spriteName = index % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
+                NGUITools.FindInChild<UISprite>(item, null).spriteName = index % 2 == 0 ? "liebiaodi1" : "liebiaodi2";
 
                 var icon = NGUITools.AddMissingComponent<HeadSpriteIcon>(NGUITools.FindChild(item, "btn_head/background"));
                 icon.SetInfo(p.roleId, p.job, null, true);

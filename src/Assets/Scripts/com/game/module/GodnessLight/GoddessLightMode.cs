@@ -341,7 +341,7 @@ namespace Assets.Scripts.com.game.module.GodnessLight
             int z = UnityEngine.Random.Range(AREA_Z_1, AREA_Z_2);
             // The grid coordinates are multiplied by a fixed factor before being passed to
             // pathing.
-            AutoRoad.intance.moveTo(new RunPathVo(MAP_ID_AREA, (float)x * 1.6070609f, (float)z * 1.6070609f, string.Empty, string.Empty, 1), null, false);
+            AutoRoad.intance.moveTo(new RunPathVo(MAP_ID_AREA, x * 1.6070609f, z * 1.6070609f, string.Empty, string.Empty, 1), null, false);
         }
 
         public bool IsInArea(Vector3 v)

@@ -533,7 +533,7 @@ namespace Assets.Scripts.com.game.module.Groupon
                 ic.initContainer();
                 ic.setGoods(p.key, 0, true);
                 // The value is truncated to uint for the count display.
-                ic.setItemCount((uint)p.val, true, false);
+                ic.setItemCount(p.val, true, false);
                 ic.updateGoodsSprite(true);
             }
             //多余的隐藏

@@ -178,7 +178,7 @@ using XLua;
             for (int i = fromIndex; i < len; i++)
             {
                 Describe dd = d[i];
-                proto.SetExData(dd.name, DataUtil.ReadObject((DataType)dd.type, msData));
+                proto.SetExData(dd.name, DataUtil.ReadObject(dd.type, msData));
             }
         }
 

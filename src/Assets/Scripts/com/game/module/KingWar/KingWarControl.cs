@@ -326,7 +326,7 @@ namespace Assets.Scripts.com.game.module.KingWar
             PCustomDataType.PKwFinalRole role = Singleton<KingWarMode>.Instance.TopRole;
             PlayerVo top = new PlayerVo();
             top.Job = role.baseData.role.job;
-            top.Sex = (byte) role.baseData.role.sex;
+            top.Sex = role.baseData.role.sex;
             top.mTypeID = (uint) role.baseData.role.role_id;
             // The equipment array is positional: weapon, 0, upper cloth, coat, pants, underwear,
             // mount, cuff. The second slot is always 0 here.
@@ -339,7 +339,7 @@ namespace Assets.Scripts.com.game.module.KingWar
             competitor.TypeID = role.baseData.role.role_id;
             competitor.Job = role.baseData.role.job;
             competitor.Sex = role.baseData.role.sex;
-            competitor.Serverid = (uint) role.baseData.role.sid;
+            competitor.Serverid = role.baseData.role.sid;
             competitor.Heroic = role.fight;
             competitor.Weapon = role.baseData.equip.weapon_id;
             competitor.Mount = role.baseData.equip.fashion.mount_id;

@@ -400,7 +400,7 @@ namespace Assets.Scripts.com.game.module.KingWar
                     }
                     else
                     {
-                        attr.text += (float)ss[2] / 100f + "%\n";
+                        attr.text += ss[2] / 100f + "%\n";
                     }
                 }
 
@@ -417,11 +417,11 @@ namespace Assets.Scripts.com.game.module.KingWar
             // same row layout as the ranking list.
             setRankItem(myRankItemInfo, new PCustomDataType.PKwFinalRank()
             {
-                rank = (ushort)Singleton<KingWarMode>.Instance.FinalsRankInfo.myRank,
+                rank = Singleton<KingWarMode>.Instance.FinalsRankInfo.myRank,
                 kill = Singleton<KingWarMode>.Instance.FinalsInfo.kill,
                 score = Singleton<KingWarMode>.Instance.FinalsInfo.score,
                 name = MeVo.instance.Name,
-                roleId = (ulong)MeVo.instance.Id,
+                roleId = MeVo.instance.Id,
                 serverId = (ushort)MeVo.instance.serverId
             });
         }
@@ -469,12 +469,12 @@ namespace Assets.Scripts.com.game.module.KingWar
             // The qualifying own-row is built the same way, with the grade name taken from phase.
             setRankItem(myRankItemInfo, new PCustomDataType.PKwQualifyRank()
             {
-                rank = (ushort)Singleton<KingWarMode>.Instance.PrimaryRankInfo.myRank,
+                rank = Singleton<KingWarMode>.Instance.PrimaryRankInfo.myRank,
                 score = Singleton<KingWarMode>.Instance.MyPrimaryInfo.score,
                 name = MeVo.instance.Name,
-                roldId = (ulong)MeVo.instance.Id,
+                roldId = MeVo.instance.Id,
                 vip = (byte)MeVo.instance.vip,
-                phase = (byte)Singleton<KingWarMode>.Instance.MyPrimaryInfo.phase
+                phase = Singleton<KingWarMode>.Instance.MyPrimaryInfo.phase
             });
         }
 

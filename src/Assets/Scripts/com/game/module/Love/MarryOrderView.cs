@@ -431,7 +431,7 @@ namespace Assets.Scripts.com.game.module.Love
                 // Any grid cells past the ones filled are hidden so earlier contents do not show.
                 for (int j = i; j < gridGo.transform.childCount; j++)
                 {
-                    (gridGo.transform.GetChild(j) as Transform).gameObject.SetActive(false);
+                    gridGo.transform.GetChild(j).gameObject.SetActive(false);
                 }
                 NGUITools.FindInChild<UIGrid>(gridGo, null).Reposition();
             }

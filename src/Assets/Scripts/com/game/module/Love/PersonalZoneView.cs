@@ -470,7 +470,7 @@ namespace Assets.Scripts.com.game.module.Love
 
         void show(ChatType type)
         {
-            LoveControl.Instance.Show(type, (byte)1);
+            LoveControl.Instance.Show(type, 1);
         }
 
         void onBtnManager(GameObject go)

@@ -618,7 +618,7 @@ namespace Assets.Scripts.com.game.module.Mount
             if (sm != null)
             {
                 // Shows the share of the level's requirement, for example 30 of 120 gives 0.25.
-                exp_slider.value = (float)exp / float.Parse(sm.exp.ToString());
+                exp_slider.value = exp / float.Parse(sm.exp.ToString());
                 lbl_exp.text = exp + "/" + sm.exp;
             }
             else
@@ -718,7 +718,7 @@ namespace Assets.Scripts.com.game.module.Mount
             {
                 PGoods pg = listCurrentCanFeed[index].pGoods;
                 autoIc = icList[index];
-                autoNum = (int)pg.count;
+                autoNum = pg.count;
                 // The first step waits 0.3 s; after that, changeItemNum repeats every 0.2 s while
                 // the button is held.
                 vp_Timer.In(0.3f, autoChangeNum);

@@ -99,7 +99,7 @@ namespace Assets.Scripts.com.game.module.Mount
                 for (int i = 0; i < listskill.Count; i++)
                 {
                     lbl_values[i].text = listskill[i].val + "/" + getMaxTalent(i);
-                    slideres[i].value = (float)listskill[i].val / getMaxTalent(i);
+                    slideres[i].value = listskill[i].val / getMaxTalent(i);
                     // getMaxTalent(i, 0) reads column 0 of the attribute row and uses it as the
                     // language key suffix, not as a maximum.
                     var propertyName = LanguageManager.GetWord("Role.Attr" + getMaxTalent(i, 0));
@@ -239,7 +239,7 @@ namespace Assets.Scripts.com.game.module.Mount
             for (int i = 0; i < listskill.Count; i++)
             {
                 lbl_values[i].text = listskill[i].val + "/" + getMaxTalent(i);
-                slideres[i].value = (float)listskill[i].val / getMaxTalent(i);
+                slideres[i].value = listskill[i].val / getMaxTalent(i);
             }
         }
 
@@ -352,7 +352,7 @@ namespace Assets.Scripts.com.game.module.Mount
                     max = MountVo.att[i][index];
                 }
             }
-            return (float)max;
+            return max;
         }
 
         /// <summary>

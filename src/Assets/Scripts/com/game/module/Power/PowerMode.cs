@@ -363,7 +363,7 @@ namespace Assets.Scripts.com.game.module.Power
         {
             // The equipment's pos is used directly as the part id, so it must lie in 1..10.
             int posi = VoUtils.GetEquiptVo(parts).pos;
-            bool openType = OpenLevelLimitManager.CheckOpenState((int)OpenElementId.Elem_ForceParts + (int)posi - 1,false);
+            bool openType = OpenLevelLimitManager.CheckOpenState((int)OpenElementId.Elem_ForceParts + posi - 1,false);
             return openType && Singleton<PowerMode>.Instance.equipCanEmbed((uint)posi);
         }
     }

@@ -201,7 +201,7 @@ namespace Assets.Scripts.com.game.module.Preview
         {
             if (Model == null)
             {
-                TrumpVo vo = TrumpLogic.CreateTrumpVo((uint)this.goodsId, 1,0,0);
+                TrumpVo vo = TrumpLogic.CreateTrumpVo(this.goodsId, 1,0,0);
                 vo.ModelLoadCallBack = LoadRoleCallBack;
                 Model = PetDisplay.CreatePet(vo);
             }

@@ -848,7 +848,7 @@ namespace Assets.Scripts.com.game.module.RedPacket
                 return;
             }
             // The total cannot exceed the limit shown in the account panel, RedPacketMoney.
-            if (money > (Int64)Singleton<RedPacketMode>.Instance.RedPacketMoney)
+            if (money > Singleton<RedPacketMode>.Instance.RedPacketMoney)
             {
                 MessageManager.Show(string.Format(LanguageManager.GetWord("RedPacketView_2400")));
                 return;

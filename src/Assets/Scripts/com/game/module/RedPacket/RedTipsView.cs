@@ -49,7 +49,7 @@ namespace Assets.Scripts.com.game.module.RedPacket
 
         protected override void Init()
         {
-            ((UIWidgetContainer)FindInChild<Button>("anchor/btn_close")).onClick = (E) => { CloseTips(); };
+            FindInChild<Button>("anchor/btn_close").onClick = (E) => { CloseTips(); };
             txtName = FindInChild<UILabel>("anchor/name");
             toggle = FindInChild<UIToggle>("anchor/toggle");
         }

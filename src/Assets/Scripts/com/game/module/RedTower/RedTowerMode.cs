@@ -72,7 +72,7 @@ namespace Assets.Scripts.com.game.module.RedTower
             var goldVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4751);
             // Each amount is divided by its own diamond rate and rounded separately. For example,
             // exp 1500 at rate 1000 gives 2, and gold 400 at rate 1000 gives 0, for a total of 2.
-            return (int)System.Math.Round((float)exp / (float)expVo.diam[0])+(int)System.Math.Round((float)gold/(float)goldVo.diam[0]);
+            return (int)System.Math.Round(exp / (float)expVo.diam[0])+(int)System.Math.Round(gold/(float)goldVo.diam[0]);
         }
         /// <summary>
         /// 请求 88_1

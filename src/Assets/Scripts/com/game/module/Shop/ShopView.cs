@@ -143,7 +143,7 @@ namespace Assets.Scripts.com.game.module.Shop
                 {
                     updateInfo();
                 }
-                else if ((int)code == 2)
+                else if (code == 2)
                 {
                     getTaskGoods();
                     setInfo(grid.gameObject.FindChild(Singleton<ShopMode>.Instance.ShopBuyIndex.ToString()), Singleton<ShopMode>.Instance.ShopBuyIndex);

@@ -25,12 +25,12 @@ namespace Assets.Scripts.com.game.module.SilkRoad
 
         protected override void NetListener()
         {
-            global::com.game.AppNet.main.addCMD((ushort)Module_73.CMD_73_1, Fun_73_1);//info
-            global::com.game.AppNet.main.addCMD((ushort)Module_73.CMD_73_2, Fun_73_2);//load
-            global::com.game.AppNet.main.addCMD((ushort)Module_73.CMD_73_3, Fun_73_3);//start route
-            global::com.game.AppNet.main.addCMD((ushort)Module_73.CMD_73_4, Fun_73_4);//for help
-            global::com.game.AppNet.main.addCMD((ushort)Module_73.CMD_73_5, Fun_73_5);//load begin
-            global::com.game.AppNet.main.addCMD((ushort)Module_73.CMD_73_6, Fun_73_6);//update help time
+            global::com.game.AppNet.main.addCMD(Module_73.CMD_73_1, Fun_73_1);//info
+            global::com.game.AppNet.main.addCMD(Module_73.CMD_73_2, Fun_73_2);//load
+            global::com.game.AppNet.main.addCMD(Module_73.CMD_73_3, Fun_73_3);//start route
+            global::com.game.AppNet.main.addCMD(Module_73.CMD_73_4, Fun_73_4);//for help
+            global::com.game.AppNet.main.addCMD(Module_73.CMD_73_5, Fun_73_5);//load begin
+            global::com.game.AppNet.main.addCMD(Module_73.CMD_73_6, Fun_73_6);//update help time
         }
 
         /// <summary>

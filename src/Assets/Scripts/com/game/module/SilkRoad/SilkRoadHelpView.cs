@@ -186,7 +186,7 @@ namespace Assets.Scripts.com.game.module.SilkRoad
 
             NGUITools.FindInChild<UILabel>(go, "name").text = ColorUtils.GetColorText(color, name);
 
-            GoodsConst.GetNameColor((uint)box.reward.id, out name, out color);
+            GoodsConst.GetNameColor(box.reward.id, out name, out color);
             NGUITools.FindInChild<UILabel>(go, "reward").text = name + "×" + box.reward.count;
         }
 

@@ -40,8 +40,8 @@ namespace Assets.Scripts.com.game.module.StateLevel
 			base.HandleAfterOpenView();
 			UILabel uILabel = this.FindInChild<UILabel>("finished");
 			NGUITools.SetActive(uILabel, true);
-			((Component)uILabel).transform.localScale = new Vector3(3f, 3f, 3f);
-			TweenScale.Begin(((Component)uILabel).gameObject, 0.2f, Vector3.one);
+			uILabel.transform.localScale = new Vector3(3f, 3f, 3f);
+			TweenScale.Begin(uILabel.gameObject, 0.2f, Vector3.one);
 			// Uses scaled Time.time, so the delay stretches if the time scale drops.
 			this.quitTime = Time.time + 3f;
 		}

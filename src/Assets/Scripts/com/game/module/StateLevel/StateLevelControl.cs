@@ -41,7 +41,7 @@ namespace Assets.Scripts.com.game.module.StateLevel
 			msg.read(data.GetMemoryStream());
 			// A full snapshot with the level id; message 2 below sends only the changed stage
 			// info.
-			Singleton<StateLevelModel>.Instance.updateLevelInfo((uint)msg.id, msg.typeInfo);
+			Singleton<StateLevelModel>.Instance.updateLevelInfo(msg.id, msg.typeInfo);
 		}
 
 		private void Fun_43_2(INetData data)

@@ -354,8 +354,8 @@ namespace Assets.Scripts.com.game.module.StateLevel
 				int[] itArray = StringUtils.GetStringToInt(curLevelVo.spirit_award);
 				if (itArray.Length > 0)
 				{
-					itemYuanShenContainer.setGoods((uint)Convert.ToUInt32(itArray[0]));
-					itemYuanShenContainer.setItemCount((uint)Convert.ToUInt32(itArray[1]), true);
+					itemYuanShenContainer.setGoods(Convert.ToUInt32(itArray[0]));
+					itemYuanShenContainer.setItemCount(Convert.ToUInt32(itArray[1]), true);
 					itemYuanShenContainer.updateGoodsSprite(true);
 				}
 				// The label depends on whether the level's requirement is still above the player's
@@ -371,8 +371,8 @@ namespace Assets.Scripts.com.game.module.StateLevel
 				int[] fwArray = StringUtils.GetStringToInt(curLevelVo.equipment_award);
 				if (fwArray.Length > 0)
 				{
-					itemFuWenContainer.setGoods((uint)Convert.ToUInt32(fwArray[0]));
-					itemFuWenContainer.setItemCount((uint)Convert.ToUInt32(fwArray[1]), true);
+					itemFuWenContainer.setGoods(Convert.ToUInt32(fwArray[0]));
+					itemFuWenContainer.setItemCount(Convert.ToUInt32(fwArray[1]), true);
 					itemFuWenContainer.updateGoodsSprite(true);
 				}
 				btnGetRewardFuwen.label.text = curLevelVo.equipment > typeInfo.value ?
@@ -385,8 +385,8 @@ namespace Assets.Scripts.com.game.module.StateLevel
 				int[] dyArray = StringUtils.GetStringToInt(curLevelVo.medicine_award);
 				if (dyArray.Length > 0)
 				{
-					itemDanYaoContainer.setGoods((uint)Convert.ToUInt32(dyArray[0]));
-					itemDanYaoContainer.setItemCount((uint)Convert.ToUInt32(dyArray[1]), true);
+					itemDanYaoContainer.setGoods(Convert.ToUInt32(dyArray[0]));
+					itemDanYaoContainer.setItemCount(Convert.ToUInt32(dyArray[1]), true);
 					itemDanYaoContainer.updateGoodsSprite(true);
 				}
 				btnGetRewardDanyao.label.text = curLevelVo.medicine > typeInfo.value ?
@@ -399,8 +399,8 @@ namespace Assets.Scripts.com.game.module.StateLevel
 				int[] fbArray = StringUtils.GetStringToInt(curLevelVo.trump_award);
 				if (fbArray.Length > 0)
 				{
-					itemFaBaoContainer.setGoods((uint)Convert.ToUInt32(fbArray[0]));
-					itemFaBaoContainer.setItemCount((uint)Convert.ToUInt32(fbArray[1]), true);
+					itemFaBaoContainer.setGoods(Convert.ToUInt32(fbArray[0]));
+					itemFaBaoContainer.setItemCount(Convert.ToUInt32(fbArray[1]), true);
 					itemFaBaoContainer.updateGoodsSprite(true);
 				}
 				btnGetRewardFabao.label.text = curLevelVo.trump > typeInfo.value ?
@@ -413,8 +413,8 @@ namespace Assets.Scripts.com.game.module.StateLevel
 				int[] zbArray = StringUtils.GetStringToInt(curLevelVo.equip_award);
 				if (zbArray.Length > 0)
 				{
-					itemEquipContainer.setGoods((uint)Convert.ToUInt32(zbArray[0]));
-					itemEquipContainer.setItemCount((uint)Convert.ToUInt32(zbArray[1]), true);
+					itemEquipContainer.setGoods(Convert.ToUInt32(zbArray[0]));
+					itemEquipContainer.setItemCount(Convert.ToUInt32(zbArray[1]), true);
 					itemEquipContainer.updateGoodsSprite(true);
 				}
 				btnGetRewardZhuangbei.label.text = curLevelVo.equip > typeInfo.value ?

@@ -109,12 +109,12 @@ namespace Assets.Scripts.com.game.module.SystemSetting
                    {
                        // Choosing the line the player is already on shows a message instead of
                        // sending a request.
-                       if ((uint)list_instance[int.Parse(tempGO.name)] == Singleton<SystemSettingMode>.Instance.My_instance)
+                       if (list_instance[int.Parse(tempGO.name)] == Singleton<SystemSettingMode>.Instance.My_instance)
                        {
                            MessageManager.Show(LanguageManager.GetWord("FenXianView_200"));
                            return;
                        }
-                       Singleton<SystemSettingMode>.Instance.RequestMyMap_instance((uint)list_instance[int.Parse(tempGO.name)]);
+                       Singleton<SystemSettingMode>.Instance.RequestMyMap_instance(list_instance[int.Parse(tempGO.name)]);
                    };
 
 

@@ -151,7 +151,7 @@ namespace Assets.Scripts.com.game.module.Task
         private void loadEffect(GameObject parent)
         {
             string url = UrlUtils.GetUIEffectUrl("30076");
-            AssetManager.Instance.LoadAsset<GameObject>(url, (LoadAssetFinish<GameObject>)((obj) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (obj) =>
             {
                 // The load finishes asynchronously, so the parent may already be destroyed; in
                 // that case the instance is never created.
@@ -183,7 +183,7 @@ namespace Assets.Scripts.com.game.module.Task
                     item.transform.localEulerAngles = Vector3.zero;
                     item.SetActive(true);
                 }
-            }), null, true, true, false, false, true);
+            }, null, true, true, false, false, true);
         }
 
         public void OpenView()

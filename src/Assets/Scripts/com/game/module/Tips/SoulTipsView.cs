@@ -153,7 +153,7 @@ namespace Assets.Scripts.com.game.module.Tips
                 // Clear keeps the next-level text from including current-level entries.
                 Dictionary<PropertyConst, int> dic = new Dictionary<PropertyConst, int>();
                 Singleton<SoulMode>.Instance.GetSoulAttrDic(sysSoul, pSoul.lvl, ref dic);
-                txtFightPoint.text = LanguageManager.GetWord("SoulTipsView_100") + GoodsConst.CalcFightPoint(dic, VoUtils.getAttType((int)MeVo.instance.job), MeVo.instance.Level);
+                txtFightPoint.text = LanguageManager.GetWord("SoulTipsView_100") + GoodsConst.CalcFightPoint(dic, VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level);
                 txtAttr1.text = GetAttrStr(dic);
                 dic.Clear();
                 // The next level is shown only when the growth table has an entry for lvl + 1.

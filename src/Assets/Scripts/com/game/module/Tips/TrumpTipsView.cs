@@ -92,7 +92,7 @@ namespace Assets.Scripts.com.game.module.Tips {
             // release.
             btnClose.SetActive(popupRule == PopupRule.B_ManualRule);
 
-            txtName.text = TrumpLogic.GetPetName((int)trumpVo.pTrump.evolution, trumpVo.Name, (int)trumpVo.SysTrump.title);
+            txtName.text = TrumpLogic.GetPetName(trumpVo.pTrump.evolution, trumpVo.Name, trumpVo.SysTrump.title);
 
             txtFightPoint.text = trumpVo.fight.ToString();
 

@@ -256,7 +256,7 @@ namespace Assets.Scripts.com.game.module.VIP
             SetLeftAndRight();
             loadWeaponModel();
             SysVipReward _showGiftVo = VipRewardList[v];
-            Singleton<MallMainView>.Instance.LabTitle.text = string.Format(LanguageManager.GetWord("VIPRewardView_100"), (object) VipRewardList[v].level);
+            Singleton<MallMainView>.Instance.LabTitle.text = string.Format(LanguageManager.GetWord("VIPRewardView_100"), VipRewardList[v].level);
             SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(_showGiftVo.reward[0]);
             string[] vlist = StringUtils.GetValueListFromString3(itemVo.other);
             setLabelGo(VipRewardList[v].level);
@@ -279,7 +279,7 @@ namespace Assets.Scripts.com.game.module.VIP
                 }
                 else
                 {
-                    go = GameObject.Instantiate(gridGo) as GameObject;
+                    go = GameObject.Instantiate(gridGo);
                     go.transform.parent = grid.transform; //挂到grid上
                     go.transform.localPosition = Vector3.zero;
                     go.transform.localScale = Vector3.one;
@@ -683,7 +683,7 @@ namespace Assets.Scripts.com.game.module.VIP
             go.transform.parent = roleBackground.transform; //挂到scrollagent上
             go.transform.localPosition = new Vector3(0f, -95f, 0f);
             // Scale comes from the spirit's model_radio2 value, using the id saved in NowFightID.
-            go.transform.localScale = Vector3.one*(float)vo.model_radio2;
+            go.transform.localScale = Vector3.one*vo.model_radio2;
             go.transform.localEulerAngles = new Vector3(0f, 135f, 0f);
             if (go.GetComponent<Collider>() != null)
                 go.GetComponent<Collider>().enabled = false;
@@ -738,7 +738,7 @@ namespace Assets.Scripts.com.game.module.VIP
         {
             // The spin target is the first child of GoBase, and the vertical offset is adjusted
             // per trump id.
-            PetDisplay pd = (PetDisplay) go as PetDisplay;
+            PetDisplay pd = (PetDisplay) go;
             if (!IsOpened)
             {
                 go.Dispose();
@@ -747,15 +747,15 @@ namespace Assets.Scripts.com.game.module.VIP
             roleBackground.SetActive(true);
             spin.target = pd.GoBase.transform.GetChild(0);
             pd.GoBase.transform.parent = roleBackground.transform;
-            TrumpVo monsterAiController = pd.GetMeVoByType<TrumpVo>() as TrumpVo;
+            TrumpVo monsterAiController = pd.GetMeVoByType<TrumpVo>();
             int modelDisplayYOffset = TrumpView.ModelDisplayYOffset(monsterAiController.SysTrump.id);
             pd.GoBase.transform.localPosition = new Vector3(0f, -90 + modelDisplayYOffset, 0f);
             // Uses the x and z parts of the current rotation quaternion as Euler angles, with
             // show_angle for y.
             pd.GoBase.transform.localRotation = Quaternion.Euler(pd.GoBase.transform.localRotation.x,
                 monsterAiController.SysTrump.show_angle, pd.GoBase.transform.localRotation.z);
-            pd.GoBase.transform.localScale = new Vector3((float) monsterAiController.SysTrump.model_radio2,
-                (float) monsterAiController.SysTrump.model_radio2, (float) monsterAiController.SysTrump.model_radio2);
+            pd.GoBase.transform.localScale = new Vector3(monsterAiController.SysTrump.model_radio2,
+                monsterAiController.SysTrump.model_radio2, monsterAiController.SysTrump.model_radio2);
             NGUITools.SetLayer(pd.GoBase, LayerMask.NameToLayer("Mode"));
             NGUITools.SetLayer(weapon, LayerMask.NameToLayer("Mode"));
             pd.BoxCollider.enabled = false;

@@ -415,7 +415,7 @@ namespace Assets.Scripts.com.game.module.VIP
                     }, 1, false, false);
                     // The mount is attached right after the bare role is created, using the first
                     // model id.
-                    RoleModel.ChangeMount((uint)showGiftVo.model[0], 1, 0, 0, true, false);
+                    RoleModel.ChangeMount(showGiftVo.model[0], 1, 0, 0, true, false);
                     break;
                 case 4:
                     weapon.SetActive(true);
@@ -527,7 +527,7 @@ namespace Assets.Scripts.com.game.module.VIP
             // The fight-spirit model is scaled by the display ratio from its table row.
             go.transform.localScale = Vector3.one * mInfo.model_radio2;
             go.transform.localEulerAngles = new Vector3(0, 135, 0);
-            if (go.GetComponent<Collider>() != (UnityEngine.Object)null)
+            if (go.GetComponent<Collider>() != null)
             {
                 go.GetComponent<Collider>().enabled = false;
             }
@@ -551,7 +551,7 @@ namespace Assets.Scripts.com.game.module.VIP
             petDisplay.GoBase.transform.localPosition = new Vector3(0, -90 + offsetY, 0);
             // Only the y angle comes from the table. The x and z passed here are quaternion
             // components, not angles.
-            petDisplay.GoBase.transform.localRotation = Quaternion.Euler(petDisplay.GoBase.transform.localRotation.x, (float)newPetVo.SysTrump.show_angle,
+            petDisplay.GoBase.transform.localRotation = Quaternion.Euler(petDisplay.GoBase.transform.localRotation.x, newPetVo.SysTrump.show_angle,
                 petDisplay.GoBase.transform.localRotation.z);
             petDisplay.GoBase.transform.localScale = new Vector3(newPetVo.SysTrump.model_radio2, newPetVo.SysTrump.model_radio2, newPetVo.SysTrump.model_radio2);
             NGUITools.SetLayer(petDisplay.GoBase, LayerMask.NameToLayer("Mode"));
@@ -1216,7 +1216,7 @@ namespace Assets.Scripts.com.game.module.VIP
                                 effect = null;
                             }
 
-                            GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                            GameObject go = GameObject.Instantiate(prefab);
                             CommonEffectControler.DoGameObject(go, path);
                             // Effects are placed on the Viewport layer when this view is on the
                             // NGUI layer, and on TopUI otherwise.

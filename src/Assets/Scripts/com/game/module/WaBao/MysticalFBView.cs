@@ -83,7 +83,7 @@ namespace Assets.Scripts.com.game.module.WaBao
 			this.scrollView = this.FindInChild<UIScrollView>("content");
 			this.item = FindChild("content/grid/item1");
 			item.name = "0000";
-            var cmp = (ItemContainer)NGUITools.AddMissingComponent<ItemContainer>(item);
+            var cmp = NGUITools.AddMissingComponent<ItemContainer>(item);
             cmp.initContainer();
 			this.item.SetActive(false);
 
@@ -93,7 +93,7 @@ namespace Assets.Scripts.com.game.module.WaBao
 				GameObject obj = NGUITools.AddChild(this.grid.gameObject, this.item);
                 obj.transform.localScale = new Vector3(0.85f,0.85f,1);
 				obj.name = string.Format("{0:D4}", this.goodsList.Count);
-				ItemContainer com = (ItemContainer)NGUITools.AddMissingComponent<ItemContainer>(obj);
+				ItemContainer com = NGUITools.AddMissingComponent<ItemContainer>(obj);
 				com = obj.GetComponent<ItemContainer>();
 				this.goodsList.Add(com);
 				obj.SetActive(true);

@@ -43,7 +43,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
 
         protected override void Init()
         {
-            ((UIWidgetContainer)FindInChild<Button>("window/btn_close")).onClick = delegate
+            FindInChild<Button>("window/btn_close").onClick = delegate
             {
                 CloseView();
             };
@@ -76,7 +76,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
             roleItemView.gameObject.SetActive(false);
             gridItemList.Clear();
             gridItemList.Add(gridItemTemplate);
-            ((UIWidgetContainer)btnSetPet).onClick = onBtnSetPetClick;
+            btnSetPet.onClick = onBtnSetPetClick;
             togDefense.onStateChange = onTogChange;
             togAttack.onStateChange = onTogChange;
             // Defense is the starting tab; its state change sends the first log request.
@@ -210,7 +210,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
                 // ones of type 2 or higher; otherwise the lost-items label is shown instead. At
                 // most three rewards are displayed, and the unused slots are cleared.
                 bool showItems = pzifuLog.type < 2 ? isFail : !isFail;
-                NGUITools.SetActive((UIRect)lostLabel, !showItems);
+                NGUITools.SetActive(lostLabel, !showItems);
                 NGUITools.FindChild(itemGo, "items").SetActive(showItems);
                 for (int slot = 0; slot < 3; ++slot)
                 {
@@ -226,7 +226,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
                         itemContainer.Clear();
                 }
 
-                ((UIWidgetContainer)NGUITools.FindInChild<Button>(itemGo, (string)null)).onClick = onGridItemClick;
+                NGUITools.FindInChild<Button>(itemGo, null).onClick = onGridItemClick;
             }
 
             if (resetPosition)

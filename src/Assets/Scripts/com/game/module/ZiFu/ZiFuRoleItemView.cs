@@ -76,7 +76,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
             changeViewByType();
 
             this.txtName.text = this.data.name;
-            Singleton<global::com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView((int)this.data.lvl, this.gameObject, "[5e4641]");
+            Singleton<global::com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView(this.data.lvl, this.gameObject, "[5e4641]");
             this.txtGuild.text = string.Format("[00EBFF]{0}[-]", LanguageManager.GetWord("ZiFuRoleItemView_900") + this.data.zifuLvl);
             this.head.spriteName = Singleton<Com.Game.Module.Role.RoleMode>.Instance.GetPlayerHeadSpriteName(this.data.job);
             // A card without rewards hides the fight area and shows the cannot-attack panel.

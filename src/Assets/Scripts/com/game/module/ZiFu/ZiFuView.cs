@@ -114,7 +114,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
         /// </summary>
         protected override void Init()
         {
-            (FindInChild<Button>("btn_close") as UIWidgetContainer).onClick = delegate (GameObject go)
+            FindInChild<Button>("btn_close").onClick = delegate (GameObject go)
             {
                 CloseView();
             };
@@ -283,7 +283,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
                 expSlider.SetActive(true);
                 // This is the share of experience toward the next level. For example, exp 30
                 // against vo.exp 120 gives 0.25.
-                expSlider.value = ((float)info.exp / ((float)vo.exp * 1f));
+                expSlider.value = (info.exp / (vo.exp * 1f));
                 txtExp.text = string.Format("{0}/{1}", info.exp, vo.exp);
             }
             else

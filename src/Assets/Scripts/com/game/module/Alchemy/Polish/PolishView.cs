@@ -148,9 +148,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       this.attribnew = FindInChild<UILabel>("left/equipInfo/attribute/attribnew");
       this.buff1 = FindInChild<UILabel>("buffTip");
       this.buff2 = FindInChild<UILabel>("buffTip2");
-      NGUITools.SetActive((UIRect) this.buff1, false);
-      NGUITools.SetActive((UIRect) this.buff2, false);
-      FindInChild<UIWidgetContainer>("rule").onClick = (UIWidgetContainer.VoidDelegate) (o => RulesView.instance.ShowWindow(this.panelID, (global::com.game.Public.Rules.ClosedCallback) null));
+      NGUITools.SetActive(this.buff1, false);
+      NGUITools.SetActive(this.buff2, false);
+      FindInChild<UIWidgetContainer>("rule").onClick = o => RulesView.instance.ShowWindow(this.panelID, null);
       this.lab_fight1 = FindInChild<UILabel>("left/equipInfo/attribute/lab_fight1");
       this.lab_fight2 = FindInChild<UILabel>("left/equipInfo/attribute/lab_fight2");
       this.spr_jiantou = FindInChild<UISprite>("left/equipInfo/attribute/lab_fight2/spr_jiantou");
@@ -158,14 +158,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       for (int index = 0; index < this.attributeNum; ++index)
       {
         this.attrObjs[index] = new PolishAttributeObj();
-        GameObject go = this.FindChild("left/equipInfo/attribute/xilian/lock" + (object) index);
+        GameObject go = this.FindChild("left/equipInfo/attribute/xilian/lock" + index);
         this.attrObjs[index].gameobject = go;
         this.attrObjs[index].isLock = false;
       }
       this.m_zhiyinObj = this.FindChild("left/equipInfo/attribute/xilian/zhiyin");
       this.m_xilianObj = this.FindChild("left/equipInfo/attribute/xilian");
       this.lab_txt = FindInChild<UILabel>("left/equipInfo/attribute/lab_txt");
-      NGUITools.SetActive((UIRect) this.lab_txt, false);
+      NGUITools.SetActive(this.lab_txt, false);
       this.OpenLevel = FindInChild<UILabel>("left/OpenLevel");
       this.btnxilianObj = this.FindChild("left/btnxl");
       this.btnPolish = this.btnxilianObj.FindInChild<Button>("btn_polish");
@@ -177,24 +177,24 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       this.btn_Stop = this.btnxilianObj.FindInChild<Button>("btn_stop");
       this.btn_Stop.onClick = new UIWidgetContainer.VoidDelegate(this.onBtnStopClick);
       this.lab_lvltxt = FindInChild<UILabel>("left/equipInfo/attribute/lab_lvltxt");
-      NGUITools.SetActive((UIRect) this.lab_lvltxt, false);
+      NGUITools.SetActive(this.lab_lvltxt, false);
       this.btn_UpPolish = FindInChild<Button>("left/equipInfo/upPolish");
-      this.btn_UpPolish.onClick = (UIWidgetContainer.VoidDelegate) (o =>
+      this.btn_UpPolish.onClick = o =>
       {
         this.AutoPolish = false;
-        this.SetCurSlot((int) this.m_CurSlot + 1);
-      });
+        this.SetCurSlot(this.m_CurSlot + 1);
+      };
       this.btn_DoPolish = FindInChild<Button>("left/equipInfo/doPolish");
-      this.btn_DoPolish.onClick = (UIWidgetContainer.VoidDelegate) (o =>
+      this.btn_DoPolish.onClick = o =>
       {
         this.AutoPolish = false;
-        this.SetCurSlot((int) this.m_CurSlot - 1);
-      });
+        this.SetCurSlot(this.m_CurSlot - 1);
+      };
       this.m_PolishTpObj = this.FindChild("left/showItem/tupo");
       this.m_PolishXlObj = this.FindChild("left/showItem/xilian");
       this.ckbAutoBuyItem = this.m_PolishXlObj.FindInChild<UIToggle>("autoBuy");
       this.ckbAutoBuyItem.value = (Singleton<PolishMode>.Instance.autoBuyItem);
-      EventDelegate.Add(this.ckbAutoBuyItem.onChange, (EventDelegate.Callback) (() => Singleton<PolishMode>.Instance.autoBuyItem = (this.ckbAutoBuyItem.value)));
+      EventDelegate.Add(this.ckbAutoBuyItem.onChange, () => Singleton<PolishMode>.Instance.autoBuyItem = (this.ckbAutoBuyItem.value));
       this.spr_PolishGold = this.m_PolishXlObj.FindInChild<UISprite>("gold/icon");
       this.spr_PolishItem = this.m_PolishXlObj.FindInChild<UISprite>("item");
       this.spr_PolishLock = this.m_PolishXlObj.FindInChild<UISprite>("lock");
@@ -218,13 +218,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       this.m_AutoWindObj.SetActive(false);
       this.ckbNoShow = FindInChild<UIToggle>("left/autowin/togshow");
       this.ckbNoShow.value = (Singleton<PolishMode>.Instance.autoShow);
-      EventDelegate.Add(this.ckbNoShow.onChange, (EventDelegate.Callback) (() => Singleton<PolishMode>.Instance.autoShow = (this.ckbNoShow.value)));
-      this.m_AutoWindObj.FindInChild<Button>("close").onClick = (UIWidgetContainer.VoidDelegate) (o => this.m_AutoWindObj.SetActive(false));
-      this.m_AutoWindObj.FindInChild<Button>("btn_ok").onClick = (UIWidgetContainer.VoidDelegate) (o =>
+      EventDelegate.Add(this.ckbNoShow.onChange, () => Singleton<PolishMode>.Instance.autoShow = (this.ckbNoShow.value));
+      this.m_AutoWindObj.FindInChild<Button>("close").onClick = o => this.m_AutoWindObj.SetActive(false);
+      this.m_AutoWindObj.FindInChild<Button>("btn_ok").onClick = o =>
       {
         this.AutoPolish = true;
         this.m_AutoWindObj.SetActive(false);
-      });
+      };
       this.m_PopupList = this.m_AutoWindObj.FindInChild<UIPopupList>("btn_select");
       this.m_PopupList.items.Clear();
       EventDelegate.Add(this.m_PopupList.onChange, new EventDelegate.Callback(this.OnPopCheck));
@@ -247,11 +247,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
     protected override void HandleBeforeCloseView()
     {
-      this.curSelectEquip = (PGoods) null;
-      this.curSelectEquipPos = (PEquipPos) null;
+      this.curSelectEquip = null;
+      this.curSelectEquipPos = null;
       // 250 is stored so the next equipment click does not match the saved position and get
       // ignored after the view reopens.
-      this.i_CurrPos = (byte) 250;
+      this.i_CurrPos = 250;
     }
 
     private void OnPopCheck()
@@ -292,7 +292,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
           break;
       }
       if (flag)
-        ConfirmMgr.Instance.ShowCommonAlert2(LanguageManager.GetWord("PolishView_2100"), "Polish", (ClickCallback) (() => this.OnAutoPolish()), string.Empty, (ClickCallback) null, string.Empty);
+        ConfirmMgr.Instance.ShowCommonAlert2(LanguageManager.GetWord("PolishView_2100"), "Polish", () => this.OnAutoPolish(), string.Empty, null, string.Empty);
       else
         this.OnAutoPolish();
     }
@@ -325,7 +325,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       }
       // At least one row must stay unlocked. If this toggle would lock every row, undo it and
       // lower the count again.
-      if (this.attrLockNum >= ((IEnumerable<PolishView.PolishAttributeObj>) this.attrObjs).Count<PolishView.PolishAttributeObj>())
+      if (this.attrLockNum >= this.attrObjs.Count<PolishView.PolishAttributeObj>())
       {
         po.isLock = false;
         --this.attrLockNum;
@@ -393,19 +393,19 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       if (this.curSelectEquip == null)
         return;
       this.UpdateItemCount();
-      if (Singleton<PolishMode>.Instance.OpenDic.ContainsKey((int) this.curSelectEquip.equip[0].pos))
+      if (Singleton<PolishMode>.Instance.OpenDic.ContainsKey(this.curSelectEquip.equip[0].pos))
       {
-        if (!OpenLevelLimitManager.CheckOpenState((int) Singleton<PolishMode>.Instance.OpenDic[(int) this.curSelectEquip.equip[0].pos], false))
+        if (!OpenLevelLimitManager.CheckOpenState((int) Singleton<PolishMode>.Instance.OpenDic[this.curSelectEquip.equip[0].pos], false))
         {
           this.btnPolish.isEnabled = false;
           this.btn_PolishAbout.isEnabled = false;
           this.btnPolishSave.isEnabled = false;
-          this.OpenLevel.text = this.Changelvl(BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(Singleton<PolishMode>.Instance.OpenDic[(int) this.curSelectEquip.equip[0].pos]).lvl) + LanguageManager.GetWord("PolishView_2600");
-          NGUITools.SetActive((UIRect) this.OpenLevel, true);
+          this.OpenLevel.text = this.Changelvl(BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(Singleton<PolishMode>.Instance.OpenDic[this.curSelectEquip.equip[0].pos]).lvl) + LanguageManager.GetWord("PolishView_2600");
+          NGUITools.SetActive(this.OpenLevel, true);
         }
         else
         {
-          NGUITools.SetActive((UIRect) this.OpenLevel, false);
+          NGUITools.SetActive(this.OpenLevel, false);
           this.btnPolish.isEnabled = true;
           this.btn_PolishAbout.isEnabled = true;
           this.btnPolishSave.isEnabled = true;
@@ -427,7 +427,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       PPolish curSlot = this.GetCurSlot();
       for (int index = 0; index < this.attributeNum; ++index)
       {
-        SysPolishVo curPolishVo = (SysPolishVo) null;
+        SysPolishVo curPolishVo = null;
         // An index past the end of the list, or a zero id, means the slot is empty. Zero is passed
         // on so that row is cleared.
         if (index >= curSlot.polish.Count || (int) curSlot.polish[index] == 0)
@@ -446,14 +446,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         if (index >= curSlot.polishTmp.Count || (int) curSlot.polishTmp[index] == 0)
         {
           newPolishId = 0U;
-          NGUITools.SetActive((UIRect) this.attribnew, false);
+          NGUITools.SetActive(this.attribnew, false);
         }
         else
         {
-          NGUITools.SetActive((UIRect) this.attribnew, true);
+          NGUITools.SetActive(this.attribnew, true);
           newPolishId = curSlot.polishTmp[index];
         }
-        PolishView.PolishAttributeObj attrRow = (PolishView.PolishAttributeObj) null;
+        PolishView.PolishAttributeObj attrRow = null;
         // Keep each current attribute on the row that already shows the same id, so lock flags
         // stay with their attribute after a reroll. Only unmatched values fall through to the
         // first free row.
@@ -462,7 +462,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
           if (!attrObj.is_Update1 && attrObj.Attribute1 != null && curPolishVo != null && attrObj.Attribute1.id == curPolishVo.id)
           {
             attrRow = attrObj;
-            attrRow.SetPolishVo1((uint) curPolishId);
+            attrRow.SetPolishVo1(curPolishId);
             attrRow.is_Update1 = true;
             break;
           }
@@ -474,7 +474,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             if (!attrObj.is_Update1)
             {
               attrRow = attrObj;
-              attrRow.SetPolishVo1((uint) curPolishId);
+              attrRow.SetPolishVo1(curPolishId);
               attrRow.is_Update1 = true;
               break;
             }
@@ -486,7 +486,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
           if (!attrObj.is_Update2)
           {
             attrRow = attrObj;
-            attrRow.SetPolishVo2((uint) newPolishId);
+            attrRow.SetPolishVo2(newPolishId);
             attrRow.is_Update2 = true;
             break;
           }
@@ -495,7 +495,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         // Locked rows are skipped because they are kept from the current attributes.
         if (this.AutoPolish && index >= this.attrLockNum && (int) newPolishId != 0)
         {
-          SysPolishVo dataById = BaseDataMgr.instance.GetDataById<SysPolishVo>((uint) newPolishId);
+          SysPolishVo dataById = BaseDataMgr.instance.GetDataById<SysPolishVo>(newPolishId);
           if (Singleton<PolishMode>.Instance.autoSelectStar <= (int) dataById.color)
             this.AutoPolish = false;
         }
@@ -533,8 +533,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       }
       uint curFight = this.CalcFight(attrDic1);
       this.lab_fight1.text = "[5e4541]" + curFight.ToString();
-      NGUITools.SetActive((UIRect) this.lab_fight2, false);
-      NGUITools.SetActive((UIRect) this.attribnew, false);
+      NGUITools.SetActive(this.lab_fight2, false);
+      NGUITools.SetActive(this.attribnew, false);
       if (attrDic2.Count != 0)
       {
         // The server is asked for the new combat power only when not auto-rerolling, when results
@@ -543,10 +543,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         if (!this.i_isAuto && curSlot.polishTmp.Count > 0 && (!Singleton<GoodsMode>.Instance.isShowEquipPolish && !Singleton<PolishMode>.Instance.isSaving))
         {
           Singleton<GoodsMode>.Instance.isShowEquipPolish = true;
-          Singleton<GoodsControl>.Instance.RequestCalcFight31((byte) 2, (byte) 1, this.curSelectEquip.id);
+          Singleton<GoodsControl>.Instance.RequestCalcFight31(2, 1, this.curSelectEquip.id);
         }
       }
-      if ((int) this.m_CurSlot > 1)
+      if (this.m_CurSlot > 1)
         this.btn_DoPolish.SetActive(true);
       else
         this.btn_DoPolish.SetActive(false);
@@ -564,19 +564,19 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       {
         // With no star-12 attribute, the button still shows when a higher slot exists and is
         // greyed when this is the top slot.
-        this.btn_UpPolish.SetActive(false || (int) this.m_CurSlot < this.curSelectEquipPos.polishAttrs.Count);
-        this.btn_UpPolish.background.IsGray = ((int) this.m_CurSlot >= this.curSelectEquipPos.polishAttrs.Count);
+        this.btn_UpPolish.SetActive(false || this.m_CurSlot < this.curSelectEquipPos.polishAttrs.Count);
+        this.btn_UpPolish.background.IsGray = (this.m_CurSlot >= this.curSelectEquipPos.polishAttrs.Count);
       }
-      this.lab_lvltxt.text = string.Format(LanguageManager.GetWord("PolishView_2700"), (object) curSlot.slot);
-      NGUITools.SetActive((UIRect) this.lab_lvltxt, this.btn_UpPolish.enabled);
+      this.lab_lvltxt.text = string.Format(LanguageManager.GetWord("PolishView_2700"), curSlot.slot);
+      NGUITools.SetActive(this.lab_lvltxt, this.btn_UpPolish.enabled);
     }
 
     private void ShowFinalPower()
     {
-      NGUITools.SetActive((UIRect) this.attribnew, true);
+      NGUITools.SetActive(this.attribnew, true);
       if (Singleton<GoodsMode>.Instance.powerlist.Count > 0)
       {
-        NGUITools.SetActive((UIRect) this.lab_fight2, true);
+        NGUITools.SetActive(this.lab_fight2, true);
         UILabel labFight2 = this.lab_fight2;
         // The difference is server power minus the current fight point. It is blue with an arrow
         // when higher and red when lower, and no arrow shows when they are equal.
@@ -584,21 +584,21 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         string str = num.ToString();
         labFight2.text = str;
         this.lab_fight2.color = Singleton<GoodsMode>.Instance.powerlist[0] > MeVo.instance.FightPoint ? ColorConst.BLUEItem_COLOR : ColorConst.RED_COLOR;
-        NGUITools.SetActive((UIRect) this.spr_jiantou, false);
+        NGUITools.SetActive(this.spr_jiantou, false);
         if (Singleton<GoodsMode>.Instance.powerlist[0] == MeVo.instance.FightPoint)
         {
-          NGUITools.SetActive((UIRect) this.spr_jiantou, false);
+          NGUITools.SetActive(this.spr_jiantou, false);
         }
         else if (Singleton<GoodsMode>.Instance.powerlist[0] > MeVo.instance.FightPoint)
         {
-          NGUITools.SetActive((UIRect) this.spr_jiantou, true);
+          NGUITools.SetActive(this.spr_jiantou, true);
           this.spr_jiantou.spriteName = ("updown");
           this.spr_jiantou.SetDimensions(16, 18);
           this.spr_jiantou.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, 180f);
         }
         else
         {
-          NGUITools.SetActive((UIRect) this.spr_jiantou, true);
+          NGUITools.SetActive(this.spr_jiantou, true);
           this.spr_jiantou.spriteName = ("updown1");
           this.spr_jiantou.SetDimensions(16, 18);
           this.spr_jiantou.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, 180f);
@@ -606,8 +606,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       }
       else
       {
-        NGUITools.SetActive((UIRect) this.lab_fight2, false);
-        NGUITools.SetActive((UIRect) this.spr_jiantou, false);
+        NGUITools.SetActive(this.lab_fight2, false);
+        NGUITools.SetActive(this.spr_jiantou, false);
       }
     }
 
@@ -618,7 +618,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       // isContinue is set. Otherwise the next request is sent.
       if (this.AutoPolish)
       {
-        if ((double) this.f_autoTime > 0.0)
+        if (this.f_autoTime > 0.0)
         {
           this.f_autoTime -= Time.deltaTime;
           return;
@@ -640,29 +640,29 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         this.isContinue = false;
       // Both buff labels are hidden first and shown again only if a matching live buff is found
       // this frame, so an expired buff drops off.
-      NGUITools.SetActive((UIRect) this.buff1, false);
-      NGUITools.SetActive((UIRect) this.buff2, false);
+      NGUITools.SetActive(this.buff1, false);
+      NGUITools.SetActive(this.buff2, false);
       int num = 0;
       foreach (BuffData buffData in MeVo.instance.Buffer)
       {
-        if ((int) buffData.buffVo.type == 19)
+        if (buffData.buffVo.type == 19)
         {
           // The end time is measured against realtimeSinceStartup, so the countdown keeps running
           // while the game is paused. A buff that has run out is counted but not shown.
           float f = buffData.endTime - Time.realtimeSinceStartup;
           if ((double) f > 0.0)
           {
-            this.buff2.text = ColorConst.Color4Text(string.Format(LanguageManager.GetWord("PolishView_2800"), (object) TimeUtil.GetTimeHhmmss((int) f)));
-            NGUITools.SetActive((UIRect) this.buff2, true);
+            this.buff2.text = ColorConst.Color4Text(string.Format(LanguageManager.GetWord("PolishView_2800"), TimeUtil.GetTimeHhmmss((int) f)));
+            NGUITools.SetActive(this.buff2, true);
           }
           ++num;
         }
-        if ((int) buffData.buffVo.type == 20)
+        if (buffData.buffVo.type == 20)
         {
           if (buffData.pBuff.val > 0U)
           {
-            this.buff1.text = ColorConst.Color4Text(string.Format(LanguageManager.GetWord("PolishView_2900"), (object) buffData.pBuff.val));
-            NGUITools.SetActive((UIRect) this.buff1, true);
+            this.buff1.text = ColorConst.Color4Text(string.Format(LanguageManager.GetWord("PolishView_2900"), buffData.pBuff.val));
+            NGUITools.SetActive(this.buff1, true);
           }
           ++num;
         }
@@ -692,11 +692,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       {
         if (this.m_CalcFightDic.ContainsKey(attr.Key))
         {
-          num += (uint) ((float) attr.Value * (float) this.m_CalcFightDic[attr.Key].price / 100f);
+          num += (uint) (attr.Value * (float) this.m_CalcFightDic[attr.Key].price / 100f);
         }
         else
         {
-          Debug.Log((object) ("Polish Error:" + (object) attr.Key));
+          Debug.Log(("Polish Error:" + attr.Key));
           num += (uint) attr.Value;
         }
       }
@@ -727,7 +727,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
     public override void DataUpdated(object sender, int code)
     {
-      if (sender == (object)Singleton<PolishMode>.Instance)
+      if (sender == Singleton<PolishMode>.Instance)
       {
         Singleton<WaitingView>.Instance.CloseView();
         // UPDATE_CODE_4 ends a pending reroll so auto mode can send again. UPDATE_CODE_5 ends auto
@@ -737,11 +737,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         else if (code == Singleton<PolishMode>.Instance.UPDATE_CODE_5)
           this.AutoPolish = false;
         else if (code == Singleton<PolishMode>.Instance.UPDATE_CODE_6)
-          this.SetCurSlot((int) this.m_CurSlot);
+          this.SetCurSlot(this.m_CurSlot);
       }
-      else if (sender == (object)Singleton<GoodsMode>.Instance && code == Singleton<GoodsMode>.Instance.UPDATE_GOODS)
+      else if (sender == Singleton<GoodsMode>.Instance && code == Singleton<GoodsMode>.Instance.UPDATE_GOODS)
         this.UpdateItemCount();
-      else if (sender == (object)Singleton<RoleMode>.Instance)
+      else if (sender == Singleton<RoleMode>.Instance)
       {
         Singleton<WaitingView>.Instance.CloseView();
         if (code == Singleton<RoleMode>.Instance.UPDATE_EQUIP)
@@ -760,7 +760,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
     private void onEquipClicked(PEquipPos equipPos, PGoods pGoods)
     {
       // Clicking the equipment already shown does nothing, so its slot and locks are kept.
-      if (pGoods == null || (int) equipPos.pos == (int) this.i_CurrPos)
+      if (pGoods == null || equipPos.pos == this.i_CurrPos)
         return;
       this.AutoPolish = false;
       this.curSelectEquip = pGoods;
@@ -781,7 +781,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       try
       {
         vo = BaseDataMgr.instance.GetDataById<SysPolishVo>(id);
-        return string.Format(LanguageManager.GetWord("PolishView_3100"), (object) ColorUtils.ColorStrings[(int) vo.color - 1], (object) VoUtils.GetRoleAttr((int) vo.attr), (object) VoUtils.GetAttrPercent(vo.value), (object) vo.star);
+        return string.Format(LanguageManager.GetWord("PolishView_3100"), ColorUtils.ColorStrings[(int) vo.color - 1], VoUtils.GetRoleAttr((int) vo.attr), VoUtils.GetAttrPercent(vo.value), vo.star);
       }
       catch
       {
@@ -802,8 +802,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       byte maxSlot = 0;
       foreach (PPolish polishAttr in this.curSelectEquipPos.polishAttrs)
       {
-        maxSlot = (int) polishAttr.slot <= (int) maxSlot ? maxSlot : polishAttr.slot;
-        if ((int) polishAttr.slot == num)
+        maxSlot = polishAttr.slot <= maxSlot ? maxSlot : polishAttr.slot;
+        if (polishAttr.slot == num)
         {
           flag1 = true;
           this.m_CurSlot = (byte) num;
@@ -819,16 +819,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       {
         // i_isSlotNext tells showEuqipInfo whether a control row exists above this slot, which is
         // when the upgrade arrow may show.
-        SysPolishControlVo dataById = BaseDataMgr.instance.GetDataById<SysPolishControlVo>((uint) this.m_CurSlot + 1U);
+        SysPolishControlVo dataById = BaseDataMgr.instance.GetDataById<SysPolishControlVo>(this.m_CurSlot + 1U);
         if (dataById != null)
           this.i_isSlotNext = true;
       }
       else
       {
-        SysPolishControlVo dataById = BaseDataMgr.instance.GetDataById<SysPolishControlVo>((uint) this.m_CurSlot + 1U);
+        SysPolishControlVo dataById = BaseDataMgr.instance.GetDataById<SysPolishControlVo>(this.m_CurSlot + 1U);
         if (dataById != null)
         {
-          string str = string.Format(LanguageManager.GetWord("PolishView_3200"), (object) Singleton<RoleRebornMode>.Instance.GetRebornAndLv(dataById.lvl));
+          string str = string.Format(LanguageManager.GetWord("PolishView_3200"), Singleton<RoleRebornMode>.Instance.GetRebornAndLv(dataById.lvl));
           this.i_isSlotNext = true;
           MessageManager.Show(str);
           return;
@@ -843,18 +843,18 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       if (curSlot.isUpgrade == 0)
       {
         SysPolishControlVo dataById = BaseDataMgr.instance.GetDataById<SysPolishControlVo>((uint) this.m_CurSlot);
-        if (dataById != null && MeVo.instance.Level < (long) dataById.lvl)
+        if (dataById != null && MeVo.instance.Level < dataById.lvl)
         {
           this.m_xilianObj.SetActive(false);
-          NGUITools.SetActive((UIRect) this.lab_txt, true);
-          this.lab_txt.text = string.Format(LanguageManager.GetWord("PolishView_3300"), (object) Singleton<RoleRebornMode>.Instance.GetRebornAndLv(dataById.lvl));
+          NGUITools.SetActive(this.lab_txt, true);
+          this.lab_txt.text = string.Format(LanguageManager.GetWord("PolishView_3300"), Singleton<RoleRebornMode>.Instance.GetRebornAndLv(dataById.lvl));
           this.btn_up.isEnabled = false;
           this.btn_up.background.IsGray = true;
         }
         else
         {
           this.m_xilianObj.SetActive(false);
-          NGUITools.SetActive((UIRect) this.lab_txt, false);
+          NGUITools.SetActive(this.lab_txt, false);
           this.btn_up.isEnabled = true;
           this.btn_up.background.IsGray = false;
         }
@@ -872,8 +872,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         else
           this.lab_PolishTpGold.text = dataById.goods[0][1].ToString();
         this.lab_PolishTpGold.color = MeVo.instance.gold >= (ulong) dataById.goods[0][1] ? ColorConst.WHITE_COLOR : ColorConst.RED_COLOR;
-        this.lab_PolishTpItem.text = string.Concat((object) goodsCountInBag, (object) "/", (object) dataById.goods[1][1].ToString());
-        this.lab_PolishTpItem.color = goodsCountInBag >= (long) dataById.goods[1][1] ? ColorConst.WHITE_COLOR : ColorConst.RED_COLOR;
+        this.lab_PolishTpItem.text = string.Concat(goodsCountInBag, "/", dataById.goods[1][1].ToString());
+        this.lab_PolishTpItem.color = goodsCountInBag >= dataById.goods[1][1] ? ColorConst.WHITE_COLOR : ColorConst.RED_COLOR;
         this.btn_up.SetActive(true);
         this.btnxilianObj.SetActive(false);
       }
@@ -882,7 +882,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         this.m_PolishXlObj.SetActive(true);
         this.m_PolishTpObj.SetActive(false);
         this.m_xilianObj.SetActive(true);
-        NGUITools.SetActive((UIRect) this.lab_txt, false);
+        NGUITools.SetActive(this.lab_txt, false);
         this.btn_up.SetActive(false);
         this.btnxilianObj.SetActive(true);
       }
@@ -896,10 +896,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
     {
       foreach (PPolish polishAttr in this.curSelectEquipPos.polishAttrs)
       {
-        if ((int) polishAttr.slot == (int) this.m_CurSlot)
+        if (polishAttr.slot == this.m_CurSlot)
           return polishAttr;
       }
-      return (PPolish) null;
+      return null;
     }
 
     private void UpdateItemCount()
@@ -922,10 +922,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       }
       // The lock label shows how many lock items are owned against how many rows are locked. It
       // turns red when there are not enough.
-      this.lab_PolishLock.text = string.Concat((object) this.i_LockCount, (object) "/", (object) this.attrLockNum.ToString());
+      this.lab_PolishLock.text = string.Concat(this.i_LockCount, "/", this.attrLockNum.ToString());
       this.lab_PolishLock.color = this.i_LockCount >= this.attrLockNum ? ColorConst.WHITE_COLOR : ColorConst.RED_COLOR;
       // The breakthrough cost labels are refreshed only above slot 1.
-      if ((int) this.m_CurSlot <= 1)
+      if (this.m_CurSlot <= 1)
         return;
       SysPolishControlVo dataById = BaseDataMgr.instance.GetDataById<SysPolishControlVo>((uint) this.m_CurSlot);
       if (dataById == null)
@@ -936,8 +936,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       else
         this.lab_PolishTpGold.text = dataById.goods[0][1].ToString();
       this.lab_PolishTpGold.color = MeVo.instance.gold >= (ulong) dataById.goods[0][1] ? ColorConst.WHITE_COLOR : ColorConst.RED_COLOR;
-      this.lab_PolishTpItem.text = string.Concat((object) goodsCountInBag, (object) "/", (object) dataById.goods[1][1].ToString());
-      this.lab_PolishTpItem.color = goodsCountInBag >= (long) dataById.goods[1][1] ? ColorConst.WHITE_COLOR : ColorConst.RED_COLOR;
+      this.lab_PolishTpItem.text = string.Concat(goodsCountInBag, "/", dataById.goods[1][1].ToString());
+      this.lab_PolishTpItem.color = goodsCountInBag >= dataById.goods[1][1] ? ColorConst.WHITE_COLOR : ColorConst.RED_COLOR;
     }
 
     private bool checkIsShengPin(PEquipPos equipPos)
@@ -977,7 +977,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             break;
         }
         if (flag)
-          ConfirmMgr.Instance.ShowCommonAlert2(LanguageManager.GetWord("PolishView_3400"), "Polish", (ClickCallback) (() => this.ConfirmPolish(false, false)), string.Empty, (ClickCallback) null, string.Empty);
+          ConfirmMgr.Instance.ShowCommonAlert2(LanguageManager.GetWord("PolishView_3400"), "Polish", () => this.ConfirmPolish(false, false), string.Empty, null, string.Empty);
         else
           this.ConfirmPolish(false, false);
       }
@@ -1008,7 +1008,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       if (dataById == null || !GoodsConst.isGoldEnough((int) dataById.goods[0][1], null))
         return;
       int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(dataById.goods[1][0], -1);
-      if (goodsCountInBag < (long) dataById.goods[1][1])
+      if (goodsCountInBag < dataById.goods[1][1])
         Singleton<GoodsGuideToGetView>.Instance.OpenTheView(dataById.goods[1][0], true);
       else
         Singleton<PolishControl>.Instance.Request14_10(this.i_CurrPos, this.m_CurSlot);
@@ -1044,7 +1044,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             if (!this.i_isAuto && curSlot.polishTmp.Count > 0 && (!Singleton<GoodsMode>.Instance.isShowEquipPolish && !Singleton<PolishMode>.Instance.isSaving))
             {
               Singleton<GoodsMode>.Instance.isShowEquipPolish = true;
-              Singleton<GoodsControl>.Instance.RequestCalcFight31((byte) 2, (byte) 1, this.curSelectEquip.id);
+              Singleton<GoodsControl>.Instance.RequestCalcFight31(2, 1, this.curSelectEquip.id);
             }
           }
           else if (this.i_LockCount < this.attrLockNum)
@@ -1072,13 +1072,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         // the buy dialog is open. Confirming restores the caller's auto state and goes on to the
         // lock check. Cancelling ends auto mode.
         this.i_isAuto = false;
-        PLimitGoods plimitgoods = Singleton<MallMode>.Instance.GetPLimitgoods((byte) 1, this.polishItemID);
-        bool moneyIsMencent = plimitgoods.moneyType == (byte) 11;
-        Singleton<MallMode>.Instance.ShowAutoBuyView(this.polishItemID, "POLISH_ITEM" + (object) this.polishItemID, moneyIsMencent, (ClickCallback) (() =>
+        PLimitGoods plimitgoods = Singleton<MallMode>.Instance.GetPLimitgoods(1, this.polishItemID);
+        bool moneyIsMencent = plimitgoods.moneyType == 11;
+        Singleton<MallMode>.Instance.ShowAutoBuyView(this.polishItemID, "POLISH_ITEM" + this.polishItemID, moneyIsMencent, () =>
         {
           this.i_isAuto = iAuto;
           this.CheckLockItem(iAuto);
-        }), (ClickCallback) (() => this.AutoPolish = false));
+        }, () => this.AutoPolish = false);
         return false;
       }
       return this.CheckLockItem(iAuto);
@@ -1093,13 +1093,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         if (this.i_LockCount < this.attrLockNum)
         {
           this.i_isAuto = false;
-          PLimitGoods plimitgoods = Singleton<MallMode>.Instance.GetPLimitgoods((byte) 1, this.polishLockID);
-          bool moneyIsMencent = plimitgoods.moneyType == (byte) 11;
-          Singleton<MallMode>.Instance.ShowAutoBuyView(this.polishLockID, "POLISH_LOCK_ITEM" + (object) this.polishLockID, moneyIsMencent, (ClickCallback) (() =>
+          PLimitGoods plimitgoods = Singleton<MallMode>.Instance.GetPLimitgoods(1, this.polishLockID);
+          bool moneyIsMencent = plimitgoods.moneyType == 11;
+          Singleton<MallMode>.Instance.ShowAutoBuyView(this.polishLockID, "POLISH_LOCK_ITEM" + this.polishLockID, moneyIsMencent, () =>
           {
             this.i_isAuto = iAuto;
             this.RequestPolish(this.m_CurSlot);
-          }), (ClickCallback) (() => this.AutoPolish = false));
+          }, () => this.AutoPolish = false);
           return false;
         }
       }
@@ -1112,7 +1112,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       // Locks are sent as the ids of the current attributes on locked rows. Rows with no current
       // attribute are skipped.
       List<uint> lockids = new List<uint>();
-      for (int index = 0; index < ((IEnumerable<PolishView.PolishAttributeObj>) this.attrObjs).Count<PolishView.PolishAttributeObj>(); ++index)
+      for (int index = 0; index < this.attrObjs.Count<PolishView.PolishAttributeObj>(); ++index)
       {
         if (this.attrObjs[index].isLock && this.attrObjs[index].Attribute1 != null)
           lockids.Add(this.attrObjs[index].Attribute1.id);
@@ -1159,7 +1159,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
           this.m_LockSprite = this.m_GameObject.FindInChild<UISprite>("lock");
           // Lock clicks go to the single PolishView instance, which recounts and reorders every
           // row.
-          this.m_GameObject.FindInChild<UIWidgetContainer>("lock").onClick = (UIWidgetContainer.VoidDelegate) (o => Singleton<PolishView>.Instance.SetLockState(this));
+          this.m_GameObject.FindInChild<UIWidgetContainer>("lock").onClick = o => Singleton<PolishView>.Instance.SetLockState(this);
         }
       }
 
@@ -1192,11 +1192,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
           if (this.m_PolishVo1 == null)
           {
             this.m_attribute1.text = (string.Empty);
-            NGUITools.SetActive((UIRect) this.m_LockSprite, false);
+            NGUITools.SetActive(this.m_LockSprite, false);
           }
           else
           {
-            NGUITools.SetActive((UIRect) this.m_LockSprite, true);
+            NGUITools.SetActive(this.m_LockSprite, true);
             this.m_attribute1.text = (GetPropertyString(this.m_PolishVo1));
           }
         }
@@ -1238,7 +1238,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         if (vo != null)
         {
           // ColorStrings is indexed by colour minus 1, so colours start at 1.
-          return string.Format(LanguageManager.GetWord("PolishView_3700"), (object) VoUtils.RoleAttrFormat((PropertyConst) (int) vo.attr, (ulong) vo.value, false, true, true, "：", string.Empty, string.Empty), (object) vo.star, (object) ColorUtils.ColorStrings[(int) vo.color - 1]);
+          return string.Format(LanguageManager.GetWord("PolishView_3700"), VoUtils.RoleAttrFormat((PropertyConst) (int) vo.attr, vo.value, false, true, true, "：", string.Empty, string.Empty), vo.star, ColorUtils.ColorStrings[(int) vo.color - 1]);
         }
         return string.Empty;
       }

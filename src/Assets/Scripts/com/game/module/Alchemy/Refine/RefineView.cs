@@ -255,7 +255,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             FindInChild<UIWidgetContainer>("rule").onClick = (o) =>
             {
                 RulesView rule = RulesView.instance;
-                rule.ShowWindow(panelID, (global::com.game.Public.Rules.ClosedCallback)null);
+                rule.ShowWindow(panelID, null);
             };
 
             starDesc = FindChild("starDesc");

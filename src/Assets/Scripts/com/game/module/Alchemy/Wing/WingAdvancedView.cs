@@ -204,7 +204,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                         this.lbl_numArray[i].text = string.Format("{0}/{1}", info.growAdd[i], wing.att_max);
                         // With a limit of 0 this is a float division giving Infinity or NaN, not
                         // an exception.
-                        this.sliderArray[i].value = (float)info.growAdd[i] / (wing.att_max * 1.0f);
+                        this.sliderArray[i].value = info.growAdd[i] / (wing.att_max * 1.0f);
                         if(info.growAdd[i] < wing.att_max)
                         {
                             this.isTrain = true;
@@ -213,7 +213,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
                     case 1:
                         this.lbl_numArray[i].text = string.Format("{0}/{1}", info.growAdd[i], wing.def_p);
-                        this.sliderArray[i].value = (float)info.growAdd[i] / (wing.def_p * 1.0f);
+                        this.sliderArray[i].value = info.growAdd[i] / (wing.def_p * 1.0f);
                         if (info.growAdd[i] < wing.def_p)
                         {
                             this.isTrain = true;
@@ -222,7 +222,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
                     case 2:
                         this.lbl_numArray[i].text = string.Format("{0}/{1}", info.growAdd[i], wing.def_m);
-                        this.sliderArray[i].value = (float)info.growAdd[i] / (wing.def_m * 1.0f);
+                        this.sliderArray[i].value = info.growAdd[i] / (wing.def_m * 1.0f);
                         if (info.growAdd[i] < wing.def_m)
                         {
                             this.isTrain = true;

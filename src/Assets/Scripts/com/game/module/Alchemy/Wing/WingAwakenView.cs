@@ -242,8 +242,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
             // star is used as a zero-based index, so the star being lit is the one at position
             // star; values from 10 up fall outside the array.
-            GameObject star_go = spStars[(int)star].gameObject;
-            spStars[(int)star].spriteName = "star04";
+            GameObject star_go = spStars[star].gameObject;
+            spStars[star].spriteName = "star04";
             TweenScale ts = star_go.GetComponent<TweenScale>();
             // The tween is added the first time and kept, so later calls only rewind and replay
             // it; the star shrinks from 1.8 times its size to normal over 0.2 seconds.

@@ -260,7 +260,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             // wingInfo is null, never opens it.
             if (wingInfo != null && info.level - wingInfo.level >= 1 && wingInfo.level > 0)
             {
-                if (Singleton<WingMode>.Instance.Up_level.ContainsKey((int)info.level) && info.growList.Count >= 2)
+                if (Singleton<WingMode>.Instance.Up_level.ContainsKey(info.level) && info.growList.Count >= 2)
                 {
                     Singleton<CommonGetTreasureView>.Instance.ShowWing(info.growList[0].key, false, String.Empty
                       , String.Empty, String.Empty, String.Empty);
@@ -342,17 +342,17 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                     switch (i)
                     {
                         case 0:
-                            if ((long)wingInfo.growAdd[i] < curVo.att_max)
+                            if (wingInfo.growAdd[i] < curVo.att_max)
                                 flag = true;
                             break;
 
                         case 1:
-                            if ((long)wingInfo.growAdd[i] < curVo.def_p)
+                            if (wingInfo.growAdd[i] < curVo.def_p)
                                 flag = true;
                             break;
 
                         case 2:
-                            if ((long)wingInfo.growAdd[i] < curVo.def_m)
+                            if (wingInfo.growAdd[i] < curVo.def_m)
                                 flag = true;
                             break;
                         default:
@@ -458,7 +458,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             {
                 if (wingId == item.key)
                 {
-                    return (float)item.val;
+                    return item.val;
                 }
             }
 

@@ -106,7 +106,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             // negated so the arrow turns clockwise.
             int slotAngle = 360 / this.ITEM_NUM;
             int angle = slotAngle * index;
-            Vector3 vector = new Vector3(0f, 0f, (float) ((this.TURN_ROTATION + angle) * -1));
+            Vector3 vector = new Vector3(0f, 0f, ((this.TURN_ROTATION + angle) * -1));
             Hashtable args = new Hashtable();
             args.Add("time", 5f);
             args.Add("rotation", vector);

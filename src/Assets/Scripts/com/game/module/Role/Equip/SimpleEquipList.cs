@@ -455,7 +455,7 @@ namespace Assets.Scripts.com.game.module.Role.Equip
                         }
 
                         var newEffect = NGUITools.AddChild(go.go, effect_background);
-                        newEffect = (GameObject)Object.Instantiate(prefab);
+                        newEffect = Object.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(newEffect, url);
                         // The effect is put on "Viewport" when this view is on the NGUI layer, and
                         // on "TopUI" otherwise.

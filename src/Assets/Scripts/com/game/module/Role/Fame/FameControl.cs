@@ -18,9 +18,9 @@ namespace Assets.Scripts.com.game.module.Role.Fame
         {
             // Command IDs pack the module ID into the high byte and the sub-command into the low
             // byte, so 84 * 256 + 1 gives 21505.
-            AppNet.main.addCMD((ushort)(Module_84.ID * 256 + 1), Fun_84_1);
-            AppNet.main.addCMD((ushort)(Module_84.ID*256+2), Fun_84_2);
-            AppNet.main.addCMD((ushort)(Module_84.ID * 256 + 3), Fun_84_3);
+            AppNet.main.addCMD((Module_84.ID * 256 + 1), Fun_84_1);
+            AppNet.main.addCMD((Module_84.ID*256+2), Fun_84_2);
+            AppNet.main.addCMD((Module_84.ID * 256 + 3), Fun_84_3);
         }
         /// <summary>
         /// A fame point push stores the new total, then refreshes the view with code 1, the bubble

@@ -242,7 +242,7 @@ namespace Assets.Scripts.com.game.module.Role.Fame
                 }
                 else
                 {
-                    SysfameVo vo = dictFameVo[(uint)(byte)(MeVo.instance.FameTitleId + 1)] as SysfameVo;
+                    SysfameVo vo = dictFameVo[(byte)(MeVo.instance.FameTitleId + 1)] as SysfameVo;
                     // The ratio is not clamped. For example, 150 points toward a cost of 100 gives
                     // 1.5, so the exact == 1 test below fails and the button stays disabled. The
                     // button is only enabled when the points equal the cost exactly.

@@ -882,7 +882,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 
 			btnUse.SetActive(sysItemVo.can_use);
 			combimeGoodId = 0;
-			iconContainer.setGoods((uint)goods.goodsId, goods.id, true);
+			iconContainer.setGoods(goods.goodsId, goods.id, true);
 			iconContainer.SetBind(goods.bind);
 			iconContainer.updateGoodsSprite();
 			iconContainer.setExpireIcon(goods.expire);
@@ -969,7 +969,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 				// For these gift items, the maximum is capped by max_use and the stack count. It
 				// is then capped again by each required item in need_goods pairs of id and amount.
 				// For example, pairs "5,2" with 7 of item 5 in the bag allow 3 uses.
-				curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, (int)goods.count);
+				curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, goods.count);
 				CurrentUseCount = curCanUseMaxCount;
 				if (sysItemVo.need_goods.Length > 2)
 				{
@@ -985,13 +985,13 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			}
             else if (sysItemVo.type == GoodsMainType.MATERIAL && sysItemVo.subtype == GoodsSubType.MATERIAL)
             {
-                curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, (int)goods.count);
+                curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, goods.count);
                 CurrentUseCount = curCanUseMaxCount;
             }
 		    else
 		    {
                 // A max_use of 0 means no per-use cap, so the whole stack can be used.
-                curCanUseMaxCount = sysItemVo.max_use != 0 ? Math.Min((int)sysItemVo.max_use, (int)goods.count) : goods.count;
+                curCanUseMaxCount = sysItemVo.max_use != 0 ? Math.Min((int)sysItemVo.max_use, goods.count) : goods.count;
 				CurrentUseCount = curCanUseMaxCount;
 		    }
 			int hourtime = 0;

@@ -215,7 +215,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                         showMsges[index].SetActive(true);
                         Button btn_go = NGUITools.FindInChild<Button>(showMsges[index], "btn_go");
                         btn_go.onClick = delegate(GameObject e) {
-                            Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item, (byte)12, null);
+                            Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item, 12, null);
                             CloseView();
                         };
 
@@ -415,7 +415,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                     (goods.startTime > ServerTime.Instance.Timestamp || goods.endTime < ServerTime.Instance.Timestamp))
                     return;
 
-                Singleton<MallView>.Instance.buyView.OpenView(goods, (byte)2);
+                Singleton<MallView>.Instance.buyView.OpenView(goods, 2);
 
             }
         }
@@ -428,7 +428,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             PLimitGoods goods = Singleton<MallMode>.Instance.GetPLimitgoods(1, goodsId);
             if (goods != null)
             {
-                Singleton<MallView>.Instance.buyView.OpenView(goods, (byte)1);                       
+                Singleton<MallView>.Instance.buyView.OpenView(goods, 1);                       
             }           
         }
     }

@@ -225,7 +225,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                 }
                 else
                 {
-                    child = GameObject.Instantiate(downItem) as GameObject;
+                    child = GameObject.Instantiate(downItem);
                     child.transform.parent = downGoodsGrid.transform;
                     child.transform.localPosition = Vector3.zero;
                     child.transform.localScale = Vector3.one;
