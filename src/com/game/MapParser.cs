@@ -847,7 +847,7 @@ namespace com.game {
 
             ResetLayer();
 
-            MapWh = new Vector2((float)mapDataVo.width, (float)mapDataVo.height);
+            MapWh = new Vector2(mapDataVo.width, mapDataVo.height);
 
 			// Ends unbeatability before NPCs, traps and barriers are placed and the callback runs.
 			IsChange = false;
@@ -917,7 +917,7 @@ namespace com.game {
                     Vector3 pos = new Vector3(float.Parse(floats[0]), float.Parse(floats[1]), float.Parse(floats[2]));
                     Vector3 rot = new Vector3(float.Parse(floats[3]), float.Parse(floats[4]), float.Parse(floats[5]));
                     Vector3 scale = new Vector3(float.Parse(floats[6]), float.Parse(floats[7]), float.Parse(floats[8]));
-                    GameObject effect = UnityEngine.Object.Instantiate(obj) as GameObject;
+                    GameObject effect = UnityEngine.Object.Instantiate(obj);
                     CommonEffectControler.DoGameObject(effect, effectId);
                     // The effect is kept inactive while its transform is set, so it never shows at
                     // the wrong spot.

@@ -417,8 +417,8 @@ namespace com.game.consts
 
         public static List<uint> DAILT_GOODS_LIST = new List<uint>()
         {
-            (uint)EXP_GOODS_ID,
-            (uint)GOLD_GOODS_ID
+            EXP_GOODS_ID,
+            GOLD_GOODS_ID
         };
 
         public static List<uint> STRN_GOODS_LIST = new List<uint>()
@@ -1373,7 +1373,7 @@ namespace com.game.consts
             if (goods.expire == 0)
                 return false;
             else
-                return ServerTime.Instance.Timestamp > (long)goods.expire;
+                return ServerTime.Instance.Timestamp > goods.expire;
         }
 
         public static double getEquipPower(SysEquipVo equipVo, PEquip equip, PEquipPos pEquipPos, bool useColor = true)
@@ -1384,14 +1384,14 @@ namespace com.game.consts
             uint singleHp = equipVo.hp ;
             if (singleHp != 0)
             {
-                singleHp += (uint)addHp;
+                singleHp += addHp;
             }
             ////计算颜色对于战力的加成
             int colorR = 100;
             SysColorVo colorVo = BaseDataMgr.instance.getColorVo((uint)equipVo.color);
             if (colorVo != null && useColor)
             {
-                colorR = (int)colorVo.effect;
+                colorR = colorVo.effect;
             }
             // The colour multiplier only applies above 100%. Effects of 100 or below leave the
             // value unchanged.
@@ -1485,7 +1485,7 @@ namespace com.game.consts
             {
                 foreach (PMarks mark in pos.marks)
                 {
-                    SysMarkVo markVo = BaseDataMgr.instance.GetDataById<SysMarkVo>((uint)mark.markId);
+                    SysMarkVo markVo = BaseDataMgr.instance.GetDataById<SysMarkVo>(mark.markId);
                     // The value string must yield at least two numbers: base and per-level step.
                     int[] values = StringUtils.GetStringToInt(markVo.value);
                     if (dic.ContainsKey((PropertyConst)markVo.attr))
@@ -1524,7 +1524,7 @@ namespace com.game.consts
                 }
             }
             //达到一定等级的洗练，加额外的属性
-            if (count >= (uint)GoodsConst.CommonEquipCount)
+            if (count >= GoodsConst.CommonEquipCount)
             {
                 SysPurify purifyVo = null;
                 // Steps down until a row has target entries. A missing row ends the search with no
@@ -1824,14 +1824,14 @@ namespace com.game.consts
         {
             // Attack type follows the current character's job. lvl is fixed at 1, so the
             // lvl-scaled terms count at /100.
-            AttType job = VoUtils.getAttType((int)MeVo.instance.job);
+            AttType job = VoUtils.getAttType(MeVo.instance.job);
             return CalcFightPoint(attrDic, job, 1, useMyWX);
         }
 
         // 强化觉醒日志
         public static uint FightAwakePoint(Dictionary<PropertyConst, int> attrDic, bool useMyWX = false)
         {
-            AttType job = VoUtils.getAttType((int)MeVo.instance.job);
+            AttType job = VoUtils.getAttType(MeVo.instance.job);
             return CalcFightPoint(attrDic, job, 1, useMyWX);
         }
 
@@ -2224,7 +2224,7 @@ namespace com.game.consts
             {
                 if (attr.isPerc)
                 {
-                    long propertyValue = (int)MeVo.instance.GetAttrValueById((int)attr.type);
+                    long propertyValue = (int)MeVo.instance.GetAttrValueById(attr.type);
                     // Percentage entries are ten-thousandths of the character's current attribute.
                     // Example: 2000 at val 500 adds 100, truncated.
                     AddProperyDic(attrDic, (PropertyConst)attr.type, (int)(propertyValue * attr.val / 10000.0f)); 
@@ -2378,7 +2378,7 @@ namespace com.game.consts
                 if (MeVo.instance.Level >= goodVo.lvl && Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodsArr[i]) > 0 && goodVo.lvl > maxLevel)
                 {
                     outGoodsId = goodsArr[i];
-                    maxLevel = (int)goodVo.lvl;
+                    maxLevel = goodVo.lvl;
                 }
             }
 
@@ -2393,7 +2393,7 @@ namespace com.game.consts
                     foreach (uint goodsId in goodsArr)
                     {
                         SysItemVo itemVo = BaseDataMgr.instance.getGoodsVo(goodsId);
-                        int itemLv = (int)itemVo.lvl;
+                        int itemLv = itemVo.lvl;
                         // Uses <=, so among equal levels the later array entry wins here. That is
                         // the opposite tie rule from the bag search above.
                         if (MeVo.instance.Level >= itemLv && MaxPoitionLv <= itemLv)

@@ -252,7 +252,7 @@ namespace com.game.manager
             int max = 0;
             foreach (SysPurify vo in GetDataListByType<SysPurify>())
             {
-                max = Math.Max(max, (int)vo.star);
+                max = Math.Max(max, vo.star);
             }
             return max;
         }

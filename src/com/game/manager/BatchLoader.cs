@@ -106,7 +106,7 @@ namespace com.game.manager
             // with needInstantiate false.
             if (needInstantiate)
             {
-                model = Object.Instantiate(model) as GameObject;
+                model = Object.Instantiate(model);
             }
             ModelEffectManager.ReloadShader(model);
             return setModelTexture(model, map);

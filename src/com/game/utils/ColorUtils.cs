@@ -55,7 +55,7 @@ namespace com.game.utils
         /// </summary>
         public static Color GetColor(int r, int g, int b) 
         { 
-            return new Color((((float)r) / 255f), (((float)g) / 255f), (((float)b) / 255f));
+            return new Color(((r) / 255f), ((g) / 255f), ((b) / 255f));
         }
 		/// <summary>
 		/// Ranks outside 1..colors.Length fall back to white.

@@ -196,7 +196,7 @@ namespace com.game.vo
 			if (resetCur)
 			{
 				CurHp = attr.hpCur;
-				CurMp = (uint)attr.mpCur;
+				CurMp = attr.mpCur;
 			}
 		}
 

@@ -193,7 +193,7 @@ namespace com.game.vo
                 else
                 {
                     Dictionary<PropertyConst, int> property = TrumpLogic.calcTrumpAllProperty(this);
-                    fight = com.game.consts.GoodsConst.CalcFightPoint(property, AttType, (int)(this._pTrump.level), false, false);
+                    fight = com.game.consts.GoodsConst.CalcFightPoint(property, AttType, (this._pTrump.level), false, false);
                 }
             }
         }

@@ -80,7 +80,7 @@ namespace com.elrinia.bases.controller
                 }
                 // Animation speed scales with the stun length: 800 ms gives 400/800 = 0.5 and ends
                 // 0.8 s later.
-                this.meController.ACTControler.speed = 400f / ((float) stiffTime);
+                this.meController.ACTControler.speed = 400f / (stiffTime);
                 this.meController.bStiff = true;
                 this.meController.StiffEndTime = Time.time + (stiffTime / 1000f);
                 return true;

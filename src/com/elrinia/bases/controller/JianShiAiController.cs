@@ -336,7 +336,7 @@ namespace com.elrinia.bases.controller
                 PlayerDisplay playerDis = nearestEnemy as PlayerDisplay;
                 if (playerDis == null && nearestEnemy.Type == (int)SceneObjectType.TRUMP)
                 {
-                    playerDis = (nearestEnemy.GetMeVoByType<TrumpVo>() as TrumpVo).MasterDisplay;
+                    playerDis = nearestEnemy.GetMeVoByType<TrumpVo>().MasterDisplay;
                 }
                 // Against the local player while that player kneels, every learned skill from
                 // beginIndex up is tried in order. The first accepted request ends the pass. The

@@ -266,7 +266,7 @@ namespace com.elrinia.bases.controller
                 if (MapParser.Instance.MapId == vo.mapId)
                 {
                     var npcs = MapParser.Instance.npcs;
-                    var npc = npcs.Find((MapElementVo o) => { return o.id == (long)vo.npcId; });
+                    var npc = npcs.Find((MapElementVo o) => { return o.id == vo.npcId; });
                     if (npc != null &&
                              Math.Abs(nowX - npc.tx) <= 2 &&
                              Math.Abs(nowY - npc.ty) <= 2)

@@ -37,7 +37,7 @@ namespace com.elrinia.bases.controller
             {
                 return;
             }
-            MeController.Me.GetMeVoByType<TrumpVo>().attackByHurtPer = (int)(skill.data_per * (long)lostPer / 10000);
+            MeController.Me.GetMeVoByType<TrumpVo>().attackByHurtPer = (int)(skill.data_per * lostPer / 10000);
         }
 
         public void AddAroundSkillEffect()

@@ -36,13 +36,13 @@ namespace com.elrinia.bases.debug
         {
             if (level > 0)
             {
-                ((ICollection<int>)levelList).Add(level);
+                levelList.Add(level);
             }
 
         }
         public static void ClearLog()
         {
-            ((ICollection<int>)levelList).Clear();
+            levelList.Clear();
         }
 
         /// <summary>

@@ -65,7 +65,7 @@ namespace com.elrinia.bases.display
                 TrumpVo vo = this.Vo as TrumpVo;
                 if (vo != null)
                 {
-                    this._healthSlider.value = ((float) vo.CurHp) / ((float) vo.Hp);
+                    this._healthSlider.value = (vo.CurHp) / ((float) vo.Hp);
                 }
             }
             else if (base.Type == 100)
@@ -73,7 +73,7 @@ namespace com.elrinia.bases.display
                 PlayerVo vo2 = this.Vo as PlayerVo;
                 if (vo2 != null)
                 {
-                    this._healthSlider.value = ((float) vo2.CurHp) / ((float) vo2.Hp);
+                    this._healthSlider.value = (vo2.CurHp) / ((float) vo2.Hp);
                 }
             }
             healthView.SetActive(false);

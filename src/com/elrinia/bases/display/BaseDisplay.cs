@@ -210,7 +210,7 @@ namespace com.elrinia.bases.display
                 {
                     UnityEngine.Object.Destroy(GoWeapon);
                 }
-                GoWeapon = o != null ? UnityEngine.Object.Instantiate(o) as GameObject : new GameObject("weapon");
+                GoWeapon = o != null ? UnityEngine.Object.Instantiate(o) : new GameObject("weapon");
                 GoWeapon.name = "weapon";
                 GoWeapon.transform.parent = GoCloth.transform;
                 CheckWeaponVisible();
@@ -310,7 +310,7 @@ namespace com.elrinia.bases.display
             GameObject part = null;
             AssetManager.Instance.LoadAsset<GameObject>(url, o =>
             {
-                part = o != null ? UnityEngine.Object.Instantiate(o) as GameObject : new GameObject(name);
+                part = o != null ? UnityEngine.Object.Instantiate(o) : new GameObject(name);
                 part.name = name;
                 part.SetActive(true);
                 part.transform.parent = GoCloth.transform;
@@ -408,7 +408,7 @@ namespace com.elrinia.bases.display
                 {
                     return;
                 }
-                GoCharger = o != null ? UnityEngine.Object.Instantiate(o) as GameObject : new GameObject("charger");
+                GoCharger = o != null ? UnityEngine.Object.Instantiate(o) : new GameObject("charger");
                 GoCharger.SetActive(true);
                 GoCharger.transform.parent = GoBase.transform;
                 GoCharger.transform.localPosition = Vector3.zero;

@@ -38,7 +38,7 @@ namespace com.elrinia.bases.display
             }
             AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetMainEffectUrl("999"), o =>
             {
-                GameObject effect = o != null ? Object.Instantiate(o) as GameObject : new GameObject("999");
+                GameObject effect = o != null ? Object.Instantiate(o) : new GameObject("999");
                 effect.SetActive(true);
                 effect.transform.position = GoBase.transform.position;
             });

@@ -33,7 +33,7 @@ namespace com.game.Public.LevelUpEffect
 
         protected override void Init()
         {
-            img = (GameObject)FindChild("LevelUp");
+            img = FindChild("LevelUp");
         }
 
         /// <summary>

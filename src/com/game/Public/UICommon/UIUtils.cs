@@ -179,7 +179,7 @@ namespace com.game.Public.UICommon
             // Instantiate takes a world-space position and rotation. The local values are applied
             // again after reparenting, so the copy ends up exactly where the template sits under
             // the same parent.
-            var temp = GameObject.Instantiate(obj.gameObject, obj.localPosition, obj.localRotation) as GameObject;
+            var temp = GameObject.Instantiate(obj.gameObject, obj.localPosition, obj.localRotation);
             temp.transform.parent = obj.parent;
             temp.transform.localPosition = obj.localPosition;
             temp.transform.localRotation = obj.localRotation;

@@ -47,7 +47,7 @@ namespace com.elrinia.bases.controller.passiveSkill
                 return;
             }
             // buff_condition is used directly as the chance.
-            if (!this.CheckRate((float)this.skillVO.buff_condition))
+            if (!this.CheckRate(this.skillVO.buff_condition))
             {
                 return;
             }
@@ -70,7 +70,7 @@ namespace com.elrinia.bases.controller.passiveSkill
             {
                 return;
             }
-            if (!this.CheckRate((float)this.skillVO.buff_condition))
+            if (!this.CheckRate(this.skillVO.buff_condition))
             {
                 return;
             }
@@ -88,7 +88,7 @@ namespace com.elrinia.bases.controller.passiveSkill
                         TrumpVo trumpVO = attacker.GetMeVoByType<TrumpVo>();
                         if (trumpVO != null&&trumpVO.MasterDisplay!=null)
                         {
-                            Singleton<BuffMode>.Instance.AddBuff((uint)this.skillVO.buff_id[0], (uint)this.skillVO.buff_id[1], (ActionDisplay)trumpVO.MasterDisplay, this.NeedSyn, attacker, 0u, null);
+                            Singleton<BuffMode>.Instance.AddBuff((uint)this.skillVO.buff_id[0], (uint)this.skillVO.buff_id[1], trumpVO.MasterDisplay, this.NeedSyn, attacker, 0u, null);
                         }
                     }
                     break;
@@ -98,7 +98,7 @@ namespace com.elrinia.bases.controller.passiveSkill
                         TrumpVo trumpVO = attacker.GetMeVoByType<TrumpVo>();
                         if (trumpVO != null && trumpVO.MasterDisplay != null)
                         {
-                            Singleton<BuffMode>.Instance.AddBuff((uint)this.skillVO.buff_id[0], (uint)this.skillVO.buff_id[1], (ActionDisplay)trumpVO.MasterDisplay, this.NeedSyn, attacker, 0u, null);
+                            Singleton<BuffMode>.Instance.AddBuff((uint)this.skillVO.buff_id[0], (uint)this.skillVO.buff_id[1], trumpVO.MasterDisplay, this.NeedSyn, attacker, 0u, null);
                         }
                         // Unlike the master buff, the attacker's own buff does not depend on a
                         // master being present.

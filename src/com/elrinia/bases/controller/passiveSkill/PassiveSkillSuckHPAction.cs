@@ -38,12 +38,12 @@ namespace com.elrinia.bases.controller.passiveSkill
                 return;
             }
             // E.g. cutHp 2000 and spcArg[1] 500 heal 2000*500/10000 = 100.
-            UInt64 hp = (UInt64)((float)(UInt64)((long)cutHp * (int)this.skillVO.spcArg[1]) / 10000f);
+            UInt64 hp = (UInt64)((UInt64)((long)cutHp * this.skillVO.spcArg[1]) / 10000f);
             //上限控制
             if (this.skillVO.spcArg[2] > 0)
             {
                 // A cap of 0 or less means no limit.
-                hp = (UInt64)(System.Math.Min(hp, (UInt64)this.skillVO.spcArg[2]));
+                hp = (System.Math.Min(hp, (UInt64)this.skillVO.spcArg[2]));
             }
             //吸血时必须保证吸血有值
             if (hp == 0)

@@ -199,7 +199,7 @@ namespace com.elrinia.bases.display.character
             {
                 return;
             }
-            vo.Type = (int)EntityType.EntityType_Me;
+            vo.Type = EntityType.EntityType_Me;
             MeDisplay display = new MeDisplay();
             // The new display becomes the global own-player reference before its vo is set.
             AppMap.Instance.me = display;
@@ -430,7 +430,7 @@ namespace com.elrinia.bases.display.character
             {
                 return null;
             }
-            vo.Type = (int)EntityType.EntityType_Player;
+            vo.Type = EntityType.EntityType_Player;
             PlayerDisplay display = new PlayerDisplay();
             vo.ModelID = vo.SysRoleBaseInfo.Model;
             // A transformed player keeps the ClothUrl set by the transformation.
@@ -528,7 +528,7 @@ namespace com.elrinia.bases.display.character
             {
                 return null;
             }
-            vo.Type = (int)EntityType.EntityType_Follow;
+            vo.Type = EntityType.EntityType_Follow;
             FollowDisplay display = new FollowDisplay();
             vo.ModelID = vo.SysRoleBaseInfo.Model;
             vo.ClothUrl = "Model/Role/" + vo.SysRoleBaseInfo.Model + "/Model/" + vo.SysRoleBaseInfo.Model + ".assetbundle";
@@ -549,7 +549,7 @@ namespace com.elrinia.bases.display.character
         public static PetDisplay CreatePet(DisplayVo vo)
         {
             PetDisplay display = new PetDisplay();
-            vo.Type = (int)EntityType.EntityType_Pet;
+            vo.Type = EntityType.EntityType_Pet;
             vo.job = (int)JobConstants.Tian;
             // The vo must be a TrumpVo, or the cast throws.
             vo.ModelID = ((TrumpVo)vo).SysTrump.model.ToString();
@@ -567,7 +567,7 @@ namespace com.elrinia.bases.display.character
         public static ShouHuDisplay CreateShouHu(ShouHuVo vo, bool AddScene = true)
         {
             ShouHuDisplay display = new ShouHuDisplay();
-            vo.Type = (int)EntityType.EntityType_ShouHu;
+            vo.Type = EntityType.EntityType_ShouHu;
             vo.ModelID = vo.equipVo.resource_id.ToString();
             vo.ClothUrl = "Model/Monster/" + vo.ModelID.ToString() + "/Model/BIP.assetbundle";
             vo.Mapping = "Model/Monster/" + vo.ModelID + "/FBX/Materials/" + vo.equipVo.print + ".assetbundle";
@@ -603,7 +603,7 @@ namespace com.elrinia.bases.display.character
         public static GuardDisplay CreateGuard(GuardVo vo, bool AddScene = true)
         {
             GuardDisplay display = new GuardDisplay();
-            vo.Type = (int)EntityType.EntityType_Guard;
+            vo.Type = EntityType.EntityType_Guard;
             vo.job = (int)JobConstants.Di;
             vo.ModelID = vo.SysSpiritvo.model.ToString();
             vo.ClothUrl = "Model/Monster/" + vo.ModelID.ToString() + "/Model/BIP.assetbundle";
@@ -622,7 +622,7 @@ namespace com.elrinia.bases.display.character
         public static MaidDisplay CreateMaid(MaidVo vo, bool AddScene = true)
         {
             MaidDisplay display = new MaidDisplay();
-            vo.Type = (int)EntityType.EntityType_Maid;
+            vo.Type = EntityType.EntityType_Maid;
             vo.job = (int)JobConstants.DaiLinBu;
             SysMaidSystemVo vo2 = BaseDataMgr.instance.GetDataById<SysMaidSystemVo>((uint)vo.maidId);
             vo.ModelID = vo.SysMaidvo.model.ToString();
@@ -656,7 +656,7 @@ namespace com.elrinia.bases.display.character
         public static MaidDisplay CreatMaidMode(MaidVo vo, bool addScene = true)
         {
             MaidDisplay display = new MaidDisplay();
-            vo.Type = (int)EntityType.EntityType_Maid;
+            vo.Type = EntityType.EntityType_Maid;
             vo.job = (int)JobConstants.DaiLinBu;
             vo.ModelID = vo.SysMaidvo.model.ToString();
             var data = BaseDataMgr.instance.GetDataById<SysMaidSystemVo>((uint)vo.maidId);
@@ -686,7 +686,7 @@ namespace com.elrinia.bases.display.character
         public static ElfDisplay CreateElf(ElfVo vo, bool AddScene = true)
         {
             ElfDisplay display = new ElfDisplay();
-            vo.Type = (int)EntityType.EntityType_Elf;
+            vo.Type = EntityType.EntityType_Elf;
             // Up to three robberies show model and print. From the fourth onward, model1 and
             // print1 are shown.
             if (vo.RobbedTimes <= 3)
@@ -719,7 +719,7 @@ namespace com.elrinia.bases.display.character
             {
                 return null;
             }
-            vo.Type = (int)EntityType.EntityType_Npc;
+            vo.Type = EntityType.EntityType_Npc;
             NpcDisplay display = new NpcDisplay();
             SysNpcVo sysNpc = BaseDataMgr.instance.GetNpcVoById((uint)vo.Id);
             // An NPC id with no table row creates no display and returns null.
@@ -854,9 +854,9 @@ namespace com.elrinia.bases.display.character
             {
                 return null;
             }
-            vo.Type = (int)EntityType.EntityType_Trap;
+            vo.Type = EntityType.EntityType_Trap;
             TrapDisplay display = new TrapDisplay();
-            vo.ClothUrl = (string)"Model/Teleport/Empty.assetbundle";
+            vo.ClothUrl = "Model/Teleport/Empty.assetbundle";
             // Only these trap types show a monster model. All other types keep the empty teleport
             // bundle.
             if (vo.SysTrapVo.type == 3 || vo.SysTrapVo.type == 6 || vo.SysTrapVo.type == 7 || vo.SysTrapVo.type == 8
@@ -888,7 +888,7 @@ namespace com.elrinia.bases.display.character
             {
                 return null;
             }
-            vo.Type = (int)EntityType.EntityType_MapPoint;
+            vo.Type = EntityType.EntityType_MapPoint;
             MapPointDisplay display = new MapPointDisplay();
             display.SetVo(vo);
             AppMap.Instance.AddDisplay(display);
@@ -905,7 +905,7 @@ namespace com.elrinia.bases.display.character
             {
                 return null;
             }
-            vo.Type = (int)EntityType.EntityType_Monster;
+            vo.Type = EntityType.EntityType_Monster;
             // Only a MonsterVo produces a display. Any other vo still has its Type overwritten and
             // null is returned.
             MonsterVo monsterVo = vo as MonsterVo;
@@ -928,7 +928,7 @@ namespace com.elrinia.bases.display.character
             {
                 return null;
             }
-            vo.Type = (int)EntityType.EntityType_Monster;
+            vo.Type = EntityType.EntityType_Monster;
             MonsterVo monsterVo = vo as MonsterVo;
             if (monsterVo != null)
             {
@@ -951,8 +951,8 @@ namespace com.elrinia.bases.display.character
             // Money drops default to no auto pick, while CreateDrop defaults to auto pick.
             return CreateDrop(new DisplayVo()
             {
-                Type = (int)EntityType.EntityType_Drop_Money,
-                Name = (int)EntityType.EntityType_Drop_Money + "-" + 900002 + "-" + num,
+                Type = EntityType.EntityType_Drop_Money,
+                Name = EntityType.EntityType_Drop_Money + "-" + 900002 + "-" + num,
                 X = x,
                 Y = z,
                 ModelLoadCallBack = (display) =>
@@ -987,15 +987,15 @@ namespace com.elrinia.bases.display.character
             {
                 // The id is taken from the shared counter and overwrites any id the caller set.
                 vo.Id = DropID++;
-                if (vo.Type == (int)EntityType.EntityType_Drop_Equip)
+                if (vo.Type == EntityType.EntityType_Drop_Equip)
                 {
                     vo.ClothUrl = "Model/Goods/100004/Model/BIP.assetbundle";
                 }
-                else if (vo.Type == (int)EntityType.EntityType_DROP_SHENGWU)
+                else if (vo.Type == EntityType.EntityType_DROP_SHENGWU)
                 {
                     vo.ClothUrl = "Model/Goods/100006/Model/BIP.assetbundle";
                 }
-                else if (vo.Type == (int)EntityType.EntityType_Drop_Money)
+                else if (vo.Type == EntityType.EntityType_Drop_Money)
                 {
                     vo.ClothUrl = "Model/Goods/900002/Model/BIP.assetbundle";
                 }

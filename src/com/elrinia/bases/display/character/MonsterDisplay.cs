@@ -309,7 +309,7 @@ namespace com.elrinia.bases.display.character
             if (modelAni[(int)MonsterBaseSpeed.MonsterBaseSpeed_Attack] > 0)
             {
                 // The ratio is move over attack speed: move 6 and attack 3 give 2.
-                controller.SetMoveAvartarSpeed((float)modelAni[(int)MonsterBaseSpeed.MonsterBaseSpeed_Move] / (float)modelAni[(int)MonsterBaseSpeed.MonsterBaseSpeed_Attack]);
+                controller.SetMoveAvartarSpeed(modelAni[(int)MonsterBaseSpeed.MonsterBaseSpeed_Move] / (float)modelAni[(int)MonsterBaseSpeed.MonsterBaseSpeed_Attack]);
             }
             // In fast mode setup ends after speed, so skill, move, attack, hit, death and AI
             // components are never added and DataUpdatedHandler is not hooked.
@@ -417,7 +417,7 @@ namespace com.elrinia.bases.display.character
                 {
                     var mvo = Vo as MonsterVo;
                     // Hp of 0 gives NaN or infinity for the slider value.
-                    _healthSlider.value = (float)mvo.CurHp / (float)mvo.Hp;
+                    _healthSlider.value = mvo.CurHp / (float)mvo.Hp;
                     //单服夜战和金币战场 野外怪物不显示血条
                     if (MeVo.instance.mapId == 40001 && MapMode.Instance.IsShowHead == 0)
                     {
@@ -543,7 +543,7 @@ namespace com.elrinia.bases.display.character
             //初始化设定血量为当前值
             mvo = monsterVo;
             if (monsterVo != null)
-                _healthSlider.value = ((float)monsterVo.CurHp / (float)monsterVo.Hp);
+                _healthSlider.value = (monsterVo.CurHp / (float)monsterVo.Hp);
 
             _healthFollowTarget = healthView.GetComponent<UIFollowTarget>();
             if (_healthFollowTarget != null)

@@ -227,7 +227,7 @@ namespace com.elrinia.bases.display.character
                     TrumpVo vo = base.Vo as TrumpVo;
                     // The float casts avoid integer division. For example, CurHp 250 and Hp 1000
                     // give 0.25, where integer division would give 0.
-                    base._healthSlider.value = ((float) vo.CurHp) / ((float) vo.Hp);
+                    base._healthSlider.value = (vo.CurHp) / ((float) vo.Hp);
                     // A dead pet's bar is hidden and the later visibility check is skipped.
                     if (vo.CurHp == 0L)
                     {

@@ -150,7 +150,7 @@ namespace com.elrinia.bases.display.character
                 {
                     GameObject.DestroyImmediate(effectRefine);
                 }
-                effectRefine = GameObject.Instantiate(go) as GameObject;
+                effectRefine = GameObject.Instantiate(go);
 
                 com.game.manager.ModelEffectManager.ReloadShader(effectRefine);
 
@@ -223,7 +223,7 @@ namespace com.elrinia.bases.display.character
                 playerDisplay != null && 
                 playerDisplay.GoBase != null)
             {
-                effectMountStar = GameObject.Instantiate(go) as GameObject;
+                effectMountStar = GameObject.Instantiate(go);
 
                 com.game.module.effect.CommonEffectControler.DoGameObject(effectMountStar, com.game.utils.UrlUtils.GetMainEffectUrl("20067"));
                 effectMountStar.transform.parent = playerDisplay.GoBase.transform;
@@ -316,11 +316,11 @@ namespace com.elrinia.bases.display.character
                     }
                 }
                 // A pet with id 0 is only spawned on map 43000.
-                if (vo.Id == (uint)0 && com.game.MapParser.Instance.MapId == 43000)
+                if (vo.Id == 0 && com.game.MapParser.Instance.MapId == 43000)
                 {
                     ResetPet(vo, target);
                 }
-                else if (vo.Id != (uint)0)
+                else if (vo.Id != 0)
                 {
                     if (com.game.MapParser.Instance.IsZiFuFight)
                     {
@@ -479,7 +479,7 @@ namespace com.elrinia.bases.display.character
             Transform nameObjectT = nameObject.transform;
             nameObjectT.localPosition = new Vector3(0, 0, 0);
             string petName = string.Empty;
-            petName = Com.Game.Module.Trump.TrumpLogic.GetPetName((int)svo.pTrump.evolution, com.game.module.test.Singleton<Com.Game.Module.Trump.TrumpMode>.Instance.GetTrumplevel(svo.pTrump) + " " + svo.Name, (int)svo.SysTrump.title) + "\n";
+            petName = Com.Game.Module.Trump.TrumpLogic.GetPetName(svo.pTrump.evolution, com.game.module.test.Singleton<Com.Game.Module.Trump.TrumpMode>.Instance.GetTrumplevel(svo.pTrump) + " " + svo.Name, svo.SysTrump.title) + "\n";
             string ownerName = "[sub][" + svo.MasterVo.Name + "][/sub]";
             if (svo.MasterVo.Id == com.game.vo.MeVo.instance.Id)
             {
@@ -1108,7 +1108,7 @@ namespace com.elrinia.bases.display.character
                     tmpTxt.transform.parent.localPosition = pos;
                     pos = tmpTxt.transform.parent.localPosition;
                     pos.y += rSprieData.height + 1;
-                    posP.y = -(int)rSprieData.paddingBottom;
+                    posP.y = -rSprieData.paddingBottom;
                     tmpTxt.transform.localPosition = posP;
                 }
                 else
@@ -1466,7 +1466,7 @@ namespace com.elrinia.bases.display.character
                     // 5000 with arg[1] 300 heals 5000 * 0.0001 * 300 = 150 before the cap in
                     // arg[2] is applied. The float product is truncated toward zero, so small hits
                     // can heal nothing.
-                    ulong addValues = (ulong)((float)cutHp * 0.0001f * arg[1]);
+                    ulong addValues = (ulong)(cutHp * 0.0001f * arg[1]);
                     if (addValues > 0)
                     {
                         if (addValues > (ulong)arg[2])

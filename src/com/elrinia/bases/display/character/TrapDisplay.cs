@@ -139,7 +139,7 @@ namespace com.elrinia.bases.display.character
             {
                 base.SetVo(vo);
                 // model_radio is a percentage: 150 gives a uniform scale of 1.5.
-                float scale = (float)sys.model_radio * 0.01f;
+                float scale = sys.model_radio * 0.01f;
                 GoBase.transform.localScale = new Vector3(scale, scale, scale);
             }
             //用自己的逻辑

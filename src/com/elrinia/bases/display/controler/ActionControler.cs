@@ -768,7 +768,7 @@ namespace com.elrinia.bases.display.controler {
 
 		protected bool MoveFromPath(BaseControler bc)
 		{
-			if (bc == (BaseControler)this && paths != null && paths.Count > 0)
+			if (bc == this && paths != null && paths.Count > 0)
 			{
 				var path = paths[0];
 				paths.RemoveAt(0);

@@ -118,7 +118,7 @@ namespace com.elrinia.bases.display.controler
             }
             AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetMainEffectUrl(effectId.ToString()), o =>
             {
-                GameObject go = o != null ? Instantiate(o) as GameObject : new GameObject(effectId.ToString());
+                GameObject go = o != null ? Instantiate(o) : new GameObject(effectId.ToString());
                 go.SetActive(true);
                 if (follow)
                 {

@@ -519,7 +519,7 @@ namespace com.elrinia.bases.display.controler
                             {
                                 if (guideArrowGo == null)
                                 {
-                                    guideArrowGo = Instantiate(CommonModelAssetManager.Instance.GetFootArrowGameObject()) as GameObject;
+                                    guideArrowGo = Instantiate(CommonModelAssetManager.Instance.GetFootArrowGameObject());
                                     guideChild = guideArrowGo.transform.GetChild(0).gameObject;
                                     guideArrowText = HudView.Instance.AddItem("GO", guideArrowGo.transform, HudView.Type.Text, 15, new UnityEngine.Vector3(0, -2));
                                 }
@@ -558,7 +558,7 @@ namespace com.elrinia.bases.display.controler
                     isTween = false;
                     if (guideArrowGo == null)
                     {
-                        guideArrowGo = Instantiate(CommonModelAssetManager.Instance.GetFootArrowGameObject()) as GameObject;
+                        guideArrowGo = Instantiate(CommonModelAssetManager.Instance.GetFootArrowGameObject());
                         guideArrowText = HudView.Instance.AddItem("GO", guideArrowGo.transform, HudView.Type.Text, 15, new UnityEngine.Vector3(0, -2));
                         guideChild = guideArrowGo.transform.GetChild(0).gameObject;
                     }
@@ -627,7 +627,7 @@ namespace com.elrinia.bases.display.controler
             {
                 if (guideArrowGo == null)
                 {
-                    guideArrowGo = Instantiate(CommonModelAssetManager.Instance.GetFootArrowGameObject()) as GameObject;
+                    guideArrowGo = Instantiate(CommonModelAssetManager.Instance.GetFootArrowGameObject());
                     guideChild = guideArrowGo.transform.GetChild(0).gameObject;
                     guideArrowText = HudView.Instance.AddItem("GO", guideArrowGo.transform, HudView.Type.Text, 15, new UnityEngine.Vector3(0, -2));
                 }
@@ -681,7 +681,7 @@ namespace com.elrinia.bases.display.controler
 
                         }
 
-                        Vector2 dis = (Vector2)touchPosition - _lastTouchUpPosition;
+                        Vector2 dis = touchPosition - _lastTouchUpPosition;
                         float disSqrMagnitude = dis.sqrMagnitude;
                         if (disSqrMagnitude >= MAX_DOUBLE_CLICK_DISTANCE)
                         {
