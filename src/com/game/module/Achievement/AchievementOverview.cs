@@ -238,7 +238,7 @@ namespace com.game.module.Achievement
                     var obj = FindChild("left/grid/" + i + "/tips");
                     // array[0] of an achievement holds its category type. The type field is
                     // matched against the player's info instead.
-                    var achievements = BaseDataMgr.instance.GetDataListByType<SysAchievementVo>().FindAll(vo => (long)vo.array[0] == list[i].type);
+                    var achievements = BaseDataMgr.instance.GetDataListByType<SysAchievementVo>().FindAll(vo => vo.array[0] == list[i].type);
                     foreach (var temp in achievements)
                     {
                         var achievement = AchievementMode.Instance.Info.list.Find(ac => ac.type == temp.type && ac.subtype == temp.subtype);
@@ -297,7 +297,7 @@ namespace com.game.module.Achievement
                 var change = curType != type;
                 curType = type;
                 // array[1] is the grouping key the 7-row limit counts against.
-                var achievementVos = BaseDataMgr.instance.GetDataListByType<SysAchievementVo>().FindAll(delegate (SysAchievementVo vo) { return (long)vo.array[0] == type; });
+                var achievementVos = BaseDataMgr.instance.GetDataListByType<SysAchievementVo>().FindAll(delegate (SysAchievementVo vo) { return vo.array[0] == type; });
                 achievementVos.Sort(ComparisonAchievement);
                 var item = (UnityEngine.GameObject)null;
                 var indexs = new List<uint>();

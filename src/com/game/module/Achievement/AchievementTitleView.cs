@@ -233,7 +233,7 @@ namespace com.game.module.Achievement
                 {
                     // Casting through byte wraps level 255 plus 1 to 0, keeping the key inside
                     // byte range.
-                    SysAchievementTitleVo nextVo = dictFameVo[(uint)(byte)(MeVo.instance.AchieveLvl + 1)] as SysAchievementTitleVo;
+                    SysAchievementTitleVo nextVo = dictFameVo[(byte)(MeVo.instance.AchieveLvl + 1)] as SysAchievementTitleVo;
                     // Example: 300 points toward a 400 threshold gives 0.75. Points beyond the
                     // threshold give a value above 1, which the exact equality test below does not
                     // enable.

@@ -324,7 +324,7 @@ namespace Com.Game.Module.ActivitySystem
                 {
                     PLiveness one = new PLiveness();
                     one.count = 0;
-                    one.id = (uint)vo.unikey;
+                    one.id = vo.unikey;
                     one.value = 0;
                     temp.Add(one);
                 }

@@ -326,7 +326,7 @@ namespace Com.Game.Module.ActivitySystem
                 GameObject go = NGUITools.AddChild(this.MessagePool, this.MessageItem.gameObject);
                 string message = this.SetMessage(rate, exp, isDouble);
                 go.GetComponent<FightAwakeMessageView>().SetInfo(message);
-                go.GetComponent<FightAwakeMessageView>().SetInfoType((int)rate);
+                go.GetComponent<FightAwakeMessageView>().SetInfoType(rate);
                 go.SetActive(true);
             }
         }
@@ -392,7 +392,7 @@ namespace Com.Game.Module.ActivitySystem
             this.SetButton();
             // The bar fills as current experience over the level's requirement, for example 50 /
             // 200 = 0.25.
-            this.Slider.value = (float)Singleton<GamiMode>.Instance.GamiExp / (float)Idvo.exp;
+            this.Slider.value = Singleton<GamiMode>.Instance.GamiExp / (float)Idvo.exp;
 
             // Shows owned activity points against the cost of one training at this level, for
             // example "30 / 10".

@@ -66,7 +66,7 @@ namespace Com.Game.Module.Adventure
                 }
                 // CurIndex must be set before PAdventureInfo, because this label reads it at
                 // assignment time and shows progress out of 15.
-                _name.text = ColorConst.Color1Text(Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)_PAdventureInfo.level) + _PAdventureInfo.name) + ColorConst.GreenText("  (" + CurIndex + "/15)");
+                _name.text = ColorConst.Color1Text(Singleton<RoleRebornMode>.Instance.GetRebornAndLv(_PAdventureInfo.level) + _PAdventureInfo.name) + ColorConst.GreenText("  (" + CurIndex + "/15)");
                 _guildName.text = LanguageManager.GetWord("AdventureInfoView_100") + (string.IsNullOrEmpty(_PAdventureInfo.guildName) ? LanguageManager.GetWord("AdventureInfoView_200") : _PAdventureInfo.guildName);
                 // Status 2 shows the fight button and the sweep group, and status 3 hides both.
                 // Any other status leaves them as they were.
@@ -174,7 +174,7 @@ namespace Com.Game.Module.Adventure
             // Cost to sweep every remaining stage is the per-stage price times (16 - CurIndex),
             // widened to long before multiplying. For example, a price of 5 at stage 13 gives 5 *
             // 3 = 15.
-            _num1.text = ((long)priceVo.diam[0] * (16 - CurIndex)).ToString();
+            _num1.text = (priceVo.diam[0] * (16 - CurIndex)).ToString();
             _num2.text = priceVo.diam[0].ToString();
         }
 
@@ -227,7 +227,7 @@ namespace Com.Game.Module.Adventure
         {
             // Must use the same count formula as the label in HandleAfterOpenView, so the shown
             // cost matches what is checked against the bag.
-            Sweep(1, (uint)((long)priceVo.diam[0] * (16 - CurIndex)));
+            Sweep(1, (uint)(priceVo.diam[0] * (16 - CurIndex)));
         }
 
         private void OpenSDNow(GameObject obj)
@@ -244,7 +244,7 @@ namespace Com.Game.Module.Adventure
                 Singleton<com.game.module.Mall.MallMode>.Instance.ShowAutoBuyViewSangDang(100238, "sangdang" + 100238, true, delegate ()
                 {
                     Singleton<AdventureMode>.Instance.Sweep(type);
-                }, null, (uint)((long)needNum - Singleton<GoodsMode>.Instance.getGoodsCountInBag(100238, -1)));
+                }, null, (uint)(needNum - Singleton<GoodsMode>.Instance.getGoodsCountInBag(100238, -1)));
                 return;
             }
 

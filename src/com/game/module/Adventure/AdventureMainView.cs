@@ -280,7 +280,7 @@ namespace Com.Game.Module.Adventure
             {
                 // This gives a fraction from 0 to 1 for the slider; if MeVo.instance.Hp is zero,
                 // float division gives infinity or NaN rather than throwing.
-                hpBar.value = ((float)AdventureMode.Instance.CurHp) / ((float)MeVo.instance.Hp);
+                hpBar.value = (AdventureMode.Instance.CurHp) / ((float)MeVo.instance.Hp);
             }
         }
 

@@ -94,7 +94,7 @@ namespace com.game.module.Baby
                     }
                     else if (prefab != null)
                     {
-                        eff = Instantiate(prefab) as GameObject;
+                        eff = Instantiate(prefab);
                         CommonEffectControler.DoGameObject(eff, ui_effectURL);
                         eff.SetActive(false);
                         // The scale is saved before reparenting and restored afterwards, so the

@@ -126,7 +126,7 @@ namespace com.game.module.Baby
                 LoveMissionRewardItem item = rewardCreater.Add<LoveMissionRewardItem>();
                 item.SetInfo(rewardInfos[i]);
                 Vector3 position = item.transform.localPosition;
-                float value = (float)rewardInfos[i][0];
+                float value = rewardInfos[i][0];
                 // Maps a threshold onto the slider track, which is centred on zero. For example,
                 // with width 400, max 20 and threshold 5: 5/20*400 - 200 = -100.
                 position.x = value / max * slider.backgroundWidget.width + origin;
@@ -250,7 +250,7 @@ namespace com.game.module.Baby
                 UILabel label = NGUITools.FindInChild<UILabel>(tranform.gameObject, "label");
                     if (loveTaskVos.ContainsKey(id))
                     {
-                        SysLoveTaskVo taskVo = loveTaskVos[(uint)id] as SysLoveTaskVo;
+                        SysLoveTaskVo taskVo = loveTaskVos[id] as SysLoveTaskVo;
                         label.text = taskVo.desc;
                         reward += taskVo.reward;
                         UISprite xin = NGUITools.FindInChild<UISprite>(tranform.gameObject, "xin");

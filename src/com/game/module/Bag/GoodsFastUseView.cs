@@ -134,7 +134,7 @@ namespace com.game.module.Bag
                 if (dataById != null)
                 {
                     // Items above the player's level are skipped and never queued.
-                    if (!(MeVo.instance.Level < (int)dataById.lvl))
+                    if (!(MeVo.instance.Level < dataById.lvl))
                     {
                         // Only items flagged fast_use qualify, plus 100021 and 100022, which are
                         // admitted whatever their flag.
@@ -402,7 +402,7 @@ namespace com.game.module.Bag
                                 // is then put on cooldown.
                                 if (!Singleton<SkillMode>.Instance.IsUseEatCDByGoodsID(this.CurUseVo.goodsId) && MeVo.instance.Hp < MeVo.instance.CurHp)
                                 {
-                                    Singleton<GoodsControl>.Instance.UseGoods((uint)this.CurUseVo.goodsId, string.Empty);
+                                    Singleton<GoodsControl>.Instance.UseGoods(this.CurUseVo.goodsId, string.Empty);
                                     Singleton<SkillMode>.Instance.SetUseEatCDByGoodsID(this.CurUseVo.goodsId);
                                 }
                             }
@@ -418,7 +418,7 @@ namespace com.game.module.Bag
                                     }
                                     if (!Singleton<SkillMode>.Instance.IsUseEatCDByGoodsID(this.CurUseVo.goodsId) && GoodsConst.CheckUseAutoEatGoods(this.CurUseVo.goodsId))
                                     {
-                                        Singleton<SkillMode>.Instance.UseRecoverItem((uint)this.CurUseVo.goodsId, false);
+                                        Singleton<SkillMode>.Instance.UseRecoverItem(this.CurUseVo.goodsId, false);
                                     }
                                 }
                             }
@@ -479,11 +479,11 @@ namespace com.game.module.Bag
                                 {
                                     useCount = 20u - heldHours;
                                 }
-                                if ((long)(useCount + heldHours) > remainHours)
+                                if ((useCount + heldHours) > remainHours)
                                 {
                                     useCount = (uint)remainHours - heldHours;
                                 }
-                                if (remainHours == (long)heldHours)
+                                if (remainHours == heldHours)
                                 {
                                     useCount = 0u;
                                 }

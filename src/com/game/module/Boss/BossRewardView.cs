@@ -59,11 +59,11 @@ namespace Com.Game.Module.Boss {
             }
             else if ((this.rewardMsg.expReward >= 100000) && (this.rewardMsg.expReward < 0x3b9aca00))
             {
-                NGUITools.FindInChild<UILabel>(this.item.gameObject, "num").text = $"{((uint) (this.rewardMsg.expReward / 0x2710))}{LanguageManager.GetWord("BossRewardView_100")}";
+                NGUITools.FindInChild<UILabel>(this.item.gameObject, "num").text = $"{((this.rewardMsg.expReward / 0x2710))}{LanguageManager.GetWord("BossRewardView_100")}";
             }
             else
             {
-                NGUITools.FindInChild<UILabel>(this.item.gameObject, "num").text = $"{((uint) (this.rewardMsg.expReward / 0x5f5e100))}{LanguageManager.GetWord("BossRewardView_200")}";
+                NGUITools.FindInChild<UILabel>(this.item.gameObject, "num").text = $"{((this.rewardMsg.expReward / 0x5f5e100))}{LanguageManager.GetWord("BossRewardView_200")}";
             }
             this.item.updateGoodsSprite(true);
             this.labItemName.text = BaseDataMgr.instance.getGoodsVo(goodsId).name;

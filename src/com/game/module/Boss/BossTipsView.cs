@@ -40,7 +40,7 @@ namespace Com.Game.Module.Boss {
             this.guwuBtn = base.FindInChild<Button>("guwuTips/btn_guwu");
             this.exeLabel = base.FindInChild<UILabel>("guwuTips/expLabel/exp");
             this.labGuwu = base.FindInChild<UILabel>("guwuTips/GuwuLabel");
-            ((UIWidgetContainer) this.guwuBtn).onClick = new UIWidgetContainer.VoidDelegate(this.onGuWuClick);
+            this.guwuBtn.onClick = new UIWidgetContainer.VoidDelegate(this.onGuWuClick);
             // The child names are 1-based ("list/1" to "list/3"), while the arrays are 0-based.
             for (int i = 0; i < 3; i++)
             {

@@ -240,7 +240,7 @@ namespace Com.Game.Module.Boss
                 AddType = 0;
                 return;
             }
-            AddType = (byte)2;
+            AddType = 2;
             NGUITools.SetActive(GOLD_YES, true);
         }
 
@@ -253,7 +253,7 @@ namespace Com.Game.Module.Boss
                 AddType = 0;
                 return;
             }
-            AddType = (byte)1;
+            AddType = 1;
             NGUITools.SetActive(DIAM_YES, true);
         }
 

@@ -311,7 +311,7 @@ namespace Com.Game.Module.Buff
                 // passing the same list twice would scale it twice.
                 if (buff.type == 2 || buff.type == 5)
                 {
-                    buff.val = (uint)(buff.val * 1000);
+                    buff.val = (buff.val * 1000);
                 }
                 temp.Add(new BuffData(buff));
             }
@@ -565,7 +565,7 @@ namespace Com.Game.Module.Buff
                 if (buffVo.valueArray.Length > 2 && buffVo.valueArray[0] == 1013)
                 {
                     vo.BuffDamageShareEndTime = buff.endTime;
-                    vo.BuffDamageShareRate = (float)buffVo.valueArray[2] / 10000f;
+                    vo.BuffDamageShareRate = buffVo.valueArray[2] / 10000f;
                 }
             }
 
@@ -728,7 +728,7 @@ namespace Com.Game.Module.Buff
                     roleVo.refineDic.TryGetValue(231, out SysSkillRefineVo);
                     if (SysSkillRefineVo != null)
                     {
-                        per = (float)SysSkillRefineVo.data_per / 10000f;
+                        per = SysSkillRefineVo.data_per / 10000f;
                     }
                     // The refine bonus scales the shield, e.g. data_per 3000 turns 10000 into
                     // 13000.
@@ -752,7 +752,7 @@ namespace Com.Game.Module.Buff
                 roleVo.BuffSuckBloodBuffLevel = buff.pBuff.lvl;
 
                 int[] buffData = buffVo.valueArray;
-                roleVo.BuffSuckBloodRate = (float)buffData[2] / 10000f;
+                roleVo.BuffSuckBloodRate = buffData[2] / 10000f;
             }
 
             if (buffVo.valueArray.Length > 1 && buffVo.valueArray[0] == 22)
@@ -760,7 +760,7 @@ namespace Com.Game.Module.Buff
                 roleVo.BuffMoveSpeedEndTime = buff.endTime;
 
                 int[] buffData = buffVo.valueArray;
-                roleVo.BuffMoveSpeedRate = (float)buffData[2] / 10000f;
+                roleVo.BuffMoveSpeedRate = buffData[2] / 10000f;
             }
 
             //增加难度降低怪物伤害
@@ -769,7 +769,7 @@ namespace Com.Game.Module.Buff
                 roleVo.buffHurtMonEndTime = buff.endTime;
 
                 int[] buffData = buffVo.valueArray;
-                roleVo.buffHurtMon = (float)buffData[2] / 10000f;
+                roleVo.buffHurtMon = buffData[2] / 10000f;
                 roleVo.buffHurtMonId = buff.id;
             }
         }

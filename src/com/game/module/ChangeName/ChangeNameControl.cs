@@ -75,10 +75,10 @@ namespace com.game.module.ChangeName
         {
             if(pet != null && pet.Controller != null && pet.Controller.GoName != null)
             {
-                TrumpVo vo = (TrumpVo)pet.GetMeVoByType<TrumpVo>();
+                TrumpVo vo = pet.GetMeVoByType<TrumpVo>();
                 // The label has two lines: evolution, level and name, then the master's name in
                 // subscript, green for the local player's pet and white for others.
-                string nameLine = TrumpLogic.GetPetName((int)vo.pTrump.evolution, "Lv." + vo.pTrump.level + " " + pet.GetVo().Name, (int)vo.SysTrump.title) + "\n";
+                string nameLine = TrumpLogic.GetPetName(vo.pTrump.evolution, "Lv." + vo.pTrump.level + " " + pet.GetVo().Name, vo.SysTrump.title) + "\n";
                 string masterLine = "[sub][" + vo.MasterVo.Name + "][/sub]";
                 if (vo.MasterVo.Id == MeVo.instance.Id)
                 {

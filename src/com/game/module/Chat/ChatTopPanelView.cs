@@ -32,15 +32,15 @@ namespace Com.Game.Module.Chat
             soundBeginView = FindInChild<Transform>("TopPanel/sound").gameObject;
             soundBeginLabel = FindInChild<UILabel>("TopPanel/sound/label");
             emotionPkgView = FindInChild<Transform>("TopPanel/bq").gameObject;
-            NGUITools.FindInChild<UIWidgetContainer>(emotionPkgView, "mask").onClick = (UIWidgetContainer.VoidDelegate)((GameObject go) =>
+            NGUITools.FindInChild<UIWidgetContainer>(emotionPkgView, "mask").onClick = (GameObject go) =>
             {
                 emotionPkgView.SetActive(false);
-            });
+            };
             quickReplyView = FindInChild<Transform>("TopPanel/reply").gameObject;
-            NGUITools.FindInChild<UIWidgetContainer>(quickReplyView, "mask").onClick = (UIWidgetContainer.VoidDelegate)((GameObject go) =>
+            NGUITools.FindInChild<UIWidgetContainer>(quickReplyView, "mask").onClick = (GameObject go) =>
             {
                 quickReplyView.SetActive(false);
-            });
+            };
             initQuickReplyLang(this.langkeys);
             // The frame counts live on the shared ChatMode, so they are built only once across all
             // chat views.

@@ -213,8 +213,8 @@ namespace Com.Game.Module.ClimbTower
             SysMapVo vo = BaseDataMgr.instance.GetMapVo(uint.Parse(tv.map_id.ToString()));
             // Start and add-helper buttons appear only for the current floor, and only within the
             // nine fight floors.
-            btn_Start.SetActive(tv.id == (long)Singleton<ClimbTowerMode>.Instance.MapId && tv.layer <= 9);
-            btnAddPlayer.SetActive(tv.id == (long)Singleton<ClimbTowerMode>.Instance.MapId && tv.layer <= 9);
+            btn_Start.SetActive(tv.id == Singleton<ClimbTowerMode>.Instance.MapId && tv.layer <= 9);
+            btnAddPlayer.SetActive(tv.id == Singleton<ClimbTowerMode>.Instance.MapId && tv.layer <= 9);
         }
 
         private int SortItem(ClimbTowerItem a, ClimbTowerItem b)
@@ -485,7 +485,7 @@ namespace Com.Game.Module.ClimbTower
 
                     // After the first Init, when the mode flags an update, the current floor is
                     // selected and always set, even if its stage differs from curStage.
-                    if (isInit && tower.id == (long)Singleton<ClimbTowerMode>.Instance.MapId && Singleton<ClimbTowerMode>.Instance.isUpdate)
+                    if (isInit && tower.id == Singleton<ClimbTowerMode>.Instance.MapId && Singleton<ClimbTowerMode>.Instance.isUpdate)
                     {
                         flag = false;
                         guideButton = climbTowerItem.GetComponent<Button>();
@@ -498,13 +498,13 @@ namespace Com.Game.Module.ClimbTower
                         // Floors at or beyond the current map are shown only when they belong to
                         // the current stage; the current one also becomes the focus and guide
                         // target.
-                        if (tower.id >= (long)Singleton<ClimbTowerMode>.Instance.MapId)
+                        if (tower.id >= Singleton<ClimbTowerMode>.Instance.MapId)
                         {
                             if (tower.stage == curStage)
                             {
                                 climbTowerItem.Set(tower);
                             }
-                            if (tower.id == ((long)Singleton<ClimbTowerMode>.Instance.MapId))
+                            if (tower.id == (Singleton<ClimbTowerMode>.Instance.MapId))
                             {
                                 flag = false;
                                 guideButton = climbTowerItem.GetComponent<Button>();
@@ -554,7 +554,7 @@ namespace Com.Game.Module.ClimbTower
             labCurHp.text = Singleton<ClimbTowerMode>.Instance.Hp + "/" + MeVo.instance.Hp;
             // Shows the tower health as a fraction of the player's max, e.g. 300/1200 gives 0.25.
             // A zero max would divide by zero.
-            hpBar.value = (float)Singleton<ClimbTowerMode>.Instance.Hp / (float)MeVo.instance.Hp;
+            hpBar.value = Singleton<ClimbTowerMode>.Instance.Hp / (float)MeVo.instance.Hp;
 
             // The callback runs once and is then cleared, so a later refresh will not fire it
             // again.

@@ -193,7 +193,7 @@ namespace Com.Game.Module.ClimbTower
                                 effect = null;
                             }
 
-                            GameObject tempEffect = GameObject.Instantiate(prefab) as GameObject;
+                            GameObject tempEffect = GameObject.Instantiate(prefab);
                             CommonEffectControler.DoGameObject(tempEffect, url);
                             NGUITools.SetLayer(tempEffect, LayerMask.NameToLayer("UIEffect"));
                             // The instance is kept inactive while it is renamed and reparented,

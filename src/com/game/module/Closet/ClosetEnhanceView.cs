@@ -62,7 +62,7 @@ namespace com.game.module.Closet
 		{
 			base.Init();
 
-			((UIWidgetContainer)this.FindInChild<Button>("btn_close")).onClick = delegate(GameObject o)
+			this.FindInChild<Button>("btn_close").onClick = delegate(GameObject o)
             {
                 CloseView();
             };
@@ -106,7 +106,7 @@ namespace com.game.module.Closet
 				break;
 			}
 
-			((UIWidgetContainer)togInfuse).SetActive(GameConfig.isFuncOpen(218));
+			togInfuse.SetActive(GameConfig.isFuncOpen(218));
 		}
 
 		protected override void HandleBeforeCloseView()

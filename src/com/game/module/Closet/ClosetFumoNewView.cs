@@ -289,7 +289,7 @@ namespace Com.Game.Module.Closet
 
         private void DataUpdated(object sender, int code)
         {
-            if (sender == (object)Singleton<ClosetMode>.Instance)
+            if (sender == Singleton<ClosetMode>.Instance)
             {
                 if (code == Singleton<ClosetMode>.Instance.UPDATE_1 || code == Singleton<ClosetMode>.Instance.UPDATE_6)
                 {
@@ -317,7 +317,7 @@ namespace Com.Game.Module.Closet
                     }
                 }
             }
-            else if (sender == (object)Singleton<GoodsMode>.Instance && code == Singleton<GoodsMode>.Instance.UPDATE_GOODS)
+            else if (sender == Singleton<GoodsMode>.Instance && code == Singleton<GoodsMode>.Instance.UPDATE_GOODS)
             {
                 OnWardrobeSelect(Singleton<ClosetView>.Instance.curSelectId);
             }
@@ -440,7 +440,7 @@ namespace Com.Game.Module.Closet
         {
             for (int i = 0; i < m_AttrGoList.Length; i++)
             {
-                UILabel label = NGUITools.FindInChild<UILabel>(m_AttrGoList[i], (string)null);
+                UILabel label = NGUITools.FindInChild<UILabel>(m_AttrGoList[i], null);
                 if (i < data.enchantAttr.Count)
                 {
                     label.text = Singleton<ClosetMode>.Instance.GetFumoAttrDesc(data.enchantAttr[i]);
@@ -616,7 +616,7 @@ namespace Com.Game.Module.Closet
             {
                 costCount = needCount;
             }
-            slider.value = (float)costCount / (float)needCount;
+            slider.value = costCount / (float)needCount;
             txtSliderCount.text = string.Format("{0}/{1}", costCount, needCount);
         }
 

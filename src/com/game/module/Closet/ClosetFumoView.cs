@@ -293,7 +293,7 @@ namespace Com.Game.Module.Closet {
             // bag, so the player can repeat with the same materials.
             if (count > 0 && cacheCostGoods != null && cacheCostGoods.ContainsKey((uint)sysData.id)) {
                 var c = cacheCostGoods[(uint)sysData.id];
-                selectItemCount = (uint)(c > count ? (uint)count : c);
+                selectItemCount = (c > count ? (uint)count : c);
                 SelectItem(itemObj);
             }
 
@@ -330,7 +330,7 @@ namespace Com.Game.Module.Closet {
             // Adds only what is still missing: with 3 of 5 already chosen and 10 owned, adds 2;
             // with 1 of 5 chosen and 2 owned, adds both. The bag count is cast to uint, so a
             // negative count would wrap.
-            uint addCount = sCount + ownCount <= fumoItemCount ? ownCount : (uint)(fumoItemCount - sCount);
+            uint addCount = sCount + ownCount <= fumoItemCount ? ownCount : (fumoItemCount - sCount);
             // A nonzero selectItemCount is a count carried over from the previous request and
             // replaces the computed amount.
             if (selectItemCount != 0) {

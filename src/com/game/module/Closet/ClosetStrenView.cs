@@ -188,7 +188,7 @@ namespace Com.Game.Module.Closet
                 {
                     // The next-level value is the base plus the bonus for the current level. For
                     // example, a base of 100 and str[level] of 20 shows 120.
-                    this.txtAttr2.text = VoUtils.GetRoleAttr(propertyId) + "：" + ((baseAttr + sysClosetVo.str[(int) this.data.strenLvl]));
+                    this.txtAttr2.text = VoUtils.GetRoleAttr(propertyId) + "：" + ((baseAttr + sysClosetVo.str[this.data.strenLvl]));
                 }
                 Singleton<ClosetView>.Instance.SetStar(base.FindChild("part2/stars"), this.data.strenLvl);
                 // The description is hidden from level 7 up; this is separate from the str-length
@@ -228,7 +228,7 @@ namespace Com.Game.Module.Closet
             uint ownCount = (uint) Singleton<GoodsMode>.Instance.getGoodsCountInBag(costIdArr[0], -1);
             // Fraction of the experience needed for this level. For example, 30 of 120 sets the
             // slider to 0.25.
-            this.slider.value = ((float) this.data.strenExp) / (((float) sysClosetStren.exp) * 1f);
+            this.slider.value = (this.data.strenExp) / ((sysClosetStren.exp) * 1f);
             this.txtExp.text = string.Format("{0}/{1}", this.data.strenExp, sysClosetStren.exp);
             this.iconCost.setGoods(costIdArr[0], 0, true);
             this.iconCost.updateGoodsSprite(true);

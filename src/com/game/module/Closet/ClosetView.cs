@@ -746,7 +746,7 @@ namespace Com.Game.Module.Closet
             // The grid therefore only grows and never shrinks.
             if (index < grid.transform.childCount)
             {
-                item = (grid.transform.GetChild(index) as Transform).gameObject;
+                item = grid.transform.GetChild(index).gameObject;
             }
             else
             {
@@ -822,7 +822,7 @@ namespace Com.Game.Module.Closet
                 {
                     isFumo = true;
                 }
-                status.text = string.Format("[ffffff]{0}[-]", TimeUtil.GetTimeDdHhmm((int)((long)data.expire - ServerTime.Instance.Timestamp)));
+                status.text = string.Format("[ffffff]{0}[-]", TimeUtil.GetTimeDdHhmm((int)(data.expire - ServerTime.Instance.Timestamp)));
             }
             htip.gameObject.SetActive(isFumo);
 

@@ -369,7 +369,7 @@ namespace com.game.module.Community
         /// </summary>
         public string GetPZoneMomentRoleName(PZoneMomentRole role)
         {
-            return GetPZoneMomentRoleName(role.name, (uint)role.servId);
+            return GetPZoneMomentRoleName(role.name, role.servId);
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace com.game.module.Community
             }
             else
             {
-                labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMoment.name, (uint)zoneMoment.servId);
+                labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMoment.name, zoneMoment.servId);
             }
             NGUITools.SetActive(labAge, zoneMoment.roleId != 0);
             CommunityView.SetBirthday(labAge, zoneMoment.birthday);

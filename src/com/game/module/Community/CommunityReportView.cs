@@ -59,7 +59,7 @@ namespace com.game.module.Community
             inputDesc.defaultText = LanguageManager.GetWord("CommunityReportView_100");
             // Init reads zoneMoment, so OpenView(zone) must set it before base.OpenView. Calling
             // the plain OpenView would leave zoneMoment null here.
-            labTitle.text = "[5e4641]" + LanguageManager.GetWord("CommunityReportView_200") + "[1aba00]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMoment.name, (uint)zoneMoment.servId);
+            labTitle.text = "[5e4641]" + LanguageManager.GetWord("CommunityReportView_200") + "[1aba00]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMoment.name, zoneMoment.servId);
         }
 
         void OnReport(GameObject go)

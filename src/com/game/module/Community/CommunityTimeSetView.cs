@@ -42,7 +42,7 @@ namespace com.game.module.Community {
 		}
 
 		protected override void Init() {
-			((UIWidgetContainer) this.FindInChild<Button>("btn_ok")).onClick = new UIWidgetContainer.VoidDelegate(this.OnOk);
+			this.FindInChild<Button>("btn_ok").onClick = new UIWidgetContainer.VoidDelegate(this.OnOk);
 			UIEventListener.Get(base.FindChild("year")).onDrag = new UIEventListener.VectorDelegate((GameObject o, Vector2 d) => {
 				// Years run from 1949 to the current year, so the upper bound moves with the
 				// device clock.

@@ -36,7 +36,7 @@ namespace com.game.module.Community {
 		}
 
 		protected override void Init() {
-			((UIWidgetContainer) this.FindInChild<Button>("top_def/btn_back")).onClick = new UIWidgetContainer.VoidDelegate((GameObject o) => {
+			this.FindInChild<Button>("top_def/btn_back").onClick = new UIWidgetContainer.VoidDelegate((GameObject o) => {
 				this.gameObject.SetActive(false);
 				Singleton<CommunityDynamicsView>.Instance.gameObject.SetActive(true);
 			});
@@ -46,10 +46,10 @@ namespace com.game.module.Community {
 			this.FindInChild<UIToggle>("top_def/btn_history").onStateChange = new UIToggle.OnStateChange(this.OnHistory);
 			// The children already placed in the prefab become the first pooled rows and later
 			// clones copy the first one, so each container needs at least one child.
-			foreach (Transform child in ((Component) this.dynamicLayout).transform) {
+			foreach (Transform child in this.dynamicLayout.transform) {
 				this.items.Add(new TipsItem(child.gameObject, this.dynamicLayout));
 			}
-			foreach (Transform child in ((Component) this.followGrid).transform) {
+			foreach (Transform child in this.followGrid.transform) {
 				this.followItems.Add(new FollowItem(child.gameObject));
 			}
 			// Asks for follow data once on open; the rows are filled when UpdateTips runs.
@@ -73,7 +73,7 @@ namespace com.game.module.Community {
 					if (tipRow < this.items.Count) {
 						tipsItem = this.items[tipRow];
 					} else {
-						tipsItem = new TipsItem(NGUITools.AddChild(((Component) this.dynamicLayout).gameObject, this.items[0].gameObject), this.dynamicLayout);
+						tipsItem = new TipsItem(NGUITools.AddChild(this.dynamicLayout.gameObject, this.items[0].gameObject), this.dynamicLayout);
 						this.items.Add(tipsItem);
 					}
 					tipsItem.gameObject.SetActive(true);
@@ -89,7 +89,7 @@ namespace com.game.module.Community {
 					if (followRow < this.followItems.Count) {
 						followItem = this.followItems[followRow];
 					} else {
-						followItem = new FollowItem(NGUITools.AddChild(((Component) this.followGrid).gameObject, this.followItems[0].gameObject));
+						followItem = new FollowItem(NGUITools.AddChild(this.followGrid.gameObject, this.followItems[0].gameObject));
 						this.followItems.Add(followItem);
 					}
 					followItem.gameObject.SetActive(true);
@@ -105,12 +105,12 @@ namespace com.game.module.Community {
 		}
 
 		private void OnFollow(bool state) {
-			((Component) this.followGrid).gameObject.SetActive(state);
+			this.followGrid.gameObject.SetActive(state);
 			return;
 		}
 
 		private void OnHistory(bool state) {
-			((Component) this.dynamicLayout).gameObject.SetActive(state);
+			this.dynamicLayout.gameObject.SetActive(state);
 			return;
 		}
 	}

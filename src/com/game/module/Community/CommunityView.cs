@@ -384,7 +384,7 @@ namespace com.game.module.Community
                 {
                     labGuild.text = LanguageManager.GetWord("CommunityView_1900");//无门派
                 }
-                labLvl.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)zoneInfoMsg.lvl) + LanguageManager.GetWord("CommunityView_2000");
+                labLvl.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv(zoneInfoMsg.lvl) + LanguageManager.GetWord("CommunityView_2000");
                 SetBirthday(labAge, zoneInfoMsg.birthday);
                 SetSex(zoneInfoMsg.sex);
                 SetCity(zoneInfoMsg.city);

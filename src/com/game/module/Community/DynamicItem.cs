@@ -163,7 +163,7 @@ namespace com.game.module.Community
             }
             else
             {
-                labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMoment.name, (uint)zoneMoment.servId);
+                labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMoment.name, zoneMoment.servId);
             }
             labAge.gameObject.SetActive(zoneMoment.roleId != 0);
             CommunityView.SetBirthday(labAge, zoneMoment.birthday);
@@ -200,7 +200,7 @@ namespace com.game.module.Community
                 string like = "[5a524f] " + LanguageManager.GetWord("CommunityDynamicsView_100");
                 for (int i = 0; i < zoneMoment.giveLike.Count; i++)
                 {
-                    like += Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMoment.giveLike[i].name, (uint)zoneMoment.giveLike[i].servId);
+                    like += Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMoment.giveLike[i].name, zoneMoment.giveLike[i].servId);
                     if (i < zoneMoment.giveLike.Count - 1)
                     {
                         like += "、";
@@ -320,7 +320,7 @@ namespace com.game.module.Community
                     labName.text = LanguageManager.GetWord("CommunityDynamicsView_300");
                 }
                 else
-                    labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zone.name, (uint)zone.servId);
+                    labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zone.name, zone.servId);
                 NGUITools.SetActive(labAge, zone.roleId != 0);
                 CommunityView.SetBirthday(labAge, zone.birthday);
                 labSex.text = zone.sex == 1 ? "♂" : "♀";

@@ -51,7 +51,7 @@ namespace com.game.module.Community {
 			if (zoneFollow.roleId == 0) {
 				this.labName.text = LanguageManager.GetWord("CommunityTipsView_100");
 			} else {
-				this.labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneFollow.name, (uint) zoneFollow.servId);
+				this.labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneFollow.name, zoneFollow.servId);
 			}
 			str = Singleton<RoleMode>.Instance.HeadIconCheck(zoneFollow.customIcon);
 			this.headSprite.SetInfo(zoneFollow.roleId, zoneFollow.job, str, true);

@@ -64,9 +64,9 @@ namespace com.game.module.Community {
 			if (zoneTips.roleId == 0) {
 				this.labName.text = LanguageManager.GetWord("CommunityTipsView_100");
 			} else {
-				this.labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneTips.name, (uint) zoneTips.servId);
+				this.labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneTips.name, zoneTips.servId);
 			}
-			NGUITools.SetActive((UIRect) this.labAge, zoneTips.roleId != 0);
+			NGUITools.SetActive(this.labAge, zoneTips.roleId != 0);
 			CommunityView.SetBirthday(this.labAge, zoneTips.birthday);
 			// sex 1 shows the male symbol and sprite; any other value shows the female ones.
 			this.labSex.text = (zoneTips.sex != 1) ? "♀" : "♂";

@@ -285,7 +285,7 @@ namespace com.game.module.Constellation
                 o.Available = true;
                 o.LabelPrice.text = priceVo.diam[i].ToString();
                 o.IsLock = lockState;
-                ((UIWidgetContainer)o.Item).onClick = (go => { OnClickItem(go, true); });
+                o.Item.onClick = (go => { OnClickItem(go, true); });
 
                 // Extra grids map to equip positions 13 and up: grid 0 is pos 13 and grid 11 is
                 // pos 24. The main slots use pos 1 to 12.
@@ -714,7 +714,7 @@ namespace com.game.module.Constellation
             List<PCustomDataType.PGoods> bagItemList = Singleton<GoodsMode>.Instance.GetEquipListInBag().FindAll(o => Singleton<ConstellationView>.Instance.ShowRule(o));
             for (int i = 0; i < itemList.Length; i++)
             {
-                UISprite arrow = (itemList[i] as UIWidgetContainer).FindInChild<UISprite>("arrow");
+                UISprite arrow = itemList[i].FindInChild<UISprite>("arrow");
                 if (arrow != null)
                 {
                     //已装备的

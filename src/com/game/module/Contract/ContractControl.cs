@@ -52,7 +52,7 @@ namespace com.game.module.Contract
                     Singleton<ContractMode>.Instance.dic[type] = new Dictionary<int, PContract>();
                 }
                 // A duplicate (type, lvl) pair in the list keeps only the last entry.
-                Singleton<ContractMode>.Instance.dic[type][(int) contract.lvl] = contract;
+                Singleton<ContractMode>.Instance.dic[type][contract.lvl] = contract;
             }
             // Tips are marked stale before reading ShowTips, which forces CheckRedPoint to run now
             // and refresh redPointDic before the view is notified.
@@ -88,14 +88,14 @@ namespace com.game.module.Contract
                 dictionary = new Dictionary<int, PContract>();
             }
             PContract contract;
-            dictionary.TryGetValue((int) msg.lvl, out contract);
+            dictionary.TryGetValue(msg.lvl, out contract);
             if (contract == null)
             {
                 contract = new PContract();
                 contract.lvl = msg.lvl;
                 contract.type = msg.type;
                 contract.n = msg.n;
-                dictionary.Add((int) contract.lvl, contract);
+                dictionary.Add(contract.lvl, contract);
             }
             // The count from the reply overwrites the cached one whether the entry was just
             // created or already existed.

@@ -124,7 +124,7 @@ namespace com.game.module.Contract
 
             // If the contract's own goods are already in the bag, the slot can be filled at once
             // and the merge and buy paths are skipped.
-            bool isLvlUp = (int)GoodsMode.Instance.getGoodsCountInBag((uint)goodsVO.id) > 0;
+            bool isLvlUp = GoodsMode.Instance.getGoodsCountInBag((uint)goodsVO.id) > 0;
 
             lab_sign.SetActive(isSign);
 

@@ -204,7 +204,7 @@ namespace com.game.module.Convoy
         public override void DataUpdated(object sender, int code)
         {
             base.DataUpdated(sender, code);
-            if (sender == (object)Singleton<ConvoyMode>.Instance)
+            if (sender == Singleton<ConvoyMode>.Instance)
             {
                 switch (code)
                 {
@@ -228,7 +228,7 @@ namespace com.game.module.Convoy
                         break;
                 }
             }
-            else if (sender == (object)Singleton<VIPModel>.Instance)
+            else if (sender == Singleton<VIPModel>.Instance)
             {
                 if (code == 1)
                     updateBtnCall();

@@ -109,7 +109,7 @@ namespace Com.Game.Module.Copy
             }
             else
             {
-                mapid = (uint)MeVo.instance.mapId;
+                mapid = MeVo.instance.mapId;
             }
             _award.copyId = mapid;
             SysMapVo vo = BaseDataMgr.instance.GetMapVo(mapid);

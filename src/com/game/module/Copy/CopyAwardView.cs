@@ -289,45 +289,45 @@ namespace Com.Game.Module.Copy
         {
             if(DailyDungeonMode.Instance.IsExpDungeon())
             {
-                return DailyDungeonMode.Instance.GetExpDoublePrice(4701, (uint)awards.exp, DailyDungeonMode.Instance.currentN);
+                return DailyDungeonMode.Instance.GetExpDoublePrice(4701, awards.exp, DailyDungeonMode.Instance.currentN);
             }
             else if (DailyDungeonMode.Instance.IsGoldDungeon())
             {
-                return DailyDungeonMode.Instance.GetExpDoublePrice(4702, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                return DailyDungeonMode.Instance.GetExpDoublePrice(4702, awards.gold, DailyDungeonMode.Instance.currentN);
             }
             else if (MapParser.Instance.MapVo.type == 5)
             {
                 if (MapParser.Instance.MapVo.subtype == 25)
                 {
-                    return DailyDungeonMode.Instance.GetExpDoublePrice(4924, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                    return DailyDungeonMode.Instance.GetExpDoublePrice(4924, awards.gold, DailyDungeonMode.Instance.currentN);
                 }
                 else if (MapParser.Instance.MapVo.subtype == 26)
                 {
-                    return DailyDungeonMode.Instance.GetExpDoublePrice(4925, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                    return DailyDungeonMode.Instance.GetExpDoublePrice(4925, awards.gold, DailyDungeonMode.Instance.currentN);
                 }
                 else if (MapParser.Instance.MapVo.subtype == 27)
                 {
-                    return DailyDungeonMode.Instance.GetExpDoublePrice(4926, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                    return DailyDungeonMode.Instance.GetExpDoublePrice(4926, awards.gold, DailyDungeonMode.Instance.currentN);
                 }
                 else if (MapParser.Instance.MapVo.subtype == 28)
                 {
-                    return DailyDungeonMode.Instance.GetExpDoublePrice(4927, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                    return DailyDungeonMode.Instance.GetExpDoublePrice(4927, awards.gold, DailyDungeonMode.Instance.currentN);
                 }
                 else if (MapParser.Instance.MapVo.subtype == 29)
                 {
-                    return DailyDungeonMode.Instance.GetExpDoublePrice(4928, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                    return DailyDungeonMode.Instance.GetExpDoublePrice(4928, awards.gold, DailyDungeonMode.Instance.currentN);
                 }
                 else if (MapParser.Instance.MapVo.subtype == 30)
                 {
-                    return DailyDungeonMode.Instance.GetExpDoublePrice(4929, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                    return DailyDungeonMode.Instance.GetExpDoublePrice(4929, awards.gold, DailyDungeonMode.Instance.currentN);
                 }
                 else if (MapParser.Instance.MapVo.subtype == 31)
                 {
-                    return DailyDungeonMode.Instance.GetExpDoublePrice(4930, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                    return DailyDungeonMode.Instance.GetExpDoublePrice(4930, awards.gold, DailyDungeonMode.Instance.currentN);
                 }
                 else if (MapParser.Instance.MapVo.subtype == 32)
                 {
-                    return DailyDungeonMode.Instance.GetExpDoublePrice(4933, (uint)awards.gold, DailyDungeonMode.Instance.currentN);
+                    return DailyDungeonMode.Instance.GetExpDoublePrice(4933, awards.gold, DailyDungeonMode.Instance.currentN);
                 }
             }
 
@@ -471,7 +471,7 @@ namespace Com.Game.Module.Copy
                         this.effectGo = null;
                     }
 
-                    var effectItem = GameObject.Instantiate(prefab) as GameObject;
+                    var effectItem = GameObject.Instantiate(prefab);
                     CommonEffectControler.DoGameObject(effectItem, url);
                     // 设置层级
                     switch (LayerMask.LayerToName(parent.layer))
@@ -1336,7 +1336,7 @@ namespace Com.Game.Module.Copy
             {
                 uint goodsId = awards.dropList[i].id;
                 uint goodsCount = awards.dropList[i].count;
-                GameObject item = GameObject.Instantiate(baseItemObj) as GameObject;
+                GameObject item = GameObject.Instantiate(baseItemObj);
                 item.SetActive(true);
                 item.transform.parent = grid.gameObject.transform;
                 item.transform.localPosition = Vector3.zero;

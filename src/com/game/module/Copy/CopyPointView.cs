@@ -630,7 +630,7 @@ namespace Com.Game.Module.Copy
                 }
                 if (effect == null)
                 {
-                    effect = UnityEngine.Object.Instantiate(go as GameObject) as GameObject;
+                    effect = UnityEngine.Object.Instantiate(go);
                     CommonEffectControler.DoGameObject(effect, url);
                     effect.name = "30018";
                     effect.transform.parent = box.transform;

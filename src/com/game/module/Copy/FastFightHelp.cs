@@ -30,7 +30,7 @@ namespace Com.Game.Module.Copy
             // The VIP gate applies only to a single sweep. Other counts skip it.
             if (fightCount == 1)
             {
-                int vIPLowestGrade = BaseDataMgr.instance.GetVIPLowestGrade((byte) 0x11);
+                int vIPLowestGrade = BaseDataMgr.instance.GetVIPLowestGrade(0x11);
                 if (MeVo.instance.vip < vIPLowestGrade)
                 {
                     Singleton<Assets.Scripts.com.game.module.VIP.VIPControl>.Instance.OpenVipConfirm(vIPLowestGrade);

@@ -84,7 +84,7 @@ namespace com.game.module.CrossTeamDuel
             if (vo == null) return;
             Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView(vo.Level, head.Go, "[FFFFFF]");
             if (vo.Hp == 0) return;
-            head.sl_hp.value = (float)vo.CurHp / (float)vo.Hp;
+            head.sl_hp.value = vo.CurHp / (float)vo.Hp;
             head.hp.text = vo.CurHp.ToString();
             if (vo.CurHp <= 0)
             {

@@ -182,7 +182,7 @@ namespace Com.Game.Module.Equip
                 itemCount.text = count + "/" + cost;
                 // Compared as long so the int count and uint cost never wrap. For example, 3 owned
                 // and 5 needed shows "3/5" in red.
-                if (count >= (long) cost)
+                if (count >= cost)
                     itemCount.color = ColorConst.Color1_color;
                 else
                     itemCount.color = ColorConst.RED_COLOR;

@@ -383,7 +383,7 @@ namespace Com.Game.Module.Equip
         private void selectEquip(PGoods pGoods)
         {
             SysEquipVo equip = BaseDataMgr.instance.GetDataById<SysEquipVo>(pGoods.goodsId);
-            if (equip.job == (int)MeVo.instance.job)
+            if (equip.job == MeVo.instance.job)
             {
                 MessageManager.Show(LanguageManager.GetWord("EquipZhuanZhiView_400"));
                 return;

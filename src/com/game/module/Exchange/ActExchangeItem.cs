@@ -212,14 +212,14 @@ namespace Com.Game.Module.Exchange
                 this.inpNum.value = 1.ToString();
                 // The countdown restarts from the server value. lastTime is set so the first tick
                 // comes a full second later.
-                this.remainSecond = (uint) this.exchangeInfo.countdown;
+                this.remainSecond = this.exchangeInfo.countdown;
                 this.lastTime = Time.time;
                 this.SetTime();
                 int sumCap = 0;
                 int countCap = 0;
                 // The same 1..99 rule applies here to both sum and count for the button text.
-                sumCap = (this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63) ? ((int) this.exchangeInfo.sum) : 0x63;
-                countCap = (this.exchangeInfo.count != 0) && (this.exchangeInfo.count <= 0x63) ? ((int) this.exchangeInfo.count) : 0x63;
+                sumCap = (this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63) ? (this.exchangeInfo.sum) : 0x63;
+                countCap = (this.exchangeInfo.count != 0) && (this.exchangeInfo.count <= 0x63) ? (this.exchangeInfo.count) : 0x63;
                 this.labName.text = this.exchangeInfo.name;
                 ExchangeMode.LimitType type = (ExchangeMode.LimitType) this.exchangeInfo.type;
                 this.btnExchange.label.text = LanguageManager.GetWord("ActExchangeItem_800") + countCap + "/" + sumCap;
@@ -378,7 +378,7 @@ namespace Com.Game.Module.Exchange
                         this.maxNum = this.exchangeInfo.count;
                     }
                     int sumCap = 0;
-                    sumCap = (this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63) ? ((int) this.exchangeInfo.sum) : 0x63;
+                    sumCap = (this.exchangeInfo.sum != 0) && (this.exchangeInfo.sum <= 0x63) ? (this.exchangeInfo.sum) : 0x63;
                     this.btnExchange.label.text = LanguageManager.GetWord("ActExchangeItem_900") + this.maxNum + "/" + sumCap;
                     this.labNums[i].color = owned >= totalCost ? Color.white : Color.red;
                     // Any shortfall, or a limited type with no exchanges left, greys out the

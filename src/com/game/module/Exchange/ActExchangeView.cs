@@ -280,7 +280,7 @@ namespace Com.Game.Module.Exchange
             // Creates rows only for the shortfall; e.g. 5 offers and 2 rows adds 3 clones.
             for (int i = 0; i < infoCount - itemCount; i++)
             {
-                GameObject obj = GameObject.Instantiate(itemObj) as GameObject;
+                GameObject obj = GameObject.Instantiate(itemObj);
                 ActExchangeItem item = new ActExchangeItem();
                 item.Init(obj);
 

@@ -67,7 +67,7 @@ namespace com.game.module.FightAwake
 					inf.lvl = fightSpiritAdvanceMsg_.lvl;
 					// The break panel's send flag is set again only after 0.2 s, which delays the
 					// next break request from the panel.
-					vp_Timer.In(0.2f, (global::vp_Timer.Callback)delegate
+					vp_Timer.In(0.2f, delegate
 					{
 						Singleton<FightAwakeView>.Instance.is_SendBreak = true;
 					}, null);
@@ -78,7 +78,7 @@ namespace com.game.module.FightAwake
 					{
 						inf.star = 0;
 						Singleton<FightAwakeView>.Instance.CloseBreak();
-						vp_Timer.In(0.2f, (global::vp_Timer.Callback)delegate
+						vp_Timer.In(0.2f, delegate
 						{
 							Singleton<FightAwakeView>.Instance.is_SendTrain = true;
 						}, null);
@@ -110,7 +110,7 @@ namespace com.game.module.FightAwake
 				// and the break panel takes over.
 				if (fightSpiritTrainMsg_.star < 10)
 				{
-					vp_Timer.In(0.2f, (global::vp_Timer.Callback)delegate
+					vp_Timer.In(0.2f, delegate
 					{
 						Singleton<FightAwakeView>.Instance.is_SendTrain = true;
 					}, null);
@@ -118,7 +118,7 @@ namespace com.game.module.FightAwake
 					continue;
 				}
 				Singleton<FightAwakeView>.Instance.CloseTrain();
-				vp_Timer.In(0.2f, (global::vp_Timer.Callback)delegate
+				vp_Timer.In(0.2f, delegate
 				{
 					Singleton<FightAwakeView>.Instance.is_SendBreak = true;
 				}, null);
@@ -163,7 +163,7 @@ namespace com.game.module.FightAwake
 				// The effect loads asynchronously. The callback checks that the player, its
 				// controller and its GameObject still exist before attaching the effect, because
 				// any of them may be gone by then.
-				EffectMgr.Instance.CreateMainEffect("20021", UnityEngine.Vector3.zero, true, null, true, 0f, 0f, (Effect.EffectCreateCallback)delegate(UnityEngine.GameObject go)
+				EffectMgr.Instance.CreateMainEffect("20021", UnityEngine.Vector3.zero, true, null, true, 0f, 0f, delegate(UnityEngine.GameObject go)
 				{
 					if (AppMap.Instance.me == null)
 					{
@@ -177,7 +177,7 @@ namespace com.game.module.FightAwake
 						UnityEngine.Object.Destroy(go);
 						Singleton<FightAwakeMode>.Instance.isReayChange = false;
 					}
-					else if (((UnityEngine.Component)AppMap.Instance.me.Controller).gameObject == null)
+					else if (AppMap.Instance.me.Controller.gameObject == null)
 					{
 						UnityEngine.Object.Destroy(go);
 						Singleton<FightAwakeMode>.Instance.isReayChange = false;
@@ -187,7 +187,7 @@ namespace com.game.module.FightAwake
 						_bodyEffect = go;
 						// The effect is parented to the player and reset to a zero offset, unit
 						// scale and no rotation, so it sits exactly on the body.
-						_bodyEffect.transform.parent = ((UnityEngine.Component)AppMap.Instance.me.Controller).gameObject.transform;
+						_bodyEffect.transform.parent = AppMap.Instance.me.Controller.gameObject.transform;
 						_bodyEffect.transform.localPosition = UnityEngine.Vector3.zero;
 						_bodyEffect.transform.localScale = UnityEngine.Vector3.one;
 						_bodyEffect.transform.localRotation = UnityEngine.Quaternion.identity;

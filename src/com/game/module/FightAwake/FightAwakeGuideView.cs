@@ -55,7 +55,7 @@ namespace com.game.module.FightAwake
 			// The visible count therefore ends near 1 rather than 0.
 			EndCloseViewTime = SystemData.ServerTime.Instance.Timestamp + 10;
 			// This timer closes the view even if the mask is never clicked.
-			vp_Timer.In(9f, (global::vp_Timer.Callback)delegate
+			vp_Timer.In(9f, delegate
 			{
 				CloseView();
 			}, null);
@@ -63,7 +63,7 @@ namespace com.game.module.FightAwake
 
 		public override void Update()
 		{
-			vp_Timer.In(0.5f, (global::vp_Timer.Callback)delegate
+			vp_Timer.In(0.5f, delegate
 			{
 				UpdateTime();
 			}, null);

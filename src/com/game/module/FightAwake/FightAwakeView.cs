@@ -606,7 +606,7 @@ namespace com.game.module.FightAwake
 			SysFightAwakeStar TrainInfo = BaseDataMgr.instance.GetTrainInfo(info.star, info.lvl);
 
             int Max = TrainInfo.exp;
-			SetStars((int)info.star);
+			SetStars(info.star);
 			// A ratio of current exp to required exp. 30 of 120 gives a slider value of 0.25.
 			sli_Train.value = (float)info.exp / Max;
 			T_sli_value.text = info.exp + "/" + Max;
@@ -1603,7 +1603,7 @@ namespace com.game.module.FightAwake
 			go.transform.localPosition = Vector3.zero;
 			// A per-spirit scale from the config. A model_radio2 of 1.5 gives a localScale of
 			// (1.5, 1.5, 1.5).
-			go.transform.localScale = Vector3.one * (float)data.model_radio2;
+			go.transform.localScale = Vector3.one * data.model_radio2;
 			go.transform.localRotation = Quaternion.AngleAxis(150, Vector3.up);
 
 			// Turning off the model's collider keeps it from taking the drag input that
@@ -1878,7 +1878,7 @@ namespace com.game.module.FightAwake
             {
                 // Rounds up. For example, 25 items with a page size of 10 give 3 pages. An empty
                 // list gives 0 pages, and curPage is still reset to 1.
-                totalPage = (int)Math.Ceiling((double)mData.Count / (double)PageNum);
+                totalPage = (int)Math.Ceiling(mData.Count / (double)PageNum);
             }
             else
             {

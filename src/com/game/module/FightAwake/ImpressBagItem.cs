@@ -65,12 +65,12 @@ namespace com.game.module.FightAwake
                     var imp = BaseDataMgr.instance.GetDataById<SysImprinting>((uint)vo.id);
                     // grow[0][0] holds the attribute key and grow[0][lvl] the bonus at that level,
                     // so lvl has to stay within the row's length.
-                    property.text = string.Format("[5e4641]{0}[-]", LanguageManager.GetWord("Role.Attr"+ imp.grow[0][0] )) + string.Format("[1aba00]{0}[-]", " +" + imp.grow[0][(int)goods.lvl]);
+                    property.text = string.Format("[5e4641]{0}[-]", LanguageManager.GetWord("Role.Attr"+ imp.grow[0][0] )) + string.Format("[1aba00]{0}[-]", " +" + imp.grow[0][goods.lvl]);
                     itSelf.onClick = (GameObject o) =>
                     {
                         // Refuses an imprint whose goods id is already on the current spirit,
                         // showing a message instead of sending the request.
-                        var list = Singleton<ImpressMode>.Instance.CurPFightSpirit.imprint.Find(e => (long)e.goodsId == vo.id);
+                        var list = Singleton<ImpressMode>.Instance.CurPFightSpirit.imprint.Find(e => e.goodsId == vo.id);
                         if (list != null)
                         {
                             MessageManager.Show(LanguageManager.GetWord("ImpressBagView_100"));

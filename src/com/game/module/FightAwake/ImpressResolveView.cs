@@ -183,7 +183,7 @@ namespace com.game.module.FightAwake
                 {
                     // A new clone takes the template's local position and scale under the grid.
                     // Grid.Reposition then lays it out.
-                    go = UnityEngine.Object.Instantiate(Go) as GameObject;
+                    go = UnityEngine.Object.Instantiate(Go);
                     go.transform.parent = Grid.transform;
                     go.transform.localPosition = Vector3.zero;
                     go.transform.localScale = Vector3.one;
@@ -229,7 +229,7 @@ namespace com.game.module.FightAwake
                 }
                 else
                 {
-                    go = UnityEngine.Object.Instantiate(CutGo) as GameObject;
+                    go = UnityEngine.Object.Instantiate(CutGo);
                     go.transform.parent = CutGrid.transform;
                     go.transform.localPosition = Vector3.zero;
                     go.transform.localScale = Vector3.one;

@@ -351,7 +351,7 @@ namespace com.game.module.FightAwake
 
             // Scale comes from the spirit's model_radio2 table value. A value of 1.5 gives a
             // uniform 1.5x model.
-            go.transform.localScale = Vector3.one * (float)sysFightAwakeVo.model_radio2;
+            go.transform.localScale = Vector3.one * sysFightAwakeVo.model_radio2;
             // The model is turned 180 degrees about Y so it faces the camera. Its collider is
             // disabled so it cannot take UI clicks.
             go.transform.localRotation = UnityEngine.Quaternion.AngleAxis(180, Vector3.up);
@@ -578,10 +578,10 @@ namespace com.game.module.FightAwake
             {
                 if (PImprints[i] != null)
                 {
-                    var SysItemVo = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)PImprints[i].goodsId);
+                    var SysItemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(PImprints[i].goodsId);
                     if (PImprints != null)
                     {
-                        SysItemVo = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)PImprints[i].goodsId);
+                        SysItemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(PImprints[i].goodsId);
                         ImpressItemLeftList[PImprints[i].pos - 1].SetDate(SysItemVo, PImprints[i].pos,
                             PImprints[i], false);
                     }

@@ -213,7 +213,7 @@ namespace Com.Game.Module.FiveRefine
                     num += dataById.diam[this.RefineNum(list[i].id)] * list[i].count;
                 }
             }
-            return Convert.ToInt32(Math.Round((double) (((float) num) / 10f), MidpointRounding.AwayFromZero));
+            return Convert.ToInt32(Math.Round((double) ((num) / 10f), MidpointRounding.AwayFromZero));
         }
 
         /// <summary>

@@ -136,7 +136,7 @@ namespace Com.Game.Module.FiveRefine
                     Vector3 localScale = go.transform.localScale;
                     go.transform.parent = parent.transform;
                     go.transform.localPosition = Vector3.zero;
-                    go.transform.localScale = (Vector3) (localScale * 1.1f);
+                    go.transform.localScale = (localScale * 1.1f);
                     go.transform.localEulerAngles = Vector3.zero;
                     go.SetActive(true);
                 }

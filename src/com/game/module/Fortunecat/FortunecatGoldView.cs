@@ -492,7 +492,7 @@ namespace com.game.module.Fortunecat
             }
             // Only events from FortunecatMode are handled. Code 5 carries fresh roulette info and
             // code 6 carries a draw result.
-            if (sender == (object)Singleton<FortunecatMode>.Instance) {
+            if (sender == Singleton<FortunecatMode>.Instance) {
     	        if (code == Singleton<FortunecatMode>.Instance.UPDATE_CODE_5) {
                         m_CurGoldRoulette= Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0];
                         UpdateTimeAndReward();
@@ -779,11 +779,11 @@ namespace com.game.module.Fortunecat
             // Returns the count from the first pool that is non-zero, in the order free,
             // first-price, normal, and 0 when all are empty.
             if (Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].freeTimes > 0)
-                return (uint)Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].freeTimes ;
+                return Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].freeTimes ;
             if (Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].firstTimes > 0)
-                return (uint)Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].firstTimes ;
+                return Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].firstTimes ;
             if (Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].times > 0)
-                return  (uint)Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].times ;
+                return  Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].times ;
             return 0;
         }
         uint GetCountTime()
@@ -794,7 +794,7 @@ namespace com.game.module.Fortunecat
                 return dlg.__Gen_Delegate_Imp59(this);
             }
             // Total remaining draws across all three pools.
-            return (uint)Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].freeTimes + (uint)Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].firstTimes+ (uint)Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].times ;
+            return Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].freeTimes + (uint)Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].firstTimes+ Singleton<FortunecatMode>.Instance.m_LuckyGoldLoglist[0].times ;
         }
         private void UpdateConditions()
         {

@@ -85,7 +85,7 @@ namespace com.game.module.Fortunecat
 
 			isAgain = true;
 
-			((UIWidgetContainer)FindInChild<Button>("btn_again")).onClick = delegate(GameObject go)
+			FindInChild<Button>("btn_again").onClick = delegate(GameObject go)
 			{
 				// Blocks a second request while one is pending (isAgain) or while the reward
 				// animation is still running (canClose).
@@ -262,7 +262,7 @@ namespace com.game.module.Fortunecat
 					}));
 				}
 			}
-			((UIWidgetContainer)FindInChild<Button>("btn_ok")).onClick = delegate(GameObject obj)
+			FindInChild<Button>("btn_ok").onClick = delegate(GameObject obj)
 			{
 				if(canClose)
 				{
@@ -329,13 +329,13 @@ namespace com.game.module.Fortunecat
 		{
 			if(FortunecatMode.Instance.m_LuckyGoldLoglist[0].freeTimes > 0)
 			{
-				return (uint)FortunecatMode.Instance.m_LuckyGoldLoglist[0].freeTimes;
+				return FortunecatMode.Instance.m_LuckyGoldLoglist[0].freeTimes;
 			}else if(FortunecatMode.Instance.m_LuckyGoldLoglist[0].firstTimes > 0)
 			{
-				return (uint)FortunecatMode.Instance.m_LuckyGoldLoglist[0].firstTimes;
+				return FortunecatMode.Instance.m_LuckyGoldLoglist[0].firstTimes;
 			}else if(FortunecatMode.Instance.m_LuckyGoldLoglist[0].times > 0)
 			{
-				return (uint)FortunecatMode.Instance.m_LuckyGoldLoglist[0].times;
+				return FortunecatMode.Instance.m_LuckyGoldLoglist[0].times;
 			}
 
 			return 0;
@@ -344,7 +344,7 @@ namespace com.game.module.Fortunecat
 		private uint GetCountTime()
 		{
 			// Total draws left across the three pools, shown in lab_desc.
-			return (uint)FortunecatMode.Instance.m_LuckyGoldLoglist[0].freeTimes + (uint)FortunecatMode.Instance.m_LuckyGoldLoglist[0].firstTimes + (uint)FortunecatMode.Instance.m_LuckyGoldLoglist[0].times;
+			return FortunecatMode.Instance.m_LuckyGoldLoglist[0].freeTimes + (uint)FortunecatMode.Instance.m_LuckyGoldLoglist[0].firstTimes + FortunecatMode.Instance.m_LuckyGoldLoglist[0].times;
 		}
 
 		private bool isShowSpecial(uint id)
@@ -408,7 +408,7 @@ namespace com.game.module.Fortunecat
 				int indexNew = rewardNum - index - 1;
 				AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("50007"), delegate(GameObject obj)
 				{
-					_effectBackgroundGo = GameObject.Instantiate(obj) as GameObject;	
+					_effectBackgroundGo = GameObject.Instantiate(obj);	
 					// Skips parenting when the instance or its slot is missing, for example after
 					// the view has closed.
 					if(_effectBackgroundGo == null || FindChild("icon/" + indexNew) == null)	

@@ -430,7 +430,7 @@ namespace Com.Game.Module.Friend
         /// </summary>
         void XXZLOnClick(GameObject go)
         {
-            Singleton<OtherInfoView>.Instance.OpenView((UInt64)CurTalkVoNew.roleId);
+            Singleton<OtherInfoView>.Instance.OpenView(CurTalkVoNew.roleId);
             tanchuang.SetActive(false);
         }
 
@@ -1232,7 +1232,7 @@ namespace Com.Game.Module.Friend
                     UILabel nametxt = NGUITools.FindInChild<UILabel>(item, "name");
                     nametxt.text = Rocklist[i].name;
                     UILabel lvlText = NGUITools.FindInChild<UILabel>(item, "lvl");
-                    lvlText.text = LanguageManager.GetWord("FriendView_900") + RoleRebornMode.Instance.GetRebornAndLv((int)Rocklist[i].lvl).ToString();
+                    lvlText.text = LanguageManager.GetWord("FriendView_900") + RoleRebornMode.Instance.GetRebornAndLv(Rocklist[i].lvl).ToString();
                     HeadSpriteIcon head = NGUITools.AddMissingComponent<HeadSpriteIcon>(NGUITools.FindChild(item, "head/icon"));
                     if (head)
                     {
@@ -1416,7 +1416,7 @@ namespace Com.Game.Module.Friend
                     com.game.Public.UICommon.UIUtils.SetVipSprite(NGUITools.FindInChild<UISprite>(item, "vip"), data.vip);
                     nametxt.text = string.Format(isOn ? "[5e4641]{0}[-]" : "[7c7c7c]{0}[-]", data.name);
 
-                    RoleRebornControl.Instance.setLvView((int)data.lvl, NGUITools.FindChild(item, "head/reborn"), NGUITools.FindChild(item, "head/noReborn"), isOn ? "[FFFFFF]" : "[FFFFFF]");
+                    RoleRebornControl.Instance.setLvView(data.lvl, NGUITools.FindChild(item, "head/reborn"), NGUITools.FindChild(item, "head/noReborn"), isOn ? "[FFFFFF]" : "[FFFFFF]");
                     UILabel txtLvl = NGUITools.FindInChild<UILabel>(item, "head/reborn/lv");
                     txtLvl.color = ColorConst.WHITE_COLOR;
                     UILabel txtLvl2 = NGUITools.FindInChild<UILabel>(item, "head/reborn/lv");
@@ -1537,7 +1537,7 @@ namespace Com.Game.Module.Friend
             if (data.roleId != 0)
             {
                 NGUITools.FindChild(item, "hhhd").SetActive(PrivateChatMode.Instance.checkMsgUnRead(data.roleId));
-                RoleRebornControl.Instance.setLvView((int)data.lvl, NGUITools.FindChild(item, "head/reborn"), NGUITools.FindChild(item, "head/noReborn"), isOnline ? "[FFFFFF]" : "[FFFFFF]");
+                RoleRebornControl.Instance.setLvView(data.lvl, NGUITools.FindChild(item, "head/reborn"), NGUITools.FindChild(item, "head/noReborn"), isOnline ? "[FFFFFF]" : "[FFFFFF]");
                 if (head)
                 {
                     if (head.spr_img)
@@ -1554,7 +1554,7 @@ namespace Com.Game.Module.Friend
                     CurTalkVoNew = data;
                     ChatMode.Instance.createAndInviteId = (uint)data.roleId;
                     ChatMode.Instance.isOpenFriendView = false;
-                    ChatMode.Instance.requestChatRoleInfo((UInt64)data.roleId, true);
+                    ChatMode.Instance.requestChatRoleInfo(data.roleId, true);
                     tanchuang.SetActive(false);
                     WaitingView.Instance.OpenView();
                 };
@@ -1675,7 +1675,7 @@ namespace Com.Game.Module.Friend
             if (data.roleId != 0)
             {
                 NGUITools.FindChild(item, "hhhd").SetActive(PrivateChatMode.Instance.checkMsgUnRead(data.roleId));
-                RoleRebornControl.Instance.setLvView((int)data.lvl, NGUITools.FindChild(item, "head/reborn"), NGUITools.FindChild(item, "head/noReborn"), isOnline ? "[FFFFFF]" : "[FFFFFF]");
+                RoleRebornControl.Instance.setLvView(data.lvl, NGUITools.FindChild(item, "head/reborn"), NGUITools.FindChild(item, "head/noReborn"), isOnline ? "[FFFFFF]" : "[FFFFFF]");
                 if (head)
                 {
                     if (head.spr_img)
@@ -1691,7 +1691,7 @@ namespace Com.Game.Module.Friend
                     CurTalkVoNew = data;
                     ChatMode.Instance.createAndInviteId = (uint)data.roleId;
                     ChatMode.Instance.isOpenFriendView = false;
-                    ChatMode.Instance.requestChatRoleInfo((UInt64)data.roleId, true);
+                    ChatMode.Instance.requestChatRoleInfo(data.roleId, true);
                     tanchuang.SetActive(false);
                     WaitingView.Instance.OpenView();
                 };
@@ -2180,7 +2180,7 @@ namespace Com.Game.Module.Friend
             // replaces this screen.
             if (roleId != MeVo.instance.Id)
             {
-                Singleton<FlowerView>.Instance.OpenView((UInt64)roleId);
+                Singleton<FlowerView>.Instance.OpenView(roleId);
                 if (IsOpened)
                 {
                     CloseView();
@@ -2208,7 +2208,7 @@ namespace Com.Game.Module.Friend
 
             txtIntimate.text = string.Format("[8b7560]{0}[-]", LanguageManager.GetWord("PrivateChatView_1100") + string.Format("[5e4641]{0}[-]", curTalkVo.intimate));
 
-            RoleRebornControl.Instance.setLvView((int)curTalkVo.lvl, rightReborn, rightNoReborn, "[5e4641]");
+            RoleRebornControl.Instance.setLvView(curTalkVo.lvl, rightReborn, rightNoReborn, "[5e4641]");
 
             headIcon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
             headIcon.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(curTalkVo.job);

@@ -44,7 +44,7 @@ namespace Com.Game.Module.Friend
             job = data.job;
             lvl = data.lvl;
             isOnline = true;
-            vip = (byte)data.vip;
+            vip = data.vip;
             intimate = 0;
             fightpoint = data.fightpoint;
             customIcon = data.customIcon;
@@ -90,7 +90,7 @@ namespace Com.Game.Module.Friend
             vip = data.senderVip;
             // Intimacy and fight power come only from the friend record; a non-friend gets 0 for
             // both, and customIcon stays empty because chat data gives none.
-            intimate = fvo == null ? (uint)0 : fvo.intimate;
+            intimate = fvo == null ? 0 : fvo.intimate;
             fightpoint = fvo == null ? 0 : fvo.fightpoint;
         }
         public TalkVo(PRelationNear data)
@@ -111,7 +111,7 @@ namespace Com.Game.Module.Friend
             lvl = data.lvl;
             isOnline = true;
             vip = data.vip;
-            intimate = fvo == null ? (uint)0 : fvo.intimate;
+            intimate = fvo == null ? 0 : fvo.intimate;
             // Unlike chat data, nearby data carries its own fight power, so it is used even when
             // the player is a friend.
             fightpoint = data.fightpoint;
@@ -135,7 +135,7 @@ namespace Com.Game.Module.Friend
             lvl = data.roleLvl;
             isOnline = data.isOnline;
             vip = data.roleVip;
-            intimate = fvo == null ? (uint)0 : fvo.intimate;
+            intimate = fvo == null ? 0 : fvo.intimate;
             fightpoint = data.fightPoint;
             customIcon = data.customIcon;
         }

@@ -172,7 +172,7 @@ namespace com.game.module.battle
             {
                 // The bar animates toward CurHp/Hp over half a second; Hp must be non-zero or the
                 // ratio is not a number.
-                TweenSlider.Begin(this.hp_bar.gameObject, 0.5f, ((float) trumpVo.CurHp) / ((float) trumpVo.Hp), UITweener.Style.Once);
+                TweenSlider.Begin(this.hp_bar.gameObject, 0.5f, (trumpVo.CurHp) / ((float) trumpVo.Hp), UITweener.Style.Once);
                 // Any health above zero counts as alive again and clears the death overlay.
                 if (trumpVo.CurHp > 0)
                 {

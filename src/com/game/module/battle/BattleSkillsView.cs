@@ -840,7 +840,7 @@ namespace com.game.module.battle
 				{
                     // A CD within 0.2 s of its full length counts as just started; the flag clears
                     // when it reaches zero.
-                    if ((double)leftCdTimes[i + firstSkillType] > (double)totalCdTimes[i + firstSkillType] - 0.2 && totalCdTimes[i + firstSkillType] > 0f)
+                    if (leftCdTimes[i + firstSkillType] > totalCdTimes[i + firstSkillType] - 0.2 && totalCdTimes[i + firstSkillType] > 0f)
 					{
 						this._isIncd[i] = true;
 					}
@@ -852,7 +852,7 @@ namespace com.game.module.battle
 					{
                         // The seconds label shows only when the ratio is exactly 1. It rounds up,
                         // so 2.3 s shows "3".
-                        if ((double)leftCdTimeRadio[i + firstSkillType] != 1.0)
+                        if (leftCdTimeRadio[i + firstSkillType] != 1.0)
 						{
 							this._skillCdTimeLabels[i].gameObject.SetActive(false);
 						}
@@ -1465,7 +1465,7 @@ namespace com.game.module.battle
 			this._skillOldPositions[5] = this.btnSkillTrump._skillTrumpIcon.transform.parent.transform.localPosition;
 			for (int i = 0; i < this._skillIcons.Length; i++)
 			{
-				this._skillNewPositions[i] = new Vector3(-50.6f, 46f + (float)(83 * i), 0f);
+				this._skillNewPositions[i] = new Vector3(-50.6f, 46f + (83 * i), 0f);
 			}
 			this._skillNewPositions[5] = this._skillNewPositions[4];
 			this._skillNewPositions[4] = new Vector3(-137.6f, 46f, 0f);
@@ -1628,7 +1628,7 @@ namespace com.game.module.battle
 			{
 				if (leftCdTimes[i + 1] > 0f)
 				{
-					if ((double)leftCdTimeRadio[i + 1] != 1.0)
+					if (leftCdTimeRadio[i + 1] != 1.0)
 					{
 						this._skillCdTimeLabelsChange[i].gameObject.SetActive(false);
 					}

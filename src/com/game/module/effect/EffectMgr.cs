@@ -149,7 +149,7 @@ namespace com.game.module.effect
             {
                 if (prefab != null)
                 {
-                    result = Object.Instantiate(prefab) as GameObject;
+                    result = Object.Instantiate(prefab);
                     result.name = id;
                     result.SetActive(true);
                 }
@@ -240,7 +240,7 @@ namespace com.game.module.effect
                 {
                     return;
                 }
-                GameObject go = Object.Instantiate(prefab) as GameObject;
+                GameObject go = Object.Instantiate(prefab);
                 go.name = effect.Id ?? prefab.name;
                 if (effect.Target != null)
                 {

@@ -165,7 +165,7 @@ namespace com.game.module.Alchemy.Gem
             else
             {
                 uint goodsId = this.itemBefore.GoodsId;
-                SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>((uint) goodsId);
+                SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>(goodsId);
                 // The gem's value field is parsed as a byte to key the carve table; goods[0] is
                 // the material id and goods[1] the amount needed.
                 SysGemCarve vo2 = BaseDataMgr.instance.GetDataById<SysGemCarve>((byte.Parse(dataById.value)));
@@ -309,7 +309,7 @@ namespace com.game.module.Alchemy.Gem
             }
             else
             {
-                var need_goods = StringUtils.GetArrayStringToInt2(BaseDataMgr.instance.getGoodsVo((uint) goodsId).need_goods);
+                var need_goods = StringUtils.GetArrayStringToInt2(BaseDataMgr.instance.getGoodsVo(goodsId).need_goods);
                 uint num = (uint) need_goods[need_goods.Length - 1][0];
                 this.itemBest.setGoods(num, 0, true);
                 this.itemBest.updateGoodsSprite(true);

@@ -38,7 +38,7 @@ namespace com.game.module.Alchemy.Gem
 		/// </summary>
 		public bool IsPerfect(uint goodsId)
 		{
-			return (int)BaseDataMgr.instance.GetDataById<SysItemVo>(goodsId).goods_price == 4;
+			return BaseDataMgr.instance.GetDataById<SysItemVo>(goodsId).goods_price == 4;
 		}
 	}
 }

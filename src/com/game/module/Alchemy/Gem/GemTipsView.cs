@@ -69,7 +69,7 @@ namespace com.game.module.Alchemy.Gem
             }
             this.icTips.setItemCount(0u, false, false, null);
             this.icTips.updateGoodsSprite(true);
-            this.txtTipsRuneName.text = ColorUtils.GetEquipColor((int)dataById.color, dataById.name);
+            this.txtTipsRuneName.text = ColorUtils.GetEquipColor(dataById.color, dataById.name);
             // attr is expected to hold at least two numbers, the stat id and then its bonus; with
             // "3,50" the line reads the stat name for 3 followed by ": +50".
             int[] arrayStringToInt = StringUtils.GetArrayStringToInt(dataById.attr);
@@ -168,12 +168,12 @@ namespace com.game.module.Alchemy.Gem
 
         public override float GetPanelHeight()
         {
-            return (float)this.tipsbg.height;
+            return this.tipsbg.height;
         }
 
         public override float GetPanelWidth()
         {
-            return (float)this.tipsbg.width;
+            return this.tipsbg.width;
         }
 
         /// <summary>

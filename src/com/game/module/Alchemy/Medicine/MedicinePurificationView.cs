@@ -409,7 +409,7 @@ namespace  com.game.module.Alchemy.Medicine
 
                         // Progress fraction toward the next stage. Example: 30 of 120 exp is 0.25.
                         // A zero exp in the table gives a non-finite value.
-                        progress.value = (float)goods.purifyExp / (float)nextVO.exp;
+                        progress.value = goods.purifyExp / (float)nextVO.exp;
                         progressLabel.text = goods.purifyExp + "/" + nextVO.exp;
 
                         SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(nextVO.goods);

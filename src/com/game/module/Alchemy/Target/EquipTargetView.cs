@@ -135,7 +135,7 @@ namespace com.game.module.Alchemy.Target
             {
                 // The int total is cast through uint to ulong, so a negative total would show as a
                 // very large number.
-                string s = VoUtils.RoleAttrFormat(item.Key, (ulong)(uint)item.Value, false, true) + "\n";
+                string s = VoUtils.RoleAttrFormat(item.Key, (uint)item.Value, false, true) + "\n";
                 if (temp % 2 == 0)
                     left = left + s;
                 else
@@ -168,7 +168,7 @@ namespace com.game.module.Alchemy.Target
             string right = "";
             foreach (var item in properity)
             {
-                string s = VoUtils.RoleAttrFormat(item.Key, (ulong)(uint)item.Value, false, true) + "\n";
+                string s = VoUtils.RoleAttrFormat(item.Key, (uint)item.Value, false, true) + "\n";
                 if (temp % 2 == 0)
                     left = left + s;
                 else
