@@ -993,10 +993,10 @@ namespace com.game.module.GetTrumpEffectView
             {
                 go.GoBase.transform.parent = this.modelContainer.transform;
                 int yOffset = TrumpView.ModelDisplayYOffset(this.trumpId);
-                go.GoBase.transform.localPosition = new Vector3(0f, (float) yOffset, 0f);
+                go.GoBase.transform.localPosition = new Vector3(0f, yOffset, 0f);
                 // Scale and yaw come from the trump table row. The old x and z of the quaternion
                 // are passed as Euler angles, which only matches for a rotation near identity.
-                float scale = (float) this.currentTrump.SysTrump.model_radio2;
+                float scale = this.currentTrump.SysTrump.model_radio2;
                 go.GoBase.transform.localScale = new Vector3(scale, scale, scale);
                 Quaternion rotation = go.GoBase.transform.localRotation;
                 go.GoBase.transform.localRotation = Quaternion.Euler(rotation.x, this.currentTrump.SysTrump.show_angle, rotation.z);
@@ -1021,7 +1021,7 @@ namespace com.game.module.GetTrumpEffectView
             this.petGo.SetActive(true);
             this.trumpItem.gameObject.SetActive(false);
             SysRelicVo dataById = BaseDataMgr.instance.GetDataById<SysRelicVo>(this.relicId);
-            this.relicModelId = Singleton<RelicMode>.Instance.GetModelIDByRelidIdAndlvl((int) MeVo.instance.job, (int) dataById.type, lvl);
+            this.relicModelId = Singleton<RelicMode>.Instance.GetModelIDByRelidIdAndlvl(MeVo.instance.job, (int) dataById.type, lvl);
             this.txtName.text = dataById.name;
             this.loadRoleModel();
         }

@@ -100,7 +100,7 @@ namespace com.game.module.GiftSevenDay
                     }
                     if (obj != null)
                     {
-                        GameObject e = MonoBehaviour.Instantiate(obj) as GameObject;
+                        GameObject e = MonoBehaviour.Instantiate(obj);
                         CommonEffectControler.DoGameObject(e, url);
                         // The instance stays inactive while it is re-parented and positioned, then
                         // is enabled once it sits under the item.
@@ -147,7 +147,7 @@ namespace com.game.module.GiftSevenDay
                     {
                         btn_get.SetActive(true);
                         btn_get.isEnabled = true;
-                        ((UIWidget)btn_get.background).color = new UnityEngine.Color(1, 1, 1, 1);
+                        btn_get.background.color = new UnityEngine.Color(1, 1, 1, 1);
                         btn_get.FindChild("label").GetComponent<UILabel>().text = LanguageManager.GetWord("BuyLimitView_1100");
                         isGetOne.SetActive(false);
                         // These checks run at click time, so VIP level, stock and the sale window

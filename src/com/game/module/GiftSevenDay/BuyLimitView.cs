@@ -300,7 +300,7 @@ namespace com.game.module.GiftSevenDay
                         List<PBuyTarget> buyTargetBoxList = Singleton<MallMode>.Instance.BuyTargetBoxList;
                         float num = 0f;
                         num = Singleton<MallMode>.Instance.CurLivenessValue;
-                        this.slider.value = ((float) num) / ((float) buyTargetBoxList[buyTargetBoxList.Count - 1].id);
+                        this.slider.value = ((float) num) / (buyTargetBoxList[buyTargetBoxList.Count - 1].id);
                     }
                     // false means the boxes already exist, so they are looked up by their id names
                     // rather than built from the "0" template.
@@ -436,13 +436,13 @@ namespace com.game.module.GiftSevenDay
                     // The slider value set from this count is overwritten a few lines below by the
                     // ratio to the last box id.
                     this.allLivenessNum = buyTargetBoxList.Count - 1;
-                    this.slider.value = ((float) Singleton<MallMode>.Instance.CurLivenessValue) / ((float) this.allLivenessNum);
+                    this.slider.value = (Singleton<MallMode>.Instance.CurLivenessValue) / ((float) this.allLivenessNum);
                     List<PBuyTarget> targetList = Singleton<MallMode>.Instance.BuyTargetBoxList;
                     float livenessValue = 0f;
                     livenessValue = Singleton<MallMode>.Instance.CurLivenessValue;
                     // The fill is the current liveness over the last target's id. Ids act as
                     // liveness thresholds in ascending order.
-                    this.slider.value = ((float) livenessValue) / ((float) targetList[targetList.Count - 1].id);
+                    this.slider.value = ((float) livenessValue) / (targetList[targetList.Count - 1].id);
                     this.NewScrollview = this.FindInChild<UIScrollView>("activitys/liveness/SliderScroll View");
                     this.livenessScrollviewPointX = 51f;
                     // Integer division: with a last id of 101, 750 / 100 gives 7 units of scroll
@@ -639,7 +639,7 @@ namespace com.game.module.GiftSevenDay
                     Vector3 localPosition = gameObject.transform.localPosition;
                     // Example: a width of 600, an id of 60 and a last id of 120 give -300 + 10 +
                     // 300 = 10.
-                    localPosition.x = startX + 10f + ((width * buyTargetBoxList[i].id) / ((float) buyTargetBoxList[buyTargetBoxList.Count - 1].id));
+                    localPosition.x = startX + 10f + ((width * buyTargetBoxList[i].id) / (buyTargetBoxList[buyTargetBoxList.Count - 1].id));
                     gameObject.transform.localPosition = localPosition;
                     UISprite boxClose = NGUITools.FindInChild<UISprite>(ic.gameObject, "bg");
                     UISprite boxOpen = NGUITools.FindInChild<UISprite>(ic.gameObject, "ht");

@@ -51,7 +51,7 @@ namespace com.game.module.GiftSevenDay
             this.itemContainer.setTipsActive(false);
             // Icon array is indexed by job, starting at job 1; job 0 or a job past the array
             // length would throw.
-            this.itemContainer.setGoods((uint)data.icon[com.game.vo.MeVo.instance.job - 1],0, true);
+            this.itemContainer.setGoods(data.icon[com.game.vo.MeVo.instance.job - 1],0, true);
             this.itemContainer.SetBind(0);
             this.itemContainer.updateGoodsSprite(true);
         }

@@ -1214,7 +1214,7 @@ namespace com.game.module.GiftSevenDay
                     }
                     else if (prefab != null)
                     {
-                        eff = (GameObject)GameObject.Instantiate(prefab);
+                        eff = GameObject.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(eff, strEffectUrl);
                         eff.SetActive(false);
                         Vector3 scale = eff.transform.localScale;
@@ -1358,7 +1358,7 @@ namespace com.game.module.GiftSevenDay
 
                 foreach (var vo in infoListAll.FindAll(d => d.activity_end[0] - 1 == day))
                 {
-                    int containsIndex = (int)vo.type_limit;
+                    int containsIndex = vo.type_limit;
                     // Contest tabs are keyed at type_limit + 5, so type_limit 1 gives key 6, and
                     // the stored text is the activity type id, later used as the tab name and to
                     // look up the real title.

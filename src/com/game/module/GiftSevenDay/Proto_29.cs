@@ -367,7 +367,7 @@ namespace com.game.module.GiftSevenDay
             };
             btn_close = FindInChild<Button>("btn_close");
             grid = FindInChild<UIGrid>("get/items");
-            ((UIWidgetContainer)btn_close).onClick = OnCloseClick;
+            btn_close.onClick = OnCloseClick;
 
 
         }

@@ -50,7 +50,7 @@ namespace com.game.module.GiftSevenDay
         {
             SysItemVo itemData = BaseDataMgr.instance.GetDataById<SysItemVo>(goods.id);
             itemName.text = goods.name;
-            itemName.color = GoodsConst.GetColor((uint)goods.items[0].id);
+            itemName.color = GoodsConst.GetColor(goods.items[0].id);
             if (goods.sum > 0)
             {
                 oneBuyLabel.SetActive(true);
@@ -77,7 +77,7 @@ namespace com.game.module.GiftSevenDay
             // AddComponent runs on every SetData, so calling it again on the same row adds another
             // ItemContainer; GetComponent then returns the first.
             item.AddComponent<ItemContainer>().initContainer();
-            item.GetComponent<ItemContainer>().setGoods((uint)goods.items[0].id, 0, true);
+            item.GetComponent<ItemContainer>().setGoods(goods.items[0].id, 0, true);
             item.GetComponent<ItemContainer>().updateGoodsSprite(true);
             // saleType 1 always shows an active button even when count is 0; stock is only checked
             // inside the click for saleType 2 to 6.
@@ -126,8 +126,8 @@ namespace com.game.module.GiftSevenDay
                     // lie within startTime to endTime inclusive.
                     if (goods.startTime > 0)
                     {
-                        if ((long)goods.startTime > com.game.module.SystemData.ServerTime.Instance.Timestamp ||
-                                (long)goods.endTime < com.game.module.SystemData.ServerTime.Instance.Timestamp)
+                        if (goods.startTime > com.game.module.SystemData.ServerTime.Instance.Timestamp ||
+                                goods.endTime < com.game.module.SystemData.ServerTime.Instance.Timestamp)
                         {
                             MessageManager.Show(LanguageManager.GetWord("MallView_1200"));
                             return;
@@ -176,8 +176,8 @@ namespace com.game.module.GiftSevenDay
                     }
                     if (goods.startTime > 0)
                     {
-                        if ((long)goods.startTime > com.game.module.SystemData.ServerTime.Instance.Timestamp ||
-                            (long)goods.endTime < com.game.module.SystemData.ServerTime.Instance.Timestamp)
+                        if (goods.startTime > com.game.module.SystemData.ServerTime.Instance.Timestamp ||
+                            goods.endTime < com.game.module.SystemData.ServerTime.Instance.Timestamp)
                         {
                             MessageManager.Show(LanguageManager.GetWord("MallView_1200"));
                             return;

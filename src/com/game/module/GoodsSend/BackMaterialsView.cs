@@ -203,7 +203,7 @@ namespace Com.Game.Module.GoodsSend
                     if (bFirst)
                     {
                         setInfo(go, item.type, item.id, item.state, bFirst);
-                        setCurRightViewShow((byte)item.type, (byte)item.id, (byte)item.state);
+                        setCurRightViewShow(item.type, item.id, item.state);
                         bFirst = false;
                     }
                     else

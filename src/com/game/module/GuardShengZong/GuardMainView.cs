@@ -278,7 +278,7 @@ namespace Com.Game.Module.GuardShengZong
             display.GoBase.transform.localPosition = new Vector3(0f, 0f, 0f);
             // The base size of 60 is scaled by radio as a percentage. With radio 45 this gives 60
             // * 45 * 0.01 = 27 on each axis.
-            display.GoBase.transform.localScale = new Vector3(60f, 60f, 60f) * (float) radio * 0.01f;
+            display.GoBase.transform.localScale = new Vector3(60f, 60f, 60f) * radio * 0.01f;
             display.GoBase.transform.localRotation = Quaternion.AngleAxis(rotation, Vector3.up);
             // The AI controller is removed so the display model stays static. This matches NoAi on
             // its MonsterVo.

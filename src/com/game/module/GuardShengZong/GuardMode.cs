@@ -103,7 +103,7 @@ namespace Com.Game.Module.GuardShengZong {
         /// <summary>
         /// 最大次数
         /// </summary>
-        public byte maxTime = (byte)3;
+        public byte maxTime = 3;
 
         /// <summary>
         /// 使用次数
@@ -122,12 +122,12 @@ namespace Com.Game.Module.GuardShengZong {
         /// <summary>
         /// 当前波次
         /// </summary>
-        public ushort curWave = (ushort)1;
+        public ushort curWave = 1;
 
         /// <summary>
         /// 最大波次
         /// </summary>
-        public ushort maxWave = (ushort)3;
+        public ushort maxWave = 3;
 
         /// <summary>
         /// 活动范围
@@ -148,7 +148,7 @@ namespace Com.Game.Module.GuardShengZong {
 
         public byte curPageShow;
 
-        public byte sumPage = (byte)1;
+        public byte sumPage = 1;
 
         public bool bApplying;
 
@@ -195,7 +195,7 @@ namespace Com.Game.Module.GuardShengZong {
             // so no second request goes out; this method does not clear it once the reply arrives.
             if (curPageShow < curPage) {
                 this.bApplying = true;
-                this.curPageShow += (byte)1;
+                this.curPageShow += 1;
                 DataUpdate(UPDATE_GUARD_TEAMMATE_INFO);
                 this.bApplying = false;
             } else if (!bApplying && curPage < sumPage) {

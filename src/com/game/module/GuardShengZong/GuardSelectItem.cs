@@ -175,7 +175,7 @@ namespace Com.Game.Module.GuardShengZong
             {
                 vipGo.SetActive(false);
             }
-            labLevel.text = Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.GetRebornAndLv((int)itemInfo.level);
+            labLevel.text = Singleton<com.game.module.RoleReborn.RoleRebornMode>.Instance.GetRebornAndLv(itemInfo.level);
             labName.text = itemInfo.name;
             labFight.text = itemInfo.fightPoint + "";
             headIcon.spriteName = Singleton<Role.RoleMode>.Instance.GetPlayerHeadSpriteName(itemInfo.job);

@@ -205,7 +205,7 @@ namespace Com.Game.Module.GuardShengZong
             // hidden through the null branch below.
             for (int i = 0; i < targetCount - cout; i++)
             {
-                GameObject item = GameObject.Instantiate(playerItemObj) as GameObject;
+                GameObject item = GameObject.Instantiate(playerItemObj);
                 item.name = "item" + GetName(cout + i);
                 item.transform.parent = playerListGrid.transform;
                 item.transform.localPosition = Vector3.zero;

@@ -34,7 +34,7 @@ namespace com.game.module.GuardSprite
 			lab_price = NGUITools.FindInChild<UILabel>(gameObject, "lab_price");
 			lab_desc = NGUITools.FindInChild<UILabel>(gameObject, "lab_desc");
 			btn_state = NGUITools.FindInChild<Button>(gameObject, "btn_state");
-			((UIWidgetContainer)btn_state).onClick = new UIWidgetContainer.VoidDelegate(OnStateBtnClick);
+			btn_state.onClick = new UIWidgetContainer.VoidDelegate(OnStateBtnClick);
 			modelSpin = NGUITools.FindInChild<SpinWithMouse>(gameObject, "modelContianer");
 			modelContianer = NGUITools.FindInChild<Button>(gameObject, "modelContianer");
 			btn_left = NGUITools.FindInChild<Button>(gameObject, "arrowBtn/left");
@@ -174,46 +174,46 @@ namespace com.game.module.GuardSprite
 					return;
 				}
 				_state = value;
-				((UIWidgetContainer)btn_state).SetActive(false);
-				NGUITools.SetActive((UIRect)lab_active, false);
-				NGUITools.SetActive((UIRect)lab_price, false);
-				NGUITools.SetActive((UIRect)lab_desc, false);
-				NGUITools.SetActive((UIRect)lab_EquiptAttr, false);
+				btn_state.SetActive(false);
+				NGUITools.SetActive(lab_active, false);
+				NGUITools.SetActive(lab_price, false);
+				NGUITools.SetActive(lab_desc, false);
+				NGUITools.SetActive(lab_EquiptAttr, false);
 				switch (_state)
 				{
 					case GuardState.No_Active:
-						NGUITools.SetActive((UIRect)lab_desc, true);
+						NGUITools.SetActive(lab_desc, true);
 						UpdateActiveLab(true);
 						break;
 					case GuardState.Prev_No_Active:
-						NGUITools.SetActive((UIRect)lab_desc, true);
-						NGUITools.SetActive((UIRect)lab_active, true);
+						NGUITools.SetActive(lab_desc, true);
+						NGUITools.SetActive(lab_active, true);
 						lab_active.text = com.game.utils.ColorUtils.GetColorText("[ee0001]", LanguageManager.GetWord("GuardSpriteItem_1700"));
 						com.game.data.SysGuardVo previousVo = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysGuardVo>((uint)guardVO.previous);
 						lab_desc.text = com.game.utils.ColorUtils.GetColorText("[ffffff]", LanguageManager.GetWord("GuardSpriteItem_600") + com.game.utils.ColorUtils.GetColorText("[5e4641]", previousVo.name) + LanguageManager.GetWord("GuardSpriteItem_700"));
 						UpdateActiveLab(true);
 						break;
 					case GuardState.Can_Active:
-						NGUITools.SetActive((UIRect)lab_EquiptAttr, true);
-						NGUITools.SetActive((UIRect)lab_price, true);
-						((UIWidgetContainer)btn_state).SetActive(true);
-						NGUITools.SetActive((UIRect)lab_active, true);
+						NGUITools.SetActive(lab_EquiptAttr, true);
+						NGUITools.SetActive(lab_price, true);
+						btn_state.SetActive(true);
+						NGUITools.SetActive(lab_active, true);
 						btn_state.label.text = LanguageManager.GetWord("GuardSpriteItem_800");
 						lab_active.text = com.game.utils.ColorUtils.GetColorText("[1aba00]", LanguageManager.GetWord("GuardSpriteItem_900"));
 						lab_EquiptAttr.text = com.game.utils.ColorUtils.GetColorText("[ffffff]", LanguageManager.GetWord("GuardSpriteItem_1000")) + com.game.utils.ColorUtils.GetColorText("[5e4641]", equiptAttrStr);
 						UpdateActiveLab(true);
 						break;
 					case GuardState.Active:
-						NGUITools.SetActive((UIRect)lab_EquiptAttr, true);
-						((UIWidgetContainer)btn_state).SetActive(true);
+						NGUITools.SetActive(lab_EquiptAttr, true);
+						btn_state.SetActive(true);
 						btn_state.label.text = LanguageManager.GetWord("GuardSpriteItem_1100");
 						lab_active.text = LanguageManager.GetWord("GuardSpriteItem_1200");
 						lab_EquiptAttr.text = com.game.utils.ColorUtils.GetColorText("[ffffff]", LanguageManager.GetWord("GuardSpriteItem_1300")) + com.game.utils.ColorUtils.GetColorText("[5e4641]", equiptAttrStr);
 						UpdateActiveLab(false);
 						break;
 					case GuardState.Equipt:
-						NGUITools.SetActive((UIRect)lab_EquiptAttr, true);
-						NGUITools.SetActive((UIRect)lab_desc, true);
+						NGUITools.SetActive(lab_EquiptAttr, true);
+						NGUITools.SetActive(lab_desc, true);
 						lab_desc.text = com.game.utils.ColorUtils.GetColorText("[0ea4cf]", LanguageManager.GetWord("GuardSpriteItem_1400"));
 						lab_active.text = LanguageManager.GetWord("GuardSpriteItem_1500");
 						lab_EquiptAttr.text = com.game.utils.ColorUtils.GetColorText("[ffffff]", LanguageManager.GetWord("GuardSpriteItem_1600")) + com.game.utils.ColorUtils.GetColorText("[5e4641]", equiptAttrStr);
@@ -243,7 +243,7 @@ namespace com.game.module.GuardSprite
 			guardDisplay = (com.elrinia.bases.display.GuardDisplay)go;
 			modelSpin.target = guardDisplay.GoBase.transform.GetChild(0);
 			modelSpin.speed = 3f;
-			guardDisplay.GoBase.transform.parent = ((UnityEngine.Component)modelContianer).transform;
+			guardDisplay.GoBase.transform.parent = modelContianer.transform;
 			guardDisplay.GoBase.transform.localPosition = new UnityEngine.Vector3(0f, 150f, 0f);
 			guardDisplay.GoBase.transform.localScale = new UnityEngine.Vector3(200f, 200f, 200f);
 			guardDisplay.effectControler.SetVisible(guardVO.effect == 1);
@@ -344,7 +344,7 @@ namespace com.game.module.Guide
 			{
 				if (player.Controller != null)
 				{
-					((UnityEngine.Behaviour)player.Controller.AiController).enabled = value;
+					player.Controller.AiController.enabled = value;
 				}
 				player.SetPetAIEnabled(value);
 			}
@@ -509,7 +509,7 @@ namespace com.game.module.Guide
 					}
 				}
 			}
-			com.game.module.test.Singleton<GuideView>.Instance.OpenDownGuide(((UnityEngine.Component)GuideScriptManager.Instance.CurrentGuideButton).transform, tip, new EventDelegate.Callback(() =>
+			com.game.module.test.Singleton<GuideView>.Instance.OpenDownGuide(GuideScriptManager.Instance.CurrentGuideButton.transform, tip, new EventDelegate.Callback(() =>
 			{
 				entry.IsRunning = false;
 			}));

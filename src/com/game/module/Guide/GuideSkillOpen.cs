@@ -384,7 +384,7 @@ namespace com.game.module.Guide
         private bool IsSkillCover(ActionDisplay enemy, int skillIndex)
         {
             SysSkillBaseVo sysSkillBaseVo = BaseDataMgr.instance.GetSysSkillBaseVo(AppMap.Instance.me.Controller.SkillController.LearnedSkillList[skillIndex]);
-            SysSkillActionVo sysSkillActionVo = BaseDataMgr.instance.GetSysSkillActionVo((uint)sysSkillBaseVo.skill_group);
+            SysSkillActionVo sysSkillActionVo = BaseDataMgr.instance.GetSysSkillActionVo(sysSkillBaseVo.skill_group);
             this.damage.skillVo = sysSkillBaseVo;
             this.damage.actionVo = sysSkillActionVo;
             this.damage.transform = AppMap.Instance.me.Controller.transform;

@@ -412,7 +412,7 @@ namespace Com.Game.Module.Guild
             {
                 labExpPercent.text = LanguageManager.GetWord("GuildAnimalView_100");
             }
-            expSlider.value = ((float)animalInfo.exp * 1) / (float)animalConfig.exp;
+            expSlider.value = ((float)animalInfo.exp * 1) / animalConfig.exp;
             // Only the first slot feeds without a confirm prompt; slots 2 and 3 ask first. The
             // cost rows must have at least three entries.
             UpdateFeedItem(0, feedObjs[0], LanguageManager.GetWord("GuildAnimalView_200"), animalConfig.contribut[0], 0, animalConfig.cost[0][0], animalConfig.cost[0][1], false);

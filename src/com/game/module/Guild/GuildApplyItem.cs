@@ -58,7 +58,7 @@ public class GuildApplyItem
         memberInfo = info;
         // The level is shown through RoleRebornMode, so it reflects reborn level as well as plain
         // level.
-        labLevel.text = RoleRebornMode.Instance.GetRebornAndLv((int)memberInfo.lvl);
+        labLevel.text = RoleRebornMode.Instance.GetRebornAndLv(memberInfo.lvl);
         vipLevel.spriteName = UIUtils.GetVipSpriteName(memberInfo.vip);
         labName.text = memberInfo.name;
         labJob.text = Assets.Scripts.com.game.consts.PlayerConst.getJobNameById((Assets.Scripts.com.game.consts.PlayerConst.PlayerJobConst)memberInfo.job);

@@ -57,7 +57,7 @@ namespace Com.Game.Module.Guild
             index = i;
             memberInfo = info;
 
-            labLevel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)memberInfo.lvl);
+            labLevel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv(memberInfo.lvl);
             labName.text = memberInfo.name;
             labOffice.text = Singleton<GuildMode>.Instance.GetPositionStr((GuildPosition)memberInfo.position);
             sprVip.spriteName = UIUtils.GetVipSpriteName(memberInfo.vip);

@@ -513,7 +513,7 @@ namespace Com.Game.Module.Guild
                                 // Each clone is reparented under the template's parent, and its
                                 // local transform is reset so the grid lays it out like the
                                 // original. The layer is set to NGUI so the UI camera renders it.
-                                var go = GameObject.Instantiate(memberItemObj) as GameObject;
+                                var go = GameObject.Instantiate(memberItemObj);
                                 go.gameObject.name = memberItemObj.gameObject.name;
                                 go.transform.parent = memberItemObj.transform.parent;
                                 go.transform.localPosition = Vector3.zero;

@@ -109,14 +109,14 @@ namespace Com.Game.Module.Guild
             addMore = FindChild("guildlist/ScrolView/grid/z");
 
             addMore.GetComponent<UIWidgetContainer>().onClick = AddMoreOnClick;
-            ((UIWidgetContainer)btnClose).onClick = CloseOnClick;
-            ((UIWidgetContainer)btnOpenCreate).onClick = OpenCreateClick;
-            ((UIWidgetContainer)btnCreateGuild).onClick = CreateGuildClick;
-            ((UIWidgetContainer)btnOnekeyApply).onClick = OnekeyApplyClick;
-            ((UIWidgetContainer)btnCancelCreate).onClick = CancelCreateClick;
-            ((UIWidgetContainer)btnContactOwner).onClick = ContactOwnerOnClick;
-            ((UIWidgetContainer)btnApplyEnter).onClick = ApplyEnterOnClick;
-            ((UIWidgetContainer)btnFind).onClick = FindOnClick;
+            btnClose.onClick = CloseOnClick;
+            btnOpenCreate.onClick = OpenCreateClick;
+            btnCreateGuild.onClick = CreateGuildClick;
+            btnOnekeyApply.onClick = OnekeyApplyClick;
+            btnCancelCreate.onClick = CancelCreateClick;
+            btnContactOwner.onClick = ContactOwnerOnClick;
+            btnApplyEnter.onClick = ApplyEnterOnClick;
+            btnFind.onClick = FindOnClick;
         }
 
         private void CloseOnClick(GameObject go)

@@ -57,7 +57,7 @@ namespace Com.Game.Module.Guild
                 if (Singleton<SilkRoadMode>.Instance.CanHelpAndTips(true))
                 {
                     // The request is sent only when CanHelpAndTips(true) allows it.
-                    Singleton<SilkRoadControl>.Instance.GetInfo(memberInfo.id, (byte)1);
+                    Singleton<SilkRoadControl>.Instance.GetInfo(memberInfo.id, 1);
                 }
             };
 
@@ -78,7 +78,7 @@ namespace Com.Game.Module.Guild
         {
             index = i;
             memberInfo = info;
-            labLevel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)memberInfo.lvl);
+            labLevel.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv(memberInfo.lvl);
             labName.text = memberInfo.name;
             labOffice.text = Singleton<GuildMode>.Instance.GetPositionStr((GuildPosition)memberInfo.position);
             labJob.text = PlayerConst.getJobNameById((PlayerConst.PlayerJobConst)memberInfo.job);

@@ -272,7 +272,7 @@ namespace Com.Game.Module.Guild
                 case (uint)CalcWayType.X_One_Thousandth_1:
                     // This way stores a value 100 times finer, so it is divided by 100 first.
                     // Integer division: 12345 becomes 123, then 1.23.
-                    result = (int)GetAttrPercent((uint)(value / 100));
+                    result = (int)GetAttrPercent((value / 100));
                     break;
                 case (uint)CalcWayType.Percent_2:
                     result = (int)GetAttrPercent(value);

@@ -124,7 +124,7 @@ namespace Com.Game.Module.Guild
             // Seconds left are TimeExit minus server time, clamped at zero, then shown as mm:ss;
             // 125 seconds shows "02:05". Minutes are not capped at 59.
             int allLeftTime = (int)Singleton<GuildMonsterInvadeMode>.Instance.TimeExit - 
-                (int)com.game.module.SystemData.ServerTime.Instance.Timestamp;
+                com.game.module.SystemData.ServerTime.Instance.Timestamp;
 
             if (allLeftTime < 0)
             {

@@ -169,7 +169,7 @@ namespace Com.Game.Module.Guild
             // The result counts as a win only while the expire timestamp is still in the future.
             // For example, expire 1000 at server time 990 is a win, and at 1000 it is a loss. An
             // expire of 0 is always a loss.
-            if (TimeExit <= 0 || (long)TimeExit <= ServerTime.Instance.Timestamp)
+            if (TimeExit <= 0 || TimeExit <= ServerTime.Instance.Timestamp)
             {
                 IsWin = false;
             }

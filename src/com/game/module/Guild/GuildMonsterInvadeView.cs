@@ -130,7 +130,7 @@ namespace Com.Game.Module.Guild
                 }
                 else
                 {
-                    instance = GameObject.Instantiate(timeGo) as GameObject;
+                    instance = GameObject.Instantiate(timeGo);
                     instance.transform.parent = timeGrid.transform;
                     instance.transform.localPosition = Vector3.zero;
                     instance.transform.localScale = Vector3.one;

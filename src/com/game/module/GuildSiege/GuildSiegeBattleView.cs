@@ -151,7 +151,7 @@ namespace com.game.module.GuildSiege
                     MapTransferVo vo = AppMap.Instance.GetMapPointByMapid(99009);
                     if (vo != null && Singleton<GuildSiegeMode>.Instance.m_CampNum != null)
                     {
-                        MapPointDisplay display = AppMap.Instance.GetMapPoint(vo.id.ToString()) as MapPointDisplay;
+                        MapPointDisplay display = AppMap.Instance.GetMapPoint(vo.id.ToString());
                         if (display != null)
                         {
                             display.ShowRoleNum(string.Format(LanguageManager.GetWord("GuildSiegeBattleView_300"), Singleton<GuildSiegeMode>.Instance.m_CampNum.attNum, Singleton<GuildSiegeMode>.Instance.m_CampNum.attMaxNum, Singleton<GuildSiegeMode>.Instance.m_CampNum.defNum, Singleton<GuildSiegeMode>.Instance.m_CampNum.defMaxNum));

@@ -299,10 +299,10 @@ namespace com.game.module.GuildSiege
 					this.m_NpcDisplay.GoBase.transform.parent = this.m_ModelContianer.transform;
 					this.m_NpcDisplay.GoBase.transform.localPosition = Vector3.zero;
 					// The table's towards value is an angle in degrees around the up axis.
-					this.m_NpcDisplay.GoBase.transform.localRotation = Quaternion.AngleAxis((float) npcVoById.towards, Vector3.up);
+					this.m_NpcDisplay.GoBase.transform.localRotation = Quaternion.AngleAxis(npcVoById.towards, Vector3.up);
 					// Uniform scale from the table. For example, a model_ratio of 2 gives a
 					// localScale of (2, 2, 2).
-					float num = (float) npcVoById.model_ratio;
+					float num = npcVoById.model_ratio;
 					this.m_NpcDisplay.GoBase.transform.localScale = new Vector3(num, num, num);
 				}
 			};

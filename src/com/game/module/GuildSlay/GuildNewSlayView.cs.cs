@@ -742,7 +742,7 @@ namespace com.game.module.GuildSlay
 
             // hpFull must be non-zero for the bar ratio; the same ratio decides which chests
             // SetReward marks as reached.
-            float Value = (float)Singleton<GuildPersonalSlayMode>.Instance.ShowInfo.hp / (float)Singleton<GuildPersonalSlayMode>.Instance.ShowInfo.hpFull;
+            float Value = Singleton<GuildPersonalSlayMode>.Instance.ShowInfo.hp / (float)Singleton<GuildPersonalSlayMode>.Instance.ShowInfo.hpFull;
 
             SetBossValue(Value);
             SetReward(Value);

@@ -177,7 +177,7 @@ namespace com.game.module.GuildSlay
 					}
 					// The loaded asset is not placed directly. A copy is created, so each effect
 					// gets its own instance.
-					obj = (GameObject)UnityEngine.Object.Instantiate(obj);
+					obj = UnityEngine.Object.Instantiate(obj);
 					if (index - 1 != 3)
 					{
 						CommonEffectControler.DoGameObject(obj, UrlUtils.GetSkillEffectUrl(array[index - 1].ToString()));
@@ -241,7 +241,7 @@ namespace com.game.module.GuildSlay
 			}
 			// The bar fills against 30, so a hurt of 15 shows as half full. Values above 30 are
 			// passed through unclamped.
-			this.sliderDamage.value = (float)this.hurtValue / 30f;
+			this.sliderDamage.value = this.hurtValue / 30f;
 			this.labDamage.text = this.hurtValue.ToString();
 		}
 
@@ -338,7 +338,7 @@ namespace com.game.module.GuildSlay
 				UISprite uisprite = FindInChild<UISprite>("ready/reward/" + i + "/Sprite");
 				uisprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
 				// Only the first goods entry of each reward is shown as its icon.
-				SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)sysGuildSlayRewardVo.goods[0]);
+				SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>(sysGuildSlayRewardVo.goods[0]);
 				uisprite.spriteName = dataById.icon.ToString();
 				UILabel uilabel = FindInChild<UILabel>("ready/reward/" + i);
 				uilabel.text = sysGuildSlayRewardVo.hurt + LanguageManager.GetWord("GuildSlayFightView_100");
@@ -398,7 +398,7 @@ namespace com.game.module.GuildSlay
 			{
 				GuildSlayBossHpMsg_98_4 hpMsg = (GuildSlayBossHpMsg_98_4)param;
 				// One ratio drives both HP bars. For example, 250 out of 1000 shows as "25%".
-				float value = (float)hpMsg.hp / (float)hpMsg.hpFull;
+				float value = hpMsg.hp / (float)hpMsg.hpFull;
 				this.sliderHp.value = value;
 				this.sliderHp1.value = value;
 				string text = this.sliderHp.value.ToString("0%");
@@ -429,11 +429,11 @@ namespace com.game.module.GuildSlay
 				SysPriceVo dataById = BaseDataMgr.instance.GetDataById<SysPriceVo>(4798u);
 				// Caps the power-up count at the last price entry so the lookup stays inside the
 				// array.
-				if ((int)this.battleInfo.strenTimes >= dataById.diam.Length)
+				if (this.battleInfo.strenTimes >= dataById.diam.Length)
 				{
 					this.battleInfo.strenTimes = (byte)(dataById.diam.Length - 1);
 				}
-				this.strenMoney = dataById.diam[(int)this.battleInfo.strenTimes];
+				this.strenMoney = dataById.diam[this.battleInfo.strenTimes];
 				this.labStrenMoney.text = this.strenMoney.ToString();
 				this.skillLogic.SetData(this.battleInfo.map);
 			}
@@ -457,7 +457,7 @@ namespace com.game.module.GuildSlay
 					this.MonModel.Controller.ACTControler.SetState(10);
 				}
 				// attackMsg.type starts at 1 and must not exceed the number of effects.
-				GameObject gameObject = this.effects[(int)attackMsg.type - 1];
+				GameObject gameObject = this.effects[attackMsg.type - 1];
 				if (gameObject)
 				{
 					// Turning the effect off and then on restarts particles that were still

@@ -160,7 +160,7 @@ namespace com.game.module.GuildSlay
 			// With no reward in the message, the popup does not open at all.
 			if (msg.reward.Count > 0)
 			{
-				this.goodsId = (uint)msg.reward[0].key;
+				this.goodsId = msg.reward[0].key;
 				this.num = msg.reward[0].val;
 				this.damage = msg.damage;
 				this.star = msg.star;

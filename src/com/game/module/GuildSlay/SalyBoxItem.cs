@@ -121,7 +121,7 @@ namespace com.game.module.GuildSlay
                     }                   
                     else if (prefab != null)
                     {
-                        eff = (GameObject)GameObject.Instantiate(prefab);
+                        eff = GameObject.Instantiate(prefab);
                         com.game.module.effect.CommonEffectControler.DoGameObject(eff, url);
 
                         eff.SetActive(false);

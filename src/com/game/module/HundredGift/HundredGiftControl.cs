@@ -60,7 +60,7 @@ namespace Com.Game.Module.HundredGift
 
             // Only the purchased id is sent back, so the mode marks that gift bought instead of
             // replacing the whole list.
-            Singleton<HundredGiftMode>.Instance.UpdateGiftsInfo((uint)read.id);
+            Singleton<HundredGiftMode>.Instance.UpdateGiftsInfo(read.id);
         }
     }
 }

@@ -335,7 +335,7 @@ namespace com.game.module.IWantStrong
                 }
                 else
                 {
-                    childObj = Object.Instantiate(itemTemplet) as GameObject;
+                    childObj = Object.Instantiate(itemTemplet);
                     childObj.transform.parent = grid.transform;
                     // Reset after reparenting because NGUI layout expects a zero offset and unit
                     // scale. grid.Reposition below sets the final positions.
@@ -629,7 +629,7 @@ namespace com.game.module.IWantStrong
                     ViewManager.CloseAllView();
                     Singleton<CommonMode>.Instance.OpenGoodsGuidePanel(panelId, null, goodsID, voList[index]);
                 };
-                SetStar(childObj, (int)item.star);
+                SetStar(childObj, item.star);
                 num++;
             }
 

@@ -139,7 +139,7 @@ namespace com.game.module.InvestPlan
                     slot.setGoods(data.reward[i].id, 0, true);
                     slot.SetBind(data.reward[i].bind);
                     slot.updateGoodsSprite(true);
-                    slot.setItemCount((uint)data.reward[i].count);
+                    slot.setItemCount(data.reward[i].count);
                     createItemEffect(slot);
 
                     // At one million or more the plain count overflows the slot label, so it is
@@ -218,7 +218,7 @@ namespace com.game.module.InvestPlan
                                 effect = null;
                             }
 
-                            GameObject clone = GameObject.Instantiate(obj) as GameObject;
+                            GameObject clone = GameObject.Instantiate(obj);
                             com.game.module.effect.CommonEffectControler.DoGameObject(clone, strEffectUrl);
                             // The effect takes a layer paired with the slot's layer so it renders
                             // with the UI camera that draws the slot: NGUI slots use Viewport, all

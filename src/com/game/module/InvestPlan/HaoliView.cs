@@ -187,7 +187,7 @@ namespace com.game.module.InvestPlan
 								UnityEngine.Object.Destroy(effect);
 								effect = null;
 							}
-							GameObject gameObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
+							GameObject gameObject = UnityEngine.Object.Instantiate(prefab);
 							CommonEffectControler.DoGameObject(gameObject, assetUrl);
 							// The effect is put on the layer that draws over the slot's own layer.
 							// Without this it would be culled by a different camera.
@@ -238,7 +238,7 @@ namespace com.game.module.InvestPlan
 				}
 				else
 				{
-					Singleton<InvestPlanControl>.Instance.GetHaoliReward(Singleton<HaoliView>.Instance.activityInfo.id, (uint)this.giftData.index);
+					Singleton<InvestPlanControl>.Instance.GetHaoliReward(Singleton<HaoliView>.Instance.activityInfo.id, this.giftData.index);
 					Singleton<WaitingView>.Instance.DelayOpenView(new Button[]
 					{
 						this.btnGet
@@ -247,7 +247,7 @@ namespace com.game.module.InvestPlan
 			}
 			else
 			{
-				Singleton<InvestPlanControl>.Instance.GetHaoliReward(Singleton<HaoliView>.Instance.activityInfo.id, (uint)this.giftData.index);
+				Singleton<InvestPlanControl>.Instance.GetHaoliReward(Singleton<HaoliView>.Instance.activityInfo.id, this.giftData.index);
 				Singleton<WaitingView>.Instance.DelayOpenView(new Button[]
 				{
 					this.btnGet
@@ -432,7 +432,7 @@ namespace com.game.module.InvestPlan
 			int dataCount = this.activityInfo.data.Count;
 			for (int i = 0; i < dataCount - itemCount; i++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.itemMode) as GameObject;
+				GameObject gameObject = UnityEngine.Object.Instantiate(this.itemMode);
 				HaoliItem haoliItem = new HaoliItem(gameObject);
 				gameObject.transform.name = this.itemMode.transform.name;
 				gameObject.transform.parent = this.itemMode.transform.parent;

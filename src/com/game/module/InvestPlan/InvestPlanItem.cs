@@ -169,7 +169,7 @@ public class InvestPlanItem
                             UnityEngine.Object.Destroy(effect);
                             effect = null;
                         }
-                        GameObject newEffect = Object.Instantiate(prefab) as GameObject;
+                        GameObject newEffect = Object.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(newEffect, url);
                         // Items under the NGUI layer get their effect on Viewport; any other layer
                         // puts it on TopUI.

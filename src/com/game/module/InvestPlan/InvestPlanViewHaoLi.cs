@@ -142,7 +142,7 @@ namespace com.game.module.InvestPlan
             foreach (GameObject go in labHaoliToggle)
             {
                 // Shows the red dot on tabs whose gift has a reward waiting.
-                NGUITools.FindChild(go, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.CheckHaoliTips((uint)ushort.Parse(go.name)));
+                NGUITools.FindChild(go, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.CheckHaoliTips(ushort.Parse(go.name)));
             }
         }
 

@@ -263,7 +263,7 @@ namespace com.game.module.InvestPlan {
             foreach (GameObject go in labPlanToggle)
             {
                 // The tab name is parsed as a ushort, so plan ids must fit in 0–65535.
-                NGUITools.FindChild(go, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.HasInvestPlanReward((uint)ushort.Parse(go.name)));
+                NGUITools.FindChild(go, "hhhd").SetActive(Singleton<InvestPlanMode>.Instance.HasInvestPlanReward(ushort.Parse(go.name)));
             }
         }
 

@@ -142,7 +142,7 @@ namespace com.game.module.InvestPlan
                                 GameObject.Destroy(goEffect);
                                 goEffect = null;
                             }
-                            GameObject objEffect = GameObject.Instantiate(prefab) as GameObject;
+                            GameObject objEffect = GameObject.Instantiate(prefab);
                             module.effect.CommonEffectControler.DoGameObject(objEffect, url);
                             switch (LayerMask.LayerToName(item.gameObject.layer))
                             {

@@ -104,7 +104,7 @@ namespace com.game.module.InvestPlan
             }
             else
             {
-                this.labTime.text = string.Format("[5e4641]{0}[-]", string.Format(LanguageManager.GetWord("PayTopList_100"), string.Format("[ee0001]{0}[-]", TimeUtil.GetTimemmddHhmm((uint)pprAcitity.startTime)), string.Format("[ee0001]{0}[-]", TimeUtil.GetTimemmddHhmm((uint)pprAcitity.endTime))));
+                this.labTime.text = string.Format("[5e4641]{0}[-]", string.Format(LanguageManager.GetWord("PayTopList_100"), string.Format("[ee0001]{0}[-]", TimeUtil.GetTimemmddHhmm(pprAcitity.startTime)), string.Format("[ee0001]{0}[-]", TimeUtil.GetTimemmddHhmm(pprAcitity.endTime))));
             }
 
             this.labCount.text = pprAcitity.myDiam.ToString();
@@ -244,7 +244,7 @@ namespace com.game.module.InvestPlan
                                 sub_itemTmp = null;
                             }
 
-                            GameObject go = UnityEngine.Object.Instantiate(obj) as GameObject;
+                            GameObject go = UnityEngine.Object.Instantiate(obj);
 
                             /**特效控制*/
                             CommonEffectControler.DoGameObject(go, url);

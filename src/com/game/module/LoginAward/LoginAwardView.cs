@@ -138,7 +138,7 @@ namespace com.game.module.LoginAward
 			uint sysItemId = (uint)StringUtils.GetStringToInt(petSignVo.goods)[0];
 			uint trumpId = (uint)StringUtils.GetStringToInt(BaseDataMgr.instance.GetDataById<SysItemVo>(sysItemId).other)[0];
 			sysPetItem = BaseDataMgr.instance.GetDataById<SysItemVo>(sysItemId);
-			trumpModelVo = TrumpLogic.CreateTrumpVo(trumpId, (ushort)1, (byte)0, (ushort)0);
+			trumpModelVo = TrumpLogic.CreateTrumpVo(trumpId, 1, 0, 0);
 		}
 
 		void initView()
@@ -231,7 +231,7 @@ namespace com.game.module.LoginAward
 				}
 				else
 				{
-					item = GameObject.Instantiate(gunziItem) as GameObject;
+					item = GameObject.Instantiate(gunziItem);
 					item.transform.parent = gunziItemGrid.transform;
 					item.transform.localPosition = Vector3.zero;
 					item.transform.localScale = Vector3.one;
@@ -270,7 +270,7 @@ namespace com.game.module.LoginAward
 				SysSignVo signVo = BaseDataMgr.instance.GetDataById<SysSignVo>((uint)Singleton<LoginAwardMode>.Instance.signInfo.times);
 				string[] item = StringUtils.GetValueListFromString(signVo.goods,',');
 				uint goodsId = uint.Parse(item[0]);
-				Singleton<TipsManager>.Instance.openTipsByGoodsId(goodsId,signItemContainerList[(int)times - 1], PopupRule.A_AutoRule, null);
+				Singleton<TipsManager>.Instance.openTipsByGoodsId(goodsId,signItemContainerList[times - 1], PopupRule.A_AutoRule, null);
 			}
 			else if(currentState == 1)
 			{
@@ -279,7 +279,7 @@ namespace com.game.module.LoginAward
 			else if(currentState == 2)
 			{
 				// State 2 points at the next day's slot, index times, which must be below 30.
-				signItemContainerList[(int)times].onPress = null;
+				signItemContainerList[times].onPress = null;
 			}
 		}
 		void setBottomGrid(){
@@ -636,7 +636,7 @@ namespace com.game.module.LoginAward
 			pet.GoBase.transform.parent = FindChild("right/modeContianer").transform;
 			pet.GoBase.transform.localPosition = new Vector3(0,0,0);
 			pet.GoBase.transform.localRotation = Quaternion.Euler(pet.GoBase.transform.localRotation.x,trumpModelVo.SysTrump.show_angle,pet.GoBase.transform.localRotation.z);
-			pet.GoBase.transform.localScale = new Vector3((float)trumpModelVo.SysTrump.model_radio2,(float)trumpModelVo.SysTrump.model_radio2,(float)trumpModelVo.SysTrump.model_radio2);
+			pet.GoBase.transform.localScale = new Vector3(trumpModelVo.SysTrump.model_radio2,trumpModelVo.SysTrump.model_radio2,trumpModelVo.SysTrump.model_radio2);
 
 			NGUITools.SetLayer(pet.GoBase,LayerMask.NameToLayer("Mode"));
 			// The collider is turned off so the model does not block clicks meant for the drag

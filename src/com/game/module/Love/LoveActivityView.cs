@@ -379,7 +379,7 @@ namespace com.game.module.Love
                     }
                     else
                     {
-                        obj = GameObject.Instantiate(leftItemObj) as GameObject;
+                        obj = GameObject.Instantiate(leftItemObj);
                         obj.transform.parent = leftGrid.transform;
                         obj.transform.localPosition = Vector3.zero;
                         obj.transform.localScale = Vector3.one;

@@ -133,7 +133,7 @@ namespace com.game.module.Love
                 RoleDisplay RoleModel = new RoleDisplay();
                 // Models load asynchronously. LoadRoleImage decides in the callback whether the
                 // result is still wanted.
-                RoleModel.CreateRole((int)MeVo.instance.job, MeVo.instance.WeaponId, MeVo.instance.WeaponStar, MeVo.instance.fashionId, 0, MeVo.instance.WingId, 0, new Com.Game.Module.Role.ModelControl(delegate (GameObject obj)
+                RoleModel.CreateRole(MeVo.instance.job, MeVo.instance.WeaponId, MeVo.instance.WeaponStar, MeVo.instance.fashionId, 0, MeVo.instance.WingId, 0, new Com.Game.Module.Role.ModelControl(delegate (GameObject obj)
                 {
                     this.LoadRoleImage(RoleModel, obj);
                 }), 1, false, false);
@@ -153,7 +153,7 @@ namespace com.game.module.Love
             List<PRoleAttr> otherAttrLove = com.game.module.test.Singleton<RoleMode>.Instance.otherAttrLove;
             this.RoleName.text = otherAttrLove[0].name;
             RoleDisplay RoleModel = new RoleDisplay();
-            RoleModel.CreateRole((int)otherAttrLove[0].job, otherAttrLove[0].weapon, (byte)otherAttrLove[0].weaponStar, otherAttrLove[0].fashion, 0, otherAttrLove[0].wing, 0, new Com.Game.Module.Role.ModelControl(delegate (GameObject obj)
+            RoleModel.CreateRole(otherAttrLove[0].job, otherAttrLove[0].weapon, otherAttrLove[0].weaponStar, otherAttrLove[0].fashion, 0, otherAttrLove[0].wing, 0, new Com.Game.Module.Role.ModelControl(delegate (GameObject obj)
             {
                 this.LoadRoleImage(RoleModel, obj);
             }), 1, false, false);

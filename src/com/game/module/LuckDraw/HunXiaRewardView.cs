@@ -287,7 +287,7 @@ namespace Com.Game.Module.LuckDraw
                     for (int i = 0; i < rewardNum; i++)
                     {
                         int idx = rewardNum - i - 1;
-                        _effectBackgroundGo = Object.Instantiate(obj) as GameObject;
+                        _effectBackgroundGo = Object.Instantiate(obj);
 
                         // On a missing instance or child the loop stops, so later slots get no
                         // background effect.

@@ -84,7 +84,7 @@ namespace Com.Game.Module.LuckDraw
 
         protected override void Init()
         {
-            ((UIWidgetContainer)this.FindInChild<Button>("btn_close")).onClick = delegate(GameObject go)
+            this.FindInChild<Button>("btn_close").onClick = delegate(GameObject go)
             {
                 // The draw view is shown again before this one closes, so returning lands back on
                 // it.
@@ -186,7 +186,7 @@ namespace Com.Game.Module.LuckDraw
             time_end = Singleton<LuckDrawMode>.Instance.Time_End;
 
             uint _wingId = Singleton<LuckDrawMode>.Instance.Wing_Id;
-            SysItemVo _mSysItemVo = (SysItemVo)BaseDataMgr.instance.getGoodsVo(_wingId);
+            SysItemVo _mSysItemVo = BaseDataMgr.instance.getGoodsVo(_wingId);
             // The item's other field must hold a numeric wing id, otherwise uint.Parse throws and
             // the rest of this refresh is skipped.
             wingId = uint.Parse(_mSysItemVo.other);
@@ -285,7 +285,7 @@ namespace Com.Game.Module.LuckDraw
         {
             // Loading finishes later, so the view may already be gone. Unity's overloaded null
             // check catches a destroyed object.
-            if ((UnityEngine.Object)this.gameObject == (UnityEngine.Object)null)
+            if (this.gameObject == null)
                 return;
             this.modelSpin.target = this.RoleModel.GoBase.transform;
             this.modelSpin.speed = 3f;

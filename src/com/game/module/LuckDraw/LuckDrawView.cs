@@ -591,7 +591,7 @@ namespace Com.Game.Module.LuckDraw
                 trump3 = null;
             }
 
-            trump3 = loadTrumpModel((uint)Singleton<LuckDrawMode>.Instance.HunXiaInfo.weekHot, FindChild("part3/modelContainer"));
+            trump3 = loadTrumpModel(Singleton<LuckDrawMode>.Instance.HunXiaInfo.weekHot, FindChild("part3/modelContainer"));
         }
 
         PetDisplay loadTrumpModel(uint trumpId, GameObject parent)

@@ -190,7 +190,7 @@ namespace com.game.module.Mall
                 labDesc.text = plGoods.describe;
             }
 
-            SysItemVo itemData = BaseDataMgr.instance.GetDataById<SysItemVo>(plGoods.items[0].id) as SysItemVo;
+            SysItemVo itemData = BaseDataMgr.instance.GetDataById<SysItemVo>(plGoods.items[0].id);
             if (itemData != null)
             {
                 // A display string longer than one character is read as "type,id"; the first
@@ -208,8 +208,8 @@ namespace com.game.module.Mall
                 isDisPlay = false;
             }
 
-            isShowPreview = GoodsConst.isShowPreview((uint)plGoods.items[0].id);
-            isColorChange = GoodsConst.IsNameColorChangeCard((uint)plGoods.items[0].id);
+            isShowPreview = GoodsConst.isShowPreview(plGoods.items[0].id);
+            isColorChange = GoodsConst.IsNameColorChangeCard(plGoods.items[0].id);
             labelPreViewGo.SetActive(false);
             // Detaches the name label from colour cycling left over from a previous open before
             // any preview decides to attach it again.
@@ -436,7 +436,7 @@ namespace com.game.module.Mall
             {
                 if (BuyNum >= newCount)
                 {
-                    BuyNum = (int)newCount;
+                    BuyNum = newCount;
                     bar.value = 1f;
                 }
                 else
@@ -489,7 +489,7 @@ namespace com.game.module.Mall
             {
                 if (BuyNum >= newCount)
                 {
-                    BuyNum = (int)newCount;
+                    BuyNum = newCount;
                     bar.value = 1f;
                 }
                 else

@@ -693,7 +693,7 @@ namespace com.game.module.Mall
                                 GameObject.Destroy(effect);
                                 effect = null;
                             }
-                            GameObject clone = GameObject.Instantiate(prefab) as GameObject;
+                            GameObject clone = GameObject.Instantiate(prefab);
 							CommonEffectControler.DoGameObject(clone, url);
                             // The layer follows the view root's layer so the effect renders with
                             // the camera that draws this panel.

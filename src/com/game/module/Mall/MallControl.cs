@@ -113,7 +113,7 @@ namespace com.game.module.Mall
             Singleton<MallMode>.Instance.PushGoodsPage = MallPushGoodsMsg_.page;
             // The server sends a countdown in seconds; adding Time.time turns it into an absolute
             // game time, e.g. 30 received at time 100 gives 130.
-            Singleton<MallMode>.Instance.PushGoodsCountdown = (float)MallPushGoodsMsg_.countdown + Time.time;
+            Singleton<MallMode>.Instance.PushGoodsCountdown = MallPushGoodsMsg_.countdown + Time.time;
         }
         private void Fun_15_3(INetData data)
         {

@@ -185,7 +185,7 @@ namespace com.game.module.Mall
 				}
 				if (_buyNum > newCount)
 				{
-					_buyNum = (int)newCount;
+					_buyNum = newCount;
 				}
 				if (_buyNum <= 0)
 				{

@@ -208,7 +208,7 @@ namespace com.game.module.Mall
 						itemContainer.setGoods(oid, 0u, true);
 						itemContainer.setItemCount(count, true, false);
 						itemContainer.updateGoodsSprite(true);
-						((Component)itemContainer).gameObject.SetActive(true);
+						itemContainer.gameObject.SetActive(true);
                     }
 					spIconCur.spriteName = (spIconOld.spriteName = StoreShopConst.getMoneyIconByMoneyType((StoreShopConst.MoneyType)plGoods.moneyType));
 					spIconCur.MakePixelPerfect();
@@ -296,7 +296,7 @@ namespace com.game.module.Mall
 				}
 				else
 				{
-					gameObject = UnityEngine.Object.Instantiate(this.gunzi) as GameObject;
+					gameObject = UnityEngine.Object.Instantiate(this.gunzi);
 					gameObject.transform.parent = gunziGrid.transform;
 					gameObject.transform.localPosition = Vector3.zero;
 					gameObject.transform.localScale = Vector3.one;
@@ -415,7 +415,7 @@ namespace com.game.module.Mall
 				}
 				else
 				{
-					gameObject = UnityEngine.Object.Instantiate(this.baseGridItem) as GameObject;
+					gameObject = UnityEngine.Object.Instantiate(this.baseGridItem);
 					gameObject.transform.parent = grid.transform;
 					gameObject.transform.localPosition = Vector3.zero;
 					gameObject.transform.localScale = Vector3.one;
@@ -542,7 +542,7 @@ namespace com.game.module.Mall
 					
 					if (prefab != null)
 					{
-                        GameObject newEffect = MonoBehaviour.Instantiate(prefab) as GameObject;
+                        GameObject newEffect = MonoBehaviour.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(newEffect, url);
                         newEffect.SetActive(false);
 	                    newEffect.name = "effect";
@@ -575,7 +575,7 @@ namespace com.game.module.Mall
 						
 						if (prefab != null)
 						{
-                            GameObject newEffect = MonoBehaviour.Instantiate(prefab) as GameObject;
+                            GameObject newEffect = MonoBehaviour.Instantiate(prefab);
                             CommonEffectControler.DoGameObject(newEffect, url);
 							newEffect.SetActive(false);
 							newEffect.name = "effect";
@@ -712,8 +712,8 @@ namespace com.game.module.Mall
                 // countdowns.
                 updateTime += delegate()
                 {
-                    if (ServerTime.Instance.Timestamp < (long)plGoods.endTime)
-                        txtTime.text = TimeUtil.GetTimeHhmmss((int)((long)plGoods.endTime - ServerTime.Instance.Timestamp));
+                    if (ServerTime.Instance.Timestamp < plGoods.endTime)
+                        txtTime.text = TimeUtil.GetTimeHhmmss((int)(plGoods.endTime - ServerTime.Instance.Timestamp));
                     else
                         txtTime.text = string.Empty;
                 };

@@ -40,7 +40,7 @@ namespace Com.Game.Module.Manager
 					itemContainerPrefab = prefab;
 				});
 			}
-			return Object.Instantiate(itemContainerPrefab) as GameObject;
+			return Object.Instantiate(itemContainerPrefab);
 		}
 
 		public void InitItem(Component cell, uint id, ItemType type, bool showJobIcon = true, bool noPool = false)

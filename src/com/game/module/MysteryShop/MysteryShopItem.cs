@@ -54,7 +54,7 @@ namespace Com.Game.Module.MysteryShop
             {
                 // The countdown uses the shop's expire value, so every item in one shop ends at
                 // the same moment.
-                if ((((long) this.ShopInfo.expire) - ServerTime.Instance.Timestamp) > 0L)
+                if (((this.ShopInfo.expire) - ServerTime.Instance.Timestamp) > 0L)
                 {
                     this.LastTime.text = GetTimeMmss((int) (this.ShopInfo.expire - ServerTime.Instance.Timestamp));
                 }

@@ -145,7 +145,7 @@ namespace com.game.module.NpcDialog
                         btn.SetActive(true);
                         // Shown buttons are stacked 65 units apart by count, not by index, so
                         // skipped entries leave no gaps.
-                        btn.transform.localPosition = new Vector3(0, (float)(0x41 * shownCount), 0);
+                        btn.transform.localPosition = new Vector3(0, (0x41 * shownCount), 0);
                         btn.label.text = limitVo.name;
                         this.BtnChange(btn, limitVo);
                         btn.onClick = new UIWidgetContainer.VoidDelegate(this.onFunctionClick);

@@ -149,11 +149,11 @@ namespace Com.Game.Module.OffHook
             }
             PKeyValue keyValue = FindExpAddItem(keyId);
 
-            uint addedTime = (uint)(keyValue == null ? 0 : keyValue.val);
+            uint addedTime = (keyValue == null ? 0 : keyValue.val);
 
             // Remaining time not covered by this boost, divided by one item's seconds, e.g. (7200
             // - 3600) / 1800 = 2.
-            uint currCount = (uint)((long)(info.remainTime - addedTime) / itemAddExp);
+            uint currCount = (uint)((info.remainTime - addedTime) / itemAddExp);
 
             return currCount;
         }
@@ -178,7 +178,7 @@ namespace Com.Game.Module.OffHook
             }
             PKeyValue keyValue = FindExpAddItem(keyId);
 
-            return (uint)(keyValue == null ? 0 : keyValue.val);
+            return (keyValue == null ? 0 : keyValue.val);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace Com.Game.Module.OffHook
 
             // Scans from the last table row down and returns the first row whose lvl the player
             // has reached, so rows are expected in ascending level order.
-            for (int i = (int) (list.Count - 1); i >= 0; i--)
+            for (int i = (list.Count - 1); i >= 0; i--)
             {
                 if (MeVo.instance.Level >= list[i].lvl )
                 {

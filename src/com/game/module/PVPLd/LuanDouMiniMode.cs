@@ -159,7 +159,7 @@ namespace com.game.module.PVPLd
                     //更换称号（称号取逻辑写在Mode中）
                     if (titleList.Count > bInfo.kill)
                     {
-                        Singleton<PVPLuanDouMode>.Instance.MyTitle = titleList[(int)bInfo.kill].id;
+                        Singleton<PVPLuanDouMode>.Instance.MyTitle = titleList[bInfo.kill].id;
                         Singleton<PVPLuanDouMode>.Instance.DataUpdate(1004);
                     }
 

@@ -59,7 +59,7 @@ namespace com.game.module.PVPLd
                 Singleton<PVPLuanDouMode>.Instance.ShowTips = true;
                 // stateMsg.time is read as the seconds left, e.g. 300 from a server time of
                 // 12:00:00 gives an end of 12:05:00.
-                time = time.AddSeconds((double) stateMsg.time);
+                time = time.AddSeconds(stateMsg.time);
                 Singleton<PVPLuanDouMode>.Instance.ActOverDate = time;
             }
             else
@@ -236,7 +236,7 @@ namespace com.game.module.PVPLd
                 }
                 else
                 {
-                    ErrorCodeManager.ShowError((ushort) startMsg.code);
+                    ErrorCodeManager.ShowError(startMsg.code);
                 }
             }
             else if (!MapParser.Instance.IsLuanDou)
@@ -260,7 +260,7 @@ namespace com.game.module.PVPLd
             cancelMsg.read(data.GetMemoryStream());
             if (cancelMsg.code != 0)
             {
-                ErrorCodeManager.ShowError((ushort) cancelMsg.code);
+                ErrorCodeManager.ShowError(cancelMsg.code);
             }
         }
 
@@ -276,7 +276,7 @@ namespace com.game.module.PVPLd
             rewardMsg.read(data.GetMemoryStream());
             if (rewardMsg.code != 0)
             {
-                ErrorCodeManager.ShowError((ushort) rewardMsg.code);
+                ErrorCodeManager.ShowError(rewardMsg.code);
             }
             else
             {

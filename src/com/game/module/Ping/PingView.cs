@@ -83,7 +83,7 @@ namespace com.game.module.Ping
             {
                 int charge = int.Parse(strArray[0]);
                 int maxCharge = int.Parse(strArray[1]);
-                this.current = ((float) charge) / ((float) maxCharge);
+                this.current = (charge) / ((float) maxCharge);
             }
             this.SetCurrentBatteryUI();
         }
@@ -119,10 +119,10 @@ namespace com.game.module.Ping
                 // 320.
                 uint delayMs = (uint) (global::com.game.module.test.Singleton<global::com.game.module.login.LoginControl>.Instance.getLastDelayTime() * 1000f);
                 // Capped at 2000 ms; a lost connection is forced to the same 2000 ms.
-                delayMs = Math.Min(delayMs, (uint) 0x7d0);
+                delayMs = Math.Min(delayMs, 0x7d0);
                 if ((global::com.game.AppNet.main != null) && !global::com.game.AppNet.main.connected)
                 {
-                    delayMs = (uint) 0x7d0;
+                    delayMs = 0x7d0;
                 }
                 int signalLevel = 1;
                 // Level 5 for delays up to 250 ms or during the grace window, 4 up to 500, 3 up to

@@ -216,7 +216,7 @@ namespace com.game.module.PowerStar {
                 Vector3 posInitial = item.view.transform.localPosition;
                 // Keeps each item's x and picks a new random y in [-122, 0). Random.Range with
                 // ints excludes the upper bound, so the item never lands exactly at 0.
-                Vector3 pos = new Vector3(posInitial.x, (float)UnityEngine.Random.Range(-122, 0), 0);
+                Vector3 pos = new Vector3(posInitial.x, UnityEngine.Random.Range(-122, 0), 0);
                 // The first fill snaps items into place so the screen doesn't open with a slide.
                 // Every later update tweens over one second with ease-in.
                 if (isFirst) {

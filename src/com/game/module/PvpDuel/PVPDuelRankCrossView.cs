@@ -78,7 +78,7 @@ namespace Com.Game.Module.PvpDuel
 		{
 			this.init = false;
 			UIWidgetContainer closeButton = this.FindInChild<Button>("btn_close");
-			closeButton.onClick = (UIWidgetContainer.VoidDelegate)delegate(GameObject obj)
+			closeButton.onClick = delegate(GameObject obj)
 			{
 				this.CloseView();
 			};
@@ -136,7 +136,7 @@ namespace Com.Game.Module.PvpDuel
 				{
 					// Only the reply for the page right after the one held is accepted; stale or
 					// repeated replies are ignored, so pages are appended strictly in order.
-					if ((int)(this.RankMsg.page + 1) != (int)result.page)
+					if ((this.RankMsg.page + 1) != result.page)
 					{
 						return;
 					}
@@ -162,7 +162,7 @@ namespace Com.Game.Module.PvpDuel
 			this.moreLab.SetActive(this.RankMsg.page < this.RankMsg.pageSum);
 			if (this.RankMsg.list.Count > 0)
 			{
-				for (int i = 0; i < (int)this.RankMsg.list.Count; i++)
+				for (int i = 0; i < this.RankMsg.list.Count; i++)
 				{
 					this.ItemCount++;
 					// Rows are named by rank padded to three digits, e.g. rank 7 becomes "007";

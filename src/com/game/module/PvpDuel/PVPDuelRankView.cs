@@ -82,7 +82,7 @@ namespace Com.Game.Module.PvpDuel
 		protected override void Init()
 		{
 			UIWidgetContainer closeButton = this.FindInChild<Button>("btn_close");
-			closeButton.onClick = (UIWidgetContainer.VoidDelegate)delegate(GameObject obj)
+			closeButton.onClick = delegate(GameObject obj)
 			{
 				this.CloseView();
 			};
@@ -262,7 +262,7 @@ namespace Com.Game.Module.PvpDuel
 			int[] rewardValues = StringUtils.GetArrayStringToInt(vo.goods_reward);
 			// goods_reward is read as flat id/count pairs, so 5 numbers give 2 rewards and the odd
 			// one is ignored.
-			int rewardCount = (int)((float)rewardValues.Length / 2f);
+			int rewardCount = (int)(rewardValues.Length / 2f);
 			for (int i = 0; i < rewardCount; i++)
 			{
 				ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(item, "btn_item" + (i + 1))).initContainer();

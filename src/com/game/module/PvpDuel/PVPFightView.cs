@@ -249,7 +249,7 @@ namespace Com.Game.Module.PvpDuel
             }
             vserHealthLabel.text = curHp + "/" + hp;
             // If max hp is 0, the float division gives NaN or infinity as the slider target.
-            TweenSlider.Begin(vserSldHp.gameObject, 0.5f, (float) curHp/(float) hp);
+            TweenSlider.Begin(vserSldHp.gameObject, 0.5f, curHp/(float) hp);
         }
 
         public void UpdateVserMagic(int curMp, int mp)
@@ -259,7 +259,7 @@ namespace Com.Game.Module.PvpDuel
                 curMp = 0;
             }
             vserMagicLabel.text = curMp + "/" + mp;
-            TweenSlider.Begin(vserSldMagic.gameObject, 0.5f, (float) curMp/(float) mp);
+            TweenSlider.Begin(vserSldMagic.gameObject, 0.5f, curMp/(float) mp);
         }
 
         public override void Update()

@@ -51,7 +51,7 @@ namespace com.game.module.hud
             {
                 return null;
             }
-            GameObject go = Object.Instantiate(template.gameObject) as GameObject;
+            GameObject go = Object.Instantiate(template.gameObject);
             go.name = name;
             go.transform.parent = parent;
             go.SetActive(true);

@@ -182,7 +182,7 @@ namespace com.game.module.main
 
                 // The clone copies the template's current name and state; both are overwritten in
                 // the layout loop below.
-                GameObject go = UnityEngine.Object.Instantiate(btnObj) as GameObject;
+                GameObject go = UnityEngine.Object.Instantiate(btnObj);
                 go.gameObject.name = btnObj.gameObject.name;
                 go.transform.parent = btnObj.transform.parent.transform;
                 go.transform.localPosition = Vector3.zero;

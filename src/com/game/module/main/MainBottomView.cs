@@ -470,7 +470,7 @@ namespace com.game.module.main
         private void PaiMaiOnClick(GameObject go)
         {
             ViewManager.CloseAllView(false);
-            Singleton<AuctionView>.Instance.OpenView((byte)1);
+            Singleton<AuctionView>.Instance.OpenView(1);
         }
 
         public override void Update()
@@ -993,7 +993,7 @@ namespace com.game.module.main
             // Sets the fly target NPC and its function before flying. With the last argument true,
             // arrival is expected to trigger that function.
             Singleton<MapMode>.Instance.mapFlyVo = new MapFlyVo((uint)npcvo.npcId,
-                   (uint)npcvo.mapid, 0, 0, (uint)(NpcFuncType.JIU_GUAN_CHA_ZHAO));
+                   npcvo.mapid, 0, 0, (uint)(NpcFuncType.JIU_GUAN_CHA_ZHAO));
             Singleton<MapControl>.Instance.FlyToMap(npcvo.mapid, 60, 85, false, null, true);
             Singleton<MarryMode>.Instance.isShowhunyanTips = false;
             Go_hunyanTips.gameObject.SetActive(false);

@@ -72,7 +72,7 @@ namespace com.game.module.main
             {
                 AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("40701"), obj =>
                 {
-                    seqEffect = UnityEngine.Object.Instantiate(obj) as GameObject;
+                    seqEffect = UnityEngine.Object.Instantiate(obj);
                     // Parenting to the countdown sprite and copying its layer keeps the effect
                     // drawn by the same UI camera as the bar.
                     seqEffect.transform.parent = sliderTime.transform;

@@ -244,7 +244,7 @@ namespace com.game.module.main
                         effectGo = null;
                     }
 
-                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab);
                     CommonEffectControler.DoGameObject(go, url);
                     // Effects under an NGUI-layer parent render on Viewport. All others go on
                     // TopUI.

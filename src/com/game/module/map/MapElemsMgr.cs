@@ -184,7 +184,7 @@ namespace com.game.module.map
         {
             isWaitingMonsterBorn = false;
             // Wave 0 has no barrier point, so its monsters spawn straight away.
-            if ((int)MeVo.instance.monWave == 0)
+            if (MeVo.instance.monWave == 0)
             {
                 CopyMode.Instance.StartCopyMonsterBorn();
             }

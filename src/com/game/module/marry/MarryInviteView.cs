@@ -105,7 +105,7 @@ namespace com.game.module.marry {
 			// "Load more" row for guild members; shown only while more pages remain.
 			addMore = FindChild("panel0/scroll/grid/z");
 			addMore.SetActive(false);
-			UIWidgetContainer c = (UIWidgetContainer)addMore.GetComponent<UIWidgetContainer>();
+			UIWidgetContainer c = addMore.GetComponent<UIWidgetContainer>();
 			c.onClick = AddMoreOnClick;
 			
 			// Both panels start hidden until a toggle turns one on.

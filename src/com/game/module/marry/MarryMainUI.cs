@@ -58,13 +58,13 @@ namespace com.game.module.marry
             btnBeibao.onClick = BagOnClick;
             
             var priceData = BaseDataMgr.instance.GetDataById<SysPriceVo>(4510u);
-            var _temp = priceData.diam as uint[];
+            var _temp = priceData.diam;
             // Fireworks prices are kept as the whole pair array, because GetFireDiam and
             // GetFireType walk it by use count. Candy keeps only the last element of its own price
             // row.
             fireDiam = _temp;
             priceData = BaseDataMgr.instance.GetDataById<SysPriceVo>(4509u);
-            _temp = priceData.diam as uint[];
+            _temp = priceData.diam;
             sprinkleDiam = _temp[_temp.Length - 1];
             FindInChild<Button>("topright/btn_zanting").onClick = (obj) =>
             {
@@ -229,7 +229,7 @@ namespace com.game.module.marry
                 {
                     // Casts to int so an unsigned difference goes into the signed counter.
                     // OnFireworks treats 0 or less as "none left".
-                    fireTimes = (int)(msg.totalTimes - msg.useTimes);
+                    fireTimes = (msg.totalTimes - msg.useTimes);
                 }
                 NGUITools.FindInChild<UILabel>(btn_fireworks.gameObject, "times").text = fireTimes.ToString();
                 var fireDiamTemp = GetFireDiam();

@@ -120,7 +120,7 @@ namespace com.game.module.marry
                             }
                             else
                             {
-                                obj = UnityEngine.Object.Instantiate(temp) as UnityEngine.GameObject;
+                                obj = UnityEngine.Object.Instantiate(temp);
                                 obj.transform.parent = grid.transform;
                                 obj.transform.localPosition = Vector3.zero;
                                 obj.transform.localScale = Vector3.one;
@@ -145,7 +145,7 @@ namespace com.game.module.marry
                             }
                             else
                             {
-                                obj = UnityEngine.Object.Instantiate(temp) as UnityEngine.GameObject;
+                                obj = UnityEngine.Object.Instantiate(temp);
                                 obj.transform.parent = grid.transform;
                                 obj.transform.localPosition = Vector3.zero;
                                 obj.transform.localScale = Vector3.one;

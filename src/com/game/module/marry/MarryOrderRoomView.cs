@@ -199,7 +199,7 @@ namespace com.game.module.marry
         {
             // Ordering needs both a theme and a type. If either is still 0, the player is sent to
             // the type screen instead, and this view closes.
-            if ((int)Singleton<MarryMode>.Instance.m_MarryTheme == 0 || Singleton<MarryMode>.Instance.m_MarryType == 0)
+            if (Singleton<MarryMode>.Instance.m_MarryTheme == 0 || Singleton<MarryMode>.Instance.m_MarryType == 0)
             {
                 Singleton<MarryOrderTypeView>.Instance.OpenView();
                 CloseView();

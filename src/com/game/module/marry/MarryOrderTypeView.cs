@@ -84,7 +84,7 @@ namespace com.game.module.marry
             };
             // NONE and any unknown value fall back to the JP toggle, so the screen always opens
             // with one theme selected, and that theme gets written back into m_MarryTheme.
-            switch ((MarryMode.EMARRY_THEME)Singleton<MarryMode>.Instance.m_MarryTheme)
+            switch (Singleton<MarryMode>.Instance.m_MarryTheme)
             {
                 case MarryMode.EMARRY_THEME.NONE:
                     tog_jp.value = true;
@@ -194,7 +194,7 @@ namespace com.game.module.marry
         {
             // A theme value of 0 (NONE) means there is no theme, so no package data is loaded and
             // the selection effect is not placed.
-            if ((int)Singleton<MarryMode>.Instance.m_MarryTheme == 0)
+            if (Singleton<MarryMode>.Instance.m_MarryTheme == 0)
             {
                 return;
             }

@@ -125,7 +125,7 @@ using Com.Game.Module.Copy;
                                 {
                                     desc = string.Format(LanguageManager.GetWord("MarryWeddingsView_300"), nameA, nameB);
                                 }
-                                obj.GetComponent<UILabel>().text = "[1aba00]" + TimeUtil.GetTimeHhmm((uint)data.time) + "[-]    " + desc;
+                                obj.GetComponent<UILabel>().text = "[1aba00]" + TimeUtil.GetTimeHhmm(data.time) + "[-]    " + desc;
                             }
                             else
                             {

@@ -315,7 +315,7 @@ namespace com.game.module.marry {
             // update codes that are otherwise ignored.
             info = BaseDataMgr.instance.GetDataById<SysLove_guide>(Singleton<RingProgressMode>.Instance.nowID);
            
-            if (sender == (object)Singleton<RingProgressMode>.Instance && code == Singleton<RingProgressMode>.Instance.UPDATE_RING_INFO) {
+            if (sender == Singleton<RingProgressMode>.Instance && code == Singleton<RingProgressMode>.Instance.UPDATE_RING_INFO) {
                 if (this.gameObject != null) {
                     RestInfo();
                     SetReward();

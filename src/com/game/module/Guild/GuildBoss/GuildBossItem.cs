@@ -136,8 +136,8 @@ public class GuildBossItem : MonoBehaviour
             this.shade.SetActive(false);
             // Health is computed in float so that integer division does not truncate the bar to 0
             // or 1. The label shows whole percent, so 2345/10000 appears as 23%.
-            this.sldHp.value = (msg.bossHp * 1f) / ((float) msg.bossHpFull);
-            this.labHp.text = ((int) ((msg.bossHp * 100f) / ((float) msg.bossHpFull))) + "%";
+            this.sldHp.value = (msg.bossHp * 1f) / (msg.bossHpFull);
+            this.labHp.text = ((int) ((msg.bossHp * 100f) / (msg.bossHpFull))) + "%";
             this.fightNum.text = string.Concat(new object[] { "[8b7560]", LanguageManager.GetWord("GuildBossItem_100", new object[0]), "[-][5e4641]", msg.peopleNum, "/", msg.roomFull, "[-]" });
             // Entries left is the total minus the entries used, so 1 used out of 3 shows 2/3.
             this.fightTime.text = LanguageManager.GetWord("GuildBossItem_200", new object[0]) + (msg.totalEnterTimes - msg.enterTimes) + "/" + msg.totalEnterTimes;
@@ -537,8 +537,8 @@ namespace Com.Game.Module.Guild.GuildBoss
                 // gives 11000, so attributes are passed 10000/11000 ≈ 0.909. From loop 41 on the
                 // cap holds the factor at 1/3.
                 uint divisor = 0x2710 + ((this.CurLoop - 1) * 500);
-                divisor = Math.Min(divisor, (uint) 0x7530);
-                enemyVo.setAttrWithDiv(numerator / ((float) divisor), true);
+                divisor = Math.Min(divisor, 0x7530);
+                enemyVo.setAttrWithDiv(numerator / (divisor), true);
             }
             return enemyVo;
         }
