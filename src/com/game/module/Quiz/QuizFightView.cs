@@ -246,7 +246,7 @@ namespace com.game.module.Quiz
 
             // The number shown is 30 minus the server index. With index 4 it shows 26.
             labNum.text = LanguageManager.GetWord("QuizFightView_1300") + string.Format("[1aba00]{0}[-]", (30 - quizQuizInfoMsg_46_1.index));
-            quizVo = BaseDataMgr.instance.GetDataById<SysQuizVo>((uint)quizQuizInfoMsg_46_1.id);
+            quizVo = BaseDataMgr.instance.GetDataById<SysQuizVo>(quizQuizInfoMsg_46_1.id);
             labA1.text = quizVo.answer_1;
             labA2.text = quizVo.answer_2;
             labDesc.text = quizQuizInfoMsg_46_1.index + "." + quizVo.question;
@@ -399,7 +399,7 @@ namespace com.game.module.Quiz
                         {
                             if (item20000 == null && obj != null)
                             {
-                                obj = GameObject.Instantiate(obj) as GameObject;
+                                obj = GameObject.Instantiate(obj);
                                 CommonEffectControler.DoGameObject(obj, UrlUtils.GetMainEffectUrl("20036"));
                                 // mapElemntVo is captured per iteration, since it is declared
                                 // inside the loop body, so each callback positions its own
@@ -422,7 +422,7 @@ namespace com.game.module.Quiz
                         {
                             if (item20001 == null && obj != null)
                             {
-                                obj = GameObject.Instantiate(obj) as GameObject;
+                                obj = GameObject.Instantiate(obj);
                                 CommonEffectControler.DoGameObject(obj, UrlUtils.GetMainEffectUrl("20037"));
                                 obj.transform.position = new Vector3(mapElemntVo.x, 0, mapElemntVo.z);
 

@@ -551,7 +551,7 @@ namespace Com.Game.Module.RechangeAdd
 					            UnityEngine.Object.Destroy(effect);
 					            effect = null;
 				            }
-				            GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+				            GameObject go = UnityEngine.Object.Instantiate(prefab);
 				            CommonEffectControler.DoGameObject(go, effectUrl);
 				            NGUITools.SetLayer(go, LayerMask.NameToLayer("UIEffect"));
 				            go.SetActive(false);

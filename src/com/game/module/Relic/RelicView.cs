@@ -696,7 +696,7 @@ namespace com.game.module.Relic
 				NGUITools.SetActive (RoleModel.GoBase, true);
 				RoleModel.GoBase.transform.localPosition = new Vector3 (vo.show_position[0], vo.show_position[1], vo.show_position[2]);
 				RoleModel.GoBase.transform.localEulerAngles = new Vector3 (vo.show_angle[0], vo.show_angle[1], vo.show_angle[2]);
-				RoleModel.GoBase.transform.localScale = new Vector3 ((float)vo.model_radio, (float)vo.model_radio, (float)vo.model_radio);
+				RoleModel.GoBase.transform.localScale = new Vector3 (vo.model_radio, vo.model_radio, vo.model_radio);
 				// The collider is turned off and every child except the skeleton is hidden, so the
 				// model shows the relic without the role's body or weapons.
 				RoleModel.GoCloth.GetComponent <BoxCollider> ().enabled = false;
@@ -981,7 +981,7 @@ namespace com.game.module.Relic
                 lbl_Train.text = atts;
                 string tips = string.Empty;
                 //该圣遗物满星时,只有突破了才有下一个等级的训练界面
-                if (vo.star < (byte)10)
+                if (vo.star < 10)
 				{
                     NGUITools.SetActive(lbl_NextTrain, true);
 					// Next-step gains are the third column of each attribute row, next star minus
@@ -997,7 +997,7 @@ namespace com.game.module.Relic
                     lbl_NextTrain.text = tips;
                 }
 				//当圣遗物满星且未满级 只有预览功能
-				else if (vo.star == (byte)10)
+				else if (vo.star == 10)
 				{
 					//基础信息
 					SysRelicBreak t = Singleton<RelicMode>.Instance.GetManCountInBreak (vo.lvl+1,(int)relicVo.type);

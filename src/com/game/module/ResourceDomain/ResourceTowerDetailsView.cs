@@ -66,7 +66,7 @@ namespace com.game.module.ResourceDomain
             this.info = Singleton<ResourceDomainMode>.Instance.GetDomainInfo(this.data.resId);
             // The level config is read by the current level. It supplies the experience cap for
             // the progress bar.
-            this.sysLvVo = BaseDataMgr.instance.GetDataById<SysResourceDomainLvlVo>((uint)this.data.lvl);
+            this.sysLvVo = BaseDataMgr.instance.GetDataById<SysResourceDomainLvlVo>(this.data.lvl);
             base.OpenView();
         }
 
@@ -76,7 +76,7 @@ namespace com.game.module.ResourceDomain
             this.spTower.MakePixelPerfect();
             this.txtName.text = string.Format("{0}Lv.{1}", this.info.name, (this.data == null) ? 1 : this.data.lvl);
             // A config exp of zero makes this division give infinity or NaN.
-            this.slider.value = (float)this.data.exp / (1f * (float)this.sysLvVo.exp);
+            this.slider.value = this.data.exp / (1f * this.sysLvVo.exp);
             this.txtExp.text = string.Format("{0}/{1}", this.data.exp, this.sysLvVo.exp);
             // If there is no config for the next level, this is the maximum level and the exp text
             // is replaced.

@@ -68,7 +68,7 @@ namespace com.game.module.ResourceDomain
                 // The remaining time is divided by the configured diamond rate and rounded up. For
                 // example, restTime 125 with a rate of 60 gives 3 diamonds. A rate of zero gives
                 // float infinity.
-                int diamonds = Mathf.CeilToInt((float)this.data.restTime / (rate * 1f));
+                int diamonds = Mathf.CeilToInt(this.data.restTime / (rate * 1f));
                 string text = string.Format(LanguageManager.GetWord("ResourceTowerItem_400"), diamonds);
                 ConfirmMgr.Instance.ShowOkCancelAlert(
                     text, "OK_CANCEL",

@@ -828,11 +828,11 @@ namespace Com.Game.Module.Role
             {
                 if (Singleton<GoodsMode>.Instance.finalPowerDic.ContainsKey(msg.list[i].key))
                 {
-                    Singleton<GoodsMode>.Instance.finalPowerDic[msg.list[i].key] = (uint)msg.list[i].val;
+                    Singleton<GoodsMode>.Instance.finalPowerDic[msg.list[i].key] = msg.list[i].val;
                 }
                 else
                 {
-                    Singleton<GoodsMode>.Instance.finalPowerDic.Add(msg.list[i].key, (uint)msg.list[i].val);
+                    Singleton<GoodsMode>.Instance.finalPowerDic.Add(msg.list[i].key, msg.list[i].val);
                 }
                 
             }

@@ -513,13 +513,13 @@ namespace Com.Game.Module.Role
                     goodsPosDic.Clear();
                     foreach (PGoods goods in GoodsDic.Values)
                     {
-                        if (goodsPosDic.ContainsKey((byte)goods.pos))
+                        if (goodsPosDic.ContainsKey(goods.pos))
                         {
-                            Debug.LogError("GoodsDic中存在相同pos的道具 Goods1:" + goods.id + " Goods2:" + goodsPosDic[(byte)goods.pos].id);
+                            Debug.LogError("GoodsDic中存在相同pos的道具 Goods1:" + goods.id + " Goods2:" + goodsPosDic[goods.pos].id);
                         }
                         else
                         {
-                            goodsPosDic.Add((byte)goods.pos, goods);
+                            goodsPosDic.Add(goods.pos, goods);
                         }
                     }
                     NeedUpdatePosDic[category] = false;
@@ -959,7 +959,7 @@ namespace Com.Game.Module.Role
 
                     // goodsPosDic is keyed by the position cast to byte. Two ids reported in the
                     // same slot means the older one is gone, so it is evicted here.
-                    PGoods oldGood = goodsPosDic.ContainsKey((byte)goods.pos) ? goodsPosDic[(byte)goods.pos] : null;
+                    PGoods oldGood = goodsPosDic.ContainsKey(goods.pos) ? goodsPosDic[goods.pos] : null;
                     if (null != oldGood && oldGood.id != goods.id)
                     {
                         RemoveGoods(oldGood.id);

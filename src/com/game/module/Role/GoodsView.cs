@@ -347,7 +347,7 @@ namespace Com.Game.Module.Role
                         if (IsOpened && prefab != null)
                         {
 
-                            this._effectGo = GameObject.Instantiate(prefab) as GameObject;
+                            this._effectGo = GameObject.Instantiate(prefab);
                             CommonEffectControler.DoGameObject(_effectGo, this.url);
                             // The effect is kept inactive while it is parented and placed, and
                             // shown only after its transform is final.

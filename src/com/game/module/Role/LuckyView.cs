@@ -174,7 +174,7 @@ namespace Com.Game.Module.Role
             // is drawn as full.
             if ((this.WeaponLucky + this.NeckLuncky <= 9) && (this.WeaponLucky + this.NeckLuncky > 0))
             {
-                this.expProgress.fillAmount = ((float) (this.WeaponLucky + this.NeckLuncky)) / ((float) MaxLucky);
+                this.expProgress.fillAmount = ((this.WeaponLucky + this.NeckLuncky)) / ((float) MaxLucky);
             }
             else if (this.WeaponLucky + this.NeckLuncky == 0)
             {

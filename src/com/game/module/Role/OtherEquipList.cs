@@ -192,7 +192,7 @@ namespace Com.Game.Module.Role
                 RoleModel.GoBase.transform.localPosition = new Vector3(-5f, -104, 0);
                 // Turned 180 degrees about the vertical axis so the model faces the viewer.
                 RoleModel.GoBase.transform.localRotation = Quaternion.AngleAxis(180, Vector3.up);
-                RoleModel.GoCloth.GetComponent<ActionMgr>().CheckIsShowCityState(100, (byte)1, true, 0);
+                RoleModel.GoCloth.GetComponent<ActionMgr>().CheckIsShowCityState(100, 1, true, 0);
                 // The cloth collider is turned off so taps in the model area reach the spin
                 // handler instead of the model.
                 RoleModel.GoCloth.GetComponent<BoxCollider>().enabled = false;
@@ -229,7 +229,7 @@ namespace Com.Game.Module.Role
             if (RoleModel == null)
             {
                 RoleModel = new RoleDisplay();
-                RoleModel.CreateRole(attr.job, attr.weapon, (byte)attr.weaponStar, attr.fashion, (byte)attr.fashionStar, attr.wing, attr.wingAwakeLevel, LoadRoleCallBack, 1);
+                RoleModel.CreateRole(attr.job, attr.weapon, attr.weaponStar, attr.fashion, attr.fashionStar, attr.wing, attr.wingAwakeLevel, LoadRoleCallBack, 1);
             }
             else
             {
@@ -312,7 +312,7 @@ namespace Com.Game.Module.Role
             lab_rname.text = Singleton<RoleMode>.Instance.otherAttr[0].name;
             // Both operands are cast to float so the ratio is fractional; with integer division
             // any partial bar would show as 0. An expFull of zero gives NaN or infinity here.
-            sld_jy.value = (float)Singleton<RoleMode>.Instance.otherAttr[0].exp / (float)Singleton<RoleMode>.Instance.otherAttr[0].expFull;
+            sld_jy.value = Singleton<RoleMode>.Instance.otherAttr[0].exp / (float)Singleton<RoleMode>.Instance.otherAttr[0].expFull;
             lab_jy.text = Singleton<RoleMode>.Instance.otherAttr[0].exp.ToString() + "/" + Singleton<RoleMode>.Instance.otherAttr[0].expFull.ToString();
         }
 

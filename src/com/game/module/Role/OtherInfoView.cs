@@ -136,7 +136,7 @@ namespace Com.Game.Module.Role
             this.flowerTips.SetActive(state);
             if (state)
             {
-                this.showFlowerTips((uint)Singleton<RoleMode>.Instance.otherAttr[0].charm);
+                this.showFlowerTips(Singleton<RoleMode>.Instance.otherAttr[0].charm);
             }
         }
 
@@ -163,7 +163,7 @@ namespace Com.Game.Module.Role
             if (flag)
             {
                 nameText = ColorUtils.GetColorText("[c400e1]", Singleton<RoleMode>.Instance.otherAttr[0].loveName) + LanguageManager.GetWord("OtherInfoView_200");
-                num = (uint)Singleton<RoleMode>.Instance.otherAttr[0].loveIntimate;
+                num = Singleton<RoleMode>.Instance.otherAttr[0].loveIntimate;
             }
             this.txtLoverName.text = nameText;
             Dictionary<uint, object> dicByType = BaseDataMgr.instance.GetDicByType<SysIntimateTargetVo>();

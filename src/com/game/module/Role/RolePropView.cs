@@ -134,7 +134,7 @@ namespace Com.Game.Module.Role
                 this.labHmState.text = "[ee0001]" + LanguageManager.GetWord("RolePropView_2100");
                 // attr and exp are divided by 100 before display, so a stored value of 1500 shows
                 // as 15. Integer division drops the remainder, so 150 shows as 1.
-                this.labHmDesc.text = string.Format(LanguageManager.GetWord("RolePropView_2500"), (uint) (MeVo.instance.RedCostVo.attr / 100), (uint) (MeVo.instance.RedCostVo.exp / 100));
+                this.labHmDesc.text = string.Format(LanguageManager.GetWord("RolePropView_2500"), (MeVo.instance.RedCostVo.attr / 100), (MeVo.instance.RedCostVo.exp / 100));
             }
         }
 

@@ -265,7 +265,7 @@ namespace Com.Game.Module.Role
         {
             // A clone flies so the original icon can stay hidden. The clone is parented to
             // cloneParent, so tween values are in its local space.
-            UISprite tempIcon = GameObject.Instantiate(icon, icon.transform.localPosition, icon.transform.localRotation) as UISprite;
+            UISprite tempIcon = GameObject.Instantiate(icon, icon.transform.localPosition, icon.transform.localRotation);
             NGUITools.SetActive(tempIcon, true);
             tempIcon.transform.parent = cloneParent.transform;
             tempIcon.transform.localScale = Vector3.one;

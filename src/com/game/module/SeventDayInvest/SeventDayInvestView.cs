@@ -211,7 +211,7 @@ namespace Com.Game.Module.SeventDayInvest
                 }
                 else
                 {
-                    tmpObj = GameObject.Instantiate(right2GridGameObject) as GameObject;
+                    tmpObj = GameObject.Instantiate(right2GridGameObject);
                     tmpObj.transform.parent = right2Grid.transform;
                     tmpObj.transform.localPosition = Vector3.zero;
                     tmpObj.transform.localScale = Vector3.one;
@@ -256,7 +256,7 @@ namespace Com.Game.Module.SeventDayInvest
                 }
                 else
                 {
-                    tmpObj = GameObject.Instantiate(itemGameObject) as GameObject;
+                    tmpObj = GameObject.Instantiate(itemGameObject);
                     tmpObj.transform.parent = itemsGrid.transform;
                     tmpObj.transform.localPosition = Vector3.zero;
                     tmpObj.transform.localScale = Vector3.one;
@@ -367,7 +367,7 @@ namespace Com.Game.Module.SeventDayInvest
                 }
                 else
                 {
-                    tmpObj = GameObject.Instantiate(topGridGameObject) as GameObject;
+                    tmpObj = GameObject.Instantiate(topGridGameObject);
                     tmpObj.transform.parent = topGrid.transform;
                     tmpObj.transform.localPosition = Vector3.zero;
                     tmpObj.transform.localScale = Vector3.one;
@@ -444,7 +444,7 @@ namespace Com.Game.Module.SeventDayInvest
                 }
                 else
                 {
-                    tmpObj = GameObject.Instantiate(itemGameObject) as GameObject;
+                    tmpObj = GameObject.Instantiate(itemGameObject);
                     tmpObj.transform.parent = itemsGrid.transform;
                     tmpObj.transform.localPosition = Vector3.zero;
                     tmpObj.transform.localScale = Vector3.one;
@@ -499,7 +499,7 @@ namespace Com.Game.Module.SeventDayInvest
                 }
                 else
                 {
-                    tmpObj = GameObject.Instantiate(leftGridGameObject) as GameObject;
+                    tmpObj = GameObject.Instantiate(leftGridGameObject);
                     tmpObj.transform.parent = leftGrid.transform;
                     tmpObj.transform.localPosition = Vector3.zero;
                     tmpObj.transform.localScale = Vector3.one;

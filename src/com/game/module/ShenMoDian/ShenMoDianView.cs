@@ -284,7 +284,7 @@ namespace com.game.module.ShenMoDian
             {
                 PFirstKiller PFirstKiller = msg.firstKiller[0];
                 this.lab_attk_name.text = PFirstKiller.name;
-                Singleton<RoleRebornControl>.Instance.setLvView((int)PFirstKiller.lvl, reborn, noReborn, "[5e4641]");
+                Singleton<RoleRebornControl>.Instance.setLvView(PFirstKiller.lvl, reborn, noReborn, "[5e4641]");
                 NGUITools.SetActive(this.sp_head, true);
                 this.sp_head.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
                 this.sp_head.spriteName = Singleton<RoleMode>.Instance.GetPlayerHeadSpriteName(PFirstKiller.job);

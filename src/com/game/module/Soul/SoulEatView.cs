@@ -223,7 +223,7 @@ namespace Com.Game.Module.Soul
         {
             // Asks the server for fresh spirit data. The lines below still read the cached list,
             // and ModeUpdateWithParam redraws once the reply arrives.
-            Singleton<SoulControl>.Instance.request1((int)99);//请求所有精魂数据
+            Singleton<SoulControl>.Instance.request1(99);//请求所有精魂数据
             Infolist = Singleton<SoulMode>.Instance.m_AllSoulInfo[0];
             if (Info != null)
             {
@@ -245,7 +245,7 @@ namespace Com.Game.Module.Soul
             }
             // Clears the first-open flag in SoulMode, which is shared state outside this view.
             Singleton<SoulMode>.Instance.isFirstOpen = false;
-            UpdateBagSoulInfo((byte)0);//左边背包
+            UpdateBagSoulInfo(0);//左边背包
            
         }
         protected override void HandleBeforeCloseView()
@@ -298,7 +298,7 @@ namespace Com.Game.Module.Soul
                     // because only then is the main's list taken from the dictionary.
                     if (Info != null && Mine.GetRepos() != 0)
                     {
-                        list = Dic[(byte)Mine.GetRepos()];
+                        list = Dic[Mine.GetRepos()];
                         foreach (PSoul soul in list)
                         {
                             if (soul.id == Info.id)
@@ -308,7 +308,7 @@ namespace Com.Game.Module.Soul
                         }
                     }
                 }
-                UpdateBagSoulInfo((byte)0);
+                UpdateBagSoulInfo(0);
 
             }
 
@@ -518,7 +518,7 @@ namespace Com.Game.Module.Soul
                         dic.Clear();
                         // The next-level stats are shown only when the grow table has an entry for
                         // lvl + 1. Otherwise a fixed text is shown in their place.
-                        if (vo.grow[0][0].Length > ((int)data.lvl + 1))
+                        if (vo.grow[0][0].Length > (data.lvl + 1))
                         {
                             Singleton<SoulMode>.Instance.GetSoulAttrDic(vo, data.lvl + 1, ref dic);
                             SoulNextAttr.text = GetAttrStr(dic);
@@ -557,7 +557,7 @@ namespace Com.Game.Module.Soul
                 }
                 // The value is cast to uint before ulong, so a negative stat value would turn into
                 // a very large number here.
-                str += VoUtils.RoleAttrFormat(kv.Key, (ulong)(uint)kv.Value, false, true,false,"：",string.Empty,string.Empty);
+                str += VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value, false, true,false,"：",string.Empty,string.Empty);
             }
             return str;
         }
@@ -664,7 +664,7 @@ namespace Com.Game.Module.Soul
         {
             if (AddEatSoul.Count > 0)
             {
-                Singleton<SoulControl>.Instance.request15((byte)Mine.GetRepos(), Info.id, EatSoulList);
+                Singleton<SoulControl>.Instance.request15(Mine.GetRepos(), Info.id, EatSoulList);
             }
             else
             {
@@ -685,7 +685,7 @@ namespace Com.Game.Module.Soul
                 m_AddSoulList[i].SetSoul(null);
             }
             Infolist = Singleton<SoulMode>.Instance.m_AllSoulInfo[0];
-            Infolist2 = Singleton<SoulMode>.Instance.m_AllSoulInfo[(byte)Mine.GetRepos()];
+            Infolist2 = Singleton<SoulMode>.Instance.m_AllSoulInfo[Mine.GetRepos()];
             if (Mine.GetRepos() == 0)
             {
 
@@ -712,7 +712,7 @@ namespace Com.Game.Module.Soul
             NGUITools.SetActive(NextLvl.gameObject, false);
             EatSoulList.Clear();
             AddEatSoul.Clear();
-            Singleton<SoulControl>.Instance.request1((int)99);
+            Singleton<SoulControl>.Instance.request1(99);
             UpdateBagSoulInfo(0);
             // A main that has reached level 10 can no longer be fed, so the main slot is cleared.
             if (Info.lvl >= 10)
@@ -755,7 +755,7 @@ namespace Com.Game.Module.Soul
                     }
                     for (int i = 0; i < AddEatSoul.Count; i++)
                     {
-                        m_AddSoulList[i].SetSoul((PSoul)AddEatSoul[i]);
+                        m_AddSoulList[i].SetSoul(AddEatSoul[i]);
                     }
                 }
                 else

@@ -125,7 +125,7 @@ namespace Com.Game.Module.Soul
                 curPage = 1;
                 // Rounds up, so 13 offers give 3 pages. A type with no offers gives 0, which shows
                 // "1/0" and an empty grid, and leaves both page buttons doing nothing.
-                totalPage = Mathf.CeilToInt((float)list.Count * 1f / 6f);
+                totalPage = Mathf.CeilToInt(list.Count * 1f / 6f);
                 updatePage();
             }
         }

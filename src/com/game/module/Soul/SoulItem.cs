@@ -57,7 +57,7 @@ namespace Com.Game.Module.Soul
             {
                 // The cast to byte keeps only the low eight bits, so pos stays within 0 to 255
                 // whatever data.pos holds.
-                pos = (byte)data.pos;
+                pos = data.pos;
             }
             else
             {

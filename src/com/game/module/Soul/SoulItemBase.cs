@@ -195,7 +195,7 @@ namespace Com.Game.Module.Soul
                     {
                         return;
                     }
-                    GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                    GameObject go = GameObject.Instantiate(prefab);
 
                     CommonEffectControler.DoGameObject(go, url);
 

@@ -194,7 +194,7 @@ namespace Com.Game.Module.Soul
                 return comparison(j, k);
             });
             // Equip position 1 is always selected on open, whatever was selected before.
-            this.m_curEquipPos = Singleton<RoleMode>.Instance.GetEquipPos((byte)(1));
+            this.m_curEquipPos = Singleton<RoleMode>.Instance.GetEquipPos((1));
             SelectEquip(this.m_curEquipPos);
             UpdateBagSoulInfo(0);
             UpdateFight();
@@ -343,7 +343,7 @@ namespace Com.Game.Module.Soul
                 {
                     if (allBagSouls.Find(o =>
                     {
-                        return (o.soulId != (uint)101 && o.soulId != (uint)102 && o.soulId != (uint)103);
+                        return (o.soulId != 101 && o.soulId != 102 && o.soulId != 103);
                     }) != null)
                     {
                         flag = true;

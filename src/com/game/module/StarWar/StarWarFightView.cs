@@ -151,7 +151,7 @@ namespace com.game.module.StarWar
             string text = string.Empty;
             foreach (PStarWarTask task in source)
             {
-                SysStarWarVo vo = BaseDataMgr.instance.GetDataById<SysStarWarVo>((uint) task.taskId);
+                SysStarWarVo vo = BaseDataMgr.instance.GetDataById<SysStarWarVo>(task.taskId);
                 string str = string.Format("{0}({1}/{2})", vo.name, task.num, task.max);
                 // State 0 is shown white; states 1 and 2 are green with a suffix, e.g. "Kill(3/3)"
                 // plus the suffix text.
@@ -184,7 +184,7 @@ namespace com.game.module.StarWar
             {
                 if (task.state == 1)
                 {
-                    SysStarWarVo vo = BaseDataMgr.instance.GetDataById<SysStarWarVo>((uint) task.taskId);
+                    SysStarWarVo vo = BaseDataMgr.instance.GetDataById<SysStarWarVo>(task.taskId);
                     // Each state 1 task is sent by the id from its config row, not by the task's
                     // own taskId.
                     Singleton<StarWarControl>.Instance.TaskCommit(vo.id);

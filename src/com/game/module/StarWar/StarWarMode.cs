@@ -62,7 +62,7 @@ namespace com.game.module.StarWar
 		{
 			// The server sends the seconds remaining; 600 at startup time 100 gives an end time of
 			// 700.
-			this.EndTime = Time.realtimeSinceStartup + (float)time;
+			this.EndTime = Time.realtimeSinceStartup + time;
 			if (this.ShowIcon)
 			{
 				SysDailyActivityVo dataById = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(279u);

@@ -108,7 +108,7 @@ namespace com.game.module.StarWar
 
 		protected override void Init()
 		{
-			((UIWidgetContainer)this.FindInChild<Button>("btn_close")).onClick = new UIWidgetContainer.VoidDelegate(this.OnCloseClick);
+			this.FindInChild<Button>("btn_close").onClick = new UIWidgetContainer.VoidDelegate(this.OnCloseClick);
 			this.FindInChild<UIWidgetContainer>("rule").onClick = delegate(GameObject e)
 			{
 				RulesView.instance.ShowWindow(this.panelID, null);
@@ -120,15 +120,15 @@ namespace com.game.module.StarWar
 			this.btn_in = this.FindInChild<Button>("btn_in");
 			if (Singleton<StarWarMode>.Instance.IsStart)
 			{
-				((Behaviour)this.btn_in).enabled = true;
-				((UIWidget)((UIWidgetContainer)this.btn_in).FindChild("background").gameObject.GetComponent<UISprite>()).IsGray = false;
+				this.btn_in.enabled = true;
+				this.btn_in.FindChild("background").gameObject.GetComponent<UISprite>().IsGray = false;
 			}
 			else
 			{
-				((Behaviour)this.btn_in).enabled = false;
-				((UIWidget)((UIWidgetContainer)this.btn_in).FindChild("background").gameObject.GetComponent<UISprite>()).IsGray = true;
+				this.btn_in.enabled = false;
+				this.btn_in.FindChild("background").gameObject.GetComponent<UISprite>().IsGray = true;
 			}
-			((UIWidgetContainer)this.btn_in).onClick = new UIWidgetContainer.VoidDelegate(this.OnIn);
+			this.btn_in.onClick = new UIWidgetContainer.VoidDelegate(this.OnIn);
 			// Every time the grid lays itself out, the scroll view goes back to its start.
 			this.grid.onReposition = new UIGrid.OnReposition(this.scrollView.ResetPosition);
 			this.items = new List<GameObject>();
@@ -185,37 +185,37 @@ namespace com.game.module.StarWar
 				// The id and task are copied into locals so each button's closure keeps its own
 				// row's values.
 				byte sendId = vo.id;
-				((UIWidgetContainer)button).onClick = delegate(GameObject o)
+				button.onClick = delegate(GameObject o)
 				{
 					// With no server task the button accepts the task; otherwise it commits
 					// (claims) it.
 					this.OnTask(sendId, sw == null);
 				};
 				NGUITools.SetActive(NGUITools.FindInChild<UILabel>(item, "Going"), false);
-				((UIWidgetContainer)button).SetActive(false);
+				button.SetActive(false);
 				if (sw != null)
 				{
 					if (sw.state == 1)
 					{
-						((UIWidgetContainer)button).SetActive(true);
+						button.SetActive(true);
 						NGUITools.SetActive(sprite, false);
 						button.label.text = LanguageManager.GetWord("StarWarView_300");
 					}
 					else if (sw.state == 2)
 					{
-						((UIWidgetContainer)button).SetActive(false);
+						button.SetActive(false);
 						NGUITools.SetActive(sprite, true);
 					}
 					else
 					{
-						((UIWidgetContainer)button).SetActive(false);
+						button.SetActive(false);
 						NGUITools.SetActive(sprite, false);
 						NGUITools.SetActive(NGUITools.FindInChild<UILabel>(item, "Going"), true);
 					}
 				}
 				else
 				{
-					((UIWidgetContainer)button).SetActive(true);
+					button.SetActive(true);
 					NGUITools.SetActive(sprite, false);
 					button.label.text = LanguageManager.GetWord("StarWarView_400");
 				}
@@ -228,7 +228,7 @@ namespace com.game.module.StarWar
 				{
 					targetLabel.text = string.Format("{0}({1}/{2})", vo.name, progress, vo.target);
 				}
-				((UIWidget)targetLabel).color = color;
+				targetLabel.color = color;
 				uint[][] reward = vo.reward;
 				// Each row has four reward slots; rewards past the fourth are not shown and unused
 				// slots are hidden.

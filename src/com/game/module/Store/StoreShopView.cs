@@ -481,7 +481,7 @@ namespace com.game.module.Store
                 {
                     // The clone keeps world transform when parented, so position and scale are
                     // reset to the grid's local space before the grid lays it out.
-                    obj = GameObject.Instantiate(gunzi) as GameObject;
+                    obj = GameObject.Instantiate(gunzi);
                     obj.transform.parent = gunziGrid.transform;
                     obj.transform.localPosition = Vector3.zero;
                     obj.transform.localScale = Vector3.one;

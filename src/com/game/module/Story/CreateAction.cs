@@ -102,7 +102,7 @@ namespace Com.Game.Module.Story
             vo.X = targetX;
             vo.Y = targetY;
             vo.ModelLoadCallBack = ModelLoaded;
-            display = IsMonster ? (BaseDisplay)DisplayCreater.CreateMonster(vo) : CreateNpc(vo);
+            display = IsMonster ? DisplayCreater.CreateMonster(vo) : CreateNpc(vo);
             if (display == null)
             {
                 modelLoaded = true;

@@ -61,7 +61,7 @@ namespace Com.Game.Module.Story
         {
             AssetManager.Instance.LoadAsset<GameObject>("Effect/Story/" + effectId + ".assetbundle", o =>
             {
-                effect = o != null ? UnityEngine.Object.Instantiate(o) as GameObject : new GameObject(effectId);
+                effect = o != null ? UnityEngine.Object.Instantiate(o) : new GameObject(effectId);
                 effect.SetActive(true);
                 effect.transform.position = new Vector3(startX, startY, startZ);
                 startTime = Time.time;

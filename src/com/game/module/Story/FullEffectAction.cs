@@ -31,7 +31,7 @@ namespace Com.Game.Module.Story
             base.Run();
             AssetManager.Instance.LoadAsset<GameObject>("Effect/Story/" + effectId + ".assetbundle", o =>
             {
-                effect = o != null ? UnityEngine.Object.Instantiate(o) as GameObject : new GameObject(effectId);
+                effect = o != null ? UnityEngine.Object.Instantiate(o) : new GameObject(effectId);
                 effect.SetActive(true);
             });
             vp_Timer.In(time, Finish);

@@ -131,7 +131,7 @@ namespace Com.Game.Module.Story
             {
                 return null;
             }
-            return action.IsMonster ? (BaseDisplay)AppMap.Instance.GetMonster(action.MonsterId) : AppMap.Instance.GetNpc(action.MonsterId);
+            return action.IsMonster ? AppMap.Instance.GetMonster(action.MonsterId) : AppMap.Instance.GetNpc(action.MonsterId);
         }
 
         public static ActionControler GetControler(string id)

@@ -324,7 +324,7 @@ namespace Com.Game.Module.SummonBoss {
                 {
                     // rewardState accumulates the claimed reward type. Convert.ToByte throws if
                     // the sum passes 255.
-                    boss.rewardState = Convert.ToByte((int) (boss.rewardState + message.type));
+                    boss.rewardState = Convert.ToByte((boss.rewardState + message.type));
                     this.CureentRandomBossInfo = boss;
                     break;
                 }
@@ -358,11 +358,11 @@ namespace Com.Game.Module.SummonBoss {
                 }
                 else if (this.IsGuessOK())
                 {
-                    Singleton<CommonNewItemsAlertView>.Instance.addPKeyValueList(info.fail_reward, (uint) (vo.betRate * (Convert.ToUInt32(vo.betBoss.Count) - 1)));
+                    Singleton<CommonNewItemsAlertView>.Instance.addPKeyValueList(info.fail_reward, (vo.betRate * (Convert.ToUInt32(vo.betBoss.Count) - 1)));
                 }
                 else
                 {
-                    Singleton<CommonNewItemsAlertView>.Instance.addPKeyValueList(info.fail_reward, (uint) (vo.betRate * Convert.ToUInt32(vo.betBoss.Count)));
+                    Singleton<CommonNewItemsAlertView>.Instance.addPKeyValueList(info.fail_reward, (vo.betRate * Convert.ToUInt32(vo.betBoss.Count)));
                 }
                 Singleton<CommonNewItemsAlertView>.Instance.addComplete(0);
             }

@@ -272,7 +272,7 @@ namespace Com.Game.Module.SummonBoss
                 // Assumes boss ids start at 1 and run in the same order as list_ranBoss, so id 3
                 // maps to leftItems[2]. An id outside that range, or a call before
                 // SetLeftItemsData has built leftItems, throws.
-                BossLeftItem item = new BossLeftItem(leftItems[(int)randomBossInfo.id-1], randomBossInfo);
+                BossLeftItem item = new BossLeftItem(leftItems[randomBossInfo.id-1], randomBossInfo);
                 item.InitItemData(true);
             }
         }
@@ -897,7 +897,7 @@ namespace Com.Game.Module.SummonBoss
                     }
                     if (prefab != null)
                     {
-                        GameObject effectGo = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                        GameObject effectGo = UnityEngine.Object.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(effectGo, url);
                         effectGo.SetActive(false);
                         effectGo.name = "effect";

@@ -100,7 +100,7 @@ namespace Com.Game.Module.SummonBoss
 
             Singleton<ItemManager>.Instance.InitItem(cnt, Singleton<ItemManager>.Instance.EMPTY_ICON, com.game.consts.ItemType.BaseGoods, true);
 
-            cnt.setGoods((uint)p.id, 0, true);
+            cnt.setGoods(p.id, 0, true);
 
             cnt.setItemCount(p.count, true);
 
@@ -109,7 +109,7 @@ namespace Com.Game.Module.SummonBoss
             cnt.updateGoodsSprite(true);
 
 
-            NGUITools.FindInChild<UILabel>(go, "itemName").text = com.game.manager.BaseDataMgr.instance.getGoodsVo((uint)p.id).name;
+            NGUITools.FindInChild<UILabel>(go, "itemName").text = com.game.manager.BaseDataMgr.instance.getGoodsVo(p.id).name;
 
         }
 

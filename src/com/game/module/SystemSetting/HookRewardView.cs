@@ -61,7 +61,7 @@ namespace Com.Game.Module.SystemSetting
             // hookTime and remainTime both go through the same hh:mm formatter; the word entry
             // supplies the sentence that places the title and the two times.
             lab_txt.text = string.Format(LanguageManager.GetWord("HookRewardView_100"), String.Format("[8b7560]{0}[-]", LanguageManager.GetWord("HookRewardView_200")), String.Format("[5e4641]{0}[-]", TimeUtil.GetTimeHhmm2(m_msg.hookTime)), String.Format("[5e4641]{0}[-]", TimeUtil.GetTimeHhmm2(m_msg.remainTime)));
-            lab_lvl.text = String.Format("{0}{1}", String.Format("[8b7560]{0}[-]", LanguageManager.GetWord("HookRewardView_300")), String.Format("[5e4641]{0}[-]", Singleton<RoleRebornMode>.Instance.GetRebornAndLv((int)m_msg.lvl)));
+            lab_lvl.text = String.Format("{0}{1}", String.Format("[8b7560]{0}[-]", LanguageManager.GetWord("HookRewardView_300")), String.Format("[5e4641]{0}[-]", Singleton<RoleRebornMode>.Instance.GetRebornAndLv(m_msg.lvl)));
             lab_exp.text = String.Format("{0}{1}", String.Format("[8b7560]{0}[-]", LanguageManager.GetWord("HookRewardView_400")), String.Format("[5e4641]{0}[-]", m_msg.exp));
             string sname = string.Empty;
             // Goods are joined as "name xN" with " , " between entries; an empty goods list leaves

@@ -148,7 +148,7 @@ namespace Com.Game.Module.SystemSetting
             }
             set
             {
-                SoundMgr.Instance.SceneVolumn = (float) (value / 100f);
+                SoundMgr.Instance.SceneVolumn = (value / 100f);
             }
         }
 
@@ -260,7 +260,7 @@ namespace Com.Game.Module.SystemSetting
             }
             set
             {
-                SoundMgr.Instance.EffectVolumn = (float) (value / 100f);
+                SoundMgr.Instance.EffectVolumn = (value / 100f);
             }
         }
 

@@ -137,8 +137,8 @@ namespace Com.Game.Module.SystemSetting
             this.sliAudio = FindInChild<UISlider>("window/chkAudio/audioValue");
             // Stored volumes are integers on a 0..100 scale, while the slider takes 0..1. For
             // example, a volume of 75 becomes 0.75.
-            sliMusic.value = (float) Singleton<SystemSettingMode>.Instance.SceneVolumn / 100.0f;
-            sliAudio.value = (float) Singleton<SystemSettingMode>.Instance.EffectVolumn / 100.0f;
+            sliMusic.value = Singleton<SystemSettingMode>.Instance.SceneVolumn / 100.0f;
+            sliAudio.value = Singleton<SystemSettingMode>.Instance.EffectVolumn / 100.0f;
             togMusic = FindInChild<UIToggle>("window/chkMusic");
             togAudio = FindInChild<UIToggle>("window/chkAudio");
             togPlayer = FindInChild<UIToggle>("window/chkPlayer");

@@ -124,7 +124,7 @@ namespace com.game.module.Task
                 }
                 else
                 {
-                    ratio = (float)taskVo.star;                     // 支线 = 星级
+                    ratio = taskVo.star;                     // 支线 = 星级
                 }
                 break;
             }

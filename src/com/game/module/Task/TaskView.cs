@@ -625,8 +625,8 @@ namespace com.game.module.Task
                 // cycle counts and become 0 when no info exists.
                 selectTask = new TaskVo();
                 selectTask.teamTaskInfo = taskInfo;
-                selectTask.Num = (uint)(taskInfo == null ? 0 : taskInfo.cycle);
-                selectTask.Sum = (uint)(taskInfo == null ? 0 : taskInfo.sumCycle);
+                selectTask.Num = (taskInfo == null ? 0 : taskInfo.cycle);
+                selectTask.Sum = (taskInfo == null ? 0 : taskInfo.sumCycle);
                 selectTask.type = TaskType.TeamTask;
             }
             else

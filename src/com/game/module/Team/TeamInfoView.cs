@@ -501,7 +501,7 @@ namespace com.game.module.Team
         void DataUpdatedHeader(object sender, int code)
         {
             // A leader change redraws from the last team shown, which UpdateMyTeam stores in team.
-            if (sender == TeamMode.Instance && code == (TeamMode.Instance as TeamMode).UPDATE_HEADERCHANGE)
+            if (sender == TeamMode.Instance && code == TeamMode.Instance.UPDATE_HEADERCHANGE)
             {
                 UpdateMyTeam(team);
             }
@@ -549,7 +549,7 @@ namespace com.game.module.Team
             else
             {
                 lvl.color = ColorConst.Color9_color;
-                lvl.text = string.Format(LanguageManager.GetWord("TeamInfoView_1200"), RoleRebornMode.Instance.GetRebornAndLv((int)teamInfo.minLvl), RoleRebornMode.Instance.GetRebornAndLv((int)teamInfo.maxLvl));
+                lvl.text = string.Format(LanguageManager.GetWord("TeamInfoView_1200"), RoleRebornMode.Instance.GetRebornAndLv(teamInfo.minLvl), RoleRebornMode.Instance.GetRebornAndLv(teamInfo.maxLvl));
             }
                 
            
@@ -593,7 +593,7 @@ namespace com.game.module.Team
 
         void UpdateButton(bool meIsLeader)
         {
-            SysMapVo mapvo = BaseDataMgr.instance.GetDataById<SysMapVo>((uint)teamInfo.mapId);
+            SysMapVo mapvo = BaseDataMgr.instance.GetDataById<SysMapVo>(teamInfo.mapId);
             SysDailyActivityVo TaskVo = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(281);
             btn_match.label.text = teamInfo.state == 1 ? LanguageManager.GetWord("TeamInfoView_1500") : LanguageManager.GetWord("TeamInfoView_1600");
 
@@ -687,7 +687,7 @@ namespace com.game.module.Team
                         teamListObj.Add(one);
                     }
                     NGUITools.FindInChild<UILabel>(one, "name").text = tsindex.name;
-                    NGUITools.FindInChild<UILabel>(one, "lvl").text = "[5e4641]" + RoleRebornMode.Instance.GetRebornAndLv((int)tsindex.lvl) + LanguageManager.GetWord("TeamInfoView_1900");
+                    NGUITools.FindInChild<UILabel>(one, "lvl").text = "[5e4641]" + RoleRebornMode.Instance.GetRebornAndLv(tsindex.lvl) + LanguageManager.GetWord("TeamInfoView_1900");
                     NGUITools.FindInChild<UIWidgetContainer>(one, "item").onClick = (GameObject o) =>
                     {
                         if (tsindex.id != MeVo.instance.Id)
@@ -797,7 +797,7 @@ namespace com.game.module.Team
                     one.name = tsindex.id.ToString();
 
                     NGUITools.FindInChild<UILabel>(one, "name").text = tsindex.name;
-                    NGUITools.FindInChild<UILabel>(one, "lvl").text = "[5e4641]" + RoleRebornMode.Instance.GetRebornAndLv((int)tsindex.lvl) + LanguageManager.GetWord("TeamInfoView_2600");
+                    NGUITools.FindInChild<UILabel>(one, "lvl").text = "[5e4641]" + RoleRebornMode.Instance.GetRebornAndLv(tsindex.lvl) + LanguageManager.GetWord("TeamInfoView_2600");
                     NGUITools.FindInChild<UIWidgetContainer>(one, "item").onClick = (GameObject o) =>
                     {
                         if (tsindex.id != MeVo.instance.Id)

@@ -90,7 +90,7 @@ namespace Com.Game.Module.TeamCopy
             // A nonzero code is shown as an error; a zero code changes nothing here.
             if (msg.code != 0)
             {
-                com.game.Public.Message.ErrorCodeManager.ShowError((Int32)msg.code);
+                com.game.Public.Message.ErrorCodeManager.ShowError(msg.code);
                 return;
             }
         }
@@ -140,7 +140,7 @@ namespace Com.Game.Module.TeamCopy
 
             if (msg.code != 0)
             {
-                com.game.Public.Message.ErrorCodeManager.ShowError((Int32)msg.code);
+                com.game.Public.Message.ErrorCodeManager.ShowError(msg.code);
                 Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
             }
             else
@@ -185,7 +185,7 @@ namespace Com.Game.Module.TeamCopy
             Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.CloseView();
             if (msg.code != 0)
             {
-                com.game.Public.Message.ErrorCodeManager.ShowError((Int32)msg.code);
+                com.game.Public.Message.ErrorCodeManager.ShowError(msg.code);
             }
         }
 
@@ -264,7 +264,7 @@ namespace Com.Game.Module.TeamCopy
 
             if (msg.code != 0)
             {
-                com.game.Public.Message.ErrorCodeManager.ShowError((Int32)msg.code);
+                com.game.Public.Message.ErrorCodeManager.ShowError(msg.code);
             }
             else
             {
@@ -334,7 +334,7 @@ namespace Com.Game.Module.TeamCopy
             }
             else
             {
-                com.game.Public.Message.ErrorCodeManager.ShowError((Int32)msg.code);
+                com.game.Public.Message.ErrorCodeManager.ShowError(msg.code);
             }
         }
 
@@ -368,7 +368,7 @@ namespace Com.Game.Module.TeamCopy
 
             if (msg.code != 0)
             {
-                com.game.Public.Message.ErrorCodeManager.ShowError((Int32)msg.code);
+                com.game.Public.Message.ErrorCodeManager.ShowError(msg.code);
                 return;
             }
 

@@ -219,7 +219,7 @@ namespace Com.Game.Module.TeamCopy
             int count = friendObjs.Count;
             for (int i = 0; i < friendList.Count - count; i++)
             {
-                GameObject temp = GameObject.Instantiate(friendObj) as GameObject;
+                GameObject temp = GameObject.Instantiate(friendObj);
                 temp.gameObject.name = friendObj.gameObject.name;
                 temp.transform.parent = friendObj.transform.parent.transform;
                 temp.transform.localPosition = Vector3.zero;
@@ -237,7 +237,7 @@ namespace Com.Game.Module.TeamCopy
                     friendObjs[i].name = friendList[i].roleId.ToString();
                     friendObjs[i].SetActive(true);
                     NGUITools.FindChild(friendObjs[i], "tip").SetActive(false);
-                    Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView((int)friendList[i].lvl, friendObjs[i], "[FFFFFF]");
+                    Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView(friendList[i].lvl, friendObjs[i], "[FFFFFF]");
                     NGUITools.FindInChild<UILabel>(friendObjs[i], "VIP/Label").text = friendList[i].vip.ToString();
                     NGUITools.FindInChild<UILabel>(friendObjs[i], "name").text = friendList[i].name;
                     UISprite iconSprite = NGUITools.FindInChild<UISprite>(friendObjs[i], "yuankuangguaiwu/icon");
@@ -288,7 +288,7 @@ namespace Com.Game.Module.TeamCopy
             int count = guildObjs.Count;
             for (int i = 0; i < guildList.Count - count; i++)
             {
-                GameObject temp = GameObject.Instantiate(guildObj) as GameObject;
+                GameObject temp = GameObject.Instantiate(guildObj);
                 temp.gameObject.name = guildObj.gameObject.name;
                 temp.transform.parent = guildObj.transform.parent.transform;
                 temp.transform.localPosition = Vector3.zero;
@@ -306,7 +306,7 @@ namespace Com.Game.Module.TeamCopy
                     guildObjs[i].name = guildList[i].id.ToString();
                     guildObjs[i].SetActive(true);
                     NGUITools.FindChild(guildObjs[i], "tip").SetActive(false);
-                    Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView((int)guildList[i].lvl, guildObjs[i], "[FFFFFF]");
+                    Singleton<com.game.module.RoleReborn.RoleRebornControl>.Instance.setLvView(guildList[i].lvl, guildObjs[i], "[FFFFFF]");
                     NGUITools.FindInChild<UILabel>(guildObjs[i], "VIP/Label").text = guildList[i].vip.ToString();
                     NGUITools.FindInChild<UILabel>(guildObjs[i], "name").text = guildList[i].name;
                     UISprite iconSprite = NGUITools.FindInChild<UISprite>(guildObjs[i], "yuankuangguaiwu/icon");

@@ -293,8 +293,8 @@ namespace Com.Game.Module.TeamCopy
                     PCustomDataType.PTeamDungeon vo = items[0];
                     // Both the group name and the level gate come from the first dungeon in the
                     // group.
-                    SysTeamDungeonVo teamCopyDataVo = BaseDataMgr.instance.GetDataById<SysTeamDungeonVo>((uint)vo.id);
-                    SysMapVo map = BaseDataMgr.instance.GetDataById<SysMapVo>((uint)vo.id);
+                    SysTeamDungeonVo teamCopyDataVo = BaseDataMgr.instance.GetDataById<SysTeamDungeonVo>(vo.id);
+                    SysMapVo map = BaseDataMgr.instance.GetDataById<SysMapVo>(vo.id);
                     NGUITools.FindInChild<UILabel>(tab.gameObject, "hightlight/label").text = teamCopyDataVo.group_name;
                     NGUITools.FindInChild<UILabel>(tab.gameObject, "background/label").text = teamCopyDataVo.group_name;
                     tab.onStateChange = OnTabChange;

@@ -90,7 +90,7 @@ namespace com.game.Module.Title
             // 在时间列表里看有没有
             foreach (var item in Singleton<RoleMode>.Instance.titleTimeInfo)
             {
-                if ((long)item.key == curTitleVo.id)
+                if (item.key == curTitleVo.id)
                 {
                     isFind = true;
                 }
@@ -189,7 +189,7 @@ namespace com.game.Module.Title
             // 找到正在限时的称号
             foreach (var item in Singleton<RoleMode>.Instance.titleTimeInfo)
             {
-                if ((long)item.key == curTitleVoNew.id)
+                if (item.key == curTitleVoNew.id)
                 {
                     labDesc.text = string.Format("[1aba00]{0}[-]", LanguageManager.GetWord("TitleView_500"));
                     labDesc.text += string.Format("[5e4641]{0}[-]", TimeUtil.GetTimeDdHhmmss((int)item.val));

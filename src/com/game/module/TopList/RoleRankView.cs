@@ -445,7 +445,7 @@ namespace Com.Game.Module.TopList
 
                 if (tempSys == null)
                 {
-                    RoleModel.CreateRole((Byte)p.role[0].job, (Byte)p.role[0].weapon, (Byte)p.role[0].weaponStar, p.role[0].fashion, 0,
+                    RoleModel.CreateRole(p.role[0].job, (Byte)p.role[0].weapon, p.role[0].weaponStar, p.role[0].fashion, 0,
                         p.role[0].wing, 0, (GameObject obj) =>
                         {
                             LoadRoleImage(RoleModel, obj);
@@ -453,7 +453,7 @@ namespace Com.Game.Module.TopList
                 }
                 else
                 {
-                    RoleModel.CreateRole((Byte)p.role[0].job, (Byte)p.role[0].weapon, (Byte)p.role[0].weaponStar, tempSys.show_type == 1 ? tempWingID : p.role[0].fashion, 0,
+                    RoleModel.CreateRole(p.role[0].job, (Byte)p.role[0].weapon, p.role[0].weaponStar, tempSys.show_type == 1 ? tempWingID : p.role[0].fashion, 0,
                         tempSys.show_type == 5 ? tempWingID : p.role[0].wing, 0, (GameObject obj) =>
                         {
                             LoadRoleImage(RoleModel, obj);

@@ -51,11 +51,11 @@ namespace Com.Game.Module.Trump
                     // Items receive the field ChangeID, not the Change parameter; both carry the
                     // same value when called from HandleAfterOpenView.
                     item.SetInfo(this.OtherTrumpList[i], MainTrump.pTrump.id, this.ChangeID);
-                    ((Component) item).gameObject.SetActive(true);
+                    item.gameObject.SetActive(true);
                 }
                 else
                 {
-                    ((Component) item).gameObject.SetActive(false);
+                    item.gameObject.SetActive(false);
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace Com.Game.Module.Trump
             this.btn_Close = base.FindInChild<Button>("btn_close");
             this.mask = base.FindInChild<UIWidgetContainer>("mask");
             this.mask.onClick = new UIWidgetContainer.VoidDelegate(this.CloseTheView);
-            ((UIWidgetContainer) this.btn_Close).onClick = new UIWidgetContainer.VoidDelegate(this.CloseTheView);
+            this.btn_Close.onClick = new UIWidgetContainer.VoidDelegate(this.CloseTheView);
             this.None = base.FindChild("None");
             this.None.SetActive(false);
             this.ItemList.Clear();
@@ -80,7 +80,7 @@ namespace Com.Game.Module.Trump
             // pooled item.
             for (int i = 0; i < 0x1b; i++)
             {
-                ChooseTrumpItem item = NGUITools.AddMissingComponent<ChooseTrumpItem>(((UIWidgetContainer) this.Grid).FindChild(i.ToString()));
+                ChooseTrumpItem item = NGUITools.AddMissingComponent<ChooseTrumpItem>(this.Grid.FindChild(i.ToString()));
                 item.Init();
                 this.ItemList.Add(item);
             }

@@ -38,7 +38,7 @@ namespace com.game.module.Trump
 
 		protected override void Init ()
 		{
-			voList = (List<SysTrumpFetter>)(BaseDataMgr.instance.GetDataListByType<SysTrumpFetter>());
+			voList = (BaseDataMgr.instance.GetDataListByType<SysTrumpFetter>());
 
 			fetterList = FindChild ("panel/grid").AddMissingComponent<ItemAsynCreater> ();
 			fetterList.itemTemplete = FindChild ("panel/grid/item");

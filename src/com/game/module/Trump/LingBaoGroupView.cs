@@ -78,9 +78,9 @@ namespace Com.Game.Module.Trump
             this.trumpTemplate = this.FindChild("right/fabao/ScrolView/grid/item");
             this.trumpTemplate.SetActive(false);
             this.txtTotalFightPoint = this.FindInChild<UILabel>("fightPoint");
-            if ((UnityEngine.Object)null != this.txtTotalFightPoint)
+            if (null != this.txtTotalFightPoint)
             {
-                NGUITools.SetActive((UIRect)this.txtTotalFightPoint, true);
+                NGUITools.SetActive(this.txtTotalFightPoint, true);
                 this.txtTotalFightPoint.text = string.Empty;
             }
             this.group1Grid = this.FindInChild<UIGrid>("group1");
@@ -96,7 +96,7 @@ namespace Com.Game.Module.Trump
             {
                 Button component = this.TrumpSuitObjs[index].GetComponent<Button>();
                 component.onPress = new UIWidgetContainer.BoolDelegate(this.onSuitPress);
-                ((UIWidgetContainer)component).onClick = new UIWidgetContainer.VoidDelegate(this.onSuitClick);
+                component.onClick = new UIWidgetContainer.VoidDelegate(this.onSuitClick);
             }
             this.btnPrevView = this.FindInChild<UIWidgetContainer>("right/lab_yulan");
             this.btnPrevView.onClick = new UIWidgetContainer.VoidDelegate(this.onTotalAttrClick);
@@ -119,7 +119,7 @@ namespace Com.Game.Module.Trump
             this.initLingBaoList();
             this.initTrumpList();
             this.initGroupItem();
-            NGUITools.SetActive((UIRect)this.selectBox, false);
+            NGUITools.SetActive(this.selectBox, false);
             // This assumes the formation has at least one group with at least one slot, or the
             // indexing throws.
             this.OnGroupItemSelect(this.itemGroup[0][0]);
@@ -154,7 +154,7 @@ namespace Com.Game.Module.Trump
         {
             // Only code 100 from TrumpChoiceMode is handled, and only while the borrowed mode is
             // shown.
-            if (sender != (object)Singleton<TrumpChoiceMode>.Instance || code != 100 || this._lingBaoViewType != LingBaoViewType.RENT)
+            if (sender != Singleton<TrumpChoiceMode>.Instance || code != 100 || this._lingBaoViewType != LingBaoViewType.RENT)
                 return;
             this.rentList = Singleton<TrumpChoiceMode>.Instance.rentList;
             this.resetRentTrumpList();
@@ -168,8 +168,8 @@ namespace Com.Game.Module.Trump
                 // Both artifact grids are hidden first so that only the one for the new mode is
                 // shown again.
                 this._lingBaoViewType = value;
-                ((UIWidgetContainer)this.trumpRentGrid).SetActive(false);
-                ((UIWidgetContainer)this.trumpGrid).SetActive(false);
+                this.trumpRentGrid.SetActive(false);
+                this.trumpGrid.SetActive(false);
                 if (this._lingBaoViewType == LingBaoViewType.RENT)
                 {
                     // Borrowed artifacts come only from theirTrumpDic in the DOU_ZHAN_FA_CHANG
@@ -183,7 +183,7 @@ namespace Com.Game.Module.Trump
                 }
                 else
                 {
-                    ((UIWidgetContainer)this.trumpGrid).SetActive(true);
+                    this.trumpGrid.SetActive(true);
                     this.resetTrumpVisible();
                 }
             }
@@ -199,10 +199,10 @@ namespace Com.Game.Module.Trump
                 {
                     // A slot object already placed in the prefab is used when present. Otherwise
                     // the template is cloned into that group's grid.
-                    GameObject go = this.FindChild(string.Format("group{0}/lingbaoItem{1}", (object)(groupIndex + 1), (object)(slotIndex + 1)));
-                    if ((UnityEngine.Object)null == (UnityEngine.Object)go)
+                    GameObject go = this.FindChild(string.Format("group{0}/lingbaoItem{1}", (groupIndex + 1), (slotIndex + 1)));
+                    if (null == go)
                     {
-                        UIGrid inChild = this.FindInChild<UIGrid>(string.Format("group{0}", (object)(groupIndex + 1)));
+                        UIGrid inChild = this.FindInChild<UIGrid>(string.Format("group{0}", (groupIndex + 1)));
                         go = NGUITools.AddChild(inChild.gameObject, this.lingbaoGroupTemp);
                         go.SetActive(true);
                         inChild.Reposition();
@@ -253,7 +253,7 @@ namespace Com.Game.Module.Trump
 
         public void UpdateTotalFightPoint()
         {
-            if ((UnityEngine.Object)null == (UnityEngine.Object)this.txtTotalFightPoint)
+            if (null == this.txtTotalFightPoint)
                 return;
             // The total is shown only for the ZiFu types. It is the ulong sum of every slot's
             // getFight, and the label is cleared for all other types.
@@ -271,7 +271,7 @@ namespace Com.Game.Module.Trump
                         num += lingBaoGroupItem.vo.getFight();
                     }
                 }
-                this.txtTotalFightPoint.text = string.Format("[FED600]{0}[-]", (object)string.Format(LanguageManager.GetWord("LingBaoGroupView_300"), (object)num));
+                this.txtTotalFightPoint.text = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("LingBaoGroupView_300"), num));
             }
             else
                 this.txtTotalFightPoint.text = string.Empty;
@@ -291,9 +291,9 @@ namespace Com.Game.Module.Trump
                 uint petHp = Singleton<LingBaoGroupMode>.Instance.getPetHp(this.groupType, (uint)trumpVo.Id);
                 // Health is stored on a 0 to 10000 scale. For example, 5000 gives a bar rate of
                 // 0.5 and 0 grays the entry.
-                trumpContainer.setHpRate((float)petHp / 10000f);
+                trumpContainer.setHpRate(petHp / 10000f);
                 trumpContainer.SetSpriteGray(0U == petHp);
-                ((UIWidgetContainer)trumpContainer).onClick = new UIWidgetContainer.VoidDelegate(this.OnLingBaoClick);
+                trumpContainer.onClick = new UIWidgetContainer.VoidDelegate(this.OnLingBaoClick);
                 // The maps are keyed by pTrump.id. Dictionary.Add throws if two entries share an
                 // id.
                 this.lingBaoDic.Add(trumpVo.pTrump.id, trumpContainer);
@@ -311,7 +311,7 @@ namespace Com.Game.Module.Trump
                 go.transform.localScale = this.trumpTemplate.transform.localScale;
                 TrumpContainer trumpContainer = NGUITools.AddMissingComponent<TrumpContainer>(go).initContainer(0.5f);
                 trumpContainer.setTrumpVO(trumpVo, true);
-                ((UIWidgetContainer)trumpContainer).onClick = new UIWidgetContainer.VoidDelegate(this.OnTrumpClick);
+                trumpContainer.onClick = new UIWidgetContainer.VoidDelegate(this.OnTrumpClick);
                 this.trumpDic.Add(trumpVo.pTrump.id, trumpContainer);
             }
         }
@@ -323,8 +323,8 @@ namespace Com.Game.Module.Trump
             List<TrumpContainer> list = this.trumpRentDic.Values.ToList<TrumpContainer>();
             this.trumpRentDic.Clear();
             foreach (TrumpContainer trumpContainer in list)
-                ((UIWidgetContainer)trumpContainer).SetActive(false);
-            ((UIWidgetContainer)this.trumpRentGrid).SetActive(true);
+                trumpContainer.SetActive(false);
+            this.trumpRentGrid.SetActive(true);
             List<PTrump> rentList = this.rentList;
             for (int index = 0; index < rentList.Count; ++index)
             {
@@ -334,9 +334,9 @@ namespace Com.Game.Module.Trump
                 // Entry i reuses the i-th old container when one exists. Otherwise a new container
                 // is set up on the freshly cloned object.
                 TrumpContainer trumpContainer = index < list.Count ? list[index] : NGUITools.AddMissingComponent<TrumpContainer>(go).initContainer(0.5f);
-                ((UIWidgetContainer)trumpContainer).SetActive(true);
+                trumpContainer.SetActive(true);
                 trumpContainer.setTrumpVO(trumpVo, true);
-                ((UIWidgetContainer)trumpContainer).onClick = new UIWidgetContainer.VoidDelegate(this.OnTrumpClick);
+                trumpContainer.onClick = new UIWidgetContainer.VoidDelegate(this.OnTrumpClick);
                 // The key is the id of the newly created vo, so OnTrumpDownHandler can find
                 // borrowed entries by the id the slot reports.
                 this.trumpRentDic.Add(trumpVo.pTrump.id, trumpContainer);
@@ -453,7 +453,7 @@ namespace Com.Game.Module.Trump
                 this.currRentTrumpID = 0U;
                 this.RentTrumpStateUpdate();
             }
-            if ((UnityEngine.Object)null != (UnityEngine.Object)go)
+            if (null != go)
                 go.selected = false;
             this.updateSuits();
         }
@@ -467,7 +467,7 @@ namespace Com.Game.Module.Trump
                 this.currSelectGroupItem.selected = false;
             this.currSelectGroupItem = item;
             this.currSelectGroupItem.selected = true;
-            NGUITools.SetActive((UIRect)this.selectBox, true);
+            NGUITools.SetActive(this.selectBox, true);
             // The highlight frame is moved by world position onto the slot's view.
             this.selectBox.transform.position = this.currSelectGroupItem.view.transform.position;
             this.resetTrumpVisible();
@@ -505,7 +505,7 @@ namespace Com.Game.Module.Trump
             // Every entry is shown first. Then the entries whose id appears in any slot's
             // trumpIDList are marked selected.
             foreach (TrumpContainer trumpContainer in dictionary.Values)
-                ((UIWidgetContainer)trumpContainer).SetActive(true);
+                trumpContainer.SetActive(true);
             int groupIndex = this.itemGroup.Count;
             while (--groupIndex > -1)
             {
@@ -578,7 +578,7 @@ namespace Com.Game.Module.Trump
             // artifact ids.
             if (0U != this.currSelectGroupItem.vo.lingbaoID)
                 uintList.Add(this.currSelectGroupItem.vo.lingbaoID);
-            uintList.AddRange((IEnumerable<uint>)this.currSelectGroupItem.vo.trumpIDList);
+            uintList.AddRange(this.currSelectGroupItem.vo.trumpIDList);
             return uintList;
         }
 

@@ -372,7 +372,7 @@ namespace Com.Game.Module.Trump
             petDisplay.GoBase.transform.localPosition = Vector3.zero;
             petDisplay.GoBase.transform.localRotation = Quaternion.Euler(petDisplay.GoBase.transform.localRotation.x, petInfo.SysTrump.show_angle, petDisplay.GoBase.transform.localRotation.z);
             // model_radio2 is a uniform scale, so the same value is used on all three axes.
-            petDisplay.GoBase.transform.localScale = new Vector3((float)petInfo.SysTrump.model_radio2, (float)petInfo.SysTrump.model_radio2, (float)petInfo.SysTrump.model_radio2);
+            petDisplay.GoBase.transform.localScale = new Vector3(petInfo.SysTrump.model_radio2, petInfo.SysTrump.model_radio2, petInfo.SysTrump.model_radio2);
             NGUITools.SetLayer(petDisplay.GoBase, LayerMask.NameToLayer("Mode"));
             // The collider is turned off so the model does not take clicks meant for the UI.
             petDisplay.BoxCollider.enabled = false;

@@ -399,7 +399,7 @@ namespace Com.Game.Module.Trump
                 com.game.data.SysTrumpVo petData = BaseDataMgr.instance.GetDataById<com.game.data.SysTrumpVo>(msg.trumpId);
                 // The name from GetPetName is itself used as a format string with 0 as its only
                 // argument, so any {0} placeholder inside it becomes 0.
-                string petStr = String.Format(TrumpLogic.GetPetName((int)msg.evolution, petData.name, (int)petData.title), 0);
+                string petStr = String.Format(TrumpLogic.GetPetName((int)msg.evolution, petData.name, petData.title), 0);
                 // The role id and the companion id are passed into the chat text along with the
                 // display name, so whoever reads the message can ask for this companion's details.
                 petMsg = string.Format(LanguageManager.GetWord("TrumpControl_400"), msg.roleId, msg.id, petStr, LanguageManager.GetWord("TrumpControl_500"));

@@ -90,7 +90,7 @@ namespace Com.Game.Module.Trump
             {
                 RulesView.instance.ShowWindow(panelID, null);
             };
-            (FindInChild<Button>("btn_close") as UIWidgetContainer).onClick = delegate(GameObject o)
+            FindInChild<Button>("btn_close").onClick = delegate(GameObject o)
             {
                 CloseView();
             };
@@ -309,7 +309,7 @@ namespace Com.Game.Module.Trump
                         removeObj = null;
                     }
 
-                    var colorEffObj = GameObject.Instantiate(prefab) as GameObject;
+                    var colorEffObj = GameObject.Instantiate(prefab);
                     CommonEffectControler.DoGameObject(colorEffObj, girdResPath);
                     // The effect goes on a different render layer depending on whether its parent
                     // sits on the NGUI layer.
@@ -683,7 +683,7 @@ namespace Com.Game.Module.Trump
             Singleton<ItemManager>.Instance.InitItem(headBox, trumpVo.trumpId, ItemType.Trump, null, true);
             NGUITools.FindInChild<UISprite>(headBox, ItemContainer.IC_COLOR_BORDER).spriteName = TrumpLogic.GetTrumpColorBorder(trumpVo.SysTrump.title);
 
-            nameLabel.text = TrumpLogic.GetPetName((int)pTrump.evolution, trumpVo.Name, (int)trumpVo.SysTrump.title);
+            nameLabel.text = TrumpLogic.GetPetName(pTrump.evolution, trumpVo.Name, trumpVo.SysTrump.title);
 
             fightValue.text = "[8b7560]" + LanguageManager.GetWord("TrumpInfoView_2500") + "[-]" + "[5e4641]" + pTrump.fightPoint + "[-]";
 
@@ -707,7 +707,7 @@ namespace Com.Game.Module.Trump
 
         public override void DataUpdated(object sender, int code)
         {
-            if (sender == (object)Singleton<TrumpMode>.Instance)
+            if (sender == Singleton<TrumpMode>.Instance)
             {
                 if (code == 3)
                 {
@@ -725,7 +725,7 @@ namespace Com.Game.Module.Trump
                     });
                 }
             }
-            else if (sender == (object)Singleton<TrumpEquipMode>.Instance)
+            else if (sender == Singleton<TrumpEquipMode>.Instance)
             {
                 // Code 11 is an equip list change; the gameObject check skips updates after the
                 // view is torn down.

@@ -132,7 +132,7 @@ namespace Com.Game.Module.Trump
             DelegateBridge bridge = __Hotfix0_getAddSkill;
             if (bridge != null)
             {
-                return (TrumpNormalSkillVo) bridge.__Gen_Delegate_Imp1306(this, oldVo, newVo);
+                return bridge.__Gen_Delegate_Imp1306(this, oldVo, newVo);
             }
             foreach (TrumpNormalSkillVo oldSkill in oldVo.normalSkillList)
             {
@@ -293,7 +293,7 @@ namespace Com.Game.Module.Trump
                                 // the old value when the old treasure lacked the attribute. The
                                 // new treasure must contain every listed attribute, or the
                                 // dictionary lookup throws.
-                                long gain = (long) (newVo.AllAtts[attrType].Value - (!oldVo.AllAtts.ContainsKey(attrType) ? ((ulong) 0) : oldVo.AllAtts[attrType].Value));
+                                long gain = (long) (newVo.AllAtts[attrType].Value - (!oldVo.AllAtts.ContainsKey(attrType) ? (0) : oldVo.AllAtts[attrType].Value));
                                 string previousText = attrText;
                                 attrText = previousText + VoUtils.GetRoleAttr((int) attrType) + " : " + newVo.AllAtts[attrType].Value + "\n";
                                 gainText = gainText + "+" + gain.ToString() + "\n";
@@ -314,7 +314,7 @@ namespace Com.Game.Module.Trump
                         if (entry[1] != 0)
                         {
                             Assets.Scripts.com.game.consts.PropertyConst attrType = (Assets.Scripts.com.game.consts.PropertyConst) ((int) entry[0]);
-                            long gain = (long) (newVo.AllAtts[attrType].Value - (!oldVo.AllAtts.ContainsKey(attrType) ? ((ulong) 0) : oldVo.AllAtts[attrType].Value));
+                            long gain = (long) (newVo.AllAtts[attrType].Value - (!oldVo.AllAtts.ContainsKey(attrType) ? (0) : oldVo.AllAtts[attrType].Value));
                             string previousText = attrText;
                             attrText = previousText + VoUtils.GetRoleAttr((int) attrType) + " : " + newVo.AllAtts[attrType].Value + "\n";
                             gainText = gainText + "+" + gain.ToString() + "\n";
@@ -405,7 +405,7 @@ namespace Com.Game.Module.Trump
             get
             {
                 DelegateBridge bridge = __Hotfix0_get_layerType;
-                return ((bridge == null) ? ViewLayer.TopUILabyer : ((com.game.module.test.ViewLayer) bridge.__Gen_Delegate_Imp37(this)));
+                return ((bridge == null) ? ViewLayer.TopUILabyer : (bridge.__Gen_Delegate_Imp37(this)));
             }
         }
 
@@ -414,7 +414,7 @@ namespace Com.Game.Module.Trump
             get
             {
                 DelegateBridge bridge = __Hotfix0_get_isShowTween;
-                return ((bridge == null) ? ShowTweenType.SCALE : ((ShowTweenType) bridge.__Gen_Delegate_Imp166(this)));
+                return ((bridge == null) ? ShowTweenType.SCALE : (bridge.__Gen_Delegate_Imp166(this)));
             }
         }
 

@@ -148,7 +148,7 @@ namespace Com.Game.Module.Trump
                 this.labLevel = NGUITools.FindInChild<UILabel>(this.trumpExpGameObejct, "level/label");
                 this.sldExp = NGUITools.FindInChild<UISlider>(this.trumpExpGameObejct, "exp");
                 this.btnFabao.onPress += new UIWidgetContainer.BoolDelegate(this.FabaoOnPress);
-                ((UIWidgetContainer) this.btnFabao).onClick += new UIWidgetContainer.VoidDelegate(this.FabaoOnClick);
+                this.btnFabao.onClick += new UIWidgetContainer.VoidDelegate(this.FabaoOnClick);
             }
         }
 
@@ -177,7 +177,7 @@ namespace Com.Game.Module.Trump
             DelegateBridge bridge = __Hotfix0_CheckUseExp;
             if (bridge != null)
             {
-                return (int) bridge.__Gen_Delegate_Imp913(this, addValue, bagCount);
+                return bridge.__Gen_Delegate_Imp913(this, addValue, bagCount);
             }
             int maxExp = TrumpLogic.GetMaxExp(this.trumpInfo.pTrump.level);
             this.totalExp = addValue;
@@ -239,7 +239,7 @@ namespace Com.Game.Module.Trump
             DelegateBridge bridge = __Hotfix0_UseExpItem;
             if (bridge != null)
             {
-                return (bool) bridge.__Gen_Delegate_Imp38(this);
+                return bridge.__Gen_Delegate_Imp38(this);
             }
             // List scrolling stays disabled while feeding and is re-enabled in expUseFinished.
             Singleton<TrumpExpView>.Instance.disableTrumpScroll(true);
@@ -292,7 +292,7 @@ namespace Com.Game.Module.Trump
                 this.num = 0;
                 Singleton<ItemManager>.Instance.InitItemByUId(this.trumpObj, TrumpVo.long2int(this.trumpInfo.Id), ItemType.Trump);
                 NGUITools.SetActive(this.labNum, false);
-                this.labName.text = TrumpLogic.GetPetName((int) this.trumpInfo.pTrump.evolution, this.trumpInfo.Name, (int) this.trumpInfo.SysTrump.title);
+                this.labName.text = TrumpLogic.GetPetName(this.trumpInfo.pTrump.evolution, this.trumpInfo.Name, this.trumpInfo.SysTrump.title);
                 this.fiveIcon.spriteName = UIUtils.GetAttTypeImageName(this.trumpInfo.SysTrump.type);
                 for (int i = 0; i < this.starIcons.Count; i++)
                 {

@@ -396,7 +396,7 @@ namespace Com.Game.Module.Trump
             {
                 num = dic[key];
             }
-            return VoUtils.RoleAttrFormat(key, (ulong)((uint)num), true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
+            return VoUtils.RoleAttrFormat(key, ((uint)num), true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
         }
 
         /// <summary>
@@ -439,12 +439,12 @@ namespace Com.Game.Module.Trump
                         base.FindInChild<Button>("bottom/upgrade/cost/item/add").SetActive(true);
                         uint[][][] advance_needs = sysTrump.advance_needs;
                         ushort index = TrumpMode.Instance.GetNowQuality(pTrump);
-                        SysItemVo advanceItem = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)advance_needs[(int)index][0][0]);
-                        itemContainer.setGoods((uint)advance_needs[(int)index][0][0], 0u, true);
+                        SysItemVo advanceItem = BaseDataMgr.instance.GetDataById<SysItemVo>(advance_needs[index][0][0]);
+                        itemContainer.setGoods(advance_needs[index][0][0], 0u, true);
                         itemContainer.updateGoodsSprite(true);
                         upgradeFrame.spriteName = UIUtils.getItemFrameNameByColor(advanceItem.color) + "1";
-                        int goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag((uint)advance_needs[(int)index][0][0], -1);
-                        this.FindInChild<UILabel>("bottom/upgrade/cost").text = goodsCountInBag.ToString() + "/" + advance_needs[(int)index][0][1].ToString();
+                        int goodsCountInBag = GoodsMode.Instance.getGoodsCountInBag(advance_needs[index][0][0], -1);
+                        this.FindInChild<UILabel>("bottom/upgrade/cost").text = goodsCountInBag.ToString() + "/" + advance_needs[index][0][1].ToString();
                     }
                     else
                     {
@@ -456,7 +456,7 @@ namespace Com.Game.Module.Trump
                         // wraps, so level 160 reads row 10.
                         if (pTrump.level <= 150)
                         {
-                            id = (uint)pTrump.level;
+                            id = pTrump.level;
                         }
                         else
                         {
@@ -570,7 +570,7 @@ namespace Com.Game.Module.Trump
             }
             ItemManager.Instance.InitItem(go, trumpVo.trumpId, ItemType.Trump, null, true);
             NGUITools.FindInChild<UISprite>(go, ItemContainer.IC_COLOR_BORDER).spriteName = TrumpLogic.GetTrumpColorBorder(pTrump.quality);
-            nameLabel.text = TrumpLogic.GetPetName((int)pTrump.evolution, trumpVo.Name, (int)trumpVo.SysTrump.title);
+            nameLabel.text = TrumpLogic.GetPetName(pTrump.evolution, trumpVo.Name, trumpVo.SysTrump.title);
             fightLabel.text = "[8b7560]" + LanguageManager.GetWord("TrumpInfoView_2500") + "[-][5e4641]" + trumpVo.fight + "[-]";
             if (levelLabel != null)
             {
@@ -688,7 +688,7 @@ namespace Com.Game.Module.Trump
                 NGUITools.SetActive(maxLabel, false);
                 NGUITools.SetActive(curLabel, true);
                 NGUITools.SetActive(addLabel, true);
-                nextStage = sysTrump.evolve[(int)pTrump.evolution];
+                nextStage = sysTrump.evolve[pTrump.evolution];
                 if (prevStage == null)
                 {
                     uint[][] entries = nextStage;
@@ -726,8 +726,8 @@ namespace Com.Game.Module.Trump
                 NGUITools.SetActive(maxLabel, false);
                 NGUITools.SetActive(curLabel, true);
                 NGUITools.SetActive(addLabel, true);
-                nextStage = sysTrump.evolve[(int)pTrump.evolution];
-                prevStage = sysTrump.evolve[(int)(pTrump.evolution - 1)];
+                nextStage = sysTrump.evolve[pTrump.evolution];
+                prevStage = sysTrump.evolve[(pTrump.evolution - 1)];
                 uint[][] nextEntries = nextStage;
                 for (int j = 0; j < nextEntries.Length; j++)
                 {
@@ -774,7 +774,7 @@ namespace Com.Game.Module.Trump
                 NGUITools.SetActive(addLabel, false);
                 NGUITools.SetActive(curLabel, false);
                 NGUITools.SetActive(maxLabel, true);
-                uint[][] lastStage = sysTrump.evolve[(int)(pTrump.evolution - 1)];
+                uint[][] lastStage = sysTrump.evolve[(pTrump.evolution - 1)];
                 uint[][] lastEntries = lastStage;
                 for (int l = 0; l < lastEntries.Length; l++)
                 {
@@ -873,13 +873,13 @@ namespace Com.Game.Module.Trump
             }
             TrumpVo trumpByTrumpId = TrumpMode.Instance.GetTrumpByTrumpId(trumpVoOld.trumpId);
             Vector2 position = Vector2.zero;
-            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.hp, (long)((int)trumpByTrumpId.Hp - (int)trumpVoOld.Hp), position);
-            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.hit, (long)((int)(trumpByTrumpId.Hit - trumpVoOld.Hit)), position);
-            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.flex, (long)((int)(trumpByTrumpId.Flex - trumpVoOld.Flex)), position);
-            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.dodge, (long)((int)(trumpByTrumpId.Dodge - trumpVoOld.Dodge)), position);
-            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.crit, (long)((int)(trumpByTrumpId.Crit - trumpVoOld.Crit)), position);
-            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.hurt_p, (long)((int)(trumpByTrumpId.HurtP - trumpVoOld.HurtP)), position);
-            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.hurt_m, (long)((int)(trumpByTrumpId.HurtM - trumpVoOld.HurtM)), position);
+            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.hp, ((int)trumpByTrumpId.Hp - (int)trumpVoOld.Hp), position);
+            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.hit, ((int)(trumpByTrumpId.Hit - trumpVoOld.Hit)), position);
+            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.flex, ((int)(trumpByTrumpId.Flex - trumpVoOld.Flex)), position);
+            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.dodge, ((int)(trumpByTrumpId.Dodge - trumpVoOld.Dodge)), position);
+            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.crit, ((int)(trumpByTrumpId.Crit - trumpVoOld.Crit)), position);
+            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.hurt_p, ((int)(trumpByTrumpId.HurtP - trumpVoOld.HurtP)), position);
+            AttributeTipsView.Instance.ShowAttributeTips(PropertyConst.hurt_m, ((int)(trumpByTrumpId.HurtM - trumpVoOld.HurtM)), position);
         }
 
         /// <summary>
@@ -932,7 +932,7 @@ namespace Com.Game.Module.Trump
         {
             bool flag = TrumpLogic.JudgeCurNeedToPo(this.currentTrumpVo.pTrump.level, this.currentTrumpVo.pTrump.quality);
             ushort nowQuality = TrumpMode.Instance.GetNowQuality(this.currentTrumpVo.pTrump);
-            bool flag2 = this.currentTrumpVo.SysTrump.advance_needs[(int)nowQuality].Length > 1;
+            bool flag2 = this.currentTrumpVo.SysTrump.advance_needs[nowQuality].Length > 1;
             if (TrumpLogic.CanUpgradeOrTopo(this.currentTrumpVo.pTrump))
             {
                 if (flag)
@@ -968,7 +968,7 @@ namespace Com.Game.Module.Trump
                 else
                 {
                     uint[][][] advance_needs = BaseDataMgr.instance.GetDataById<SysTrumpVo>(this.currentTrumpVo.pTrump.trumpId).advance_needs;
-                    GoodsGuideToGetView.Instance.OpenTheView(advance_needs[(int)nowQuality][0][0], true);
+                    GoodsGuideToGetView.Instance.OpenTheView(advance_needs[nowQuality][0][0], true);
                 }
             }
             else if (MeVo.instance.Level + 50u <= this.currentTrumpVo.pTrump.level)
@@ -994,7 +994,7 @@ namespace Com.Game.Module.Trump
         {
             bool flag = TrumpLogic.JudgeCurNeedToPo(this.currentTrumpVo.pTrump.level, this.currentTrumpVo.pTrump.quality);
             ushort nowQuality = TrumpMode.Instance.GetNowQuality(this.currentTrumpVo.pTrump);
-            bool flag2 = this.currentTrumpVo.SysTrump.advance_needs[(int)nowQuality].Length > 1;
+            bool flag2 = this.currentTrumpVo.SysTrump.advance_needs[nowQuality].Length > 1;
             if (TrumpLogic.CanUpgradeOrTopo(this.currentTrumpVo.pTrump))
             {
                 if (flag)
@@ -1032,7 +1032,7 @@ namespace Com.Game.Module.Trump
                 else
                 {
                     uint[][][] advance_needs = BaseDataMgr.instance.GetDataById<SysTrumpVo>(this.currentTrumpVo.pTrump.trumpId).advance_needs;
-                    GoodsGuideToGetView.Instance.OpenTheView(advance_needs[(int)this.currentTrumpVo.pTrump.quality][0][0], true);
+                    GoodsGuideToGetView.Instance.OpenTheView(advance_needs[this.currentTrumpVo.pTrump.quality][0][0], true);
                 }
             }
             else if (MeVo.instance.Level + 50u <= this.currentTrumpVo.pTrump.level)
@@ -1060,7 +1060,7 @@ namespace Com.Game.Module.Trump
         {
             uint[][][] advance_needs = this.currentTrumpVo.SysTrump.advance_needs;
             ushort nowQuality = TrumpMode.Instance.GetNowQuality(this.currentTrumpVo.pTrump);
-            TrumpSourceView.Instance.show(advance_needs[(int)nowQuality][0][0]);
+            TrumpSourceView.Instance.show(advance_needs[nowQuality][0][0]);
         }
 
         /// <summary>

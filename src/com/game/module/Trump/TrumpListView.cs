@@ -1014,7 +1014,7 @@ namespace Com.Game.Module.Trump
                         // A red dot marks an unlocked, still empty slot, and only when
                         // ReturnListCount reports candidates for the assist list. It applies only
                         // while the active companion is the one shown.
-                        bool flag = (ulong)num < (ulong)((long)(j + 1));
+                        bool flag = num < (ulong)((long)(j + 1));
                         UISprite redDot = NGUITools.FindInChild<UISprite>(this.TeamList[j].gameObject, "hhhd");
                         if (flag)
                         {
@@ -1064,7 +1064,7 @@ namespace Com.Game.Module.Trump
                 GameObject effectGo = NGUITools.FindChild<GameObject>(slot, "effect");
                 // Slot i+1 is locked when the companion's assist limit is below it. With OnlyID 0
                 // the limit is 0, so all six slots are locked.
-                bool flag = (ulong)num < (ulong)((long)(i + 1));
+                bool flag = num < (ulong)((long)(i + 1));
                 NGUITools.SetActive(NGUITools.FindInChild<UISprite>(slot, "lock"), flag);
                 effectGo.SetActive(false);
                 if (assist == null)
@@ -1120,11 +1120,11 @@ namespace Com.Game.Module.Trump
                     GameObject assistItem = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + j);
                     GameObject headIcon = NGUITools.FindChild<GameObject>(assistItem, "head/icon");
                     BoxCollider itemCollider = assistItem.GetComponent<BoxCollider>();
-                    bool enabled = (ulong)num >= (ulong)j;
+                    bool enabled = num >= (ulong)j;
                     headIcon.GetComponent<BoxCollider>().enabled = enabled;
                     itemCollider.enabled = enabled;
-                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive((ulong)num < (ulong)j);
-                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive((ulong)num < (ulong)j);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive(num < (ulong)j);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive(num < (ulong)j);
                 }
             }
         }
@@ -1334,7 +1334,7 @@ namespace Com.Game.Module.Trump
             {
                 this.setBaseSkill(leaderSkills, leadVo);
                 Dictionary<PropertyConst, int> trumpSetPropertyDic = TrumpLogic.GetTrumpSetPropertyDic(pTrumpSet);
-                uILabel.text = string.Format(LanguageManager.GetWord("TrumpListView_2700"), GoodsConst.CalcFightPoint(trumpSetPropertyDic, leadVo.AttType, (int)leadVo.pTrump.level, false, false));
+                uILabel.text = string.Format(LanguageManager.GetWord("TrumpListView_2700"), GoodsConst.CalcFightPoint(trumpSetPropertyDic, leadVo.AttType, leadVo.pTrump.level, false, false));
             }
         }
 
@@ -1366,7 +1366,7 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private void DelaySaveLingBaoGroup()
         {
-            vp_Timer.In((float)this.saveLingBaoTime, new vp_Timer.Callback(this.DelaySaveLingBaoGroup), null);
+            vp_Timer.In(this.saveLingBaoTime, new vp_Timer.Callback(this.DelaySaveLingBaoGroup), null);
         }
 
         /// <summary>
@@ -1887,7 +1887,7 @@ namespace Com.Game.Module.Trump
 				int needStone = TrumpLogic.GetNeedStone(sysTrump, 0u, false);
 				// If needStone is 0 the float division gives Infinity or NaN rather than throwing
 				// an exception.
-				uISlider.value = (float)goodsCountInBag / (float)needStone;
+				uISlider.value = goodsCountInBag / (float)needStone;
 				stoneLabel.text = goodsCountInBag + "/" + needStone;
 				if (TrumpLogic.CanOwn(sysTrump))
 				{
@@ -2208,11 +2208,11 @@ namespace Com.Game.Module.Trump
                     GameObject assistItem = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + num);
                     GameObject headIcon = NGUITools.FindChild<GameObject>(assistItem, "head/icon");
                     BoxCollider itemCollider = assistItem.GetComponent<BoxCollider>();
-                    bool enabled = (ulong)maxAssistCount >= (ulong)num;
+                    bool enabled = maxAssistCount >= (ulong)num;
                     headIcon.GetComponent<BoxCollider>().enabled = enabled;
                     itemCollider.enabled = enabled;
-                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive((ulong)maxAssistCount < (ulong)num);
-                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive((ulong)maxAssistCount < (ulong)num);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive(maxAssistCount < (ulong)num);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive(maxAssistCount < (ulong)num);
                 }
             }
         }
@@ -2228,7 +2228,7 @@ namespace Com.Game.Module.Trump
             uint maxAssistCount = Singleton<TrumpMode>.Instance.GetMaxAssistCount(groupData.mainId);
             // When the assists already fill the leader's limit there is no free slot. With no
             // leader, the leader slot counts as free.
-            if ((ulong)maxAssistCount <= (ulong)((long)groupData.assistList.Count))
+            if (maxAssistCount <= (ulong)((long)groupData.assistList.Count))
             {
                 return null;
             }
@@ -2332,7 +2332,7 @@ namespace Com.Game.Module.Trump
             {
                 this.setBaseSkill(leaderSkills, leadVo);
                 Dictionary<PropertyConst, int> trumpSetPropertyDic = TrumpLogic.GetTrumpSetPropertyDic(pTrumpSet);
-                uILabel.text = string.Format(LanguageManager.GetWord("TrumpListView_3600"), GoodsConst.CalcFightPoint(trumpSetPropertyDic, leadVo.AttType, (int)leadVo.pTrump.level, false, false));
+                uILabel.text = string.Format(LanguageManager.GetWord("TrumpListView_3600"), GoodsConst.CalcFightPoint(trumpSetPropertyDic, leadVo.AttType, leadVo.pTrump.level, false, false));
             }
         }
 

@@ -624,7 +624,7 @@ namespace Com.Game.Module.Trump
 
         public static PCustomDataType.PTrump CreatePTrump(PCustomDataType.PTrumpSnapshot pTrumpShot)
         {
-            PCustomDataType.PTrump result = CreatePTrump(pTrumpShot.trumpId, pTrumpShot.level, (byte)pTrumpShot.evolution, pTrumpShot.quality);
+            PCustomDataType.PTrump result = CreatePTrump(pTrumpShot.trumpId, pTrumpShot.level, pTrumpShot.evolution, pTrumpShot.quality);
             result.fightPoint = pTrumpShot.fightPoint;
             return result;
         }
@@ -1339,7 +1339,7 @@ namespace Com.Game.Module.Trump
             {
                 topolevel = 0;
             }
-            string str = GetPetName(topolevel, sys.name, (int)sys.title);
+            string str = GetPetName(topolevel, sys.name, sys.title);
             return str;
         }
 

@@ -297,7 +297,7 @@ namespace Com.Game.Module.Trump
                 btnChange.highLight.spriteName = "shuaxin2";
                 btnChange.label.text = ColorConst.Color2Text(LanguageManager.GetWord("TrumpMarkView_1100"));
 
-                SysTrumpMarkVo vo = BaseDataMgr.instance.GetDataById<SysTrumpMarkVo>((uint)pMarks.markId);
+                SysTrumpMarkVo vo = BaseDataMgr.instance.GetDataById<SysTrumpMarkVo>(pMarks.markId);
                 // The level suffix is coloured by the mark quality, which indexes
                 // ColorUtils.ColorStrings.
                 string levelFormat = ColorUtils.ColorStrings[vo.quality] + "{0}[-]";
@@ -385,7 +385,7 @@ namespace Com.Game.Module.Trump
             GameObject attr = NGUITools.FindChild(alertGo, "attr");
             Button btnUp = NGUITools.FindInChild<Button>(alertGo, "btn_up");
 
-            SysTrumpMarkVo markVo = BaseDataMgr.instance.GetDataById<SysTrumpMarkVo>((uint)pMark.markId);
+            SysTrumpMarkVo markVo = BaseDataMgr.instance.GetDataById<SysTrumpMarkVo>(pMark.markId);
 
             // At or above the level cap, the next-level block is hidden and the upgrade button is
             // disabled.
@@ -455,7 +455,7 @@ namespace Com.Game.Module.Trump
             }
 
             SysTrumpMarkVo newVo = null;
-            SysTrumpMarkVo oldVo = BaseDataMgr.instance.GetDataById<SysTrumpMarkVo>((uint)pMark.markId);
+            SysTrumpMarkVo oldVo = BaseDataMgr.instance.GetDataById<SysTrumpMarkVo>(pMark.markId);
             string alertDesc = string.Format(LanguageManager.GetWord("TrumpMarkView_1900"), Singleton<TrumpMarkMode>.Instance.getMarkNameWithColor(oldVo), Singleton<TrumpMarkMode>.Instance.getMarkNameWithColor(newVo));
             ConfirmMgr.Instance.ShowOkCancelAlert(alertDesc, "OK_CANCEL", () =>
             {

@@ -201,7 +201,7 @@ namespace Com.Game.Module.Trump
             byte StarNum2;
             // Worked numbers: quality 28 gives TimeStar 1 and (28-1)%14 = 13, so the result is
             // 28%15 = 13; quality 29 gives (29-1)%14 = 0, so the result is 0.
-            int TimeStar = (int)(pTrump.quality / 15);
+            int TimeStar = (pTrump.quality / 15);
             // Here quality 14 is returned as 14, while GetNowQuality uses "< 14" and returns 0 for
             // it; callers depend on which variant they pick.
             if (pTrump.quality <= 14)
@@ -223,7 +223,7 @@ namespace Com.Game.Module.Trump
         public ushort GetNowQuality(PCustomDataType.PTrump pTrump)
         {
             byte StarNum2;
-            int TimeStar = (int)(pTrump.quality / 15);
+            int TimeStar = (pTrump.quality / 15);
             // Strict "<", so quality 14 reaches the modulo branch: (14-0)%14 == 0 gives 0 stars.
             if (pTrump.quality < 14)
             {

@@ -476,7 +476,7 @@ namespace Com.Game.Module.Trump
             {
                 val = dic[key];
             }
-            return VoUtils.RoleAttrFormat(key, (ulong)(uint)val, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
+            return VoUtils.RoleAttrFormat(key, (uint)val, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Com.Game.Module.Trump
         public void SetView(TrumpVo trump)
         {
             this.currentTrumpVo = trump;
-            NGUITools.FindInChild<UILabel>(this.gameObject, "txtname").text = TrumpLogic.GetPetName((int) trump.pTrump.evolution, trump.Name, (int) trump.SysTrump.title);
+            NGUITools.FindInChild<UILabel>(this.gameObject, "txtname").text = TrumpLogic.GetPetName(trump.pTrump.evolution, trump.Name, trump.SysTrump.title);
             List<GameObject> stars = new List<GameObject>();
             stars.Add(NGUITools.FindChild(this.gameObject, "stars/1"));
             stars.Add(NGUITools.FindChild(this.gameObject, "stars/2"));

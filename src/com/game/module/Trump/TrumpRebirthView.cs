@@ -74,7 +74,7 @@ namespace Com.Game.Module.Trump
             int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(0x186ff, -1);
             // The slider ratio can go above 1 when the player holds more stones than needed; a
             // reborn_cost of 0 would divide by zero.
-            NGUITools.FindInChild<UISlider>(go, "stone").value = ((float) num) / ((float) this.currentTrumpVo.SysTrump.reborn_cost);
+            NGUITools.FindInChild<UISlider>(go, "stone").value = (num) / ((float) this.currentTrumpVo.SysTrump.reborn_cost);
             NGUITools.FindInChild<UILabel>(go, "stone/num").text = $"{num}/{this.currentTrumpVo.SysTrump.reborn_cost}";
             // next == 0 marks a skill at its top level, so its "add" marker is hidden. The marker
             // is never shown again here.
@@ -118,7 +118,7 @@ namespace Com.Game.Module.Trump
                 // The stone count is read once per call; the click handler below compares against
                 // this snapshot until the panel is rebuilt.
                 int sunStoneNum = Singleton<GoodsMode>.Instance.getGoodsCountInBag(0x186ff, -1);
-                NGUITools.FindInChild<UISlider>(this.demand, "stone").value = ((float) sunStoneNum) / ((float) skillvo.need_value);
+                NGUITools.FindInChild<UISlider>(this.demand, "stone").value = (sunStoneNum) / ((float) skillvo.need_value);
                 NGUITools.FindInChild<UILabel>(this.demand, "stone/num").text = $"{sunStoneNum}/{skillvo.need_value}";
                 // Replaces the previous handler, so only the latest skill and count are acted on.
                 NGUITools.FindInChild<Button>(this.demand, "btn_skillup").onClick = delegate (GameObject obj) {

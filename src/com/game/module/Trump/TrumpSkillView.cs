@@ -144,7 +144,7 @@ namespace Com.Game.Module.Trump
                 grid.transform.GetChild(j).gameObject.SetActive(false);
             }
             // Only artifact-type goods of subtype 3 are candidates for the list.
-            List<PCustomDataType.PGoods> datas = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.GetPGoodsByTypeNew(GoodsMode.GoodsType.Fabao, (byte)3);
+            List<PCustomDataType.PGoods> datas = Singleton<Com.Game.Module.Role.GoodsMode>.Instance.GetPGoodsByTypeNew(GoodsMode.GoodsType.Fabao, 3);
             int index = -1;
             for (int i = 0; i < datas.Count; i++)
             {

@@ -133,7 +133,7 @@ namespace Com.Game.Module.Trump {
             } else {
                 currentItem = null;
                 currentTrump = vo;
-                itemId = (int)vo.soul_id;
+                itemId = vo.soul_id;
             }
             OpenView();
         }
@@ -147,7 +147,7 @@ namespace Com.Game.Module.Trump {
             if (currentTrump != null) {
                 //卡碎片数量
                 txtDesc.text = currentTrump.desc;
-                TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId((uint)currentTrump.id);
+                TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(currentTrump.id);
                 int needCount = 0;
                 if (trumpVo != null) {
                     nameLabel.text = trumpVo.Name;

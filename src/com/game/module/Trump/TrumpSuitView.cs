@@ -119,7 +119,7 @@ namespace Com.Game.Module.Trump
                     var go = grid.FindChild(i.ToString());
                     if (go == null)
                     {
-                        go = GameObject.Instantiate(baseGridItemGo) as UnityEngine.GameObject;
+                        go = GameObject.Instantiate(baseGridItemGo);
                     }
                     go.name = i.ToString();
                     go.transform.parent = grid.transform;

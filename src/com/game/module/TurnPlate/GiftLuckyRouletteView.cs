@@ -456,7 +456,7 @@ namespace com.game.module.TurnPlate
 
         private void resetItems(List<PCustomDataType.PGoodsSimple> reward)
         {
-            int num = (int)reward.Count;
+            int num = reward.Count;
             // Counts down from Count−1 to 0. Slot reward_N must exist for every index, so more
             // than ten rewards would need more slots.
             while (--num > -1)

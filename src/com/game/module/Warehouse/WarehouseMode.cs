@@ -50,7 +50,7 @@ namespace com.game.module.Warehouse
                     goodsPosDic.Clear();
                     foreach (PGoods pgoods in AllGoods.Values)
                     {
-                        goodsPosDic[(int)pgoods.pos] = pgoods;
+                        goodsPosDic[pgoods.pos] = pgoods;
                     }
                 }
                 return goodsPosDic;
@@ -94,7 +94,7 @@ namespace com.game.module.Warehouse
 
         public void UpdateWarehoseCount(byte count)
         {
-            capacity = (int)count;
+            capacity = count;
             DataUpdate(101);
         }
 
@@ -112,7 +112,7 @@ namespace com.game.module.Warehouse
                 int len = pos - capacity;
                 for (int i = capacity + 1; i <= pos; i++)
                 {
-                    num += (int)((long)((ulong)diam[0]) + (long)(i - 20) * (long)((ulong)diam[1]));
+                    num += (int)((long)((ulong)diam[0]) + (i - 20) * (long)((ulong)diam[1]));
                 }
                 string text = LanguageManager.GetWord("WarehouseMode_100") + ColorConst.GreenText(num.ToString()) + LanguageManager.GetWord("WarehouseMode_200") + ColorConst.GreenText(len.ToString()) + LanguageManager.GetWord("WarehouseMode_300");
                 // The request is sent only after the player confirms, carrying the number of slots

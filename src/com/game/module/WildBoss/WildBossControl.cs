@@ -74,8 +74,8 @@ namespace com.game.module.WildBoss
 		}
 		private int InfoListSort(PCustomDataType.PFieldBoss p1, PCustomDataType.PFieldBoss p2)
 		{
-			SysWildBossVo dataById = BaseDataMgr.instance.GetDataById<SysWildBossVo>((uint)p1.id);
-			SysWildBossVo dataById2 = BaseDataMgr.instance.GetDataById<SysWildBossVo>((uint)p2.id);
+			SysWildBossVo dataById = BaseDataMgr.instance.GetDataById<SysWildBossVo>(p1.id);
+			SysWildBossVo dataById2 = BaseDataMgr.instance.GetDataById<SysWildBossVo>(p2.id);
 			// Subtraction as a comparer assumes hard values are small enough not to overflow; a
 			// missing config row throws inside Sort.
 			return dataById.hard - dataById2.hard;

@@ -118,11 +118,11 @@ namespace Com.Game.Module.ZeroGift
             {
                 // Any existing entry is replaced so a repeated reply for the same id overwrites it
                 // instead of throwing on Add.
-                if (Singleton<ZeroGiftMode>.Instance.returnInfoDic.ContainsKey((int)msg.id))
+                if (Singleton<ZeroGiftMode>.Instance.returnInfoDic.ContainsKey(msg.id))
                 {
-                    Singleton<ZeroGiftMode>.Instance.returnInfoDic.Remove((int)msg.id);
+                    Singleton<ZeroGiftMode>.Instance.returnInfoDic.Remove(msg.id);
                 }
-                Singleton<ZeroGiftMode>.Instance.returnInfoDic.Add((int)msg.id, msg.returnInfo);
+                Singleton<ZeroGiftMode>.Instance.returnInfoDic.Add(msg.id, msg.returnInfo);
                 // Count 3 means the replies for all three requested packages have arrived, and
                 // only then is the icon refreshed. On later refreshes the count stays 3, so this
                 // runs again each time.

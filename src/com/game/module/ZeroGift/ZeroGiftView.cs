@@ -394,7 +394,7 @@ namespace Com.Game.Module.ZeroGift
                     }
                     else
                     {
-                        childGameObject = GameObject.Instantiate(rightGridGameObject) as GameObject;
+                        childGameObject = GameObject.Instantiate(rightGridGameObject);
                         childGameObject.transform.parent = rightGrid.transform;
                         childGameObject.transform.localPosition = Vector3.zero;
                         childGameObject.transform.localScale = new Vector3(1, 1, 1);
@@ -502,7 +502,7 @@ namespace Com.Game.Module.ZeroGift
                 }
                 else
                 {
-                    childGameObject = GameObject.Instantiate(rightGridObjGameObject) as GameObject;
+                    childGameObject = GameObject.Instantiate(rightGridObjGameObject);
                     childGameObject.transform.parent = rightObjGrid.transform;
                     childGameObject.transform.localPosition = Vector3.zero;
                     childGameObject.transform.localScale = Vector3.one;
@@ -595,7 +595,7 @@ namespace Com.Game.Module.ZeroGift
                         RoleModel.ChangeMount(modelId, 1, 0, 0, true);
                         break;
                     case 4: //法宝
-                        var trumpVo = TrumpLogic.CreateTrumpVo(modelId, (ushort)1, (byte)0, (ushort)0);
+                        var trumpVo = TrumpLogic.CreateTrumpVo(modelId, 1, 0, 0);
                         trumpVo.ModelLoadCallBack = o => onTrumpModelLoadBack(o);
                         petModel = PetDisplay.CreatePet(trumpVo);
                         break;
@@ -687,7 +687,7 @@ namespace Com.Game.Module.ZeroGift
             // Quaternion x and z are not Euler angles. Only the y angle from show_angle is meant
             // as an angle here.
             display.GoBase.transform.localRotation = Quaternion.Euler(display.GoBase.transform.localRotation.x, vo.SysTrump.show_angle, display.GoBase.transform.localRotation.z);
-            display.GoBase.transform.localScale = new Vector3((float)vo.SysTrump.model_radio2, (float)vo.SysTrump.model_radio2, (float)vo.SysTrump.model_radio2);
+            display.GoBase.transform.localScale = new Vector3(vo.SysTrump.model_radio2, vo.SysTrump.model_radio2, vo.SysTrump.model_radio2);
             NGUITools.SetLayer(display.GoBase, LayerMask.NameToLayer("Mode"));
             display.BoxCollider.enabled = false;
         }

@@ -184,7 +184,7 @@ namespace com.game.module.test
 			}
 			if (_gameObject == null)
 			{
-				GameObject go = Object.Instantiate(prefab) as GameObject;
+				GameObject go = Object.Instantiate(prefab);
 				go.name = prefab.name;
 				go.transform.parent = ViewTree.GetLayer(layerType).transform;
 				_gameObject = go;

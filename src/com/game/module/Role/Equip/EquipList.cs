@@ -320,7 +320,7 @@ namespace Com.Game.Module.Role.Equip
             labLvl.text = Singleton<RoleRebornMode>.Instance.GetRebornAndLv() + LanguageManager.GetWord("EquipList_1200");
             lab_rname.text = MeVo.instance.Name;
             // If expFull is 0, this float division gives NaN or infinity instead of throwing.
-            sld_jy.value = (float)MeVo.instance.exp / (float)MeVo.instance.expFull;
+            sld_jy.value = MeVo.instance.exp / (float)MeVo.instance.expFull;
             lab_jy.text = MeVo.instance.exp.ToString() + "/" + MeVo.instance.expFull.ToString();
         }
 
