@@ -104,7 +104,7 @@ namespace UnityEngine
 				MethodInfo m = EngineLoop.FindMessage(mb.GetType(), e.functionName, e);
 				if (m == null) continue;
 				ParameterInfo[] p = m.GetParameters();
-				object value = p.Length == 0 ? null : p[0].ParameterType == typeof(int) ? e.intParameter : p[0].ParameterType == typeof(string) ? e.stringParameter : (object)e;
+				object value = p.Length == 0 ? null : p[0].ParameterType == typeof(int) ? e.intParameter : p[0].ParameterType == typeof(string) ? e.stringParameter : e;
 				EngineLoop.Call(mb, m, p.Length == 0 ? null : new object[] { value });
 			}
 		}

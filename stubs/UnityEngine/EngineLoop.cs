@@ -256,7 +256,7 @@ namespace UnityEngine
 
 		internal static void EnabledChanged(MonoBehaviour mb)
 		{
-			if (mb.m_Enabled) Activate((Component)mb);
+			if (mb.m_Enabled) Activate(mb);
 			else if (mb.m_EnableCalled)
 			{
 				mb.m_EnableCalled = false;

@@ -83,7 +83,7 @@ namespace UnityEngine
 			if (position.HasValue) t.position = position.Value;
 			if (rotation.HasValue) t.rotation = rotation.Value;
 			EngineLoop.AfterCreate(clone);
-			return go != null ? (Object)clone : map[comp];
+			return go != null ? clone : map[comp];
 		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }

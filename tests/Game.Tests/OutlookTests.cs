@@ -482,7 +482,7 @@ namespace Game.Tests
 
             Receive("66_3 u16 0 u32 1 u8 1 u32 0");
             Assert.Equal(1u, MountMode.Instance.OrgMountID);
-            Assert.Equal(1, (int)MountMode.Instance.OrgMountGrade);
+            Assert.Equal(1, MountMode.Instance.OrgMountGrade);
             // the hero sits on it: the ride button turns into the dismount button, and walking asks no ride again
             Assert.Equal(1u, com.game.vo.MeVo.instance.MountId);
             Frames(5);

@@ -220,7 +220,7 @@ namespace Game.Tests
             Assert.False(Singleton<TaskModel>.Instance.CurrentMainTaskVo.CanCommit);
 
             // the role's HP runs out: its figure falls and walks no more, until it lives again
-            PlayerDisplay me = (PlayerDisplay)AppMap.Instance.me;
+            PlayerDisplay me = AppMap.Instance.me;
             MeVo.instance.CurHp = 0;
             Player.Run(2);
             Assert.Equal(ActionState.NAME_DEATH, me.Controller.ACTControler.CurClipName);
@@ -342,7 +342,7 @@ namespace Game.Tests
         public void RoleFiguresShowTheirNamesAndWornTitlesAndTheSettingsSwitchHidesOtherPlayersNames()
         {
             EnterCity();
-            PlayerDisplay me = (PlayerDisplay)AppMap.Instance.me;
+            PlayerDisplay me = AppMap.Instance.me;
             Assert.Equal("Hero", me.Controller.GoName.GetComponent<UILabel>().text);
             Receive(42, 2, ms => { proto_util.writeUShort(ms, 0); proto_util.writeUInt(ms, 1001); });
             Assert.Equal("1001", me.GoTitle.transform.Find("0/image").GetComponent<UISprite>().spriteName);
