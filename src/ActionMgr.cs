@@ -682,11 +682,11 @@ public class ActionMgr : MonoBehaviour
     /// <param name="st"></param>
     private void CheckStateString(String st)
     {
-        var array = st.Split(',');
+        var parts = st.Split(',');
         AEventStateCheckVo evo = new AEventStateCheckVo();
-        evo.eqType = (EqualsType)Enum.Parse(typeof(EqualsType), array[0]);
-        evo.value = int.Parse(array[1]);
-        evo.actionId = array[2];
+        evo.eqType = (EqualsType)Enum.Parse(typeof(EqualsType), parts[0]);
+        evo.value = int.Parse(parts[1]);
+        evo.actionId = parts[2];
         if (CheckState_(evo))
         {
             PlayAnimation(evo.actionId);
