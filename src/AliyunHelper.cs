@@ -158,8 +158,8 @@ public class AliyunHelper {
             client.BeginGetObject(request, (ar) => {
                     try {
 
-                        var obj = client.EndGetObject(ar);
-                        using (var stream = obj.Content) {
+                        var ossObject = client.EndGetObject(ar);
+                        using (var stream = ossObject.Content) {
                             using (FileStream fs = File.Open(fileToDownload, FileMode.Create)) {
                                 int bufferSize = 4096;
                                 byte[] buffer = new byte[bufferSize];
@@ -172,7 +172,7 @@ public class AliyunHelper {
                                 while (bufferSize != 0);
                             }
                         }
-                        eTag[0] = Path.GetFileName(fileToDownload) + "#" + obj.Metadata.ETag;
+                        eTag[0] = Path.GetFileName(fileToDownload) + "#" + ossObject.Metadata.ETag;
                     }
                     catch (Exception e) {
                         eTag[0] = null;
