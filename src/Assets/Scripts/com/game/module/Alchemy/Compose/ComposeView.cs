@@ -413,22 +413,22 @@ namespace Assets.Scripts.com.game.module.Alchemy.Compose
                 var spend = equipVo.spend;
 
                 var goodsId = (uint)spend[0][0];
-                var num = spend[0][1];
+                var costNum = spend[0][1];
                 var itemVo = GoodsConst.GetItemVO(goodsId);
                 consume1.spriteName = itemVo.icon;
-                num1.text = itemVo.getNumStr(num);
+                num1.text = itemVo.getNumStr(costNum);
                 // The first shortage found wins; the second cost only sets it when the first is
                 // covered.
-                if (num > itemVo.num)
+                if (costNum > itemVo.num)
                 {
                     notEnoughId = goodsId;
                 }
                 goodsId = (uint)spend[1][0];
-                num = spend[1][1];
+                costNum = spend[1][1];
                 itemVo = GoodsConst.GetItemVO(goodsId);
                 consume2.spriteName = itemVo.icon;
-                num2.text = itemVo.getNumStr(num);
-                if (notEnoughId == 0 && num > itemVo.num)
+                num2.text = itemVo.getNumStr(costNum);
+                if (notEnoughId == 0 && costNum > itemVo.num)
                 {
                     notEnoughId = goodsId;
                 }
