@@ -68,23 +68,23 @@ namespace Assets.Scripts.com.game.module.Alchemy
         /// </summary>
         private string getEquipmentAttrValue(SysEquipVo info, PCustomDataType.PEquipPos equipPos)
         {
-            string str = string.Empty;
+            string valueText = string.Empty;
             if (info.att_p_max != 0)
             {
                 int equipAdditionProperty = GoodsConst.getEquipAdditionProperty(info.att_p_max, info, equipPos);
-                str = equipAdditionProperty.ToString();
+                valueText = equipAdditionProperty.ToString();
             }
             if (info.def_p != 0)
             {
                 int defValue = GoodsConst.getEquipAdditionProperty(info.def_p, info, equipPos);
-                str = str + defValue;
+                valueText = valueText + defValue;
             }
             if (info.hp != 0)
             {
                 int hpValue = GoodsConst.getEquipAdditionProperty(info.hp, info, equipPos);
-                str = str + hpValue;
+                valueText = valueText + hpValue;
             }
-            return str;
+            return valueText;
         }
 
         protected override void HandleAfterOpenView()
