@@ -232,8 +232,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         public int[] getPlishAttrArray(byte pos)
         {
             var polishAttrVo = BaseDataMgr.instance.GetDataById<SysRefineryAttVo>(pos);
-            string str = polishAttrVo.refinery;
-            return str.GetArrayStringToInt();
+            string refinery = polishAttrVo.refinery;
+            return refinery.GetArrayStringToInt();
         }
 
         private bool checkIsShengPin(PEquipPos equipPos)
