@@ -266,7 +266,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
 
     private void OnAutoPolishClick(GameObject o)
     {
-      bool flag = false;
+      bool unpaired = false;
       // Find any new star-12 attribute that has no current attribute with the same id to pair
       // with. Each current row is paired only once (is_Update1), so two new copies need two
       // matching current rows. An unpaired one means the player would lose it, so a confirmation
@@ -277,21 +277,21 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       {
         if (attrObj.Attribute2 != null && attrObj.Attribute2.star == 12U)
         {
-          flag = true;
+          unpaired = true;
           foreach (PolishView.PolishAttributeObj polishAttributeObj in this.attrObjs)
           {
             if (!polishAttributeObj.is_Update1 && polishAttributeObj.Attribute1 != null && polishAttributeObj.Attribute1.id == attrObj.Attribute2.id)
             {
-              flag = false;
+              unpaired = false;
               polishAttributeObj.is_Update1 = true;
               break;
             }
           }
         }
-        if (flag)
+        if (unpaired)
           break;
       }
-      if (flag)
+      if (unpaired)
         ConfirmMgr.Instance.ShowCommonAlert2(LanguageManager.GetWord("PolishView_2100"), "Polish", () => this.OnAutoPolish(), string.Empty, null, string.Empty);
       else
         this.OnAutoPolish();
@@ -510,10 +510,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         {
           if (attrDic1.ContainsKey((PropertyConst) (int) attrObj.Attribute1.attr))
           {
-            Dictionary<PropertyConst, int> dictionary;
+            Dictionary<PropertyConst, int> attrDic;
             uint attr;
             PropertyConst key;
-            (dictionary = attrDic1)[key = (PropertyConst) (int) (attr = attrObj.Attribute1.attr)] = dictionary[key] + (int) attrObj.Attribute1.value;
+            (attrDic = attrDic1)[key = (PropertyConst) (int) (attr = attrObj.Attribute1.attr)] = attrDic[key] + (int) attrObj.Attribute1.value;
           }
           else
             attrDic1[(PropertyConst) (int) attrObj.Attribute1.attr] = (int) attrObj.Attribute1.value;
@@ -522,10 +522,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         {
           if (attrDic2.ContainsKey((PropertyConst) (int) attrObj.Attribute2.attr))
           {
-            Dictionary<PropertyConst, int> dictionary;
+            Dictionary<PropertyConst, int> attrDic;
             uint attr;
             PropertyConst key;
-            (dictionary = attrDic2)[key = (PropertyConst) (int) (attr = attrObj.Attribute2.attr)] = dictionary[key] + (int) attrObj.Attribute2.value;
+            (attrDic = attrDic2)[key = (PropertyConst) (int) (attr = attrObj.Attribute2.attr)] = attrDic[key] + (int) attrObj.Attribute2.value;
           }
           else
             attrDic2[(PropertyConst) (int) attrObj.Attribute2.attr] = (int) attrObj.Attribute2.value;
@@ -580,9 +580,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         UILabel labFight2 = this.lab_fight2;
         // The difference is server power minus the current fight point. It is blue with an arrow
         // when higher and red when lower, and no arrow shows when they are equal.
-        int num = (int) (Singleton<GoodsMode>.Instance.powerlist[0] - MeVo.instance.FightPoint);
-        string str = num.ToString();
-        labFight2.text = str;
+        int powerDiff = (int) (Singleton<GoodsMode>.Instance.powerlist[0] - MeVo.instance.FightPoint);
+        string diffText = powerDiff.ToString();
+        labFight2.text = diffText;
         this.lab_fight2.color = Singleton<GoodsMode>.Instance.powerlist[0] > MeVo.instance.FightPoint ? ColorConst.BLUEItem_COLOR : ColorConst.RED_COLOR;
         NGUITools.SetActive(this.spr_jiantou, false);
         if (Singleton<GoodsMode>.Instance.powerlist[0] == MeVo.instance.FightPoint)
@@ -642,7 +642,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       // this frame, so an expired buff drops off.
       NGUITools.SetActive(this.buff1, false);
       NGUITools.SetActive(this.buff2, false);
-      int num = 0;
+      int seen = 0;
       foreach (BuffData buffData in MeVo.instance.Buffer)
       {
         if (buffData.buffVo.type == 19)
@@ -655,7 +655,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             this.buff2.text = ColorConst.Color4Text(string.Format(LanguageManager.GetWord("PolishView_2800"), TimeUtil.GetTimeHhmmss((int) f)));
             NGUITools.SetActive(this.buff2, true);
           }
-          ++num;
+          ++seen;
         }
         if (buffData.buffVo.type == 20)
         {
@@ -664,11 +664,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             this.buff1.text = ColorConst.Color4Text(string.Format(LanguageManager.GetWord("PolishView_2900"), buffData.pBuff.val));
             NGUITools.SetActive(this.buff1, true);
           }
-          ++num;
+          ++seen;
         }
         // Only one buff of each of the two types is shown, so the scan stops once both have been
         // seen.
-        if (num == 2)
+        if (seen == 2)
           break;
       }
     }
@@ -687,20 +687,20 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         foreach (SysAttrPrice listByType in BaseDataMgr.instance.GetDataListByType<SysAttrPrice>())
           this.m_CalcFightDic[(PropertyConst) (int) listByType.id] = listByType;
       }
-      uint num = 0;
+      uint fight = 0;
       foreach (KeyValuePair<PropertyConst, int> attr in attrDic)
       {
         if (this.m_CalcFightDic.ContainsKey(attr.Key))
         {
-          num += (uint) (attr.Value * (float) this.m_CalcFightDic[attr.Key].price / 100f);
+          fight += (uint) (attr.Value * (float) this.m_CalcFightDic[attr.Key].price / 100f);
         }
         else
         {
           Debug.Log(("Polish Error:" + attr.Key));
-          num += (uint) attr.Value;
+          fight += (uint) attr.Value;
         }
       }
-      return num;
+      return fight;
     }
 
     public override void Clear()
@@ -828,9 +828,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         SysPolishControlVo dataById = BaseDataMgr.instance.GetDataById<SysPolishControlVo>(this.m_CurSlot + 1U);
         if (dataById != null)
         {
-          string str = string.Format(LanguageManager.GetWord("PolishView_3200"), Singleton<RoleRebornMode>.Instance.GetRebornAndLv(dataById.lvl));
+          string msg = string.Format(LanguageManager.GetWord("PolishView_3200"), Singleton<RoleRebornMode>.Instance.GetRebornAndLv(dataById.lvl));
           this.i_isSlotNext = true;
-          MessageManager.Show(str);
+          MessageManager.Show(msg);
           return;
         }
         this.i_isSlotNext = false;
@@ -953,7 +953,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
       }
       else
       {
-        bool flag = false;
+        bool unpaired = false;
         foreach (PolishView.PolishAttributeObj attrObj in this.attrObjs)
           attrObj.is_Update1 = attrObj.is_Update2 = false;
         // Same unpaired star-12 check as for auto-reroll, with its own warning text before a
@@ -962,21 +962,21 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
         {
           if (attrObj.Attribute2 != null && attrObj.Attribute2.star == 12U)
           {
-            flag = true;
+            unpaired = true;
             foreach (PolishView.PolishAttributeObj polishAttributeObj in this.attrObjs)
             {
               if (!polishAttributeObj.is_Update1 && polishAttributeObj.Attribute1 != null && polishAttributeObj.Attribute1.id == attrObj.Attribute2.id)
               {
-                flag = false;
+                unpaired = false;
                 polishAttributeObj.is_Update1 = true;
                 break;
               }
             }
           }
-          if (flag)
+          if (unpaired)
             break;
         }
-        if (flag)
+        if (unpaired)
           ConfirmMgr.Instance.ShowCommonAlert2(LanguageManager.GetWord("PolishView_3400"), "Polish", () => this.ConfirmPolish(false, false), string.Empty, null, string.Empty);
         else
           this.ConfirmPolish(false, false);
@@ -986,16 +986,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
     private void onBtnPolishSaveClick(GameObject go)
     {
       // Saving is sent only when at least one row has a pending result.
-      bool flag = false;
+      bool hasPending = false;
       foreach (PolishView.PolishAttributeObj attrObj in this.attrObjs)
       {
         if (attrObj.Attribute2 != null)
         {
-          flag = true;
+          hasPending = true;
           break;
         }
       }
-      if (!flag)
+      if (!hasPending)
         return;
       Singleton<PolishControl>.Instance.Request14_12(this.i_CurrPos, this.m_CurSlot);
     }
