@@ -164,13 +164,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 
         public int GetCostMoney(uint star)
         {
-            int num = 0;
+            int gold = 0;
             SysPurify sysPurifyVO = BaseDataMgr.instance.GetSysPurifyVoByStar(star);
             if (sysPurifyVO != null)
             {
-                num = sysPurifyVO.gold;
+                gold = sysPurifyVO.gold;
             }
-            return num;
+            return gold;
         }
 
         /// <summary>
