@@ -382,14 +382,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 
             // Counts slots already at or above the next target star, shown as num/total. Example:
             // 3 of 10 slots gives "(3/10)".
-            int num = 0;
+            int reached = 0;
             foreach (var pEquipPos in list)
             {
                 if (pEquipPos.refine >= step)
-                    num++;
+                    reached++;
             }
 
-            nextAtt = GetTargetAtts(sysPurify, num);
+            nextAtt = GetTargetAtts(sysPurify, reached);
         }
 
         private string GetTargetAtts(SysPurify vo, int num = -1)
@@ -546,7 +546,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             }
 
 
-            int num = 0;
+            int seen = 0;
             foreach (BuffData buff in MeVo.instance.Buffer)
             {
                 if (buff.buffVo.type == 17)
@@ -558,7 +558,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                         NGUITools.SetActive(buff2, true);
                         autoBuy.SetActive(false);
                     }
-                    num++;
+                    seen++;
                 }
                 if (buff.buffVo.type == 18)
                 {
@@ -568,11 +568,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                         NGUITools.SetActive(buff1, true);
                         starDesc.SetActive(false);
                     }
-                    num++;
+                    seen++;
                 }
                 // Stops once both a type 17 and a type 18 buff are seen. It counts even an expired
                 // type 17 entry.
-                if (num == 2) break;
+                if (seen == 2) break;
             }
         }
 
@@ -1372,7 +1372,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
             myluckyItem[1] = (uint)currentLuckyfuNum;
             // The layout and lucky-item checks repeat for each of the 4 slots. Only the slot
             // contents differ per pass.
-            for (int num = 0; num < 4; num++)
+            for (int slot = 0; slot < 4; slot++)
             {
                 if (!ckbAutoMyjz.gameObject.activeSelf)
                 {
@@ -1405,16 +1405,16 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
                     autoBuy.transform.localPosition = new Vector2(-110f, -223f);
                 }
 
-                ItemContainer item = useItems[num];
+                ItemContainer item = useItems[slot];
 
 
                 // Slots beyond the number of costs are hidden, so a breakthrough with 3 costs
                 // shows 3 slots.
-                if (needCosts != null && needCosts.Length > num)
+                if (needCosts != null && needCosts.Length > slot)
                 {
                     //当前强化需要的材料1
 
-                    UpdateOneItem(item, needCosts[num]);
+                    UpdateOneItem(item, needCosts[slot]);
                 }
                 else
                 {
