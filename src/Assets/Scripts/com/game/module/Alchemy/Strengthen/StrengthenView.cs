@@ -104,23 +104,23 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 if (equippos.stren < max)
                     max = equippos.stren;
             }
-            SysStrenthVo str = null;
+            SysStrenthVo strenVo = null;
             // Each pass reads the current level and then steps down, so when the loop ends max is
             // one below the last level it read.
             do
             {
-                str = BaseDataMgr.instance.GetDataById<SysStrenthVo>(max);
+                strenVo = BaseDataMgr.instance.GetDataById<SysStrenthVo>(max);
                 //如果没有属性增加，往下找
                 max--;
-            } while (str != null && str.att.Length == 0);
+            } while (strenVo != null && strenVo.att.Length == 0);
             // next starts at the last level read by the first loop and is raised before each
             // lookup, so that level itself is never the target.
             uint next = max + 1;
             do
             {
                 next++;
-                str = BaseDataMgr.instance.GetDataById<SysStrenthVo>(next);
-            } while (str != null && str.att.Length == 0);
+                strenVo = BaseDataMgr.instance.GetDataById<SysStrenthVo>(next);
+            } while (strenVo != null && strenVo.att.Length == 0);
             // A position counts toward the goal only when its level is at or above the target.
             int maxNum = 0;
             foreach (PEquipPos equippos in list_equip)
@@ -130,9 +130,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                     maxNum += 1;
                 }
             }
-            // If no higher level with attributes exists, str is null and the text falls back to
+            // If no higher level with attributes exists, strenVo is null and the text falls back to
             // the "no more bonus" wording.
-            nextAtt = GetTargetAtts(str, maxNum);
+            nextAtt = GetTargetAtts(strenVo, maxNum);
         }
         //存放升至下一级的属性值
         private string GetTargetAtts(SysStrenthVo vo, int num = -1)
@@ -140,17 +140,17 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             if (vo == null || vo.att.Length == 0)
                 return LanguageManager.GetWord("StrengthenView_1000");
             int[][] temp = vo.att;
-            string str = string.Format(LanguageManager.GetWord("StrengthenView_1100"), vo.strenlvl);
+            string attText = string.Format(LanguageManager.GetWord("StrengthenView_1100"), vo.strenlvl);
             if (num >= 0)
             {
-                str += string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", num),
+                attText += string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", num),
                                                            Singleton<RoleMode>.Instance.equipPos.Count);
             }
             else
             {
-                str = string.Format("[0ea4cf]{0}[-]", str);
+                attText = string.Format("[0ea4cf]{0}[-]", attText);
             }
-            return string.Format("[8b7560]{0}[-]", str);
+            return string.Format("[8b7560]{0}[-]", attText);
         }
 
         /// <summary>
@@ -241,11 +241,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             if (!GoodsConst.isGoldEnough(cost[0][1]))
                 return;
 
-            int current = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)cost[1][0]);
+            int haveCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)cost[1][0]);
             // When materials are short, the material is bought first and the upgrade is sent from
             // the purchase callback. Otherwise the player is sent to the view that shows where to
             // get it.
-            if (current < cost[1][1])
+            if (haveCount < cost[1][1])
             {
                 //自动购买功能 在Vip6之后增加绑钻购买"魂力石""极品魂力石"不需要 它的购买地点
                 PLimitGoods plgoods = Singleton<MallMode>.Instance.GetPLimitgoods(1, (uint)cost[1][0]);
@@ -850,13 +850,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 return;
             }
             uint type = (uint)Singleton<StrengthenMode>.Instance.getUseId(curSelectEquipPos.stren);
-            int current = Singleton<GoodsMode>.Instance.getGoodsCountInBag(type);
+            int haveCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(type);
             int cost = Singleton<StrengthenMode>.Instance.GetStrenItemCost(curSelectEquip, curSelectEquipPos);
             // Materials count as short only when no strengthen-stone buff is active and the bag
             // holds fewer than the cost.
-            bool flag = !Singleton<GlobalBuffMode>.Instance.HavStrengStoneBuff() && current < cost;
+            bool materialShort = !Singleton<GlobalBuffMode>.Instance.HavStrengStoneBuff() && haveCount < cost;
             // 这里判断材料是否充足的时候也要去掉满足自动购买的条件，因为此处也要根据是否处于小助手引导状态来做自动购买的处理，如果是小助手引导状态 则不进行自动购买
-            if (flag && !Singleton<StrengthenMode>.Instance.AutoBuyItem && !haveUnlimitBuff) //不需购买
+            if (materialShort && !Singleton<StrengthenMode>.Instance.AutoBuyItem && !haveUnlimitBuff) //不需购买
             {
                 if (!isContinue)
                 {
@@ -865,7 +865,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 isAuto = false;
                 btnCer_10.SetActive(true);
             }
-            else if (Singleton<StrengthenMode>.Instance.AutoBuyItem && flag && !haveUnlimitBuff)
+            else if (Singleton<StrengthenMode>.Instance.AutoBuyItem && materialShort && !haveUnlimitBuff)
             {
                 //自动购买功能 在Vip6之后增加绑钻购买"魂力石""极品魂力石"不需要 它的购买地点
 
