@@ -291,14 +291,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 // is offered the shop instead and nothing is sent.
                 if (curCount < goods[1])
                 {
-                    string str = string.Empty;
+                    string msg = string.Empty;
                     PCustomDataType.PLimitGoods i = Singleton<MallMode>.Instance.GetPLimitgoods(1, (uint)item.id);
                     if (this.ckbAutoBuyItem.value)
                     {
                         // Index 1 is used in the price lookup for the item's mall entry, and that
                         // entry gives the price shown to the player.
-                        str = string.Format(LanguageManager.GetWord("WingAwakenView_600") + "[ee0001]{0}[-]" + LanguageManager.GetWord("WingAwakenView_700"), item.name, i.price);
-                        ConfirmMgr.Instance.ShowOkCancelAlert2(str, "WING_AWAKEN", () =>
+                        msg = string.Format(LanguageManager.GetWord("WingAwakenView_600") + "[ee0001]{0}[-]" + LanguageManager.GetWord("WingAwakenView_700"), item.name, i.price);
+                        ConfirmMgr.Instance.ShowOkCancelAlert2(msg, "WING_AWAKEN", () =>
                         {
                             requestAwaken();
                         });
@@ -306,8 +306,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                     }
                     else
                     {
-                        str = LanguageManager.GetWord("WingAwakenView_900") + string.Format("[ee0001]{0}[-]", item.name) + LanguageManager.GetWord("WingAwakenView_1000");
-                        ConfirmMgr.Instance.ShowOkCancelAlert(str, LanguageManager.GetWord("ConfirmView.Ok"), () =>
+                        msg = LanguageManager.GetWord("WingAwakenView_900") + string.Format("[ee0001]{0}[-]", item.name) + LanguageManager.GetWord("WingAwakenView_1000");
+                        ConfirmMgr.Instance.ShowOkCancelAlert(msg, LanguageManager.GetWord("ConfirmView.Ok"), () =>
                         {
                             Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.Item, StoreShopConst.StoreType.Piace);
                         });
