@@ -336,31 +336,31 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             // 先检测升级条件
             if (wingInfo.growAdd.Count > 0)
             {
-                bool flag = false;
+                bool belowMax = false;
                 for (int i = 0; i < wingInfo.growAdd.Count; i++)
                 {
                     switch (i)
                     {
                         case 0:
                             if (wingInfo.growAdd[i] < curVo.att_max)
-                                flag = true;
+                                belowMax = true;
                             break;
 
                         case 1:
                             if (wingInfo.growAdd[i] < curVo.def_p)
-                                flag = true;
+                                belowMax = true;
                             break;
 
                         case 2:
                             if (wingInfo.growAdd[i] < curVo.def_m)
-                                flag = true;
+                                belowMax = true;
                             break;
                         default:
                             break;
                     }
                 }
 
-                if (!flag) return true;
+                if (!belowMax) return true;
             }
 
             // curVo.goods is parsed as item id followed by the needed count. For example, an id
