@@ -837,15 +837,15 @@ namespace Assets.Scripts.com.game.module.Auction
 
         byte getSubTypeActiveNum()
         {
-            byte num = 0;
+            byte activeNum = 0;
             for (int i = 0; i < tfSubTypes.childCount; i++)
             {
                 if (tfSubTypes.GetChild(i).gameObject.activeSelf)
                 {
-                    num++;
+                    activeNum++;
                 }
             }
-            return num;
+            return activeNum;
 
         }
 
