@@ -447,7 +447,7 @@ namespace Assets.Scripts.com.game.module.BossBook
         /// <returns>The have pro sum.</returns>
         public string GetHaveProSum()
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
             foreach (var item in ListBossBooks)
             {
@@ -476,9 +476,9 @@ namespace Assets.Scripts.com.game.module.BossBook
             }
             foreach (var item in dic)
             {
-                str = str + VoUtils.RoleAttrFormat((PropertyConst)(int)item.Key, item.Value, true, true, false, ":", "[8b7560]{0}[-]", "[5e4641]{0}[-]") + "\n";
+                attrText = attrText + VoUtils.RoleAttrFormat((PropertyConst)(int)item.Key, item.Value, true, true, false, ":", "[8b7560]{0}[-]", "[5e4641]{0}[-]") + "\n";
             }
-            return str;
+            return attrText;
         }
 
 
@@ -488,7 +488,7 @@ namespace Assets.Scripts.com.game.module.BossBook
         /// <returns>The have pro sum.</returns>
         public string GetHaveProSum(uint[] monsters)
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
             foreach (var item in ListBossBooks)
             {
@@ -516,14 +516,14 @@ namespace Assets.Scripts.com.game.module.BossBook
             }
             foreach (var item in dic)
             {
-                str = str + VoUtils.RoleAttrFormat((PropertyConst)(int)item.Key, item.Value, true, true, false, ":", "[8b7560]{0}[-]", "[5e4641]{0}[-]") + "\n";
+                attrText = attrText + VoUtils.RoleAttrFormat((PropertyConst)(int)item.Key, item.Value, true, true, false, ":", "[8b7560]{0}[-]", "[5e4641]{0}[-]") + "\n";
             }
-            return str;
+            return attrText;
         }
 
         public string GetAttrProStr(uint[][][] att, uint lvl, string split = "  ", string color1 = "[5e4641]{0}[-]", string color2 = "[FFFFFF]{0}[-]")
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             // Only att[0][0] is checked against lvl, so the other rows must be at least as long. A
             // level of 0 gives an empty string.
             if (att[0][0].Length > lvl && lvl > 0)
@@ -532,12 +532,12 @@ namespace Assets.Scripts.com.game.module.BossBook
                 {
                     for (int j = 0; j < att[i].Length; j++)
                     {
-                        str = str + VoUtils.RoleAttrFormat((PropertyConst)(int)att[i][j][0], att[i][j][lvl], false, true, false, ":", color1, color2) + split;
+                        attrText = attrText + VoUtils.RoleAttrFormat((PropertyConst)(int)att[i][j][0], att[i][j][lvl], false, true, false, ":", color1, color2) + split;
                     }
                 }
 
             }
-            return str;
+            return attrText;
         }
 
         string[] colorString;
