@@ -117,15 +117,15 @@ namespace Assets.Scripts.com.game.module.BossBook
         void UpdateTotalAttr()
         {
             powerLabel.text = LanguageManager.GetWord("BossBookView_700") + Singleton<BossBookMode>.Instance.GetFightPoint();
-            string str = Singleton<BossBookMode>.Instance.GetHaveProSum();
+            string attrText = Singleton<BossBookMode>.Instance.GetHaveProSum();
             // Falls back to a fixed text when no card stat is owned yet.
-            if (string.IsNullOrEmpty(str))
+            if (string.IsNullOrEmpty(attrText))
             {
                 attr.text = LanguageManager.GetWord("BossBookView_800");
             }
             else
             {
-                attr.text = str;
+                attr.text = attrText;
             }
         }
         float GetPosX( int pos)
