@@ -474,17 +474,17 @@ namespace Assets.Scripts.com.game.module.Divination
         /// </summary>
         private IEnumerator bonous_poolEffect(uint lastValue, uint addSumValue)
         {
-            uint num = 30;
+            uint steps = 30;
             // Integer division drops the remainder. For example, adding 100 over 30 frames gives 3
             // per frame and reaches only 90, so the last frame writes the model's real pool value.
-            uint addValue = addSumValue / num;
-            for (var i = 1; i <= num; ++i)
+            uint addValue = addSumValue / steps;
+            for (var i = 1; i <= steps; ++i)
             {
                 lastValue += addValue;
                 // Yielding before each write spreads the 30 steps over 30 frames.
                 yield return null;
                 lbl_bonous_pool.text = lastValue.ToString();
-                if (i == num)
+                if (i == steps)
                 {
                     lbl_bonous_pool.text = DivinationMode.Instance.bonous_pool.ToString();
                 }
@@ -494,7 +494,7 @@ namespace Assets.Scripts.com.game.module.Divination
 
         private int getLogRowCount(List<PDivineLog> list_log)
         {
-            var num = 0;
+            var rows = 0;
             for (var i = 0; i < list_log.Count; i++)
             {
                 string color, color_16;
@@ -504,20 +504,20 @@ namespace Assets.Scripts.com.game.module.Divination
                 // rows.
                 if ((list_log[i].roleName.Length + color.Length + list_log[i].num.ToString().Length + 1) >= rowMaxValue)
                 {
-                    num++;
+                    rows++;
                 }
 
-                num++;
+                rows++;
                 // About 10 rows fit. Once the running total passes 10, the index of the entry that
                 // overflowed is returned, so only the entries before it are kept.
-                if (num > 10)
+                if (rows > 10)
                 {
                     return i;
                 }
 
             }
 
-            return num;
+            return rows;
         }
 
         private int rowMaxValue = 15;
@@ -526,17 +526,17 @@ namespace Assets.Scripts.com.game.module.Divination
         /// </summary>
         private void setDivinationLog()
         {
-            string text = string.Empty;
+            string logText = string.Empty;
             string compText = string.Empty;
             var list_log = DivinationMode.Instance.list_log;
 
-            var num = getLogRowCount(list_log);
+            var keepCount = getLogRowCount(list_log);
 
-            if (list_log.Count > num)
+            if (list_log.Count > keepCount)
             {
                 // This trims the model's own list in place, so the dropped entries are gone for
                 // every later reader too.
-                list_log.RemoveRange(num, (list_log.Count - num));
+                list_log.RemoveRange(keepCount, (list_log.Count - keepCount));
             }
 
 
@@ -552,10 +552,10 @@ namespace Assets.Scripts.com.game.module.Divination
                 {
                     compText = "\n";
                 }
-                text = text + compText + string.Format("[4958c5]{0}[-]", list_log[i].roleName) + ColorConst.Color1Text(LanguageManager.GetWord("DivinationView_1000")) + (color_16 + color) + " X" + list_log[i].num + "[-]";
+                logText = logText + compText + string.Format("[4958c5]{0}[-]", list_log[i].roleName) + ColorConst.Color1Text(LanguageManager.GetWord("DivinationView_1000")) + (color_16 + color) + " X" + list_log[i].num + "[-]";
             }
 
-            lbl_log.text = text;
+            lbl_log.text = logText;
             scrollViewLog.ResetPosition();
         }
 
@@ -613,9 +613,9 @@ namespace Assets.Scripts.com.game.module.Divination
                     if (showItems[i].pos > 0)
                     {
                         var goodsId = showItems[i].goodsId;
-                        var num = showItems[i].num;
+                        var count = showItems[i].num;
                         // Item positions are 1-based, while cards is 0-based.
-                        setCardItem(cards[showItems[i].pos - 1], goodsId, num);
+                        setCardItem(cards[showItems[i].pos - 1], goodsId, count);
                     }
                     else
                     {
@@ -629,10 +629,10 @@ namespace Assets.Scripts.com.game.module.Divination
                 for (var i = 0; i < showItems.Count; ++i)
                 {
                     var goodsId = showItems[i].goodsId;
-                    var num = showItems[i].num;
+                    var count = showItems[i].num;
                     // Before any draw, the preview items fill the slots in list order, and the
                     // list is assumed to hold no more than 12 items.
-                    setCardItem(cards[i], goodsId, num);
+                    setCardItem(cards[i], goodsId, count);
                 }
             }
         }
