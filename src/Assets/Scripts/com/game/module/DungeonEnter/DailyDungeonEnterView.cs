@@ -369,16 +369,16 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
 
                 for (int j = 0; j < 3; j++)
                 {
-                    int num = diff * 3 + j;
+                    int starIndex = diff * 3 + j;
                     // grade is the star count, so grade 2 lights stars 0 and 1 and leaves star 2
                     // dim.
                     if (j < temp.grade)
                     {
-                        this.listStars[num].spriteName = "star02";
+                        this.listStars[starIndex].spriteName = "star02";
                     }
                     else
                     {
-                        this.listStars[num].spriteName = "star01";
+                        this.listStars[starIndex].spriteName = "star01";
                     }
                 }
             }
