@@ -353,7 +353,7 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
         /// </summary>
         bool CheckTeamCopyTips()
         {
-            int num = 0;
+            int count = 0;
             if (!OpenLevelLimitManager.CheckOpenState(62, false))
             {
                 return false;                
@@ -363,10 +363,10 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
             if (Singleton<ExperienceMode>.Instance.Infos.ContainsKey(62))
             {
                 PLiveness pa = Singleton<ExperienceMode>.Instance.Infos[62];
-                num = pa.count;
+                count = pa.count;
             }
 
-            if (ExperienceMode.CheckIsOpen(62) && vo.limit > num)
+            if (ExperienceMode.CheckIsOpen(62) && vo.limit > count)
             {
                 return true;
             }
@@ -380,15 +380,15 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
         /// </summary>
         bool CheckTeamCopyTimes()
         {
-            int num = 0;
+            int count = 0;
             SysDailyActivityVo vo = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(62);
             if (Singleton<ExperienceMode>.Instance.Infos.ContainsKey(62))
             {
                 PLiveness pa = Singleton<ExperienceMode>.Instance.Infos[62];
-                num = pa.count;
+                count = pa.count;
             }
 
-            if (vo.limit > num)
+            if (vo.limit > count)
             {
                 return true;
             }
