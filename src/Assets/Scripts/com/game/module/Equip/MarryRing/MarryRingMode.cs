@@ -208,7 +208,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         /// </summary>
         public string[] getRingAttrs()
         {
-            string[] strArray = new string[2];
+            string[] columns = new string[2];
             string firstColumn = string.Empty;
             string secondColumn = string.Empty;
             // Equip slot 13 is read as the ring; goods.equip[0] is taken without a length check.
@@ -218,7 +218,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
             {
                 List<PRingAttr> ringAttr = equip.ringAttr;
                 SortUtils.sortPRingAttrList(ringAttr);
-                bool flag = true;
+                bool inFirstColumn = true;
                 // One attribute can emit two lines, percent first then fixed, and each line flips
                 // the column; zero values emit nothing.
                 foreach (PRingAttr attr in ringAttr)
@@ -230,7 +230,7 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                     {
                         labelValue = VoUtils.GetAttrPercent(attr.percVal);
                         msg = ColorUtils.SetTextColor(attrName, labelValue, string.Empty, string.Empty) + "\n";
-                        if (flag)
+                        if (inFirstColumn)
                         {
                             firstColumn = firstColumn + msg;
                         }
@@ -238,13 +238,13 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                         {
                             secondColumn = secondColumn + msg;
                         }
-                        flag = !flag;
+                        inFirstColumn = !inFirstColumn;
                     }
                     if (attr.fixedVal != 0)
                     {
                         labelValue = attr.fixedVal.ToString();
                         msg = ColorUtils.SetTextColor(attrName, labelValue, string.Empty, string.Empty) + "\n";
-                        if (flag)
+                        if (inFirstColumn)
                         {
                             firstColumn = firstColumn + msg;
                         }
@@ -252,13 +252,13 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
                         {
                             secondColumn = secondColumn + msg;
                         }
-                        flag = !flag;
+                        inFirstColumn = !inFirstColumn;
                     }
                 }
             }
-            strArray[0] = firstColumn;
-            strArray[1] = secondColumn;
-            return strArray;
+            columns[0] = firstColumn;
+            columns[1] = secondColumn;
+            return columns;
         }
 
         private string getRingAttrString(PRingAttr attr)
@@ -276,8 +276,8 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         {
             // Remaining upgrades equal player level minus upgrades used, floored at 0: level 40
             // with 42 used gives 0.
-            int num = MeVo.instance.Level - ((int) this.strengthNum);
-            return ((num >= 0) ? num : 0);
+            int remain = MeVo.instance.Level - ((int) this.strengthNum);
+            return ((remain >= 0) ? remain : 0);
         }
     }
 }
