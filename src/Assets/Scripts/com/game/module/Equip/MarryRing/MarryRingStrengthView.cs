@@ -113,13 +113,13 @@ namespace Assets.Scripts.com.game.module.Equip.MarryRing
         {
             // The wheel shows when nothing has been drawn, or right after this client's own draw
             // so the spin can play; otherwise the result panel shows the drawn bonus.
-            bool flag = this.isDrawAction || (Singleton<MarryRingMode>.Instance.getPos() == 0);
+            bool showWheel = this.isDrawAction || (Singleton<MarryRingMode>.Instance.getPos() == 0);
             // Cleared straight away, so the update that comes after the spin ends shows the result
             // panel.
             this.isDrawAction = false;
-            this.panel1.gameObject.SetActive(flag);
-            this.panel2.gameObject.SetActive(!flag);
-            if (flag)
+            this.panel1.gameObject.SetActive(showWheel);
+            this.panel2.gameObject.SetActive(!showWheel);
+            if (showWheel)
             {
                 this.panel1.updateView();
             }
