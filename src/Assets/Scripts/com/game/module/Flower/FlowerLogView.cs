@@ -242,11 +242,11 @@ namespace Assets.Scripts.com.game.module.Flower
                 Singleton<FlowerMode>.Instance.ClearDictFlowerLog();
 
                 Singleton<FlowerMode>.Instance.page = 1;
-                string str = UIToggle.current.name;
-                Singleton<FlowerMode>.Instance.logType = byte.Parse(str);
+                string tabName = UIToggle.current.name;
+                Singleton<FlowerMode>.Instance.logType = byte.Parse(tabName);
                 // Tab names outside 1 to 3 request type 4, while logType stores the parsed name
                 // directly.
-                switch (int.Parse(str))
+                switch (int.Parse(tabName))
                 {
                     case 1:
                         Singleton<FlowerControl>.Instance.request11(1, 1);
