@@ -646,7 +646,7 @@ namespace Assets.Scripts.com.game.module.Groupon
 
         void UpdateRightBottomViewCell2(GameObject go, PGroupon p)
         {
-            string str = "GrouponView_Cell_Content";
+            string wordKey = "GrouponView_Cell_Content";
             go.SetActive(true);
             string color = "[ee0001]";
             // Status 1 (ready) and status 2 (claimed) use the second colour; any lower status uses
@@ -659,11 +659,11 @@ namespace Assets.Scripts.com.game.module.Groupon
             // totalPaysum.
             if (p.totalPaysum == 0 || p.totalPaysum == 1)
             {
-                str += "_" + p.totalPaysum;
-                content = string.Format(LanguageManager.GetWord(str), p.totalCnt, p.cnt, p.totalCnt, color);
+                wordKey += "_" + p.totalPaysum;
+                content = string.Format(LanguageManager.GetWord(wordKey), p.totalCnt, p.cnt, p.totalCnt, color);
             }
             else
-                content = string.Format(LanguageManager.GetWord(str), p.totalCnt, p.totalPaysum, p.cnt, p.totalCnt, color);
+                content = string.Format(LanguageManager.GetWord(wordKey), p.totalCnt, p.totalPaysum, p.cnt, p.totalCnt, color);
             NGUITools.FindInChild<UILabel>(go, "content").text = content;
             UISprite iconSp = NGUITools.FindInChild<UISprite>(go, "geticon");
             Button button = NGUITools.FindInChild<Button>(go, "btn_get");
