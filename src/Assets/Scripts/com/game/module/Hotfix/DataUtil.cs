@@ -158,85 +158,85 @@ namespace Assets.Scripts.com.game.module.Hotfix
 
         private static object ReadBasicObject(DataType type, MemoryStream stream)
         {
-            object obj = null;
+            object value = null;
             switch (type)
             {
                 case DataType.SBYTE:
-                    obj = Proto.proto_util.readByte(stream);
+                    value = Proto.proto_util.readByte(stream);
                     break;
                 case DataType.BYTE:
-                    obj = Proto.proto_util.readUByte(stream);
+                    value = Proto.proto_util.readUByte(stream);
                     break;
                 case DataType.SHORT:
-                    obj = Proto.proto_util.readShort(stream);
+                    value = Proto.proto_util.readShort(stream);
                     break;
                 case DataType.USHORT:
-                    obj = Proto.proto_util.readUShort(stream);
+                    value = Proto.proto_util.readUShort(stream);
                     break;
                 case DataType.INT:
-                    obj = Proto.proto_util.readInt(stream);
+                    value = Proto.proto_util.readInt(stream);
                     break;
                 case DataType.UINT:
-                    obj = Proto.proto_util.readUInt(stream);
+                    value = Proto.proto_util.readUInt(stream);
                     break;
                 case DataType.UINT64:
-                    obj = Proto.proto_util.readULong(stream);
+                    value = Proto.proto_util.readULong(stream);
                     break;
                 case DataType.STRING:
-                    obj = Proto.proto_util.readString(stream);
+                    value = Proto.proto_util.readString(stream);
                     break;
                 case DataType.BOOL:
-                    obj = Proto.proto_util.readBool(stream);
+                    value = Proto.proto_util.readBool(stream);
                     break;
 
                 case DataType.BYTE_ARRAY:
-                    obj = Proto.proto_util.readBinary(stream);
+                    value = Proto.proto_util.readBinary(stream);
                     break;
                 case DataType.BOOL_ARRAY:
-                    obj = DataRead_Ex.readLoopBool(stream);
+                    value = DataRead_Ex.readLoopBool(stream);
                     break;
                 case DataType.STRING_ARRAY:
-                    obj = DataRead_Ex.readLoopString(stream);
+                    value = DataRead_Ex.readLoopString(stream);
                     break;
                 case DataType.SHORT_ARRAY:
-                    obj = DataRead_Ex.readLoopShort(stream);
+                    value = DataRead_Ex.readLoopShort(stream);
                     break;
                 case DataType.INT_ARRAY:
-                    obj = DataRead_Ex.readLoopInt(stream);
+                    value = DataRead_Ex.readLoopInt(stream);
                     break;
                 case DataType.USHORT_ARRAY:
-                    obj = DataRead_Ex.readLoopUShort(stream);
+                    value = DataRead_Ex.readLoopUShort(stream);
                     break;
                 case DataType.UINT_ARRAY:
-                    obj = DataRead_Ex.readLoopUInt(stream);
+                    value = DataRead_Ex.readLoopUInt(stream);
                     break;
 
                 case DataType.BOOL_A_A:
-                    obj = DataRead_Ex.readLoopBool2(stream);
+                    value = DataRead_Ex.readLoopBool2(stream);
                     break;
                 case DataType.STRING_A_A:
-                    obj = DataRead_Ex.readLoopString2(stream);
+                    value = DataRead_Ex.readLoopString2(stream);
                     break;
                 case DataType.BYTE_A_A:
-                    obj = DataRead_Ex.readLoopByte2(stream);
+                    value = DataRead_Ex.readLoopByte2(stream);
                     break;
                 case DataType.SHORT_A_A:
-                    obj = DataRead_Ex.readLoopShort2(stream);
+                    value = DataRead_Ex.readLoopShort2(stream);
                     break;
                 case DataType.INT_A_A:
-                    obj = DataRead_Ex.readLoopInt2(stream);
+                    value = DataRead_Ex.readLoopInt2(stream);
                     break;
                 case DataType.USHORT_A_A:
-                    obj = DataRead_Ex.readLoopUShort2(stream);
+                    value = DataRead_Ex.readLoopUShort2(stream);
                     break;
                 case DataType.UINT_A_A:
-                    obj = DataRead_Ex.readLoopUInt2(stream);
+                    value = DataRead_Ex.readLoopUInt2(stream);
                     break;
                 case DataType.UINT_A_A_A:
-                    obj = DataRead_Ex.readLoopUInt3(stream);
+                    value = DataRead_Ex.readLoopUInt3(stream);
                     break;
             }
-            return obj;
+            return value;
         }
 
 
@@ -552,8 +552,8 @@ namespace Assets.Scripts.com.game.module.Hotfix
             // Indices start at 1 to match Lua's array convention.
             for (int i = 1; i <= listcnt; i++)
             {
-                Object obj = ReadObject((DataType)subtype, stream);
-                listTable.Set(i, obj);
+                Object value = ReadObject((DataType)subtype, stream);
+                listTable.Set(i, value);
             }
             return listTable;
         }
