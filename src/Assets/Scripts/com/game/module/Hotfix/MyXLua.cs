@@ -51,11 +51,11 @@ using XLua;
 
         private static void LoadLuaFile()
         {
-            float num = Time.realtimeSinceStartup;
+            float startTime = Time.realtimeSinceStartup;
             Debug.Log("加载LuaMain...");
             luaenv.AddLoader(new LuaEnv.CustomLoader(CustomLoader));
             luaenv.DoString("require 'LuaMain'", "chunk", null);
-            Debug.Log("LuaMain 加载完毕 耗时：" + (Time.realtimeSinceStartup - num) + " s");
+            Debug.Log("LuaMain 加载完毕 耗时：" + (Time.realtimeSinceStartup - startTime) + " s");
         }
 
         public static void BaseLuaViewInit(string viewName, GameObject go)
