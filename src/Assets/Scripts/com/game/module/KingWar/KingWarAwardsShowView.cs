@@ -163,10 +163,10 @@ namespace Assets.Scripts.com.game.module.KingWar
             }
             for (int i = 0; i < source.Count; i++)
             {
-                object current = source[i];
+                object row = source[i];
                 object previous = null;
                 bool inner = false;
-                int rank = (current as SysKingwarFinals) != null ? (current as SysKingwarFinals).ranking : (current as SysKingwarRank).rank;
+                int rank = (row as SysKingwarFinals) != null ? (row as SysKingwarFinals).ranking : (row as SysKingwarRank).rank;
                 int previousRank = 0;
                 int rangeStart = rank;
                 int rangeEnd = rank;
@@ -201,7 +201,7 @@ namespace Assets.Scripts.com.game.module.KingWar
                 // clears earlier children, so building twice would duplicate the list.
                 GameObject gameObject = NGUITools.AddChild(this.itemGrid.gameObject, this.rankItemTemplate);
                 gameObject.SetActive(true);
-                this.setItemInfo(gameObject, current, inner);
+                this.setItemInfo(gameObject, row, inner);
             }
         }
 
