@@ -54,12 +54,12 @@ namespace Assets.Scripts.com.game.module.KingWar
 
         private void showRank()
         {
-            string text = string.Empty;
+            string rankText = string.Empty;
             foreach (PKwFinalRank row in Singleton<KingWarMode>.Instance.FightRankList)
             {
-                text += row.rank + " " + row.name + " " + row.score + " " + row.kill + "\n";
+                rankText += row.rank + " " + row.name + " " + row.score + " " + row.kill + "\n";
             }
-            labRank.text = text;
+            labRank.text = rankText;
         }
 
         public void Revive()
