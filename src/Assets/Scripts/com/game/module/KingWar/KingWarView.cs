@@ -385,14 +385,14 @@ namespace Assets.Scripts.com.game.module.KingWar
                 PlayerDisplay.SetTitleInfo(cloneTitle, (uint)data2.id, 0);
 
                 attr.text = string.Empty;
-                int[][] array = StringUtils.GetArrayStringToInt2(data2.attr);
+                int[][] attrRows = StringUtils.GetArrayStringToInt2(data2.attr);
                 n = 0;
                 // Every row of the title attribute table is read, one attribute per row.
                 // Each row is read as [attribute id, percent flag, value]. Flag 0 prints the
                 // raw value; any other flag divides by 100, so a value of 1250 shows as "12.5%".
-                for (; n < array.Length; n++)
+                for (; n < attrRows.Length; n++)
                 {
-                    int[] ss = array[n];
+                    int[] ss = attrRows[n];
                     attr.text += VoUtils.GetRoleAttr(ss[0]);
                     if (ss[1] == 0)
                     {
