@@ -678,8 +678,8 @@ namespace Assets.Scripts.com.game.module.Love
             if (vo != null && MapParser.Instance.MapVo.id != mapId)
             {
                 string mapName = vo.name;
-                string str = string.Format(LanguageManager.GetWord("LoveMode_2000"), MeVo.instance.loveName, mapName);
-                Singleton<LoveTipsView>.Instance.openView(LoveTipsView.LoveTipsType.LoveDie, str, (uint)vo.id);
+                string msg = string.Format(LanguageManager.GetWord("LoveMode_2000"), MeVo.instance.loveName, mapName);
+                Singleton<LoveTipsView>.Instance.openView(LoveTipsView.LoveTipsType.LoveDie, msg, (uint)vo.id);
             }
         }
 
