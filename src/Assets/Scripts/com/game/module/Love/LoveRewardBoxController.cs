@@ -115,8 +115,8 @@ public class LoveRewardBoxController : BaseControl<LoveRewardBoxController>
             return;
         }
 
-        string text = LanguageManager.GetWord("LoveRewardBoxController_200");
-        Singleton<LoveTipsView>.Instance.openView(LoveTipsView.LoveTipsType.rewardBox, text, 0);
+        string tips = LanguageManager.GetWord("LoveRewardBoxController_200");
+        Singleton<LoveTipsView>.Instance.openView(LoveTipsView.LoveTipsType.rewardBox, tips, 0);
 
     }
 
