@@ -331,22 +331,22 @@ namespace Assets.Scripts.com.game.module.Love
         {
             // Unknown type values produce an empty description, so the row shows only the name.
             LoveMode.ZoneLogType t = (LoveMode.ZoneLogType)type;
-            string str = string.Empty;
+            string desc = string.Empty;
             switch (t)
             {
                 case LoveMode.ZoneLogType.Visit:
-                    str = LanguageManager.GetWord("PersonalZoneRecordView_100");
+                    desc = LanguageManager.GetWord("PersonalZoneRecordView_100");
                     break;
                 case LoveMode.ZoneLogType.Like:
-                    str = LanguageManager.GetWord("PersonalZoneRecordView_200");
+                    desc = LanguageManager.GetWord("PersonalZoneRecordView_200");
                     break;
                 case LoveMode.ZoneLogType.SayLove:
-                    str = LanguageManager.GetWord("PersonalZoneRecordView_300");
+                    desc = LanguageManager.GetWord("PersonalZoneRecordView_300");
                     break;
                 default:
                     break;
             }
-            return str;
+            return desc;
         }
     }
 }
