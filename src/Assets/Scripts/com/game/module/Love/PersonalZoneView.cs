@@ -793,7 +793,7 @@ namespace Assets.Scripts.com.game.module.Love
         /// </summary>
         void delMsg(uint msgId)
         {
-            byte num = 0;
+            byte activeCount = 0;
             foreach (var item in listMsgItems)
             {
                 if (item.id == msgId)
@@ -802,14 +802,14 @@ namespace Assets.Scripts.com.game.module.Love
                 }
                 if (item.GetActive())
                 {
-                    num++;
+                    activeCount++;
                 }
             }
             gridMsg.Reposition();
             // 园区会出现留言位置不正确的情况
-            if (num < 4)
+            if (activeCount < 4)
                 svMsg.ResetPosition();
-            goNoMsg.SetActive(num <= 0);
+            goNoMsg.SetActive(activeCount <= 0);
         }
 
         void updatePopularity(uint value)
@@ -940,8 +940,8 @@ namespace Assets.Scripts.com.game.module.Love
         /// </summary>
         void OnAvatarOptionClick(GameObject obj)
         {
-            bool flag = MeVo.instance.Level >= 60 || MeVo.instance.vip >= 2;
-            if (flag == false)
+            bool canCustom = MeVo.instance.Level >= 60 || MeVo.instance.vip >= 2;
+            if (canCustom == false)
             {
                 MessageManager.Show(string.Format(LanguageManager.GetWord("PersonalZoneView_1000"), 2, 60));
                 return;
@@ -1003,21 +1003,21 @@ namespace Assets.Scripts.com.game.module.Love
 
         void resetWho()
         {
-            bool flag = roleId == MeVo.instance.Id;
+            bool isSelf = roleId == MeVo.instance.Id;
 
-            inputSign.enabled = flag;
+            inputSign.enabled = isSelf;
 
-            btn_constSelect.SetActive(flag);
+            btn_constSelect.SetActive(isSelf);
 
-            goI.SetActive(flag);
-            goOther.SetActive(!flag);
+            goI.SetActive(isSelf);
+            goOther.SetActive(!isSelf);
             goMsgInput.SetActive(false);
 
             btnAddFri.SetActive(FriendMode.Instance.findFriend(roleId) == null);
 
-            btnGiftAdd.SetActive(flag);
-            btn_AvatarOption.SetActive(flag && !(GameConfig.FuncMode == FUNCTION_MODE.TW_CHECK));
-            btn_AvatarReturn.SetActive(!flag);
+            btnGiftAdd.SetActive(isSelf);
+            btn_AvatarOption.SetActive(isSelf && !(GameConfig.FuncMode == FUNCTION_MODE.TW_CHECK));
+            btn_AvatarReturn.SetActive(!isSelf);
         }
 
         void updateMsg()
@@ -1031,8 +1031,8 @@ namespace Assets.Scripts.com.game.module.Love
             List<PZoneMessage> list = LoveMode.Instance.listMsg;
             int number = list.Count;
             goNoMsg.SetActive(number <= 0);
-            int num = listMsgItems.Count;
-            int max = number > num ? number : num;
+            int itemCount = listMsgItems.Count;
+            int max = number > itemCount ? number : itemCount;
             // Items are matched to messages by index over the larger of the two counts. Surplus
             // items are hidden, and missing items are cloned from item 0, the template taken from
             // "messages/grid/0" in Init.
@@ -1042,7 +1042,7 @@ namespace Assets.Scripts.com.game.module.Love
                 {
                     listMsgItems[i].SetActive(false);
                 }
-                else if (i + 1 > num)
+                else if (i + 1 > itemCount)
                 {
                     GameObject go = NGUITools.AddChild(gridMsg.gameObject, listMsgItems[0].GameObject);
                     MsgItem msgItem = new MsgItem();
@@ -1214,7 +1214,7 @@ namespace Assets.Scripts.com.game.module.Love
         {
             #region 判断是否需要替换表情
             // 处理text 带有颜色标记的字符串
-            string text = label.processedText;
+            string processedText = label.processedText;
             // 获取字体缩放比一次求出所有表情的位置
             float fScale = NGUIText.fontScale;
             List<string> faceIds = new List<string>();
@@ -1223,13 +1223,13 @@ namespace Assets.Scripts.com.game.module.Love
             // The text is scanned for "/" followed by a three-character id that exists in dicFace.
             // These are the same "/" + name tokens that the emoticon buttons in initFaces append
             // to the input.
-            for (int i = 0; i < text.Length; i++)
+            for (int i = 0; i < processedText.Length; i++)
             {
                 // 所有表情id前面的前缀均为 / 并且设置表情id为3个字符 所以/之后的第三位小于文本长度时才进行判断
-                if (text[i] == '/' && i + 3 < text.Length)
+                if (processedText[i] == '/' && i + 3 < processedText.Length)
                 {
                     // 这个3代表表情id的长度为3个
-                    string faceId = text.Substring(i + 1, 3);
+                    string faceId = processedText.Substring(i + 1, 3);
                     if (dicFace.ContainsKey(faceId))
                     {
                         faceIds.Add(faceId);
@@ -1265,8 +1265,8 @@ namespace Assets.Scripts.com.game.module.Love
                 // A face's x offset is the printed width of the text before its "/", plus 2 × font
                 // scale. The offsets come from the processed text captured before the replacement,
                 // so they line up with the gap left by the spaces.
-                string str = text.Substring(0, i);
-                Vector2 size = NGUIText.CalculatePrintedSize(str);
+                string before = processedText.Substring(0, i);
+                Vector2 size = NGUIText.CalculatePrintedSize(before);
                 size.x += (int)(fScale * 2);
                 size.y = 0;
                 pos.Add(size);
