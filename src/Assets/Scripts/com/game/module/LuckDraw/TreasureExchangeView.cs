@@ -93,12 +93,12 @@ namespace Assets.Scripts.com.game.module.LuckDraw
             {
                 return;
             }
-            string text;
+            string goodsName;
             string colorCode;
-            GoodsConst.GetNameColor(data.goodsId, out text, out colorCode);
+            GoodsConst.GetNameColor(data.goodsId, out goodsName, out colorCode);
             // The exchange request is sent only from the OK callback, so cancelling the dialog
             // changes nothing.
-            ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("TreasureExchangeView_200"), ColorUtils.GetColorText(colorCode,text + " x" + data.num)), "Equip_Destory", () => { LuckDrawMode.Instance.exchange(data.id, data.goodsId); });
+            ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("TreasureExchangeView_200"), ColorUtils.GetColorText(colorCode,goodsName + " x" + data.num)), "Equip_Destory", () => { LuckDrawMode.Instance.exchange(data.id, data.goodsId); });
         }
 
         public override void RegisterUpdateHandler()
