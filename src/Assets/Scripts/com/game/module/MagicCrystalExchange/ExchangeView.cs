@@ -261,8 +261,8 @@ namespace Assets.Scripts.com.game.module.MagicCrystalExchange
 			GameObject gridObject = base.FindChild("right/ScrollView/Grid");
 			int childCount = gridObject.transform.childCount;
 			// A null list hides every row.
-			int num = (list != null) ? list.Count : 0;
-			for (int i = 0; i < num; i++)
+			int rowCount = (list != null) ? list.Count : 0;
+			for (int i = 0; i < rowCount; i++)
 			{
 				GameObject row = null;
 				if (i < childCount)
@@ -277,7 +277,7 @@ namespace Assets.Scripts.com.game.module.MagicCrystalExchange
 				row.SetActive(true);
 				row.GetComponent<ExchangeItem>().SetData(list[i]);
 			}
-			for (int j = num; j < childCount; j++)
+			for (int j = rowCount; j < childCount; j++)
 			{
 				gridObject.transform.GetChild(j).gameObject.SetActive(false);
 			}
