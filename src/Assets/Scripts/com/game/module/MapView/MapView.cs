@@ -176,9 +176,9 @@ namespace Assets.Scripts.com.game.module.MapView
 		public void UpdateMyInstance()
 		{
 			uint curServerId = Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance.My_instance;
-			int num = 0;
-			num = Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance.getListNum(curServerId);
-			lblFenXian.text = (num).ToString() + LanguageManager.GetWord("MapView_300");
+			int lineCount = 0;
+			lineCount = Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance.getListNum(curServerId);
+			lblFenXian.text = (lineCount).ToString() + LanguageManager.GetWord("MapView_300");
 		}
 	}
 }
