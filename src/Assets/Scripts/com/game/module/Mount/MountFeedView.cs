@@ -237,13 +237,13 @@ namespace Assets.Scripts.com.game.module.Mount
                 return;
             }
             // Select all only covers the first row, slots 0 to 6.
-            int num = 7;//每行7个
+            int perRow = 7;//每行7个
             if (!isSelected)
             {
                 // The selection is cleared first so the row is re-added in order and currentExpSum
                 // is rebuilt from zero.
                 resetData();
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < perRow; i++)
                 {
                     if (count > i)
                     {
@@ -269,7 +269,7 @@ namespace Assets.Scripts.com.game.module.Mount
             {
                 // The loop bound is max(count, 7), but it stops at the first index past the tab's
                 // items.
-                for (int i = 0; i < (count > num ? count : num); i++)
+                for (int i = 0; i < (count > perRow ? count : perRow); i++)
                 {
                     if (count > i)
                     {
@@ -305,31 +305,31 @@ namespace Assets.Scripts.com.game.module.Mount
             }
             //增加或删除数据
             icOld = null;
-            GameObject obj = NGUITools.FindChild(go, "yes");
-            bool isOk = obj.activeSelf;
+            GameObject tick = NGUITools.FindChild(go, "yes");
+            bool isOk = tick.activeSelf;
             int index = int.Parse(go.name);
             // Adds the item when it is unticked and removes it when ticked; the tick comes from
             // the "yes" child's state before this click.
-            uint num = getSelectedList(index, !isOk);
+            uint selectedNum = getSelectedList(index, !isOk);
             if (isOk)//取消勾选
             {
                 NGUITools.FindChild(go, "jian").SetActive(!isOk);
-                obj.SetActive(!isOk);
+                tick.SetActive(!isOk);
             }
             else
             {
                 // When nothing could be added because the experience is already capped, the slot
                 // stays unticked.
-                isOk = num == 0;
+                isOk = selectedNum == 0;
                 NGUITools.FindChild(go, "jian").SetActive(!isOk);
-                obj.SetActive(!isOk);
+                tick.SetActive(!isOk);
                 if (isOk)
                 {
                     // Called only for the message it shows; the returned value is not used.
                     checkMountIsNotCanUp(System.Convert.ToUInt32(MeVo.instance.Level));
                 }
             }
-            NGUITools.FindInChild<UILabel>(go, "num").text = (isOk ? 0 : num) + "/" + listCurrentCanFeed[index].pGoods.count;
+            NGUITools.FindInChild<UILabel>(go, "num").text = (isOk ? 0 : selectedNum) + "/" + listCurrentCanFeed[index].pGoods.count;
             mabeGetExpAndLvl(getListPkeyValue());
         }
 
@@ -338,12 +338,12 @@ namespace Assets.Scripts.com.game.module.Mount
         /// </summary>
         uint getSelectedList(int index, bool isOk)
         {
-            uint num = 0;
+            uint result = 0;
             PGoods pg = listCurrentCanFeed[index].pGoods;
             PKeyValue pk = new PKeyValue();
             pk.key = pg.goodsId;
             pk.val = pg.count;
-            num = pk.val;
+            result = pk.val;
             FeedSelectedVo vo = new FeedSelectedVo(index, pk);
             SysItemVo sv = BaseDataMgr.instance.getGoodsVo(pk.key);
             if (isOk)
@@ -357,7 +357,7 @@ namespace Assets.Scripts.com.game.module.Mount
                     if (needExp < currentExpSum + exp1)
                     {
                         exp1 = 0;
-                        num = 0;
+                        result = 0;
                         // Takes items one at a time until the next one would go past the limit.
                         // The loop stops before the stack size, so it can never take the whole
                         // stack.
@@ -369,12 +369,12 @@ namespace Assets.Scripts.com.game.module.Mount
                                 exp1 -= System.Convert.ToUInt32(sv.feed_exp);
                                 break;
                             }
-                            num = i;
+                            result = i;
                         }
-                        pk.val = num;
+                        pk.val = result;
                     }
                     currentExpSum += exp1;
-                    if (num != 0)
+                    if (result != 0)
                     {
                         listFeeds.Add(vo);
                     }
@@ -417,13 +417,13 @@ namespace Assets.Scripts.com.game.module.Mount
                         }
                         // On removal the return value is the entry's position in listFeeds plus
                         // one, not a count of items.
-                        num = System.Convert.ToUInt32(i) + 1;
+                        result = System.Convert.ToUInt32(i) + 1;
                         listFeeds.Remove(listFeeds[i]);
                         break;
                     }
                 }
             }
-            return num;
+            return result;
         }
 
         private bool listIsContains(FeedSelectedVo feed)
@@ -463,12 +463,12 @@ namespace Assets.Scripts.com.game.module.Mount
                 // updateGoodsList.
                 while (icList.Count < count)
                 {
-                    GameObject obj = NGUITools.AddChild(grid.gameObject, item);
+                    GameObject slot = NGUITools.AddChild(grid.gameObject, item);
                     // Zero-padded names give the creation order, and the click handlers parse them
                     // back into indexes.
-                    obj.name = string.Format("{0:D4}", icList.Count);
-                    obj.transform.localScale = new Vector3(0.82f, 0.82f, 1);
-                    ItemContainer box = obj.GetComponent<ItemContainer>();
+                    slot.name = string.Format("{0:D4}", icList.Count);
+                    slot.transform.localScale = new Vector3(0.82f, 0.82f, 1);
+                    ItemContainer box = slot.GetComponent<ItemContainer>();
                     box.setTipsActive(false);
                     icList.Add(box);
                 }
@@ -536,8 +536,8 @@ namespace Assets.Scripts.com.game.module.Mount
         /// </summary>
         private void getFeedList()
         {
-            Dictionary<uint, PGoods> dictionary = Singleton<GoodsMode>.Instance.AllDic;
-            foreach (PGoods goods in dictionary.Values)
+            Dictionary<uint, PGoods> allGoods = Singleton<GoodsMode>.Instance.AllDic;
+            foreach (PGoods goods in allGoods.Values)
             {
                 if (goodsIsFeed(goods))
                 {
@@ -559,7 +559,7 @@ namespace Assets.Scripts.com.game.module.Mount
         private List<FeedCurrentVo> getListFeedsToColor(byte color)
         {
             List<FeedCurrentVo> list = new List<FeedCurrentVo>();
-            int num = 0;
+            int index = 0;
             for (int i = 0; i < listCanFeeds.Count; i++)
             {
                 SysItemVo vo = BaseDataMgr.instance.getGoodsVo(listCanFeeds[i].goodsId);
@@ -567,9 +567,9 @@ namespace Assets.Scripts.com.game.module.Mount
                 // the slot names.
                 if (color == 0 || vo.color == color)
                 {
-                    FeedCurrentVo currentVo = new FeedCurrentVo(num, listCanFeeds[i]);
+                    FeedCurrentVo currentVo = new FeedCurrentVo(index, listCanFeeds[i]);
                     list.Add(currentVo);
-                    num++;
+                    index++;
                 }
             }
             return list;
@@ -592,8 +592,8 @@ namespace Assets.Scripts.com.game.module.Mount
         private void updateListCanFeeds()
         {
             listCanFeeds.Clear();
-            Dictionary<uint, PGoods> dictionary = Singleton<GoodsMode>.Instance.AllDic;
-            foreach (PGoods goods in dictionary.Values)
+            Dictionary<uint, PGoods> allGoods = Singleton<GoodsMode>.Instance.AllDic;
+            foreach (PGoods goods in allGoods.Values)
             {
                 if (goodsIsFeed(goods))
                 {
