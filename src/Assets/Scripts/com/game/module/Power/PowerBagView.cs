@@ -150,7 +150,7 @@ namespace Assets.Scripts.com.game.module.Power
         {
             // Cell names are zero-padded indexes ("0007"), so this parses back to the cell's
             // position in icList.
-            int num = int.Parse(go.name);
+            int index = int.Parse(go.name);
         }
 
         private void onTogChange(bool state)
