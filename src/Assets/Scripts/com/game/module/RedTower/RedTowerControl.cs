@@ -147,7 +147,7 @@ namespace Assets.Scripts.com.game.module.RedTower
             msg.read(data.GetMemoryStream());
             // The score is read from RedTowerMode, so it shows the last value 88_4 pushed before
             // this message arrived.
-            var str = LanguageManager.GetWord("RedTowerControl_100") + "[1aba00]" + RedTowerMode.Instance.score + "[-]";
+            var scoreText = LanguageManager.GetWord("RedTowerControl_100") + "[1aba00]" + RedTowerMode.Instance.score + "[-]";
             System.Action sureAction = delegate
             {
                 // 1 and 2 are the two claim options sent back in 88_6.
@@ -166,7 +166,7 @@ namespace Assets.Scripts.com.game.module.RedTower
 
             }
             FiveRefineMode.Instance.SetRewardList(msg.reward);
-            FiveRefineRewardView.Instance.OpenView(msg.reward, str, string.Empty, price, sureAction, cancelAction, false);
+            FiveRefineRewardView.Instance.OpenView(msg.reward, scoreText, string.Empty, price, sureAction, cancelAction, false);
         }
         /// <summary>
         /// 88_6 领奖
