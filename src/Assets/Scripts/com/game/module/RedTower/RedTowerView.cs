@@ -215,8 +215,8 @@ namespace Assets.Scripts.com.game.module.RedTower
             TimeUpdate = true;
             // State 0 uses the RedTowerView_800 text as prefix; any other state uses
             // RedTowerView_700.
-            string str = curState == 0 ? str2 : startStr;
-            lbl_time.text = ColorConst.Color4Text(str) + ColorConst.Color1Text(TimeUtil.GetTimeDdHhmmNew(time_end));
+            string prefix = curState == 0 ? str2 : startStr;
+            lbl_time.text = ColorConst.Color4Text(prefix) + ColorConst.Color1Text(TimeUtil.GetTimeDdHhmmNew(time_end));
 
         }
 
