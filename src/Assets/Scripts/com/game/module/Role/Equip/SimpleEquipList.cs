@@ -344,11 +344,11 @@ namespace Assets.Scripts.com.game.module.Role.Equip
                 // equipPos comes from the goods' own pos, while the slot comes from the config pos
                 // of SysEquipVo; the two are used as if they match.
                 equip.equipPos = Singleton<RoleMode>.Instance.GetEquipPos(item.pos);
-                var num = tempVo.color;
+                var color = tempVo.color;
                 EquipItemList.Add(equip);
                 // The effect frame name is the colour frame name with "1" appended; for example a
                 // frame "X" becomes "X1".
-                InitSpriteHelp(equip.go, ItemContainer.IC_EFFECT_BACKGROUND, "common", UIUtils.getItemFrameNameByColor(num) + 1);
+                InitSpriteHelp(equip.go, ItemContainer.IC_EFFECT_BACKGROUND, "common", UIUtils.getItemFrameNameByColor(color) + 1);
                 setEquipEffect(tempVo, equip);
             }
 
