@@ -273,14 +273,14 @@ namespace Assets.Scripts.com.game.module.Role.Fame
             // "Attack: 50\n\n".
             string txt = string.Empty;
             string att = string.Empty;
-            string text = string.Empty;
+            string desc = string.Empty;
             for (int i = 0; i < vo.att.Length; i++)
             {
                 txt = PlayerConst.getPropertyNameById((PropertyConst)vo.att[i][0], false);
                 att = vo.att[i][1].ToString();
-                text += ColorConst.Color4Text(txt + ": ") + ColorConst.Color1Text(att) + "\n\n";
+                desc += ColorConst.Color4Text(txt + ": ") + ColorConst.Color1Text(att) + "\n\n";
             }
-            NGUITools.FindInChild<UILabel>(item, "desc").text = text;
+            NGUITools.FindInChild<UILabel>(item, "desc").text = desc;
         }
 
         public override void RegisterUpdateHandler()
