@@ -543,14 +543,14 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             // by its id.
             if (sysItemVo.id == 100314 && MeVo.instance.NowAddition == 50)
             {
-                string str = LanguageManager.GetWord("GoodsDetailView_2800");
-                ConfirmMgr.Instance.ShowCommonAlert(str, Com.Game.Module.Confirm.DialogTypeConst.OK_CANCEL, UseExpGoods1);
+                string msg = LanguageManager.GetWord("GoodsDetailView_2800");
+                ConfirmMgr.Instance.ShowCommonAlert(msg, Com.Game.Module.Confirm.DialogTypeConst.OK_CANCEL, UseExpGoods1);
                 return;
             }
             if (sysItemVo.id == 100313 && MeVo.instance.NowAddition == 100)
             {
-                string str = LanguageManager.GetWord("GoodsDetailView_2900");
-                ConfirmMgr.Instance.ShowCommonAlert(str, Com.Game.Module.Confirm.DialogTypeConst.OK_CANCEL, UseExpGoods2);
+                string msg = LanguageManager.GetWord("GoodsDetailView_2900");
+                ConfirmMgr.Instance.ShowCommonAlert(msg, Com.Game.Module.Confirm.DialogTypeConst.OK_CANCEL, UseExpGoods2);
                 return;
             }
 		    if (sysItemVo.id == 610000 && MeVo.instance.guildId == 0)
