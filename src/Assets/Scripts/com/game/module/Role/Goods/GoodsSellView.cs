@@ -137,8 +137,8 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 				UILabel uILabel = lblSellTotal;
 				// Total price is count times unit price, e.g. 3 × 25 = 75; the ushort count is
 				// widened to int first.
-				int num = currentSellCount * dataById.price;
-				uILabel.text = num.ToString();
+				int totalPrice = currentSellCount * dataById.price;
+				uILabel.text = totalPrice.ToString();
 			}
 		}
 
