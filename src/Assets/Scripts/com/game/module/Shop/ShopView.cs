@@ -203,21 +203,21 @@ namespace Assets.Scripts.com.game.module.Shop
                         {
                             int[][] paramArr = StringUtils.GetArrayStringToInt2(tv.SysTaskVo.req);
                             uint goodId = 0;
-                            uint num = 0;
+                            uint needNum = 0;
                             // A req with one entry is shared by every job. A req with three
                             // entries is indexed by job, so job 1 reads entry 0.
                             if (paramArr.Length == 1)
                             {
                                 goodId = (uint)paramArr[0][0];
-                                num = (uint)paramArr[0][1];
+                                needNum = (uint)paramArr[0][1];
                             }
                             else if (paramArr.Length == 3)
                             {
                                 goodId = (uint)paramArr[MeVo.instance.job - 1][0];
-                                num = (uint)paramArr[MeVo.instance.job - 1][1];
+                                needNum = (uint)paramArr[MeVo.instance.job - 1][1];
                             }
 
-                            if (goodId > 0 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodId) < num)
+                            if (goodId > 0 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodId) < needNum)
                             {
                                 taskGoods.Add(goodId);
                                 // Once an item is found for this quest, the loop moves on to the
