@@ -197,10 +197,10 @@ namespace Assets.Scripts.com.game.module.SilkRoad
         public void Select(bool value = true)
         {
             isSelect = value;
-            string str = string.Empty;
+            string suffix = string.Empty;
             if (value)
             {
-                str = "-1";
+                suffix = "-1";
                 go.transform.localScale = Vector3.one * 1.1f;
                 effect_background.transform.localScale = Vector3.one;
             }
@@ -213,11 +213,11 @@ namespace Assets.Scripts.com.game.module.SilkRoad
             // frame.
             if (vo.nowNum < vo.num)
             {
-                spBox.spriteName = "sczl_box2" + str;
+                spBox.spriteName = "sczl_box2" + suffix;
             }
             else
             {
-                spBox.spriteName = "sczl_box1" + str;
+                spBox.spriteName = "sczl_box1" + suffix;
             }
         }
     }
