@@ -76,16 +76,16 @@ namespace Assets.Scripts.com.game.module.SilkRoad
         /// </summary>
         public byte GetLoadNum(PSilkRoads vo)
         {
-            byte num = 0;
+            byte loadNum = 0;
             for (int i = 0; i < vo.boxes.Count; i++)
             {
                 PSilkRoadsBox box = vo.boxes[i];
                 if (box.num <= box.nowNum)
                 {
-                    num++;
+                    loadNum++;
                 }
             }
-            return num;
+            return loadNum;
         }
 
         /// <summary>
