@@ -342,7 +342,7 @@ namespace Assets.Scripts.com.game.module.SilkRoad
         private void setHelpTimes()
         {
             byte times = 0;
-            byte num = 0;
+            byte unfilled = 0;
 
             for (int i = 0; i < vo.boxes.Count; i++)
             {
@@ -356,7 +356,7 @@ namespace Assets.Scripts.com.game.module.SilkRoad
                 // unfilled.
                 if (box.nowNum < box.num)
                 {
-                    num++;
+                    unfilled++;
                 }
             }
 
@@ -364,7 +364,7 @@ namespace Assets.Scripts.com.game.module.SilkRoad
 
             // Help is only offered while the help count is under the total, at most 3 boxes are
             // still unfilled, and the screen shows the player's own caravan.
-            btnHelp.isEnabled = times < HELP_TIMES_TOTAL && num <= 3 && roleId == MeVo.instance.Id;
+            btnHelp.isEnabled = times < HELP_TIMES_TOTAL && unfilled <= 3 && roleId == MeVo.instance.Id;
 
             //具有颜色和光效变化
             if (!btnHelp.isEnabled)
