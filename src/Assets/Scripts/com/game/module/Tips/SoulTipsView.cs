@@ -278,13 +278,13 @@ namespace Assets.Scripts.com.game.module.Tips
                 }
                 // The soul goes to the first slot whose pos is not 0 and that holds no soul;
                 // request3 mode 1 means equip.
-                foreach (var current in Singleton<SoulMode>.Instance.m_EquipSoulList)//装备栏镶嵌的时候
+                foreach (var soulObj in Singleton<SoulMode>.Instance.m_EquipSoulList)//装备栏镶嵌的时候
                 {
-                    if (current.m_SoulItem.pos != 0)
+                    if (soulObj.m_SoulItem.pos != 0)
                     {
-                        if (current.m_SoulItem.data == null)
+                        if (soulObj.m_SoulItem.data == null)
                         {
-                            Singleton<SoulControl>.Instance.request3(MainObj.GetRepos(), pSoul.id, current.m_SoulItem.GetRepos(), (byte)current.m_SoulItem.pos, 1);
+                            Singleton<SoulControl>.Instance.request3(MainObj.GetRepos(), pSoul.id, soulObj.m_SoulItem.GetRepos(), (byte)soulObj.m_SoulItem.pos, 1);
                             CloseView();
                             return;
                         }
@@ -325,9 +325,9 @@ namespace Assets.Scripts.com.game.module.Tips
 
             // Only the first bag entry is used, as the target for request3 mode 2 (unequip); with
             // an empty bag list nothing is sent and the tip stays open.
-            foreach (var current in Singleton<SoulMode>.Instance.m_BagSoulList)//背包栏脱离的时候
+            foreach (var soulObj in Singleton<SoulMode>.Instance.m_BagSoulList)//背包栏脱离的时候
             {
-                Singleton<SoulControl>.Instance.request3(MainObj.GetRepos(), pSoul.id, current.m_SoulItem.GetRepos(), (byte)current.m_SoulItem.pos, 2);
+                Singleton<SoulControl>.Instance.request3(MainObj.GetRepos(), pSoul.id, soulObj.m_SoulItem.GetRepos(), (byte)soulObj.m_SoulItem.pos, 2);
                 // The bag grid is repositioned right after the request.
                 Singleton<SoulView>.Instance.m_bagGrid.Reposition();
                 CloseView();
@@ -339,13 +339,13 @@ namespace Assets.Scripts.com.game.module.Tips
         {
             // Attributes are joined one per line; an empty dictionary gives an empty string.
             // Values are cast to uint for formatting.
-            string str = string.Empty;
+            string attrText = string.Empty;
             foreach (var cur in dic)
             {
-                if (!string.IsNullOrEmpty(str)) str += "\n";
-                str += VoUtils.RoleAttrFormat(cur.Key, (uint)cur.Value, false, true);
+                if (!string.IsNullOrEmpty(attrText)) attrText += "\n";
+                attrText += VoUtils.RoleAttrFormat(cur.Key, (uint)cur.Value, false, true);
             }
-            return str;
+            return attrText;
         }
         #endregion
         #region public methods
