@@ -141,7 +141,7 @@ namespace Assets.Scripts.com.game.module.Trump {
         /// 显示卡牌属性
         /// </summary>
         private void showProperty() {
-            String str = String.Empty;
+            String propertyText = String.Empty;
 
             uint[][][] p = curTrumpVo.SysTrump.advance;
             // Each row is [attribute type, bonus]; the attribute name comes from the "Role.Attr" +
@@ -149,10 +149,10 @@ namespace Assets.Scripts.com.game.module.Trump {
             uint[][] p2 = p[tuPoLvl];
             for (int i = 0; i < p2.Length; i++) {
                 //[0] 代表加成属性类型，[1]加成数值
-                str += LanguageManager.GetWord("Role.Attr" + p2[i][0]) + " +" +  p2[i][1] + "\n";
+                propertyText += LanguageManager.GetWord("Role.Attr" + p2[i][0]) + " +" +  p2[i][1] + "\n";
 
             }
-            lbl_property.text = "[1aba00]" + str + "[-]";
+            lbl_property.text = "[1aba00]" + propertyText + "[-]";
         }
 
         /// <summary>
