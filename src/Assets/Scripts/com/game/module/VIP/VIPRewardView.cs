@@ -157,8 +157,8 @@ namespace Assets.Scripts.com.game.module.VIP
             NGUITools.SetActive(hasGet, true);
             btn_Get.SetActive(false);
             // Same per-job item layout as the page view: vlist is indexed by job minus one.
-            string str = vlist[MeVo.instance.job - 1];
-            int[][] numArr = StringUtils.GetArrayStringToInt2(str);
+            string jobItems = vlist[MeVo.instance.job - 1];
+            int[][] numArr = StringUtils.GetArrayStringToInt2(jobItems);
             for (int i = 0; i < numArr.Length; i++)
             {
                 // Always true inside this loop, since i is already below numArr.Length.
@@ -262,8 +262,8 @@ namespace Assets.Scripts.com.game.module.VIP
             setLabelGo(VipRewardList[v].level);
             // vlist is indexed by job starting at 1, so job 1 reads the first entry. A job of zero
             // or larger than the number of entries would go out of range.
-            string str = vlist[MeVo.instance.job - 1];
-            int[][] numArr = StringUtils.GetArrayStringToInt2(str);
+            string jobItems = vlist[MeVo.instance.job - 1];
+            int[][] numArr = StringUtils.GetArrayStringToInt2(jobItems);
             var length = numArr.Length;
             // Runs over the larger of the existing child count and the item count: reuses existing
             // cells, creates new ones from the template only when there are more items, and hides
