@@ -93,16 +93,16 @@ namespace Assets.Scripts.com.game.module.WaBao
 			// reads listReward[0..17], so the reward list must hold at least that many entries.
 			for (int i = 0; 18 > i; i++)
 			{
-				GameObject obj = NGUITools.AddChild(this.grid.gameObject, this.item);
-				obj.transform.localScale = new Vector3(0.85f,0.85f,1);
-				obj.name = string.Format("{0:D4}", this.goodsList.Count);
-				ItemContainer com = NGUITools.AddMissingComponent<ItemContainer>(obj);
+				GameObject itemObj = NGUITools.AddChild(this.grid.gameObject, this.item);
+				itemObj.transform.localScale = new Vector3(0.85f,0.85f,1);
+				itemObj.name = string.Format("{0:D4}", this.goodsList.Count);
+				ItemContainer com = NGUITools.AddMissingComponent<ItemContainer>(itemObj);
 				// Rereads the component, which gives the same ItemContainer as the cast above.
-				com = obj.GetComponent<ItemContainer>();
+				com = itemObj.GetComponent<ItemContainer>();
                 com.highLight.spriteName = "frame_item_O";   
                 com.highLight.SetDimensions(74, 74);
 				this.goodsList.Add(com);
-				obj.SetActive(true);
+				itemObj.SetActive(true);
 			}
 
 			this.grid.Reposition();
