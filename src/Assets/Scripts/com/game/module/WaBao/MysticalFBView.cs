@@ -90,13 +90,13 @@ namespace Assets.Scripts.com.game.module.WaBao
 			// Fixed 12 slots. Any drops past the twelfth are not shown.
 			for (int i = 0; 12 > i; i++)
 			{
-				GameObject obj = NGUITools.AddChild(this.grid.gameObject, this.item);
-                obj.transform.localScale = new Vector3(0.85f,0.85f,1);
-				obj.name = string.Format("{0:D4}", this.goodsList.Count);
-				ItemContainer com = NGUITools.AddMissingComponent<ItemContainer>(obj);
-				com = obj.GetComponent<ItemContainer>();
+				GameObject itemObj = NGUITools.AddChild(this.grid.gameObject, this.item);
+                itemObj.transform.localScale = new Vector3(0.85f,0.85f,1);
+				itemObj.name = string.Format("{0:D4}", this.goodsList.Count);
+				ItemContainer com = NGUITools.AddMissingComponent<ItemContainer>(itemObj);
+				com = itemObj.GetComponent<ItemContainer>();
 				this.goodsList.Add(com);
-				obj.SetActive(true);
+				itemObj.SetActive(true);
 			}
 
 			this.grid.Reposition();
