@@ -45,12 +45,12 @@ namespace Assets.Scripts.com.game.module.Week
 				// Seconds since midnight, e.g. 14:30:05 gives 14*3600 + 30*60 + 5 = 52205.
 				WeekItem.time = WeekItem.dt.Hour * 3600 + WeekItem.dt.Minute * 60 + WeekItem.dt.Second;
 			}
-			bool flag = false;
+			bool isCurrent = false;
 			// A row is the current slot when its start time has passed and the next row's has not;
 			// the last row (nextVo null) stays current for the rest of the day.
 			if ((long)((ulong)vo.time) <= WeekItem.time && (nextVo == null || nextVo != null && (long)((ulong)nextVo.time) > WeekItem.time))
 			{
-				flag = true;
+				isCurrent = true;
 			}
 			string[] cont = new string[]
 			{
@@ -91,7 +91,7 @@ namespace Assets.Scripts.com.game.module.Week
 			{
 				// Assumes the row object has at least eight children; fewer throws when indexing
 				// list.
-				this.list[i].SetInfo(cont[i], point[i], index, i != 0 && all[i] == WeekItem.day, flag);
+				this.list[i].SetInfo(cont[i], point[i], index, i != 0 && all[i] == WeekItem.day, isCurrent);
 			}
 		}
 		public void SetActive(bool value)
