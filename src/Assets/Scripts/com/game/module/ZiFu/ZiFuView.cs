@@ -576,7 +576,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
                 }
                 if (list.Count > 0)
                 {
-                    string text = string.Empty;
+                    string goodsName = string.Empty;
                     // Picks the highest-quality flagged goods to name in the warning. The starting
                     // value of -10 lets any real colour win, and among equal colours the first one
                     // stays.
@@ -590,7 +590,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
                             if (maxColor < equipVo.color)
                             {
                                 maxColor = equipVo.color;
-                                text = equipVo.name;
+                                goodsName = equipVo.name;
                                 count = goods.count;
                             }
                         }
@@ -600,12 +600,12 @@ namespace Assets.Scripts.com.game.module.ZiFu
                             if (maxColor < itemVo.color)
                             {
                                 maxColor = itemVo.color;
-                                text = itemVo.name;
+                                goodsName = itemVo.name;
                                 count = goods.count;
                             }
                         }
                     }
-                    ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("ZiFuView_3100"), ColorUtils.GetEquipColor(maxColor, text + "X" + count)), "OK_CANCEL", delegate ()
+                    ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(LanguageManager.GetWord("ZiFuView_3100"), ColorUtils.GetEquipColor(maxColor, goodsName + "X" + count)), "OK_CANCEL", delegate ()
                     {
                         Singleton<ZiFuControl>.Instance.SendRefreshAward();
                     }, NGUIText.Alignment.Automatic);
