@@ -121,71 +121,71 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         {
             return;
         }
-        string text = null;
+        string msg = null;
         switch (type)
         {
             case PropertyConst.hp:
-                text = LanguageManager.GetWord("AttributeTipsView_100");
+                msg = LanguageManager.GetWord("AttributeTipsView_100");
                 break;
             case PropertyConst.att_min:
-                text = LanguageManager.GetWord("Role.Attr32");
+                msg = LanguageManager.GetWord("Role.Attr32");
                 break;
             case PropertyConst.att_max:
-                text = LanguageManager.GetWord("Role.Attr33");
+                msg = LanguageManager.GetWord("Role.Attr33");
                 break;
             case PropertyConst.luck:
-                text = LanguageManager.GetWord("Role.Attr7");
+                msg = LanguageManager.GetWord("Role.Attr7");
                 break;
             case PropertyConst.def_p:
-                text = LanguageManager.GetWord("Role.Attr8");
+                msg = LanguageManager.GetWord("Role.Attr8");
                 break;
             case PropertyConst.def_m:
-                text = LanguageManager.GetWord("Role.Attr9");
+                msg = LanguageManager.GetWord("Role.Attr9");
                 break;
             case PropertyConst.def_re:
-                text = LanguageManager.GetWord("Role.Attr10");
+                msg = LanguageManager.GetWord("Role.Attr10");
                 break;
             case PropertyConst.hit:
-                text = LanguageManager.GetWord("AttributeTipsView_400");
+                msg = LanguageManager.GetWord("AttributeTipsView_400");
                 break;
             case PropertyConst.dodge:
-                text = LanguageManager.GetWord("AttributeTipsView_500");
+                msg = LanguageManager.GetWord("AttributeTipsView_500");
                 break;
             case PropertyConst.crit:
-                text = LanguageManager.GetWord("AttributeTipsView_600");
+                msg = LanguageManager.GetWord("AttributeTipsView_600");
                 break;
             case PropertyConst.flex:
-                text = LanguageManager.GetWord("AttributeTipsView_700");
+                msg = LanguageManager.GetWord("AttributeTipsView_700");
                 break;
             case PropertyConst.hurt_re_p:
-                text = LanguageManager.GetWord("Role.Attr15");
+                msg = LanguageManager.GetWord("Role.Attr15");
                 break;
             case PropertyConst.hurt_re_m:
-                text = LanguageManager.GetWord("Role.Attr16");
+                msg = LanguageManager.GetWord("Role.Attr16");
                 break;
             case PropertyConst.hurt_p:
-                text = LanguageManager.GetWord("Role.Attr18");
+                msg = LanguageManager.GetWord("Role.Attr18");
                 break;
             case PropertyConst.hurt_m:
-                text = LanguageManager.GetWord("Role.Attr19");
+                msg = LanguageManager.GetWord("Role.Attr19");
                 break;
             case PropertyConst.ratio_fire_wall:
-                text = LanguageManager.GetWord("Role.Attr24");
+                msg = LanguageManager.GetWord("Role.Attr24");
                 break;
             case PropertyConst.ratio_thunder:
-                text = LanguageManager.GetWord("Role.Attr25");
+                msg = LanguageManager.GetWord("Role.Attr25");
                 break;
             case PropertyConst.ratio_ice_frost:
-                text = LanguageManager.GetWord("Role.Attr26");
+                msg = LanguageManager.GetWord("Role.Attr26");
                 break;
             case PropertyConst.hurt_fire_wall:
-                text = LanguageManager.GetWord("Role.Attr27");
+                msg = LanguageManager.GetWord("Role.Attr27");
                 break;
             case PropertyConst.hurt_thunder:
-                text = LanguageManager.GetWord("Role.Attr28");
+                msg = LanguageManager.GetWord("Role.Attr28");
                 break;
             case PropertyConst.hurt_ice_frost:
-                text = LanguageManager.GetWord("Role.Attr29");
+                msg = LanguageManager.GetWord("Role.Attr29");
                 break;
             default:
                 return;
@@ -195,15 +195,15 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         AttributMsg attributMsg = new AttributMsg();
         if (value < 0L)
         {
-            text += value;
+            msg += value;
             attributMsg.color = Color.red;
         }
         else
         {
-            text = text + "+" + value;
+            msg = msg + "+" + value;
             attributMsg.color = com.game.consts.ColorConst.GREEN_HIGH_COLOR;
         }
-        attributMsg.msg = text;
+        attributMsg.msg = msg;
         attributMsg.point = point;
         msgQueue.Enqueue(attributMsg);
         // Opening the view is what starts Update draining the queue.
@@ -324,11 +324,11 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
             nextTime = Time.time + 0.5f;
             AttributMsg attributMsg = msgQueue.Dequeue() as AttributMsg;
             GameObject msgObj = null;
-            foreach (GameObject obj in msgObjs)
+            foreach (GameObject labelObj in msgObjs)
             {
-                if (!obj.activeInHierarchy)
+                if (!labelObj.activeInHierarchy)
                 {
-                    msgObj = obj;
+                    msgObj = labelObj;
                     break;
                 }
             }
@@ -347,22 +347,22 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         }
         for (int i = 0; i < msgObjs.Count; i++)
         {
-            GameObject obj = msgObjs[i];
-            if (obj.activeInHierarchy)
+            GameObject labelObj = msgObjs[i];
+            if (labelObj.activeInHierarchy)
             {
                 canClose = false;
-                Vector3 pos = obj.transform.localPosition;
+                Vector3 pos = labelObj.transform.localPosition;
                 // Per frame, each label rises 3 units and its alpha falls by 0.05. Starting from
                 // alpha 1, that reaches zero after about 20 frames, and the label is then returned
                 // to the pool.
                 pos.y += 3f;
-                obj.transform.localPosition = pos;
-                UILabel label = obj.GetComponent<UILabel>();
+                labelObj.transform.localPosition = pos;
+                UILabel label = labelObj.GetComponent<UILabel>();
                 float alpha = label.alpha - 0.05f;
                 label.alpha = alpha;
                 if (alpha <= 0f)
                 {
-                    obj.SetActive(false);
+                    labelObj.SetActive(false);
                 }
             }
         }
@@ -411,26 +411,26 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
                 {
                     double unit = System.Math.Pow(10d, digit);
                     uint target = (uint)(System.Math.Abs(addZl) / unit);
-                    uint current = (uint)(tempAddZl / unit);
+                    uint shown = (uint)(tempAddZl / unit);
                     // The loop stops at the first digit position where both numbers have run out
                     // of digits.
-                    if (target == 0u && current == 0u)
+                    if (target == 0u && shown == 0u)
                     {
                         break;
                     }
                     target %= 10u;
-                    current %= 10u;
-                    if (target == current)
+                    shown %= 10u;
+                    if (target == shown)
                     {
                         showValue += (uint)(target * unit);
                     }
-                    else if (target > current)
+                    else if (target > shown)
                     {
-                        showValue += (uint)((current + 1u) * unit);
+                        showValue += (uint)((shown + 1u) * unit);
                     }
                     else
                     {
-                        showValue += (uint)((current - 1u) * unit);
+                        showValue += (uint)((shown - 1u) * unit);
                     }
                 }
                 tempAddZl = showValue;
