@@ -155,9 +155,9 @@ public class ChallengeCopyView : SimpleView
             }
 
             UILabel bg_labTitle = tog.FindInChild<UILabel>("bg/name");
-            string str = csv.name;
-            FunctionList[i].FindInChild<UILabel>("highlight/name").text = str;
-            bg_labTitle.text = str;
+            string title = csv.name;
+            FunctionList[i].FindInChild<UILabel>("highlight/name").text = title;
+            bg_labTitle.text = title;
             tog.onStateChange = OnStateChange;
         }
 
