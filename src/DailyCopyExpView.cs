@@ -142,8 +142,8 @@ public class DailyCopyExpView : BaseView<DailyCopyExpView>
             // When NowAddition is 50, the player must confirm before the item is used.
             if (MeVo.instance.NowAddition == 50)
             {
-                string str = LanguageManager.GetWord("DailyCopyExpView_500");
-                ConfirmMgr.Instance.ShowCommonAlert(str, "OK_CANCEL", UseExpGoods1, string.Empty);
+                string msg = LanguageManager.GetWord("DailyCopyExpView_500");
+                ConfirmMgr.Instance.ShowCommonAlert(msg, "OK_CANCEL", UseExpGoods1, string.Empty);
             }
             else 
                 UseExpGoods1();
@@ -194,8 +194,8 @@ public class DailyCopyExpView : BaseView<DailyCopyExpView>
             // Same as item 1, but the confirmation applies when NowAddition is 100.
             if (MeVo.instance.NowAddition == 100)
             {
-                string str = LanguageManager.GetWord("DailyCopyExpView_700");
-                ConfirmMgr.Instance.ShowCommonAlert(str, "OK_CANCEL", UseExpGoods2, string.Empty);
+                string msg = LanguageManager.GetWord("DailyCopyExpView_700");
+                ConfirmMgr.Instance.ShowCommonAlert(msg, "OK_CANCEL", UseExpGoods2, string.Empty);
             }
                 
             else
