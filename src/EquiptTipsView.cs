@@ -1592,13 +1592,13 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
 		{
 			vo = BaseDataMgr.instance.GetDataById<SysPolishVo>(id);
 			
-			string str = PlayerConst.getPropertyNameById((PropertyConst)vo.attr, false);
+			string propertyText = PlayerConst.getPropertyNameById((PropertyConst)vo.attr, false);
 			
 			// The colour table index is color - 1, so color must start at 1. White is replaced by
 			// the panel text colour.
-			str = string.Format(LanguageManager.GetWord ("EquiptTipsView_6400"), VoUtils.RoleAttrFormat((PropertyConst)vo.attr, vo.value, false, true, true,"：","","") , vo.star, ColorUtils.ColorStrings[vo.color - 1] == "[FFFFFF]" ? "[8b7560]" : ColorUtils.ColorStrings[vo.color - 1]);
+			propertyText = string.Format(LanguageManager.GetWord ("EquiptTipsView_6400"), VoUtils.RoleAttrFormat((PropertyConst)vo.attr, vo.value, false, true, true,"：","","") , vo.star, ColorUtils.ColorStrings[vo.color - 1] == "[FFFFFF]" ? "[8b7560]" : ColorUtils.ColorStrings[vo.color - 1]);
 			
-			return str;
+			return propertyText;
 		}
 		catch 
 		{
