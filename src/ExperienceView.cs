@@ -859,7 +859,7 @@ public class ExperienceView : BaseView<ExperienceView>
         TweenScale tsc = boxClose.gameObject.GetComponent<TweenScale>();
         TweenPlay tpl = boxClose.gameObject.GetComponent<TweenPlay>();
 
-        GameObject obj = NGUITools.FindChild(box, "30018");
+        GameObject boxEffect = NGUITools.FindChild(box, "30018");
 
         // Claimable boxes pulse between 0.9 and 1.1 scale and show the 30018 effect. The tweens
         // are added on first use and reused afterwards.
@@ -876,10 +876,10 @@ public class ExperienceView : BaseView<ExperienceView>
                 SetTweenInfo(tsc, tpl);
             }
 
-            if (obj != null)
+            if (boxEffect != null)
             {
-                obj.SetActive(true);
-                NGUITools.SetLayer(obj, LayerMask.NameToLayer("Viewport"));
+                boxEffect.SetActive(true);
+                NGUITools.SetLayer(boxEffect, LayerMask.NameToLayer("Viewport"));
             }
             else
             {
@@ -897,9 +897,9 @@ public class ExperienceView : BaseView<ExperienceView>
         else
         {
             ic.onClick = delegate (GameObject o) { MessageManager.Show(LanguageManager.GetWord("ExperienceView_1000")); };
-            if (obj != null)
+            if (boxEffect != null)
             {
-                obj.SetActive(false);
+                boxEffect.SetActive(false);
             }
             // Unclaimable boxes stop pulsing and explain why on click.
             if (tpl != null)
@@ -935,10 +935,10 @@ public class ExperienceView : BaseView<ExperienceView>
             GameObject effcObj = null;
             for (int i = 0; i < box.transform.childCount; i++)
             {
-                GameObject obj = box.transform.GetChild(i).gameObject;
-                if (obj.name == "30018")
+                GameObject child = box.transform.GetChild(i).gameObject;
+                if (child.name == "30018")
                 {
-                    effcObj = obj;
+                    effcObj = child;
                     break;
                 }
             }
