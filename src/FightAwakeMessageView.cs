@@ -59,19 +59,19 @@ public class FightAwakeMessageView : UnityEngine.MonoBehaviour
 			// Each frame the label rises by 1.8 units and its alpha drops by 0.025. It is
 			// destroyed after about 40 frames, when alpha reaches 0.
 			base.transform.localPosition = new UnityEngine.Vector3(base.transform.localPosition.x, base.transform.localPosition.y + 1.8f, base.transform.localPosition.z);
-			float num = 1f;
+			float scale = 1f;
 			// ap grows by 0.07 per frame. The scale rises to about 1.5 near ap 0.5, then returns
 			// to 1 at ap 1, for example 1 + 0.49 * 1 = 1.49 at ap 0.49.
 			ap += 0.07f;
 			if (ap < 0.5f)
 			{
-				num = 1f + ap * m_scale;
+				scale = 1f + ap * m_scale;
 			}
 			else
 			{
-				num = 1f + (1f - ((ap > 1f) ? 1f : ap)) * m_scale;
+				scale = 1f + (1f - ((ap > 1f) ? 1f : ap)) * m_scale;
 			}
-			base.transform.localScale = new UnityEngine.Vector3(num, num, num);
+			base.transform.localScale = new UnityEngine.Vector3(scale, scale, scale);
 			UILabel messageInfo = MessageInfo;
 			messageInfo.alpha = messageInfo.alpha - 0.025f;
 		}
