@@ -831,8 +831,8 @@ class SingleMountView : BaseView<SingleMountView> {
 				{
 					// Positive talentTmp values are offset by 100, so 130 shows as +30 and 95 as
 					// -5. A zero value stays 0, so it shows white with no sign.
-					int num = addList[i].val > 0 ? System.Convert.ToInt32(addList[i].val) - 100 : System.Convert.ToInt32(addList[i].val);
-					lbl_adds[i].text = getAddColor(num) + getPropertyNum(num) + "[-]";
+					int addValue = addList[i].val > 0 ? System.Convert.ToInt32(addList[i].val) - 100 : System.Convert.ToInt32(addList[i].val);
+					lbl_adds[i].text = getAddColor(addValue) + getPropertyNum(addValue) + "[-]";
 				}
 			}
 			else
@@ -1385,32 +1385,32 @@ class SingleMountView : BaseView<SingleMountView> {
             // both the existing rows and the data.
             for (int i = 0; i < grid.transform.childCount || i < mData.Count; i++)
             {
-                var obj = FindChild("left/grid/" + i);
+                var row = FindChild("left/grid/" + i);
                 if (i < mData.Count)
                 {
                     MountData data = mData[i];
                     SysMount sysMount = data.sysMount;
-                    if (obj == null)
-                        obj = NGUITools.AddChild(grid.gameObject, ch);
+                    if (row == null)
+                        row = NGUITools.AddChild(grid.gameObject, ch);
                     else
-                        ch = obj;
+                        ch = row;
 
-                    obj.SetActive(true);
-                    obj.name = i.ToString();
-                    UILabel nLabel = NGUITools.FindInChild<UILabel>(obj, "name");
+                    row.SetActive(true);
+                    row.name = i.ToString();
+                    UILabel nLabel = NGUITools.FindInChild<UILabel>(row, "name");
                     nLabel.text = sysMount.name;
                     nLabel.color = data.hav ? ColorConst.Color1_color : ColorConst.Color1_color;
-                    NGUITools.FindInChild<UILabel>(obj, "select/name").text = nLabel.text;
-                    UILabel fightLabel = NGUITools.FindInChild<UILabel>(obj, "fightPoint");
+                    NGUITools.FindInChild<UILabel>(row, "select/name").text = nLabel.text;
+                    UILabel fightLabel = NGUITools.FindInChild<UILabel>(row, "fightPoint");
                     fightLabel.text = LanguageManager.GetWord("SingleMountView_300") + ": " + MountMode.GetMountFightPoint(data);
                     fightLabel.color = data.hav ? ColorConst.Color1_color : ColorConst.Color1_color;
-                    NGUITools.FindInChild<UILabel>(obj, "select/fightPoint").text = fightLabel.text;
-                    UISprite spr = NGUITools.FindInChild<UISprite>(obj, "head");
+                    NGUITools.FindInChild<UILabel>(row, "select/fightPoint").text = fightLabel.text;
+                    UISprite spr = NGUITools.FindInChild<UISprite>(row, "head");
                     spr.IsGray = !data.hav;
                     spr.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
                     spr.spriteName = sysMount.head_pic[data.imageIndex].ToString();
 
-                    UISprite pzkSpr = NGUITools.FindInChild<UISprite>(obj, "pzk");
+                    UISprite pzkSpr = NGUITools.FindInChild<UISprite>(row, "pzk");
                     int sw = 0;
                     if (data.sysMount.compound_soul == 25)
                         sw = 3;
@@ -1418,7 +1418,7 @@ class SingleMountView : BaseView<SingleMountView> {
                         sw = 5;
                     pzkSpr.spriteName = UIUtils.getItemFrameNameByColor(sw);
 
-                    UISprite pzkSpr1 = NGUITools.FindInChild<UISprite>(obj, "head/EffectObj");
+                    UISprite pzkSpr1 = NGUITools.FindInChild<UISprite>(row, "head/EffectObj");
                     int sw1 = 0;
                     if (data.sysMount.compound_soul == 25)
                         sw1 = 3;
@@ -1428,13 +1428,13 @@ class SingleMountView : BaseView<SingleMountView> {
 
                     int goodsCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(data.sysMount.soul_id);
 
-                    UISprite canUpTip = NGUITools.FindInChild<UISprite>(obj, "tips");
+                    UISprite canUpTip = NGUITools.FindInChild<UISprite>(row, "tips");
                     NGUITools.SetActive(canUpTip, !data.hav && (goodsCount >= sysMount.compound_soul));
 
-                    UISprite arrowTip = NGUITools.FindInChild<UISprite>(obj, "arrow");
+                    UISprite arrowTip = NGUITools.FindInChild<UISprite>(row, "arrow");
                     NGUITools.SetActive(arrowTip, data.hav && (Singleton<MountMode>.Instance.checkMountCanStar(data) || Singleton<MountMode>.Instance.checkMountCanTrain(data)));
 
-                    UIToggle tg = obj.GetComponent<UIToggle>();
+                    UIToggle tg = row.GetComponent<UIToggle>();
                     tg.onStateChange = state =>
                     {
                         // Only a user-driven toggle reacts. When tg.value is set in code during
@@ -1455,7 +1455,7 @@ class SingleMountView : BaseView<SingleMountView> {
                 }
                 else
                 {
-                    obj.SetActive(false);
+                    row.SetActive(false);
                 }
 
             }
@@ -2715,8 +2715,8 @@ class SingleMountView : BaseView<SingleMountView> {
 			// Same 100 offset as the pending talent display: a listTrain value of 100 means no
 			// change and 120 means +20. Indexing runs over all four sliders, so listTrain must
 			// hold at least four entries.
-			int num = list[i].val > 0 ? System.Convert.ToInt32(list[i].val) - 100 : System.Convert.ToInt32(list[i].val);
-			lbl_adds[i].text = getAddColor(num) + getPropertyNum(num) + "[-]";
+			int addValue = list[i].val > 0 ? System.Convert.ToInt32(list[i].val) - 100 : System.Convert.ToInt32(list[i].val);
+			lbl_adds[i].text = getAddColor(addValue) + getPropertyNum(addValue) + "[-]";
 		}
 	}
 
