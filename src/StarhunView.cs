@@ -69,13 +69,13 @@ public class StarhunView : BaseView<StarhunView>
         }
         BaseDataMgr instance = BaseDataMgr.instance;
         SysStarDavidsVo dataById = instance.GetDataById<SysStarDavidsVo>(lv);
-        Dictionary<PropertyConst, uint> dictionary = new Dictionary<PropertyConst, uint>();
-        dictionary[PropertyConst.att_p_min] = 0;
-        dictionary[PropertyConst.att_p_max] = 0;
-        dictionary[PropertyConst.att_m_min] = 0;
-        dictionary[PropertyConst.att_m_max] = 0;
-        dictionary[PropertyConst.att_min] = 0;
-        dictionary[PropertyConst.att_max] = 0;
+        Dictionary<PropertyConst, uint> attackRange = new Dictionary<PropertyConst, uint>();
+        attackRange[PropertyConst.att_p_min] = 0;
+        attackRange[PropertyConst.att_p_max] = 0;
+        attackRange[PropertyConst.att_m_min] = 0;
+        attackRange[PropertyConst.att_m_max] = 0;
+        attackRange[PropertyConst.att_min] = 0;
+        attackRange[PropertyConst.att_max] = 0;
         // The placeholder entries above are filled in before this check, but they are only read
         // after it, so a missing tier still returns early here.
         if (dataById == null)
@@ -101,40 +101,40 @@ public class StarhunView : BaseView<StarhunView>
         }
         string otherText = string.Empty;
         string attackText = string.Empty;
-        foreach (uint[] numArray in dataById.attr)
+        foreach (uint[] attr in dataById.attr)
         {
-            PropertyConst key = (PropertyConst) ((int) numArray[0]);
+            PropertyConst key = (PropertyConst) ((int) attr[0]);
             // Entries whose value (index 2) is zero are skipped. Index 0 holds the property id.
-            if (numArray[2] != 0)
+            if (attr[2] != 0)
             {
                 // The six min/max attack keys are collected separately so each pair can be shown
                 // as one "min-max" range line. All other stats are listed one per line.
                 if ((((key != PropertyConst.att_p_max) && (key != PropertyConst.att_p_min)) && ((key != PropertyConst.att_m_max) && (key != PropertyConst.att_m_min))) && ((key != PropertyConst.att_max) && (key != PropertyConst.att_min)))
                 {
-                    otherText = otherText + VoUtils.GetAttrStr(numArray, false) + "\n";
+                    otherText = otherText + VoUtils.GetAttrStr(attr, false) + "\n";
                 }
                 else
                 {
-                    dictionary[key] = numArray[2];
+                    attackRange[key] = attr[2];
                 }
             }
         }
         // Only the first non-zero pair is shown, checked in the order physical, magic, generic. If
         // a tier had more than one pair, the later ones would be dropped.
-        if ((dictionary[PropertyConst.att_p_max] != 0) || (dictionary[PropertyConst.att_p_min] != 0))
+        if ((attackRange[PropertyConst.att_p_max] != 0) || (attackRange[PropertyConst.att_p_min] != 0))
         {
             PropertyConst rangeKey = PropertyConst.att_p_max;
-            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (dictionary[PropertyConst.att_p_min]) + "-" + (dictionary[PropertyConst.att_p_max]) + "\n";
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (attackRange[PropertyConst.att_p_min]) + "-" + (attackRange[PropertyConst.att_p_max]) + "\n";
         }
-        else if ((dictionary[PropertyConst.att_m_max] != 0) || (dictionary[PropertyConst.att_m_min] != 0))
+        else if ((attackRange[PropertyConst.att_m_max] != 0) || (attackRange[PropertyConst.att_m_min] != 0))
         {
             PropertyConst rangeKey = PropertyConst.att_m_max;
-            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (dictionary[PropertyConst.att_m_min]) + "-" + (dictionary[PropertyConst.att_m_max]) + "\n";
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (attackRange[PropertyConst.att_m_min]) + "-" + (attackRange[PropertyConst.att_m_max]) + "\n";
         }
-        else if ((dictionary[PropertyConst.att_max] != 0) || (dictionary[PropertyConst.att_min] != 0))
+        else if ((attackRange[PropertyConst.att_max] != 0) || (attackRange[PropertyConst.att_min] != 0))
         {
             PropertyConst rangeKey = PropertyConst.att_max;
-            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (dictionary[PropertyConst.att_min]) + "-" + (dictionary[PropertyConst.att_max]) + "\n";
+            attackText = attackText + PlayerConst.getPropertyNameById(rangeKey, true) + ":" + (attackRange[PropertyConst.att_min]) + "-" + (attackRange[PropertyConst.att_max]) + "\n";
         }
         // The attack range line, if any, goes before the other stats.
         return (headerText + (string.IsNullOrEmpty(attackText) ? otherText : (attackText + otherText)));
@@ -165,8 +165,8 @@ public class StarhunView : BaseView<StarhunView>
         {
             while (enumerator.MoveNext())
             {
-                uint current = enumerator.Current;
-                if (current >= lv)
+                uint rebornLevel = enumerator.Current;
+                if (rebornLevel >= lv)
                 {
                     reachedCount++;
                 }
