@@ -1254,7 +1254,7 @@ public class SubTeamCopyView : SimpleView
         SysDailyActivityVo vo = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(panelID);
         SysGuideLimitVo vo1 = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(panelID);
         this.rule.text = vo1.rules;
-        string str = string.Empty;
+        string rewardText = string.Empty;
         if (vo.rewards_bind.Length > 0 && vo.rewards_bind[0].Length > 0)
         {
             D_RewardGrid.SetActive(true);
@@ -1265,11 +1265,11 @@ public class SubTeamCopyView : SimpleView
                 // a full-width full stop. For example, three items give "a，b，c。".
                 if (i + 1 >= vo.rewards_bind[0].Length)
                 {
-                    str = str + ColorUtils.GetEquipColor(data.color, data.name) + "[5e4641]。[-]";
+                    rewardText = rewardText + ColorUtils.GetEquipColor(data.color, data.name) + "[5e4641]。[-]";
                 }
                 else
                 {
-                    str = str + ColorUtils.GetEquipColor(data.color, data.name) + "[5e4641]，[-]";
+                    rewardText = rewardText + ColorUtils.GetEquipColor(data.color, data.name) + "[5e4641]，[-]";
                 }
             }
         }
@@ -1929,12 +1929,12 @@ public class SubTeamCopyView : SimpleView
 
     private void showZanNum()
     {
-        uint num = Singleton<TeamCopyMode>.Instance.zanNum;
+        uint praiseCount = Singleton<TeamCopyMode>.Instance.zanNum;
         // A count of 0 leaves the label as it was, which is hidden on init.
-        if (num > 0)
+        if (praiseCount > 0)
         {
             NGUITools.SetActive(zanNum, true);
-            zanNum.text = string.Format("[FFFFFF]{0}[-]", num.ToString()) + LanguageManager.GetWord("TeamCopyView_600");
+            zanNum.text = string.Format("[FFFFFF]{0}[-]", praiseCount.ToString()) + LanguageManager.GetWord("TeamCopyView_600");
         }
     }
 
