@@ -46,13 +46,13 @@ public class VoUtils
     /// </summary>
     public static string GetAttrStr4(int[][] attrs, bool showName, int maxRows, bool colorName = true)
     {
-        string text = string.Empty;
+        string attrText = string.Empty;
         for (int i = 0; i < attrs.Length && (maxRows < 0 || i < maxRows); i++)
         {
             string name = showName ? GetRoleAttr(attrs[i][0]) + "：" : string.Empty;
-            text += (colorName ? ColorConst.Color4Text(name) : name) + attrs[i][1] + "\n";
+            attrText += (colorName ? ColorConst.Color4Text(name) : name) + attrs[i][1] + "\n";
         }
-        return text;
+        return attrText;
     }
 
     /// <summary>
