@@ -21,7 +21,7 @@ public class XMLParser
 		{
 			node["@" + attribute.Name] = attribute.Value;
 		}
-		string text = string.Empty;
+		string elementText = string.Empty;
 		foreach (XmlNode child in element.ChildNodes)
 		{
 			if (child is XmlElement)
@@ -30,10 +30,10 @@ public class XMLParser
 			}
 			else if (child is XmlText || child is XmlCDataSection)
 			{
-				text += child.Value;
+				elementText += child.Value;
 			}
 		}
-		node["_text"] = text;
+		node["_text"] = elementText;
 		XMLNodeList list = parent[element.Name] as XMLNodeList;
 		if (list == null)
 		{
