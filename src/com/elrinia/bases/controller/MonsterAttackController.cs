@@ -137,7 +137,7 @@ namespace com.elrinia.bases.controller
 							} else if (loveCopyWaitingTag == 0)
 							{
 								loveCopyWaitingTag = 1;
-								float num = MeController.SkillController.RequestUseSkill(0);
+								float coolDown = MeController.SkillController.RequestUseSkill(0);
 							}else
 							{
 								//强行重试攻击
