@@ -114,8 +114,8 @@ namespace com.elrinia.bases.debug
         private static void format(string name, string level, string log)
         {
             // E.g. name Foo, level info and log x give "[Foo][info]: x".
-            string str = "[" + name + "][" + level + "]: " + log;
-            FenvalioLogicProxy.Log(str);
+            string line = "[" + name + "][" + level + "]: " + log;
+            FenvalioLogicProxy.Log(line);
         }
     }
 }
