@@ -17,8 +17,8 @@ namespace com.elrinia.bases.display.character
 			base.SetVo(vo, true);
 			com.game.data.SysTaskConveyVo SysTaskConveyVo = (vo as com.game.vo.ConvoyTaskVo).SysTaskConveyVo;
 			// model_ratio is a percentage; 150 gives a uniform scale of 1.5 on every axis.
-			float num = SysTaskConveyVo.model_ratio * 0.01f;
-			base.GoBase.transform.localScale = new Vector3(num, num, num);
+			float scale = SysTaskConveyVo.model_ratio * 0.01f;
+			base.GoBase.transform.localScale = new Vector3(scale, scale, scale);
 		}
 
 		public static ConvoyDisplay CreateConvoy(com.game.vo.ConvoyTaskVo vo)
