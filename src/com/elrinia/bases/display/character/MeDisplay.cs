@@ -195,9 +195,9 @@ namespace com.elrinia.bases.display.character
         {
             // Compared before base.ChangeDire updates CurDire, so the server hears about real
             // facing changes only.
-            bool flag = dire != CurDire;
+            bool direChanged = dire != CurDire;
             base.ChangeDire(dire);
-            if (flag)
+            if (direChanged)
             {
                 if (MapParser.Instance.NeedSyn)
                 {
@@ -268,14 +268,14 @@ namespace com.elrinia.bases.display.character
         }
         public void ResetReplaceSkin()
         {
-            int num;
+            int childCount;
             Transform child;
             GameObject gameObject ;
             if (Controller != null)
             {
                 gameObject = Controller.gameObject;
-                num = gameObject.transform.childCount;
-                for (int i = 0; i < num; i++)
+                childCount = gameObject.transform.childCount;
+                for (int i = 0; i < childCount; i++)
                 {
                     child = gameObject.transform.GetChild(i);
                     // Costume, weapon, wings and mount are reapplied once only if at least one
