@@ -235,9 +235,9 @@ namespace com.elrinia.bases.display.character
                         return;
                     }
                 }
-                bool flag = this.IsShowHp();
-                base._healthSlider.transform.parent.gameObject.SetActive(flag);
-                base._healthSlider.gameObject.SetActive(flag);
+                bool showHp = this.IsShowHp();
+                base._healthSlider.transform.parent.gameObject.SetActive(showHp);
+                base._healthSlider.gameObject.SetActive(showHp);
                 if (this.needAutoHideHealth)
                 {
                     // While auto-hide is on, every HP change schedules a hide two seconds later.
