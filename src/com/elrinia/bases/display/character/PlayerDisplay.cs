@@ -1592,7 +1592,7 @@ namespace com.elrinia.bases.display.character
                 return dir;
             }
             float a = GoBase.transform.localEulerAngles.y;
-            int[] array = new int[]
+            int[] bucketDirs = new int[]
     			{
     				5,
     				2,
@@ -1606,7 +1606,7 @@ namespace com.elrinia.bases.display.character
     			};
             float lowerBound = 0f;
             float bucketWidth = 22.5f;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < bucketDirs.Length; i++)
             {
                 if (i != 0)
                 {
@@ -1623,7 +1623,7 @@ namespace com.elrinia.bases.display.character
                     // increment out of the condition would shift every bucket.
                     if (a < (lowerBound += bucketWidth))
                     {
-                        dir = array[i];
+                        dir = bucketDirs[i];
                     }
                 }
             }
