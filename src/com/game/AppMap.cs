@@ -724,15 +724,15 @@ namespace com.game
         /// </summary>
         public int GetLiveMonsterNum()
         {
-            int num = 0;
+            int liveCount = 0;
             foreach (MonsterDisplay monsterDisplay in monsterList)
             {
                 if (monsterDisplay != null && monsterDisplay.Monster != null && monsterDisplay.Monster.CurHp > 0)
                 {
-                    num++;
+                    liveCount++;
                 }
             }
-            return num;
+            return liveCount;
         }
     }
 }
