@@ -146,14 +146,14 @@ namespace com.game.Public.Confirm
                         dic.Add((Assets.Scripts.com.game.consts.PropertyConst)((int)a[0]), (int)a[1]);
                     }
                     NowAttr.text=GoodsConst.CalcFightPoint(dic).ToString();
-                    string str = string.Empty;
+                    string attrText = string.Empty;
                     foreach (Assets.Scripts.com.game.consts.PropertyConst key in dic.Keys)
                     {
                         // NGUI colour markup gives one line per property, e.g.
                         // "[8b7560]Name:[-][5e4641]120[-]\n".
-                        str += "[8b7560]" + PlayerConst.getPropertyNameById(key) + ":[-]" + "[5e4641]" + dic[key] + "[-]\n";
+                        attrText += "[8b7560]" + PlayerConst.getPropertyNameById(key) + ":[-]" + "[5e4641]" + dic[key] + "[-]\n";
                     }
-                    NowAdd.text = str;
+                    NowAdd.text = attrText;
                  }
 
                 if (sys2 != null && data.through == sys2.id)
@@ -166,14 +166,14 @@ namespace com.game.Public.Confirm
                         dic.Add((Assets.Scripts.com.game.consts.PropertyConst)((int)a[0]), (int)a[1]);
                     }
                     MedalAttr.text = GoodsConst.CalcFightPoint(dic).ToString();
-                    string str = string.Empty;
+                    string attrText = string.Empty;
                     foreach (Assets.Scripts.com.game.consts.PropertyConst key in dic.Keys)
                     {
-                        str += "[8b7560]" + PlayerConst.getPropertyNameById(key) + ":[-]" + "[5e4641]" + dic[key] + "[-]\n";
+                        attrText += "[8b7560]" + PlayerConst.getPropertyNameById(key) + ":[-]" + "[5e4641]" + dic[key] + "[-]\n";
                     }
                      
                     lbl_star.text = "[1aba00]" + data.star.ToString() + LanguageManager.GetWord("ConfirmView3_100");
-                    MedalNext.text = str;
+                    MedalNext.text = attrText;
                 
 
                     // Returns a format string that takes the medal name as {0}.
