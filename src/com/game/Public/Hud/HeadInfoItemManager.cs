@@ -98,10 +98,10 @@ namespace com.game.Public.Hud
 			}
 			// At most two queued numbers are released per frame. Five queued numbers appear over
 			// three frames as 2, 2, 1.
-			int num = Math.Min(2, itemQueue.Count);
-			// Pre-decrement with "> -1" runs the body exactly num times: for num = 2 it runs with
-			// 1, then 0.
-			while (--num > -1)
+			int releaseCount = Math.Min(2, itemQueue.Count);
+			// Pre-decrement with "> -1" runs the body exactly releaseCount times: for releaseCount = 2 it
+			// runs with 1, then 0.
+			while (--releaseCount > -1)
 			{
 				HeadInfoItem infoItem = HeadInfoItemPool.Instance.GetInfoItem();
 				HeadInfoItemVO data = itemQueue.Dequeue();
@@ -147,10 +147,10 @@ namespace com.game.Public.Hud
 			// per-character prefix.
 			if (rate != 0)
 			{
-				string text = "(+" + rate + "%)";
-				for (int j = 0; j < text.Length; j++)
+				string rateText = "(+" + rate + "%)";
+				for (int j = 0; j < rateText.Length; j++)
 				{
-					char c2 = text[j];
+					char c2 = rateText[j];
 					if (!c2.Equals(' '))
 					{
 						strVal += colorPrefix;
@@ -167,7 +167,7 @@ namespace com.game.Public.Hud
 		/// </summary>
 		private string GetColorPrefix(ActionDisplay target, HeadInfoItemType type, int signBit, bool isMe = false)
 		{
-			bool flag = target is PlayerDisplay;
+			bool isPlayer = target is PlayerDisplay;
 			string result = string.Empty;
 			switch (type)
 			{
@@ -176,7 +176,7 @@ namespace com.game.Public.Hud
 				{
 					result = ((signBit <= 0) ? GetColor(NumColor.Color_gray) : GetColor(NumColor.Color_Green));
 				}
-				else if (flag)
+				else if (isPlayer)
 				{
 					result = ((signBit <= 0) ? GetColor(NumColor.Color_Red) : GetColor(NumColor.Color_Green));
 				}
@@ -189,7 +189,7 @@ namespace com.game.Public.Hud
 				result = GetColor(NumColor.Color_blue);
 				break;
 			case HeadInfoItemType.Attr:
-				if (flag)
+				if (isPlayer)
 				{
 					if (signBit > 0)
 					{
@@ -224,7 +224,7 @@ namespace com.game.Public.Hud
 				{
 					result = GetColor(NumColor.Color_yellow);
 				}
-				else if (flag)
+				else if (isPlayer)
 				{
 					result = GetColor(NumColor.Color_Red);
 				}
@@ -238,7 +238,7 @@ namespace com.game.Public.Hud
 				{
 					result = GetColor(NumColor.Color_gray);
 				}
-				else if (flag)
+				else if (isPlayer)
 				{
 					result = GetColor(NumColor.Color_Red);
 				}
@@ -257,7 +257,7 @@ namespace com.game.Public.Hud
 				result = GetColor(NumColor.Color_gray);
 				break;
 			case HeadInfoItemType.Shield:
-				if (flag)
+				if (isPlayer)
 				{
 					result = GetColor(NumColor.Color_Green);
 				}
