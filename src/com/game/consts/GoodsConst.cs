@@ -1274,7 +1274,7 @@ namespace com.game.consts
             SysEquipVo CurVo = com.game.manager.BaseDataMgr.instance.getEquipVo(goods.goodsId);
             SysEquipTrans next = BaseDataMgr.instance.GetDataById<SysEquipTrans>((uint)CurVo.grade);
             
-            float current = goods.equip[0].transExp;
+            float transExp = goods.equip[0].transExp;
             float last = next.exp;
             float all = vo.exp;
             
@@ -1282,7 +1282,7 @@ namespace com.game.consts
             // threshold. Example: transExp 150, current threshold 100, next 200 gives (150 -
             // 100)/(200 - 100) = 0.5. It is negative below the current threshold and above 1 past
             // the next one.
-            float value = (current - last) / (all - last);
+            float value = (transExp - last) / (all - last);
             return value;
         }
 
