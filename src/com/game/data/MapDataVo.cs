@@ -144,7 +144,7 @@ namespace com.game.data
         //mustKill为true时只数必杀怪
         public int getMonstersInMap(bool mustKill)
         {
-            int num = 0;
+            int monsterCount = 0;
             foreach (MapElementVo vo in elements)
             {
                 if (vo.itemType != (int)MapElementData.MapElement.MAP_MONSTER)
@@ -154,10 +154,10 @@ namespace com.game.data
                 SysMonsterVo monster = BaseDataMgr.instance.getSysMonsterVo((uint)vo.id);
                 if (!mustKill || (monster != null && monster.must_kill))
                 {
-                    num++;
+                    monsterCount++;
                 }
             }
-            return num;
+            return monsterCount;
         }
 
         public List<MapElementVo> getMapBackGroundVos()
