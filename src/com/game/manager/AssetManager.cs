@@ -181,10 +181,10 @@ namespace com.game.manager
         /// </summary>
         public GameObject TryGetCache(string url)
         {
-            UnityEngine.Object obj;
-            if (gCache.TryGetValue(url, out obj))
+            UnityEngine.Object cached;
+            if (gCache.TryGetValue(url, out cached))
             {
-                return obj as GameObject;
+                return cached as GameObject;
             }
             AssetBundleLoader loader;
             if (loaders.TryGetValue(url, out loader) && loader.assetBundle != null)
