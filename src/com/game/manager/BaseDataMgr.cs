@@ -170,9 +170,9 @@ namespace com.game.manager
             SysDungeonMon vo = Find<SysDungeonMon>(mon => mon.map_id == mapId);
             if (vo != null)
             {
-                foreach (string str in vo.list.Split(new char[] { '[', ']', ',' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (string monIdText in vo.list.Split(new char[] { '[', ']', ',' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    uint monId = uint.Parse(str);
+                    uint monId = uint.Parse(monIdText);
                     if (!distinct || !list.Contains(monId))
                     {
                         list.Add(monId);
