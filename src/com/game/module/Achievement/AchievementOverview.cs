@@ -113,17 +113,17 @@ namespace com.game.module.Achievement
                 {
                     // Same pattern as the right grid: existing rows named by index are reused, and
                     // the last one found is cloned for new ones.
-                    var obj = FindChild("left/grid/" + i);
-                    if (obj == null)
+                    var row = FindChild("left/grid/" + i);
+                    if (row == null)
                     {
-                        obj = NGUITools.AddChild(leftGrid.gameObject, item);
-                        obj.name = i.ToString();
+                        row = NGUITools.AddChild(leftGrid.gameObject, item);
+                        row.name = i.ToString();
                     }
                     else
                     {
-                        item = obj;
+                        item = row;
                     }
-                    InitAchievementType(obj, list[i]);
+                    InitAchievementType(row, list[i]);
                 }
                 leftGrid.Reposition();
                 SetLeftTips();
@@ -235,7 +235,7 @@ namespace com.game.module.Achievement
                 var list = BaseDataMgr.instance.GetDataListByType<SysAchievementTypeVo>();
                 for (var i = 0; i < list.Count; i++)
                 {
-                    var obj = FindChild("left/grid/" + i + "/tips");
+                    var tips = FindChild("left/grid/" + i + "/tips");
                     // array[0] of an achievement holds its category type. The type field is
                     // matched against the player's info instead.
                     var achievements = BaseDataMgr.instance.GetDataListByType<SysAchievementVo>().FindAll(vo => vo.array[0] == list[i].type);
@@ -247,10 +247,10 @@ namespace com.game.module.Achievement
                         // badge as it was.
                         if (achievement.doList.Count > 0)
                         {
-                            obj.SetActive(true);
+                            tips.SetActive(true);
                             break;
                         }
-                        obj.SetActive(false);
+                        tips.SetActive(false);
                     }
                 }
             }
@@ -318,15 +318,15 @@ namespace com.game.module.Achievement
                     // Rows are looked up by their index name. The last row found becomes the
                     // template for any rows that have to be added, so row "0" must already exist
                     // under the grid.
-                    var obj = FindChild("right/grid/" + i);
-                    if (obj == null)
+                    var row = FindChild("right/grid/" + i);
+                    if (row == null)
                     {
-                        obj = NGUITools.AddChild(rightGrid.gameObject, item);
-                        obj.name = i.ToString();
+                        row = NGUITools.AddChild(rightGrid.gameObject, item);
+                        row.name = i.ToString();
                     }
                     else
                     {
-                        item = obj;
+                        item = row;
                     }
                     if (i < achievementVos.Count)
                     {
@@ -337,11 +337,11 @@ namespace com.game.module.Achievement
                         // first, so those fill the limit before others.
                         if (dicAchievementNum[achievementVos[i].array[1]] >= 7 && achievement.doneList.IndexOf(id) < 0)
                         {
-                            obj.SetActive(false);
+                            row.SetActive(false);
                         }
                         else
                         {
-                            InitSysAchievementVo(obj, achievementVos[i]);
+                            InitSysAchievementVo(row, achievementVos[i]);
 
                             // The counter stops at 7, so claimed rows past the limit are shown
                             // without raising it further.
@@ -353,7 +353,7 @@ namespace com.game.module.Achievement
                     }
                     else
                     {
-                        obj.SetActive(false);
+                        row.SetActive(false);
                     }
                 }
                 rightGrid.Reposition();
