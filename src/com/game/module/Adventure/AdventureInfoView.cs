@@ -83,9 +83,9 @@ namespace Com.Game.Module.Adventure
                 _head.spriteName = _PAdventureInfo.job + "1";
                 // Every slot is hidden first so slots from a previously shown opponent do not stay
                 // visible when this one has fewer artifacts.
-                foreach (GameObject obj in DefTrumpObjs)
+                foreach (GameObject trumpSlot in DefTrumpObjs)
                 {
-                    obj.SetActive(false);
+                    trumpSlot.SetActive(false);
                 }
                 List<PCustomDataType.PTrumpSetSnapshot> trumps = _PAdventureInfo.trumps;
                 if (trumps != null && trumps.Count > 0)
