@@ -332,15 +332,15 @@ namespace Com.Game.Module.Adventure
                     {
                         isFlag = true;
                     }
-                    // At the first stage of each new group of three (stage 4, 7, 10...), num is
+                    // At the first stage of each new group of three (stage 4, 7, 10...), groupIndex is
                     // the group index, e.g. stage 7 gives 7/3 = 2, so "y2" and "s2" are toggled.
                     // The group opens only if its first stage is cleared or is the current
                     // playable one.
                     if ((i > 0) && (curNum % 3 == 1))//每隔3个
                     {
-                        var num = curNum / 3;
-                        GameObject yellowObj = NGUITools.FindChild(copysGrid, "y" + num);
-                        GameObject scrollObj = NGUITools.FindChild(scrollViewGrid, "s" + num);
+                        var groupIndex = curNum / 3;
+                        GameObject yellowObj = NGUITools.FindChild(copysGrid, "y" + groupIndex);
+                        GameObject scrollObj = NGUITools.FindChild(scrollViewGrid, "s" + groupIndex);
                         if (info.status == (int)ENAdventureStatus.ADVENTURE_STATUS_DONE_REWARD || (info.status == (int)ENAdventureStatus.ADVENTURE_STATUS_CAN_FIGHT && isFirst))
                         {
                             yellowObj.SetActive(false);
