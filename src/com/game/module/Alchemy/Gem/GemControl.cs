@@ -15,8 +15,8 @@ namespace com.game.module.Alchemy.Gem
         /// </summary>
         public void Cut(uint equipId, uint stoneId, bool isAutoBuy)
         {
-            byte num = !isAutoBuy ? ((byte) 0) : ((byte) 1);
-            AppNet.gameNet.send(Module_14.write_14_40(equipId, stoneId, num));
+            byte autoBuy = !isAutoBuy ? ((byte) 0) : ((byte) 1);
+            AppNet.gameNet.send(Module_14.write_14_40(equipId, stoneId, autoBuy));
         }
 
         /// <summary>
