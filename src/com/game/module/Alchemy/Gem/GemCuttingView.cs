@@ -292,8 +292,8 @@ namespace com.game.module.Alchemy.Gem
             {
                 SysItemVo goodsVo = BaseDataMgr.instance.getGoodsVo(goods.goodsId);
                 var need_goods = StringUtils.GetArrayStringToInt2(goodsVo.need_goods);
-                int num = (int) (need_goods[need_goods.Length - 1][1] * 0.01);
-                this.labelRate.text = string.Format(LanguageManager.GetWord("GemCuttingView_100"), num + "%");
+                int ratePercent = (int) (need_goods[need_goods.Length - 1][1] * 0.01);
+                this.labelRate.text = string.Format(LanguageManager.GetWord("GemCuttingView_100"), ratePercent + "%");
             }
         }
 
@@ -310,10 +310,10 @@ namespace com.game.module.Alchemy.Gem
             else
             {
                 var need_goods = StringUtils.GetArrayStringToInt2(BaseDataMgr.instance.getGoodsVo(goodsId).need_goods);
-                uint num = (uint) need_goods[need_goods.Length - 1][0];
-                this.itemBest.setGoods(num, 0, true);
+                uint bestGoodsId = (uint) need_goods[need_goods.Length - 1][0];
+                this.itemBest.setGoods(bestGoodsId, 0, true);
                 this.itemBest.updateGoodsSprite(true);
-                this.itemBest.setGemEffect(num);
+                this.itemBest.setGemEffect(bestGoodsId);
             }
         }
 
