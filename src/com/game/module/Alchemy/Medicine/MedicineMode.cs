@@ -51,21 +51,21 @@ namespace com.game.module.Alchemy.Medicine
             SysMedicineGrowUpVo vo = BaseDataMgr.instance.GetDataById<SysMedicineGrowUpVo>(level);
             if (vo == null)
                 return -1;
-            var str = string.Empty;
+            var statText = string.Empty;
             // Types 1 to 5 map to a stat column; any other type parses an empty string and yields
             // 0.
             switch (type)
             {
-                case 1:str = vo.hurt;break;
-                case 2:str = vo.att_max;break;
-                case 3:str = vo.hp;break;
-                case 4:str = vo.def_p;break;
-                case 5:str = vo.def_m;break;
+                case 1:statText = vo.hurt;break;
+                case 2:statText = vo.att_max;break;
+                case 3:statText = vo.hp;break;
+                case 4:statText = vo.def_p;break;
+                case 5:statText = vo.def_m;break;
                 default:break;
             }
 
             var result = 0;
-            var arr = StringUtils.GetArrayStringToInt(str);
+            var arr = StringUtils.GetArrayStringToInt(statText);
             // Index 0 is the attribute id and 1 the value; an index past the array gives 0.
             if (arr.Length > index)
             {
