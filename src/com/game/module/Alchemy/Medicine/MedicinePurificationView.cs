@@ -160,20 +160,20 @@ namespace  com.game.module.Alchemy.Medicine
         private void BntEventOnClick(GameObject go)
         {
 
-            int num = 1;
+            int times = 1;
 
             // Only the two purify buttons share this handler, so any button other than btn_One
             // means ten.
             if (go == btn_One.gameObject)
             {
-                num = 1;
+                times = 1;
             }
             else
             {
-                num = 10;
+                times = 10;
             }
 
-            DoPurification(num);
+            DoPurification(times);
         }
 
         /// <summary>
@@ -376,8 +376,8 @@ namespace  com.game.module.Alchemy.Medicine
                     // and a base of 400 gets +50.
                     CurResult.text = effectVO.addition / 100.0f + "%";
                     CurDamage.parent.GetComponent<UILabel>().text = LanguageManager.GetWord("MedicineView.MedicineAttr" + goods.type) + "：";
-                    int num = Singleton<MedicineMode>.Instance.GetMedicineValueByIndex(goods.lvl, goods.type);
-                    CurDamage.text = string.Format("[5E4641]{0}[-][2251FF]({1})[-]", num, "+" + (int)(num * effectVO.addition / 10000.0f));
+                    int baseValue = Singleton<MedicineMode>.Instance.GetMedicineValueByIndex(goods.lvl, goods.type);
+                    CurDamage.text = string.Format("[5E4641]{0}[-][2251FF]({1})[-]", baseValue, "+" + (int)(baseValue * effectVO.addition / 10000.0f));
 
 
 
@@ -403,9 +403,9 @@ namespace  com.game.module.Alchemy.Medicine
                         NextResult.text = nextVO.addition / 100.0f + "%";
                         NextDamage.parent.GetComponent<UILabel>().text = LanguageManager.GetWord("MedicineView.MedicineAttr" + goods.type) + "：";
                         int nextNum = Singleton<MedicineMode>.Instance.GetMedicineValueByIndex(goods.lvl + 1u, goods.type);
-                        // The next-stage line uses the current base value num with the next bonus.
+                        // The next-stage line uses the current baseValue with the next bonus.
                         // nextNum is computed but not used.
-                        NextDamage.text = string.Format("[5E4641]{0}[-][2251FF]({1})[-]", num, "+" + (int)(num * nextVO.addition/ 10000.0f));
+                        NextDamage.text = string.Format("[5E4641]{0}[-][2251FF]({1})[-]", baseValue, "+" + (int)(baseValue * nextVO.addition/ 10000.0f));
 
                         // Progress fraction toward the next stage. Example: 30 of 120 exp is 0.25.
                         // A zero exp in the table gives a non-finite value.
