@@ -385,10 +385,10 @@ namespace com.game.module.Alchemy.SimpleBag
                     // skipped, and the callback fires at most once.
                     for (int i = 0; i < grid.transform.childCount; i++)
                     {
-                        var obj = NGUITools.FindChild(grid.gameObject, i.ToString());
-                        if (obj != null)
+                        var cell = NGUITools.FindChild(grid.gameObject, i.ToString());
+                        if (cell != null)
                         {
-                            var item = obj.GetComponent<ItemContainer>();
+                            var item = cell.GetComponent<ItemContainer>();
                             if (item.GoodsInfo != null)
                             {
                                 if (item.GoodsInfo.id == id) continue;
@@ -409,14 +409,14 @@ namespace com.game.module.Alchemy.SimpleBag
         {
             for (var i = oldtotal; i < newtotal; i++)
             {
-                var obj = NGUITools.FindChild(grid.gameObject, i + string.Empty);
-                if (obj == null) continue;
-                obj.transform.localScale = new Vector3(1f, 1f, 1f);
-                var item = NGUITools.AddMissingComponent<ItemContainer>(obj).initContainer();
+                var cell = NGUITools.FindChild(grid.gameObject, i + string.Empty);
+                if (cell == null) continue;
+                cell.transform.localScale = new Vector3(1f, 1f, 1f);
+                var item = NGUITools.AddMissingComponent<ItemContainer>(cell).initContainer();
                 item.spriteBackground.GetComponent<UISprite>().spriteName =
                 "frame_item2";
                 item.Clear();
-                var tweenPosition = NGUITools.FindInChild<TweenPosition>(obj, "arrow");
+                var tweenPosition = NGUITools.FindInChild<TweenPosition>(cell, "arrow");
                 if (i < eListNew.Count)
                 {
                     PGoods pGoods = eListNew[i];
@@ -578,15 +578,15 @@ namespace com.game.module.Alchemy.SimpleBag
             //遍历行，得到Item执行更新方法
             for (var i = 0; i < grid.transform.childCount; i++)
             {
-                var obj = NGUITools.FindChild(grid.gameObject, i + string.Empty);
-                if (obj == null)
+                var cell = NGUITools.FindChild(grid.gameObject, i + string.Empty);
+                if (cell == null)
                     continue;
-                obj.transform.localScale = new Vector3(1f, 1f, 1f);
-                var item = NGUITools.AddMissingComponent<ItemContainer>(obj).initContainer();
+                cell.transform.localScale = new Vector3(1f, 1f, 1f);
+                var item = NGUITools.AddMissingComponent<ItemContainer>(cell).initContainer();
                 item.spriteBackground.GetComponent<UISprite>().spriteName =
                 "frame_item2";
                 item.Clear();
-                var tweenPosition = NGUITools.FindInChild<TweenPosition>(obj, "arrow");
+                var tweenPosition = NGUITools.FindInChild<TweenPosition>(cell, "arrow");
                 if (i < eList.Count)
                 {
                     PGoods pGoods = eList[i];
@@ -920,10 +920,10 @@ namespace com.game.module.Alchemy.SimpleBag
             {
                 for (var i = 0; i < grid.transform.childCount; i++)
                 {
-                    var obj = NGUITools.FindChild(grid.gameObject, i + string.Empty);
-                    if (obj == null)
+                    var cell = NGUITools.FindChild(grid.gameObject, i + string.Empty);
+                    if (cell == null)
                         continue;
-                    var tweenPosition = NGUITools.FindInChild<TweenPosition>(obj, "arrow");
+                    var tweenPosition = NGUITools.FindInChild<TweenPosition>(cell, "arrow");
                     if (i < eList.Count)
                     {
                         PGoods pGoods = eList[i];
@@ -1177,8 +1177,8 @@ namespace com.game.module.Alchemy.SimpleBag
             // Needs more than one cell, so a grid with only its template cell returns null.
             if (grid.transform.childCount > 1)
             {
-                var obj = grid.transform.GetChild(0).gameObject;
-                var item = obj.GetComponent<ItemContainer>();
+                var cell = grid.transform.GetChild(0).gameObject;
+                var item = cell.GetComponent<ItemContainer>();
                 if (item.GoodsId != 0)
                 {
                     return item;
