@@ -112,7 +112,7 @@ namespace com.game.module.Alchemy.Target
             // single item's level.
             int myLevel = Singleton<StrengthenMode>.Instance.GetStrengthLvTotal();
             labelTotal.text = string.Format(LanguageManager.GetWord("EquipTargetView_100"), myLevel);
-            string text = "";
+            string milestoneText = "";
             Dictionary<PropertyConst,int> properity = Singleton<StrengthenMode>.Instance.GetTargetProperty();
             List<SysEquipStrTargetVo> list = BaseDataMgr.instance.GetDataListByType <SysEquipStrTargetVo>();
             // Rows follow the table's order; a milestone is green once its id is at or below the
@@ -120,11 +120,11 @@ namespace com.game.module.Alchemy.Target
             foreach (SysEquipStrTargetVo svo in list)
             {
                 // att holds the attribute id at index 0 and the bonus amount at index 1.
-                text = text + ColorUtils.GetColorText(svo.id <= myLevel ? "[1aba00]" : "[5e4641]", string.Format(LanguageManager.GetWord("EquipTargetView_200"), svo.id, VoUtils.GetRoleAttr((int)svo.att[0]),
+                milestoneText = milestoneText + ColorUtils.GetColorText(svo.id <= myLevel ? "[1aba00]" : "[5e4641]", string.Format(LanguageManager.GetWord("EquipTargetView_200"), svo.id, VoUtils.GetRoleAttr((int)svo.att[0]),
                    VoUtils.RoleAttrFormat((PropertyConst)(int)svo.att[0], svo.att[1])));
-                text += "\n";
+                milestoneText += "\n";
             }
-            labelAttr.text = text;
+            labelAttr.text = milestoneText;
 
             int temp = 0;
             string left = "";
@@ -152,16 +152,16 @@ namespace com.game.module.Alchemy.Target
             // milestone table.
             int myLevel = Singleton<PolishMode>.Instance.GetPolishLvTotal();
             labelTotal.text = string.Format(LanguageManager.GetWord("EquipTargetView_300"), myLevel);
-            string text = "";
+            string milestoneText = "";
             Dictionary<PropertyConst, int> properity = Singleton<PolishMode>.Instance.GetTargetProperty();
             List<SysEquipPolishTargetVo> list = BaseDataMgr.instance.GetDataListByType<SysEquipPolishTargetVo>();
             foreach (SysEquipPolishTargetVo svo in list)
             {
-                text = text + ColorUtils.GetColorText(svo.id <= myLevel ? "[1aba00]" : "[5e4641]", string.Format(LanguageManager.GetWord("EquipTargetView_400"), svo.id, VoUtils.GetRoleAttr((int)svo.att[0]),
+                milestoneText = milestoneText + ColorUtils.GetColorText(svo.id <= myLevel ? "[1aba00]" : "[5e4641]", string.Format(LanguageManager.GetWord("EquipTargetView_400"), svo.id, VoUtils.GetRoleAttr((int)svo.att[0]),
                    VoUtils.RoleAttrFormat((PropertyConst)(int)svo.att[0], svo.att[1])));
-                text += "\n";
+                milestoneText += "\n";
             }
-            labelAttr.text = text;
+            labelAttr.text = milestoneText;
 
             int temp = 0;
             string left = "";
