@@ -306,21 +306,21 @@ namespace com.game.module.Baby
         void InitAttr(uint[][] tem)
         {
             var propDict = new Dictionary<PropertyConst, int>();
-            var str = string.Empty;
+            var attrText = string.Empty;
             for (int i = 0, j = tem.Length; i < j; i++)
             {
-                var obj = tem[i];
-                propDict.Add((PropertyConst)obj[0], (int)obj[1]);
+                var entry = tem[i];
+                propDict.Add((PropertyConst)entry[0], (int)entry[1]);
                 
-                var titleString = VoUtils.GetRoleAttr((int)obj[0]) + "：";
-                var attrString = VoUtils.GetAttrValue(obj[0], 0, obj[1]);
+                var titleString = VoUtils.GetRoleAttr((int)entry[0]) + "：";
+                var attrString = VoUtils.GetAttrValue(entry[0], 0, entry[1]);
 
                 titleString = ColorConst.Color4Text(titleString);
                 attrString = ColorConst.Color1Text(attrString);
 
-                str += titleString + attrString + "\n";
+                attrText += titleString + attrString + "\n";
             }
-            attr.text = str;
+            attr.text = attrText;
             // The power figure is computed from the same properties that are listed in the text.
             power.text = GoodsConst.FightAwakePoint(propDict).ToString();
         }
@@ -343,12 +343,12 @@ namespace com.game.module.Baby
                     DataUpdated(param as LoveBabyInfoMsg_77_6);
                     break;
                 case 2:
-                    var obj = param as LoveBabyFeedMsg_77_7;
+                    var feedMsg = param as LoveBabyFeedMsg_77_7;
 
                     // Feed reply with a higher level than the cached one means a level-up: the
                     // gain is the rest of the old level's requirement plus the new exp. Example:
                     // cached 80 of 100, reply level+1 with exp 30 gives 100-80+30 = 50.
-                    if (obj.level > CurrentLevel)
+                    if (feedMsg.level > CurrentLevel)
                     {
                         //传入的等级，就比之前的等级多一级，所以要算下历史经验，加上现在拿到的经验                                              
                         SysBaby babyVo = null;
@@ -359,22 +359,22 @@ namespace com.game.module.Baby
                         }
                         // babyVo stays null when the level table has no row for CurrentLevel+1, so
                         // this relies on the table containing the level just reached.
-                        ChangeMessage(babyVo.exp - CurrentExp + obj.exp);
+                        ChangeMessage(babyVo.exp - CurrentExp + feedMsg.exp);
 
                     }
                     else
                     {
                         // Unsigned subtraction: if the reply's exp is lower than CurrentExp at the
                         // same level, this wraps to a huge value instead of going negative.
-                        ChangeMessage(obj.exp - CurrentExp);
+                        ChangeMessage(feedMsg.exp - CurrentExp);
                     }
                     // Must run after ChangeMessage, because it overwrites CurrentExp and
                     // CurrentLevel, which the gain calculation above reads.
-                    UpdatedExp(obj.level, obj.exp);
+                    UpdatedExp(feedMsg.level, feedMsg.exp);
                     UpdateItem();
-                    var babyVo2 = BaseDataMgr.instance.GetDataById<SysBaby>(obj.level);
+                    var babyVo2 = BaseDataMgr.instance.GetDataById<SysBaby>(feedMsg.level);
                     InitAttr(babyVo2.lvl_attr);
-                    UpdateLeftItems(obj.level);
+                    UpdateLeftItems(feedMsg.level);
                     // Auto training re-issues the same kind of training 0.3 s after each feed
                     // reply, so the loop runs until StopTrain clears isAuto or a check in
                     // DoTrainClickEvent fails.
@@ -440,8 +440,8 @@ namespace com.game.module.Baby
                     times = (byte)(add/10);
                 }
 
-                string text = SetMessage(times,add);
-                temp.GetComponent<FightAwakeMessageView>().SetInfo(text);
+                string message = SetMessage(times,add);
+                temp.GetComponent<FightAwakeMessageView>().SetInfo(message);
                 temp.GetComponent<FightAwakeMessageView>().SetInfoType(times);
                 temp.SetActive(true);
             }
