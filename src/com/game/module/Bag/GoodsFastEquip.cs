@@ -109,10 +109,10 @@ namespace com.game.module.Bag
 		{
 			// Duplicates match on goodsId, not instance id, so only the latest copy of a given
 			// equipment kind is kept, moved to the back of the queue.
-			int num = this.goodsList.FindIndex((PGoods p) => item.goodsId == p.goodsId);
-			if (num != -1)
+			int index = this.goodsList.FindIndex((PGoods p) => item.goodsId == p.goodsId);
+			if (index != -1)
 			{
-				this.goodsList.RemoveAt(num);
+				this.goodsList.RemoveAt(index);
 			}
 			this.goodsList.Add(item);
 			base.OpenView();
