@@ -163,11 +163,11 @@ namespace com.game.module.Bag
             {
                 return null;
             }
-            foreach (GoodsUseVO current in this.items)
+            foreach (GoodsUseVO useVo in this.items)
             {
-                if (current.id == id)
+                if (useVo.id == id)
                 {
-                    return current;
+                    return useVo;
                 }
             }
             bool flag2 = this.CurUseVo != null && this.CurUseVo.id == id;
