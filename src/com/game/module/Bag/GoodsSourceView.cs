@@ -97,9 +97,9 @@ namespace com.game.module.Bag
 			}
 			else
 			{
-				int num = Math.Min(9, goodsCopySource.Length);
+				int rowCount = Math.Min(9, goodsCopySource.Length);
 				NGUITools.SetActive(lab_desc, false);
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < rowCount; i++)
 				{
 					UIWidgetContainer uIWidgetContainer = gr_list.Add<UIWidgetContainer>();
 					uIWidgetContainer.SetActive(true);
