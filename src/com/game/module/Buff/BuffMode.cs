@@ -660,8 +660,8 @@ namespace Com.Game.Module.Buff
         {
             // A buff is removed when the roll is at most rate, so a higher rate removes more
             // often; the roll's range is set by MathUtils.Random.
-            int num = MathUtils.Random();
-            return num <= rate;
+            int roll = MathUtils.Random();
+            return roll <= rate;
         }
 
         /// <summary>
