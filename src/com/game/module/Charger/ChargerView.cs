@@ -460,8 +460,8 @@ namespace Com.Game.Module.Charger
             if (IsOpened)
             {
                 GameObject mess = NGUITools.AddChild(MessageInfo, MessageItem.gameObject);
-                string str = SetMessage(type, times, add);
-                mess.GetComponent<FightAwakeMessageView>().SetInfo(str);
+                string message = SetMessage(type, times, add);
+                mess.GetComponent<FightAwakeMessageView>().SetInfo(message);
                 mess.GetComponent<FightAwakeMessageView>().SetInfoType(times);
                 mess.SetActive(true);
             }
@@ -581,13 +581,13 @@ namespace Com.Game.Module.Charger
             SysZhanqiBreak tebble = BaseDataMgr.instance.GetDataById<SysZhanqiBreak>(Pc.lvl);
             // star_att is indexed by star, so each break row needs 11 entries, for stars 0..10.
             uint[][] nowtable = tebble.star_att[Pc.star];
-            string str = string.Empty;
+            string nowAttrText = string.Empty;
             Dictionary<PropertyConst, int> CurrDic = FightAwakeMode.GetFightSetPropertyDic(nowtable);
             foreach (uint[] pp in nowtable)
             {
-                str = str + VoUtils.GetAttrStr2(pp) + "\n";
+                nowAttrText = nowAttrText + VoUtils.GetAttrStr2(pp) + "\n";
             }
-            NowAttack.text = str;
+            NowAttack.text = nowAttrText;
             string nextstr = string.Empty;
             if (Pc.star < 10)
             {
