@@ -90,10 +90,10 @@ namespace Com.Game.Module.Chat
         public void setChatItem(GameObject item, ChatVo vo, bool showChannel = true, bool isOpenChat = true)
         {
             UILabel label = NGUITools.FindInChild<UILabel>(item, "content");
-            string text = string.IsNullOrEmpty(vo.soundId) ? vo.content : vo.soundLen + "\"";
+            string lineText = string.IsNullOrEmpty(vo.soundId) ? vo.content : vo.soundLen + "\"";
             if (vo.senderId > 1)
-                text = vo.senderName + ": " + text;
-            label.text = text;
+                lineText = vo.senderName + ": " + lineText;
+            label.text = lineText;
         }
 
         public void setChatPrivateItem(GameObject item, PrivChatRecord info)
