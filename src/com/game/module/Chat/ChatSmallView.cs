@@ -51,14 +51,14 @@ namespace Com.Game.Module.Chat
             lines.Add((ChatVo)param);
             if (lines.Count > LINES)
                 lines.RemoveAt(0);
-            string text = string.Empty;
+            string chatText = string.Empty;
             foreach (ChatVo vo in lines)
             {
-                if (text.Length > 0)
-                    text += "\n";
-                text += (vo.senderId > 1 ? vo.senderName + ": " : string.Empty) + vo.content;
+                if (chatText.Length > 0)
+                    chatText += "\n";
+                chatText += (vo.senderId > 1 ? vo.senderName + ": " : string.Empty) + vo.content;
             }
-            msgLabel.text = text;
+            msgLabel.text = chatText;
         }
     }
 }
