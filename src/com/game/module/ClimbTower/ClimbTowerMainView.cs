@@ -464,7 +464,7 @@ namespace Com.Game.Module.ClimbTower
             ushort curStage = Singleton<ClimbTowerMode>.Instance.CurStage;
             int startMapId = GetStageMapId(curStage);
             CountSpirit(startMapId, curStage);
-            bool flag = true;
+            bool noCurrentFloor = true;
             guideButton = null;
             int itemIndex = 9;
             Singleton<ClimbTowerMode>.Instance.isInbox = false;
@@ -487,7 +487,7 @@ namespace Com.Game.Module.ClimbTower
                     // selected and always set, even if its stage differs from curStage.
                     if (isInit && tower.id == Singleton<ClimbTowerMode>.Instance.MapId && Singleton<ClimbTowerMode>.Instance.isUpdate)
                     {
-                        flag = false;
+                        noCurrentFloor = false;
                         guideButton = climbTowerItem.GetComponent<Button>();
                         itemIndex = i;
                         climbTowerItem.Set(tower);
@@ -506,7 +506,7 @@ namespace Com.Game.Module.ClimbTower
                             }
                             if (tower.id == (Singleton<ClimbTowerMode>.Instance.MapId))
                             {
-                                flag = false;
+                                noCurrentFloor = false;
                                 guideButton = climbTowerItem.GetComponent<Button>();
                                 itemIndex = i;
                                 UpdateCurLayer(tower);
@@ -546,7 +546,7 @@ namespace Com.Game.Module.ClimbTower
             // item 9 by default.
             LeftOn(itemList[itemIndex].transform);
             // With no current floor found, the guide points at the last item, the chest.
-            if (flag)
+            if (noCurrentFloor)
             {
                 guideButton = itemList[itemList.Count - 1].gameObject.GetComponent<Button>();
             }
