@@ -201,9 +201,9 @@ namespace com.game.module.Closet
                     int bagNum = Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodsId);
                     // The bag count turns green when it covers list[i].num and red when it falls
                     // short. The required part always stays in the neutral colour.
-                    string str = ColorUtils.GetColorText(bagNum >= list[i].num ? "[1aba00]" : "[ee0001]", bagNum.ToString())
+                    string countText = ColorUtils.GetColorText(bagNum >= list[i].num ? "[1aba00]" : "[ee0001]", bagNum.ToString())
                         + ColorUtils.GetColorText("[5e4641]", "/" + list[i].num);
-                    NGUITools.FindInChild<UILabel>(go, "value").text = str;
+                    NGUITools.FindInChild<UILabel>(go, "value").text = countText;
                 }
                 go.GetComponent<UIToggle>().onStateChange = onSelect;
             }
