@@ -361,8 +361,8 @@ namespace Com.Game.Module.Closet
             listIdNoticed.Add(id);
             isShow = true;
             SysWardrobeVo data = BaseDataMgr.instance.GetDataById<SysWardrobeVo>(id);
-            string str = string.Format(LanguageManager.GetWord("ClosetMode_100"), data.name, data.renew);
-            ConfirmMgr.Instance.ShowSelectOneAlert(str, "SELECT_ONE",
+            string message = string.Format(LanguageManager.GetWord("ClosetMode_100"), data.name, data.renew);
+            ConfirmMgr.Instance.ShowSelectOneAlert(message, "SELECT_ONE",
             () =>
             {
                 // The confirm button sends request4 for this id before moving on to the next
