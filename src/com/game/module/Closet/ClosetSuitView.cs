@@ -41,18 +41,18 @@ namespace Com.Game.Module.Closet
         private void ShowGrid(bool resetScrollView = true)
         {
             List<SysWardrobeSuit> list = Singleton<ClosetMode>.Instance.GetActiveSuit();
-            int num = 0;
+            int rowIndex = 0;
             // Existing rows are hidden and reused instead of destroyed, so rows left over from a
             // longer list stay hidden.
-            for (num = 0; num < this.grid.transform.childCount; num++)
+            for (rowIndex = 0; rowIndex < this.grid.transform.childCount; rowIndex++)
             {
-                this.grid.transform.GetChild(num).gameObject.SetActive(false);
+                this.grid.transform.GetChild(rowIndex).gameObject.SetActive(false);
             }
-            for (num = 0; num < list.Count; num++)
+            for (rowIndex = 0; rowIndex < list.Count; rowIndex++)
             {
-                this.setGridItem(num, list[num], true);
+                this.setGridItem(rowIndex, list[rowIndex], true);
             }
-            // num continues from the last active row, so inactive sets follow after the active
+            // rowIndex continues from the last active row, so inactive sets follow after the active
             // ones.
             using (Dictionary<uint, object>.ValueCollection.Enumerator enumerator = BaseDataMgr.instance.GetDicByType<SysWardrobeSuit>().Values.GetEnumerator())
             {
@@ -64,7 +64,7 @@ namespace Com.Game.Module.Closet
                     {
                         continue;
                     }
-                    this.setGridItem(num++, sysSuit, false);
+                    this.setGridItem(rowIndex++, sysSuit, false);
                 }
             }
             this.grid.Reposition();
