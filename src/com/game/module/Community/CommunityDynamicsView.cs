@@ -924,15 +924,15 @@ namespace com.game.module.Community
         {
             // Each GUID byte contributes b + 1, so a zero byte never zeroes the product. The long
             // multiplication wraps silently on overflow, with no exception raised.
-            long num = 1L;
+            long product = 1L;
             foreach (byte b in Guid.NewGuid().ToByteArray())
             {
-                num *= b + 1;
+                product *= b + 1;
             }
 
             // Subtracting the current tick count varies the result further. "x" formats the long
             // as hexadecimal, and a negative difference prints as its two's-complement hex digits.
-            return string.Format("{0:x}", num - DateTime.Now.Ticks);
+            return string.Format("{0:x}", product - DateTime.Now.Ticks);
         }
 
     }
