@@ -107,9 +107,9 @@ namespace com.game.module.Community
 			this.grid = this.FindInChild<UIGrid>("list/gride");
 			// Every child already under the grid becomes a pooled row. At least one must exist,
 			// because later rows are cloned from items[0].
-			foreach (object obj in this.grid.transform)
+			foreach (object child in this.grid.transform)
 			{
-				Transform transform = (Transform)obj;
+				Transform transform = (Transform)child;
 				EvdevanYanItem item = new EvdevanYanItem(transform.gameObject);
 				this.items.Add(item);
 			}
