@@ -144,16 +144,16 @@ namespace com.game.module.Community
         /// </summary>
         private static int CalculateAgeCorrect(DateTime birthDate, DateTime now)
         {
-            int num = now.Year - birthDate.Year;
+            int age = now.Year - birthDate.Year;
             if (now.Month < birthDate.Month || (now.Month == birthDate.Month && now.Day < birthDate.Day))
             {
-                num--;
+                age--;
             }
-            if (num < 0)
+            if (age < 0)
             {
-                num = 0;
+                age = 0;
             }
-            return num;
+            return age;
         }
 
         private void OnSetDesc(GameObject go)
