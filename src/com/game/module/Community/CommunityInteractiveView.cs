@@ -62,11 +62,11 @@ namespace com.game.module.Community
 			this.roleName = roleName;
 			this.content = content;
 			this.servId = servId;
-			bool flag = servId == MeVo.instance.servId;
-			this.btn_gn_sl.SetActive(flag);
-			this.btn_gn_xxzl.SetActive(flag);
-			this.btn_add.SetActive(flag);
-			this.btn_flower.SetActive(flag);
+			bool sameServer = servId == MeVo.instance.servId;
+			this.btn_gn_sl.SetActive(sameServer);
+			this.btn_gn_xxzl.SetActive(sameServer);
+			this.btn_add.SetActive(sameServer);
+			this.btn_flower.SetActive(sameServer);
 			// Hiding buttons leaves gaps in the layout, so the grid is repositioned to close them.
 			this.grid.Reposition();
 		}
