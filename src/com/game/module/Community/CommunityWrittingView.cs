@@ -139,12 +139,12 @@ namespace com.game.module.Community
         private void EmotionOnClick(GameObject go)
         {
             this.emotionPkgView.SetActive(false);
-            string text = "/" + go.name;
+            string emotionCode = "/" + go.name;
             // Appends "/name" only when it fits; a characterLimit of 0 means no limit. With limit
             // 50, 47 characters and "/ab", 47 + 3 = 50 is accepted, "/abc" is not.
-            if (this.msgInput.characterLimit == 0 || (this.msgInput.value + text).Length <= this.msgInput.characterLimit)
+            if (this.msgInput.characterLimit == 0 || (this.msgInput.value + emotionCode).Length <= this.msgInput.characterLimit)
             {
-                this.msgInput.value += text;
+                this.msgInput.value += emotionCode;
             }
         }
 
