@@ -45,7 +45,7 @@ namespace com.game.module.Community {
 		}
 
 		public void SetData(PZoneMomentFollow zoneFollow) {
-			string str;
+			string headIcon;
 			this.zoneFollow = zoneFollow;
 			// A roleId of 0 shows the same fixed localized name as the reply rows.
 			if (zoneFollow.roleId == 0) {
@@ -53,8 +53,8 @@ namespace com.game.module.Community {
 			} else {
 				this.labName.text = "[5e4641]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneFollow.name, zoneFollow.servId);
 			}
-			str = Singleton<RoleMode>.Instance.HeadIconCheck(zoneFollow.customIcon);
-			this.headSprite.SetInfo(zoneFollow.roleId, zoneFollow.job, str, true);
+			headIcon = Singleton<RoleMode>.Instance.HeadIconCheck(zoneFollow.customIcon);
+			this.headSprite.SetInfo(zoneFollow.roleId, zoneFollow.job, headIcon, true);
 			// The desc object is shown only when isFollowMe is 1, meaning the follow is mutual.
 			this.desc.SetActive(zoneFollow.isFollowMe == 1);
 			return;
