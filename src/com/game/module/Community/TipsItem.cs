@@ -57,7 +57,7 @@ namespace com.game.module.Community {
 		}
 
 		public void SetData(PZoneMoment zoneTips) {
-			string str;
+			string headIcon;
 			this.zoneMomentTips = zoneTips;
 			// A roleId of 0 gets a fixed localized name in place of a player name, and the age
 			// line is hidden.
@@ -73,8 +73,8 @@ namespace com.game.module.Community {
 			this.spSex.spriteName = (zoneTips.sex != 1) ? "kj_ditu_1" : "kj_ditu_2";
 			this.labDesc.text = zoneTips.content;
 			this.labTime.text = TimeUtil.GetTimeYyyymmddHhmmss(zoneTips.time);
-			str = Singleton<RoleMode>.Instance.HeadIconCheck(zoneTips.customIcon);
-			this.headSprite.SetInfo(zoneTips.roleId, zoneTips.job, str, true);
+			headIcon = Singleton<RoleMode>.Instance.HeadIconCheck(zoneTips.customIcon);
+			this.headSprite.SetInfo(zoneTips.roleId, zoneTips.job, headIcon, true);
 			this.labComment.text = null;
 			// Only comments whose second name entry is the current player are shown, so only
 			// replies addressed to the player are listed; entries with fewer than two names are
