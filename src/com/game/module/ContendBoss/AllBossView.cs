@@ -163,25 +163,25 @@ namespace com.game.module.ContendBoss
         /// checked again.
         /// </summary>
         private void CheckLevel(bool isTips = true) {
-            bool flag = false;
+            bool isLocked = false;
             switch (this.viewType) {
                 case BossViewType.WILD_BOSS:
                     if (!OpenLevelLimitManager.CheckOpenState(0x75, isTips)) {
-                        flag = true;
+                        isLocked = true;
                     }
                     break;
                 case BossViewType.RANDOM_BOSS:
                     if (!OpenLevelLimitManager.CheckOpenState(0x4a, isTips)) {
-                        flag = true;
+                        isLocked = true;
                     }
                     break;
                 case BossViewType.WORLD_BOSS:
                     if (!OpenLevelLimitManager.CheckOpenState(0x2d, isTips)) {
-                        flag = true;
+                        isLocked = true;
                     }
                     break;
             }
-            if (flag) {
+            if (isLocked) {
                 if (this.lastViewType != BossViewType.NONE) {
                     this.viewType = this.lastViewType;
                 }
