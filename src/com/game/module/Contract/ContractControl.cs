@@ -79,28 +79,28 @@ namespace com.game.module.Contract
                 return;
             }
             ContractType type = (ContractType) msg.type;
-            Dictionary<int, PContract> dictionary;
+            Dictionary<int, PContract> contracts;
             // A type with no cached levels gets a fresh dictionary, which is stored back under
             // that type further down.
-            Singleton<ContractMode>.Instance.dic.TryGetValue(type, out dictionary);
-            if ((dictionary == null) || (dictionary.Count == 0))
+            Singleton<ContractMode>.Instance.dic.TryGetValue(type, out contracts);
+            if ((contracts == null) || (contracts.Count == 0))
             {
-                dictionary = new Dictionary<int, PContract>();
+                contracts = new Dictionary<int, PContract>();
             }
             PContract contract;
-            dictionary.TryGetValue(msg.lvl, out contract);
+            contracts.TryGetValue(msg.lvl, out contract);
             if (contract == null)
             {
                 contract = new PContract();
                 contract.lvl = msg.lvl;
                 contract.type = msg.type;
                 contract.n = msg.n;
-                dictionary.Add(contract.lvl, contract);
+                contracts.Add(contract.lvl, contract);
             }
             // The count from the reply overwrites the cached one whether the entry was just
             // created or already existed.
             contract.n = msg.n;
-            Singleton<ContractMode>.Instance.dic[type] = dictionary;
+            Singleton<ContractMode>.Instance.dic[type] = contracts;
             Singleton<ContractMode>.Instance.IsNeedUpdateTips = true;
             Singleton<ContractMode>.Instance.ShowTips.ToString();
             Singleton<ContractMode>.Instance.DataUpdateWithParam(ContractMode.UPDATE_CONTRACT_INFO, null);
