@@ -40,20 +40,20 @@ namespace com.game.module.Contract
             SysItemVo itemVO = BaseDataMgr.instance.GetDataById<SysItemVo>(sysVO.goods[0]);
             lab_name.text = itemVO.name;
 
-            int num = info != null ? info.n : 0;
+            int filledCount = info != null ? info.n : 0;
             // The bonus scales with the filled count, e.g. att[1] of 20 with 3 filled slots shows
             // "+60"; with no server info the count is 0 and the bonus reads "+0".
-            lab_attr.text = PlayerConst.getPropertyNameById((PropertyConst)sysVO.att[0], true) + "+" + sysVO.att[1] * num;
+            lab_attr.text = PlayerConst.getPropertyNameById((PropertyConst)sysVO.att[0], true) + "+" + sysVO.att[1] * filledCount;
 
             _sysVO = sysVO;
-            // Slots below num are filled, the slot at index num is the only one that can be filled
-            // next, and every later slot is locked.
+            // Slots below filledCount are filled, the slot at index filledCount is the only one
+            // that can be filled next, and every later slot is locked.
             for (int i = 0; i < _sysVO.number; i++)
             {
                 ItemContainer item = boxGrid.GetPoolItem<ItemContainer>(i).initContainer();
                 item.setTipsActive(false);
 				//取出已装备的物品id  可能为空
-                if (num > i)
+                if (filledCount > i)
                 {
                     item.setGoods(_sysVO.goods[0]);
 
@@ -75,7 +75,7 @@ namespace com.game.module.Contract
                     item.updateGoodsSprite();
                     // Only the first open slot can be filled, so at most one slot per row shows
                     // the empty icon, the sign label and a possible red dot.
-                    bool isCanEquip = i == num;
+                    bool isCanEquip = i == filledCount;
                     Singleton<ItemManager>.Instance.InitItem(item, isCanEquip ? Singleton<ItemManager>.Instance.EMPTY_ICON : Singleton<ItemManager>.Instance.LOCK_ICON, ItemType.BaseGoods);
                     item.FindChild("lab_sign").SetActive(isCanEquip);
                     // OnItemClick reads this flag back as a bool, so every open slot must set it
