@@ -154,21 +154,21 @@ namespace com.game.module.Contract
         public bool CheckRedPoint()
         {
             Dictionary<ContractType, List<SysContractVo>> contractDic = BaseDataMgr.instance.GetContractDic();
-            bool flag = false;
+            bool hasRedPoint = false;
             foreach (ContractType ct in contractDic.Keys)
             {
                 // Reset first so a type that is no longer affordable loses its marker.
                 this.redPointDic[ct] = 0;
                 List<SysContractVo> list = contractDic[ct];
-                Dictionary<int, PContract> dictionary = null;
-                this.dic.TryGetValue(ct, out dictionary);
+                Dictionary<int, PContract> contracts = null;
+                this.dic.TryGetValue(ct, out contracts);
                 for (int index = 0; index < list.Count; index++)
                 {
                     PContract contract;
                     SysContractVo vo = list[index];
-                    if ((dictionary != null) && dictionary.ContainsKey((int) vo.lvl))
+                    if ((contracts != null) && contracts.ContainsKey((int) vo.lvl))
                     {
-                        contract = dictionary[(int) vo.lvl];
+                        contract = contracts[(int) vo.lvl];
                     }
                     else
                     {
@@ -182,13 +182,13 @@ namespace com.game.module.Contract
                         if ((needMatNum == 0) && (MeVo.instance.gold >= money))
                         {
                             this.redPointDic[ct] = vo.lvl;
-                            flag = true;
+                            hasRedPoint = true;
                             break;
                         }
                     }
                 }
             }
-            return flag;
+            return hasRedPoint;
         }
 
         /// <summary>
