@@ -38,11 +38,11 @@ namespace com.game.module.Contract
                 name = LanguageManager.GetWord("ContractView_100");
             }
             val = 0;
-            Dictionary<int, PContract> dictionary = null;
-            Singleton<ContractMode>.Instance.dic.TryGetValue(type, out dictionary);
-            if ((dictionary != null) && (dictionary.Count > 0))
+            Dictionary<int, PContract> contracts = null;
+            Singleton<ContractMode>.Instance.dic.TryGetValue(type, out contracts);
+            if ((contracts != null) && (contracts.Count > 0))
             {
-                foreach (PContract pc in dictionary.Values)
+                foreach (PContract pc in contracts.Values)
                 {
                     SysContractVo vo2 = BaseDataMgr.instance.GetContractVO(pc.type, pc.lvl);
                     val += ((int) vo2.att[1]) * pc.n;
@@ -105,8 +105,8 @@ namespace com.game.module.Contract
         {
             if (state)
             {
-                UIToggle current = UIToggle.current;
-                ContractType type = (ContractType) current.parameter;
+                UIToggle toggle = UIToggle.current;
+                ContractType type = (ContractType) toggle.parameter;
                 // Deselect events and reselecting the current tab are ignored so the list is
                 // rebuilt only on a real switch.
                 if (this.selectType != type)
@@ -133,10 +133,10 @@ namespace com.game.module.Contract
 
         private void UpdateContractListByType(ContractType type)
         {
-            Dictionary<int, PContract> dictionary = null;
+            Dictionary<int, PContract> contracts = null;
             if (Singleton<ContractMode>.Instance.dic.ContainsKey(type))
             {
-                dictionary = Singleton<ContractMode>.Instance.dic[type];
+                contracts = Singleton<ContractMode>.Instance.dic[type];
             }
             // Indexing assumes the contract table has an entry for every tab type; a missing type
             // throws here.
@@ -149,9 +149,9 @@ namespace com.game.module.Contract
                 // row and cached progress, or null if none; rows past this type's levels stay hidden.
                 ContractLineView poolItem = this.contLineList.GetPoolItem<ContractLineView>(i);
                 PContract contract = null;
-                if (dictionary != null)
+                if (contracts != null)
                 {
-                    dictionary.TryGetValue((int) vo.lvl, out contract);
+                    contracts.TryGetValue((int) vo.lvl, out contract);
                 }
                 poolItem.SetInfo(vo, contract);
             }
@@ -173,19 +173,19 @@ namespace com.game.module.Contract
             foreach (ContractType type in this.tabDic.Keys)
             {
                 UIToggle toggle = this.tabDic[type];
-                uint num = 0;
-                Singleton<ContractMode>.Instance.redPointDic.TryGetValue(type, out num);
+                uint redPointLvl = 0;
+                Singleton<ContractMode>.Instance.redPointDic.TryGetValue(type, out redPointLvl);
                 // A nonzero level in redPointDic means some upgrade of that type is affordable;
                 // types never checked read as 0 and stay hidden.
-                toggle.FindChild("hhhd").SetActive(num != 0);
+                toggle.FindChild("hhhd").SetActive(redPointLvl != 0);
             }
         }
 
         private void UpdateInfo()
         {
-            foreach (ContractType current in this.tabDic.Keys)
+            foreach (ContractType type in this.tabDic.Keys)
             {
-                this.UpdateAttrByType(current);
+                this.UpdateAttrByType(type);
             }
             this.UpdateContractListByType(this.selectType);
         }
