@@ -243,13 +243,13 @@ namespace com.game.module.Convoy
 		{
 			this.IsDouble = state == 1;
 			base.DataUpdate(1);
-			bool flag = OpenLevelLimitManager.CheckOpenState(0xb5, false);
-			global::com.game.module.test.Singleton<ExperienceMode>.Instance.DataUpdateWithParam(1, new ExperienceActBtnUpdateEvent(0xb5, this.IsDouble && flag));
-			global::com.game.module.test.Singleton<ExperienceMode>.Instance.UpdateActBtn(0xb5, this.IsDouble && flag);
+			bool isOpen = OpenLevelLimitManager.CheckOpenState(0xb5, false);
+			global::com.game.module.test.Singleton<ExperienceMode>.Instance.DataUpdateWithParam(1, new ExperienceActBtnUpdateEvent(0xb5, this.IsDouble && isOpen));
+			global::com.game.module.test.Singleton<ExperienceMode>.Instance.UpdateActBtn(0xb5, this.IsDouble && isOpen);
 			// The activity notice is shown at most once per mode instance, because HasOpen is
 			// never reset here. It is skipped while the hint view is already open, and the sign-in
 			// flow is used instead when isFirstSignInShow is false.
-			if (this.IsDouble && flag && OpenLevelLimitManager.CheckOpenState(0xb5, false))
+			if (this.IsDouble && isOpen && OpenLevelLimitManager.CheckOpenState(0xb5, false))
 			{
 				SysDailyActivityVo data = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(0xb5);
 				if (!global::com.game.module.test.Singleton<ExperienceMode>.Instance.isFirstSignInShow)
