@@ -293,7 +293,7 @@ namespace com.game.module.Convoy
 
         private void updateElf()
         {
-            bool flag = false;
+            bool found = false;
             foreach (ConvoyItem item in list)
             {
                 // Selects the item whose config id matches the current escort. If none matches,
@@ -301,11 +301,11 @@ namespace com.game.module.Convoy
                 if (item.Data.id == Singleton<ConvoyMode>.Instance.Elf)
                 {
                     onItemClick(item.Go);
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!found)
             {
                 onItemClick(list[0].Go);
             }
@@ -321,10 +321,10 @@ namespace com.game.module.Convoy
             iconCost.atlas = Singleton<AtlasManager>.Instance.GetAtlas("CommonIcon");
             iconCost.spriteName = refreshGoodsId.ToString();
             int count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(refreshGoodsId);
-            string str = count + "/" + refreshGoodsNum;
+            string costText = count + "/" + refreshGoodsNum;
             // Red text marks a shortfall. For example, 1 owned against 2 needed shows "1/2" in
             // red, while 2/2 shows in white.
-            labelNumCost.text = count < refreshGoodsNum ? ColorUtils.GetColorText("[ee0001]", str) : ColorUtils.GetColorText("[ffffff]", str);
+            labelNumCost.text = count < refreshGoodsNum ? ColorUtils.GetColorText("[ee0001]", costText) : ColorUtils.GetColorText("[ffffff]", costText);
         }
 
         public override void Clear()
