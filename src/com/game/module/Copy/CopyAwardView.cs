@@ -1002,11 +1002,11 @@ namespace Com.Game.Module.Copy
 
         private void okAutoHandler(UILabel label, int iterator)
         {
-            string str;
+            string format;
             // The text key depends on which label is passed. The ok label uses one format and the
             // card label the other, and both take the remaining seconds.
-            str = label == ok_autoLabel ? LanguageManager.GetWord("CopyAwardView_810") : LanguageManager.GetWord("CopyAwardView_820");
-            label.text = string.Format(str, iterator);
+            format = label == ok_autoLabel ? LanguageManager.GetWord("CopyAwardView_810") : LanguageManager.GetWord("CopyAwardView_820");
+            label.text = string.Format(format, iterator);
         }
 
         #endregion
