@@ -95,18 +95,18 @@ namespace com.game.module.copy
                                     clearData[index].currentValue++;
                                 }
                             }
-                            bool flag = true;
+                            bool allReached = true;
                             // The stage ends only when every target has reached its num. An empty
-                            // ClearData leaves flag true, so the first kill on such a map ends it.
+                            // ClearData leaves allReached true, so the first kill on such a map ends it.
                             for (int index = 0; index < clearData.Count; index++)
                             {
                                 if (clearData[index].currentValue < clearData[index].num)
                                 {
-                                    flag = false;
+                                    allReached = false;
                                     break;
                                 }
                             }
-                            if (flag)
+                            if (allReached)
                             {
                                 this.CopyClearedOver(true);
                             }
