@@ -78,7 +78,7 @@ namespace Com.Game.Module.Copy
             }
             else
             {
-                int num;
+                int slotIndex;
                 this.time = base.FindInChild<UILabel>("time");
                 this.exp = base.FindInChild<UILabel>("exp");
                 this.gold = base.FindInChild<UILabel>("gold");
@@ -90,9 +90,9 @@ namespace Com.Game.Module.Copy
                 this.items = new List<GameObject>();
                 // Slots are found as children named "1" to "5" under items/grid, so the prefab has
                 // to provide that many.
-                for (num = 1; num <= this.MAX_AWARD_GOOD_NUM; num++)
+                for (slotIndex = 1; slotIndex <= this.MAX_AWARD_GOOD_NUM; slotIndex++)
                 {
-                    this.items.Add(base.FindChild("items/grid/" + num));
+                    this.items.Add(base.FindChild("items/grid/" + slotIndex));
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace Com.Game.Module.Copy
             }
             else
             {
-                Dictionary<uint, PGoodsSimple> dictionary = new Dictionary<uint, PGoodsSimple>();
+                Dictionary<uint, PGoodsSimple> mergedGoods = new Dictionary<uint, PGoodsSimple>();
                 uint exp = 0;
                 uint gold = 0;
                 // Experience and gold from each reward's own fields and from its goods are summed
@@ -237,16 +237,16 @@ namespace Com.Game.Module.Copy
                     for (int j = 0; j < reward.goods.Count; j++)
                     {
                         PGoodsSimple goods = reward.goods[j];
-                        this.MergeItems(goods, dictionary, ref exp, ref gold);
+                        this.MergeItems(goods, mergedGoods, ref exp, ref gold);
                     }
                 }
                 foreach (PGoodsSimple extraGoods in this.extraAward)
                 {
-                    this.MergeItems(extraGoods, dictionary, ref exp, ref gold);
+                    this.MergeItems(extraGoods, mergedGoods, ref exp, ref gold);
                 }
                 // Sorts the merged items, not the raw list, so repeated ids appear once with their
                 // combined count.
-                List<PGoodsSimple> extraAward = new List<PGoodsSimple>(dictionary.Values);
+                List<PGoodsSimple> extraAward = new List<PGoodsSimple>(mergedGoods.Values);
                 extraAward.Sort(new Comparison<PGoodsSimple>(this.SortByColor));
                 this.showExtraAward(extraAward);
                 this.time.text = this.clearNum.ToString();
