@@ -243,11 +243,11 @@ namespace Com.Game.Module.Copy
             }
 
             // 星级评定
-            int num = Singleton<CopyPointMode>.Instance.GetStarNum(mapId);
+            int starNum = Singleton<CopyPointMode>.Instance.GetStarNum(mapId);
             for (int i = 0; i < stars.Count; i++)
             {
-                // num 2 lights star1 and star2 and greys star3.
-                if (num > i)
+                // starNum 2 lights star1 and star2 and greys star3.
+                if (starNum > i)
                 {
                     stars[i].spriteName = "star80";
                 }
@@ -272,7 +272,7 @@ namespace Com.Game.Module.Copy
             }
             // Sweep is offered only on main stages cleared with 3 stars, and it replaces the fight
             // button.
-            canClear = (num >= 3) && isMainCopy;
+            canClear = (starNum >= 3) && isMainCopy;
             if (canClear)
             {
                 btn_clear.SetActive(true);
@@ -288,7 +288,7 @@ namespace Com.Game.Module.Copy
                 {
                     // A side stage with any stars loses its fight button, so it can be cleared
                     // only once from here.
-                    if (num <= 0 || isMainCopy)
+                    if (starNum <= 0 || isMainCopy)
                     {
                         btn_fight.SetActive(true);
                         btn_fight.isEnabled = mapVo.enter_count > enterCount;
