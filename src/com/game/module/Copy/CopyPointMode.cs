@@ -311,15 +311,15 @@ namespace Com.Game.Module.Copy
 
 		public int GetPassNum()
 		{
-			int num = 0;
+			int passCount = 0;
 			foreach (uint mapId in GetAllPoints())
 			{
 				if (GetStarNum(mapId) > 0)
 				{
-					num++;
+					passCount++;
 				}
 			}
-			return num;
+			return passCount;
 		}
 
 		/// <summary>
