@@ -1044,14 +1044,14 @@ namespace Com.Game.Module.Copy
                 }
                 else
                 {
-                    string str = string.Empty;
+                    string preMapText = string.Empty;
                     SysMapVo map = BaseDataMgr.instance.GetMapVo(mapId);
                     for (uint i = 0; i < map.pre_mapid.Length; i++)
                     {
                         SysMapVo title = BaseDataMgr.instance.GetMapVo(map.pre_mapid[i]);
-                        str += i == map.pre_mapid.Length - 1 ? (string.Format("[8b7560]{0}[-]", LanguageManager.GetWord("CopyPointView_2000")) + title.name) : (string.Format("[8b7560]{0}[-]", LanguageManager.GetWord("CopyPointView_2000")) + title.name + string.Format("[8b7560]{0}[-]", "、"));
+                        preMapText += i == map.pre_mapid.Length - 1 ? (string.Format("[8b7560]{0}[-]", LanguageManager.GetWord("CopyPointView_2000")) + title.name) : (string.Format("[8b7560]{0}[-]", LanguageManager.GetWord("CopyPointView_2000")) + title.name + string.Format("[8b7560]{0}[-]", "、"));
                     }
-                    rtask.text = String.Format(ColorConst.Color4Text(LanguageManager.GetWord("CopyPointView_2300")), ColorConst.RedText(str));
+                    rtask.text = String.Format(ColorConst.Color4Text(LanguageManager.GetWord("CopyPointView_2300")), ColorConst.RedText(preMapText));
                     NGUITools.SetActive(rtask, true);
                     btn_fight.SetActive(false);
                     btn_fast_fight1.SetActive(false);
