@@ -633,10 +633,10 @@ namespace Com.Game.Module.Copy
 				// hidden.
 				if (i < awardIdList.Length) {
 					uint templateid = awardIdList [i] [0];
-					uint num = awardIdList [i] [1];
+					uint count = awardIdList [i] [1];
 					goodsList [i].gameObject.SetActive (true);
 					goodsList [i].setGoods (templateid, 0);
-					goodsList [i].setItemCount (num);
+					goodsList [i].setItemCount (count);
 					goodsList [i].updateGoodsSprite ();
 				} else {
 					goodsList [i].gameObject.SetActive (false);
