@@ -29,12 +29,12 @@ namespace com.game.module.CrossTeamDuel
         {
             FindChild("win").SetActive(result.result == 1);
             FindChild("lose").SetActive(result.result != 1);
-            string text = string.Empty;
+            string resultText = string.Empty;
             foreach (PMdResult row in result.list)
             {
-                text += row.name + " " + row.kill + "/" + row.die + " +" + row.crossCoin + "\n";
+                resultText += row.name + " " + row.kill + "/" + row.die + " +" + row.crossCoin + "\n";
             }
-            FindInChild<UILabel>("list").text = text;
+            FindInChild<UILabel>("list").text = resultText;
         }
     }
 }
