@@ -312,9 +312,9 @@ namespace com.game.module.DailyGoal
 
             if (DgList == null)//增加空表提示
             {
-                foreach (DailyGoalObj obj in items.Values)
+                foreach (DailyGoalObj dailyGoal in items.Values)
                 {
-                    obj.SetActive(false);
+                    dailyGoal.SetActive(false);
                 }
                 noneObj.SetActive(true);
                 return;
@@ -338,8 +338,8 @@ namespace com.game.module.DailyGoal
                     GameObject iObj = NGUITools.AddChild(item.transform.parent.gameObject,
                         item);
                     iObj.SetActive(false);
-                    DailyGoalObj obj = new DailyGoalObj(iObj, sgV);
-                    items.Add((byte)sgV.id, obj);
+                    DailyGoalObj dailyGoal = new DailyGoalObj(iObj, sgV);
+                    items.Add((byte)sgV.id, dailyGoal);
                 }
             }
             // Passing null hides the growth rows and shows the empty hint. This is safe only
@@ -355,19 +355,19 @@ namespace com.game.module.DailyGoal
             // A row with a negative startTime has no time window and takes no part in this search.
             // If any row's window holds the current time, no "next" row is picked. Otherwise the
             // row with the smallest startTime still ahead becomes nearAction.
-            foreach (DailyGoalObj obj in items.Values)
+            foreach (DailyGoalObj dailyGoal in items.Values)
             {
-                if (obj.startTime < 0)
+                if (dailyGoal.startTime < 0)
                     continue;
-                if (obj.startTime <= time && obj.endTime >= time)
+                if (dailyGoal.startTime <= time && dailyGoal.endTime >= time)
                 {
                     isSetActive = true;
                     break;
                 }
-                else if (nearAction == null || nearAction.startTime > obj.startTime)
+                else if (nearAction == null || nearAction.startTime > dailyGoal.startTime)
                 {
-                    if (obj.startTime > time)
-                        nearAction = obj;
+                    if (dailyGoal.startTime > time)
+                        nearAction = dailyGoal;
                 }
             }
             bool isNoneActive = true;
@@ -379,34 +379,34 @@ namespace com.game.module.DailyGoal
                 if (items.ContainsKey(pObj.id))
                     
                 {
-                    DailyGoalObj obj = items[pObj.id];
-                    obj.Update(pObj, time);
+                    DailyGoalObj dailyGoal = items[pObj.id];
+                    dailyGoal.Update(pObj, time);
                     // When no window is open now, the next upcoming row is forced visible so the
                     // player can see what comes next.
-                    if (!isSetActive && obj == nearAction)
+                    if (!isSetActive && dailyGoal == nearAction)
                     {
-                        obj.SetActive(true);
+                        dailyGoal.SetActive(true);
                     }
-                    if (obj.item.activeSelf)
+                    if (dailyGoal.item.activeSelf)
                         isNoneActive = false;
                     // The row name must parse as an integer, or int.Parse throws. In normal mode
                     // the guide points at the join button; when bGuideGo is set it points at the
                     // go button instead.
-                    if (!bGuideGo && obj.join.gameObject.activeInHierarchy && guideID > int.Parse(obj.item.name))
+                    if (!bGuideGo && dailyGoal.join.gameObject.activeInHierarchy && guideID > int.Parse(dailyGoal.item.name))
                     {
-                        guideID = int.Parse(obj.item.name);
-                        guideButton = obj.join;
+                        guideID = int.Parse(dailyGoal.item.name);
+                        guideButton = dailyGoal.join;
                     }
-                    if (bGuideGo && obj.btnGo.gameObject.activeInHierarchy && guideID > int.Parse(obj.item.name))
+                    if (bGuideGo && dailyGoal.btnGo.gameObject.activeInHierarchy && guideID > int.Parse(dailyGoal.item.name))
                     {
-                        guideID = int.Parse(obj.item.name);
-                        guideButton = obj.btnGo;
+                        guideID = int.Parse(dailyGoal.item.name);
+                        guideButton = dailyGoal.btnGo;
                     }
                     // In go-guide mode every row without a visible go button is hidden, so the
                     // guide can only land on a row that can be acted on.
-                    if (bGuideGo && obj.btnGo.gameObject.activeInHierarchy == false)
+                    if (bGuideGo && dailyGoal.btnGo.gameObject.activeInHierarchy == false)
                     {
-                        obj.SetActive(false);
+                        dailyGoal.SetActive(false);
                     }
                 }
             }
@@ -426,8 +426,8 @@ namespace com.game.module.DailyGoal
         {
             if (items.ContainsKey(id))
             {
-                DailyGoalObj obj = items[id];
-                obj.SetActive(false);
+                DailyGoalObj dailyGoal = items[id];
+                dailyGoal.SetActive(false);
                 foreach (PDailyGoal PGObj in DailyGoalMode.Instance.dailyGoalList)
                 {
                     if (PGObj.id == id)
@@ -451,9 +451,9 @@ namespace com.game.module.DailyGoal
         {
             if (DgList == null)//增加空表提示
             {
-                foreach (GrowGoalObj obj in growItems)
+                foreach (GrowGoalObj growGoal in growItems)
                 {
-                    obj.SetActive(false);
+                    growGoal.SetActive(false);
                 }
                 noneObj.SetActive(true);
                 return;
@@ -506,12 +506,12 @@ namespace com.game.module.DailyGoal
         {
             for (int i = 0; i < growItems.Count; i++)
             {
-                GrowGoalObj obj = growItems[i];
-                if (obj.growGoal.id == id)
+                GrowGoalObj growGoal = growItems[i];
+                if (growGoal.growGoal.id == id)
                 {
                     uint exp = 0;
                     uint diam = 0;
-                    obj.getReward(id, out exp, out diam);
+                    growGoal.getReward(id, out exp, out diam);
                     CommonNewItemsAlertView.Instance.addOneGoods(exp, diam, 0);
                     CommonNewItemsAlertView.Instance.addComplete(0);
                     break;
