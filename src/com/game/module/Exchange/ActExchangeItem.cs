@@ -53,7 +53,7 @@ namespace Com.Game.Module.Exchange
         {
             if (this.obj.activeSelf)
             {
-                int num;
+                int step;
                 // The countdown drops by at most one second per frame, and only once a full second
                 // has passed since the last tick.
                 if ((this.remainSecond > 0) && ((Time.time - this.lastTime) >= 1f))
@@ -67,8 +67,8 @@ namespace Com.Game.Module.Exchange
                 if ((this.pressNext || this.pressPre) && ((Time.time - this.lastAddTime) > 0.3f))
                 {
                     this.lastAddTime = Time.time;
-                    num = !this.pressNext ? -1 : 1;
-                    this.addInpNum(num);
+                    step = !this.pressNext ? -1 : 1;
+                    this.addInpNum(step);
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace Com.Game.Module.Exchange
                 ExchangeMode.LimitType type = (ExchangeMode.LimitType) this.exchangeInfo.type;
                 this.btnExchange.label.text = LanguageManager.GetWord("ActExchangeItem_800") + countCap + "/" + sumCap;
                 this.dengyuObj.transform.localPosition = this.dengyuPos;
-                bool flag = true;
+                bool firstUnused = true;
                 this.num = 0;
                 // The cost slots are laid out first. The index of the first unused slot is stored
                 // in this.num, and the equals sign moves to the plus-sign position just before it.
@@ -250,10 +250,10 @@ namespace Com.Game.Module.Exchange
                             this.jiahaoObjs[i - 1].SetActive(false);
                         }
                         // Only the first unused slot sets this.num and moves the equals sign.
-                        if (flag)
+                        if (firstUnused)
                         {
                             this.num = i;
-                            flag = false;
+                            firstUnused = false;
                             this.dengyuObj.transform.localPosition = this.jiahaoObjs[i - 1].transform.localPosition;
                         }
                     }
@@ -443,8 +443,8 @@ namespace Com.Game.Module.Exchange
                 {
                     Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.DelayOpenView(new Button[] { this.btnExchange });
                     // The same path as above, taken without the extra warning.
-                    ushort num = ushort.Parse(this.inpNum.value);
-                    Singleton<ExchangeMode>.Instance.DoExchange(this.exchangeInfo.id, num);
+                    ushort count = ushort.Parse(this.inpNum.value);
+                    Singleton<ExchangeMode>.Instance.DoExchange(this.exchangeInfo.id, count);
                 }
             }, NGUIText.Alignment.Automatic);
         }
