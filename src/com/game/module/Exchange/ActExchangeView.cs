@@ -280,19 +280,19 @@ namespace Com.Game.Module.Exchange
             // Creates rows only for the shortfall; e.g. 5 offers and 2 rows adds 3 clones.
             for (int i = 0; i < infoCount - itemCount; i++)
             {
-                GameObject obj = GameObject.Instantiate(itemObj);
+                GameObject clone = GameObject.Instantiate(itemObj);
                 ActExchangeItem item = new ActExchangeItem();
-                item.Init(obj);
+                item.Init(clone);
 
                 // The clone is renamed and reparented under the grid with a reset transform and
                 // the NGUI layer, so it lays out like the template.
-                obj.gameObject.name = itemObj.gameObject.name;
-                obj.transform.parent = itemObj.transform.parent;
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localRotation = Quaternion.identity;
-                obj.transform.localScale = Vector3.one;
+                clone.gameObject.name = itemObj.gameObject.name;
+                clone.transform.parent = itemObj.transform.parent;
+                clone.transform.localPosition = Vector3.zero;
+                clone.transform.localRotation = Quaternion.identity;
+                clone.transform.localScale = Vector3.one;
 
-                NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
+                NGUITools.SetLayer(clone, LayerMask.NameToLayer("NGUI"));
                 itemList.Add(item);
             }
 
