@@ -395,9 +395,9 @@ public class ExperienceItem
             return;
         }
         // curState 0 selects the str2 prefix; any other value selects startStr.
-        string str = curState == 0 ? str2 : startStr;
+        string prefix = curState == 0 ? str2 : startStr;
 
-        timeLab.text = str + com.game.utils.TimeUtil.GetTimeDdHhmmNew(time_end);
+        timeLab.text = prefix + com.game.utils.TimeUtil.GetTimeDdHhmmNew(time_end);
     }
 }
 
