@@ -71,12 +71,12 @@ namespace com.game.module.FightAwake
 
 		private void UpdateTime()
 		{
-			int num = EndCloseViewTime - SystemData.ServerTime.Instance.Timestamp;
+			int secondsLeft = EndCloseViewTime - SystemData.ServerTime.Instance.Timestamp;
 			// Once the deadline passes, the label keeps its last text.
-			if (num > 0)
+			if (secondsLeft > 0)
 			{
 				// The label reads "(" followed by the remaining seconds and a localized suffix.
-				lbl_Message.text = "(" + num + LanguageManager.GetWord("FightAwakeGuideView_100");
+				lbl_Message.text = "(" + secondsLeft + LanguageManager.GetWord("FightAwakeGuideView_100");
 			}
 		}
 	}
