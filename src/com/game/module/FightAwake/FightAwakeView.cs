@@ -468,12 +468,12 @@ namespace com.game.module.FightAwake
 		{
 			get
 			{
-                int num = PageNum;
+                int itemCount = PageNum;
                 if (curPage == totalPage)
                 {
-                    num = mData.Count - (curPage - 1) * PageNum;
+                    itemCount = mData.Count - (curPage - 1) * PageNum;
                 }
-                return mData.GetRange((curPage - 1) * PageNum, num);
+                return mData.GetRange((curPage - 1) * PageNum, itemCount);
 			}
 		}
 
@@ -562,8 +562,8 @@ namespace com.game.module.FightAwake
                     };
                 }
 
-                UILabel num = NGUITools.FindInChild<UILabel>(itemNeed.gameObject, "num");
-                num.text = goodsCount + "/" + count;
+                UILabel numLabel = NGUITools.FindInChild<UILabel>(itemNeed.gameObject, "num");
+                numLabel.text = goodsCount + "/" + count;
             }
 			else
 			{
@@ -773,7 +773,7 @@ namespace com.game.module.FightAwake
 			sli_Break.value = (float)info.bless / Max;
 			B_sli_value.text = info.bless + "/" + Max;
 
-			int num = (int)BreakInfo.cost[1];
+			int costCount = (int)BreakInfo.cost[1];
 			SysItemVo item = BaseDataMgr.instance.getGoodsVo(BreakInfo.cost[0]);
 
 			btn_Break.onClick = (GameObject o) =>
@@ -1097,8 +1097,8 @@ namespace com.game.module.FightAwake
                     // The subtraction is unsigned. It assumes the next star's value is never lower
                     // than the current one, or the result wraps around.
                     uint p = ss[i][2] - dd[i][2];
-                    string str = string.Format("+{0}\n", p);
-                    add += str;
+                    string line = string.Format("+{0}\n", p);
+                    add += line;
 				}
                 lbl_NextTrain.text = add;
 			}
@@ -1129,17 +1129,17 @@ namespace com.game.module.FightAwake
 		/// </summary>
 		string SetMessage(byte types, byte times, uint add)
 		{
-			string str = string.Empty;
+			string message = string.Empty;
 
 			if (types == 1)
 			{
 				if (times / 10f == 1f)
 				{
-					str = LanguageManager.GetWord("FightAwakeView_2100") + add + LanguageManager.GetWord("FightAwakeView_2200");
+					message = LanguageManager.GetWord("FightAwakeView_2100") + add + LanguageManager.GetWord("FightAwakeView_2200");
 				}
 				else if (times / 10f > 1f)
 				{
-					str = LanguageManager.GetWord("FightAwakeView_2300") + times / 10f + LanguageManager.GetWord("FightAwakeView_2400") + add + LanguageManager.GetWord("FightAwakeView_2500");
+					message = LanguageManager.GetWord("FightAwakeView_2300") + times / 10f + LanguageManager.GetWord("FightAwakeView_2400") + add + LanguageManager.GetWord("FightAwakeView_2500");
 				}
 			}
 			else if (types == 2)
@@ -1148,15 +1148,15 @@ namespace com.game.module.FightAwake
 				// empty string.
 				if (times == 1)
 				{
-					str = LanguageManager.GetWord("FightAwakeView_2600") + add + LanguageManager.GetWord("FightAwakeView_2700");
+					message = LanguageManager.GetWord("FightAwakeView_2600") + add + LanguageManager.GetWord("FightAwakeView_2700");
 				}
 				else if (times / 10f > 1f)
 				{
-					str = LanguageManager.GetWord("FightAwakeView_2800") + times / 10f + LanguageManager.GetWord("FightAwakeView_2900") + add + LanguageManager.GetWord("FightAwakeView_3000");
+					message = LanguageManager.GetWord("FightAwakeView_2800") + times / 10f + LanguageManager.GetWord("FightAwakeView_2900") + add + LanguageManager.GetWord("FightAwakeView_3000");
 				}
 			}
 
-			return str;
+			return message;
 		}
 		//初始化skill
 		void InitSkill(uint id, List<uint> skillList, bool isGray = false)
