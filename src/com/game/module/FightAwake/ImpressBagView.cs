@@ -192,22 +192,22 @@ namespace com.game.module.FightAwake
             lab_page.text = currentPage + "/" + currentMaxPage;
             // Item count on this page: full pages show 6, and the last partial page shows the
             // remainder, e.g. 14 items on page 3 gives 14 % 6 = 2.
-            int num = MAX_BAGNUM;
+            int pageItemCount = MAX_BAGNUM;
             if (currentPage * MAX_BAGNUM > bagList.Count)
             {
-                num = bagList.Count % MAX_BAGNUM;
+                pageItemCount = bagList.Count % MAX_BAGNUM;
             }
             if (currentPage * MAX_BAGNUM <= bagList.Count)
             {
-                num = MAX_BAGNUM;
+                pageItemCount = MAX_BAGNUM;
             }
             if (bagList.Count < MAX_BAGNUM)
             {
-                num = bagList.Count;
+                pageItemCount = bagList.Count;
             }
             // Runs over whichever is larger, the existing children or the needed count, so surplus
             // cells from an earlier, fuller page get hidden.
-            for (int i = 0; i < BagGrid.transform.childCount || i < num; i++)
+            for (int i = 0; i < BagGrid.transform.childCount || i < pageItemCount; i++)
             {
                 GameObject go = null;
                 if (i < BagGrid.transform.childCount)
@@ -222,7 +222,7 @@ namespace com.game.module.FightAwake
                     go.transform.localPosition = Vector3.zero;
                     go.transform.localScale = Vector3.one;
                 }
-                if (i < num)
+                if (i < pageItemCount)
                 {
                     ImpressBagItem item = new ImpressBagItem(go);
                     // Index into the whole list is the slot plus the page offset, e.g. slot 1 on
