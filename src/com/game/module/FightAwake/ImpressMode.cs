@@ -137,7 +137,7 @@ namespace com.game.module.FightAwake
         //获取印记镶嵌上限
         private int GetOpenNum()
         {
-            int num = 0;
+            int slotCount = 0;
             int lv = 0;
             int ballLv = 0;
             // Counts one slot for every open-table tier whose level is at or below each fight
@@ -156,23 +156,23 @@ namespace com.game.module.FightAwake
                     }
                     if (ballLv >= listOpen[j].lvl)
                     {
-                        num = num + 1;
+                        slotCount = slotCount + 1;
                     }
                 }
             }
-            return num;
+            return slotCount;
         }
 
         //获取当前已镶嵌印记数量
         private int getCurNum()
         {
-            int num = 0;
+            int equippedCount = 0;
             for (int i = 0; i < Singleton<ImpressMode>.Instance.FightIdList.Count; i++)
             {
-                num = num + Singleton<ImpressMode>.Instance.FightIdList[i].imprint.Count;
+                equippedCount = equippedCount + Singleton<ImpressMode>.Instance.FightIdList[i].imprint.Count;
             }
 
-            return num;
+            return equippedCount;
         }
 
         //获取兑换物品中最便宜的价格
@@ -181,20 +181,20 @@ namespace com.game.module.FightAwake
             List<SysImprintingExchange> list = BaseDataMgr.instance.GetDataListByType<SysImprintingExchange>();
             // Returns 0 when the table is empty or null. In that case any positive fragment count
             // is enough to trigger the dot.
-            uint num = 0;
+            uint minMaterial = 0;
             if (list != null && list.Count > 0)
             {
-                num = list[0].material;
+                minMaterial = list[0].material;
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (list[i].material < num)
+                    if (list[i].material < minMaterial)
                     {
-                        num = list[i].material;
+                        minMaterial = list[i].material;
                     }
                 }
             }
 
-            return num;
+            return minMaterial;
         }
 
         public void UpdateBagListInfo(List<PGoods> goodsInfo)
