@@ -148,8 +148,8 @@ namespace com.game.module.FightAwake
             // There are eight fixed slot objects, "ItemAll/1" to "ItemAll/8", indexed by pos - 1.
             for (int i = 0; i < 8; i++)
             {
-                GameObject obj = FindChild("ItemAll/" + (i + 1));
-                ImpressItemLeft ImpressItemLeft = new ImpressItemLeft(obj);
+                GameObject slotObj = FindChild("ItemAll/" + (i + 1));
+                ImpressItemLeft ImpressItemLeft = new ImpressItemLeft(slotObj);
                 ImpressItemLeftList.Add(ImpressItemLeft);
             }
             UpdateSelect();
@@ -165,16 +165,16 @@ namespace com.game.module.FightAwake
             // spirit levels. With levels 3 and 4 (sum 7) and thresholds 1, 5, 10, level is 2, so
             // positions 1 to 3 (i up to 2) can show the mark.
             int level = 0;
-            int num = 0;
+            int levelSum = 0;
             for (int i = 0; i < Singleton<FightAwakeMode>.Instance.InfoList.Count; i++)
             {
-                num += Singleton<FightAwakeMode>.Instance.InfoList[i].lvl;
+                levelSum += Singleton<FightAwakeMode>.Instance.InfoList[i].lvl;
             }
             List<SysImprintingOpen> list = BaseDataMgr.instance.GetDataListByType<SysImprintingOpen>();
             int curLayer = Singleton<ClimbTowerMode>.Instance.GetCurLayer();
             for (int i = 0; i < list.Count; i++)
             {
-                if (num >= list[i].lvl)
+                if (levelSum >= list[i].lvl)
                 {
                     level++;
                 }
