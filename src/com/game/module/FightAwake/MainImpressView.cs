@@ -188,7 +188,7 @@ namespace com.game.module.FightAwake
         private bool isCanUp()
         {
             bool result = false;
-            bool flag = false;
+            bool found = false;
             for (int i = 0; i < Singleton<ImpressMode>.Instance.FightIdList.Count; i++)
             {
                 for (int j = 0; j < Singleton<ImpressMode>.Instance.FightIdList[i].imprint.Count; j++)
@@ -201,11 +201,11 @@ namespace com.game.module.FightAwake
                     if (Singleton<ImpressMode>.Instance.EssenceNum >= (long)((ulong)dataById.exp[Singleton<ImpressMode>.Instance.FightIdList[i].imprint[j].lvl - 1]))
                     {
                         result = true;
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
-                if (flag)
+                if (found)
                 {
                     break;
                 }
@@ -246,12 +246,12 @@ namespace com.game.module.FightAwake
         /// </summary>
         private int getCurNum()
         {
-            int num = 0;
+            int equippedCount = 0;
             for (int i = 0; i < Singleton<ImpressMode>.Instance.FightIdList.Count; i++)
             {
-                num += Singleton<ImpressMode>.Instance.FightIdList[i].imprint.Count;
+                equippedCount += Singleton<ImpressMode>.Instance.FightIdList[i].imprint.Count;
             }
-            return num;
+            return equippedCount;
         }
 
         /// <summary>
@@ -260,19 +260,19 @@ namespace com.game.module.FightAwake
         private uint GetMinExchange()
         {
             List<SysImprintingExchange> dataListByType = BaseDataMgr.instance.GetDataListByType<SysImprintingExchange>();
-            uint num = 0u;
+            uint minMaterial = 0u;
             if (dataListByType != null && dataListByType.Count > 0)
             {
-                num = dataListByType[0].material;
+                minMaterial = dataListByType[0].material;
                 for (int i = 0; i < dataListByType.Count; i++)
                 {
-                    if (dataListByType[i].material < num)
+                    if (dataListByType[i].material < minMaterial)
                     {
-                        num = dataListByType[i].material;
+                        minMaterial = dataListByType[i].material;
                     }
                 }
             }
-            return num;
+            return minMaterial;
         }
 
         /// <summary>
