@@ -204,16 +204,16 @@ namespace Com.Game.Module.FiveRefine
         /// </summary>
         public int GetDoubleSweepPirce2(List<PGoodsSimple> list)
         {
-            uint num = 0;
+            uint totalDiam = 0;
             SysPriceVo dataById = BaseDataMgr.instance.GetDataById<SysPriceVo>(0x1267);
             for (int i = 0; i < list.Count; i++)
             {
                 if (list[i].id != 900003)
                 {
-                    num += dataById.diam[this.RefineNum(list[i].id)] * list[i].count;
+                    totalDiam += dataById.diam[this.RefineNum(list[i].id)] * list[i].count;
                 }
             }
-            return Convert.ToInt32(Math.Round((double) ((num) / 10f), MidpointRounding.AwayFromZero));
+            return Convert.ToInt32(Math.Round((double) ((totalDiam) / 10f), MidpointRounding.AwayFromZero));
         }
 
         /// <summary>
