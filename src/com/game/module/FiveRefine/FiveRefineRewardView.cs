@@ -307,8 +307,8 @@ namespace Com.Game.Module.FiveRefine
             this.rewardList = msg.goods;
             this.txt1Str = LanguageManager.GetWord("FiveRefineRewardView_500") + "[1aba00]" + msg.cost + "[-]";
             // Wave text is green when every wave was cleared and red otherwise.
-            string str = (msg.info.wave >= msg.info.waveSum) ? "[1aba00]" : "[ee0001]";
-            this.txt2Str = LanguageManager.GetWord("FiveRefineRewardView_600") + str + msg.info.wave + "/" + msg.info.waveSum + "[-]";
+            string waveColor = (msg.info.wave >= msg.info.waveSum) ? "[1aba00]" : "[ee0001]";
+            this.txt2Str = LanguageManager.GetWord("FiveRefineRewardView_600") + waveColor + msg.info.wave + "/" + msg.info.waveSum + "[-]";
             this.doubleDiam = Singleton<FiveRefineMode>.Instance.GetDoubleSweepPirce2(this.rewardList);
             this.btnFreeCallBack = () => Singleton<FiveRefineMode>.Instance.GetReward(0);
             this.btnDoubleCallback = () => Singleton<FiveRefineMode>.Instance.GetReward(1);
