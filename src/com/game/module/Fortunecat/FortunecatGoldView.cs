@@ -250,12 +250,12 @@ namespace com.game.module.Fortunecat
     	    if (isPlaying) {
     	        return;
     	    }
-    	    int num = this.m_CurGoldRoulette.freeTimes + this.m_CurGoldRoulette.firstTimes + this.m_CurGoldRoulette.times;
-    	    num = num >= 10 ? 10 : num;
+    	    int spinCount = this.m_CurGoldRoulette.freeTimes + this.m_CurGoldRoulette.firstTimes + this.m_CurGoldRoulette.times;
+    	    spinCount = spinCount >= 10 ? 10 : spinCount;
                // The count is kept before the split, because OnDivine takes the total spins. It is
                // at most 10, so the byte cast cannot overflow.
-               int maxNum = num;
-    	    if (num <= 0) {
+               int maxNum = spinCount;
+    	    if (spinCount <= 0) {
     	        ConfirmMgr.Instance.ShowCommonAlert(LanguageManager.GetWord("FortunecatGoldView_500"), "OK_CANCEL", delegate () {
     	            ViewManager.CloseAllView(false);
     	            Singleton<com.game.module.Mall.MallMainView>.Instance.OpenView();
@@ -268,17 +268,17 @@ namespace com.game.module.Fortunecat
                      // Splits the capped count across the three pools, in order free, first-price,
                      // normal. With free 2, first 3, normal 20: the count is capped to 10, minus 2
                      // free leaves 8, so numfirst = 3 and numnormal = 5.
-                     if(num>this.m_CurGoldRoulette.freeTimes){
-                         num -= this.m_CurGoldRoulette.freeTimes;
+                     if(spinCount>this.m_CurGoldRoulette.freeTimes){
+                         spinCount -= this.m_CurGoldRoulette.freeTimes;
                      } else {
-                         num = 0;
+                         spinCount = 0;
                      }
-    	    if (num < this.m_CurGoldRoulette.firstTimes) {
-    	        numfirst = num;
+    	    if (spinCount < this.m_CurGoldRoulette.firstTimes) {
+    	        numfirst = spinCount;
     	    } else {
-                         num -= this.m_CurGoldRoulette.firstTimes;
+                         spinCount -= this.m_CurGoldRoulette.firstTimes;
     	        numfirst = this.m_CurGoldRoulette.firstTimes;
-    	        numnormal = num;
+    	        numnormal = spinCount;
     	    }
 
     	    var showTips = LanguageManager.GetWord("FortunecatGoldView_700");
@@ -582,8 +582,8 @@ namespace com.game.module.Fortunecat
     	        string drawid = "[f96900]" + logVo.goodsId + LanguageManager.GetWord("FortunecatGoldView_1300");
     	        // multi is stored in units of 1/10000, e.g. 15000 shows as 1.5.
     	        string bonus = "[f96900]" + (float)logVo.multi / 10000 + "[-]";
-    	        string num = "[f96900]" + logVo.num + BaseDataMgr.instance.GetDataById<SysItemVo>(logVo.goodsId).name + "[-]";
-                 t.GetComponent<UILabel>().text = com.game.consts.ColorConst.Color9Text(string.Format(LanguageManager.GetWord("FortunecatGoldView_1400"), name, drawid, bonus, num));
+    	        string itemText = "[f96900]" + logVo.num + BaseDataMgr.instance.GetDataById<SysItemVo>(logVo.goodsId).name + "[-]";
+                 t.GetComponent<UILabel>().text = com.game.consts.ColorConst.Color9Text(string.Format(LanguageManager.GetWord("FortunecatGoldView_1400"), name, drawid, bonus, itemText));
             }
 
     	    table.Reposition();
