@@ -447,11 +447,11 @@ namespace com.game.module.Fortunecat
 				for(int i = 0; i < reward.Count; ++i)
 				{
 					addGold = addGold + reward[i].count;
-					GameObject obj = FindChild("icon/" + i);
+					GameObject icon = FindChild("icon/" + i);
 					// Only the first icon is shown here. Each finished tween in playing() reveals
 					// the next one.
-					obj.SetActive(i == 0);
-					ItemContainer itc = obj.AddMissingComponent<ItemContainer>().initContainer();
+					icon.SetActive(i == 0);
+					ItemContainer itc = icon.AddMissingComponent<ItemContainer>().initContainer();
 					uint id = reward[i].id;
 					uint count = reward[i].count;
 					bool isTrump = GoodsConst.IsTrump(id);
@@ -460,7 +460,7 @@ namespace com.game.module.Fortunecat
 					itc.SetBind(reward[i].bind);
 					itc.setItemCount(isTrump ? 0 : count, false, false, null);
 					itc.updateGoodsSprite(true);
-					TweenPosition tp = obj.GetComponent<TweenPosition>();
+					TweenPosition tp = icon.GetComponent<TweenPosition>();
 					// Rewinds the tween so a repeated draw replays the fly-in from the start.
 					tp.ResetToBeginning();
 					tp.PlayForward();
@@ -468,8 +468,8 @@ namespace com.game.module.Fortunecat
 				// Hides the unused slots when fewer than ten items were won.
 				for(int i = reward.Count; i < 10; ++i)
 				{
-					GameObject obj = FindChild("icon/" + i);
-					obj.SetActive(false);
+					GameObject icon = FindChild("icon/" + i);
+					icon.SetActive(false);
 				}
 				foreach(PGoodsSimple pg in Singleton<FortunecatMode>.Instance.m_LuckyGoldRoulette.blessReward)
 				{
