@@ -1440,8 +1440,8 @@ namespace Com.Game.Module.Friend
                             }
                             else
                             {
-                                string str = string.Format(LanguageManager.GetWord("PrivateChatView_700"), data.fightpoint);
-                                desclbl.text = isOn ? string.Format("[7c7c7c]{0}[-]", str) : string.Format("[7c7c7c]{0}[-]", str);
+                                string fightPointText = string.Format(LanguageManager.GetWord("PrivateChatView_700"), data.fightpoint);
+                                desclbl.text = isOn ? string.Format("[7c7c7c]{0}[-]", fightPointText) : string.Format("[7c7c7c]{0}[-]", fightPointText);
                             }
                             break;
                         case 2:
@@ -1454,8 +1454,8 @@ namespace Com.Game.Module.Friend
                             }
                             else
                             {
-                                string str = string.Format(LanguageManager.GetWord("PrivateChatView_1000"), data.fightpoint);
-                                desclbl.text = isOn ? string.Format("[7c7c7c]{0}[-]", str) : string.Format("[7c7c7c]{0}[-]", str);
+                                string fightPointText = string.Format(LanguageManager.GetWord("PrivateChatView_1000"), data.fightpoint);
+                                desclbl.text = isOn ? string.Format("[7c7c7c]{0}[-]", fightPointText) : string.Format("[7c7c7c]{0}[-]", fightPointText);
                             }
                             break;
                         default:
