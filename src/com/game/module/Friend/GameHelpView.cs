@@ -145,27 +145,27 @@ namespace Com.Game.Module.Friend
 
         void OnSendClick(GameObject go)
         {
-            string text = inp_msg.value;
-            text = text.Trim();
+            string content = inp_msg.value;
+            content = content.Trim();
 
             // At least two UTF-8 bytes are required, so one ASCII character is refused while one
             // CJK character is accepted.
-            int length = UTF8Encoding.Default.GetBytes(text).Length;
+            int length = UTF8Encoding.Default.GetBytes(content).Length;
             if (length < 2)
             {
                 MessageManager.Show(LanguageManager.GetWord("GameHelpView_100"));
                 return;
             }
 
-            if (string.Empty == text)
+            if (string.Empty == content)
             {
                 inp_msg.value = string.Empty;
                 return;
             }
 
-            text = Singleton<ChatView>.Instance.FilterContent(text);
+            content = Singleton<ChatView>.Instance.FilterContent(content);
             var _PrivChatRecord = new PrivChatRecord();
-            _PrivChatRecord.content = text;
+            _PrivChatRecord.content = content;
             _PrivChatRecord.isRead = true;
             _PrivChatRecord.isSelf = true;
             _PrivChatRecord.time = com.game.module.SystemData.ServerTime.Instance.Timestamp;
