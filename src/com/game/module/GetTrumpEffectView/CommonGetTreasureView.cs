@@ -365,15 +365,15 @@ namespace com.game.module.GetTrumpEffectView
                 this.trumpItem.gameObject.SetActive(false);
                 SysShiShenVo shiShenVo = BaseDataMgr.instance.GetDataById<SysShiShenVo>(this.gamiLv);
                 this.txtName.text = shiShenVo.name;
-                string str = shiShenVo.display.ToString();
+                string displayId = shiShenVo.display.ToString();
                 // uint.Parse throws if display is not numeric.
-                if (D_GamiIDList.Contains(uint.Parse(str)))
+                if (D_GamiIDList.Contains(uint.Parse(displayId)))
                 {
-                    EffectMgr.Instance.CreateUIEffect(str, Vector3.zero, null, false, new com.game.module.effect.Effect.EffectCreateCallback(this.EffectCreateCallBack2), false, false, false, false, true, true);
+                    EffectMgr.Instance.CreateUIEffect(displayId, Vector3.zero, null, false, new com.game.module.effect.Effect.EffectCreateCallback(this.EffectCreateCallBack2), false, false, false, false, true, true);
                 }
                 else
                 {
-                    EffectMgr.Instance.CreateUIEffect(str, Vector3.zero, null, false, new com.game.module.effect.Effect.EffectCreateCallback(this.EffectCreateCallBack), false, false, false, false, true, true);
+                    EffectMgr.Instance.CreateUIEffect(displayId, Vector3.zero, null, false, new com.game.module.effect.Effect.EffectCreateCallback(this.EffectCreateCallBack), false, false, false, false, true, true);
                 }
                 this.curTreasureType = TreasureType.outlook;
             }
