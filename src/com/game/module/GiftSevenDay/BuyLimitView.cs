@@ -298,9 +298,9 @@ namespace com.game.module.GiftSevenDay
                     if ((Singleton<MallMode>.Instance.BuyTargetBoxList != null) && (Singleton<MallMode>.Instance.BuyTargetBoxList.Count > 0))
                     {
                         List<PBuyTarget> buyTargetBoxList = Singleton<MallMode>.Instance.BuyTargetBoxList;
-                        float num = 0f;
-                        num = Singleton<MallMode>.Instance.CurLivenessValue;
-                        this.slider.value = ((float) num) / (buyTargetBoxList[buyTargetBoxList.Count - 1].id);
+                        float livenessValue = 0f;
+                        livenessValue = Singleton<MallMode>.Instance.CurLivenessValue;
+                        this.slider.value = ((float) livenessValue) / (buyTargetBoxList[buyTargetBoxList.Count - 1].id);
                     }
                     // false means the boxes already exist, so they are looked up by their id names
                     // rather than built from the "0" template.
@@ -560,8 +560,8 @@ namespace com.game.module.GiftSevenDay
             {
                 // The box's name is its target id, which is narrowed to a byte for the reward
                 // request.
-                int num = int.Parse(obj.name);
-                Singleton<MallMode>.Instance.ApplyGetBuyReward((byte) num);
+                int targetId = int.Parse(obj.name);
+                Singleton<MallMode>.Instance.ApplyGetBuyReward((byte) targetId);
             }
         }
 
@@ -747,7 +747,7 @@ namespace com.game.module.GiftSevenDay
                 PBuyTarget target = Singleton<MallMode>.Instance.BuyTargetBoxList.Find(p => p.id == (byte) le);
                 // Claimable only when the liveness has reached this box's id and its state is
                 // still 0. State 1 shows the opened sprite.
-                bool flag = (le <= Singleton<MallMode>.Instance.CurLivenessValue) && (target.state == 0);
+                bool canClaim = (le <= Singleton<MallMode>.Instance.CurLivenessValue) && (target.state == 0);
                 UISprite boxClose = NGUITools.FindInChild<UISprite>(box, "bg");
                 UISprite boxOpen = NGUITools.FindInChild<UISprite>(box, "ht");
                 if (target.state == 1)
@@ -765,7 +765,7 @@ namespace com.game.module.GiftSevenDay
                 GameObject effect = NGUITools.FindChild(box, 30018.ToString());
                 // A claimable box pulses, shows its glow effect, and claims the reward on click.
                 // The sprite swap on click happens before the server replies.
-                if (flag)
+                if (canClaim)
                 {
                     if ((tsc != null) && (tpl != null))
                     {
