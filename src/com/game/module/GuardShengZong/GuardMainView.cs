@@ -325,13 +325,13 @@ namespace Com.Game.Module.GuardShengZong
             }
             else
             {
-                int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100238, -1);
+                int bagCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100238, -1);
                 // A sweep costs 5 of item 100238. When fewer are in the bag, the auto-buy offer is
                 // for exactly the shortfall, for example 2 in the bag means buying 3, and the
                 // sweep runs after the purchase.
-                if (num < 5)
+                if (bagCount < 5)
                 {
-                    Singleton<com.game.module.Mall.MallMode>.Instance.ShowAutoBuyViewSangDang(100238, "sangdang" + 100238, true, () => this.ConfrimSweep(), null, (uint) (5 - num));
+                    Singleton<com.game.module.Mall.MallMode>.Instance.ShowAutoBuyViewSangDang(100238, "sangdang" + 100238, true, () => this.ConfrimSweep(), null, (uint) (5 - bagCount));
                 }
                 else
                 {
