@@ -113,7 +113,7 @@ namespace com.game.module.GuardSprite
 		private void UpdateActiveLab(bool gray = false)
 		{
 			int[][] attrs = com.game.utils.StringUtils.GetArrayStringToInt2(guardVO.attr);
-			string text = string.Empty;
+			string attrText = string.Empty;
 			string color = "[1aba00]";
 			if (gray)
 			{
@@ -122,13 +122,13 @@ namespace com.game.module.GuardSprite
 			foreach (int[] attr in attrs)
 			{
 				string name = VoUtils.GetRoleAttr(attr[0]) + " +";
-				if (!string.IsNullOrEmpty(text))
+				if (!string.IsNullOrEmpty(attrText))
 				{
-					text += "\n";
+					attrText += "\n";
 				}
-				text = text + name + color + VoUtils.GetAttrValueStr((AttrAddType)attr[1], attr[2], com.game.vo.MeVo.instance.Level, (Assets.Scripts.com.game.consts.PropertyConst)attr[0]) + "[-]";
+				attrText = attrText + name + color + VoUtils.GetAttrValueStr((AttrAddType)attr[1], attr[2], com.game.vo.MeVo.instance.Level, (Assets.Scripts.com.game.consts.PropertyConst)attr[0]) + "[-]";
 			}
-			lab_activeAttr.text = gray ? color + text : text;
+			lab_activeAttr.text = gray ? color + attrText : attrText;
 		}
 		public void UpdateState()
 		{
