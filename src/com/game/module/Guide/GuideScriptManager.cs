@@ -260,13 +260,13 @@ namespace com.game.module.Guide
         {
             List<SysGuideVo> guideVoList = BaseDataMgr.instance.GetGuideVoList();
             bool result = false;
-            foreach (SysGuideVo current in guideVoList)
+            foreach (SysGuideVo guideVo in guideVoList)
             {
-                int[] arrayStringToInt = current.condition.GetArrayStringToInt();
-                if (current.trigger_type == (int)triggerType && Array.IndexOf(arrayStringToInt, (int)value) >= 0)
+                int[] arrayStringToInt = guideVo.condition.GetArrayStringToInt();
+                if (guideVo.trigger_type == (int)triggerType && Array.IndexOf(arrayStringToInt, (int)value) >= 0)
                 {
                     result = true;
-                    this.CurrentTriggeredGuideVo = current;
+                    this.CurrentTriggeredGuideVo = guideVo;
                 }
             }
             if (result)
