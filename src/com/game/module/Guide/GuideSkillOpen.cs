@@ -124,15 +124,15 @@ namespace com.game.module.Guide
             {
                 return;
             }
-            bool flag = this.IsSkillOpen(index);
+            bool isOpen = this.IsSkillOpen(index);
             if (copyPointMode.GetStarNum(mapId) > 0)
             {
-                if (!flag)
+                if (!isOpen)
                 {
                     this.SetSkillOpen(index, 1);
                 }
             }
-            else if (flag)
+            else if (isOpen)
             {
                 this.SetSkillOpen(index, 0);
             }
@@ -158,11 +158,11 @@ namespace com.game.module.Guide
         {
             if (MeVo.instance.FightAwakeList != null)
             {
-                foreach (PFightSpirit current in MeVo.instance.FightAwakeList)
+                foreach (PFightSpirit spirit in MeVo.instance.FightAwakeList)
                 {
-                    if (current.fsId == MeVo.instance.FightSpirit.fsId)
+                    if (spirit.fsId == MeVo.instance.FightSpirit.fsId)
                     {
-                        return current.lvl;
+                        return spirit.lvl;
                     }
                 }
             }
@@ -356,18 +356,18 @@ namespace com.game.module.Guide
             float nearestSqr = 1E+06f;
             IList<ActionDisplay> enemyDisplay = AppMap.Instance.me.Controller.SkillController.GetEnemyDisplay(null, false);
             int aliveCount = 0;
-            foreach (ActionDisplay current in enemyDisplay)
+            foreach (ActionDisplay enemy in enemyDisplay)
             {
-                if (!(current.Controller == null))
+                if (!(enemy.Controller == null))
                 {
-                    if (current.GetMeVoByType<BaseRoleVo>().CurHp != 0u)
+                    if (enemy.GetMeVoByType<BaseRoleVo>().CurHp != 0u)
                     {
                         aliveCount++;
-                        Vector3 vector = current.Controller.transform.position - AppMap.Instance.me.Controller.transform.position;
+                        Vector3 vector = enemy.Controller.transform.position - AppMap.Instance.me.Controller.transform.position;
                         float sqrMagnitude = vector.sqrMagnitude;
                         if (sqrMagnitude < nearestSqr)
                         {
-                            result = current;
+                            result = enemy;
                             nearestSqr = sqrMagnitude;
                         }
                     }
