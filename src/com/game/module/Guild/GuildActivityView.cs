@@ -84,11 +84,11 @@ namespace Com.Game.Module.Guild
                 return;
             }
             int count = itemList.Count;
-            int num = guildList.Count;
+            int activityCount = guildList.Count;
 
             // New rows are created only for the shortfall. Rows are never destroyed, so when the
             // list shrinks the extra rows are hidden further down.
-            for (int i = 0; i < num - count; i++)
+            for (int i = 0; i < activityCount - count; i++)
             {
                 GameObject go = GameObject.Instantiate(itemObj);
                 GuildActivityItem item = new GuildActivityItem();
@@ -106,7 +106,7 @@ namespace Com.Game.Module.Guild
 
             for (int i = 0; i < itemList.Count; i++)
             {
-                if (i < num)
+                if (i < activityCount)
                 {
                     itemList[i].SetInfo(guildList[i]);
                 }
