@@ -154,8 +154,8 @@ namespace Com.Game.Module.Guild
             feedObjs = new List<GameObject>();
             for (int i = 1; i <= 3; i++)
             {
-                GameObject obj = FindChild("feed/" + i);
-                feedObjs.Add(obj);
+                GameObject feedObj = FindChild("feed/" + i);
+                feedObjs.Add(feedObj);
             }
 
             btn_GoodsFeed = FindInChild<Button>("feed/4/btn_learn");
