@@ -67,15 +67,15 @@ namespace Com.Game.Module.Guild
         private void UpdateBenefitItem(uint Id)
         {
             SysGuildListVo dataById = BaseDataMgr.instance.GetDataById<SysGuildListVo>(Id);
-            int num = 0;
-            while (num < this.itemList.Count)
+            int index = 0;
+            while (index < this.itemList.Count)
             {
-                if ((this.itemList[num].memberInfo.id == Id) && this.itemList[num].guildMemberGameObejct.activeSelf)
+                if ((this.itemList[index].memberInfo.id == Id) && this.itemList[index].guildMemberGameObejct.activeSelf)
                 {
-                    this.itemList[num].SetInfo(dataById);
+                    this.itemList[index].SetInfo(dataById);
                     break;
                 }
-                num++;
+                index++;
             }
         }
 
