@@ -74,8 +74,8 @@ namespace Com.Game.Module.Guild.GuildBoss
             items = new List<ItemContainer>();
             for (int i = 1; i <= 4; i++)
             {
-                GameObject obj = FindChild("part_1/item" + i);
-                ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(obj);
+                GameObject slotObj = FindChild("part_1/item" + i);
+                ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(slotObj);
                 item.initContainer();
                 items.Add(item);
                 // The four reward slots are shrunk to 40% to fit the panel.
