@@ -158,9 +158,9 @@ public class GuildBossItem : MonoBehaviour
             this.shade.SetActive(true);
             this.labCond.text = "[000000]" + LanguageManager.GetWord("GuildBossItem_300", new object[0]) + "[-][ff0000]" + this.GuildBossVo.active_value + "[-][000000]" + LanguageManager.GetWord("GuildBossItem_400", new object[0]) + "[-]";
             // Only members with guild permission see the open button. Everyone else sees the lock.
-            bool flag = Singleton<GuildMode>.Instance.CheckPermission();
-            this.lockObj.SetActive(!flag);
-            this.btnOpen.SetActive(flag);
+            bool hasPermission = Singleton<GuildMode>.Instance.CheckPermission();
+            this.lockObj.SetActive(!hasPermission);
+            this.btnOpen.SetActive(hasPermission);
             // Among locked cards, only the one for the current map can be opened. Later bosses
             // show a grayed, disabled button.
             bool flag2 = Singleton<GuildBossMode>.Instance.MapId == vo.map;
@@ -252,12 +252,12 @@ public class GuildBossItem : MonoBehaviour
             // Viewport x is shifted so that 0 is screen centre. The model is visible only from the
             // left edge to 0.4 right of centre, which hides models of cards scrolled out.
             Vector3 position = this.uiCamera.WorldToViewportPoint(base.transform.position);
-            float num = position.x - 0.5f;
-            bool flag = (this.display != null) && ((this.display.GoBase != null) && this.display.GoBase.activeInHierarchy);
+            float offsetX = position.x - 0.5f;
+            bool wasActive = (this.display != null) && ((this.display.GoBase != null) && this.display.GoBase.activeInHierarchy);
             // While the enter view is open, the visibility is left as it was.
             if ((this.display != null) && ((this.display.GoBase != null) && !Singleton<GuildBossEnterView>.Instance.IsOpened))
             {
-                this.display.GoBase.SetActive((num >= -0.5f) && (num <= 0.4f));
+                this.display.GoBase.SetActive((offsetX >= -0.5f) && (offsetX <= 0.4f));
             }
             // The model of a beaten boss is forced to its die pose whenever it is not already in
             // state 11, or when its activity changed this frame. This holds the pose after it is
@@ -272,7 +272,7 @@ public class GuildBossItem : MonoBehaviour
                 {
                     int state = this.display.Controller.ACTControler.State;
                     bool activeSelf = this.display.GoBase.activeSelf;
-                    if ((state != 11) || (flag != activeSelf))
+                    if ((state != 11) || (wasActive != activeSelf))
                     {
                         this.display.Controller.ACTControler.SetImmediately("die");
                     }
