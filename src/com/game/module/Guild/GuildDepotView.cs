@@ -339,8 +339,8 @@ namespace Com.Game.Module.Guild
             SysItemVo item = BaseDataMgr.instance.GetDataById<SysItemVo>(pItem.goodsId);
             Debug.LogWarning("haha:" + item.color);
             // Item colors are 1-based, so color 1 uses ColorStrings[0].
-            string text = ColorUtils.ColorStrings[item.color - 1] + "{0}[-]";
-            labName.text = string.Format(text, item.name);
+            string nameFormat = ColorUtils.ColorStrings[item.color - 1] + "{0}[-]";
+            labName.text = string.Format(nameFormat, item.name);
             labTip.text = item.desc;
             labNum.text = string.Format("[9c8775]" + LanguageManager.GetWord("GuildDepotView_400") + "[-][5e4641]", pItem.auctionNum);
             labBaseValue.text = item.min_price.ToString();
