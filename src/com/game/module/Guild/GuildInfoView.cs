@@ -82,8 +82,8 @@ namespace Com.Game.Module.Guild
                         // chars in the English version and 2–7 otherwise, with both ends included.
                         changeNameButton.onClick = (go) =>
                         {
-                                string str = changeNameInput.label.text.Trim();
-                                string strLength = str;
+                                string newName = changeNameInput.label.text.Trim();
+                                string strLength = newName;
                                 int strLgt = strLength.Length;
                                 int minlgt = GameConst.IsEnglishVer() ? 3 : 2;
                                 int maxlgt = GameConst.IsEnglishVer() ? 15 : 7;
@@ -96,7 +96,7 @@ namespace Com.Game.Module.Guild
 
                                 // A name that hits the filter clears the input and keeps the panel
                                 // open. Otherwise the panel closes and the rename request is sent.
-                                if (Singleton<Com.Game.Module.Chat.ChatView>.Instance.ContainsFilterName(str))
+                                if (Singleton<Com.Game.Module.Chat.ChatView>.Instance.ContainsFilterName(newName))
                                 {
                                         MessageManager.Show(LanguageManager.GetWord("GuildView_1000"));
                                         changeNameInput.label.text = String.Empty;
