@@ -435,15 +435,15 @@ namespace Com.Game.Module.Guild
 			// below.
 			for (int i = 0; i < target - cur; i++)
 			{
-				GameObject obj = UnityEngine.Object.Instantiate(memberItemObj);
-				obj.name = memberItemObj.name;
-				obj.transform.parent = memberItemObj.transform.parent.transform;
-				obj.transform.localPosition = Vector3.zero;
-				obj.transform.localRotation = Quaternion.identity;
-				obj.transform.localScale = Vector3.one;
-				NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
+				GameObject clone = UnityEngine.Object.Instantiate(memberItemObj);
+				clone.name = memberItemObj.name;
+				clone.transform.parent = memberItemObj.transform.parent.transform;
+				clone.transform.localPosition = Vector3.zero;
+				clone.transform.localRotation = Quaternion.identity;
+				clone.transform.localScale = Vector3.one;
+				NGUITools.SetLayer(clone, LayerMask.NameToLayer("NGUI"));
 				GuildMemberItem item = new GuildMemberItem();
-				item.Init(obj);
+				item.Init(clone);
 				memberItemList.Add(item);
 			}
 
@@ -551,15 +551,15 @@ namespace Com.Game.Module.Guild
 			// target.
 			for (int i = 0; i < cur - target; i++)
 			{
-				GameObject obj = UnityEngine.Object.Instantiate(applyItemObj);
+				GameObject clone = UnityEngine.Object.Instantiate(applyItemObj);
 				GuildApplyItem item = new GuildApplyItem();
-				item.Init(obj);
-				obj.name = applyItemObj.name;
-				obj.transform.parent = applyItemObj.transform.parent.transform;
-				obj.transform.localPosition = Vector3.zero;
-				obj.transform.localRotation = Quaternion.identity;
-				obj.transform.localScale = Vector3.one;
-				NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
+				item.Init(clone);
+				clone.name = applyItemObj.name;
+				clone.transform.parent = applyItemObj.transform.parent.transform;
+				clone.transform.localPosition = Vector3.zero;
+				clone.transform.localRotation = Quaternion.identity;
+				clone.transform.localScale = Vector3.one;
+				NGUITools.SetLayer(clone, LayerMask.NameToLayer("NGUI"));
 
 				applyItemList.Add(item);
 			}
@@ -668,15 +668,15 @@ namespace Com.Game.Module.Guild
 			int cur = data.list.Count;
 			for (int i = 0; i < cur - target; i++)
 			{
-				GameObject obj = UnityEngine.Object.Instantiate(logItemObj);
-				obj.name = logItemObj.name;
-				obj.transform.parent = logItemObj.transform.parent.transform;
-				obj.transform.localPosition = Vector3.zero;
-				obj.transform.localRotation = Quaternion.identity;
-				obj.transform.localScale = Vector3.one;
-				NGUITools.SetLayer(obj, LayerMask.NameToLayer("NGUI"));
+				GameObject clone = UnityEngine.Object.Instantiate(logItemObj);
+				clone.name = logItemObj.name;
+				clone.transform.parent = logItemObj.transform.parent.transform;
+				clone.transform.localPosition = Vector3.zero;
+				clone.transform.localRotation = Quaternion.identity;
+				clone.transform.localScale = Vector3.one;
+				NGUITools.SetLayer(clone, LayerMask.NameToLayer("NGUI"));
 
-				logItemList.Add(obj);
+				logItemList.Add(clone);
 			}
 
 
