@@ -858,15 +858,15 @@ namespace Com.Game.Module.Guild
             {
                 return 0;
             }
-            uint num = 0;
+            uint total = 0;
             for (int i = 0; i < DepotItems.Count; i++)
             {
                 if (DepotItems[i].goodsId == goodsId)
                 {
-                    num += DepotItems[i].num;
+                    total += DepotItems[i].num;
                 }
             }
-            return num;
+            return total;
         }
 
         /// <summary>
