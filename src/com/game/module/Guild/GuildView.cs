@@ -111,11 +111,11 @@ namespace Com.Game.Module.Guild {
         /// </summary>
         private void TabViewOnClick()
         {
-            UIToggle current = UIToggle.current;
+            UIToggle toggle = UIToggle.current;
             // UIToggle.current is the toggle whose change is firing right now.
             if (UIToggle.current.Equals(this.togInfo))
             {
-                if (!current.value)
+                if (!toggle.value)
                 {
                     Singleton<GuildInfoView>.Instance.CloseView();
                 }
@@ -126,7 +126,7 @@ namespace Com.Game.Module.Guild {
             }
             else if (UIToggle.current.Equals(this.togMember))
             {
-                if (!current.value)
+                if (!toggle.value)
                 {
                     Singleton<GuildMemberView>.Instance.CloseView();
                 }
@@ -137,7 +137,7 @@ namespace Com.Game.Module.Guild {
             }
             else if (UIToggle.current.Equals(this.togBenefit))
             {
-                if (!current.value)
+                if (!toggle.value)
                 {
                     Singleton<GuildBenefitView>.Instance.CloseView();
                 }
@@ -148,7 +148,7 @@ namespace Com.Game.Module.Guild {
             }
             else if (UIToggle.current.Equals(this.togActivity))
             {
-                if (!current.value)
+                if (!toggle.value)
                 {
                     Singleton<GuildActivityView>.Instance.CloseView();
                 }
