@@ -302,8 +302,8 @@ namespace com.game.module.GuildSiege
 					this.m_NpcDisplay.GoBase.transform.localRotation = Quaternion.AngleAxis(npcVoById.towards, Vector3.up);
 					// Uniform scale from the table. For example, a model_ratio of 2 gives a
 					// localScale of (2, 2, 2).
-					float num = npcVoById.model_ratio;
-					this.m_NpcDisplay.GoBase.transform.localScale = new Vector3(num, num, num);
+					float scale = npcVoById.model_ratio;
+					this.m_NpcDisplay.GoBase.transform.localScale = new Vector3(scale, scale, scale);
 				}
 			};
 			com.elrinia.bases.display.character.DisplayCreater.CreateNpc(vo);
