@@ -155,19 +155,19 @@ namespace com.game.module.GuildSlay
 		{
 			// One hit effect per attack type. An attack message of type N plays effects[N - 1], so
 			// the order here must match the server's type numbering.
-			uint[] array = new uint[]
+			uint[] effectIds = new uint[]
 			{
 				10041u,
 				20041u,
 				30141u
 			};
-			this.effects = new GameObject[array.Length];
+			this.effects = new GameObject[effectIds.Length];
 			// The callback keeps its own copy, index, because the shared loop variable i may have
 			// changed by the time an asynchronous load finishes.
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < effectIds.Length; i++)
 			{
 				int index = i + 1;
-				AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetSkillEffectUrl(array[i].ToString()), delegate(GameObject obj)
+				AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetSkillEffectUrl(effectIds[i].ToString()), delegate(GameObject obj)
 				{
 					// The view may be destroyed before the asset arrives. In that case nothing is
 					// attached.
@@ -180,7 +180,7 @@ namespace com.game.module.GuildSlay
 					obj = UnityEngine.Object.Instantiate(obj);
 					if (index - 1 != 3)
 					{
-						CommonEffectControler.DoGameObject(obj, UrlUtils.GetSkillEffectUrl(array[index - 1].ToString()));
+						CommonEffectControler.DoGameObject(obj, UrlUtils.GetSkillEffectUrl(effectIds[index - 1].ToString()));
 					}
 					NGUITools.SetLayer(obj, LayerMask.NameToLayer("TopUI"));
 					// The effect's name is its 1-based attack type.
@@ -352,14 +352,14 @@ namespace com.game.module.GuildSlay
 		private void OnAdd(GameObject go)
 		{
 			SysPriceVo dataById = BaseDataMgr.instance.GetDataById<SysPriceVo>(4797u);
-			int num = Singleton<GuildSlayMode>.Instance.BuyRoundTimes;
+			int priceIndex = Singleton<GuildSlayMode>.Instance.BuyRoundTimes;
 			// The price list is indexed by the number of purchases made. Once that count passes
 			// the list, the last price is used for every further purchase.
-			if (num >= dataById.diam.Length)
+			if (priceIndex >= dataById.diam.Length)
 			{
-				num = dataById.diam.Length - 1;
+				priceIndex = dataById.diam.Length - 1;
 			}
-			ConfirmMgr.Instance.ShowOkCancelAlert2(string.Format(LanguageManager.GetWord("GuildSlayFightView_200"), Singleton<GuildSlayMode>.Instance.BuyRoundTimes + 1, dataById.diam[num]), "GUILD_GUILDSLAY_BUYROUNDTIMES", delegate
+			ConfirmMgr.Instance.ShowOkCancelAlert2(string.Format(LanguageManager.GetWord("GuildSlayFightView_200"), Singleton<GuildSlayMode>.Instance.BuyRoundTimes + 1, dataById.diam[priceIndex]), "GUILD_GUILDSLAY_BUYROUNDTIMES", delegate
 			{
 				Singleton<WaitingView>.Instance.OpenView();
 				Singleton<GuildSlayControl>.Instance.BuyRoundTimes();
@@ -401,9 +401,9 @@ namespace com.game.module.GuildSlay
 				float value = hpMsg.hp / (float)hpMsg.hpFull;
 				this.sliderHp.value = value;
 				this.sliderHp1.value = value;
-				string text = this.sliderHp.value.ToString("0%");
-				this.labHp.text = text;
-				this.labHp1.text = text;
+				string hpText = this.sliderHp.value.ToString("0%");
+				this.labHp.text = hpText;
+				this.labHp1.text = hpText;
 			}
 			else if (code == 5)
 			{
@@ -472,10 +472,10 @@ namespace com.game.module.GuildSlay
 		{
 			// Counts down against the real-time clock, so pausing or time scaling does not affect
 			// it. Once the count goes negative, the label keeps its last value.
-			int num = (int)(Singleton<GuildSlayMode>.Instance.CountdownTime - Time.realtimeSinceStartup);
-			if (num >= 0)
+			int secondsLeft = (int)(Singleton<GuildSlayMode>.Instance.CountdownTime - Time.realtimeSinceStartup);
+			if (secondsLeft >= 0)
 			{
-				this.labTime.text = TimeUtil.GetCountdown(num);
+				this.labTime.text = TimeUtil.GetCountdown(secondsLeft);
 			}
 		}
 
