@@ -449,18 +449,18 @@ namespace com.game.module.IWantStrong
             // 在SysUpgrade表基础上根据SysDailyActivity表给出次数提示
             List<SysUpgrade> itemData = BaseDataMgr.instance.GetDataListByType<SysUpgrade>();
             itemData.Sort(SortUtils.SortListSysUpgrade);   //排序
-            int num = 0;
+            int childIndex = 0;
             foreach (var item in itemData)
             {
                 GameObject childObj;
-                if (num >= lvlandGoldItems.Count)
+                if (childIndex >= lvlandGoldItems.Count)
                 {
                     childObj = NGUITools.AddChild(grid.gameObject, lvlAndMoneyItem);
                     lvlandGoldItems.Add(childObj);
                 }
                 else
                 {
-                    childObj = lvlandGoldItems[num];
+                    childObj = lvlandGoldItems[childIndex];
                 }
                 childObj.SetActive(true);
                 NGUITools.FindInChild<UILabel>(childObj, "name").text = item.name;
@@ -505,7 +505,7 @@ namespace com.game.module.IWantStrong
                 // number.
                 SetStar(childObj, int.Parse(item.star));
 
-                num += 1;
+                childIndex += 1;
             }
 
             // 隐藏多余的item
@@ -586,25 +586,25 @@ namespace com.game.module.IWantStrong
         private void ShowLvlAndGoldItem(List<GuideSourceItemVO> voList, uint goodsID)
         {
             if (voList == null) return;
-            int num = 0;
+            int childIndex = 0;
             foreach (var item in voList)
             {
                 // A per-entry copy, so each click lambda indexes its own element of voList.
-                int index = num;
+                int index = childIndex;
                 // The item id goes through a string and is parsed as uint. GetDataById must return
                 // a row here, because guildLimitVo is used without a null check.
                 SysGuideLimitVo guildLimitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>(uint.Parse(item.id.ToString()));
                 if (GameConfig.FuncMode == FUNCTION_MODE.TW_CHECK && guildLimitVo.ID == 15) continue;
                 int panelId = (int)item.id;
                 GameObject childObj;
-                if (num >= lvlandGoldItems.Count)
+                if (childIndex >= lvlandGoldItems.Count)
                 {
                     childObj = NGUITools.AddChild(grid.gameObject, lvlAndMoneyItem);
                     lvlandGoldItems.Add(childObj);
                 }
                 else
                 {
-                    childObj = lvlandGoldItems[num];
+                    childObj = lvlandGoldItems[childIndex];
                 }
                 childObj.SetActive(true);
                 NGUITools.FindInChild<UILabel>(childObj, "name").text = guildLimitVo.name;
@@ -630,7 +630,7 @@ namespace com.game.module.IWantStrong
                     Singleton<CommonMode>.Instance.OpenGoodsGuidePanel(panelId, null, goodsID, voList[index]);
                 };
                 SetStar(childObj, item.star);
-                num++;
+                childIndex++;
             }
 
             // 隐藏多余的item
