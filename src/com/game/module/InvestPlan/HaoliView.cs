@@ -76,8 +76,8 @@ namespace com.game.module.InvestPlan
 			this.labName.text = this.productName;
 			// This is clamped so that a count above the limit shows 0 left rather than a negative
 			// number. For example, limit 3 and count 5 gives 0.
-			int num = Math.Max(0, data.limit - data.count);
-			this.labNumTip.text = string.Format(LanguageManager.GetWord("HaoliItem_400"), data.vip, num, data.limit);
+			int remaining = Math.Max(0, data.limit - data.count);
+			this.labNumTip.text = string.Format(LanguageManager.GetWord("HaoliItem_400"), data.vip, remaining, data.limit);
 			// A sold-out row disables the button. Its label text is the same on every branch, and
 			// only isEnabled and the colour differ.
 			if (data.count >= data.limit)
@@ -191,8 +191,8 @@ namespace com.game.module.InvestPlan
 							CommonEffectControler.DoGameObject(gameObject, assetUrl);
 							// The effect is put on the layer that draws over the slot's own layer.
 							// Without this it would be culled by a different camera.
-							string text = LayerMask.LayerToName(item.gameObject.layer);
-							if (text == "NGUI")
+							string layerName = LayerMask.LayerToName(item.gameObject.layer);
+							if (layerName == "NGUI")
 							{
 								NGUITools.SetLayer(gameObject, LayerMask.NameToLayer("Viewport"));
 							}
@@ -466,12 +466,12 @@ namespace com.game.module.InvestPlan
 		/// </summary>
 		private int SortToggleList2(PSuperGiftData a, PSuperGiftData b)
 		{
-			int num = (b.state == 1).CompareTo(a.state == 1);
-			if (num == 0)
+			int result = (b.state == 1).CompareTo(a.state == 1);
+			if (result == 0)
 			{
-				num = a.value.CompareTo(b.value);
+				result = a.value.CompareTo(b.value);
 			}
-			return num;
+			return result;
 		}
 
 		public override void RegisterUpdateHandler()
