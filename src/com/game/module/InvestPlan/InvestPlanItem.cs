@@ -61,11 +61,11 @@ public class InvestPlanItem
         //任务未完成，并且购买基金
         if (Singleton<InvestPlanView>.Instance.hasBuy && planInfo.plan < planInfo.need[1])
         {
-            string num = "(" + planInfo.plan + "/" + planInfo.need[1] + ")";
+            string progress = "(" + planInfo.plan + "/" + planInfo.need[1] + ")";
             // Inside this branch plan < need[1] always holds, so the colour is always the second
             // one.
             string colorKey = planInfo.plan >= planInfo.need[1] ? "[1aba00]" : "[FED600]";
-            add = colorKey + num + "[-]";
+            add = colorKey + progress + "[-]";
         }
         labCondition.text = planInfo.des_b + add;
         labInfo.text = planInfo.des_a;
