@@ -166,19 +166,19 @@ namespace com.game.module.InvestPlan
                     vo1.planId = (ushort)vo.id;
                     vo1.des_a = vo.desc_a;
                     vo1.des_b = vo.desc_b;
-                    int[] array = StringUtils.GetArrayStringToInt(vo.need);
+                    int[] values = StringUtils.GetArrayStringToInt(vo.need);
                     // need stays null when the string has fewer than two numbers, and SortList
                     // reads need[1] for plans that share a state.
-                    if (array.Length >= 2)
+                    if (values.Length >= 2)
                     {
-                        vo1.need = array;
+                        vo1.need = values;
                     }
-                    array = StringUtils.GetArrayStringToInt(vo.goods);
+                    values = StringUtils.GetArrayStringToInt(vo.goods);
                     // goods is read as "rewardId, count"; any extra numbers are ignored.
-                    if (array.Length >= 2)
+                    if (values.Length >= 2)
                     {
-                        vo1.rewardId = (uint)array[0];
-                        vo1.num = (uint)array[1];
+                        vo1.rewardId = (uint)values[0];
+                        vo1.num = (uint)values[1];
                     }
                     _planVos.Add(vo1);
 
