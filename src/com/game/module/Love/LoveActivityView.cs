@@ -371,29 +371,29 @@ namespace com.game.module.Love
 
                 for (int i = 0; i < leftGrid.transform.childCount || i < count; i++)
                 {
-                    GameObject obj = null;
+                    GameObject rowObj = null;
                     if (i < leftGrid.transform.childCount)
                     {
-                        obj = leftGrid.transform.GetChild(i).gameObject;
-                        obj.SetActive(true);
+                        rowObj = leftGrid.transform.GetChild(i).gameObject;
+                        rowObj.SetActive(true);
                     }
                     else
                     {
-                        obj = GameObject.Instantiate(leftItemObj);
-                        obj.transform.parent = leftGrid.transform;
-                        obj.transform.localPosition = Vector3.zero;
-                        obj.transform.localScale = Vector3.one;
+                        rowObj = GameObject.Instantiate(leftItemObj);
+                        rowObj.transform.parent = leftGrid.transform;
+                        rowObj.transform.localPosition = Vector3.zero;
+                        rowObj.transform.localScale = Vector3.one;
                     }
 
                     if (i < count)
                     {
-                        marryRankItem item = new marryRankItem(obj);
+                        marryRankItem item = new marryRankItem(rowObj);
                         item.SetData(Singleton<MarryMode>.Instance.marryRankList[0].list[i]);
                         item.SetActive(true);
                     }
                     else
                     {
-                        obj.SetActive(false);
+                        rowObj.SetActive(false);
                     }
                 }
                 leftGrid.Reposition();
