@@ -194,9 +194,9 @@ namespace com.game.module.Love
             // Box config row 1 is the only row used, both for the purchase prompt and for the
             // daily reward list.
             SysLoveBox dataById = BaseDataMgr.instance.GetDataById<SysLoveBox>(1);
-            string text = string.Empty;
-            text = string.Format(LanguageManager.GetWord("LoveRewardBoxView_200"), MeVo.instance.loveName, dataById.condition);
-            ConfirmMgr.Instance.ShowSelectOneAlert(text, "RewardBox", delegate ()
+            string prompt = string.Empty;
+            prompt = string.Format(LanguageManager.GetWord("LoveRewardBoxView_200"), MeVo.instance.loveName, dataById.condition);
+            ConfirmMgr.Instance.ShowSelectOneAlert(prompt, "RewardBox", delegate ()
             {
                 com.game.module.test.Singleton<LoveRewardBoxController>.Instance.BuyLoveBox();
             }, LanguageManager.GetWord("LoveRewardBoxView_400"), null, LanguageManager.GetWord("LoveRewardBoxView_500"));
@@ -219,11 +219,11 @@ namespace com.game.module.Love
             uint[][][] goods = dataById.goods;
             // goods is indexed by job starting at 1, so job 1 reads goods[0]. Each entry is
             // {itemId, count}.
-            int num = goods[MeVo.instance.job - 1].Length;
+            int rewardCount = goods[MeVo.instance.job - 1].Length;
             // Runs over the larger of the existing cell count and the reward count. Existing cells
             // are reused, missing ones are cloned, and extras are hidden. For example, with 3
             // cells and 5 rewards, 2 cells are cloned; with 5 cells and 3 rewards, 2 are hidden.
-            for (int i = 0; i < this.rightObjGrid.transform.childCount || i < num; i++)
+            for (int i = 0; i < this.rightObjGrid.transform.childCount || i < rewardCount; i++)
             {
                 GameObject gameObject = null;
                 if (i < this.rightObjGrid.transform.childCount)
@@ -238,7 +238,7 @@ namespace com.game.module.Love
                     gameObject.transform.localPosition = Vector3.zero;
                     gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
                 }
-                if (i < num)
+                if (i < rewardCount)
                 {
                     // Cloned or reused cells may lack the container, so it is added and
                     // initialised once per cell.
