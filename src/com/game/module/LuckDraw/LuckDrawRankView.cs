@@ -175,10 +175,10 @@ namespace Com.Game.Module.LuckDraw
         {
             // The player's own row is white and the others brown, using NGUI colour tags. The
             // match is by name only.
-            string str = prank.name == MeVo.instance.Name ? "[ffffff]" : "[5e4641]";
-            NGUITools.FindInChild<UILabel>(parent, "paiming").text = str + prank.pos.ToString();
-            NGUITools.FindInChild<UILabel>(parent, "name").text = str + prank.name;
-            NGUITools.FindInChild<UILabel>(parent, "money").text = str + prank.diam.ToString();
+            string color = prank.name == MeVo.instance.Name ? "[ffffff]" : "[5e4641]";
+            NGUITools.FindInChild<UILabel>(parent, "paiming").text = color + prank.pos.ToString();
+            NGUITools.FindInChild<UILabel>(parent, "name").text = color + prank.name;
+            NGUITools.FindInChild<UILabel>(parent, "money").text = color + prank.diam.ToString();
         }
 
         private void getWingAndPlayerName()
@@ -207,8 +207,8 @@ namespace Com.Game.Module.LuckDraw
             {
                 // att is read as the attribute id followed by its value, shown as "name+ value".
                 int[] att_arr = StringUtils.GetStringToInt(wingVo.att);
-                string str = VoUtils.GetRoleAttr(att_arr[0]);
-                String showList = str + "+ " + att_arr[1];
+                string attrName = VoUtils.GetRoleAttr(att_arr[0]);
+                String showList = attrName + "+ " + att_arr[1];
                 lblProperty.text = showList;
             }
         }
