@@ -467,8 +467,8 @@ namespace Com.Game.Module.Maid
                 Newitem.SetActive(true);
                 // The position is copied into a local so each click handler keeps its own value
                 // instead of sharing the loop variable.
-                int num = i + 1;
-                Newitem.GetComponent<Button>().onClick =(go => { OnStateChange(Newitem, num); });
+                int position = i + 1;
+                Newitem.GetComponent<Button>().onClick =(go => { OnStateChange(Newitem, position); });
 
                 UILabel name = NGUITools.FindInChild<UILabel>(Newitem, "name");
                 name.text = list[i].name;
