@@ -460,10 +460,10 @@ namespace com.game.module.Mall
                 newCount = 99;
             }
 
-            int num = BuyNum % 10;
-            if (num > 0 && num < 4)
+            int remainder = BuyNum % 10;
+            if (remainder > 0 && remainder < 4)
             {
-                BuyNum = BuyNum + (10 - num);
+                BuyNum = BuyNum + (10 - remainder);
             }
             else
             {
