@@ -102,8 +102,8 @@ namespace com.game.module.Mall
         {
             MallNoticeGiveMsg_15_4 MallNoticeGiveMsg_ = new MallNoticeGiveMsg_15_4();
             MallNoticeGiveMsg_.read(data.GetMemoryStream());
-            string str = string.Format(LanguageManager.GetWord("MallControl_100"), "[1aba00]", MallNoticeGiveMsg_.friendName);
-            MessageManager.Show(str, MessageManager.ShowType.NORMAL, 0, null, null);
+            string notice = string.Format(LanguageManager.GetWord("MallControl_100"), "[1aba00]", MallNoticeGiveMsg_.friendName);
+            MessageManager.Show(notice, MessageManager.ShowType.NORMAL, 0, null, null);
         }
         private void Fun_15_5(INetData data)
         {
@@ -242,19 +242,19 @@ namespace com.game.module.Mall
         {
             PayPayResultMsg_45_32 payPayResultMsg_ = new PayPayResultMsg_45_32();
             payPayResultMsg_.read(data.GetMemoryStream());
-            string text = string.Empty;
+            string message = string.Empty;
             // When bound diamonds are nonzero, the two text templates are joined and filled with
             // both amounts; otherwise only the plain diamond count is shown.
             if (payPayResultMsg_.diamBind != 0)
             {
-                text += string.Format(LanguageManager.GetWord("MallControl_300") + LanguageManager.GetWord("MallControl_500"),
+                message += string.Format(LanguageManager.GetWord("MallControl_300") + LanguageManager.GetWord("MallControl_500"),
                     payPayResultMsg_.diam, payPayResultMsg_.diamBind);
             }
             else
             {
-                text += string.Format(LanguageManager.GetWord("MallControl_300"), payPayResultMsg_.diam);
+                message += string.Format(LanguageManager.GetWord("MallControl_300"), payPayResultMsg_.diam);
             }
-            ConfirmMgr.Instance.ShowOkAlert(text, "OK", null, string.Empty);
+            ConfirmMgr.Instance.ShowOkAlert(message, "OK", null, string.Empty);
             // On this version the SDK gets an empty feedback call after the alert.
             if (GameConst.IsFantiVer())
             {
