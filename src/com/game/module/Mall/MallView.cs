@@ -490,11 +490,11 @@ namespace com.game.module.Mall
 			// The "order:id" name makes rows sortable and lets uodateOffHook find a row again
 			// after the list is rebuilt.
 			item.name = plGoods.order + ":" + plGoods.id;
-			bool flag = MeVo.instance.vip >= (int)((ulong)plGoods.vipLimit);
+			bool vipReached = MeVo.instance.vip >= (int)((ulong)plGoods.vipLimit);
 
 			// The sold-out stamp shows only for eligible players on rows with a stock limit (sum
 			// non-zero) that are used up (count 0); saleType 1 never shows it.
-			NGUITools.FindChild(item, "sq").SetActive(plGoods.saleType != 1 && plGoods.count == 0u && flag && plGoods.sum != 0u);
+			NGUITools.FindChild(item, "sq").SetActive(plGoods.saleType != 1 && plGoods.count == 0u && vipReached && plGoods.sum != 0u);
 			
 			ItemContainer ic = NGUITools.FindChild(item, "item").GetComponent<ItemContainer>();
 			if (ic == null)
@@ -642,7 +642,7 @@ namespace com.game.module.Mall
 			txtDesc.text = string.Empty;
             if (MallMode.Instance.isShowbtn_limitValue)
             {
-                if (flag)
+                if (vipReached)
                 {
                     if (plGoods.price == 0 && plGoods.count != 0)
                     {
@@ -667,7 +667,7 @@ namespace com.game.module.Mall
 			// required VIP level instead of their own.
 			if (plGoods.saleType == 2)
 			{
-				if (flag)
+				if (vipReached)
 				{
 					txtDesc.text = ColorConst.Color4Text("VIP " + MeVo.instance.vip);
 				}
@@ -678,7 +678,7 @@ namespace com.game.module.Mall
 			}
 			else if (plGoods.saleType == 4 || plGoods.saleType == 5)
 			{
-				if (flag)
+				if (vipReached)
 				{
 					txtDesc.text = ColorConst.Color4Text("VIP " + MeVo.instance.vip);
 				}
@@ -691,14 +691,14 @@ namespace com.game.module.Mall
 			{
 				txtDesc.text = ColorConst.Color4Text(string.Format(LanguageManager.GetWord("MallView_700"), plGoods.sum == uint.MaxValue ? LanguageManager.GetWord("MallView_1300") : plGoods.sum.ToString()));
 			}
-			if (flag)
+			if (vipReached)
 			{
 				if (plGoods.saleType == 2 || plGoods.saleType == 3)
 				{
 					txtDesc.text += ColorConst.Color4Text(LanguageManager.GetWord("MallView_600")) + "[2251ff]" + plGoods.count + "/" + plGoods.sum + "[-]";
 				}
 			}
-			if (flag)
+			if (vipReached)
 			{
 				if (plGoods.saleType == 4 || plGoods.saleType == 5)
 				{
