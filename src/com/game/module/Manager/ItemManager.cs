@@ -63,10 +63,10 @@ namespace Com.Game.Module.Manager
 			if (id == EMPTY_ICON)
 			{
 				icon.spriteName = string.Empty;
-				UILabel num = NGUITools.FindInChild<UILabel>(cell, ItemContainer.IC_NUM);
-				if (num != null)
+				UILabel numLabel = NGUITools.FindInChild<UILabel>(cell, ItemContainer.IC_NUM);
+				if (numLabel != null)
 				{
-					num.text = string.Empty;
+					numLabel.text = string.Empty;
 				}
 			}
 			else if (id == LOCK_ICON)
