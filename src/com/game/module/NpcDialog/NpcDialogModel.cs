@@ -65,19 +65,19 @@ namespace com.game.module.NpcDialog {
         }
 
         public bool OpenWaitNpc() {
-            bool flag = false;
+            bool opened = false;
             if (this.WaitDialogNpc != 0) {
                 // Opens only if the waiting character is still the current one and the player is
                 // within reach.
                 if ((this.WaitDialogNpc == this.CurrentNpcId) && this.IsHitNpc(this.WaitDialogNpc)) {
                     Singleton<NpcDialogView>.Instance.OpenView();
-                    flag = true;
+                    opened = true;
                 }
                 // The wait is cleared even when the dialog does not open, so a missed range check
                 // never opens that dialog later.
                 this.WaitDialogNpc = 0;
             }
-            return flag;
+            return opened;
         }
 
         public bool IsHitNpc(uint npcId) {
