@@ -90,7 +90,7 @@ namespace com.game.module.NpcDialog
             {
                 this._btnListGo.transform.GetChild(k).gameObject.SetActive(false);
             }
-            bool flag = false;
+            bool anyShown = false;
             Button btn = null;
             int[] stringToInt = StringUtils.GetStringToInt(this._currentSysNpcVo.function);
             int shownCount = 0;
@@ -115,7 +115,7 @@ namespace com.game.module.NpcDialog
                 btn.label.text = mapVo.name;
                 btn.onClick = new UIWidgetContainer.VoidDelegate(this.OnTeamDungeonTask);
                 shownCount++;
-                flag = true;
+                anyShown = true;
             }
             else
             {
@@ -155,7 +155,7 @@ namespace com.game.module.NpcDialog
                         {
                             shownCount++;
                         }
-                        flag = flag || btn.gameObject.activeInHierarchy;
+                        anyShown = anyShown || btn.gameObject.activeInHierarchy;
                     }
                 }
             }
