@@ -282,9 +282,9 @@ namespace com.game.module.PVPLd
             {
                 // Every reward id must exist in SysLuandouGoalRewardVo, and its reward string must
                 // hold at least two numbers, taken as goods id and count.
-                foreach (ushort num in rewardMsg.id)
+                foreach (ushort rewardId in rewardMsg.id)
                 {
-                    SysLuandouGoalRewardVo dataById = BaseDataMgr.instance.GetDataById<SysLuandouGoalRewardVo>((uint) num);
+                    SysLuandouGoalRewardVo dataById = BaseDataMgr.instance.GetDataById<SysLuandouGoalRewardVo>((uint) rewardId);
                     int[] stringToInt = StringUtils.GetStringToInt(dataById.reward);
                     Singleton<CommonNewItemsAlertView>.Instance.addOneGoods((uint) stringToInt[0], (uint) stringToInt[1], 0);
                 }
