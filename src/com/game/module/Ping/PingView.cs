@@ -78,11 +78,11 @@ namespace com.game.module.Ping
             // Expects "current-max", e.g. "45-100" gives 0.45. Any other shape keeps the previous
             // fraction; a non-numeric part makes int.Parse throw, and a zero max gives infinity or
             // NaN.
-            string[] strArray = value.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
-            if ((strArray != null) && (strArray.Length == 2))
+            string[] parts = value.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
+            if ((parts != null) && (parts.Length == 2))
             {
-                int charge = int.Parse(strArray[0]);
-                int maxCharge = int.Parse(strArray[1]);
+                int charge = int.Parse(parts[0]);
+                int maxCharge = int.Parse(parts[1]);
                 this.current = (charge) / ((float) maxCharge);
             }
             this.SetCurrentBatteryUI();
