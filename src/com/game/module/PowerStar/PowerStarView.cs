@@ -261,8 +261,8 @@ namespace com.game.module.PowerStar {
             // The price index grows as purchases are used up: remBuyTimes 4 reads cost[0],
             // remBuyTimes 1 reads cost[3]. This assumes remBuyTimes stays between 1 and 4 and the
             // 4201 price table has at least 4 entries.
-            string str = string.Format(LanguageManager.GetWord("PowerStarView_600"), cost[4 - pMsg.remBuyTimes], pMsg.remBuyTimes);
-            ConfirmMgr.Instance.ShowOkCancelAlert(str, LanguageManager.GetWord("ConfirmView.Ok"), OnBuyStarMap);
+            string prompt = string.Format(LanguageManager.GetWord("PowerStarView_600"), cost[4 - pMsg.remBuyTimes], pMsg.remBuyTimes);
+            ConfirmMgr.Instance.ShowOkCancelAlert(prompt, LanguageManager.GetWord("ConfirmView.Ok"), OnBuyStarMap);
         }
         // 确定购买一张星图
         private void OnBuyStarMap() {
@@ -416,8 +416,8 @@ namespace com.game.module.PowerStar {
                     uint[] cost = BaseDataMgr.instance.GetDataById<SysPriceVo>(4201).diam;
                     // Same price indexing as the buy button: cost[4 - remBuyTimes], so the dialog
                     // shows the price of the next purchase and how many purchases remain.
-                    string str = string.Format(LanguageManager.GetWord("PowerStarWorldItem_300"), cost[4 - pMsg.remBuyTimes], pMsg.remBuyTimes);
-                    ConfirmMgr.Instance.ShowOkCancelAlert(str, LanguageManager.GetWord("ConfirmView.Ok"), Singleton<PowerStarControl>.Instance.BuyStarMap);
+                    string prompt = string.Format(LanguageManager.GetWord("PowerStarWorldItem_300"), cost[4 - pMsg.remBuyTimes], pMsg.remBuyTimes);
+                    ConfirmMgr.Instance.ShowOkCancelAlert(prompt, LanguageManager.GetWord("ConfirmView.Ok"), Singleton<PowerStarControl>.Instance.BuyStarMap);
                     return;
                 }
             }
