@@ -210,52 +210,52 @@ namespace com.game.module.PrimordialSpirit
         /// </summary>
         private void TabViewOnClick()
         {
-            var flag = false;
-            var obj = UIToggle.current;
-            if (obj.Equals(chkPrimordial))
+            var isChecked = false;
+            var toggle = UIToggle.current;
+            if (toggle.Equals(chkPrimordial))
             {
                 if (UIToggle.current.value)
                 {
-                    // If the level check fails, currentClickNavID keeps the previous tab. flag is
+                    // If the level check fails, currentClickNavID keeps the previous tab. isChecked is
                     // still set, so that previous view is shown again and its toggle is turned
                     // back on.
                     if (OpenLevelLimitManager.CheckOpenState(6, true))
                         currentClickNavID = PracticeViewType.PrimordialSpirit;
-                    flag = true;
+                    isChecked = true;
                 }
 
             }
-            else if (obj.Equals(chkMedicine))
+            else if (toggle.Equals(chkMedicine))
             {
                 if (UIToggle.current.value)
                 {
                     if (OpenLevelLimitManager.CheckOpenState(221, true))
                         currentClickNavID = PracticeViewType.Medicine;
-                    flag = true;
+                    isChecked = true;
                 }
 
             }
-            else if (obj.Equals(chkPower))
+            else if (toggle.Equals(chkPower))
             {
 
                 if (UIToggle.current.value)
                 {
                     if (OpenLevelLimitManager.CheckOpenState(69, true))
                         currentClickNavID = PracticeViewType.Power;
-                    flag = true;
+                    isChecked = true;
                 }
             }
-            else if (obj.Equals(ckb_contract))
+            else if (toggle.Equals(ckb_contract))
             {
                 if (ckb_contract.value)
                 {
                     if (OpenLevelLimitManager.CheckOpenState(186, true))
                         currentClickNavID = PracticeViewType.Contract;
-                    flag = true;
+                    isChecked = true;
                 }
             }
 
-            if (flag)
+            if (isChecked)
             {
                 onChangeView(currentClickNavID);
             }
