@@ -235,15 +235,15 @@ namespace Com.Game.Module.PvpDuel
             if (((this.matching != null) && this.matching.activeInHierarchy) && (Time.time > this.nextTime))
             {
                 this.nextTime = Time.time + 1f;
-                string str = LanguageManager.GetWord("PVPDuelView_100");
+                string matchingText = LanguageManager.GetWord("PVPDuelView_100");
                 // Cycles 0, 1, 2, 3 trailing dots from whole seconds of game time. At Time.time
                 // 6.4, 6 % 4 = 2 gives two dots.
-                int num = ((int) Time.time) % 4;
-                for (int i = 0; i < num; i++)
+                int dotCount = ((int) Time.time) % 4;
+                for (int i = 0; i < dotCount; i++)
                 {
-                    str = str + ".";
+                    matchingText = matchingText + ".";
                 }
-                this.matchTime.text = str;
+                this.matchTime.text = matchingText;
             }
             // The refresh request is deferred until this view is active in the hierarchy. The flag
             // is cleared only after the info request is sent and the model is reset to its idle
