@@ -253,8 +253,8 @@ namespace Com.Game.Module.RechangeAdd
             string[] jobValues = StringUtils.GetValueListFromString3(goodsVo.other);
             // As in the top-up version, job minus one picks the class list, so a job outside the
             // parsed range throws.
-            string str = jobValues[MeVo.instance.job - 1];
-            int[][] rewards = StringUtils.GetArrayStringToInt2(str);
+            string jobValue = jobValues[MeVo.instance.job - 1];
+            int[][] rewards = StringUtils.GetArrayStringToInt2(jobValue);
             // Only the raw gift reward array is stored here; the per-class rewards parsed above
             // are used only to fill the slots.
             this.reward2 = info.reward;
