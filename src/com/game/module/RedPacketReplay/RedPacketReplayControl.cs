@@ -130,8 +130,8 @@ namespace com.game.module.RedPacketReplay {
             }
             // The chat text carries a link tag and the room id, so a chat line can lead back to
             // this room.
-            string str = string.Format(LanguageManager.GetWord("RedPacketReplayControl_500"), "LINK_TAG_RED_PACKET_REPLAY", msg.roomId, ColorUtils.GetColorText("[1aba00]", LanguageManager.GetWord("RedPacketReplayControl_600")));
-            Singleton<ChatMode>.Instance.AddMsg(msg.roleId, msg.name, msg.sex, msg.job, msg.lvl, msg.vip, str, msg.customIcon, 1, msg.loveState);
+            string chatText = string.Format(LanguageManager.GetWord("RedPacketReplayControl_500"), "LINK_TAG_RED_PACKET_REPLAY", msg.roomId, ColorUtils.GetColorText("[1aba00]", LanguageManager.GetWord("RedPacketReplayControl_600")));
+            Singleton<ChatMode>.Instance.AddMsg(msg.roleId, msg.name, msg.sex, msg.job, msg.lvl, msg.vip, chatText, msg.customIcon, 1, msg.loveState);
         }
 
         private void Fun_91_6(INetData receiveData)
