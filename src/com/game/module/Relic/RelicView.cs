@@ -169,9 +169,9 @@ namespace com.game.module.Relic
 			ListGrid = this.FindInChild<UIGrid> ("left/grid");
 			// The grid is expected to hold children named 0 to 19.
 			for (int i = 0; i < 20; i++) {
-                RelicItem obj = FindChild("left/grid/" + i).AddMissingComponent<RelicItem>();
-                obj.Init();
-                RelicList.Add(obj);
+                RelicItem relicItem = FindChild("left/grid/" + i).AddMissingComponent<RelicItem>();
+                relicItem.Init();
+                RelicList.Add(relicItem);
 			}
 
 			attackPower = this.FindInChild<UILabel> ("right/AttaPower");
@@ -631,8 +631,8 @@ namespace com.game.module.Relic
                     //材料显示
                     itemNeed.setGoods(temp.combine[0], 0, true);
                     itemNeed.updateGoodsSprite(true);
-                    UILabel num = itemNeed.FindInChild<UILabel>("num");
-                    num.text = Singleton<GoodsMode>.Instance.getGoodsCountInBag(temp.combine[0], -1) + "/" + temp.combine[1];
+                    UILabel countLabel = itemNeed.FindInChild<UILabel>("num");
+                    countLabel.text = Singleton<GoodsMode>.Instance.getGoodsCountInBag(temp.combine[0], -1) + "/" + temp.combine[1];
                 }
                 else
                 {
