@@ -69,9 +69,9 @@ namespace com.game.module.ResourceDomain
                 // example, restTime 125 with a rate of 60 gives 3 diamonds. A rate of zero gives
                 // float infinity.
                 int diamonds = Mathf.CeilToInt(this.data.restTime / (rate * 1f));
-                string text = string.Format(LanguageManager.GetWord("ResourceTowerItem_400"), diamonds);
+                string confirmText = string.Format(LanguageManager.GetWord("ResourceTowerItem_400"), diamonds);
                 ConfirmMgr.Instance.ShowOkCancelAlert(
-                    text, "OK_CANCEL",
+                    confirmText, "OK_CANCEL",
                     delegate ()
                     {
                         // This action is tied to state 1, which is a running job.
