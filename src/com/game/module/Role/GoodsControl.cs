@@ -105,13 +105,13 @@ namespace Com.Game.Module.Role
 
                     if (vo != null)
                     {
-                        uint num = good.count;
+                        uint amount = good.count;
                         // This goods id's count is converted by RoleMode before display.
                         if (good.id == 900000u)
                         {
-                            num = Singleton<RoleMode>.Instance.GetWorldExpAdd(num);
+                            amount = Singleton<RoleMode>.Instance.GetWorldExpAdd(amount);
                         }
-                        names += vo.name + "×" + num;
+                        names += vo.name + "×" + amount;
                     }
                 }
 
