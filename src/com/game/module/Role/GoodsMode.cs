@@ -321,9 +321,9 @@ namespace Com.Game.Module.Role
             if (vo != null)
             {
                 //喵怪开多保石容错
-                int[] str = vo.gem_type;
+                int[] gemTypes = vo.gem_type;
                 List<int> listGemType = new List<int>();
-                foreach (var subtype in str)
+                foreach (var subtype in gemTypes)
                 {
                     listGemType.Add(subtype);
                 }
