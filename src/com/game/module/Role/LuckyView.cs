@@ -65,15 +65,15 @@ namespace Com.Game.Module.Role
 
         private void SetStar(int count)
         {
-            for (int num = 0; num < this.StarList.Count; num++)
+            for (int i = 0; i < this.StarList.Count; i++)
             {
-                if (num < count)
+                if (i < count)
                 {
-                    this.StarList[num].spriteName = "star_xy_1";
+                    this.StarList[i].spriteName = "star_xy_1";
                 }
                 else
                 {
-                    this.StarList[num].spriteName = "star_xy_2";
+                    this.StarList[i].spriteName = "star_xy_2";
                 }
             }
         }
@@ -248,12 +248,12 @@ namespace Com.Game.Module.Role
                 // The param must be a boxed ushort, or the unboxing cast throws. It is compared
                 // against the WeaponLucky value from before this update, so UpdateLuckAttr has to
                 // run after the message is chosen.
-                ushort num = (ushort) param;
-                if (num < this.WeaponLucky)
+                ushort newLucky = (ushort) param;
+                if (newLucky < this.WeaponLucky)
                 {
                     MessageManager.Show(LanguageManager.GetWord("LuckyView_300"), MessageManager.ShowType.NORMAL, 0, null, null);
                 }
-                else if (num == this.WeaponLucky)
+                else if (newLucky == this.WeaponLucky)
                 {
                     MessageManager.Show(LanguageManager.GetWord("LuckyView_100"), MessageManager.ShowType.NORMAL, 0, null, null);
                 }
