@@ -157,13 +157,13 @@ namespace Com.Game.Module.Role
         /// </summary>
         private void updateLoveTips()
         {
-            bool flag = !string.IsNullOrEmpty(Singleton<RoleMode>.Instance.otherAttr[0].loveName);
+            bool hasLover = !string.IsNullOrEmpty(Singleton<RoleMode>.Instance.otherAttr[0].loveName);
             string nameText = LanguageManager.GetWord("OtherInfoView_100");
-            uint num = 0;
-            if (flag)
+            uint intimacy = 0;
+            if (hasLover)
             {
                 nameText = ColorUtils.GetColorText("[c400e1]", Singleton<RoleMode>.Instance.otherAttr[0].loveName) + LanguageManager.GetWord("OtherInfoView_200");
-                num = Singleton<RoleMode>.Instance.otherAttr[0].loveIntimate;
+                intimacy = Singleton<RoleMode>.Instance.otherAttr[0].loveIntimate;
             }
             this.txtLoverName.text = nameText;
             Dictionary<uint, object> dicByType = BaseDataMgr.instance.GetDicByType<SysIntimateTargetVo>();
@@ -179,7 +179,7 @@ namespace Com.Game.Module.Role
                 // att is read as an attribute id at [0] and a value at [1]. A tier whose att
                 // parses to fewer than two numbers would throw here.
                 int[] stringToInt = StringUtils.GetStringToInt(tier.att);
-                if (num >= tier.intimate)
+                if (intimacy >= tier.intimate)
                 {
                     reachedTier = tier;
                     listText += ColorUtils.GetColorText("[1aba00]", string.Format(LanguageManager.GetWord("OtherInfoView_300"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1]));
@@ -188,7 +188,7 @@ namespace Com.Game.Module.Role
                 listText += ColorUtils.GetColorText("[7c7c7c]", string.Format(LanguageManager.GetWord("OtherInfoView_400"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1], tier.intimate));
             }
             this.txtLoveAttrList.text = listText;
-            this.txtIntimate.text = string.Format(LanguageManager.GetWord("OtherInfoView_500"), ColorUtils.GetColorText("[1aba00]", num.ToString()));
+            this.txtIntimate.text = string.Format(LanguageManager.GetWord("OtherInfoView_500"), ColorUtils.GetColorText("[1aba00]", intimacy.ToString()));
             string totalText;
             if (reachedTier == null)
             {
@@ -213,7 +213,7 @@ namespace Com.Game.Module.Role
             NGUITools.SetLayer(this.flowerTips, LayerMask.NameToLayer("TopUI"));
             Dictionary<uint, object> dicByType = BaseDataMgr.instance.GetDicByType<SysFlowerTargetVo>();
             SysFlowerTargetVo reachedTier = null;
-            string text = string.Empty;
+            string attrText = string.Empty;
             foreach (SysFlowerTargetVo tier in dicByType.Values)
             {
                 // A tier counts as reached when charm is equal to or above its threshold. A charm
@@ -225,25 +225,25 @@ namespace Com.Game.Module.Role
                 int[] stringToInt = StringUtils.GetStringToInt(tier.att);
                 if (curCharm >= tier.charm)
                 {
-                    text += string.Format("[1aba00]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_100"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1]));
+                    attrText += string.Format("[1aba00]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_100"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1]));
                 }
                 else
                 {
-                    text += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_200"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1], tier.charm));
+                    attrText += string.Format("[7c7c7c]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_200"), VoUtils.GetRoleAttr(stringToInt[0]), stringToInt[1], tier.charm));
                 }
             }
-            this.txtFlowerAttrList.text = text;
+            this.txtFlowerAttrList.text = attrText;
             this.txtFlowerCharm.text = LanguageManager.GetWord("OtherEquipList_300") + string.Format("[1aba00]{0}[-]", curCharm);
             if (reachedTier == null)
             {
-                text = string.Format("[FED600]{0}[-]", LanguageManager.GetWord("OtherEquipList_400"));
+                attrText = string.Format("[FED600]{0}[-]", LanguageManager.GetWord("OtherEquipList_400"));
             }
             else
             {
                 int[] totalAttr = StringUtils.GetStringToInt(reachedTier.att_sum);
-                text = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_500"), VoUtils.GetRoleAttr(totalAttr[0]), totalAttr[1]));
+                attrText = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("OtherEquipList_500"), VoUtils.GetRoleAttr(totalAttr[0]), totalAttr[1]));
             }
-            this.txtFlowerAttrTotal.text = text;
+            this.txtFlowerAttrTotal.text = attrText;
         }
 
         /// <summary>
