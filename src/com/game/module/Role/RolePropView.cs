@@ -102,8 +102,8 @@ namespace Com.Game.Module.Role
             // A count of zero or less opens the guide on where to get the item. Otherwise the
             // detail view opens for the bag entry. If no entry is found for the id, nothing
             // happens.
-            int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100017u, -1);
-            if (num <= 0)
+            int itemCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100017u, -1);
+            if (itemCount <= 0)
             {
                 Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.OpenTheView(100017u, true);
             }
@@ -253,8 +253,8 @@ namespace Com.Game.Module.Role
             this.fightPower.text = LanguageManager.GetWord("RolePropView_3200") + MeVo.instance.FightPoint;
             // The second line of lab_attr1 shows physical or magic attack depending on AttType, as
             // a min-max range. The last line likewise picks hurt_p or hurt_m.
-            bool flag = MeVo.instance.AttType == AttType.phy;
-            this.lab_attr1.text = this.MeVoAttrFormat(PropertyConst.hp) + "\n" + (!flag ? (ColorConst.Color4Text(LanguageManager.GetWord("RolePropView.mogongji") + "：") + ColorConst.Color1Text(MeVo.instance.AttMMin + "-" + MeVo.instance.AttMMax)) : (ColorConst.Color4Text(LanguageManager.GetWord("RolePropView.wugongji") + "：") + ColorConst.Color1Text(MeVo.instance.AttPMin + "-" + MeVo.instance.AttPMax))) + "\n" + this.MeVoAttrFormat(PropertyConst.def_p) + "\n" + this.MeVoAttrFormat(PropertyConst.hit) + "\n" + this.MeVoAttrFormat(PropertyConst.crit) + "\n" + this.MeVoAttrFormat(PropertyConst.hurt_re_p) + "\n" + (!flag ? this.MeVoAttrFormat(PropertyConst.hurt_m) : this.MeVoAttrFormat(PropertyConst.hurt_p));
+            bool isPhysical = MeVo.instance.AttType == AttType.phy;
+            this.lab_attr1.text = this.MeVoAttrFormat(PropertyConst.hp) + "\n" + (!isPhysical ? (ColorConst.Color4Text(LanguageManager.GetWord("RolePropView.mogongji") + "：") + ColorConst.Color1Text(MeVo.instance.AttMMin + "-" + MeVo.instance.AttMMax)) : (ColorConst.Color4Text(LanguageManager.GetWord("RolePropView.wugongji") + "：") + ColorConst.Color1Text(MeVo.instance.AttPMin + "-" + MeVo.instance.AttPMax))) + "\n" + this.MeVoAttrFormat(PropertyConst.def_p) + "\n" + this.MeVoAttrFormat(PropertyConst.hit) + "\n" + this.MeVoAttrFormat(PropertyConst.crit) + "\n" + this.MeVoAttrFormat(PropertyConst.hurt_re_p) + "\n" + (!isPhysical ? this.MeVoAttrFormat(PropertyConst.hurt_m) : this.MeVoAttrFormat(PropertyConst.hurt_p));
             this.lab_attr2.text = this.MeVoAttrFormat(PropertyConst.mp) + "\n" + this.MeVoAttrFormat(PropertyConst.luck) + "\n" + this.MeVoAttrFormat(PropertyConst.def_m) + "\n" + this.MeVoAttrFormat(PropertyConst.dodge) + "\n" + this.MeVoAttrFormat(PropertyConst.flex) + "\n" + this.MeVoAttrFormat(PropertyConst.hurt_re_m) + "\n" + this.MeVoAttrFormat(PropertyConst.hurt_final);
             // Each element label holds three lines in a fixed order: fire wall, thunder, ice
             // frost. The ratio, hurt and def labels keep this same order so their rows match.
