@@ -96,7 +96,7 @@ namespace com.game.module.Role.Tips
                 att[PropertyConst.att_min] = 0;
                 att[PropertyConst.att_max] = 0;
 
-                var str = string.Format(LanguageManager.GetWord("GotoTips_AchievementView_200"), vo.achievement);
+                var tipText = string.Format(LanguageManager.GetWord("GotoTips_AchievementView_200"), vo.achievement);
                 uint point = Singleton<AchievementMode>.Instance.MyPoint;
 
                 // For "attnext" the progress is appended, e.g. 40 of 100 points gives "(40/100)"
@@ -105,17 +105,17 @@ namespace com.game.module.Role.Tips
                 {
                     if (label.name != "attnow")
                     {
-                        str += string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", point), vo.achievement) + "\n";
+                        tipText += string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", point), vo.achievement) + "\n";
                     }
                     else
                     {
-                        str = "\n";
+                        tipText = "\n";
                     }
                 }
                 else
                 {
                     // Requirement met: the whole requirement line is tinted.
-                    str = string.Format("[0ea4cf]{0}[-]", str) + "\n";
+                    tipText = string.Format("[0ea4cf]{0}[-]", tipText) + "\n";
                 }
 
                 string ats = string.Empty;
@@ -141,21 +141,21 @@ namespace com.game.module.Role.Tips
                 // generic; e.g. min 5, max 9 prints "name:5-9".
                 if (att[PropertyConst.att_p_max] != 0 || att[PropertyConst.att_p_min] != 0)
                 {
-                    str += PlayerConst.getPropertyNameById(PropertyConst.att_p_max, true) +
+                    tipText += PlayerConst.getPropertyNameById(PropertyConst.att_p_max, true) +
                         ":" + att[PropertyConst.att_p_min] + "-" + att[PropertyConst.att_p_max] + "\n";
                 }
                 else if (att[PropertyConst.att_m_max] != 0 || att[PropertyConst.att_m_min] != 0)
                 {
-                    str += PlayerConst.getPropertyNameById(PropertyConst.att_m_max, true) +
+                    tipText += PlayerConst.getPropertyNameById(PropertyConst.att_m_max, true) +
                         ":" + att[PropertyConst.att_m_min] + "-" + att[PropertyConst.att_m_max] + "\n";
                 }
                 else if (att[PropertyConst.att_max] != 0 || att[PropertyConst.att_min] != 0)
                 {
-                    str += PlayerConst.getPropertyNameById(PropertyConst.att_max, true) +
+                    tipText += PlayerConst.getPropertyNameById(PropertyConst.att_max, true) +
                         ":" + att[PropertyConst.att_min] + "-" + att[PropertyConst.att_max] + "\n";
                 }
 
-                label.text = str + ats;
+                label.text = tipText + ats;
                 sprite.text = ColorUtils.GetEquipColor(vo.color, vo.title_name);
             }
         }
