@@ -92,7 +92,7 @@ namespace com.game.module.Role.Tips
                 att[PropertyConst.att_min] = 0;
                 att[PropertyConst.att_max] = 0;
 
-                var str = string.Format(LanguageManager.GetWord("GotoTips_FameView_200"), vo.fame);
+                var tipText = string.Format(LanguageManager.GetWord("GotoTips_FameView_200"), vo.fame);
                 uint point = Singleton<FameModel>.Instance.MyPoint;
 
                 // Same progress rule as the achievement tips: "(point/fame)" with the points in
@@ -101,16 +101,16 @@ namespace com.game.module.Role.Tips
                 {
                     if (label.name != "attnow")
                     {
-                        str += string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", point), vo.fame) + "\n";
+                        tipText += string.Format("({0}/{1})", string.Format("[ee0001]{0}[-]", point), vo.fame) + "\n";
                     }
                     else
                     {
-                        str = "\n";
+                        tipText = "\n";
                     }
                 }
                 else
                 {
-                    str = string.Format("[0ea4cf]{0}[-]", str) + "\n";
+                    tipText = string.Format("[0ea4cf]{0}[-]", tipText) + "\n";
                 }
 
                 string ats = string.Empty;
@@ -133,21 +133,21 @@ namespace com.game.module.Role.Tips
                 // At most one range line: the physical pair wins over magic, magic over generic.
                 if (att[PropertyConst.att_p_max] != 0 || att[PropertyConst.att_p_min] != 0)
                 {
-                    str += PlayerConst.getPropertyNameById(PropertyConst.att_p_max, true) +
+                    tipText += PlayerConst.getPropertyNameById(PropertyConst.att_p_max, true) +
                         ":" + att[PropertyConst.att_p_min] + "-" + att[PropertyConst.att_p_max] + "\n";
                 }
                 else if (att[PropertyConst.att_m_max] != 0 || att[PropertyConst.att_m_min] != 0)
                 {
-                    str += PlayerConst.getPropertyNameById(PropertyConst.att_m_max, true) +
+                    tipText += PlayerConst.getPropertyNameById(PropertyConst.att_m_max, true) +
                         ":" + att[PropertyConst.att_m_min] + "-" + att[PropertyConst.att_m_max] + "\n";
                 }
                 else if (att[PropertyConst.att_max] != 0 || att[PropertyConst.att_min] != 0)
                 {
-                    str += PlayerConst.getPropertyNameById(PropertyConst.att_max, true) +
+                    tipText += PlayerConst.getPropertyNameById(PropertyConst.att_max, true) +
                         ":" + att[PropertyConst.att_min] + "-" + att[PropertyConst.att_max] + "\n";
                 }
 
-                label.text = str + ats;
+                label.text = tipText + ats;
                 // The title icon is the sprite named after res_id in the TitleIcon atlas.
                 sprite.atlas = Singleton<AtlasManager>.Instance.GetAtlas("TitleIcon");
                 sprite.spriteName = vo.res_id.ToString();
