@@ -120,21 +120,21 @@ namespace Com.Game.Module.SeventDayInvest
             }
             else
             {
-                int num = 0;
+                int planDay = 0;
                 if (this.BuyTime != 0)
                 {
-                    // Plan day is 1-based: on the purchase day GetSpanDays3 gives 0, so num is 1
-                    // and only day 1 is checked; one day later num is 2.
-                    num = TimeUtil.GetSpanDays3(com.game.module.SystemData.ServerTime.Instance.Timestamp, (int) this.BuyTime) + 1;
+                    // Plan day is 1-based: on the purchase day GetSpanDays3 gives 0, so planDay is 1
+                    // and only day 1 is checked; one day later planDay is 2.
+                    planDay = TimeUtil.GetSpanDays3(com.game.module.SystemData.ServerTime.Instance.Timestamp, (int) this.BuyTime) + 1;
                     this.IsShowHHHD = false;
-                    // Only days 1 through 7 are scanned, so once num passes 7 the later days add
+                    // Only days 1 through 7 are scanned, so once planDay passes 7 the later days add
                     // nothing and the result depends only on the first seven.
                     for (int i = 1; i < 8; i++)
                     {
                         int curday = i;
                         // Days not yet reached are skipped, so a reminder is shown only for a day
                         // that has already opened.
-                        if (num >= curday)
+                        if (planDay >= curday)
                         {
                             // A day with both type 1 and type 2 claimed is fully done and is
                             // skipped.
