@@ -381,7 +381,7 @@ namespace com.game.module.ShenMoDian
             int[][] arrayStringToInt2 = StringUtils.GetArrayStringToInt2(rewardVO.goods_reward);
             for (int i = 0; i < arrayStringToInt2.Length; i++)
             {
-                int[] array = arrayStringToInt2[i];
+                int[] reward = arrayStringToInt2[i];
                 ItemContainer currItem = null;
                 // Existing pooled items are reused, and new ones are added only when this floor
                 // has more rewards than earlier floors did.
@@ -395,8 +395,8 @@ namespace com.game.module.ShenMoDian
                     currItem = curr_reward.Add<ItemContainer>();
                     currItem.initContainer();
                 }
-                currItem.setGoods((uint)array[0]);
-                currItem.setItemCount((uint)array[1]);
+                currItem.setGoods((uint)reward[0]);
+                currItem.setItemCount((uint)reward[1]);
                 currItem.updateGoodsSprite();
             }
             curr_reward.Reposition();
@@ -405,7 +405,7 @@ namespace com.game.module.ShenMoDian
                 int[][] arrayStringToInt3 = StringUtils.GetArrayStringToInt2(next.goods_reward);
                 for (int j = 0; j < arrayStringToInt3.Length; j++)
                 {
-                    int[] array = arrayStringToInt3[j];
+                    int[] reward = arrayStringToInt3[j];
                     ItemContainer nextItem = null;
                     if (next_reward.itemList.Count > j)
                     {
@@ -417,8 +417,8 @@ namespace com.game.module.ShenMoDian
                         nextItem = next_reward.Add<ItemContainer>();
                         nextItem.initContainer();
                     }
-                    nextItem.setGoods((uint)array[0]);
-                    nextItem.setItemCount((uint)array[1]);
+                    nextItem.setGoods((uint)reward[0]);
+                    nextItem.setItemCount((uint)reward[1]);
                     nextItem.updateGoodsSprite();
                 }
                 next_reward.Reposition();
