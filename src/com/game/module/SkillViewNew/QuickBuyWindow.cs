@@ -139,14 +139,14 @@ namespace com.game.module.SkillViewNew
 
         private void OnDelBtn(GameObject go)
         {
-            int num = vo.addQuantity;
+            int step = vo.addQuantity;
             // When num is at or below one step, it drops by 1 instead, e.g. num 3, step 5 gives 2,
             // not 0.
             if (vo.num <= vo.addQuantity)
             {
-                num = 1;
+                step = 1;
             }
-            vo.num -= num;
+            vo.num -= step;
             // num never goes below 0, so a zero quantity with a zero total can reach the callback.
             if (vo.num < 0)
             {
