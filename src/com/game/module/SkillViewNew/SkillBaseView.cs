@@ -198,15 +198,15 @@ namespace com.game.module.SkillViewNew
 			this.spr_icon.GetComponent<ItemContainer>().updateGoodsSprite(true);
 			
 			
-			uint num = Singleton<GuildMode>.Instance.Devotion;
-			string str = num.ToString() + "/" + sVo.refine_point;
+			uint devotion = Singleton<GuildMode>.Instance.Devotion;
+			string costText = devotion.ToString() + "/" + sVo.refine_point;
 			
 			if(Singleton<GuildMode>.Instance.Devotion < sVo.refine_point)
 			{
-				str = ColorConst.RedText(str);
+				costText = ColorConst.RedText(costText);
 			}
 			
-			this.lab_cost.text = str;
+			this.lab_cost.text = costText;
 		}
 
 		/// <summary>
