@@ -548,18 +548,18 @@ namespace Com.Game.Module.Soul
                 }
         private string GetAttrStr(Dictionary<PropertyConst, int> dic)
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             foreach (KeyValuePair<PropertyConst, int> kv in dic)
             {
-                if (!string.IsNullOrEmpty(str))
+                if (!string.IsNullOrEmpty(attrText))
                 {
-                    str += "\n";
+                    attrText += "\n";
                 }
                 // The value is cast to uint before ulong, so a negative stat value would turn into
                 // a very large number here.
-                str += VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value, false, true,false,"：",string.Empty,string.Empty);
+                attrText += VoUtils.RoleAttrFormat(kv.Key, (uint)kv.Value, false, true,false,"：",string.Empty,string.Empty);
             }
-            return str;
+            return attrText;
         }
         private void OnAutoAddClick(GameObject go)
         {
@@ -785,18 +785,18 @@ namespace Com.Game.Module.Soul
 	         SysSoul xx=BaseDataMgr.instance.GetDataById<SysSoul>(x.soulId);
 	         SysSoul yy=BaseDataMgr.instance.GetDataById<SysSoul>(y.soulId);
 
-	         int flag=(yy.type==100?false:true).CompareTo((xx.type==100?false:true));
-	         if(flag==0){
-	             flag = yy.color.CompareTo(xx.color);
-	             if (flag == 0)
+	         int result=(yy.type==100?false:true).CompareTo((xx.type==100?false:true));
+	         if(result==0){
+	             result = yy.color.CompareTo(xx.color);
+	             if (result == 0)
 	             {
-	                 flag = yy.type.CompareTo(xx.type);
-	                 if (flag == 0) {
-	                     flag = y.lvl.CompareTo(x.lvl);
+	                 result = yy.type.CompareTo(xx.type);
+	                 if (result == 0) {
+	                     result = y.lvl.CompareTo(x.lvl);
 	                 }
 	             }
 	         }
-	         return flag;
+	         return result;
 	     }
         /// <summary>
         /// Only repository 0, the bag, is drawn. Any other value returns at once.
