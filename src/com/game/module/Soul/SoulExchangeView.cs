@@ -133,11 +133,11 @@ namespace Com.Game.Module.Soul
         private void updatePage()
         {
             txtPage.text = $"{curPage}/{totalPage}";
-            int num = (curPage - 1) * 6;
+            int start = (curPage - 1) * 6;
             // The last page takes only what is left. With 13 offers, page 3 starts at 12 and takes
             // 1.
-            int count = (num + 6 > list.Count) ? (list.Count - num) : 6;
-            updateSoulList(grid.transform, list.GetRange(num, count));
+            int count = (start + 6 > list.Count) ? (list.Count - start) : 6;
+            updateSoulList(grid.transform, list.GetRange(start, count));
         }
 
         private void updateSoulList(Transform parent, List<SysSoulExchange> data)
@@ -191,20 +191,20 @@ namespace Com.Game.Module.Soul
                 Dictionary<PropertyConst, int> dic = new Dictionary<PropertyConst, int>();
                 // Stats are taken at level 1 and joined one per line.
                 Singleton<SoulMode>.Instance.GetSoulAttrDic(dataById, 1, ref dic);
-                string text = string.Empty;
+                string attrText = string.Empty;
                 using (Dictionary<PropertyConst, int>.Enumerator enumerator = dic.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        KeyValuePair<PropertyConst, int> current = enumerator.Current;
-                        if (!string.IsNullOrEmpty(text))
+                        KeyValuePair<PropertyConst, int> attr = enumerator.Current;
+                        if (!string.IsNullOrEmpty(attrText))
                         {
-                            text += "\n";
+                            attrText += "\n";
                         }
-                        text += VoUtils.RoleAttrFormat(current.Key, (uint)current.Value, true, true, false, "：", string.Empty, string.Empty);
+                        attrText += VoUtils.RoleAttrFormat(attr.Key, (uint)attr.Value, true, true, false, "：", string.Empty, string.Empty);
                     }
                 }
-                attrLabel.text = text;
+                attrLabel.text = attrText;
             }
             GameObject gameObject = NGUITools.FindChild(go, "1");
             SoulItemBase soulItemBase = NGUITools.AddMissingComponent<SoulItemBase>(gameObject);
