@@ -279,20 +279,20 @@ namespace Com.Game.Module.Soul
         /// </summary>
         private float GetAddExp()
         {
-            float num = 0f;
+            float totalExp = 0f;
             if (this.EatList.Count > 0)
             {
                 foreach (PSoul soul in this.EatList)
                 {
                     SysSoul dataById = BaseDataMgr.instance.GetDataById<SysSoul>(soul.soulId);
-                    num += this.GetSoulExp(soul) + dataById.swallow_exp;
+                    totalExp += this.GetSoulExp(soul) + dataById.swallow_exp;
                 }
             }
             else
             {
                 return 0f;
             }
-            return num;
+            return totalExp;
         }
 
         /// <summary>
@@ -338,10 +338,10 @@ namespace Com.Game.Module.Soul
         /// </summary>
         public static string GetSoulName(PSoul pSoul, SysSoul sysSoul)
         {
-            string str = string.Empty;
+            string soulName = string.Empty;
             if ((pSoul == null) || (sysSoul == null))
             {
-                return str;
+                return soulName;
             }
             if (pSoul.lvl == 10)
             {
@@ -364,21 +364,21 @@ namespace Com.Game.Module.Soul
             if (this.m_AllSoulInfo.ContainsKey(msg.repos))
             {
                 List<PSoul> list = this.m_AllSoulInfo[msg.repos];
-                bool flag = false;
+                bool found = false;
                 foreach (PSoul soul in msg.list)
                 {
-                    flag = false;
+                    found = false;
                     foreach (PSoul stored in list)
                     {
                         if (stored.id == soul.id)
                         {
                             list.Remove(stored);
                             list.Add(soul);
-                            flag = true;
+                            found = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!found)
                     {
                         list.Add(soul);
                     }
@@ -410,15 +410,15 @@ namespace Com.Game.Module.Soul
 
         public uint GetAllFightPoint()
         {
-            uint num = 0;
+            uint total = 0;
             foreach (PEquipPos pos in Singleton<Com.Game.Module.Role.RoleMode>.Instance.equipPos)
             {
                 if (this.m_AllSoulInfo.ContainsKey(pos.pos))
                 {
-                    num += GoodsConst.CalcFightPoint(this.GetPSoulListAttrDic(this.m_AllSoulInfo[pos.pos]), VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level, false, true);
+                    total += GoodsConst.CalcFightPoint(this.GetPSoulListAttrDic(this.m_AllSoulInfo[pos.pos]), VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level, false, true);
                 }
             }
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -428,9 +428,9 @@ namespace Com.Game.Module.Soul
         internal void RemoveSoul(Proto.SoulDeleteMsg_81_2 msg)
         {
             List<PSoul> list = this.m_AllSoulInfo[msg.repos];
-            foreach (uint num in msg.list)
+            foreach (uint removedId in msg.list)
             {
-                list.Remove(list.Find(item => (item.id == num)));
+                list.Remove(list.Find(item => (item.id == removedId)));
             }
             list.Sort((o1, o2) => (int) (o2.soulId - o1.soulId));
             if (msg.repos == 1)
@@ -605,10 +605,10 @@ namespace Com.Game.Module.Soul
         /// </summary>
         public void GetSoulAttrDic(SysSoul s, int lv, ref Dictionary<PropertyConst, int> dic)
         {
-            foreach (uint[][] numArray in s.grow)
+            foreach (uint[][] growEntry in s.grow)
             {
-                PropertyConst key = (PropertyConst) numArray[0][0];
-                int amount = (int) numArray[0][lv];
+                PropertyConst key = (PropertyConst) growEntry[0][0];
+                int amount = (int) growEntry[0][lv];
                 if (dic.ContainsKey(key))
                 {
                     dic[key] += amount;
