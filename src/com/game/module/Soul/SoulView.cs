@@ -280,7 +280,7 @@ namespace Com.Game.Module.Soul
                 var lst = Singleton<SoulMode>.Instance.m_AllSoulInfo[repos];
 
                 int openLevel = 0;
-                bool flag = Singleton<SoulMode>.Instance.IsOpenedByPos(repos, out openLevel);
+                bool isOpen = Singleton<SoulMode>.Instance.IsOpenedByPos(repos, out openLevel);
                 for (int i = 0; i < this.m_EquipSoulObjList.Length; i++)
                 {
                     PCustomDataType.PSoul pSoul = lst.Find(o => {
@@ -288,7 +288,7 @@ namespace Com.Game.Module.Soul
                     });
                     // A hole shows as open when the gear's slots are unlocked, or when it already
                     // holds a soul even while locked.
-                    if (flag == true || pSoul != null)
+                    if (isOpen == true || pSoul != null)
                     {
                         this.m_EquipSoulObjList[i].Init(SoulRepos.role);
                         this.m_EquipSoulObjList[i].SetSoul(pSoul);
@@ -307,7 +307,7 @@ namespace Com.Game.Module.Soul
 
                 // When the slots are locked, the label shows the reborn-adjusted unlock level
                 // followed by the text 开启 (open).
-                openLv.text = flag == true ? string.Empty : string.Format("{0}开启", Singleton<RoleRebornMode>.Instance.GetShowLv(openLevel));
+                openLv.text = isOpen == true ? string.Empty : string.Format("{0}开启", Singleton<RoleRebornMode>.Instance.GetShowLv(openLevel));
 
                 Singleton<SoulMode>.Instance.m_EquipSoulList = this.m_EquipSoulObjList;
             }
@@ -322,7 +322,7 @@ namespace Com.Game.Module.Soul
         /// </summary>
         public bool IsSousUpTips(PCustomDataType.PEquipPos equipPos)
         {
-            bool flag = false;
+            bool hasTip = false;
             int openLevel = 0;
             if (!Singleton<SoulMode>.Instance.IsOpenedByPos(equipPos.pos, out openLevel))
                 return false;
@@ -346,7 +346,7 @@ namespace Com.Game.Module.Soul
                         return (o.soulId != 101 && o.soulId != 102 && o.soulId != 103);
                     }) != null)
                     {
-                        flag = true;
+                        hasTip = true;
                         break;
                     }
                   
@@ -356,14 +356,14 @@ namespace Com.Game.Module.Soul
 
                 if (pSoul != null && Singleton<SoulMode>.Instance.IsSoulCombine(pSoul))
                 {
-                    flag = true;
+                    hasTip = true;
                     break;
                 }
 
               
             }
 
-            return flag;
+            return hasTip;
 
         }
 
@@ -429,26 +429,26 @@ namespace Com.Game.Module.Soul
         /// </summary>
         private int comparison(PCustomDataType.PSoul x, PCustomDataType.PSoul y)
         {
-            int num = (BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(y.soulId).type != 100).CompareTo(BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(x.soulId).type != 100);
+            int result = (BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(y.soulId).type != 100).CompareTo(BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(x.soulId).type != 100);
 
-            if (num == 0)
+            if (result == 0)
             {
-                num = BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(y.soulId).color.CompareTo(BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(x.soulId).color);
+                result = BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(y.soulId).color.CompareTo(BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(x.soulId).color);
 
-                if (num == 0)
+                if (result == 0)
                 {
 
-                    num = BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(y.soulId).type.CompareTo(BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(x.soulId).type);
+                    result = BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(y.soulId).type.CompareTo(BaseDataMgr.instance.GetDataById<com.game.data.SysSoul>(x.soulId).type);
 
-                    if (num == 0)
+                    if (result == 0)
                     {
-                        num = (y.lvl).CompareTo(x.lvl);
+                        result = (y.lvl).CompareTo(x.lvl);
                     }
                 }
 
             }
 
-            return num;
+            return result;
         }
 
         public void UpdateFight()
