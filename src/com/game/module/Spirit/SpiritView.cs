@@ -383,10 +383,10 @@ namespace Com.Game.Module.Spirit
             if (Singleton<SpiritMode>.Instance.Infomaction.star != 10)
             {
                 SysSpiritStar spiritstar = BaseDataMgr.instance.GetSpiritStarInfo(Singleton<SpiritMode>.Instance.Infomaction.star, Singleton<SpiritMode>.Instance.Infomaction.grade);
-                var num = Singleton<Role.GoodsMode>.Instance.getGoodsCountInBag(spiritstar.cost[0], -1);
-                TrainCount = num >= (spiritstar.cost[1]);
-                T_num.text = num + "/" + spiritstar.cost[1];
-                if (num >= spiritstar.cost[1])
+                var bagCount = Singleton<Role.GoodsMode>.Instance.getGoodsCountInBag(spiritstar.cost[0], -1);
+                TrainCount = bagCount >= (spiritstar.cost[1]);
+                T_num.text = bagCount + "/" + spiritstar.cost[1];
+                if (bagCount >= spiritstar.cost[1])
                 {
                     TrainCount = true;
                     T_num.color = Color.white;
@@ -401,10 +401,10 @@ namespace Com.Game.Module.Spirit
             {
 
                 var spiritbreak = BaseDataMgr.instance.GetDataById<SysSpiritBreak>(Singleton<SpiritMode>.Instance.Infomaction.grade);
-                var num = Singleton<Role.GoodsMode>.Instance.getGoodsCountInBag(spiritbreak.cost[0], -1);
-                BreakCount = num >= (spiritbreak.cost[1]);
-                B_num.text = num + "/" + spiritbreak.cost[1];
-                if (num >= spiritbreak.cost[1])
+                var bagCount = Singleton<Role.GoodsMode>.Instance.getGoodsCountInBag(spiritbreak.cost[0], -1);
+                BreakCount = bagCount >= (spiritbreak.cost[1]);
+                B_num.text = bagCount + "/" + spiritbreak.cost[1];
+                if (bagCount >= spiritbreak.cost[1])
                 {
                     BreakCount = true;
                     B_num.color = Color.white;
@@ -1011,12 +1011,12 @@ namespace Com.Game.Module.Spirit
         private void InitOutLine(SysSpiritBreak info)
         {
             var list = info.star_att[1];
-            var str = string.Empty;
+            var attrText = string.Empty;
             foreach (var item in list)
             {
-                str += VoUtils.GetAttrStr2(item) + "\n";
+                attrText += VoUtils.GetAttrStr2(item) + "\n";
             }
-            atta.text = str;
+            atta.text = attrText;
 
             S_Item.setGoods(100100, 0);
             S_Item.updateGoodsSprite(true);
@@ -1032,12 +1032,12 @@ namespace Com.Game.Module.Spirit
         {
             // Index 9 is the last star row of a break entry, taken here as the final attributes.
             var list = info.star_att[9];
-            var str = string.Empty;
+            var attrText = string.Empty;
             foreach (var item in list)
             {
-                str += VoUtils.GetAttrStr2(item) + "\n";
+                attrText += VoUtils.GetAttrStr2(item) + "\n";
             }
-            atta.text = str;
+            atta.text = attrText;
             InitAttr(info.star_att[9]);
             SetStars(10);
         }
@@ -1066,12 +1066,12 @@ namespace Com.Game.Module.Spirit
             T_Item.updateGoodsSprite(true);
 
             var list = spiritbreakInfo.star_att[starNum];
-            var str = string.Empty;
+            var attrText = string.Empty;
             foreach (var item in list)
             {
-                str += VoUtils.GetAttrStr2(item) + "\n";
+                attrText += VoUtils.GetAttrStr2(item) + "\n";
             }
-            atta.text = str;
+            atta.text = attrText;
             InitAttr(spiritbreakInfo.star_att[starNum]);
             // Allows the next auto-train send 0.2 s after the panel refreshes. Each server update
             // re-arms it, which paces the loop.
@@ -1108,12 +1108,12 @@ namespace Com.Game.Module.Spirit
             }
 
             var list = spiritbreakInfo.star_att[9];
-            var str = string.Empty;
+            var attrText = string.Empty;
             foreach (var item in list)
             {
-                str += VoUtils.GetAttrStr2(item) + "\n";
+                attrText += VoUtils.GetAttrStr2(item) + "\n";
             }
-            atta.text = str;
+            atta.text = attrText;
             vp_Timer.In(0.2f, delegate 
             {
                 is_SendBreak = true;
