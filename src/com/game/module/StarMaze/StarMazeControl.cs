@@ -308,8 +308,8 @@ namespace com.game.module.StarMaze
 			}
 			
 			// 然后直接把当前拥有的扫荡令发出去
-			var num = Math.Min(255, onHandCount);
-			RequestSaoDang((byte)num);
+			var times = Math.Min(255, onHandCount);
+			RequestSaoDang((byte)times);
 		}
 
 		public void RequestSaoDang(byte times)
