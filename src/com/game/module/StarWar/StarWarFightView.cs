@@ -138,7 +138,7 @@ namespace com.game.module.StarWar
 
         private void UpdateTasks()
         {
-            bool flag = false;
+            bool canCommit = false;
             if (Singleton<StarWarMode>.Instance.Tasks == null)
             {
                 this.task.text = string.Empty;
@@ -148,24 +148,24 @@ namespace com.game.module.StarWar
             List<PStarWarTask> source = Singleton<StarWarMode>.Instance.Tasks.FindAll(delegate (PStarWarTask e) {
                 return e.state <= 2;
             });
-            string text = string.Empty;
+            string taskText = string.Empty;
             foreach (PStarWarTask task in source)
             {
                 SysStarWarVo vo = BaseDataMgr.instance.GetDataById<SysStarWarVo>(task.taskId);
-                string str = string.Format("{0}({1}/{2})", vo.name, task.num, task.max);
+                string taskLine = string.Format("{0}({1}/{2})", vo.name, task.num, task.max);
                 // State 0 is shown white; states 1 and 2 are green with a suffix, e.g. "Kill(3/3)"
                 // plus the suffix text.
-                str = (task.state != 0) ? ColorConst.GreenText(str + LanguageManager.GetWord("StarWarFightView_100")) : ColorConst.WhiteText(str);
-                text = (text + str) + "\n";
+                taskLine = (task.state != 0) ? ColorConst.GreenText(taskLine + LanguageManager.GetWord("StarWarFightView_100")) : ColorConst.WhiteText(taskLine);
+                taskText = (taskText + taskLine) + "\n";
                 if (task.state == 1)
                 {
-                    flag = true;
+                    canCommit = true;
                 }
             }
-            this.task.text = text;
+            this.task.text = taskText;
             // isCommitting keeps repeated updates from queueing more than one commit within the 1
             // s delay.
-            if (flag && !this.isCommitting)
+            if (canCommit && !this.isCommitting)
             {
                 this.isCommitting = true;
                 vp_Timer.In(1f, new vp_Timer.Callback(this.CommitTask), null);
