@@ -110,8 +110,8 @@ namespace com.game.module.Store
             // are never shown.
             while (commonGoodsList.Count < 20)
             {
-                GameObject obj = NGUITools.AddChild(commonGoodsGrid.gameObject, shopItem.gameObject);
-                Transform objTransfrom = obj.GetComponent<Transform>();
+                GameObject itemObj = NGUITools.AddChild(commonGoodsGrid.gameObject, shopItem.gameObject);
+                Transform objTransfrom = itemObj.GetComponent<Transform>();
                 commonGoodsList.Add(objTransfrom);
             }
             //设置商品item按钮
