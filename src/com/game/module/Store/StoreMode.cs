@@ -117,7 +117,7 @@ namespace com.game.module.Store
             item.count -= 1;
             //购买后弹出框
             uint id = item.goodsId;
-            long num = item.num;
+            long amount = item.num;
             
             //输出购买信息
             string itemName = "";
@@ -130,7 +130,7 @@ namespace com.game.module.Store
                 itemName = BaseDataMgr.instance.getGoodsVo(id).name;
             }
 
-            MessageManager.Show(LanguageManager.GetWord("StoreMode_200") + itemName + "[1aba00]X" + num);
+            MessageManager.Show(LanguageManager.GetWord("StoreMode_200") + itemName + "[1aba00]X" + amount);
 
             // The notice shows for any shop type, but the view is refreshed only when the open
             // shop was bought from.
