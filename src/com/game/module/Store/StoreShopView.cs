@@ -472,27 +472,27 @@ namespace com.game.module.Store
             // grows.
             for (int i = 0; i < gunziGrid.transform.childCount || i < gunziCount;i++ )
             {
-                GameObject obj = null;
+                GameObject divider = null;
                 if (i < gunziGrid.transform.childCount)
                 {
-                    obj = gunziGrid.transform.GetChild(i).gameObject;
+                    divider = gunziGrid.transform.GetChild(i).gameObject;
                 }
                 else
                 {
                     // The clone keeps world transform when parented, so position and scale are
                     // reset to the grid's local space before the grid lays it out.
-                    obj = GameObject.Instantiate(gunzi);
-                    obj.transform.parent = gunziGrid.transform;
-                    obj.transform.localPosition = Vector3.zero;
-                    obj.transform.localScale = Vector3.one;
+                    divider = GameObject.Instantiate(gunzi);
+                    divider.transform.parent = gunziGrid.transform;
+                    divider.transform.localPosition = Vector3.zero;
+                    divider.transform.localScale = Vector3.one;
                 }
                 if (i < gunziCount)
                 {
-                    obj.SetActive(true);
+                    divider.SetActive(true);
                 }
                 else
                 {
-                    obj.SetActive(false);
+                    divider.SetActive(false);
                 }
             }
             gunziGrid.Reposition();
