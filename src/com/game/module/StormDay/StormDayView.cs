@@ -170,36 +170,36 @@ namespace Com.Game.Module.StormDay
             // Starts at 1 because child 0 of the left grid is the summary tab, so task i uses
             // child i+1.
             int j = 1;
-            string str = string.Empty;
+            string descText = string.Empty;
             for (int i = 0; i < infoList.Count; i++)
             {
                 PCustomDataType.PStormDay stinfo = infoList[i];
 
-                GameObject obj = null;
+                GameObject tab = null;
 
                 // Clones the template only when the grid has no spare child; old children are
                 // reused.
                 if (j >= m_LeftGrid.transform.childCount)
                 {
-                    obj = NGUITools.AddChild(m_LeftGrid.gameObject, m_LeftGridObj);
+                    tab = NGUITools.AddChild(m_LeftGrid.gameObject, m_LeftGridObj);
                 }
                 else
                 {
-                    obj = m_LeftGrid.transform.GetChild(j).gameObject;
+                    tab = m_LeftGrid.transform.GetChild(j).gameObject;
                 }
 
-                obj.SetActive(true);
+                tab.SetActive(true);
                 // The tab's name holds the task id, which the toggle handler parses back into
                 // m_CurID.
-                obj.name = stinfo.id.ToString();
+                tab.name = stinfo.id.ToString();
 
-                NGUITools.FindInChild<UILabel>(obj, "hightlight/name").text = stinfo.name;
-                NGUITools.FindInChild<UILabel>(obj, "background/name").text = stinfo.name;
+                NGUITools.FindInChild<UILabel>(tab, "hightlight/name").text = stinfo.name;
+                NGUITools.FindInChild<UILabel>(tab, "background/name").text = stinfo.name;
 
                 // Prepends, so names come out in reverse order, each followed by a space.
-                str = stinfo.name + " " + str;
+                descText = stinfo.name + " " + descText;
 
-                NGUITools.FindInChild<UIToggle>(obj, null).onStateChange = (o) =>
+                NGUITools.FindInChild<UIToggle>(tab, null).onStateChange = (o) =>
                 {
                     if (o)
                     {
@@ -244,10 +244,10 @@ namespace Com.Game.Module.StormDay
 
             // Removes both localized words from the joined names before they are shown as the
             // description.
-            str = str.Replace(LanguageManager.GetWord("StormDayView_100"), string.Empty);
-            str = str.Replace(LanguageManager.GetWord("StormDayView_200"), string.Empty);
+            descText = descText.Replace(LanguageManager.GetWord("StormDayView_100"), string.Empty);
+            descText = descText.Replace(LanguageManager.GetWord("StormDayView_200"), string.Empty);
 
-            lab_desc.text = str;
+            lab_desc.text = descText;
             // Integer division: a value of 2550 shows "25%".
             lab_num.text = string.Format("{0}%", infoList[0].value / 100);
 
@@ -294,23 +294,23 @@ namespace Com.Game.Module.StormDay
 
                     PCustomDataType.PStormDayIndex infoItem = indexList[i];
 
-                    GameObject obj = null;
+                    GameObject row = null;
                     if (j < m_RightGrid.transform.childCount)
                     {
-                        obj = m_RightGrid.transform.GetChild(j).gameObject;
+                        row = m_RightGrid.transform.GetChild(j).gameObject;
                     }
                     else
                     {
-                        obj = NGUITools.AddChild(m_RightGrid.gameObject, m_RightGridObj);
+                        row = NGUITools.AddChild(m_RightGrid.gameObject, m_RightGridObj);
                     }
 
-                    obj.SetActive(true);
+                    row.SetActive(true);
                     // Each row is named after its tier's required value.
-                    obj.name = infoItem.value.ToString();
+                    row.name = infoItem.value.ToString();
 
-                    NGUITools.FindInChild<UILabel>(obj, "labname").text = string.Format(LanguageManager.GetWord("StormDayView_400"), m_info.name, infoItem.value);
+                    NGUITools.FindInChild<UILabel>(row, "labname").text = string.Format(LanguageManager.GetWord("StormDayView_400"), m_info.name, infoItem.value);
 
-                    Button btnGet = NGUITools.FindInChild<Button>(obj, "btn_get");
+                    Button btnGet = NGUITools.FindInChild<Button>(row, "btn_get");
                     // The tier can be claimed once progress n reaches its value; below that the
                     // button is disabled.
                     if (m_info.n >= indexList[i].value)
@@ -331,7 +331,7 @@ namespace Com.Game.Module.StormDay
                     // hidden.
                     for (; k < 4 && k < infoItem.reward.Count; k++)
                     {
-                        GameObject item = NGUITools.FindChild(obj, "items/" + k);
+                        GameObject item = NGUITools.FindChild(row, "items/" + k);
                         item.SetActive(true);
                         ItemContainer con = NGUITools.AddMissingComponent<ItemContainer>(item).initContainer();
                         con.setGoods(infoItem.reward[k].id);
@@ -341,7 +341,7 @@ namespace Com.Game.Module.StormDay
 
                     for (; k < 4; k++)
                     {
-                        NGUITools.FindChild(obj, "items/" + k).SetActive(false);
+                        NGUITools.FindChild(row, "items/" + k).SetActive(false);
                     }
 
                     ++j;
