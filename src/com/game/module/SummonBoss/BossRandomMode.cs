@@ -285,11 +285,11 @@ namespace Com.Game.Module.SummonBoss {
                 {
                     while (enumerator.MoveNext())
                     {
-                        BOSSHistoryVo current = enumerator.Current;
-                        if (message.id == current.id)
+                        BOSSHistoryVo history = enumerator.Current;
+                        if (message.id == history.id)
                         {
-                            this.dictHistory[current.id].bet_rateNum = message.betRate;
-                            this.dictHistory[current.id].list_betBoss = message.betBoss;
+                            this.dictHistory[history.id].bet_rateNum = message.betRate;
+                            this.dictHistory[history.id].list_betBoss = message.betBoss;
                         }
                     }
                 }
@@ -449,8 +449,8 @@ namespace Com.Game.Module.SummonBoss {
                 {
                     while (enumerator.MoveNext())
                     {
-                        BOSSHistoryVo current = enumerator.Current;
-                        if ((current.bet_rateNum > 0) && (current.id == this.id))
+                        BOSSHistoryVo history = enumerator.Current;
+                        if ((history.bet_rateNum > 0) && (history.id == this.id))
                         {
                             return true;
                         }
