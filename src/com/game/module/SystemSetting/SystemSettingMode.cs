@@ -295,13 +295,13 @@ namespace Com.Game.Module.SystemSetting
 
         /// <summary>
         /// Decides whether a dropped item is auto-picked. A specific rule that is switched off
-        /// (flag = false) always rejects the item. Otherwise the result also depends on
+        /// (allowed = false) always rejects the item. Otherwise the result also depends on
         /// sysAutoPickOther: with it off, nothing is picked except by a rule that returns true
         /// early.
         /// </summary>
         public bool SysAutoPickCheck(int color, int id, int type)
         {
-            bool flag = true;
+            bool allowed = true;
             // Equipment is split by color only: 2 and below falls under the white switch, 3 and
             // above under the blue switch. The gold switch is not consulted here.
             if (GoodsConst.IsEquip((uint) id))
@@ -312,7 +312,7 @@ namespace Com.Game.Module.SystemSetting
                     {
                         return true;
                     }
-                    flag = false;
+                    allowed = false;
                 }
                 else if (color >= 3)
                 {
@@ -320,7 +320,7 @@ namespace Com.Game.Module.SystemSetting
                     {
                         return true;
                     }
-                    flag = false;
+                    allowed = false;
                 }
             }
             else
@@ -338,7 +338,7 @@ namespace Com.Game.Module.SystemSetting
                     {
                         return true;
                     }
-                    flag = false;
+                    allowed = false;
                 }
                 if (GoodsConst.IsAutoEatGoodsId((uint) id))
                 {
@@ -346,14 +346,14 @@ namespace Com.Game.Module.SystemSetting
                     {
                         return true;
                     }
-                    flag = false;
+                    allowed = false;
                 }
             }
-            // An item that matched no rule keeps flag true, so sysAutoPickOther alone decides for
+            // An item that matched no rule keeps allowed true, so sysAutoPickOther alone decides for
             // it.
             if (this.sysAutoPickOther)
             {
-                return flag;
+                return allowed;
             }
             return false;
         }
@@ -383,16 +383,16 @@ namespace Com.Game.Module.SystemSetting
         /// </summary>
         public int getListNum(uint myInstance)
         {
-            int num = 1;
+            int position = 1;
             for (int i = 0; i < this.MyMap_instance.Count; i++)
             {
                 if (this.MyMap_instance[i] == myInstance)
                 {
-                    num = i + 1;
+                    position = i + 1;
                     break;
                 }
             }
-            return num;
+            return position;
         }
 
         public void GetAllSystemSetting()
@@ -504,12 +504,12 @@ namespace Com.Game.Module.SystemSetting
                 this.EffectVolumn = (uint) @int;
             }
             @int = PlayerPrefs.GetInt("HidePlayer", 0);
-            bool flag = @int == 1;
+            bool hide = @int == 1;
             // Assigns only on a change, so an unchanged value does not re-run the map show/hide
             // side effect.
-            if (flag != this.HidePlayer)
+            if (hide != this.HidePlayer)
             {
-                this.HidePlayer = flag;
+                this.HidePlayer = hide;
             }
             // Here the default is 1, hidden, unlike ReadSystemSettingFromLocal, which defaults
             // this key to 0.
