@@ -84,28 +84,28 @@ namespace com.game.module.Task
 				SysUpgrade vo = dataListByType[i];
 				// vo.star must be a numeric string or int.Parse throws; values above 5 still show
 				// five lit stars.
-				int num = int.Parse(vo.star);
+				int starCount = int.Parse(vo.star);
 				GameObject gameObject = NGUITools.AddChild(this.grid.gameObject, this.itemTemp);
 				gameObject.SetActive(true);
 				for (int j = 1; j <= 5; j++)
 				{
-					NGUITools.FindInChild<UISprite>(gameObject, "stars/" + j).spriteName = ((j <= num) ? "star02" : "star01");
+					NGUITools.FindInChild<UISprite>(gameObject, "stars/" + j).spriteName = ((j <= starCount) ? "star02" : "star01");
 				}
 				NGUITools.FindInChild<UILabel>(gameObject, "name").text = vo.name;
 				UILabel uilabel2 = NGUITools.FindInChild<UILabel>(gameObject, "lvl");
 				int openLevel = OpenLevelLimitManager.GetOpenLevel(vo.guild);
-				string text = Singleton<RoleRebornMode>.Instance.GetShowLv(openLevel);
+				string levelText = Singleton<RoleRebornMode>.Instance.GetShowLv(openLevel);
 				// Red marks a feature the player has not yet reached; otherwise the level shows in
 				// the normal colour.
 				if (openLevel > MeVo.instance.Level)
 				{
-					text = ColorConst.RedText(text);
+					levelText = ColorConst.RedText(levelText);
 				}
 				else
 				{
-					text = ColorConst.Color1Text(text);
+					levelText = ColorConst.Color1Text(levelText);
 				}
-				uilabel2.text = text;
+				uilabel2.text = levelText;
 				// vo is declared inside the loop, so each button opens its own row's feature.
 				NGUITools.FindInChild<Button>(gameObject, "btn_go").onClick = delegate (GameObject e)
 				{
