@@ -44,13 +44,13 @@ namespace com.game.module.Task
 
         protected override void HandleAfterOpenView()
         {
-            string text = string.Empty;
+            string rewardText = string.Empty;
             foreach (PGoodsSimple goods in rewards)
             {
                 SysItemVo item = BaseDataMgr.instance.getGoodsVo(goods.id);
-                text += (item != null ? item.name : goods.id.ToString()) + " x" + goods.count + "\n";
+                rewardText += (item != null ? item.name : goods.id.ToString()) + " x" + goods.count + "\n";
             }
-            labRewards.text = text;
+            labRewards.text = rewardText;
         }
 
         private void OnGet(GameObject go)
