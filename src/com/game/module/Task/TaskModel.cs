@@ -355,18 +355,18 @@ namespace com.game.module.Task
                     // The trace string is dot-separated. The copy map id sits at index 2 for "fb"
                     // and at index 1 for "fbt" and "fbjq". uint.Parse throws if that field is
                     // missing or not numeric.
-                    string[] strArray = traceInfo.Split(new char[] { '.' });
-                    switch (strArray[0])
+                    string[] traceParts = traceInfo.Split(new char[] { '.' });
+                    switch (traceParts[0])
                     {
                         case "n":
                             return 0;
 
                         case "fb":
-                            return uint.Parse(strArray[2]);
+                            return uint.Parse(traceParts[2]);
 
                         case "fbt":
                         case "fbjq":
-                            return uint.Parse(strArray[1]);
+                            return uint.Parse(traceParts[1]);
                     }
                 }
                 return 0;
