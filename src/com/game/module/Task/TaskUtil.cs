@@ -827,17 +827,17 @@ namespace com.game.module.Task
             {
                 return string.Empty;
             }
-            string str = string.Empty;
+            string trace = string.Empty;
             switch (taskVo.Statu)
             {
                 case TaskStatu.StatuUnAccept:
-                    str = taskVo.SysTaskVo.trace_accept;
+                    trace = taskVo.SysTaskVo.trace_accept;
                     break;
                 case TaskStatu.StatuAccepted:
                     {
                         if (taskVo.CanCommit)
                         {
-                            str = taskVo.SysTaskVo.trace_com;
+                            trace = taskVo.SysTaskVo.trace_com;
                         }
                         else
                         {
@@ -845,20 +845,20 @@ namespace com.game.module.Task
                             // configured text.
                             if (taskVo.SysTaskVo.subType == 13)
                             {
-                                str = taskVo.npcTrace;
+                                trace = taskVo.npcTrace;
                             }
                             else
                             {
-                                str = taskVo.SysTaskVo.trace_uncom;
+                                trace = taskVo.SysTaskVo.trace_uncom;
                             }
                         }
                     }
                     break;
                 case TaskStatu.StatuFinished:
-                    str = taskVo.SysTaskVo.trace_com;
+                    trace = taskVo.SysTaskVo.trace_com;
                     break;
             }
-            return str;
+            return trace;
         }
 
         public static string GetTracePrefix(TaskVo taskVo)
@@ -867,29 +867,29 @@ namespace com.game.module.Task
             {
                 return string.Empty;
             }
-            string str = string.Empty;
+            string prefix = string.Empty;
             switch (taskVo.Statu)
             {
                 case TaskStatu.StatuUnAccept:
-                    str = taskVo.SysTaskVo.accept_text;
+                    prefix = taskVo.SysTaskVo.accept_text;
                     break;
                 case TaskStatu.StatuAccepted:
                     {
                         if (taskVo.CanCommit)
                         {
-                            str = taskVo.SysTaskVo.com_text;
+                            prefix = taskVo.SysTaskVo.com_text;
                         }
                         else
                         {
-                            str = taskVo.SysTaskVo.uncom_text;
+                            prefix = taskVo.SysTaskVo.uncom_text;
                         }
                     }
                     break;
                 case TaskStatu.StatuFinished:
-                    str = taskVo.SysTaskVo.com_text;
+                    prefix = taskVo.SysTaskVo.com_text;
                     break;
             }
-            return str;
+            return prefix;
         }
 
         /// <summary>
@@ -2160,11 +2160,11 @@ namespace com.game.module.Task
         {
             // The key pairs the id with the commit flag, for example "1001_False" and "1001_True",
             // so the same task is recorded separately before and after it becomes committable.
-            string str = vo.TaskId + "_" + vo.CanCommit;
+            string key = vo.TaskId + "_" + vo.CanCommit;
             // Keeps entries unique so the list does not grow on repeated clicks.
-            if (UIGuideTaskList.IndexOf(str) == -1)
+            if (UIGuideTaskList.IndexOf(key) == -1)
             {
-                UIGuideTaskList.Add(str);
+                UIGuideTaskList.Add(key);
             }
         }
 
@@ -2175,8 +2175,8 @@ namespace com.game.module.Task
         /// <returns></returns>
         public static bool IsUIGuideTask(TaskVo vo)
         {
-            string str = vo.TaskId + "_" + vo.CanCommit;
-            return UIGuideTaskList.Contains(str);
+            string key = vo.TaskId + "_" + vo.CanCommit;
+            return UIGuideTaskList.Contains(key);
         }
 
         /// <summary>
