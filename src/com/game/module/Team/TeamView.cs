@@ -238,24 +238,24 @@ namespace com.game.module.Team
                 if (i < list.Count)
                 {
                     var ts = list[i];
-                    GameObject obj = null;
+                    GameObject row = null;
                     if (i < mapListObj.Count)
                     {
-                        obj = mapListObj[i];
+                        row = mapListObj[i];
                     }
                     else
                     {
-                        obj = NGUITools.AddChild(mapListTable.gameObject, mapListMode);
-                        mapListObj.Add(obj);
+                        row = NGUITools.AddChild(mapListTable.gameObject, mapListMode);
+                        mapListObj.Add(row);
                     }
-                    obj.SetActive(true);
-                    ts.obj = obj;
-                    UIToggle toggle = obj.GetComponent<UIToggle>();
+                    row.SetActive(true);
+                    ts.obj = row;
+                    UIToggle toggle = row.GetComponent<UIToggle>();
                     toggle.name = list[i].mapName;
                     if (ts.superMap != null)
                     {
                         // A child map is shown only while its group (superMap) is open.
-                        obj.SetActive(ts.superMap.isOpen);
+                        row.SetActive(ts.superMap.isOpen);
                     }
                     if (!isInit)
                     {
@@ -264,14 +264,14 @@ namespace com.game.module.Team
                         // the first visible child.
                         if (initMapId != 0)
                         {
-                            if (ts.superMap != null && obj.activeSelf && isFirst && initMapId == ts.mapId)
+                            if (ts.superMap != null && row.activeSelf && isFirst && initMapId == ts.mapId)
                             {
                                 initMapId = 0;
                                 toggle.value = true;
                                 isFirst = false;
                             }
                         }
-                        else if (ts.superMap != null && obj.activeSelf && isFirst)
+                        else if (ts.superMap != null && row.activeSelf && isFirst)
                         {
                             toggle.value = true;
                             isFirst = false;
@@ -286,8 +286,8 @@ namespace com.game.module.Team
                             NGUITools.SetActive(toggle.activeSprite, false);
                         }
                         //设置背景
-                        UISprite bg = obj.GetComponent<UISprite>();
-                        UISprite bg2 = NGUITools.FindInChild<UISprite>(obj, "sp");
+                        UISprite bg = row.GetComponent<UISprite>();
+                        UISprite bg2 = NGUITools.FindInChild<UISprite>(row, "sp");
                         if (ts.superMap != null)
                         {
                             bg.spriteName = "diban06";
@@ -298,7 +298,7 @@ namespace com.game.module.Team
                             bg.spriteName = "diban05";
                             bg2.spriteName = "diban04";
                         }
-                        var labName = NGUITools.FindInChild<UILabel>(obj, "name");
+                        var labName = NGUITools.FindInChild<UILabel>(row, "name");
                         labName.text = ts.mapName;
 
                         toggle.onStateChange = delegate (bool s)
@@ -352,8 +352,8 @@ namespace com.game.module.Team
 
                         if (ts.superMap != null)
                         {
-                            obj.SetActive(ts.superMap.isOpen);
-                            obj.transform.localScale = new Vector3(0.9f,0.9f ,0.9f);
+                            row.SetActive(ts.superMap.isOpen);
+                            row.transform.localScale = new Vector3(0.9f,0.9f ,0.9f);
                         }
                     }
                 }
@@ -442,31 +442,31 @@ namespace com.game.module.Team
                 if (i < list.Count)
                 {
                     var ts = list[i];
-                    GameObject obj = null;
+                    GameObject row = null;
                     if (i < teamListObj.Count)
                     {
-                        obj = teamListObj[i];
+                        row = teamListObj[i];
                     }
                     else
                     {
-                        obj = NGUITools.AddChild(teamListGrid.gameObject, teamListMode);
-                        teamListObj.Add(obj);
+                        row = NGUITools.AddChild(teamListGrid.gameObject, teamListMode);
+                        teamListObj.Add(row);
                     }
-                    obj.SetActive(true);
+                    row.SetActive(true);
 
                     //赋值
-                    NGUITools.FindInChild<UILabel>(obj, "name").text = ts.name;
-                    NGUITools.FindInChild<UILabel>(obj, "lvl").text = "Lv." + ts.lvl;
-                    NGUITools.FindInChild<UILabel>(obj, "job").text = PlayerConst.getJobNameById((PlayerConst.PlayerJobConst)ts.job);
-                    NGUITools.FindInChild<UILabel>(obj, "num").text = ts.memberNum.ToString();
-                    NGUITools.FindInChild<UILabel>(obj, "num/num").text = "/" + ts.memberSum;
+                    NGUITools.FindInChild<UILabel>(row, "name").text = ts.name;
+                    NGUITools.FindInChild<UILabel>(row, "lvl").text = "Lv." + ts.lvl;
+                    NGUITools.FindInChild<UILabel>(row, "job").text = PlayerConst.getJobNameById((PlayerConst.PlayerJobConst)ts.job);
+                    NGUITools.FindInChild<UILabel>(row, "num").text = ts.memberNum.ToString();
+                    NGUITools.FindInChild<UILabel>(row, "num/num").text = "/" + ts.memberSum;
                     //申请入队事件
-                    NGUITools.FindInChild<Button>(obj, "btn_join").onClick = delegate(GameObject o) {
+                    NGUITools.FindInChild<Button>(row, "btn_join").onClick = delegate(GameObject o) {
                         Singleton<TeamControl>.Instance.ApplyTeam(ts.id);
                     };
 
                     //查看队伍信息
-                    obj.GetComponent<UIWidgetContainer>().onClick = delegate (GameObject o)
+                    row.GetComponent<UIWidgetContainer>().onClick = delegate (GameObject o)
                     {
                         Singleton<TeamControl>.Instance.ViewTeamInfo(ts.id);
                     };
