@@ -152,14 +152,14 @@ namespace Com.Game.Module.TeamCopy
 
         private void TabViewOnClick()
         {
-            bool flag = false;
+            bool isChecked = false;
 
             if (UIToggle.current == chkFriend)
             {
                 if (UIToggle.current.value)
                 {
                     currentClickNavID = NAVIGATION_TYPE.NAV_INVITE_FRIEND;
-                    flag = true;
+                    isChecked = true;
                 }
             }
             else if (UIToggle.current == chkGuild)
@@ -167,11 +167,11 @@ namespace Com.Game.Module.TeamCopy
                 if (UIToggle.current.value)
                 {
                     currentClickNavID = NAVIGATION_TYPE.NAV_INVITE_GUILD;
-                    flag = true;               
+                    isChecked = true;               
                 }
             }
 
-            if (flag)
+            if (isChecked)
             {
                 setClickNavState(currentClickNavID);
             }
