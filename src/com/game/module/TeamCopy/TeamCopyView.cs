@@ -573,13 +573,13 @@ namespace Com.Game.Module.TeamCopy
 
         private void showZanNum()
         {
-            uint num = Singleton<TeamCopyMode>.Instance.zanNum;
+            uint zanCount = Singleton<TeamCopyMode>.Instance.zanNum;
             // A count of zero leaves the label untouched, so a label shown earlier keeps its last
             // value.
-            if (num > 0)
+            if (zanCount > 0)
             {
                 NGUITools.SetActive(zanNum, true);
-                zanNum.text = string.Format("[FFFFFF]{0}[-]", num.ToString()) + LanguageManager.GetWord("TeamCopyView_600");
+                zanNum.text = string.Format("[FFFFFF]{0}[-]", zanCount.ToString()) + LanguageManager.GetWord("TeamCopyView_600");
             }
         }
     }
