@@ -220,11 +220,11 @@ namespace Com.Game.Module.TeamCopy
         /// </summary>
         public void UpdateInfo()
         {
-            var str = string.Empty;
+            var infoText = string.Empty;
             //波数
             if (TeamDungeonModel.Instance.m_HookPanelInfo != null)
             {
-                str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_400"), TeamDungeonModel.Instance.m_HookPanelInfo.wave, "[0ea4cf]");
+                infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_400"), TeamDungeonModel.Instance.m_HookPanelInfo.wave, "[0ea4cf]");
 
 
                 //队伍是否1-5人
@@ -232,16 +232,16 @@ namespace Com.Game.Module.TeamCopy
                 {
                     if (TeamMode.Instance.MyTeamInfo.isMirror)
                     {
-                        str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_500"), "[0ea4cf]");
+                        infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_500"), "[0ea4cf]");
                     }
                     else
                     {
-                        str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_600"), TeamMode.Instance.MyTeamInfo.list.Count, "[0ea4cf]");
+                        infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_600"), TeamMode.Instance.MyTeamInfo.list.Count, "[0ea4cf]");
                     }
                 }
                 else
                 {
-                    str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_700"), "[0ea4cf]");
+                    infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_700"), "[0ea4cf]");
                 }
 
                 //奖励
@@ -259,15 +259,15 @@ namespace Com.Game.Module.TeamCopy
                         // entries carry the matching unit.
                         if (item.val >= 100000000000)
                         {
-                            str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_800"), item.val / 100000000, "[0ea4cf]");
+                            infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_800"), item.val / 100000000, "[0ea4cf]");
                         }
                         else if (item.val >= 10000000)
                         {
-                            str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_900"), item.val / 10000, "[0ea4cf]");
+                            infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_900"), item.val / 10000, "[0ea4cf]");
                         }
                         else
                         {
-                            str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1000"), item.val, "[0ea4cf]");
+                            infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1000"), item.val, "[0ea4cf]");
                         }
                     }
                 }
@@ -275,22 +275,22 @@ namespace Com.Game.Module.TeamCopy
                 // missing.
                 if (!isShow)
                 {
-                    str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1100"), "[0ea4cf]");
+                    infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1100"), "[0ea4cf]");
                 }
 
                 //双倍
-                str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1200"), DailyDungeonMode.Instance.AllAddTimes * 10, "[0ea4cf]");
+                infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1200"), DailyDungeonMode.Instance.AllAddTimes * 10, "[0ea4cf]");
                 //经验
 
-                str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1300"), MeVo.instance.NowAddition, "[0ea4cf]");
+                infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1300"), MeVo.instance.NowAddition, "[0ea4cf]");
                 //组队加成
-                str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1400"), TeamMode.Instance.ExpAddRate, "[0ea4cf]");
+                infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1400"), TeamMode.Instance.ExpAddRate, "[0ea4cf]");
                 //队友加成
-                str += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1500"), TeamDungeonModel.Instance.m_HookPanelInfo.intimateAdd / 100, "[0ea4cf]");
+                infoText += string.Format(LanguageManager.GetWord("TeamDungeonHookTipsView_1500"), TeamDungeonModel.Instance.m_HookPanelInfo.intimateAdd / 100, "[0ea4cf]");
 
             }
 
-            labinfo.text = str;
+            labinfo.text = infoText;
         }
     }
 }
