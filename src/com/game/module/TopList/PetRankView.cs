@@ -161,7 +161,7 @@ namespace Com.Game.Module.TopList{
             petName.text = TrumpLogic.GetPetName(pTrump.evolution, string.IsNullOrEmpty(pTrump.name) ? vo.name : pTrump.name, vo.title);
             UILabel zhanli = NGUITools.FindInChild<UILabel>(obj, "zhanli");
             zhanli.text = pTrump.fightPoint.ToString();
-            UILabel num = NGUITools.FindInChild<UILabel>(obj, "num");
+            UILabel rankLabel = NGUITools.FindInChild<UILabel>(obj, "num");
             UISprite backGround = NGUITools.FindInChild<UISprite>(obj, "background");
             UISprite bg = NGUITools.FindInChild<UISprite>(obj, "bg");
             switch (index)
@@ -177,12 +177,12 @@ namespace Com.Game.Module.TopList{
                         backGround.spriteName = UIUtils.GetRankSpriteName((byte)(index + 1));
                         NGUITools.SetActive(backGround, true);
                     }
-                    NGUITools.SetActive(num, false);
+                    NGUITools.SetActive(rankLabel, false);
                     break;
                 default:
                     // Rows from the fourth on show a plain number, index + 1. Index 3 shows "4".
-                    num.text = (index + 1).ToString();
-                    NGUITools.SetActive(num, true);
+                    rankLabel.text = (index + 1).ToString();
+                    NGUITools.SetActive(rankLabel, true);
                     NGUITools.SetActive(backGround, false);
                     break;
             }
