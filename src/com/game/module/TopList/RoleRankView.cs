@@ -300,7 +300,7 @@ namespace Com.Game.Module.TopList
             vip.SetActive(type != 4 && rank.role[0].vip > 0);
 
             //修正部分
-            var num = obj.FindInChild<UILabel>("num");
+            var rankLabel = obj.FindInChild<UILabel>("num");
             var bg = obj.FindInChild<UISprite>("background");
 
 
@@ -319,11 +319,11 @@ namespace Com.Game.Module.TopList
                         bg.spriteName = UIUtils.GetRankSpriteName((byte)(index + 1));
                         bg.SetActive(true);
                     }
-                    num.SetActive(false);
+                    rankLabel.SetActive(false);
                     break;
                 default:
-                    num.text = (index + 1).ToString();
-                    num.SetActive(true);
+                    rankLabel.text = (index + 1).ToString();
+                    rankLabel.SetActive(true);
                     bg.SetActive(false);
                     break;
             }
@@ -377,9 +377,9 @@ namespace Com.Game.Module.TopList
         private void disableAllRankInfo()
         {
             scrollView.ResetPosition();
-            foreach (GameObject obj in rankInfoList)
+            foreach (GameObject rankInfo in rankInfoList)
             {
-                obj.SetActive(false);
+                rankInfo.SetActive(false);
             }
         }
 
