@@ -132,11 +132,11 @@ namespace Com.Game.Module.Trump
             if (this.itemGroup[0][1].vo == null || 0U != this.itemGroup[0][1].vo.lingbaoID)
                 return;
             this.OnGroupItemSelect(this.itemGroup[0][1]);
-            foreach (TrumpContainer current in this.lingBaoDic.Values)
+            foreach (TrumpContainer container in this.lingBaoDic.Values)
             {
-                if (null != current && !current.selected)
+                if (null != container && !container.selected)
                 {
-                    this.guideButton = current;
+                    this.guideButton = container;
                     break;
                 }
             }
@@ -259,7 +259,7 @@ namespace Com.Game.Module.Trump
             // getFight, and the label is cleared for all other types.
             if (this.groupType == TRUMP_GROUP_TYPE.ZiFuAttack || this.groupType == TRUMP_GROUP_TYPE.ZiFuDefense)
             {
-                ulong num = 0;
+                ulong totalFight = 0;
                 int groupIndex = this.itemGroup.Count;
                 while (--groupIndex > -1)
                 {
@@ -268,10 +268,10 @@ namespace Com.Game.Module.Trump
                     while (--slotIndex > -1)
                     {
                         LingBaoGroupItem lingBaoGroupItem = lingBaoGroupItemList[slotIndex];
-                        num += lingBaoGroupItem.vo.getFight();
+                        totalFight += lingBaoGroupItem.vo.getFight();
                     }
                 }
-                this.txtTotalFightPoint.text = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("LingBaoGroupView_300"), num));
+                this.txtTotalFightPoint.text = string.Format("[FED600]{0}[-]", string.Format(LanguageManager.GetWord("LingBaoGroupView_300"), totalFight));
             }
             else
                 this.txtTotalFightPoint.text = string.Empty;
@@ -495,16 +495,16 @@ namespace Com.Game.Module.Trump
         {
             // The map and grid shown depend on the mode: owned artifacts normally, borrowed ones
             // in RENT.
-            Dictionary<uint, TrumpContainer> dictionary = this.trumpDic;
+            Dictionary<uint, TrumpContainer> containerDic = this.trumpDic;
             UIGrid uiGrid = this.trumpGrid;
             if (this.lingBaoViewType == LingBaoViewType.RENT)
             {
-                dictionary = this.trumpRentDic;
+                containerDic = this.trumpRentDic;
                 uiGrid = this.trumpRentGrid;
             }
             // Every entry is shown first. Then the entries whose id appears in any slot's
             // trumpIDList are marked selected.
-            foreach (TrumpContainer trumpContainer in dictionary.Values)
+            foreach (TrumpContainer trumpContainer in containerDic.Values)
                 trumpContainer.SetActive(true);
             int groupIndex = this.itemGroup.Count;
             while (--groupIndex > -1)
@@ -520,9 +520,9 @@ namespace Com.Game.Module.Trump
                         while (--trumpIndex > -1)
                         {
                             uint trumpId = lingBaoGroupItem.vo.trumpIDList[trumpIndex];
-                            if (dictionary.ContainsKey(trumpId))
+                            if (containerDic.ContainsKey(trumpId))
                             {
-                                TrumpContainer trumpContainer = dictionary[trumpId];
+                                TrumpContainer trumpContainer = containerDic[trumpId];
                                 trumpContainer.selected = true;
                             }
                         }
@@ -538,10 +538,10 @@ namespace Com.Game.Module.Trump
             {
                 // The button names are "1" to "3", so name "2" maps to suit index 1. A name past
                 // the known suits shows nothing.
-                int num = int.Parse(go.name) - 1;
-                if (num >= this.suits.Count)
+                int suitIndex = int.Parse(go.name) - 1;
+                if (suitIndex >= this.suits.Count)
                     return;
-                this.suitTips.show(this.suits[num]);
+                this.suitTips.show(this.suits[suitIndex]);
                 Transform transform = this.suitTips.gameObect.transform;
                 Vector3 tipsPosition = this.suitTips.gameObect.transform.localPosition;
                 float x = tipsPosition.x;
