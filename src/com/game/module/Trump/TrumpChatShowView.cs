@@ -312,21 +312,21 @@ namespace Com.Game.Module.Trump
         {
             if (value)
             {
-                // Button "1" maps to num 0, the talent skill. Buttons "2" to "4" map to normal
-                // skill num - 1.
-                int num = int.Parse(go.name) - 1;
-                if (num >= 1)
+                // Button "1" maps to slot 0, the talent skill. Buttons "2" to "4" map to normal
+                // skill slot - 1.
+                int slot = int.Parse(go.name) - 1;
+                if (slot >= 1)
                 {
-                    if (num <= trumpModelVo.normalSkillList.Count && trumpModelVo.normalSkillList[num - 1].isOpen)
+                    if (slot <= trumpModelVo.normalSkillList.Count && trumpModelVo.normalSkillList[slot - 1].isOpen)
                     {
-                        // The tip moves right 45 units per slot. For example, num 2 gives x = -60
+                        // The tip moves right 45 units per slot. For example, slot 2 gives x = -60
                         // + 90 = 30.
-                        TrumpSkillTips.Instance.ShowNormalSkillTips(trumpModelVo.normalSkillList[num - 1], num, -60 + (num * 45), -100);
+                        TrumpSkillTips.Instance.ShowNormalSkillTips(trumpModelVo.normalSkillList[slot - 1], slot, -60 + (slot * 45), -100);
                     }
                 }
                 else
                 {
-                    TrumpSkillTips.Instance.ShowTalentSkillTips(trumpModelVo, -60 + (num * 55), -100);
+                    TrumpSkillTips.Instance.ShowTalentSkillTips(trumpModelVo, -60 + (slot * 55), -100);
                 }
             }
             else
