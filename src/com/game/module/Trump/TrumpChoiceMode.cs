@@ -30,7 +30,7 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private bool checkTrumpListTitleEnough(List<uint> trumpList, int title, int count, bool isTrumpId, TRUMP_GROUP_TYPE type = TRUMP_GROUP_TYPE.NORMAL)
         {
-            int num = 0;
+            int matchCount = 0;
             for (int i = 0; i < trumpList.Count; i++)
             {
                 if (isTrumpId)
@@ -40,7 +40,7 @@ namespace Com.Game.Module.Trump
                     SysTrumpVo dataById = BaseDataMgr.instance.GetSysTrump(trumpList[i]);
                     if (dataById.title == title)
                     {
-                        num++;
+                        matchCount++;
                     }
                 }
                 else
@@ -53,12 +53,12 @@ namespace Com.Game.Module.Trump
                         SysTrumpVo vo2 = BaseDataMgr.instance.GetDataById<SysTrumpVo>(trump.trumpId);
                         if ((vo2 != null) && (vo2.title == title))
                         {
-                            num++;
+                            matchCount++;
                         }
                     }
                 }
             }
-            if (num >= count)
+            if (matchCount >= count)
             {
                 return true;
             }
