@@ -537,9 +537,9 @@ namespace Com.Game.Module.Trump
         {
             bool hasRentTrump = this.hadRentTrump();
 
-            foreach (GameObject obj in FabaoRentObjs)
+            foreach (GameObject rentObj in FabaoRentObjs)
             {
-                setIconGray(obj, hasRentTrump);
+                setIconGray(rentObj, hasRentTrump);
             }
         }
 
