@@ -76,8 +76,8 @@ namespace Com.Game.Module.Trump
                 {
                     // Team type 1 picks one label and every other type picks the other; the chosen
                     // label is put in front of the shared "saved" text.
-                    string str = msg.type == 1 ? LanguageManager.GetWord("TrumpControl_800") : LanguageManager.GetWord("TrumpControl_900");
-                    MessageManager.Show(str + LanguageManager.GetWord("TrumpControl_1000"), MessageManager.ShowType.NORMAL, 0, null, null);
+                    string label = msg.type == 1 ? LanguageManager.GetWord("TrumpControl_800") : LanguageManager.GetWord("TrumpControl_900");
+                    MessageManager.Show(label + LanguageManager.GetWord("TrumpControl_1000"), MessageManager.ShowType.NORMAL, 0, null, null);
                 }
             }
             else
