@@ -234,20 +234,20 @@ namespace Com.Game.Module.Trump
                                 NGUITools.FindChild(container.gameObject, "add").SetActive(!IsOtherPet);
                                 // The glow effect is looked up by its instance name so it is
                                 // reused instead of loaded again on every refresh.
-                                var obj = NGUITools.FindChild(NGUITools.FindChild(container.gameObject, "add"), "60031");
-                                if (obj != null)
+                                var effect = NGUITools.FindChild(NGUITools.FindChild(container.gameObject, "add"), "60031");
+                                if (effect != null)
                                 {
-                                    obj.SetActive(false);
+                                    effect.SetActive(false);
                                 }
                                 if (!IsOtherPet)
                                 {
-                                    if (obj == null)
+                                    if (effect == null)
                                     {
                                         loadEffect(NGUITools.FindChild(container.gameObject, "add"));
                                     }
                                     else
                                     {
-                                        obj.SetActive(true);
+                                        effect.SetActive(true);
                                     }                                   
                                 }
 
