@@ -324,8 +324,8 @@ namespace Com.Game.Module.Trump
                 Vector3 localPosition = Singleton<TrumpExpView>.Instance.trumpScrollView.gameObject.transform.localPosition;
                 // If the list moved 5 units or more vertically since the press, the gesture counts
                 // as a scroll, so feeding stops and the row resets.
-                float num = Mathf.Abs((float) (localPosition.y - this.lastScrollViewPosition.y));
-                if (this.isPress && ((num < 5f) && (this.totalExp == 0)))
+                float scrollDistance = Mathf.Abs((float) (localPosition.y - this.lastScrollViewPosition.y));
+                if (this.isPress && ((scrollDistance < 5f) && (this.totalExp == 0)))
                 {
                     Singleton<TrumpExpView>.Instance.UseExp(this, this.trumpInfo);
                 }
