@@ -265,7 +265,7 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private void SetProperty(TrumpVo vo)
         {
-            Dictionary<PropertyConst, int> dictionary = TrumpLogic.calcTrumpAllProperty(vo);
+            Dictionary<PropertyConst, int> properties = TrumpLogic.calcTrumpAllProperty(vo);
             UILabel leftLabel = base.FindInChild<UILabel>("property/txt1");
             UILabel rightLabel = base.FindInChild<UILabel>("property/txt2");
             UILabel attackLabel = base.FindInChild<UILabel>("property/txt");
@@ -280,12 +280,12 @@ namespace Com.Game.Module.Trump
             string attackText = string.Empty;
             // Type 1 shows the physical attack range and physical hurt; every other type shows the
             // magic versions.
-            bool flag = vo.SysTrump.type == 1;
-            if (flag)
+            bool isPhysical = vo.SysTrump.type == 1;
+            if (isPhysical)
             {
                 // A flat att bonus is added to both ends of the range. For example, min 100, max
                 // 150 and att 20 display as "120-170".
-                if (dictionary.ContainsKey(PropertyConst.att))
+                if (properties.ContainsKey(PropertyConst.att))
                 {
                     attackText = string.Concat(new object[]
 					{
@@ -293,9 +293,9 @@ namespace Com.Game.Module.Trump
 						"[8b7560]",
 						LanguageManager.GetWord("RolePropView.wugongji"),
 						" ：[-][5e4641]",
-						dictionary[PropertyConst.att_p_min] + dictionary[PropertyConst.att],
+						properties[PropertyConst.att_p_min] + properties[PropertyConst.att],
 						"-",
-						dictionary[PropertyConst.att_p_max] + dictionary[PropertyConst.att],
+						properties[PropertyConst.att_p_max] + properties[PropertyConst.att],
 						"[-]\n"
 					});
                 }
@@ -307,14 +307,14 @@ namespace Com.Game.Module.Trump
 						"[8b7560]",
 						LanguageManager.GetWord("RolePropView.wugongji"),
 						" ：[-][5e4641]",
-						dictionary[PropertyConst.att_p_min],
+						properties[PropertyConst.att_p_min],
 						"-",
-						dictionary[PropertyConst.att_p_max],
+						properties[PropertyConst.att_p_max],
 						"[-]\n"
 					});
                 }
             }
-            else if (dictionary.ContainsKey(PropertyConst.att))
+            else if (properties.ContainsKey(PropertyConst.att))
             {
                 attackText = string.Concat(new object[]
 				{
@@ -322,9 +322,9 @@ namespace Com.Game.Module.Trump
 					"[8b7560]",
 					LanguageManager.GetWord("RolePropView.mogongji"),
 					" ：[-][5e4641]",
-					dictionary[PropertyConst.att_m_min] + dictionary[PropertyConst.att],
+					properties[PropertyConst.att_m_min] + properties[PropertyConst.att],
 					"-",
-					dictionary[PropertyConst.att_m_max] + dictionary[PropertyConst.att],
+					properties[PropertyConst.att_m_max] + properties[PropertyConst.att],
 					"[-]\n"
 				});
             }
@@ -336,47 +336,47 @@ namespace Com.Game.Module.Trump
 					"[8b7560]",
 					LanguageManager.GetWord("RolePropView.mogongji"),
 					" ：[-][5e4641]",
-					dictionary[PropertyConst.att_m_min],
+					properties[PropertyConst.att_m_min],
 					"-",
-					dictionary[PropertyConst.att_m_max],
+					properties[PropertyConst.att_m_max],
 					"[-]\n"
 				});
             }
-            attackText += this.GetAttStr(dictionary, PropertyConst.hp);
-            leftText += this.GetAttStr(dictionary, PropertyConst.def_p);
+            attackText += this.GetAttStr(properties, PropertyConst.hp);
+            leftText += this.GetAttStr(properties, PropertyConst.def_p);
             leftText += "\n";
-            leftText += this.GetAttStr(dictionary, PropertyConst.hit);
+            leftText += this.GetAttStr(properties, PropertyConst.hit);
             leftText += "\n";
-            leftText += this.GetAttStr(dictionary, PropertyConst.crit);
+            leftText += this.GetAttStr(properties, PropertyConst.crit);
             leftText += "\n";
-            leftText += this.GetAttStr(dictionary, PropertyConst.hurt_re_p);
+            leftText += this.GetAttStr(properties, PropertyConst.hurt_re_p);
             leftText += "\n";
             // This slot follows the same physical or magic choice as the attack line.
-            leftText += ((!flag) ? this.GetAttStr(dictionary, PropertyConst.hurt_m) : this.GetAttStr(dictionary, PropertyConst.hurt_p));
-            rightText += this.GetAttStr(dictionary, PropertyConst.def_m);
+            leftText += ((!isPhysical) ? this.GetAttStr(properties, PropertyConst.hurt_m) : this.GetAttStr(properties, PropertyConst.hurt_p));
+            rightText += this.GetAttStr(properties, PropertyConst.def_m);
             rightText += "\n";
-            rightText += this.GetAttStr(dictionary, PropertyConst.dodge);
+            rightText += this.GetAttStr(properties, PropertyConst.dodge);
             rightText += "\n";
-            rightText += this.GetAttStr(dictionary, PropertyConst.flex);
+            rightText += this.GetAttStr(properties, PropertyConst.flex);
             rightText += "\n";
-            rightText += this.GetAttStr(dictionary, PropertyConst.hurt_re_m);
+            rightText += this.GetAttStr(properties, PropertyConst.hurt_re_m);
             rightText += "\n";
-            rightText += this.GetAttStr(dictionary, PropertyConst.hurt_final);
-            ratioText += this.GetAttStr(dictionary, PropertyConst.ratio_fire_wall);
+            rightText += this.GetAttStr(properties, PropertyConst.hurt_final);
+            ratioText += this.GetAttStr(properties, PropertyConst.ratio_fire_wall);
             ratioText += "\n";
-            ratioText += this.GetAttStr(dictionary, PropertyConst.ratio_thunder);
+            ratioText += this.GetAttStr(properties, PropertyConst.ratio_thunder);
             ratioText += "\n";
-            ratioText += this.GetAttStr(dictionary, PropertyConst.ratio_ice_frost);
-            hurtText += this.GetAttStr(dictionary, PropertyConst.hurt_fire_wall);
+            ratioText += this.GetAttStr(properties, PropertyConst.ratio_ice_frost);
+            hurtText += this.GetAttStr(properties, PropertyConst.hurt_fire_wall);
             hurtText += "\n";
-            hurtText += this.GetAttStr(dictionary, PropertyConst.hurt_thunder);
+            hurtText += this.GetAttStr(properties, PropertyConst.hurt_thunder);
             hurtText += "\n";
-            hurtText += this.GetAttStr(dictionary, PropertyConst.hurt_ice_frost);
-            defText += this.GetAttStr(dictionary, PropertyConst.def_fire_wall);
+            hurtText += this.GetAttStr(properties, PropertyConst.hurt_ice_frost);
+            defText += this.GetAttStr(properties, PropertyConst.def_fire_wall);
             defText += "\n";
-            defText += this.GetAttStr(dictionary, PropertyConst.def_thunder);
+            defText += this.GetAttStr(properties, PropertyConst.def_thunder);
             defText += "\n";
-            defText += this.GetAttStr(dictionary, PropertyConst.def_ice_frost);
+            defText += this.GetAttStr(properties, PropertyConst.def_ice_frost);
             leftLabel.text = leftText;
             rightLabel.text = rightText;
             ratioLabel.text = ratioText;
@@ -391,12 +391,12 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private string GetAttStr(Dictionary<PropertyConst, int> dic, PropertyConst key)
         {
-            int num = 0;
+            int value = 0;
             if (dic.ContainsKey(key))
             {
-                num = dic[key];
+                value = dic[key];
             }
-            return VoUtils.RoleAttrFormat(key, ((uint)num), true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
+            return VoUtils.RoleAttrFormat(key, ((uint)value), true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
         }
 
         /// <summary>
@@ -421,20 +421,20 @@ namespace Com.Game.Module.Trump
                 this.bottomGo3.SetActive(false);
                 if (this.curPetIsOwn)
                 {
-                    // flag means the current level needs a breakthrough (item cost). flag2 means
+                    // needTopo means the current level needs a breakthrough (item cost). flag2 means
                     // the companion can be reborn, and in that case the reborn block replaces the
                     // upgrade block.
-                    bool flag = TrumpLogic.JudgeCurNeedToPo(pTrump.level, pTrump.quality);
+                    bool needTopo = TrumpLogic.JudgeCurNeedToPo(pTrump.level, pTrump.quality);
                     bool flag2 = TrumpLogic.TrumpCanReborn(pTrump.level);
                     this.upgradeObj.SetActive(!flag2);
                     this.rebornObj.SetActive(flag2);
-                    this.btn_allUp.label.text = ((!flag) ? LanguageManager.GetWord("TrumpInfoView_2300") : LanguageManager.GetWord("TrumpInfoView_2200"));
+                    this.btn_allUp.label.text = ((!needTopo) ? LanguageManager.GetWord("TrumpInfoView_2300") : LanguageManager.GetWord("TrumpInfoView_2200"));
                     ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(base.FindChild("bottom/upgrade/cost/item")).initContainer();
                     UISprite upgradeFrame = base.FindInChild<UISprite>("bottom/upgrade/cost/item/bg/effect_background");
                     // The breakthrough cost is the first entry of advance_needs for the current
                     // quality stage: [0] is the item id and [1] is the required count. The label
                     // shows "in bag/required".
-                    if (flag)
+                    if (needTopo)
                     {
                         base.FindInChild<Button>("bottom/upgrade/cost/item/add").SetActive(true);
                         uint[][][] advance_needs = sysTrump.advance_needs;
@@ -464,16 +464,16 @@ namespace Com.Game.Module.Trump
                         }
                         SysTrumpGropUp upgradeCost = BaseDataMgr.instance.GetDataById<SysTrumpGropUp>(id);
                         // The cost turns red when it exceeds the player's gold.
-                        string str = (upgradeCost.golds > (long)((ulong)MeVo.instance.gold)) ? "[ee0001]" : "[FFFFFF]";
+                        string costColor = (upgradeCost.golds > (long)((ulong)MeVo.instance.gold)) ? "[ee0001]" : "[FFFFFF]";
                         // Costs of 100000 or more are shown in units of 10000 through a format
                         // word. Integer division drops the remainder, so 125000 shows as 12.
                         if (upgradeCost.golds >= 100000L)
                         {
-                            this.FindInChild<UILabel>("bottom/upgrade/cost").text = ColorUtils.GetColorText(str, string.Format(LanguageManager.GetWord("TrumpInfoView_3400"), upgradeCost.golds / 10000L));
+                            this.FindInChild<UILabel>("bottom/upgrade/cost").text = ColorUtils.GetColorText(costColor, string.Format(LanguageManager.GetWord("TrumpInfoView_3400"), upgradeCost.golds / 10000L));
                         }
                         else
                         {
-                            this.FindInChild<UILabel>("bottom/upgrade/cost").text = ColorUtils.GetColorText(str, upgradeCost.golds.ToString());
+                            this.FindInChild<UILabel>("bottom/upgrade/cost").text = ColorUtils.GetColorText(costColor, upgradeCost.golds.ToString());
                         }
                         base.FindInChild<Button>("bottom/upgrade/cost/item/add").SetActive(false);
                     }
@@ -491,13 +491,13 @@ namespace Com.Game.Module.Trump
                     // those buttons use before sending a request.
                     this.hhhEvolve.SetActive(TrumpLogic.CanEvolve(this.currentTrumpVo.pTrump));
                     this.hhhAllUp.SetActive(TrumpLogic.CanUpgradeOrTopo(this.currentTrumpVo.pTrump));
-                    float num = 0f;
+                    float needStone = 0f;
                     // Below the maximum evolution the label shows "soul stones in bag/stones
                     // needed". At the maximum it shows a fixed word instead.
                     if (pTrump.evolution < TrumpLogic.MaxEvlove)
                     {
-                        num = TrumpLogic.GetNeedStone(sysTrump.id, pTrump.evolution, true);
-                        NGUITools.FindInChild<UILabel>(this.bottomGo1, "evolve/cost").text = soulCount + "/" + num;
+                        needStone = TrumpLogic.GetNeedStone(sysTrump.id, pTrump.evolution, true);
+                        NGUITools.FindInChild<UILabel>(this.bottomGo1, "evolve/cost").text = soulCount + "/" + needStone;
                     }
                     else
                     {
@@ -601,14 +601,14 @@ namespace Com.Game.Module.Trump
                 for (int i = 0; i < trumpVo.normalSkillList.Count; i++)
                 {
                     TrumpNormalSkillVo trumpNormalSkillVo = trumpVo.normalSkillList[i];
-                    // num is declared inside the loop, so each click handler captures its own slot
+                    // skillNo is declared inside the loop, so each click handler captures its own slot
                     // number rather than the final one.
-                    int num = i + 1;
-                    GameObject skill = NGUITools.FindChild(parent, "skill" + num);
+                    int skillNo = i + 1;
+                    GameObject skill = NGUITools.FindChild(parent, "skill" + skillNo);
                     TrumpLogic.setSkillItem(trumpNormalSkillVo.skillInfo, skill, false, false);
                     skill.GetComponent<UIWidgetContainer>().onClick = delegate (GameObject obj)
                     {
-                        TrumpSkillTips.Instance.ShowNormalSkill3Tips(pTrump.skills[num - 1], num, 0, 0);
+                        TrumpSkillTips.Instance.ShowNormalSkill3Tips(pTrump.skills[skillNo - 1], skillNo, 0, 0);
                     };
                 }
                 return;
@@ -620,13 +620,13 @@ namespace Com.Game.Module.Trump
                 // The config list drives this loop, so normalSkillList must hold at least as many
                 // entries as normal_skill lists.
                 TrumpNormalSkillVo trumpNormalSkillVo = trumpVo.normalSkillList[j];
-                int num = j + 1;
-                GameObject skill = NGUITools.FindChild(this.FindChild("left/topleft/skills"), "skill" + num);
+                int skillNo = j + 1;
+                GameObject skill = NGUITools.FindChild(this.FindChild("left/topleft/skills"), "skill" + skillNo);
                 TrumpLogic.setSkillItem(trumpNormalSkillVo.skillInfo, skill, false, false);
                 SysSkillBaseVo SkillInfoVo = BaseDataMgr.instance.GetSysSkillBaseVo((uint)stringToInt[j]);
                 skill.GetComponent<UIWidgetContainer>().onClick = delegate (GameObject obj)
                 {
-                    TrumpSkillTips.Instance.ShowNormalSkill3Tips((uint)SkillInfoVo.id, num, 0, 0);
+                    TrumpSkillTips.Instance.ShowNormalSkill3Tips((uint)SkillInfoVo.id, skillNo, 0, 0);
                 };
             }
         }
@@ -930,12 +930,12 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private void OnAllLevelUpClick(GameObject go)
         {
-            bool flag = TrumpLogic.JudgeCurNeedToPo(this.currentTrumpVo.pTrump.level, this.currentTrumpVo.pTrump.quality);
+            bool needTopo = TrumpLogic.JudgeCurNeedToPo(this.currentTrumpVo.pTrump.level, this.currentTrumpVo.pTrump.quality);
             ushort nowQuality = TrumpMode.Instance.GetNowQuality(this.currentTrumpVo.pTrump);
             bool flag2 = this.currentTrumpVo.SysTrump.advance_needs[nowQuality].Length > 1;
             if (TrumpLogic.CanUpgradeOrTopo(this.currentTrumpVo.pTrump))
             {
-                if (flag)
+                if (needTopo)
                 {
                     byte tupoNeedEvo = TrumpLogic.GetTupoNeedEvo((byte)(this.currentTrumpVo.pTrump.quality + 1), this.currentTrumpVo.pTrump.level);
                     if (flag2)
@@ -954,7 +954,7 @@ namespace Com.Game.Module.Trump
             // When upgrading is not possible and a breakthrough is due, this reports the evolution
             // required for the next quality, opens the multi-item breakthrough view, or points the
             // player to where the item can be obtained.
-            if (flag)
+            if (needTopo)
             {
                 byte needEvolution = TrumpLogic.GetTupoNeedEvo((byte)(this.currentTrumpVo.pTrump.quality + 1), this.currentTrumpVo.pTrump.level);
                 if (this.currentTrumpVo.pTrump.evolution < needEvolution)
@@ -992,12 +992,12 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private void OnUpgradeClick(GameObject obj)
         {
-            bool flag = TrumpLogic.JudgeCurNeedToPo(this.currentTrumpVo.pTrump.level, this.currentTrumpVo.pTrump.quality);
+            bool needTopo = TrumpLogic.JudgeCurNeedToPo(this.currentTrumpVo.pTrump.level, this.currentTrumpVo.pTrump.quality);
             ushort nowQuality = TrumpMode.Instance.GetNowQuality(this.currentTrumpVo.pTrump);
             bool flag2 = this.currentTrumpVo.SysTrump.advance_needs[nowQuality].Length > 1;
             if (TrumpLogic.CanUpgradeOrTopo(this.currentTrumpVo.pTrump))
             {
-                if (flag)
+                if (needTopo)
                 {
                     if (flag2)
                     {
@@ -1016,7 +1016,7 @@ namespace Com.Game.Module.Trump
 				});
                 return;
             }
-            if (flag)
+            if (needTopo)
             {
                 // Uses GetTopoNeedEvlove, while the all-up path uses GetTupoNeedEvo with the
                 // level. The two checks are separate.
@@ -1146,22 +1146,22 @@ namespace Com.Game.Module.Trump
             list.Sort((KeyValuePair<PropertyConst, UlongMixer> a, KeyValuePair<PropertyConst, UlongMixer> b) => (int)a.Key - (int)b.Key);
             string leftText = string.Empty;
             string rightText = string.Empty;
-            int num = 0;
-            foreach (KeyValuePair<PropertyConst, UlongMixer> current in list)
+            int attrCount = 0;
+            foreach (KeyValuePair<PropertyConst, UlongMixer> attr in list)
             {
-                if (current.Value.Value > 0uL && current.Key != PropertyConst.revenge && current.Key != PropertyConst.combo)
+                if (attr.Value.Value > 0uL && attr.Key != PropertyConst.revenge && attr.Key != PropertyConst.combo)
                 {
-                    if (num < 12)
+                    if (attrCount < 12)
                     {
-                        leftText += VoUtils.RoleAttrFormat(current.Key, current.Value.Value, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
+                        leftText += VoUtils.RoleAttrFormat(attr.Key, attr.Value.Value, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
                         leftText += "\n";
                     }
                     else
                     {
-                        rightText += VoUtils.RoleAttrFormat(current.Key, current.Value.Value, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
+                        rightText += VoUtils.RoleAttrFormat(attr.Key, attr.Value.Value, true, true, true, " : ", "[8b7560]{0}[-]", "[5e4641]{0}[-]");
                         rightText += "\n";
                     }
-                    num++;
+                    attrCount++;
                 }
             }
             leftLabel.text = leftText;
@@ -1176,16 +1176,16 @@ namespace Com.Game.Module.Trump
         {
             if (this.currentTrumpVo != null)
             {
-                ulong num = 0uL;
+                ulong roleId = 0uL;
                 if (this.currentTrumpVo.PlayerRoleId == 0uL)
                 {
-                    num = MeVo.instance.Id;
+                    roleId = MeVo.instance.Id;
                 }
                 else
                 {
-                    num = this.currentTrumpVo.PlayerRoleId;
+                    roleId = this.currentTrumpVo.PlayerRoleId;
                 }
-                ChatControl.Instance.ReqParise(num, 2, this.currentTrumpVo.pTrump.id);
+                ChatControl.Instance.ReqParise(roleId, 2, this.currentTrumpVo.pTrump.id);
             }
         }
 
@@ -1195,11 +1195,11 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private void DataHandlerParm(object sender, int code, object param)
         {
-            uint[] array = param as uint[];
+            uint[] praiseArgs = param as uint[];
             TrumpVo trumpVo = null;
-            if (code == ChatMode.Instance.UPDATE_PRAISE && array[0] == 2u)
+            if (code == ChatMode.Instance.UPDATE_PRAISE && praiseArgs[0] == 2u)
             {
-                trumpVo = TrumpMode.Instance.GetTrumpById(array[1]);
+                trumpVo = TrumpMode.Instance.GetTrumpById(praiseArgs[1]);
             }
         }
     }
