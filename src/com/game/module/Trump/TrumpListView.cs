@@ -323,10 +323,10 @@ namespace Com.Game.Module.Trump
                 UIToggle groupToggle = NGUITools.FindInChild<UIToggle>(this.left2Panel, "tab/" + (j + 1).ToString());
                 this.groupToggles[j] = groupToggle;
             }
-            UIToggle[] array = this.groupToggles;
-            for (int k = 0; k < array.Length; k++)
+            UIToggle[] toggles = this.groupToggles;
+            for (int k = 0; k < toggles.Length; k++)
             {
-                UIToggle groupToggle = array[k];
+                UIToggle groupToggle = toggles[k];
                 groupToggle.onStateChange = new UIToggle.OnStateChange(this.OnGroupSelected);
             }
             this.petfunction = this.FindChild("panel/petfunction");
@@ -467,13 +467,13 @@ namespace Com.Game.Module.Trump
                 return;
             }
             this.ViewNav = type;
-            // The grid items are reused. All of them are hidden first, and then only the first num
+            // The grid items are reused. All of them are hidden first, and then only the first shownCount
             // of them are re-enabled by SetTrumpInfo.
             for (int i = 0; i < this.grid.transform.childCount; i++)
             {
                 this.grid.transform.GetChild(i).gameObject.SetActive(false);
             }
-            int num = 0;
+            int shownCount = 0;
             this.ShowTrumpIdList.Clear();
             List<SysTrumpVo> list = new List<SysTrumpVo>();
             List<TrumpVo> allTrumps = Singleton<TrumpMode>.Instance.AllTrumps;
@@ -493,8 +493,8 @@ namespace Com.Game.Module.Trump
             {
                 if (!this.PetFilterShenShouFunc(trump.SysTrump, this.petShowType))
                 {
-                    this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, trump.SysTrump, num, true, this.grid.transform, true, trump.pTrump.id));
-                    num++;
+                    this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, trump.SysTrump, shownCount, true, this.grid.transform, true, trump.pTrump.id));
+                    shownCount++;
                 }
             }
             // Unowned entries are added after the owned ones in two passes. Summonable ones
@@ -519,8 +519,8 @@ namespace Com.Game.Module.Trump
                     {
                         if (!this.PetFilterShenShouFunc(sysTrump, this.petShowType))
                         {
-                            this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, sysTrump, num, true, this.grid.transform, false, 0u));
-                            num++;
+                            this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, sysTrump, shownCount, true, this.grid.transform, false, 0u));
+                            shownCount++;
                         }
                     }
                     else
@@ -535,8 +535,8 @@ namespace Com.Game.Module.Trump
                 {
                     if (!this.PetFilterShenShouFunc(sysTrump, this.petShowType))
                     {
-                        this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, sysTrump, num, false, this.grid.transform, false, 0u));
-                        num++;
+                        this.ShowTrumpIdList.Add(this.SetTrumpInfo(type, sysTrump, shownCount, false, this.grid.transform, false, 0u));
+                        shownCount++;
                     }
                 }
             }
@@ -712,13 +712,13 @@ namespace Com.Game.Module.Trump
             }
             else if (code == TrumpMode.UPDATE_TRUMP_TEAM_INFO2)
             {
-                uint num = (uint)param;
-                ShowTrumpTeam(num);
+                uint trumpId = (uint)param;
+                ShowTrumpTeam(trumpId);
             }
             else if (code == TrumpMode.UPDATE_TRUMP_TEAM_INFO3)
             {
-                uint num = (uint)param;
-                TrumpVo vo = Singleton<TrumpMode>.Instance.GetTrumpById(num);
+                uint trumpId = (uint)param;
+                TrumpVo vo = Singleton<TrumpMode>.Instance.GetTrumpById(trumpId);
                 ShowTrumpTeam(vo.SysTrump.id);
             }
             else if (code == TrumpMode.SET_NOW_MAIN_TRUMP)
@@ -773,12 +773,12 @@ namespace Com.Game.Module.Trump
 
         private void UpdateBattleTeamTag()
         {
-            int num = Singleton<LingBaoGroupMode>.Instance.GetActiveTrumpSet();
-            string b = num.ToString();
-            UIToggle[] array = this.groupToggles;
-            for (int i = 0; i < array.Length; i++)
+            int activeSet = Singleton<LingBaoGroupMode>.Instance.GetActiveTrumpSet();
+            string b = activeSet.ToString();
+            UIToggle[] toggles = this.groupToggles;
+            for (int i = 0; i < toggles.Length; i++)
             {
-                UIToggle uIToggle = array[i];
+                UIToggle uIToggle = toggles[i];
                 NGUITools.SetActive(uIToggle.FindInChild<UISprite>("tag"), uIToggle.name == b);
                 this.showPetGroupInfo();
             }
@@ -794,11 +794,11 @@ namespace Com.Game.Module.Trump
                 {
                     Transform other = child.Find("head/icon");
                     uint id = other.GetComponent<TrumpItem>().id;
-                    bool flag = Singleton<LingBaoGroupMode>.Instance.CheckIsInBattle(id, this.curOperateGroup);
+                    bool inBattle = Singleton<LingBaoGroupMode>.Instance.CheckIsInBattle(id, this.curOperateGroup);
                     MyUIDragDropItem component = other.gameObject.GetComponent<MyUIDragDropItem>();
                     if (component != null)
                     {
-                        component.enabled = !flag;
+                        component.enabled = !inBattle;
                     }
                 }
             }
@@ -852,11 +852,11 @@ namespace Com.Game.Module.Trump
         {
             // The rename price is the first diamond value of price entry 4202. It is passed to the
             // rename view.
-            int num = (int)BaseDataMgr.instance.GetSysPriceVos(4202u).diam[0];
+            int price = (int)BaseDataMgr.instance.GetSysPriceVos(4202u).diam[0];
             TrumpVo trumpByTrumpId = Singleton<TrumpMode>.Instance.GetTrumpByTrumpId(this.lefTrumpId);
             if (trumpByTrumpId != null)
             {
-                Singleton<com.game.module.ChangeName.ChangeNameControl>.Instance.OpenChangePetNameView((uint)trumpByTrumpId.Id, num);
+                Singleton<com.game.module.ChangeName.ChangeNameControl>.Instance.OpenChangePetNameView((uint)trumpByTrumpId.Id, price);
             }
         }
 
@@ -947,10 +947,10 @@ namespace Com.Game.Module.Trump
             SysTrumpVo sysTrump = BaseDataMgr.instance.GetDataById<SysTrumpVo>(id);
             this.GuideItem.setGoods((uint)sysTrump.soul_id, 0u, true);
             this.GuideItem.updateGoodsSprite(true);
-            int num = sysTrump.compound_soul[0];
+            int needSoul = sysTrump.compound_soul[0];
             int goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)sysTrump.soul_id, -1);
             UILabel uILabel = NGUITools.FindInChild<UILabel>(this.GuideItem.gameObject, "num");
-            if (goodsCountInBag >= num)
+            if (goodsCountInBag >= needSoul)
             {
                 uILabel.color = Color.white;
             }
@@ -958,12 +958,12 @@ namespace Com.Game.Module.Trump
             {
                 uILabel.color = Color.red;
             }
-            uILabel.text = goodsCountInBag.ToString() + "/" + num.ToString();
+            uILabel.text = goodsCountInBag.ToString() + "/" + needSoul.ToString();
             SysItemVo soulItem = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)sysTrump.soul_id);
             this.lbl_GuideMsg.text = string.Concat(new object[]
 			{
 				LanguageManager.GetWord("TrumpListView_2100"),
-				num,
+				needSoul,
 				LanguageManager.GetWord("TrumpListView_2200"),
 				ColorUtils.GetEquipColor(soulItem.color, soulItem.name),
 				"\n",
@@ -993,7 +993,7 @@ namespace Com.Game.Module.Trump
 
         private void SetTeamListRedTips()
         {
-            uint num = 0u;
+            uint maxAssistCount = 0u;
             // With no active companion set, every red dot is cleared.
             if (Singleton<TrumpMode>.Instance.NowMainTrumpID == 0u)
             {
@@ -1008,15 +1008,15 @@ namespace Com.Game.Module.Trump
                 TrumpVo trumpVo = Singleton<TrumpMode>.Instance.GetTrumpById(Singleton<TrumpMode>.Instance.NowMainTrumpID);
                 if (trumpVo.SysTrump.id == NowTrumpID)
                 {
-                    num = Singleton<TrumpMode>.Instance.GetMaxAssistCount(Singleton<TrumpMode>.Instance.NowMainTrumpID);
+                    maxAssistCount = Singleton<TrumpMode>.Instance.GetMaxAssistCount(Singleton<TrumpMode>.Instance.NowMainTrumpID);
                     for (int j = 0; j < this.TeamList.Count; j++)
                     {
                         // A red dot marks an unlocked, still empty slot, and only when
                         // ReturnListCount reports candidates for the assist list. It applies only
                         // while the active companion is the one shown.
-                        bool flag = num < (ulong)((long)(j + 1));
+                        bool locked = maxAssistCount < (ulong)((long)(j + 1));
                         UISprite redDot = NGUITools.FindInChild<UISprite>(this.TeamList[j].gameObject, "hhhd");
-                        if (flag)
+                        if (locked)
                         {
                             NGUITools.SetActive(redDot, false);
                         }
@@ -1050,10 +1050,10 @@ namespace Com.Game.Module.Trump
 
         private void SetTeamObjOpenState(uint OnlyID = 0u, List<uint> assist = null)
         {
-            uint num = 0u;
+            uint maxAssistCount = 0u;
             if (OnlyID != 0u)
             {
-                num = Singleton<TrumpMode>.Instance.GetMaxAssistCount(OnlyID);
+                maxAssistCount = Singleton<TrumpMode>.Instance.GetMaxAssistCount(OnlyID);
             }
             for (int i = 0; i < this.TeamList.Count; i++)
             {
@@ -1064,12 +1064,12 @@ namespace Com.Game.Module.Trump
                 GameObject effectGo = NGUITools.FindChild<GameObject>(slot, "effect");
                 // Slot i+1 is locked when the companion's assist limit is below it. With OnlyID 0
                 // the limit is 0, so all six slots are locked.
-                bool flag = num < (ulong)((long)(i + 1));
-                NGUITools.SetActive(NGUITools.FindInChild<UISprite>(slot, "lock"), flag);
+                bool locked = maxAssistCount < (ulong)((long)(i + 1));
+                NGUITools.SetActive(NGUITools.FindInChild<UISprite>(slot, "lock"), locked);
                 effectGo.SetActive(false);
                 if (assist == null)
                 {
-                    effectGo.SetActive(!flag);
+                    effectGo.SetActive(!locked);
                     // An empty slot is named "0". OnTeamItemClick passes the name to
                     // ChooseTrumpView as the occupant id, so 0 means empty.
                     slot.name = "0";
@@ -1090,7 +1090,7 @@ namespace Com.Game.Module.Trump
                 }
                 else
                 {
-                    effectGo.SetActive(!flag);
+                    effectGo.SetActive(!locked);
                     slot.name = "0";
                     icon.atlas = null;
                     frame.atlas = null;
@@ -1099,7 +1099,7 @@ namespace Com.Game.Module.Trump
                 // This runs once per slot inside the loop. It rebuilds every slot's red dot each
                 // time, so the last call decides the final state.
                 this.SetTeamListRedTips();
-                if (flag)
+                if (locked)
                 {
                     btn.onClick = delegate (GameObject g)
                     {
@@ -1120,11 +1120,11 @@ namespace Com.Game.Module.Trump
                     GameObject assistItem = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + j);
                     GameObject headIcon = NGUITools.FindChild<GameObject>(assistItem, "head/icon");
                     BoxCollider itemCollider = assistItem.GetComponent<BoxCollider>();
-                    bool enabled = num >= (ulong)j;
+                    bool enabled = maxAssistCount >= (ulong)j;
                     headIcon.GetComponent<BoxCollider>().enabled = enabled;
                     itemCollider.enabled = enabled;
-                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive(num < (ulong)j);
-                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive(num < (ulong)j);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive(maxAssistCount < (ulong)j);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive(maxAssistCount < (ulong)j);
                 }
             }
         }
@@ -1181,50 +1181,50 @@ namespace Com.Game.Module.Trump
                 }
                 else if (this.subViewType == TrumpSubViewType.Shuxing)
                 {
-                    uint num = uint.Parse(obj.name);
-                    SysTrumpVo sysTrump = BaseDataMgr.instance.GetDataById<SysTrumpVo>(num);
+                    uint trumpId = uint.Parse(obj.name);
+                    SysTrumpVo sysTrump = BaseDataMgr.instance.GetDataById<SysTrumpVo>(trumpId);
                     if (TrumpLogic.CanOwn(sysTrump))
                     {
                         if (sysTrump.call_lvl <= MeVo.instance.Level)
                         {
-                            Singleton<TrumpControl>.Instance.SendSummonTrump(num);
+                            Singleton<TrumpControl>.Instance.SendSummonTrump(trumpId);
                         }
                         else
                         {
                             MessageManager.Show(LanguageManager.GetWord("TrumpListView_700"), MessageManager.ShowType.NORMAL, 0, null, null);
                         }
                     }
-                    this.setPetHeadHighlight(num, true);
+                    this.setPetHeadHighlight(trumpId, true);
                     this.attrpanel.Show();
-                    this.attrpanel.OpenView(num);
+                    this.attrpanel.OpenView(trumpId);
                 }
             }
         }
 
         private void OnPetHeadClick(GameObject go)
         {
-            uint num = 0u;
+            uint trumpId = 0u;
             if (null == go)
             {
                 // With no selection, the first grid item is used as the default, or 0 when the
                 // grid is empty. Id 0 hides the left panel in showLeftPetInfo.
                 if (this.grid.transform.childCount > 0 && this.grid.transform.GetChild(0).gameObject.activeSelf)
                 {
-                    num = uint.Parse(this.grid.transform.GetChild(0).name);
+                    trumpId = uint.Parse(this.grid.transform.GetChild(0).name);
                 }
-                this.trumpidSX = num;
-                this.NowTrumpID = num;
-                this.showLeftPetInfo(num);
+                this.trumpidSX = trumpId;
+                this.NowTrumpID = trumpId;
+                this.showLeftPetInfo(trumpId);
                 this.ShowTrumpTeam(NowTrumpID);
                 return;
             }
-            num = uint.Parse(go.transform.name);
+            trumpId = uint.Parse(go.transform.name);
             // A click on the companion already shown does not reload its model.
-            if (num == this.lefTrumpId)
+            if (trumpId == this.lefTrumpId)
             {
                 return;
             }
-            this.showLeftPetInfo(num);
+            this.showLeftPetInfo(trumpId);
         }
 
         private void showLeftPetInfo(uint trumpId)
@@ -1276,15 +1276,15 @@ namespace Com.Game.Module.Trump
         private ulong GetFightPoint(TrumpVo vo)
         {
             List<uint> assist = vo.assist;
-            ulong num = 0u;
-            foreach (TrumpVo current in Singleton<TrumpMode>.Instance.AllTrumps)
+            ulong totalFight = 0u;
+            foreach (TrumpVo trump in Singleton<TrumpMode>.Instance.AllTrumps)
             {
-                if (assist.Contains((uint)current.Id))
+                if (assist.Contains((uint)trump.Id))
                 {
-                    num += current.pTrump.fightPoint;
+                    totalFight += trump.pTrump.fightPoint;
                 }
             }
-            return num;
+            return totalFight;
         }
 
         private void setPetHeadHighlight(uint trumpId, bool active)
@@ -1326,11 +1326,11 @@ namespace Com.Game.Module.Trump
                 this.SetTrumpInfo2(petSlot, trumpVo, pos);
             }
             UILabel uILabel = NGUITools.FindInChild<UILabel>(this.left2Panel, "assist/fightPoint");
-            bool flag = pTrumpSet != null && pTrumpSet.mainId != 0u;
-            NGUITools.SetActive(uILabel, flag);
+            bool hasMain = pTrumpSet != null && pTrumpSet.mainId != 0u;
+            NGUITools.SetActive(uILabel, hasMain);
             GameObject leaderSkills = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/skills");
-            leaderSkills.SetActive(flag);
-            if (flag)
+            leaderSkills.SetActive(hasMain);
+            if (hasMain)
             {
                 this.setBaseSkill(leaderSkills, leadVo);
                 Dictionary<PropertyConst, int> trumpSetPropertyDic = TrumpLogic.GetTrumpSetPropertyDic(pTrumpSet);
@@ -1341,14 +1341,14 @@ namespace Com.Game.Module.Trump
         private void showAllPetRedPoint()
         {
             NGUITools.SetActive(this.shuxinghhhd, false);
-            foreach (SysTrumpVo current in TrumpLogic.SysTrumps)
+            foreach (SysTrumpVo sysTrump in TrumpLogic.SysTrumps)
             {
-                if (GameConfig.IsDisplayClose(current.id, DisplayCloseType.Pet))
+                if (GameConfig.IsDisplayClose(sysTrump.id, DisplayCloseType.Pet))
                 {
                     continue;
                 }
 
-                if (TrumpLogic.CanOwn(current))
+                if (TrumpLogic.CanOwn(sysTrump))
                 {
                     NGUITools.SetActive(this.shuxinghhhd, true);
                 }
@@ -1538,7 +1538,7 @@ namespace Com.Game.Module.Trump
         {
             int rowSize = 5;
             string baseSprite = "star03";
-            string[] array = new string[]
+            string[] tierSprites = new string[]
             {
                 "star07",
                 "star08",
@@ -1546,16 +1546,16 @@ namespace Com.Game.Module.Trump
                 "star06"
             };
             // Stars come in rows of 5 and the tier picks the sprite set. For example star=7 gives
-            // tier (7+4)/5-1 = 1, so the lit sprite is "star08", and the unlit sprite is array[0]
+            // tier (7+4)/5-1 = 1, so the lit sprite is "star08", and the unlit sprite is tierSprites[0]
             // = "star07". star=0 or star=5 gives tier 0, which uses "star03" for unlit stars.
             int tier = Math.Max((star + rowSize - 1) / rowSize - 1, 0);
             // The tier is clamped to the last sprite, so any star count above 20 draws like tier
             // 3.
-            if (tier >= array.Length)
+            if (tier >= tierSprites.Length)
             {
-                tier = array.Length - 1;
+                tier = tierSprites.Length - 1;
             }
-            string spriteName = (tier > 0) ? array[tier - 1] : baseSprite;
+            string spriteName = (tier > 0) ? tierSprites[tier - 1] : baseSprite;
             // An exact multiple of 5 lights all five stars of its tier instead of none. For
             // example star=10 gives 10%5=0, which becomes 5, with tier 1. Only star=0 leaves every
             // star unlit.
@@ -1569,7 +1569,7 @@ namespace Com.Game.Module.Trump
                 UISprite uISprite = NGUITools.FindInChild<UISprite>(stars, i.ToString());
                 if (i <= litCount)
                 {
-                    uISprite.spriteName = array[tier];
+                    uISprite.spriteName = tierSprites[tier];
                 }
                 else
                 {
@@ -1590,13 +1590,13 @@ namespace Com.Game.Module.Trump
 			UISprite attackType = NGUITools.FindInChild<UISprite>(petobj, "head/attackType");
 			GameObject starsGo = NGUITools.FindChild<GameObject>(petobj, "stars");
 			UISprite effectBg = NGUITools.FindInChild<UISprite>(petobj, "head/effectObj");
-			bool flag = trump != null;
-			levelGo.SetActive(flag);
-			NGUITools.SetActive(attackType, flag);
-			starsGo.SetActive(flag);
-			NGUITools.FindChild<GameObject>(petobj, "head/pzk").SetActive(flag);
-			NGUITools.SetActive(effectBg, flag);
-			if (flag)
+			bool hasTrump = trump != null;
+			levelGo.SetActive(hasTrump);
+			NGUITools.SetActive(attackType, hasTrump);
+			starsGo.SetActive(hasTrump);
+			NGUITools.FindChild<GameObject>(petobj, "head/pzk").SetActive(hasTrump);
+			NGUITools.SetActive(effectBg, hasTrump);
+			if (hasTrump)
 			{
 				Singleton<ItemManager>.Instance.InitItemByUId(itemGo, trump.pTrump.id, ItemType.Trump);
 				this.UpdateStars(starsGo, trump.pTrump.evolution);
@@ -1630,13 +1630,13 @@ namespace Com.Game.Module.Trump
 			UISprite attackType = NGUITools.FindInChild<UISprite>(petobj, "head/attackType");
 			GameObject starsGo = NGUITools.FindChild<GameObject>(petobj, "stars");
 			UISprite effectBg = NGUITools.FindInChild<UISprite>(petobj, "head/effectObj");
-			bool flag = trump != null;
+			bool hasTrump = trump != null;
 			levelGo.SetActive(false);
 			NGUITools.SetActive(attackType, false);
 			starsGo.SetActive(false);
-			NGUITools.FindChild<GameObject>(petobj, "head/pzk").SetActive(flag);
-			NGUITools.SetActive(effectBg, flag);
-			if (flag)
+			NGUITools.FindChild<GameObject>(petobj, "head/pzk").SetActive(hasTrump);
+			NGUITools.SetActive(effectBg, hasTrump);
+			if (hasTrump)
 			{
 				Singleton<ItemManager>.Instance.InitItemByUId(itemGo, trump.pTrump.id, ItemType.Trump);
 				this.UpdateStars(starsGo, trump.pTrump.evolution);
@@ -1664,9 +1664,9 @@ namespace Com.Game.Module.Trump
             {
                 return gameObject;
             }
-            for (uint num = 1u; num <= 6L; num += 1u)
+            for (uint pos = 1u; pos <= 6L; pos += 1u)
             {
-                gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + num);
+                gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + pos);
                 if (gameObject.GetComponent<TeamItem>().id == id)
                 {
                     return gameObject;
@@ -1784,18 +1784,18 @@ namespace Com.Game.Module.Trump
             // a limit of 2 and keys {1,3,5}, sorting and renumbering keeps two entries with keys 1
             // and 2.
             uint maxAssistCount = Singleton<TrumpMode>.Instance.GetMaxAssistCount(set.mainId);
-            bool flag = false;
+            bool keyOverLimit = false;
             foreach (PKeyValue entry in set.assistList)
             {
                 if (entry.key > maxAssistCount)
                 {
-                    flag = true;
+                    keyOverLimit = true;
                     break;
                 }
             }
             // This compaction runs only when the count or a key exceeds the limit. Otherwise gaps
             // in the keys are left as they are.
-            if (set.assistList.Count > maxAssistCount || flag)
+            if (set.assistList.Count > maxAssistCount || keyOverLimit)
             {
                 Singleton<TrumpMode>.Instance.SortByPos(set.assistList);
                 List<PKeyValue> list = new List<PKeyValue>();
@@ -2036,8 +2036,8 @@ namespace Com.Game.Module.Trump
             }
             if (this.petDisplay != null && this.petDisplay.GoBase != null && this.trumpModelVo != null)
             {
-                int num = this.actionArr[UnityEngine.Random.Range(0, this.actionArr.Length)];
-                this.petDisplay.Controller.ACTControler.SetState(num);
+                int action = this.actionArr[UnityEngine.Random.Range(0, this.actionArr.Length)];
+                this.petDisplay.Controller.ACTControler.SetState(action);
             }
         }
 
@@ -2131,17 +2131,17 @@ namespace Com.Game.Module.Trump
         /// </summary>
         private void OnDragTrumpStart(GameObject go, GameObject cloneGo)
         {
-            uint num = 0u;
+            uint trumpId = 0u;
             TrumpItem component = go.GetComponent<TrumpItem>();
             if (component != null)
             {
-                num = component.id;
+                trumpId = component.id;
             }
             else
             {
-                num = go.transform.parent.parent.GetComponent<TeamItem>().id;
+                trumpId = go.transform.parent.parent.GetComponent<TeamItem>().id;
             }
-            cloneGo.name = num.ToString();
+            cloneGo.name = trumpId.ToString();
         }
 
         private void setPetItemChuZhanUI(uint trumpId, bool boo)
@@ -2201,18 +2201,18 @@ namespace Com.Game.Module.Trump
         private void UpdateTrumpGridLock(uint id)
         {
             uint maxAssistCount = Singleton<TrumpMode>.Instance.GetMaxAssistCount(id);
-            for (long num = 1; num <= 6; num += 1)
+            for (long pos = 1; pos <= 6; pos += 1)
             {
-                if (num > 1L)
+                if (pos > 1L)
                 {
-                    GameObject assistItem = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + num);
+                    GameObject assistItem = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + pos);
                     GameObject headIcon = NGUITools.FindChild<GameObject>(assistItem, "head/icon");
                     BoxCollider itemCollider = assistItem.GetComponent<BoxCollider>();
-                    bool enabled = maxAssistCount >= (ulong)num;
+                    bool enabled = maxAssistCount >= (ulong)pos;
                     headIcon.GetComponent<BoxCollider>().enabled = enabled;
                     itemCollider.enabled = enabled;
-                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive(maxAssistCount < (ulong)num);
-                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive(maxAssistCount < (ulong)num);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suo").SetActive(maxAssistCount < (ulong)pos);
+                    NGUITools.FindChild<GameObject>(assistItem, "head/suotxt").SetActive(maxAssistCount < (ulong)pos);
                 }
             }
         }
@@ -2232,9 +2232,9 @@ namespace Com.Game.Module.Trump
             {
                 return null;
             }
-            for (uint num = 1u; num <= 6L; num += 1u)
+            for (uint pos = 1u; pos <= 6L; pos += 1u)
             {
-                gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + num);
+                gameObject = NGUITools.FindChild<GameObject>(this.left2Panel, "assist/items/item" + pos);
                 if (gameObject.GetComponent<TeamItem>().id == 0u)
                 {
                     return gameObject;
@@ -2289,10 +2289,10 @@ namespace Com.Game.Module.Trump
             // This is called first using the previous groupName, and again once the checked toggle
             // has updated groupName.
             this.ChangeBtnFight();
-            UIToggle[] array = this.groupToggles;
-            for (int i = 0; i < array.Length; i++)
+            UIToggle[] toggles = this.groupToggles;
+            for (int i = 0; i < toggles.Length; i++)
             {
-                UIToggle uIToggle = array[i];
+                UIToggle uIToggle = toggles[i];
                 if (uIToggle.value)
                 {
                     this.groupName = uIToggle.transform.name;
@@ -2324,11 +2324,11 @@ namespace Com.Game.Module.Trump
                 this.SetTrumpInfo2(petSlot, trumpVo, pos);
             }
             UILabel uILabel = NGUITools.FindInChild<UILabel>(this.left2Panel, "assist/fightPoint");
-            bool flag = pTrumpSet != null && pTrumpSet.mainId != 0u;
-            NGUITools.SetActive(uILabel, flag);
+            bool hasMain = pTrumpSet != null && pTrumpSet.mainId != 0u;
+            NGUITools.SetActive(uILabel, hasMain);
             GameObject leaderSkills = NGUITools.FindChild<GameObject>(this.left2Panel, "leader/skills");
-            leaderSkills.SetActive(flag);
-            if (flag)
+            leaderSkills.SetActive(hasMain);
+            if (hasMain)
             {
                 this.setBaseSkill(leaderSkills, leadVo);
                 Dictionary<PropertyConst, int> trumpSetPropertyDic = TrumpLogic.GetTrumpSetPropertyDic(pTrumpSet);
@@ -2438,11 +2438,11 @@ namespace Com.Game.Module.Trump
             if (!Singleton<TrumpMode>.Instance.AllTrumps.Contains(trumpVoByTrumpID))
             {
                 List<uint> list = new List<uint>();
-                int[] array = skillIds;
-                for (int i = 0; i < array.Length; i++)
+                int[] ids = skillIds;
+                for (int i = 0; i < ids.Length; i++)
                 {
-                    int num = array[i];
-                    uint item = (uint)num;
+                    int skillId = ids[i];
+                    uint item = (uint)skillId;
                     list.Add(item);
                 }
                 pTrump.skills = list;
