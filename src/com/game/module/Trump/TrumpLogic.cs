@@ -811,7 +811,7 @@ namespace Com.Game.Module.Trump
         /// <returns></returns>
         public static Dictionary<PropertyConst, int> getTrumpBasePropertyDic(TrumpVo trump)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> propertyDic = new Dictionary<PropertyConst, int>();
             PCustomDataType.PTrump ptrump = trump.pTrump;
             SysTrumpVo sysTrump = trump.SysTrump;
             SysTrumpRebirthVo sysTrumpRebirth = trump.SysTrumpReborn;
@@ -819,51 +819,51 @@ namespace Com.Game.Module.Trump
             int[] arrayStringToInt = StringUtils.GetStringToInt(sysTrump.hp);
             // Each stat is the base plus growth per level above 1. With a config of [100,5] at
             // level 10 that gives 100 + 5*9 = 145.
-            dictionary.Add(PropertyConst.hp, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.hp, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             // Type 1 gets physical hurt and attack values. Every other type gets the magic values
             // instead, never both.
             if (sysTrump.type == 1)
             {
                 arrayStringToInt = StringUtils.GetStringToInt(sysTrump.hurt_p);
-                dictionary.Add(PropertyConst.hurt_p, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+                propertyDic.Add(PropertyConst.hurt_p, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
                 arrayStringToInt = StringUtils.GetStringToInt(sysTrump.att_p_min);
-                dictionary.Add(PropertyConst.att_p_min, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+                propertyDic.Add(PropertyConst.att_p_min, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
                 arrayStringToInt = StringUtils.GetStringToInt(sysTrump.att_p_max);
-                dictionary.Add(PropertyConst.att_p_max, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+                propertyDic.Add(PropertyConst.att_p_max, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             }
             else
             {
                 arrayStringToInt = StringUtils.GetStringToInt(sysTrump.hurt_m);
-                dictionary.Add(PropertyConst.hurt_m, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+                propertyDic.Add(PropertyConst.hurt_m, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
                 arrayStringToInt = StringUtils.GetStringToInt(sysTrump.att_m_min);
-                dictionary.Add(PropertyConst.att_m_min, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+                propertyDic.Add(PropertyConst.att_m_min, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
                 arrayStringToInt = StringUtils.GetStringToInt(sysTrump.att_m_max);
-                dictionary.Add(PropertyConst.att_m_max, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+                propertyDic.Add(PropertyConst.att_m_max, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             }
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.def_p);
-            dictionary.Add(PropertyConst.def_p, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.def_p, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.def_m);
-            dictionary.Add(PropertyConst.def_m, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.def_m, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.hurt_fire_wall);
-            dictionary.Add(PropertyConst.hurt_fire_wall, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.hurt_fire_wall, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.hurt_thunder);
-            dictionary.Add(PropertyConst.hurt_thunder, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.hurt_thunder, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.hurt_ice_frost);
-            dictionary.Add(PropertyConst.hurt_ice_frost, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.hurt_ice_frost, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.def_fire_wall);
-            dictionary.Add(PropertyConst.def_fire_wall, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.def_fire_wall, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.def_thunder);
-            dictionary.Add(PropertyConst.def_thunder, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.def_thunder, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.def_ice_frost);
-            dictionary.Add(PropertyConst.def_ice_frost, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.def_ice_frost, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.hurt_final);
-            dictionary.Add(PropertyConst.hurt_final, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.hurt_final, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.ratio_fire_wall);
-            dictionary.Add(PropertyConst.ratio_fire_wall, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.ratio_fire_wall, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.ratio_ice_frost);
-            dictionary.Add(PropertyConst.ratio_ice_frost, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.ratio_ice_frost, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             arrayStringToInt = StringUtils.GetStringToInt(sysTrump.ratio_thunder);
-            dictionary.Add(PropertyConst.ratio_thunder, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
+            propertyDic.Add(PropertyConst.ratio_thunder, arrayStringToInt[0] + arrayStringToInt[1] * (Level - 1));
             //数值修正  进阶等级设置
             int row = 0;
             //进阶属性选择
@@ -891,7 +891,7 @@ namespace Com.Game.Module.Trump
                 {
                     foreach (uint[] attr in imgArray[row])
                     {
-                        DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
+                        DicAddValue(propertyDic, (PropertyConst)attr[0], (int)attr[1]);
                     }
                 }
             }
@@ -906,7 +906,7 @@ namespace Com.Game.Module.Trump
                     {
                         foreach (uint[] attr in imgArray[i])
                         {
-                            DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
+                            DicAddValue(propertyDic, (PropertyConst)attr[0], (int)attr[1]);
                         }
                     }
                 }
@@ -916,7 +916,7 @@ namespace Com.Game.Module.Trump
                 {
                     foreach (uint[] attr in imgArray[i])
                     {
-                        DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
+                        DicAddValue(propertyDic, (PropertyConst)attr[0], (int)attr[1]);
                     }
                 }
             }
@@ -934,7 +934,7 @@ namespace Com.Game.Module.Trump
                     {
                         if (attr[2] == 1)
                         {
-                            DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
+                            DicAddValue(propertyDic, (PropertyConst)attr[0], (int)attr[1]);
                         }
                     }
                 }
@@ -948,7 +948,7 @@ namespace Com.Game.Module.Trump
                     {
                         if (attr[2] == 1)
                         {
-                            DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
+                            DicAddValue(propertyDic, (PropertyConst)attr[0], (int)attr[1]);
                         }
                     }
                 }
@@ -965,11 +965,11 @@ namespace Com.Game.Module.Trump
                 {
                     if (attr[2] == 1)
                     {
-                        DicAddValue(dictionary, (PropertyConst)attr[0], (int)attr[1]);
+                        DicAddValue(propertyDic, (PropertyConst)attr[0], (int)attr[1]);
                     }
                 }
             }
-            return dictionary;
+            return propertyDic;
         }
 
         /// <summary>
@@ -984,21 +984,21 @@ namespace Com.Game.Module.Trump
             Dictionary<PropertyConst, int> percentAttrDic = new Dictionary<PropertyConst, int>();
             List<Dictionary<PropertyConst, int>> list = new List<Dictionary<PropertyConst, int>>();
             list.Add(partDic);
-            int num = partDic.Count;
+            int maxCount = partDic.Count;
             int[] values = new int[set.assistList.Count];
             int i = 0;
-            foreach (PCustomDataType.PKeyValue current in set.assistList)
+            foreach (PCustomDataType.PKeyValue assist in set.assistList)
             {
-                vo = Singleton<TrumpMode>.Instance.GetTrumpById(current.val);
+                vo = Singleton<TrumpMode>.Instance.GetTrumpById(assist.val);
                 // The assist combination is chosen from the evolution values of the assisting
                 // companions, in list order.
                 values[i] = vo.pTrump.evolution;
                 i++;
                 partDic = calcTrumpAllProperty(vo);
                 list.Add(partDic);
-                if (partDic.Count > num)
+                if (partDic.Count > maxCount)
                 {
-                    num = partDic.Count;
+                    maxCount = partDic.Count;
                 }
             }
             SysTrumpAssistVo trumpAssistVoByCondition = Singleton<TrumpMode>.Instance.GetTrumpAssistVoByCondition(values);
@@ -1008,12 +1008,12 @@ namespace Com.Game.Module.Trump
                 // applied after the totals.
                 partDic = GetTrumpAssistPropertyDic(trumpAssistVoByCondition, ref percentAttrDic);
                 list.Add(partDic);
-                if (partDic.Count > num)
+                if (partDic.Count > maxCount)
                 {
-                    num = partDic.Count;
+                    maxCount = partDic.Count;
                 }
             }
-            for (i = 0; i < num; i++)
+            for (i = 0; i < maxCount; i++)
             {
                 foreach (Dictionary<PropertyConst, int> part in list)
                 {
@@ -1039,39 +1039,39 @@ namespace Com.Game.Module.Trump
 
         private static Dictionary<PropertyConst, int> GetTrumpAssistPropertyDic(SysTrumpAssistVo vo, ref Dictionary<PropertyConst, int> percentAttrDic)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> propertyDic = new Dictionary<PropertyConst, int>();
             uint[][] imgArray = vo.pet_attr;
             for (int i = 0; i < imgArray.Length; i++)
             {
-                uint[] array = imgArray[i];
-                PropertyConst target = (PropertyConst)((int)array[0]);
+                uint[] assistAttr = imgArray[i];
+                PropertyConst target = (PropertyConst)((int)assistAttr[0]);
                 // Only Fixed and Percent types are handled. Other types are silently skipped.
-                switch ((AttrAddType)((int)array[1]))
+                switch ((AttrAddType)((int)assistAttr[1]))
                 {
                     case  AttrAddType.Fixed:
-                        DicAddValue(dictionary, target, (int)array[2]);
+                        DicAddValue(propertyDic, target, (int)assistAttr[2]);
                         break;
                     case  AttrAddType.Percent:
-                        DicAddValue(percentAttrDic, target, (int)array[2]);
+                        DicAddValue(percentAttrDic, target, (int)assistAttr[2]);
                         break;
                 }
             }
-            return dictionary;
+            return propertyDic;
         }
 
         //前端去掉生命属性
         public static Dictionary<PropertyConst, int> getTrumpMarkPropertyDic(TrumpVo trump)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> propertyDic = new Dictionary<PropertyConst, int>();
             PCustomDataType.PTrump pTrump = trump.pTrump;
-            return dictionary;
+            return propertyDic;
         }
         /// <summary>
         /// 宝物技能加成
         /// </summary>
         public static Dictionary<PropertyConst, int> getTrumpSkillPropertyDic(TrumpVo trump, out Dictionary<PropertyConst, int> percentAttrDic)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> propertyDic = new Dictionary<PropertyConst, int>();
             percentAttrDic = new Dictionary<PropertyConst, int>();
             PCustomDataType.PTrump ptrump = trump.pTrump;
             SysTrumpVo sysTrump = trump.SysTrump;
@@ -1090,10 +1090,10 @@ namespace Com.Game.Module.Trump
                 else
                 {
                     int val = transskill.skillInfo.data_fixed;
-                    DicAddValue(dictionary, skilltype, val);
+                    DicAddValue(propertyDic, skilltype, val);
                 }
             }
-            return dictionary;
+            return propertyDic;
         }
         /// <summary>
         /// 获取当前宝物装备增加的属性  -- 人物装备  百分比属性
@@ -1101,7 +1101,7 @@ namespace Com.Game.Module.Trump
         /// <returns></returns>
         public static Dictionary<PropertyConst, int> getTrumpEquipPropertyDic(TrumpVo trump)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> propertyDic = new Dictionary<PropertyConst, int>();
             int minLevel = int.MaxValue;
             PCustomDataType.PTrump ptrump = trump.pTrump;
 
@@ -1113,8 +1113,8 @@ namespace Com.Game.Module.Trump
                 {
                     minLevel = equip.lvl;
                 }
-                int[] array = StringUtils.GetStringToInt(equip.attr);
-                DicAddValue(dictionary, (PropertyConst)array[0], array[1]);
+                int[] equipAttr = StringUtils.GetStringToInt(equip.attr);
+                DicAddValue(propertyDic, (PropertyConst)equipAttr[0], equipAttr[1]);
             }
 
             //等级同步  同步 检查
@@ -1130,20 +1130,20 @@ namespace Com.Game.Module.Trump
                 // added, so the bonuses stack.
                 if (fieldSysVo.id <= minLevel)
                 {
-                    DicAddValue(dictionary, (PropertyConst) fieldSysVo.att[0], (int) fieldSysVo.att[1]);
+                    DicAddValue(propertyDic, (PropertyConst) fieldSysVo.att[0], (int) fieldSysVo.att[1]);
                 }
             }
-            return dictionary;
+            return propertyDic;
         }
         private static Dictionary<PropertyConst, int> getTrumpGuardSpritePropertyDic(TrumpVo trump, ref Dictionary<PropertyConst, int> percentAttrDic)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> propertyDic = new Dictionary<PropertyConst, int>();
             Debug.Log("==========即将废弃的代码");
-            return dictionary;
+            return propertyDic;
         }
         private static Dictionary<PropertyConst, int> getTrumpFetterPropertyDic(TrumpVo trump, ref Dictionary<PropertyConst, int> percentAttrDic)
         {
-            Dictionary<PropertyConst, int> dictionary = new Dictionary<PropertyConst, int>();
+            Dictionary<PropertyConst, int> propertyDic = new Dictionary<PropertyConst, int>();
             PCustomDataType.PTrump ptrump = trump.pTrump;
             SysTrumpVo sysTrump = trump.SysTrump;
             SysTrumpFetter sysTrumpFetter = BaseDataMgr.instance.GetDataById<SysTrumpFetter>(sysTrump.id);
@@ -1168,26 +1168,26 @@ namespace Com.Game.Module.Trump
                     }
                     if (step != -1)
                     {
-                        uint[] array = sysTrumpFetter.fetter_add[i][step];
-                        PropertyConst target = (PropertyConst)array[0];
-                        int val = (int)array[2];
+                        uint[] fetterAdd = sysTrumpFetter.fetter_add[i][step];
+                        PropertyConst target = (PropertyConst)fetterAdd[0];
+                        int val = (int)fetterAdd[2];
                         // Type 1 is a percent value. Types 0 and 2 are both added as flat values.
-                        switch (array[1])
+                        switch (fetterAdd[1])
                         {
                             case 0u:
-                                DicAddValue(dictionary, target, val);
+                                DicAddValue(propertyDic, target, val);
                                 break;
                             case 1u:
                                 DicAddValue(percentAttrDic, target, val);
                                 break;
                             case 2u:
-                                DicAddValue(dictionary, target, val);
+                                DicAddValue(propertyDic, target, val);
                                 break;
                         }
                     }
                 }
             }
-            return dictionary;
+            return propertyDic;
         }
         public static bool IsOwn(SysTrumpVo trump)
         {
@@ -1339,8 +1339,8 @@ namespace Com.Game.Module.Trump
             {
                 topolevel = 0;
             }
-            string str = GetPetName(topolevel, sys.name, sys.title);
-            return str;
+            string petName = GetPetName(topolevel, sys.name, sys.title);
+            return petName;
         }
 
         /// <summary>
@@ -1690,9 +1690,9 @@ namespace Com.Game.Module.Trump
                 return false;
             }
             List<TrumpVo> list = Singleton<TrumpMode>.Instance.GetAllTrump(false);
-            foreach (var current in list)
+            foreach (var trump in list)
             {
-                if (TrumpLogic.CanUpgradeOrTopo(current.pTrump) || TrumpLogic.CanEvolve(current.pTrump))
+                if (TrumpLogic.CanUpgradeOrTopo(trump.pTrump) || TrumpLogic.CanEvolve(trump.pTrump))
                 {
                     return true;
                 }
@@ -1738,17 +1738,17 @@ namespace Com.Game.Module.Trump
         {
             // Covers only owned companions. Any one that can level, break through or evolve
             // triggers the hint.
-            foreach (var current in Singleton<TrumpMode>.Instance.AllTrumps)
+            foreach (var trump in Singleton<TrumpMode>.Instance.AllTrumps)
             {
-                if (type == TitleType.Normal && current.SysTrump.title >= 4)
+                if (type == TitleType.Normal && trump.SysTrump.title >= 4)
                 {
                     continue;
                 }
-                if (type == TitleType.GodPet && current.SysTrump.title < 4)
+                if (type == TitleType.GodPet && trump.SysTrump.title < 4)
                 {
                     continue;
                 }
-                if (TrumpLogic.CanUpgradeOrTopoTips(current.pTrump) || TrumpLogic.CanEvolve(current.pTrump))
+                if (TrumpLogic.CanUpgradeOrTopoTips(trump.pTrump) || TrumpLogic.CanEvolve(trump.pTrump))
                 {
                     return true;
                 }
