@@ -399,9 +399,9 @@ namespace Com.Game.Module.Trump
             // The "full" panel and the current-level line share the same text, so both stay in
             // step.
             UILabel temp = NGUITools.FindInChild<UILabel>(alertGo, "full/attr");
-            string text = string.Format("Lv.{0}\n", pMark.lvl) + string.Format("{0}：{1}", VoUtils.GetRoleAttr(markVo.attr), (attrs[0] + attrs[1] * (pMark.lvl - 1)));
-            txtAttr1.text = text;
-            temp.text = text;
+            string attrText = string.Format("Lv.{0}\n", pMark.lvl) + string.Format("{0}：{1}", VoUtils.GetRoleAttr(markVo.attr), (attrs[0] + attrs[1] * (pMark.lvl - 1)));
+            txtAttr1.text = attrText;
+            temp.text = attrText;
             // Next level is base + growth * L. With "10,5" at Lv.3 this gives 25 and shows "(+5)".
             txtAttr2.text = string.Format("Lv.{0}\n", pMark.lvl + 1) + string.Format("{0}：{1}", VoUtils.GetRoleAttr(markVo.attr), (attrs[0] + attrs[1] * pMark.lvl)) + string.Format("[1aba00]{0}[-]", "(+"+attrs[1]+")");
             // The cost is computed once when the alert is built. The click lambda captures it, so
