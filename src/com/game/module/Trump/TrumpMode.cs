@@ -148,52 +148,52 @@ namespace Com.Game.Module.Trump
             // Worked numbers: 160 gives "1", word, "10", word; 300 gives "1", word, word (an exact
             // multiple of 150 shows one less than the quotient); 150 and below fall to the
             // plain-level branch.
-            string num = string.Empty;
+            string levelText = string.Empty;
             // Only levels of 151 and up use the two-part format, so 150 still shows as a plain
             // level.
             if (level >= 151)
             {
                 if (level % 150 >= 1)
                 {
-                    num = (level / 150) + LanguageManager.GetWord("TrumpMode_100") + (level % 150)
+                    levelText = (level / 150) + LanguageManager.GetWord("TrumpMode_100") + (level % 150)
                         + LanguageManager.GetWord("TrumpMode_200");
                 }
                 else if (level % 150 == 0)
                 {
                     uint levels = level / 150 - 1;
-                    num = levels + LanguageManager.GetWord("TrumpMode_300") + LanguageManager.GetWord("TrumpMode_400");
+                    levelText = levels + LanguageManager.GetWord("TrumpMode_300") + LanguageManager.GetWord("TrumpMode_400");
                 }
             }
             else
             {
-                num = level + LanguageManager.GetWord("TrumpMode_500");
+                levelText = level + LanguageManager.GetWord("TrumpMode_500");
             }
-            return num;
+            return levelText;
         }
         // 格式如：100封5阶、1阶110级
         public string GetTrumplevel(PCustomDataType.PTrump pTrump)
         {
             // Same split as GetTrumplevel2 but read from pTrump.level and using different language
             // keys; keep the two in step when changing the thresholds.
-            string num = string.Empty;
+            string levelText = string.Empty;
             if (pTrump.level >= 151)
             {
                 if (pTrump.level % 150 >= 1)
                 {
-                    num = (pTrump.level / 150) + LanguageManager.GetWord("TrumpMode_600")
+                    levelText = (pTrump.level / 150) + LanguageManager.GetWord("TrumpMode_600")
                         + (pTrump.level % 150) + LanguageManager.GetWord("TrumpMode_700");
                 }
                 else if (pTrump.level % 150 == 0)
                 {
                     int level = pTrump.level / 150 - 1;
-                    num = level + LanguageManager.GetWord("TrumpMode_800") + LanguageManager.GetWord("TrumpMode_900");
+                    levelText = level + LanguageManager.GetWord("TrumpMode_800") + LanguageManager.GetWord("TrumpMode_900");
                 }
             }
             else
             {
-                num = pTrump.level + LanguageManager.GetWord("TrumpMode_1000");
+                levelText = pTrump.level + LanguageManager.GetWord("TrumpMode_1000");
             }
-            return num;
+            return levelText;
         }
 
         public ushort GetNowQuality2(PCustomDataType.PTrump pTrump)
@@ -775,15 +775,15 @@ namespace Com.Game.Module.Trump
 
         public ulong GetAllTrumpFight()
         {
-            ulong num = 0;
+            ulong totalFight = 0;
             if (AllTrumps != null)
             {
                 foreach (TrumpVo v in AllTrumps)
                 {
-                    num = num + v.fight;
+                    totalFight = totalFight + v.fight;
                 }
             }
-            return num;
+            return totalFight;
         }
 
         public int GetTrumpIndexById(uint uid)
@@ -1007,17 +1007,17 @@ namespace Com.Game.Module.Trump
 
                 return string.Empty;
             }
-            string str = vo.petWords[0];
+            string petWord = vo.petWords[0];
             if (vo.petWords.Length > 1)
             {
-                str = vo.petWords[UnityEngine.Random.Range(0, vo.petWords.Length)];
+                petWord = vo.petWords[UnityEngine.Random.Range(0, vo.petWords.Length)];
             }
             // A line reading "0" in the table means the companion says nothing.
-            if (str == "0")
+            if (petWord == "0")
             {
                 return string.Empty;
             }
-            return str;
+            return petWord;
         }
 
         public int GetPetSayInternal()
@@ -1039,12 +1039,12 @@ namespace Com.Game.Module.Trump
                 return string.Empty;
             }
             // Falls back to the first speech line when the config has no quote lines.
-            string str = vo.quoteStrings.Length > 0 ? vo.quoteStrings[0] : vo.petWords[0];
+            string quote = vo.quoteStrings.Length > 0 ? vo.quoteStrings[0] : vo.petWords[0];
             if (vo.quoteStrings.Length > 1)
             {
-                str = vo.quoteStrings[UnityEngine.Random.Range(0, vo.quoteStrings.Length)];
+                quote = vo.quoteStrings[UnityEngine.Random.Range(0, vo.quoteStrings.Length)];
             }
-            return str;
+            return quote;
         }
 
         #endregion
