@@ -49,7 +49,7 @@ namespace Com.Game.Module.Trump
             NGUITools.FindInChild<UILabel>(this.gameObject, "content/title1").text = LanguageManager.GetWord("TrumpPropertyView_100");
             NGUITools.FindInChild<UILabel>(this.gameObject, "content/title2").text = LanguageManager.GetWord("TrumpPropertyView_200");
             NGUITools.FindInChild<UILabel>(this.gameObject, "content/txt1").text = trump.SysTrump.desc;
-            string str = string.Empty;
+            string attrText = string.Empty;
             foreach (PropertyConst key in trump.AllAtts.Keys)
             {
                 // Only values above zero are listed, and revenge and combo are always left out
@@ -58,11 +58,11 @@ namespace Com.Game.Module.Trump
                 {
                     // Each line reads "name：value"; for example an attack of 120 gives one line
                     // followed by a newline.
-                    str = str + $"{VoUtils.GetRoleAttr((int) key)}：{trump.AllAtts[key].Value}";
-                    str = str + "\n";
+                    attrText = attrText + $"{VoUtils.GetRoleAttr((int) key)}：{trump.AllAtts[key].Value}";
+                    attrText = attrText + "\n";
                 }
             }
-            NGUITools.FindInChild<UILabel>(this.gameObject, "content/attr/txt").text = str;
+            NGUITools.FindInChild<UILabel>(this.gameObject, "content/attr/txt").text = attrText;
             UILabel label2 = NGUITools.FindInChild<UILabel>(this.gameObject, "content/attr/zizhi");
             // The aptitude label is always blanked here.
             label2.text = string.Empty;
