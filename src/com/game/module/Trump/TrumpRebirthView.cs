@@ -71,11 +71,11 @@ namespace Com.Game.Module.Trump
         {
             GameObject go = this.FindChild("body/zhuansheng");
             go.SetActive(true);
-            int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(0x186ff, -1);
+            int stoneCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(0x186ff, -1);
             // The slider ratio can go above 1 when the player holds more stones than needed; a
             // reborn_cost of 0 would divide by zero.
-            NGUITools.FindInChild<UISlider>(go, "stone").value = (num) / ((float) this.currentTrumpVo.SysTrump.reborn_cost);
-            NGUITools.FindInChild<UILabel>(go, "stone/num").text = $"{num}/{this.currentTrumpVo.SysTrump.reborn_cost}";
+            NGUITools.FindInChild<UISlider>(go, "stone").value = (stoneCount) / ((float) this.currentTrumpVo.SysTrump.reborn_cost);
+            NGUITools.FindInChild<UILabel>(go, "stone/num").text = $"{stoneCount}/{this.currentTrumpVo.SysTrump.reborn_cost}";
             // next == 0 marks a skill at its top level, so its "add" marker is hidden. The marker
             // is never shown again here.
             if (this.currentTrumpVo.transkillList[0].skillInfo.next == 0)
