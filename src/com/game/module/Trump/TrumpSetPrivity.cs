@@ -87,18 +87,18 @@ namespace Com.Game.Module.Trump
                     // unlock must hold at least two entries.
                     conditionLabel.text = string.Format(LanguageManager.GetWord("TrumpSetPrivity_400"), vo.unlock[0], vo.unlock[1]);
                     component.text = string.Format(LanguageManager.GetWord("TrumpSetPrivity_500"), vo.lvl.ToString());
-                    string str = string.Empty;
+                    string attrText = string.Empty;
                     foreach (uint[] petAttr in vo.pet_attr)
                     {
-                        str = str + VoUtils.GetAttrStr(petAttr, false) + "\n";
+                        attrText = attrText + VoUtils.GetAttrStr(petAttr, false) + "\n";
                     }
-                    petAttrLabel.text = str;
-                    str = string.Empty;
+                    petAttrLabel.text = attrText;
+                    attrText = string.Empty;
                     foreach (uint[] roleAttr in vo.role_attr)
                     {
-                        str = str + VoUtils.GetAttrStr(roleAttr, false) + "\n";
+                        attrText = attrText + VoUtils.GetAttrStr(roleAttr, false) + "\n";
                     }
-                    roleAttrLabel.text = str;
+                    roleAttrLabel.text = attrText;
                 }
             }
         }
