@@ -456,13 +456,13 @@ namespace com.game.module.TurnPlate
 
         private void resetItems(List<PCustomDataType.PGoodsSimple> reward)
         {
-            int num = reward.Count;
+            int index = reward.Count;
             // Counts down from Count−1 to 0. Slot reward_N must exist for every index, so more
             // than ten rewards would need more slots.
-            while (--num > -1)
+            while (--index > -1)
             {
-                PCustomDataType.PGoodsSimple simple = reward[num];
-                ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(FindChild("items/reward_" + num)).initContainer();
+                PCustomDataType.PGoodsSimple simple = reward[index];
+                ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(FindChild("items/reward_" + index)).initContainer();
                 itemContainer.setGoods(simple.id, 0, true);
                 itemContainer.SetBind(simple.bind);
                 itemContainer.updateGoodsSprite(true);
