@@ -59,9 +59,9 @@ namespace com.game.module.Warehouse
 
         public PGoods UpdateGoodsExpire(uint id, uint expire)
         {
-            bool flag = AllGoods.ContainsKey(id);
+            bool exists = AllGoods.ContainsKey(id);
             PGoods result;
-            if (flag)
+            if (exists)
             {
                 PGoods pgoods = AllGoods[id];
                 pgoods.expire = expire;
@@ -108,16 +108,16 @@ namespace com.game.module.Warehouse
             if (!(pos <= 20))
             {
                 uint[] diam = BaseDataMgr.instance.GetDataById<SysPriceVo>(4771U).diam;
-                int num = 0;
+                int cost = 0;
                 int len = pos - capacity;
                 for (int i = capacity + 1; i <= pos; i++)
                 {
-                    num += (int)((long)((ulong)diam[0]) + (i - 20) * (long)((ulong)diam[1]));
+                    cost += (int)((long)((ulong)diam[0]) + (i - 20) * (long)((ulong)diam[1]));
                 }
-                string text = LanguageManager.GetWord("WarehouseMode_100") + ColorConst.GreenText(num.ToString()) + LanguageManager.GetWord("WarehouseMode_200") + ColorConst.GreenText(len.ToString()) + LanguageManager.GetWord("WarehouseMode_300");
+                string message = LanguageManager.GetWord("WarehouseMode_100") + ColorConst.GreenText(cost.ToString()) + LanguageManager.GetWord("WarehouseMode_200") + ColorConst.GreenText(len.ToString()) + LanguageManager.GetWord("WarehouseMode_300");
                 // The request is sent only after the player confirms, carrying the number of slots
                 // as a byte.
-                ConfirmMgr.Instance.ShowOkCancelAlert(text, "OK_CANCEL", delegate()
+                ConfirmMgr.Instance.ShowOkCancelAlert(message, "OK_CANCEL", delegate()
                 {
                     MemoryStream memoryStream = Module_5.write_5_16(3, (byte)len);
                     AppNet.gameNet.send(memoryStream);
