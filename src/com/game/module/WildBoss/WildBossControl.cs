@@ -60,11 +60,11 @@ namespace com.game.module.WildBoss
 			{
 				while (enumerator.MoveNext())
 				{
-					PCustomDataType.PFieldBoss current = enumerator.Current;
-					Assets.Scripts.com.game.utils.Tile.MapTransferVo mapPointByMapid = AppMap.Instance.GetMapPointByMapid(current.mapId);
+					PCustomDataType.PFieldBoss boss = enumerator.Current;
+					Assets.Scripts.com.game.utils.Tile.MapTransferVo mapPointByMapid = AppMap.Instance.GetMapPointByMapid(boss.mapId);
 					// Overwritten on every entry, so InstanceNum keeps the last boss's instance
 					// value; an empty list leaves it unchanged.
-					this.InstanceNum = current.instance;
+					this.InstanceNum = boss.instance;
 					if (mapPointByMapid != null)
 					{
 						MapPointDisplay mapPoint = AppMap.Instance.GetMapPoint(mapPointByMapid.id.ToString());
@@ -113,8 +113,8 @@ namespace com.game.module.WildBoss
 			{
 				while (enumerator.MoveNext())
 				{
-					PCustomDataType.PFieldBossState current = enumerator.Current;
-					Singleton<WildBossMode>.Instance.bossStateDic.Add(current.id, current);
+					PCustomDataType.PFieldBossState bossState = enumerator.Current;
+					Singleton<WildBossMode>.Instance.bossStateDic.Add(bossState.id, bossState);
 				}
 			}
 			// CheckRemainKill runs only when the count drops from nonzero to zero, not on every
@@ -143,12 +143,12 @@ namespace com.game.module.WildBoss
 			{
 				while (enumerator.MoveNext())
 				{
-					PCustomDataType.PKeyValue current = enumerator.Current;
+					PCustomDataType.PKeyValue timeEntry = enumerator.Current;
 					// Key 3 drives the summer boss icon, and only while open state 74 passes;
 					// otherwise that flag is left unchanged.
-					if (current.key == 3u && OpenLevelLimitManager.CheckOpenState(74, false))
+					if (timeEntry.key == 3u && OpenLevelLimitManager.CheckOpenState(74, false))
 					{
-						if (current.val > 0u)
+						if (timeEntry.val > 0u)
 						{
 							Singleton<BossMode>.Instance.isShowSummerBossIcon = true;
 							Singleton<BossMode>.Instance.DataUpdate(Singleton<BossMode>.Instance.CHECK_OPEN_SUMMER_BOSS);
