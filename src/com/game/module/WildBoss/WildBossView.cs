@@ -101,8 +101,8 @@ namespace com.game.module.WildBoss
 			{
 				while (enumerator.MoveNext())
 				{
-					GameObject current = enumerator.Current;
-					WildBossItem component = current.GetComponent<WildBossItem>();
+					GameObject itemGo = enumerator.Current;
+					WildBossItem component = itemGo.GetComponent<WildBossItem>();
 					// Assumes every pooled item carries a WildBossItem component; a missing one
 					// throws here.
 					component.SetState(null);
