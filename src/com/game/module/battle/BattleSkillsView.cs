@@ -411,10 +411,10 @@ namespace com.game.module.battle
 		private void UpdateSpiritAnger()
 		{
 			this._spNuqi.fillAmount = Singleton<FightAwakeMode>.Instance.SpiritAnger / FIGHT_SPIRIT_FULL_VALUE;
-			bool flag = this._spNuqi.fillAmount >= 1f && MeVo.instance.FightSpirit == null;
+			bool angerFull = this._spNuqi.fillAmount >= 1f && MeVo.instance.FightSpirit == null;
 			if (this.nuqiObj)
 			{
-				this.nuqiObj.SetActive(this._btnFa.gameObject.activeInHierarchy && flag);
+				this.nuqiObj.SetActive(this._btnFa.gameObject.activeInHierarchy && angerFull);
 			}
 		}
 		public void HideSkillUsedTag(int skillPosition)
@@ -584,18 +584,18 @@ namespace com.game.module.battle
 				SysFightAwakeBreak breakInfo = BaseDataMgr.instance.GetBreakInfo(MeVo.instance.FightSpirit.fsId, 1);
 				SysFightAwakeBreak breakInfo10 = BaseDataMgr.instance.GetBreakInfo(MeVo.instance.FightSpirit.fsId, 10);
 				// Jobs are 1-based, so the per-job row is job - 1.
-				uint[] array = breakInfo.getskill[MeVo.instance.job - 1];
+				uint[] breakSkills = breakInfo.getskill[MeVo.instance.job - 1];
 				lockedSkillIds.AddRange(breakInfo10.getskill[MeVo.instance.job - 1]);
 				int breakSkillCount = breakInfo.getskill[MeVo.instance.job - 1].Length;
 				for (int i = 0; i < breakSkillCount; i++)
 				{
-					if (skillIds.Contains(array[i]))
+					if (skillIds.Contains(breakSkills[i]))
 					{
-						skillIds.Remove(array[i]);
+						skillIds.Remove(breakSkills[i]);
 					}
-					if (lockedSkillIds.Contains(array[i]))
+					if (lockedSkillIds.Contains(breakSkills[i]))
 					{
-						lockedSkillIds.Remove(array[i]);
+						lockedSkillIds.Remove(breakSkills[i]);
 					}
 				}
 				// The first awakening skill left after removal becomes the attack icon; if none is
@@ -608,7 +608,7 @@ namespace com.game.module.battle
 				}
 				else
 				{
-					SysSkillBaseVo fallbackSkill = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(array[2]);
+					SysSkillBaseVo fallbackSkill = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(breakSkills[2]);
 					string fallbackIcon = fallbackSkill.icon.ToString(CultureInfo.InvariantCulture);
 					this._normalAttackIcon.spriteName = (this._normalAttackIconChange.spriteName = fallbackIcon);
 				}
@@ -1218,10 +1218,10 @@ namespace com.game.module.battle
 		{
 			if (code == 20)
 			{
-				int num = (int)param;
-				if (num != 0)
+				int skillIndex = (int)param;
+				if (skillIndex != 0)
 				{
-					this.ShowSkillInfo(num);
+					this.ShowSkillInfo(skillIndex);
 				}
 			}
 		}
@@ -1240,8 +1240,8 @@ namespace com.game.module.battle
 			{
 				return;
 			}
-			ulong num = (ulong)param;
-			if (num == MeVo.instance.Id && MeVo.instance.FightSpirit != null)
+			ulong roleId = (ulong)param;
+			if (roleId == MeVo.instance.Id && MeVo.instance.FightSpirit != null)
 			{
 				this.fightSpiritEndTime = 30f + Time.realtimeSinceStartup;
 			}
@@ -2145,12 +2145,12 @@ namespace com.game.module.battle
 			{
 				return false;
 			}
-			bool flag = MapParser.Instance.isHalf_Safe(AppMap.Instance.me.GoBase.transform.position.x, AppMap.Instance.me.GoBase.transform.position.z);
-			if (flag)
+			bool isHalfSafe = MapParser.Instance.isHalf_Safe(AppMap.Instance.me.GoBase.transform.position.x, AppMap.Instance.me.GoBase.transform.position.z);
+			if (isHalfSafe)
 			{
 				MessageManager.ShowError(LanguageManager.GetWord("BattleSkillsView_600"));
 			}
-			return flag;
+			return isHalfSafe;
 		}
 		/// <summary>
 		/// Uses the pet's own skill, unless the pet is charmed or the guards block it.
