@@ -66,8 +66,8 @@ namespace com.game.module.battle
 
             // Shown bonus is ary[1] times ary[3] over 100, e.g. 500 and 3 give 15.
             float hurt = ary[1] * ary[3] / 100f;
-            string str = LanguageManager.GetWord("GuWuBattleView_100") + ary[0] + LanguageManager.GetWord("GuWuBattleView_200") + ary[1]/100f + LanguageManager.GetWord("GuWuBattleView_800") + hurt + LanguageManager.GetWord("GuWuBattleView_900") + ary[2] + LanguageManager.GetWord("GuWuBattleView_400");
-            ConfirmMgr.Instance.ShowCommonAlert(str, "OK_CANCEL", () => { }, LanguageManager.GetWord("GuWuBattleView_500"), null, LanguageManager.GetWord("GuWuBattleView_600"));
+            string message = LanguageManager.GetWord("GuWuBattleView_100") + ary[0] + LanguageManager.GetWord("GuWuBattleView_200") + ary[1]/100f + LanguageManager.GetWord("GuWuBattleView_800") + hurt + LanguageManager.GetWord("GuWuBattleView_900") + ary[2] + LanguageManager.GetWord("GuWuBattleView_400");
+            ConfirmMgr.Instance.ShowCommonAlert(message, "OK_CANCEL", () => { }, LanguageManager.GetWord("GuWuBattleView_500"), null, LanguageManager.GetWord("GuWuBattleView_600"));
         }
 
 
