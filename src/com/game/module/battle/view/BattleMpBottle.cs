@@ -201,8 +201,8 @@ namespace com.game.module.battle.view{
             }
             else
             {
-                int num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(0x18728u, -1);
-                if (num > 0)
+                int medicineCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(0x18728u, -1);
+                if (medicineCount > 0)
                 {
                     PGoods goods = Singleton<GoodsMode>.Instance.GetPGoodsByGoodsId(0x18728u);
                     Singleton<GoodsControl>.Instance.UseGoods(goods.id, string.Empty);
