@@ -255,40 +255,40 @@ namespace com.game.module.login
                 // with 15 IDs and 10 items, clones "10" to "14" are added.
                 for (int i = 0; i < curPageIdList.Count || i < severList.Count; i++)
                 {
-                    GameObject obj = null;
+                    GameObject serverItem = null;
                     if (i < severList.Count)
                     {
-                        obj = FindChild("ServerListScrollView/severList/" + i);
+                        serverItem = FindChild("ServerListScrollView/severList/" + i);
                         // Each item is hidden first and shown only when its ID resolves to a
                         // ServerInfo, so unknown IDs leave no visible item.
-                        obj.SetActive(false);
+                        serverItem.SetActive(false);
                     }
                     else
                     {
-                        obj = GameObject.Instantiate(severGO);
-                        obj.name = i.ToString();
-                        obj.SetActive(false);
-                        obj.transform.parent = severGrid.transform;
-                        obj.transform.localPosition = Vector3.zero;
-                        obj.transform.localScale = Vector3.one;
-                        obj.GetComponent<Button>().onClick = SelectServer;
-                        if (severList.Find((o) => o.name == obj.name) == null)
-                            severList.Add(obj);
+                        serverItem = GameObject.Instantiate(severGO);
+                        serverItem.name = i.ToString();
+                        serverItem.SetActive(false);
+                        serverItem.transform.parent = severGrid.transform;
+                        serverItem.transform.localPosition = Vector3.zero;
+                        serverItem.transform.localScale = Vector3.one;
+                        serverItem.GetComponent<Button>().onClick = SelectServer;
+                        if (severList.Find((o) => o.name == serverItem.name) == null)
+                            severList.Add(serverItem);
                     }
                     if (i < curPageIdList.Count)
                     {
                         var info = Singleton<SelectServerMode>.Instance.GetServerInfoByServerId(curPageIdList[i]);
                         if (info != null)
                         {
-                            SetServerInfo(obj, info);
-                            obj.SetActive(true);
+                            SetServerInfo(serverItem, info);
+                            serverItem.SetActive(true);
                         }
                     }
                     else
                     {
                         vp_Timer.In(0, () =>
                         {
-                            obj.SetActive(false);
+                            serverItem.SetActive(false);
                         });
                     }
                 }
@@ -403,28 +403,28 @@ namespace com.game.module.login
                             // "00007"; OnStateChange relies on int.Parse of this name to get the
                             // page.
                             var objName = string.Format("{0:D5}", i);
-                            var obj = NGUITools.FindChild(grid.gameObject, objName);
-                            if (obj == null)
+                            var tabObj = NGUITools.FindChild(grid.gameObject, objName);
+                            if (tabObj == null)
                             {
-                                obj = GameObject.Instantiate(tabModel);
+                                tabObj = GameObject.Instantiate(tabModel);
                             }
 
                             if (i >= tabListCount)
                             {
-                                obj.SetActive(false);
+                                tabObj.SetActive(false);
                             }
                             else
                             {
-                                obj.transform.parent = grid.transform;
-                                obj.transform.localScale = Vector3.one;
-                                obj.transform.localPosition = Vector3.zero;
-                                obj.name = objName;
-                                var regionName = NGUITools.FindInChild<UILabel>(obj, "select/name");
-                                var backgroundName = NGUITools.FindInChild<UILabel>(obj, "background/name");
+                                tabObj.transform.parent = grid.transform;
+                                tabObj.transform.localScale = Vector3.one;
+                                tabObj.transform.localPosition = Vector3.zero;
+                                tabObj.name = objName;
+                                var regionName = NGUITools.FindInChild<UILabel>(tabObj, "select/name");
+                                var backgroundName = NGUITools.FindInChild<UILabel>(tabObj, "background/name");
                                 string itemName;
                                 backgroundName.text = regionName.text = itemName = ServerListInfo.GetTabName(i);
-                                obj.GetComponent<UIToggle>().onStateChange = OnStateChange;
-                                obj.SetActive(true);
+                                tabObj.GetComponent<UIToggle>().onStateChange = OnStateChange;
+                                tabObj.SetActive(true);
                             }
                         }
                     }
