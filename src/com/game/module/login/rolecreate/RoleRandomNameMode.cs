@@ -180,8 +180,8 @@ namespace com.game.module.login.rolecreate
 
         private void LoadRandomNameCallback(TextAsset nameText)
         {
-            string text = nameText.ToString();
-            XMLNode node = XMLParser.Parse(text);
+            string xmlText = nameText.ToString();
+            XMLNode node = XMLParser.Parse(xmlText);
             // Women's lists are read from the "women" node, not "woman".
             _specialName = node.GetValue("root>0>special>0>_text").Split(new char[] { ',' });
             _manSingleName = node.GetValue("root>0>man>0>single>0>_text").Split(new char[] { ',' });
