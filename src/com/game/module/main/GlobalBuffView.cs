@@ -146,8 +146,8 @@ namespace com.game.module.main
         {
             // The comparison is reversed (y against x), so true sorts before false and the 0x18705
             // buff comes first.
-            int num = (y.pBuff.id == 0x18705).CompareTo(x.pBuff.id == 0x18705);
-            return num;
+            int result = (y.pBuff.id == 0x18705).CompareTo(x.pBuff.id == 0x18705);
+            return result;
         }
 
         private void OnOpenBuffList(GameObject go)
