@@ -290,17 +290,17 @@ namespace com.game.module.main
 		{
 			if (code == Singleton<RoleMode>.Instance.UPDATE_AVATAR_IMAGE)
 			{
-				string text = (string)param;
+				string roleIdText = (string)param;
 				// param holds the role ID as a decimal string. Parse throws if it is not numeric.
-				if (ulong.Parse(text) == this.roleID)
+				if (ulong.Parse(roleIdText) == this.roleID)
 				{
-					this.SetFilePath(Singleton<RoleMode>.Instance.GetAvatarImageFilePath(text));
+					this.SetFilePath(Singleton<RoleMode>.Instance.GetAvatarImageFilePath(roleIdText));
 				}
 			}
 			else if (code == Singleton<RoleMode>.Instance.UPDATE_AVATAR_DELETE)
 			{
-				string text = (string)param;
-				if (ulong.Parse(text) == this.roleID)
+				string roleIdText = (string)param;
+				if (ulong.Parse(roleIdText) == this.roleID)
 				{
 					this.ShowNormalAvatar();
 				}
