@@ -847,8 +847,8 @@ namespace com.game.module.main
                     {
                         loveOnline.SetActive(true);
                         // The partner name is wrapped in NGUI colour markup; [-] ends the colour.
-                        string str = string.Format(LanguageManager.GetWord("MainBottomView_100"), Singleton<LoveMode>.Instance.GetLoveCallName(MeVo.instance.loveState), "[5769ec]" + MeVo.instance.loveName + "[-]");
-                        NGUITools.FindInChild<UILabel>(loveOnline, "txt").text = str;
+                        string loveText = string.Format(LanguageManager.GetWord("MainBottomView_100"), Singleton<LoveMode>.Instance.GetLoveCallName(MeVo.instance.loveState), "[5769ec]" + MeVo.instance.loveName + "[-]");
+                        NGUITools.FindInChild<UILabel>(loveOnline, "txt").text = loveText;
                         // Rebinds the shared popup buttons, because OpenNotive may have left
                         // btn_chat pointing at a teleport.
                         this.FindInChild<Button>("container/loveOnline/btn_close").onClick = delegate { loveOnline.SetActive(false); };
@@ -938,8 +938,8 @@ namespace com.game.module.main
             // The invite flag is cleared before the prompt opens, so the icon goes away even if
             // the player cancels.
             Singleton<MPAutomaticKillMode>.Instance.BeInvite = false;
-            var str =string.Format( LanguageManager.GetWord("MainBottomView_500"), Singleton<MPAutomaticKillMode>.Instance.inviteName);
-            ConfirmMgr.Instance.ShowOkCancelAlert(str, "OK_CANCEL", () =>
+            var message =string.Format( LanguageManager.GetWord("MainBottomView_500"), Singleton<MPAutomaticKillMode>.Instance.inviteName);
+            ConfirmMgr.Instance.ShowOkCancelAlert(message, "OK_CANCEL", () =>
                 {
                     Singleton<MPAutomaticKillControl>.Instance.SendEnter();
                 });
@@ -1145,19 +1145,19 @@ namespace com.game.module.main
         /// </summary>
         private void ShopOnClick(GameObject go)
         {
-            string str = string.Empty;
-            if (!Singleton<GoodsMode>.Instance.EnoughRedMedcine) str += LanguageManager.GetWord("MainBottomView_1600");
+            string lackItems = string.Empty;
+            if (!Singleton<GoodsMode>.Instance.EnoughRedMedcine) lackItems += LanguageManager.GetWord("MainBottomView_1600");
             if (!Singleton<GoodsMode>.Instance.enoughTrumpMedcine)
             {
-                if (str != string.Empty) str += "，";
-                str += LanguageManager.GetWord("MainBottomView_1700");
+                if (lackItems != string.Empty) lackItems += "，";
+                lackItems += LanguageManager.GetWord("MainBottomView_1700");
             }
             if (!Singleton<GoodsMode>.Instance.EnoughBlueMedcine)
             {
-                if (str != string.Empty) str += "，";
-                str += LanguageManager.GetWord("MainBottomView_1800");
+                if (lackItems != string.Empty) lackItems += "，";
+                lackItems += LanguageManager.GetWord("MainBottomView_1800");
             }
-            ConfirmMgr.Instance.ShowCommonAlert(string.Format(LanguageManager.GetWord("MainBottomView_200"), str), string.Empty, VipBuy, "远程购买", AutoGotoShop, "回城购买");
+            ConfirmMgr.Instance.ShowCommonAlert(string.Format(LanguageManager.GetWord("MainBottomView_200"), lackItems), string.Empty, VipBuy, "远程购买", AutoGotoShop, "回城购买");
         }
 
         private void TemperOnClick(GameObject go)
