@@ -175,33 +175,33 @@ namespace com.game.module.main
                     if (i < list.Count)
                     {
                         PTeamMember men = list[i];
-                        GameObject obj = null;
+                        GameObject memberObj = null;
                         if (i < teamListObj.Count)
                         {
-                            obj = teamListObj[i];
+                            memberObj = teamListObj[i];
                         }
 
                         if (Singleton<TeamMode>.Instance.IsMirrorTeam())
                         {//镜像队伍没有状态显示
-                            // With a member index past the cached rows, obj is still null here.
+                            // With a member index past the cached rows, memberObj is still null here.
                             // Rows are only created in UpdateTeamList, so that must have run for
                             // at least this many members first.
-                            obj.FindInChild<UILabel>("state").text = "";
+                            memberObj.FindInChild<UILabel>("state").text = "";
                         }
                         else if (men.id != MeVo.instance.Id)
                         {
                             byte pos = CheckMyTeamMenberPos(men);
                             if (pos == 1)
                             {
-                                obj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_100");
+                                memberObj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_100");
                             }
                             else if (pos == 2)
                             {
-                                obj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_200");
+                                memberObj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_200");
                             }
                             else if (pos == 3)
                             {
-                                obj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_300");
+                                memberObj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_300");
                             }
                         }
                     }
@@ -253,42 +253,42 @@ namespace com.game.module.main
                 if (i < list.Count)
                 {
                     PTeamMember men = list[i];
-                    GameObject obj = null;
+                    GameObject memberObj = null;
                     if (i < teamListObj.Count)
                     {
-                        obj = teamListObj[i];
+                        memberObj = teamListObj[i];
                     }
                     else
                     {
                         // New rows are cloned from the first cached row. This needs the "members"
                         // table to hold at least one child in the prefab, or teamListObj[0] fails.
-                        obj = table.gameObject.AddChild(teamListObj[0]);
-                        teamListObj.Add(obj);
+                        memberObj = table.gameObject.AddChild(teamListObj[0]);
+                        teamListObj.Add(memberObj);
                     }
-                    obj.SetActive(true);
-                    obj.FindInChild<UILabel>("name").text = men.name;
-                    obj.FindInChild<UILabel>("lvl").text = "Lv." + men.lvl;
+                    memberObj.SetActive(true);
+                    memberObj.FindInChild<UILabel>("name").text = men.name;
+                    memberObj.FindInChild<UILabel>("lvl").text = "Lv." + men.lvl;
                     // Clears the state first, so the player's own row and any unmatched position
                     // code end up blank instead of keeping a stale label.
-                    obj.FindInChild<UILabel>("state").text = "";
+                    memberObj.FindInChild<UILabel>("state").text = "";
                     if (isMirrorTeam)
                     {
-                        obj.FindInChild<UILabel>("state").text = "";
+                        memberObj.FindInChild<UILabel>("state").text = "";
                     }
                     else if (men.id != MeVo.instance.Id)
                     {
                         byte pos = CheckMyTeamMenberPos(men);
                         if (pos == 1)
                         {
-                            obj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_600");
+                            memberObj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_600");
                         }
                         else if (pos == 2)
                         {
-                            obj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_700");
+                            memberObj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_700");
                         }
                         else if (pos == 3)
                         {
-                            obj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_800");
+                            memberObj.FindInChild<UILabel>("state").text = LanguageManager.GetWord("MainTeam_800");
                         }
                     }
                 }
