@@ -451,8 +451,8 @@ namespace com.game.module.main
             UpdateModel(m_CurrTrailervo.type, id);
 
             SysTask taskVo = BaseDataMgr.instance.GetDataById<SysTask>(m_CurrTrailervo.condition);
-            string str = LanguageManager.GetWord("MainTrailer_100") + String.Format("[f96900]{0}[-]", m_CurrTrailervo.title);
-            lab_level.text = String.Format(str, m_CurrTrailervo.lvl, TaskUtil.GetTaskTypeDesc((TaskType)taskVo.type));
+            string levelFormat = LanguageManager.GetWord("MainTrailer_100") + String.Format("[f96900]{0}[-]", m_CurrTrailervo.title);
+            lab_level.text = String.Format(levelFormat, m_CurrTrailervo.lvl, TaskUtil.GetTaskTypeDesc((TaskType)taskVo.type));
 			lab_name.text = m_CurrTrailervo.title;
 
 			lab_ViewName.text = m_CurrTrailervo.title;
