@@ -126,10 +126,10 @@ using com.game;
             else
             {
                 // This loop walks every pooled row, hidden ones included.
-                foreach (GameObject obj in bossList.itemList)
+                foreach (GameObject itemGo in bossList.itemList)
                 {
 
-                    MainWildBossItem item = obj.GetComponent<MainWildBossItem>();
+                    MainWildBossItem item = itemGo.GetComponent<MainWildBossItem>();
                     item.SetState(Singleton<WildBossMode>.Instance.GetWildBossTime((uint)item.bossVO.id));
                 }
 
