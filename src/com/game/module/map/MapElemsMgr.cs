@@ -90,10 +90,10 @@ namespace com.game.module.map
             {
                 MessageManager.Show(LanguageManager.GetWord("MapElemsMgr_200"), MessageManager.ShowType.NORMAL, 0, null, null);
             }
-            string str = tVo.data;
+            string jsonText = tVo.data;
             // The trap data is a JSON array in which index 1 holds the effect name and index 2 the
             // audio name.
-            JsonData jd = JsonMapper.ToObject(str);
+            JsonData jd = JsonMapper.ToObject(jsonText);
             string effect = jd[1].ToString();
             string audio = jd[2].ToString();
 
