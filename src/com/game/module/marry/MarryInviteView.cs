@@ -217,25 +217,25 @@ namespace com.game.module.marry {
 			{
 				// Saved so UpdatePanel, which data events also call, knows which list to build.
 				curTog = UIToggle.current;
-				GameObject obj = null;
+				GameObject panel = null;
 				// Applicants use panel1; friends, guild and guests share panel0.
 				if(UIToggle.current == ckb_sq)
 				{
-					obj = FindChild("panel1");
+					panel = FindChild("panel1");
 					
 				}else
 				{
-					obj = FindChild("panel0");
+					panel = FindChild("panel0");
 				}
 				
-				if(obj != null && invitePanel.gameObject != obj)
+				if(panel != null && invitePanel.gameObject != panel)
 				{
 					if(invitePanel.gameObject != null)
 					{
 						invitePanel.gameObject.SetActive(false);
 					}
 					
-					invitePanel.gameObject = obj;
+					invitePanel.gameObject = panel;
 					invitePanel.gameObject.SetActive(true);
 				}
 				UpdatePanel();
