@@ -89,7 +89,7 @@ namespace com.game.module.marry
                 });
                 UIGrid grid = FindInChild<UIGrid>("list/grid");
                 GameObject temp = null;
-                GameObject obj = null;
+                GameObject friendRow = null;
                 // The first row reuses the prefab's own child "list/grid/0"; every later row is
                 // cloned from the row before it.
                 foreach (PRelationInfo info in sortRelationList)
@@ -106,7 +106,7 @@ namespace com.game.module.marry
                     if (info.isOnline == 1)
                     {
                         // The first online friend, and later the first offline one, gets two rows:
-                        // temp becomes the group header and a new clone obj holds the friend.
+                        // temp becomes the group header and a new clone friendRow holds the friend.
                         // Because the list is sorted online first, each header appears at most
                         // once and always above its group.
                         if (!isFirst)
@@ -120,14 +120,14 @@ namespace com.game.module.marry
                             }
                             else
                             {
-                                obj = UnityEngine.Object.Instantiate(temp);
-                                obj.transform.parent = grid.transform;
-                                obj.transform.localPosition = Vector3.zero;
-                                obj.transform.localScale = Vector3.one;
+                                friendRow = UnityEngine.Object.Instantiate(temp);
+                                friendRow.transform.parent = grid.transform;
+                                friendRow.transform.localPosition = Vector3.zero;
+                                friendRow.transform.localScale = Vector3.one;
                             }
 
                             new MarryName(temp);
-                            new MarryName(obj, info);
+                            new MarryName(friendRow, info);
                         }
                         else
                         {
@@ -145,14 +145,14 @@ namespace com.game.module.marry
                             }
                             else
                             {
-                                obj = UnityEngine.Object.Instantiate(temp);
-                                obj.transform.parent = grid.transform;
-                                obj.transform.localPosition = Vector3.zero;
-                                obj.transform.localScale = Vector3.one;
+                                friendRow = UnityEngine.Object.Instantiate(temp);
+                                friendRow.transform.parent = grid.transform;
+                                friendRow.transform.localPosition = Vector3.zero;
+                                friendRow.transform.localScale = Vector3.one;
                             }
 
                             new MarryName(temp, false);
-                            new MarryName(obj, info);
+                            new MarryName(friendRow, info);
                         }
                         else
                         {
