@@ -175,16 +175,16 @@ namespace com.game.module.marry
                 // is the amount. Type 1 uses its own message text.
                 SysLove love = Singleton<MarryMode>.Instance.GetMarryLoveData((uint)Singleton<MarryMode>.Instance.m_MarryTheme, Singleton<MarryMode>.Instance.m_MarryType);
 
-                string str = string.Empty;
+                string tipFormat = string.Empty;
                 if (Singleton<MarryMode>.Instance.m_MarryType == 1)
                 {
-                    str = LanguageManager.GetWord("MarryOrderRoomView_100");
+                    tipFormat = LanguageManager.GetWord("MarryOrderRoomView_100");
                 }
                 else
                 {
-                    str = LanguageManager.GetWord("MarryOrderRoomView_700");
+                    tipFormat = LanguageManager.GetWord("MarryOrderRoomView_700");
                 }
-                ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(str, string.Format("[4958c5]{0}[-]", love.cost[1] + StoreShopConst.getMoneyNameByMoneyType((StoreShopConst.MoneyType)love.cost[0])), string.Format("[1aba00]{0}[-]", extoTime(marryRoom.time))), "OK_CANCEL", () =>
+                ConfirmMgr.Instance.ShowOkCancelAlert(string.Format(tipFormat, string.Format("[4958c5]{0}[-]", love.cost[1] + StoreShopConst.getMoneyNameByMoneyType((StoreShopConst.MoneyType)love.cost[0])), string.Format("[1aba00]{0}[-]", extoTime(marryRoom.time))), "OK_CANCEL", () =>
                 {
                     // A voucher id of 0 means the order is paid with money.
                     Singleton<MarryControl>.Instance.OrderRoom(selectId, (byte)Singleton<MarryMode>.Instance.m_MarryTheme,
@@ -417,29 +417,29 @@ namespace com.game.module.marry
             NGUITools.FindChild(obj, "gou").SetActive(toggle.enabled && Singleton<MarryMode>.Instance.MyRoomId <= 0 || mr.roomId == Singleton<MarryMode>.Instance.MyRoomId);
             NGUITools.SetActive(NGUITools.FindChild(obj.gameObject, "height").GetComponent<UISprite>(), toggle.enabled && Singleton<MarryMode>.Instance.MyRoomId <= 0 || mr.roomId == Singleton<MarryMode>.Instance.MyRoomId);
 
-            string str = string.Empty;
+            string timeText = string.Empty;
 
             if (mr.state == 0)
             {
-                str = "[8b7560]" + extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_300");
+                timeText = "[8b7560]" + extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_300");
             }
             else if (mr.state == 8)
             {
-                str = extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_400");
+                timeText = extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_400");
             }
             else if (mr.state == 1)
             {
-                str = "[5e4641]" + extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_500");
+                timeText = "[5e4641]" + extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_500");
             }
             else
             {
-                str = "[7c7c7c]" + extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_600");
+                timeText = "[7c7c7c]" + extoTime(mr.time) + LanguageManager.GetWord("MarryOrderRoomView_600");
                 obj.SetActive(false);
             }
 
     
 
-            NGUITools.FindInChild<UILabel>(obj, "time").text = str;
+            NGUITools.FindInChild<UILabel>(obj, "time").text = timeText;
 
             // The cost label is shared by all rows, so it is rewritten for each row with the same
             // theme and type data.
