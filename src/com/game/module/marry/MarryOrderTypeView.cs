@@ -373,8 +373,8 @@ namespace com.game.module.marry
         {
             int hour = time / 60;
             int min = time % 60;
-            string str = string.Format("{0:D2}:{1:D2}", hour, min);
-            return str;
+            string timeText = string.Format("{0:D2}:{1:D2}", hour, min);
+            return timeText;
         }
     }
 }
