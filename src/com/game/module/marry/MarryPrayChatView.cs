@@ -123,23 +123,23 @@ namespace com.game.module.marry
 
         private void initPrayItem(byte index)
         {
-            GameObject obj = FindChild("pray" + index);
+            GameObject prayGo = FindChild("pray" + index);
             // Server blessing ids are 1-based: slot pray0 sends id 1.
             byte prayId = (byte)(index + 1);
-            NGUITools.FindInChild<Button>(obj, "btn_ok").onClick = delegate (GameObject o) { Singleton<MarryControl>.Instance.Pray(prayId); };
-            ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(obj, "item"));
+            NGUITools.FindInChild<Button>(prayGo, "btn_ok").onClick = delegate (GameObject o) { Singleton<MarryControl>.Instance.Pray(prayId); };
+            ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(prayGo, "item"));
             // The gift item id and the price row (4503 + index) both step with the slot index, so
             // the three slots must stay in matching order.
             uint itemID = (uint)400012 + index;
             itemContainer.setGoods(itemID, 0, true);
             itemContainer.updateGoodsSprite(true);
-            UILabel lbItName = NGUITools.FindInChild<UILabel>(obj, "itName");
+            UILabel lbItName = NGUITools.FindInChild<UILabel>(prayGo, "itName");
             string iName = null;
             Color itColor;
             consts.GoodsConst.GetNameColor(itemID, out iName, out itColor);
             lbItName.text = iName;
             lbItName.color = itColor;
-            UILabel lbl_cost = NGUITools.FindInChild<UILabel>(obj, "cost/num");
+            UILabel lbl_cost = NGUITools.FindInChild<UILabel>(prayGo, "cost/num");
             com.game.data.SysPriceVo sysPriceVo = manager.BaseDataMgr.instance.GetDataById<com.game.data.SysPriceVo>((uint)(4503 + index));
             uint[] gold = sysPriceVo.gold;
             // A gold price is preferred; if there is none, the diamond price is shown. When both
