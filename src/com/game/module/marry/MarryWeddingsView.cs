@@ -92,22 +92,22 @@ using Com.Game.Module.Copy;
                         {
                             // Rows are found by name, which is their index, and renamed after they
                             // are cloned so the next lookup finds them.
-                            GameObject obj = FindChild("list0/grid/" + i);
+                            GameObject itemGo = FindChild("list0/grid/" + i);
                             if (i < MarryMode.Instance.MarryShowLogAndCurrentWeddingsMsg.logList.Count)
                             {
                                 PMarryLog data = MarryMode.Instance.MarryShowLogAndCurrentWeddingsMsg.logList[i];
-                                if (obj == null)
+                                if (itemGo == null)
                                 {
                                     // New rows clone the last existing row that was found. If row
                                     // 0 does not exist, template is still null when first used.
-                                    obj = NGUITools.AddChild(grid.gameObject, template);
+                                    itemGo = NGUITools.AddChild(grid.gameObject, template);
                                 }
                                 else
                                 {
-                                    template = obj;
+                                    template = itemGo;
                                 }
-                                obj.SetActive(true);
-                                obj.name = i.ToString();
+                                itemGo.SetActive(true);
+                                itemGo.name = i.ToString();
                                 string nameA = string.Format("[0ea4cf]{0}[-]", data.nameA);
                                 string nameB = string.Format("[0ea4cf]{0}[-]", data.nameB);
                                 string desc = null;
@@ -125,11 +125,11 @@ using Com.Game.Module.Copy;
                                 {
                                     desc = string.Format(LanguageManager.GetWord("MarryWeddingsView_300"), nameA, nameB);
                                 }
-                                obj.GetComponent<UILabel>().text = "[1aba00]" + TimeUtil.GetTimeHhmm(data.time) + "[-]    " + desc;
+                                itemGo.GetComponent<UILabel>().text = "[1aba00]" + TimeUtil.GetTimeHhmm(data.time) + "[-]    " + desc;
                             }
                             else
                             {
-                                obj.SetActive(false);
+                                itemGo.SetActive(false);
                             }
                         }
                         grid.Reposition();
