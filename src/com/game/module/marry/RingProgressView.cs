@@ -285,14 +285,14 @@ namespace com.game.module.marry {
                 // within the reward rows. Each row is [itemId, count].
                 Item1.setGoods(info.reward[MeVo.instance.job-1][0], 0, true);
                 Item1.updateGoodsSprite(true);
-                var num = Item1.FindInChild<UILabel>("num");
+                var numLabel = Item1.FindInChild<UILabel>("num");
                 // A count of 1 or less shows no number. For example, a reward of [id, 3] shows "3"
                 // and [id, 1] shows nothing.
                 if (info.reward[MeVo.instance.job - 1][1] > 1) {
-                    num.text = info.reward[MeVo.instance.job - 1][1].ToString();
+                    numLabel.text = info.reward[MeVo.instance.job - 1][1].ToString();
                 }
                 else {
-                    num.text = string.Empty;
+                    numLabel.text = string.Empty;
                 }
                 
             }
