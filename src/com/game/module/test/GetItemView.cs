@@ -50,14 +50,14 @@ namespace com.game.module.test
 
 		protected override void HandleAfterOpenView()
 		{
-			StringBuilder text = new StringBuilder();
+			StringBuilder itemsText = new StringBuilder();
 			foreach (PGoods goods in goodsList)
 			{
 				string name = GoodsConst.IsEquip(goods.goodsId) ? BaseDataMgr.instance.getEquipVo(goods.goodsId).name : BaseDataMgr.instance.getGoodsVo(goods.goodsId).name;
-				text.Append(name).Append(" x").Append(goods.count).Append('\n');
+				itemsText.Append(name).Append(" x").Append(goods.count).Append('\n');
 			}
 			goodsList.Clear();
-			itemsLabel.text = text.ToString().TrimEnd('\n');
+			itemsLabel.text = itemsText.ToString().TrimEnd('\n');
 		}
 	}
 }
