@@ -143,21 +143,21 @@ namespace com.game.utils
 
 		private static string filterUnNormalWords(string words)
 		{
-			string str;
+			string normalWords;
 			int len;
 
-			str = string.Empty;
+			normalWords = string.Empty;
 			len = 0;
 			len = 0;
 			for (; len < words.Length; len++)
 			{
 				if (isNormalWord(words[len]))
 				{
-					str += words[len];
+					normalWords += words[len];
 				}
 			}
 
-			return str;
+			return normalWords;
 		}
 
 		public static bool containChinese(string words)
