@@ -40,24 +40,24 @@ namespace com.game.utils
         public static string GetElapesdTimeDesc(long timestamp)
         {
             long span = Math.Max(0, ServerTime.Instance.Timestamp - timestamp);
-            string text;
+            string elapsed;
             if (span >= 86400)
             {
-                text = span / 86400 + Word(100);
+                elapsed = span / 86400 + Word(100);
             }
             else if (span >= 3600)
             {
-                text = span / 3600 + Word(200);
+                elapsed = span / 3600 + Word(200);
             }
             else if (span >= 60)
             {
-                text = span / 60 + Word(300);
+                elapsed = span / 60 + Word(300);
             }
             else
             {
-                text = span + Word(400);
+                elapsed = span + Word(400);
             }
-            return string.Format(Word(500), text);
+            return string.Format(Word(500), elapsed);
         }
 
         public static string GetTimeHhmm(long timestamp) { return GetTime(timestamp).ToString("HH:mm"); }
