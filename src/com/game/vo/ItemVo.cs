@@ -17,20 +17,20 @@ namespace com.game.vo
         /// </summary>
         public string getNumStr(int need)
 		{
-			string text = "{0}";
+			string format = "{0}";
 			if (need > this.num)
 			{
-				text = "[ee0001]{0}[-]";
+				format = "[ee0001]{0}[-]";
 			}
 			else
 			{
-				text = "[FFFFFF]{0}[-]";
+				format = "[FFFFFF]{0}[-]";
 			}
 			if (this.itemType == 1)
 			{
-				return string.Format(text, need);
+				return string.Format(format, need);
 			}
-			return string.Format(text, this.num + "/" + need);
+			return string.Format(format, this.num + "/" + need);
 		}
 	}
 }
