@@ -43,14 +43,14 @@ namespace game.module.Alchemy.Reborn
                 isShowReborn = false;
                 return;
             }
-            bool flag = ShowTips;
+            bool showTips = ShowTips;
             // The bubble effect is raised only on a false-to-true change, not each time the check
             // passes again.
-            if (!isShowReborn && flag)
+            if (!isShowReborn && showTips)
             {
                 Singleton<GoodsMode>.Instance.ShowBubbleEffect = true;
             }
-            isShowReborn = flag;
+            isShowReborn = showTips;
             DataUpdate(CHECK_RED_TIPS_REBORN);
         }
         public override bool ShowTips => ShowRedPoint();
