@@ -224,22 +224,22 @@ namespace game.module.Alchemy.Reborn
                 // This copy keeps each click handler tied to its own row. Without it every handler
                 // would see the last value of the loop counter.
                 int index = i;
-                RebornItemAttrObj obj = new RebornItemAttrObj();
+                RebornItemAttrObj attrObj = new RebornItemAttrObj();
 
-                obj.gameobject = FindChild("attrs/attr" + i);
+                attrObj.gameobject = FindChild("attrs/attr" + i);
 
                 // Clicks on an empty row are ignored. UpdateAttrTxt calls this same handler to
                 // auto-select the strongest row, so that selection only happens when the row holds
                 // goods.
-                obj.m_Button.onClick = (o) =>
+                attrObj.m_Button.onClick = (o) =>
                 {
-                    if (obj.m_PGoods != null)
+                    if (attrObj.m_PGoods != null)
                     {
                         SelectAttr(index);
                     }
                 };
 
-                m_ItemButtons.Add(obj);
+                m_ItemButtons.Add(attrObj);
             }
             // This must run after m_ItemButtons is filled, because it loops over that list.
             ResetAttrLabel();
@@ -531,15 +531,15 @@ namespace game.module.Alchemy.Reborn
 
         void ResetAttrLabel()
         {
-            foreach(RebornItemAttrObj obj in m_ItemButtons)
+            foreach(RebornItemAttrObj attrObj in m_ItemButtons)
             {
-                UILabel ul = obj.lab_attr;
+                UILabel ul = attrObj.lab_attr;
                 string value = string.Empty;
-                obj.lab_fight.text = value;
+                attrObj.lab_fight.text = value;
                 ul.text = value;
-                obj.m_PGoods = null;
-                NGUITools.SetActive(obj.m_Tips, false);
-                obj.Select = false;
+                attrObj.m_PGoods = null;
+                NGUITools.SetActive(attrObj.m_Tips, false);
+                attrObj.Select = false;
             }
         }
 
@@ -572,9 +572,9 @@ namespace game.module.Alchemy.Reborn
                     m_ItemButtons[0].m_PGoods = c;
                     maxF = CalcFight(c.equip[0].appraiseAttr);
 
-                    string str = LanguageManager.GetWord("RebornView_700") + maxF.ToString();
+                    string fightText = LanguageManager.GetWord("RebornView_700") + maxF.ToString();
 
-                    m_ItemButtons[0].lab_fight.text = str;
+                    m_ItemButtons[0].lab_fight.text = fightText;
                     m_ItemButtons[0].lab_attr.text = GoodsConst.getEquipAttrStr(c, true);
                 }
             }
@@ -595,8 +595,8 @@ namespace game.module.Alchemy.Reborn
                     m_ItemButtons[i + 1].m_PGoods = c;
 
                     uint f = CalcFight(c.equip[0].appraiseAttr);
-                    string str = LanguageManager.GetWord("RebornView_800") + f.ToString();
-                    m_ItemButtons[i + 1].lab_fight.text = str;
+                    string fightText = LanguageManager.GetWord("RebornView_800") + f.ToString();
+                    m_ItemButtons[i + 1].lab_fight.text = fightText;
                     m_ItemButtons[i + 1].lab_attr.text = attr;
 
                     // Uses a strict less-than, so among equal powers the earlier row is kept. For
@@ -1175,16 +1175,16 @@ namespace game.module.Alchemy.Reborn
         /// <param name="goods"></param>
         public string GetEquipRebornAttr(PGoods goods)
         {
-            string str = string.Empty;
+            string attrText = string.Empty;
             attrDic = GoodsConst.GetEquipProperty(goods);
             foreach (KeyValuePair<PropertyConst, int> kv in attrDic)
             {
                 if (kv.Value != 0)
                 {
-                    str = PlayerConst.getPropertyNameById(kv.Key, true) + ": +" + kv.Value;
+                    attrText = PlayerConst.getPropertyNameById(kv.Key, true) + ": +" + kv.Value;
                 }
             }
-            return str;
+            return attrText;
         }
 
         /// <summary>
