@@ -170,9 +170,9 @@ namespace com.game.module.Bag
                     return useVo;
                 }
             }
-            bool flag2 = this.CurUseVo != null && this.CurUseVo.id == id;
+            bool isCurrent = this.CurUseVo != null && this.CurUseVo.id == id;
             GoodsUseVO result;
-            if (flag2)
+            if (isCurrent)
             {
                 result = this.CurUseVo;
             }

@@ -132,16 +132,16 @@ namespace com.game.module.copy
                                     clearData[i].currentValue++;
                                 }
                             }
-                            bool flag2 = true;
+                            bool allDone = true;
                             for (int i = 0; i < clearData.Count; i++)
                             {
                                 if (clearData[i].currentValue < clearData[i].num)
                                 {
-                                    flag2 = false;
+                                    allDone = false;
                                     break;
                                 }
                             }
-                            if (flag2)
+                            if (allDone)
                             {
                                 this.CopyClearedOver(true);
                             }

@@ -122,11 +122,11 @@ namespace Com.Game.Module.Soul
 
         public bool IsOpenedByPos(byte repos, out int openLv)
         {
-            bool flag1 = false;
+            bool isOpened = false;
             int soulFunIdByPos = UIGuideConst.GetSoulFunIdByPos(repos);
             openLv = OpenLevelLimitManager.GetOpenLevel(soulFunIdByPos);
-            flag1 = MeVo.instance.Level >= openLv;
-            return flag1;
+            isOpened = MeVo.instance.Level >= openLv;
+            return isOpened;
         }
 
         public void GetGuideLimitList()

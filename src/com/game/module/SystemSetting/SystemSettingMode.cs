@@ -514,10 +514,10 @@ namespace Com.Game.Module.SystemSetting
             // Here the default is 1, hidden, unlike ReadSystemSettingFromLocal, which defaults
             // this key to 0.
             @int = PlayerPrefs.GetInt("HideMainViewChat", 1);
-            bool flag2 = @int == 1;
-            if (flag2 != this.HideMainViewChat)
+            bool hideChat = @int == 1;
+            if (hideChat != this.HideMainViewChat)
             {
-                this.HideMainViewChat = flag2;
+                this.HideMainViewChat = hideChat;
             }
         }
 

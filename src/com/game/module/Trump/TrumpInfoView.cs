@@ -421,13 +421,13 @@ namespace Com.Game.Module.Trump
                 this.bottomGo3.SetActive(false);
                 if (this.curPetIsOwn)
                 {
-                    // needTopo means the current level needs a breakthrough (item cost). flag2 means
+                    // needTopo means the current level needs a breakthrough (item cost). canReborn means
                     // the companion can be reborn, and in that case the reborn block replaces the
                     // upgrade block.
                     bool needTopo = TrumpLogic.JudgeCurNeedToPo(pTrump.level, pTrump.quality);
-                    bool flag2 = TrumpLogic.TrumpCanReborn(pTrump.level);
-                    this.upgradeObj.SetActive(!flag2);
-                    this.rebornObj.SetActive(flag2);
+                    bool canReborn = TrumpLogic.TrumpCanReborn(pTrump.level);
+                    this.upgradeObj.SetActive(!canReborn);
+                    this.rebornObj.SetActive(canReborn);
                     this.btn_allUp.label.text = ((!needTopo) ? LanguageManager.GetWord("TrumpInfoView_2300") : LanguageManager.GetWord("TrumpInfoView_2200"));
                     ItemContainer itemContainer = NGUITools.AddMissingComponent<ItemContainer>(base.FindChild("bottom/upgrade/cost/item")).initContainer();
                     UISprite upgradeFrame = base.FindInChild<UISprite>("bottom/upgrade/cost/item/bg/effect_background");
@@ -932,13 +932,13 @@ namespace Com.Game.Module.Trump
         {
             bool needTopo = TrumpLogic.JudgeCurNeedToPo(this.currentTrumpVo.pTrump.level, this.currentTrumpVo.pTrump.quality);
             ushort nowQuality = TrumpMode.Instance.GetNowQuality(this.currentTrumpVo.pTrump);
-            bool flag2 = this.currentTrumpVo.SysTrump.advance_needs[nowQuality].Length > 1;
+            bool multiItemNeed = this.currentTrumpVo.SysTrump.advance_needs[nowQuality].Length > 1;
             if (TrumpLogic.CanUpgradeOrTopo(this.currentTrumpVo.pTrump))
             {
                 if (needTopo)
                 {
                     byte tupoNeedEvo = TrumpLogic.GetTupoNeedEvo((byte)(this.currentTrumpVo.pTrump.quality + 1), this.currentTrumpVo.pTrump.level);
-                    if (flag2)
+                    if (multiItemNeed)
                     {
                         TrumpTuPoView.Instance.OpenView(this.currentTrumpVo);
                         return;
@@ -961,7 +961,7 @@ namespace Com.Game.Module.Trump
                 {
                     MessageManager.Show(string.Format(LanguageManager.GetWord("TrumpInfoView_2800"), needEvolution), MessageManager.ShowType.NORMAL, 0, null, null);
                 }
-                else if (flag2)
+                else if (multiItemNeed)
                 {
                     TrumpTuPoView.Instance.OpenView(this.currentTrumpVo);
                 }
@@ -994,12 +994,12 @@ namespace Com.Game.Module.Trump
         {
             bool needTopo = TrumpLogic.JudgeCurNeedToPo(this.currentTrumpVo.pTrump.level, this.currentTrumpVo.pTrump.quality);
             ushort nowQuality = TrumpMode.Instance.GetNowQuality(this.currentTrumpVo.pTrump);
-            bool flag2 = this.currentTrumpVo.SysTrump.advance_needs[nowQuality].Length > 1;
+            bool multiItemNeed = this.currentTrumpVo.SysTrump.advance_needs[nowQuality].Length > 1;
             if (TrumpLogic.CanUpgradeOrTopo(this.currentTrumpVo.pTrump))
             {
                 if (needTopo)
                 {
-                    if (flag2)
+                    if (multiItemNeed)
                     {
                         TrumpTuPoView.Instance.OpenView(this.currentTrumpVo);
                         return;
@@ -1025,7 +1025,7 @@ namespace Com.Game.Module.Trump
                 {
                     MessageManager.Show(string.Format(LanguageManager.GetWord("TrumpInfoView_2800"), topoNeedEvlove), MessageManager.ShowType.NORMAL, 0, null, null);
                 }
-                else if (flag2)
+                else if (multiItemNeed)
                 {
                     TrumpTuPoView.Instance.OpenView(this.currentTrumpVo);
                 }

@@ -163,9 +163,9 @@ public class GuildBossItem : MonoBehaviour
             this.btnOpen.SetActive(hasPermission);
             // Among locked cards, only the one for the current map can be opened. Later bosses
             // show a grayed, disabled button.
-            bool flag2 = Singleton<GuildBossMode>.Instance.MapId == vo.map;
-            this.btnOpen.label.color = !flag2 ? Color.gray : Color.white;
-            NGUITools.SetButtonEnabled(this.btnOpen, flag2);
+            bool onBossMap = Singleton<GuildBossMode>.Instance.MapId == vo.map;
+            this.btnOpen.label.color = !onBossMap ? Color.gray : Color.white;
+            NGUITools.SetButtonEnabled(this.btnOpen, onBossMap);
         }
         SysMapVo dataById = BaseDataMgr.instance.GetDataById<SysMapVo>((uint) vo.map);
         this.labName.text = dataById.name.ToString();

@@ -798,24 +798,24 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
     private void SetCurSlot(int num)
     {
       this.i_isSlotNext = false;
-      bool flag1 = false;
+      bool slotFound = false;
       byte maxSlot = 0;
       foreach (PPolish polishAttr in this.curSelectEquipPos.polishAttrs)
       {
         maxSlot = polishAttr.slot <= maxSlot ? maxSlot : polishAttr.slot;
         if (polishAttr.slot == num)
         {
-          flag1 = true;
+          slotFound = true;
           this.m_CurSlot = (byte) num;
           break;
         }
       }
       if (num == 0)
       {
-        flag1 = true;
+        slotFound = true;
         this.m_CurSlot = maxSlot;
       }
-      if (flag1)
+      if (slotFound)
       {
         // i_isSlotNext tells showEuqipInfo whether a control row exists above this slot, which is
         // when the upgrade arrow may show.
