@@ -493,18 +493,18 @@ namespace Com.Game.Module.SystemSetting
         /// </summary>
         public void GetSystemSettingFromLocal()
         {
-            int @int = PlayerPrefs.GetInt("SceneVolumn", -1);
-            if (@int != -1)
+            int stored = PlayerPrefs.GetInt("SceneVolumn", -1);
+            if (stored != -1)
             {
-                this.SceneVolumn = (uint) @int;
+                this.SceneVolumn = (uint) stored;
             }
-            @int = PlayerPrefs.GetInt("EffectVolumn", -1);
-            if (@int != -1)
+            stored = PlayerPrefs.GetInt("EffectVolumn", -1);
+            if (stored != -1)
             {
-                this.EffectVolumn = (uint) @int;
+                this.EffectVolumn = (uint) stored;
             }
-            @int = PlayerPrefs.GetInt("HidePlayer", 0);
-            bool hide = @int == 1;
+            stored = PlayerPrefs.GetInt("HidePlayer", 0);
+            bool hide = stored == 1;
             // Assigns only on a change, so an unchanged value does not re-run the map show/hide
             // side effect.
             if (hide != this.HidePlayer)
@@ -513,8 +513,8 @@ namespace Com.Game.Module.SystemSetting
             }
             // Here the default is 1, hidden, unlike ReadSystemSettingFromLocal, which defaults
             // this key to 0.
-            @int = PlayerPrefs.GetInt("HideMainViewChat", 1);
-            bool hideChat = @int == 1;
+            stored = PlayerPrefs.GetInt("HideMainViewChat", 1);
+            bool hideChat = stored == 1;
             if (hideChat != this.HideMainViewChat)
             {
                 this.HideMainViewChat = hideChat;

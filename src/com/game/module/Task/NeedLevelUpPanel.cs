@@ -134,8 +134,8 @@ namespace com.game.module.Task
 		{
 			// The flag is saved after the check, so guide script 42 runs only the first time this
 			// panel is shown.
-			bool @bool = LocalVarManager.GetBool("NEED_LEVEL_UP_PANEL_OPEN");
-			if (!@bool)
+			bool shownBefore = LocalVarManager.GetBool("NEED_LEVEL_UP_PANEL_OPEN");
+			if (!shownBefore)
 			{
 				GuideScriptManager.Instance.BeginScript(42, 0f);
 			}
