@@ -94,7 +94,7 @@ namespace com.game.module.FightAwake
             };
             Go_lilianta.onClick = (GameObject e) =>
             {
-                if (OpenLevelLimitManager.CheckOpenState(19, true))
+                if (OpenLevelLimitManager.CheckOpenState(OpenLevelLimitManager.OPEN_CHALLENGE_TOWER, true))
                 {
                     Singleton<ClimbTowerView>.Instance.OpenView();
                     CloseView();

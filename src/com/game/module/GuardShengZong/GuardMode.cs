@@ -256,9 +256,9 @@ namespace Com.Game.Module.GuardShengZong {
         public void UpdateGuardCopyInfo(byte max, byte use) {
             maxTime = max;
             useTime = use;
-            if (OpenLevelLimitManager.CheckOpenState(47, false)) {
+            if (OpenLevelLimitManager.CheckOpenState(OpenLevelLimitManager.OPEN_CHALLENGE_MONSTERCOME, false)) {
                 if (MeVo.instance.guildId != 0) {
-                    // The guard hint is updated only when feature 47 is open and the player is in
+                    // The guard hint is updated only when the monster-come feature is open and the player is in
                     // a guild; otherwise the previous flag stays.
                     if (maxTime <= use) {
                         Singleton<CopyMode>.Instance.isShowGuardHhhd = false;
