@@ -362,7 +362,8 @@ namespace Assets.Scripts.com.game.module.Identify
         protected override void HandleAfterOpenView()
         {
             // Turning the stored tab's toggle on fires that tab's state handler, which opens the
-            // matching panel and sets the title.
+            // matching panel and sets the title. A type with no tab here (compose) opens the reborn
+            // tab, the window's default.
             switch (currentClickNavID)
             {
                 case IdentifyMainView.NAVIGATION_TYPE.NAV_IDENTIFY:
@@ -381,6 +382,7 @@ namespace Assets.Scripts.com.game.module.Identify
                     chkDuihuan.StartCoroutine(delayToChangeToggle(chkDuihuan));
                     break;
                 case IdentifyMainView.NAVIGATION_TYPE.NAV_REBORN:
+                default:
                     chkReborn.StartCoroutine(delayToChangeToggle(chkReborn));
                     break;
             }
