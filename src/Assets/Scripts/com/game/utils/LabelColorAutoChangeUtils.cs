@@ -34,8 +34,8 @@ namespace Assets.Scripts.com.game.utils
         }
 
         /// <summary>
-        /// The first Add after a clear subscribes to MapMode. A repeated Add records the label's
-        /// current colour, which may already be a cycled one, as the colour to restore.
+        /// The first Add after a clear subscribes to MapMode. The colour to restore is recorded when
+        /// the label joins the cycle, so a repeated Add keeps it rather than a cycled one.
         /// </summary>
         public void Add(UILabel label)
         {
@@ -48,8 +48,8 @@ namespace Assets.Scripts.com.game.utils
             if (!list.Contains(label))
             {
                 list.Add(label);
+                dicRevert[label] = label.color;
             }
-            dicRevert[label] = label.color;
             // The string must stay equal to the callback's method name, because vp_Timer finds and
             // cancels it by that name.
             if(!vp_Timer.Contains("colorChange"))
