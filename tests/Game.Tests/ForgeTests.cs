@@ -599,6 +599,17 @@ namespace Game.Tests
             Singleton<IdentifyMainView>.Instance.CloseView();
             GameFixture.Receive(5 * 256 + 1, Worn(21004, 0));
         }
+
+        [Fact]
+        public void TheHubOpenedForTheComposeTypeShowsItsReforgeTab()
+        {
+            Singleton<IdentifyMainView>.Instance.OpenIdentifyView(IdentifyView.IdentifyViewType.compose, 0);
+            Player.Run(3);
+            Transform main = Singleton<IdentifyMainView>.Instance.gameObject.transform;
+            Assert.True(main.Find("Reborn").gameObject.activeSelf);
+            Assert.Equal("Reforge", Text(main, "bg/title"));
+            Singleton<IdentifyMainView>.Instance.CloseView();
+        }
             [Fact]
         public void TheReturnedMaterialsListShowsTheWingsReadyRowAndAClaimGoesOutAs78_4WhileAnErrorLeavesItReady()
         {
