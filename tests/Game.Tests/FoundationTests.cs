@@ -4,6 +4,7 @@ using Proto;
 using XLua;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Hotfix;
+using Assets.Scripts.com.game.utils;
 using Com.Game.Module.Role;
 using com.game.data;
 using com.game.manager;
@@ -81,5 +82,18 @@ public class FoundationTests
 		ServerTime.Instance.Timestamp = 200;
 		Player.Run(35);
 		Assert.Equal(201, ServerTime.Instance.Timestamp);
+	}
+
+	[Fact]
+	public void ANameLabelAddedAgainWhileItsColourCyclesGetsItsOwnColourBackWhenRemoved()
+	{
+		UILabel label = new UnityEngine.GameObject("name").AddComponent<UILabel>();
+		label.color = UnityEngine.Color.white;
+		LabelColorAutoChangeUtils cycle = Singleton<LabelColorAutoChangeUtils>.Instance;
+		cycle.Add(label);
+		Player.Run(35);
+		cycle.Add(label);
+		cycle.Remove(label);
+		Assert.Equal(UnityEngine.Color.white, label.color);
 	}
 }
