@@ -28,8 +28,8 @@ namespace com.game.module.PrimordialSpirit
     class PracticeMainView : BaseView<PracticeMainView>
     {
         /// <summary>
-        /// Maps each tab type to its title, toggle, panel and unlock id. Looking up a type that was
-        /// never added throws.
+        /// Maps each tab type to its title, toggle, panel and unlock id. A type that was never added
+        /// (Power, which has no panel) looks up as null.
         /// </summary>
         private Dictionary<PracticeViewType, TabItem> viewDic = new Dictionary<PracticeViewType, TabItem>();
 
@@ -168,7 +168,8 @@ namespace com.game.module.PrimordialSpirit
             base.HandleAfterOpenView();
             hhhd_medicine.SetActive(MedicineMode.Instance.ShowTips);
             hhhd_power.SetActive(PowerMode.Instance.ShowTips);
-            var item = viewDic[currentClickNavID];
+            TabItem item;
+            viewDic.TryGetValue(currentClickNavID, out item);
             if (item != null)
             {
                 // The toggle is switched one frame later so NGUI has finished setting up its
@@ -274,7 +275,8 @@ namespace com.game.module.PrimordialSpirit
         /// </summary>
         private void onChangeView(PracticeViewType type)
         {
-            var newItem = viewDic[type];
+            TabItem newItem;
+            viewDic.TryGetValue(type, out newItem);
             if (newItem != null)
             {
                 if (currViewItem != null)
