@@ -94,8 +94,8 @@ namespace com.game.module.ContendBoss
                 timeStr = LanguageManager.GetWord("ContendBossInfoItem_100");
             }
 
-            // With end left at 0 the span is computed from the epoch, but the text from the Info
-            // == 0 branch is returned unchanged unless that span's Hours is 0.
+            // With end left at 0 the span is computed from the epoch and is not shown; the text
+            // from the Info == 0 branch is returned.
             DateTime endTime = TimeUtil.GetTime(end);
 
             var span = endTime - serverTime;
@@ -113,9 +113,9 @@ namespace com.game.module.ContendBoss
                 stringS = "0";
             }
 
-            // Only spans under an hour are formatted; otherwise the result is null, or the
-            // localized word when refreshTime is 0.
-            if (span.Hours == 0)
+            // Only spans under an hour are formatted; otherwise the result is null. When refreshTime
+            // is 0 the localized word stays.
+            if (Info != 0 && span.Hours == 0)
             {
                 timeStr = string.Format("{0}" + span.Minutes + ":{1}" + span.Seconds, stringM, stringS);
             }
