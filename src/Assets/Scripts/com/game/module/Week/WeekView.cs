@@ -43,7 +43,7 @@ namespace Assets.Scripts.com.game.module.Week
         }
 
         /// <summary>
-        /// Runs after each grid reposition. Rows are assumed sorted by id, read as seconds since
+        /// Runs after each grid reposition. Rows are assumed sorted by time, in seconds since
         /// midnight.
         /// </summary>
         void setPos()
@@ -59,7 +59,7 @@ namespace Assets.Scripts.com.game.module.Week
 
             int count = listVos.Count;
             byte matchIndex = 0;
-            // Finds the last row whose id is at or before now. If none qualifies, matchIndex stays
+            // Finds the last row whose time is at or before now. If none qualifies, matchIndex stays
             // 0. A byte index limits this to 255 rows.
             for (byte i = 0; i < count; i++)
             {
@@ -67,7 +67,7 @@ namespace Assets.Scripts.com.game.module.Week
                 var dt = TimeUtil.GetTime(ServerTime.Instance.Timestamp);
                 // Example: 13:05:30 gives 13*3600 + 5*60 + 30 = 47130.
                 int secs = dt.Hour * 3600 + dt.Minute * 60 + dt.Second;
-                if (vo.id > secs)
+                if (vo.time > secs)
                 {
                     continue;
                 }
@@ -78,7 +78,7 @@ namespace Assets.Scripts.com.game.module.Week
                 else
                 {
                     SysWeekActivityVo vo2 = listVos[i + 1];
-                    if (vo2.id > secs)
+                    if (vo2.time > secs)
                     {
                         matchIndex = i;
                         break;
