@@ -453,6 +453,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheContendTabShowsABossThatIsUpAsAliveAtAnyHour()
+        {
+            MeVo.instance.Level = 50;
+            int now = com.game.module.SystemData.ServerTime.Instance.Timestamp;
+            // just past midnight, the hour when a countdown from the epoch has no whole hours
+            com.game.module.SystemData.ServerTime.Instance.Timestamp = 1699920100;
+            UIGuideConst.openByUIGuideID(288);
+            Receive(60, 1, ms => { ms.writeUShort(0); ms.writeBool(false); ms.writeUByte(2); ms.writeUByte(3); ms.writeUShort(1); ms.writeUInt(98001); ms.writeUShort(12); ms.writeUInt(0); });
+            Transform row = Singleton<AllBossView>.Instance.gameObject.transform.Find("ContendBoss/reward/panel/grid/0");
+            Assert.Equal("Alive", Text(row, "time"));
+            com.game.module.SystemData.ServerTime.Instance.Timestamp = now;
+            Singleton<AllBossView>.Instance.CloseView();
+        }
+
+        [Fact]
         public void TheSummonTabShowsARoundsFiveBossesAndABetOnOneGoesOutAs47_2()
         {
             // the day's rounds: round 1 at 20:00, open for bets, one entry left
@@ -985,6 +1000,32 @@ namespace Game.Tests
             Assert.True(Singleton<ActivityTipsView>.Instance.IsOpened);
             Assert.Equal("Red Flame Tower", Text(Singleton<ActivityTipsView>.Instance.gameObject.transform, "Scroll View/lab_name"));
             Singleton<ActivityTipsView>.Instance.CloseView();
+            Singleton<ExperienceView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void TheWeekTabTallerThanItsPanelStaysOnTheRowOfTheTimeOfDayNotOfTheRowsNumber()
+        {
+            UIToggle.current = null;
+            Liveness();
+            // the rows numbered 1 and 2 (12:00 and 20:00), at 13:00, in a panel one and a half rows high
+            var rows = com.game.manager.BaseDataMgr.instance.GetDataListByType<com.game.data.SysWeekActivityVo>();
+            uint[] ids = { rows[0].id, rows[1].id };
+            rows[0].id = 1;
+            rows[1].id = 2;
+            int now = com.game.module.SystemData.ServerTime.Instance.Timestamp;
+            com.game.module.SystemData.ServerTime.Instance.Timestamp = (int)com.game.utils.TimeUtil.ConvertDateTimeInt(DateTime.Today.AddHours(13));
+            Singleton<ExperienceView>.Instance.OpenView(ExperienceViewType.RCHD);
+            Player.Run(1);
+            Transform items = Singleton<ExperienceView>.Instance.gameObject.transform.Find("week/items");
+            items.GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 300f, 150f);
+            Vector3 top = items.localPosition;
+            Player.Click(Singleton<ExperienceView>.Instance.gameObject.transform.Find("left/ckb_week").gameObject);
+            Player.Run(1);
+            Assert.Equal(top, items.localPosition);
+            rows[0].id = ids[0];
+            rows[1].id = ids[1];
+            com.game.module.SystemData.ServerTime.Instance.Timestamp = now;
             Singleton<ExperienceView>.Instance.CloseView();
         }
 
