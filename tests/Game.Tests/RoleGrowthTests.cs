@@ -619,5 +619,22 @@ namespace Game.Tests
             Receive(86, 1, ms => proto_util.writeShort(ms, 0));
             AppNet.gameNet = net;
         }
+
+        [Fact]
+        public void ThePracticeScreenOpenedOnThePowerTypeStillOpensAndItsTabsSwitch()
+        {
+            SentFrames socket = new SentFrames();
+            var net = AppNet.gameNet;
+            AppNet.gameNet = socket;
+            // the star map's full power bag sends the player here; the power tab has no panel
+            Singleton<PracticeMainView>.Instance.OpenView(PracticeViewType.Power);
+            Player.Run(2);
+            Assert.True(Singleton<PracticeMainView>.Instance.IsOpened);
+            Transform practice = Singleton<PracticeMainView>.Instance.gameObject.transform;
+            Player.Click(practice.Find("tab/ckb_primordial").gameObject);
+            Assert.Equal("Spirit", Text(practice, "diban/title_bg/label"));
+            Singleton<PracticeMainView>.Instance.CloseView();
+            AppNet.gameNet = net;
+        }
     }
 }
