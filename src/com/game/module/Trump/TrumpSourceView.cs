@@ -198,8 +198,8 @@ namespace Com.Game.Module.Trump {
                             item.SetInfo(guideVo, 0, null);
                         } else {
                             // An id with no guide limit entry is passed as a raw id along with the
-                            // current item, which is null when a card is shown.
-                            item.SetInfo(null, (uint)id, currentItem);
+                            // shown item: the item itself, or a card's soul item.
+                            item.SetInfo(null, (uint)id, BaseDataMgr.instance.getGoodsVo((uint)itemId));
                         }
                         item.gameObject.SetActive(true);
                     } else {
