@@ -184,10 +184,10 @@ namespace Assets.Scripts.com.game.module.ZiFu
             if (msg.type == 1)
             {
                 AttackPoint = 0;
-                // Both the live list and the Prefab copy point to the same list object, so editing
-                // one in place changes the other.
+                // The Prefab list is a copy of the saved team for the team setup view to edit; the
+                // saved list changes only when a save is answered.
                 AttackList = msg.list;
-                PrefabAttackList = msg.list;
+                PrefabAttackList = new List<uint>(msg.list);
                 for (int i = 0; i < AttackList.Count; i++)
                 {
                     // Combat power is the sum of each member's fightPoint, e.g. 1200 + 800 + 500
@@ -199,7 +199,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
             else
             {
                 DefenseList = msg.list;
-                PrefabDefenseList = msg.list;
+                PrefabDefenseList = new List<uint>(msg.list);
                 DefensePoint = 0;
                 for (int i = 0; i < DefenseList.Count; i++)
                 {
@@ -245,7 +245,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
             if (msg.type == 1)
             {
                 AttackList = msg.list;
-                PrefabAttackList = msg.list;
+                PrefabAttackList = new List<uint>(msg.list);
                 AttackPoint = 0;
                 for (int i = 0; i < AttackList.Count; i++)
                 {
@@ -256,7 +256,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
             else
             {
                 DefenseList = msg.list;
-                PrefabDefenseList = msg.list;
+                PrefabDefenseList = new List<uint>(msg.list);
                 DefensePoint = 0;
                 for (int i = 0; i < DefenseList.Count; i++)
                 {
