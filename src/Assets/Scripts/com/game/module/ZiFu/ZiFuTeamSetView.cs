@@ -197,7 +197,7 @@ namespace Assets.Scripts.com.game.module.ZiFu
                 Singleton<TrumpControl>.Instance.GetTrumpTeamInfo(2);
             }
             //是否显示星宿防守队伍
-            ShowMenberList = IsDefense ? Singleton<ZiFuMode>.Instance.DefenseList : Singleton<ZiFuMode>.Instance.AttackList;
+            ShowMenberList = IsDefense ? Singleton<ZiFuMode>.Instance.PrefabDefenseList : Singleton<ZiFuMode>.Instance.PrefabAttackList;
         }
 
         protected override void HandleBeforeCloseView()
@@ -232,8 +232,8 @@ namespace Assets.Scripts.com.game.module.ZiFu
             if (SetTrumpObjList[Singleton<ZiFuMode>.Instance.ZiFuTeamSetIndex - 1].Vo != null)
             {
                 // The old occupant's id is removed before the new one is shown, so the list no
-                // longer marks it as in the team. ShowMenberList refers to the same List object as
-                // the mode's DefenseList or AttackList, so this edits that list directly.
+                // longer marks it as in the team. ShowMenberList is the mode's PrefabDefenseList or
+                // PrefabAttackList, the copy being edited; the saved list is left as it is.
                 ShowMenberList.Remove(SetTrumpObjList[Singleton<ZiFuMode>.Instance.ZiFuTeamSetIndex - 1].Vo.pTrump.id);
             }
             SetTrumpMenberItemByVo(SetTrumpObjList[Singleton<ZiFuMode>.Instance.ZiFuTeamSetIndex - 1], Vo);
@@ -390,13 +390,14 @@ namespace Assets.Scripts.com.game.module.ZiFu
         void UpdateTrumpSetList()
         {
             // The team is reloaded from the mode's list after the server sends the team. Slots are
-            // filled in list order, so the first id goes to slot 1.
-            ShowMenberList = IsDefense ? Singleton<ZiFuMode>.Instance.DefenseList : Singleton<ZiFuMode>.Instance.AttackList;
+            // filled in list order, so the first id goes to slot 1, and the slots after the team
+            // are emptied.
+            ShowMenberList = IsDefense ? Singleton<ZiFuMode>.Instance.PrefabDefenseList : Singleton<ZiFuMode>.Instance.PrefabAttackList;
             if (ShowMenberList.Count > 0)
             {
-                for (int i = 0; i < ShowMenberList.Count; i++)
+                for (int i = 0; i < SetTrumpObjList.Count; i++)
                 {
-                    if (i < 4)
+                    if (i < ShowMenberList.Count)
                     {
                         SetTrumpMenberItemByVo(SetTrumpObjList[i], Singleton<TrumpMode>.Instance.GetTrumpById(ShowMenberList[i]));
                     }
@@ -611,8 +612,17 @@ namespace Assets.Scripts.com.game.module.ZiFu
 
         void CancalCallBack()
         {
-            // Unsaved changes are dropped by rebuilding the slots from the mode's list.
+            // Unsaved changes are dropped by copying the saved team again and rebuilding the slots
+            // from it.
             isSave = true;
+            if (IsDefense)
+            {
+                Singleton<ZiFuMode>.Instance.PrefabDefenseList = new List<uint>(Singleton<ZiFuMode>.Instance.DefenseList);
+            }
+            else
+            {
+                Singleton<ZiFuMode>.Instance.PrefabAttackList = new List<uint>(Singleton<ZiFuMode>.Instance.AttackList);
+            }
             UpdateTrumpSetList();
         }
 
