@@ -49,11 +49,12 @@ namespace Assets.Scripts.com.game.module.ZiFu
             List<uint> TrumpIDList = (NowType == ZiFuLogType.defense) ? Singleton<ZiFuMode>.Instance.PrefabDefenseList : Singleton<ZiFuMode>.Instance.PrefabAttackList;
             if (!TrumpIDList.Contains(Trumpvo.pTrump.id))
             {
-                // When the team is being changed, the previously chosen id is dropped from
-                // AttackList and the choice reset to 0 before the new pick is broadcast.
+                // When the team is being changed, the previously chosen id is dropped from the
+                // line-up's copy being edited and the choice reset to 0 before the new pick is
+                // broadcast.
                 if (Singleton<ZiFuMode>.Instance.IsTeamSetChange)
                 {
-                    Singleton<ZiFuMode>.Instance.AttackList.Remove(Singleton<ZiFuMode>.Instance.NowChoiceTrumpID);
+                    TrumpIDList.Remove(Singleton<ZiFuMode>.Instance.NowChoiceTrumpID);
                     Singleton<ZiFuMode>.Instance.NowChoiceTrumpID = 0;
                 }
 
