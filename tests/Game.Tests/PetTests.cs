@@ -589,6 +589,38 @@ namespace Game.Tests
             Frames(1);
         }
 
+        /// <summary>
+        /// The owl's source window with a compose row (2000): the row composes the soul stone the
+        /// window shows, so with none of its material in the bag a click says which one is missing.
+        /// </summary>
+        [Fact]
+        public void TheOwlsSourceWindowsComposeRowNamesTheSoulStonesMissingMaterial()
+        {
+            com.game.data.SysGuideProduct sources = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysGuideProduct>(200102);
+            com.game.data.SysItemVo stone = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysItemVo>(200102);
+            string guideTo = sources.guide_to;
+            string formula = stone.formula;
+            sources.guide_to = "[[155],[2000]]";
+            stone.formula = "[200103,10]";
+            try
+            {
+                ReceiveCompanions(150);
+                Transform view = OpenOnTheOwl();
+                Player.Click(view.Find("trumplist/panel/attr/bottom/evolve/cost/item/add").gameObject);
+                Transform row = Singleton<TrumpSourceView>.Instance.gameObject.transform.Find("info/fb/ScrollView/Grid/1");
+                Assert.Equal("Compose", Text(row, "name"));
+                Player.Click(row.gameObject);
+                Transform message = ViewTree.GetLayer(ViewLayer.TopUILabyer).transform.Find("Message");
+                Assert.Equal("You have no Dragon soul stone", message?.GetComponent<UILabel>().text);
+            }
+            finally
+            {
+                sources.guide_to = guideTo;
+                stone.formula = formula;
+                Frames(1);
+            }
+        }
+
         [Fact]
         public void TheHeadMenusMountButtonOpensTheCompanionScreenOnItsMountTabWhichAsksForTheMounts()
         {
