@@ -142,6 +142,37 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A pet put in the rune defence team stays out of the saved team (what start sends) until
+        /// the team is saved: closed unsaved, the saved team is still empty. A pet already picked
+        /// is not picked again for the next slot.
+        /// </summary>
+        [Fact]
+        public void ARuneDefencePetPutInButNotSavedStaysOutOfTheSavedTeam()
+        {
+            Singleton<ZiFuControl>.Instance.ToString();
+            Receive(0x7B01, ZifuInfo(0, 0));
+            MemoryStream pets = new MemoryStream();
+            pets.writeBool(true); pets.writeUShort(1);
+            pets.writeUInt(521); pets.writeUInt(1001); pets.writeString("Cinder"); pets.writeUShort(12); pets.writeUShort(1);
+            pets.writeUByte(2); pets.writeULong(4100); pets.writeUShort(0); pets.writeUShort(0); pets.writeUShort(0);
+            Receive(0x2601, pets);
+            Singleton<ZiFuView>.Instance.OpenView();
+            Player.Click(Singleton<ZiFuView>.Instance.gameObject.transform.Find("left/btn_start").gameObject);
+            Player.Run(1);
+            MemoryStream defense = new MemoryStream();
+            defense.writeUByte(2); defense.writeUShort(0);
+            Receive(0x2617, defense);
+            Transform team = Singleton<ZiFuTeamSetView>.Instance.gameObject.transform.Find("window");
+            Player.Click(team.Find("TrumpList/ScrollView/Grid/0").gameObject);
+            Player.Click(team.Find("TrumpList/ScrollView/Grid/0").gameObject);
+            Assert.Equal("1001", team.Find("TrumpSet/1/icon").GetComponent<UISprite>().spriteName);
+            Assert.Null(team.Find("TrumpSet/2/icon").GetComponent<UISprite>().atlas);
+            Player.Click(team.Find("btn_close").gameObject);
+            Assert.Empty(Singleton<ZiFuMode>.Instance.DefenseList);
+            Singleton<ZiFuView>.Instance.CloseView();
+        }
+
+        /// <summary>
         /// In a rune (zifu) fight under way, the frame that finds the enemy's pets down sends the
         /// win (123_11 with 1), once.
         /// </summary>
