@@ -1151,7 +1151,7 @@ namespace Com.Game.Module.Friend
                 }
                 else if (togRe.value)
                 {
-                    if (tCount <= _beginIndex)
+                    if (FriendMode.Instance.ReFriendList.Count <= _beginIndex)
                     {
                         beginInit = false;
                         return;
