@@ -275,8 +275,8 @@ namespace Com.Game.Module.Guild
         private void UpdateOnekeyApplyHandle(object sender, int type)
         {
             GuildMode mode = Singleton<GuildMode>.Instance;
-            // Every loaded guild is marked as applied only when the one-key reply holds at least
-            // one applied id; an empty reply leaves the flags unchanged.
+            // The loaded guilds whose ids the one-key reply holds are marked as applied; the others
+            // and an empty reply leave the flags unchanged.
             if (mode.UPDATE_ONEKEY_APPLY == type && mode.ApplyGuidIds != null && mode.ApplyGuidIds.Count > 0)
             {
                 // With no list loaded there are no rows to mark.
@@ -286,7 +286,7 @@ namespace Com.Game.Module.Guild
                 }
                 for (int i = 0; i < guildListData.list.Count; i++)
                 {
-                    guildListData.list[i].isApply = true;
+                    guildListData.list[i].isApply |= mode.ApplyGuidIds.Contains(guildListData.list[i].id);
                 }
                 UpdateOtherGuildList();
             }
