@@ -186,12 +186,9 @@ namespace com.game.module.Meditation
 
         public override void OpenView()
         {
-            // Info is requested only when not meditating; while meditating the cached
-            // MeditationInfo is shown as is.
-            if (!Singleton<MeditationMode>.Instance.IsOnMeditation)
-            {
-                Singleton<MeditationControl>.Instance.GetMeditationInfo();
-            }
+            // Info is requested on every opening, meditating or not; till it comes the cached
+            // MeditationInfo is shown.
+            Singleton<MeditationControl>.Instance.GetMeditationInfo();
             base.OpenView();
         }
     }
