@@ -605,6 +605,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMeditationWindowOpenedWhileMeditatingAsksForTheInfoAndShowsItsAnswer()
+        {
+            SentFrames socket = Capture();
+            GameFixture.Receive(83, 1, ms => { proto_util.writeUInt(ms, 43200); proto_util.writeUInt(ms, 5000); proto_util.writeUInt(ms, 30); });
+            GameFixture.Receive(83, 5, ms => proto_util.writeUByte(ms, 1));
+
+            socket.frames.Clear();
+            Singleton<MeditationView>.Instance.OpenView();
+            Player.Run(1);
+            Assert.Equal(new byte[] { 83, 1 }, socket.frames[0]);
+            GameFixture.Receive(83, 1, ms => { proto_util.writeUInt(ms, 1800); proto_util.writeUInt(ms, 400); proto_util.writeUInt(ms, 2); });
+            Transform view = Singleton<MeditationView>.Instance.gameObject.transform;
+            Assert.Equal("00:30", GameFixture.Text(view, "big/slider/time"));
+            Assert.Equal("2", GameFixture.Text(view, "big/item"));
+            Singleton<MeditationView>.Instance.CloseView();
+            GameFixture.Receive(83, 5, ms => proto_util.writeUByte(ms, 0));
+        }
+
+        [Fact]
         public void AConfessionWaitsBehindTheLoveTipAndAcceptingItAnswersTheConfessor()
         {
             SentFrames socket = Capture();
@@ -1553,6 +1572,37 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 31, 11, 0, 0, 0, 8 }, socket.frames[0]);
             Singleton<FriendView>.Instance.CloseView();
             Singleton<FriendMode>.Instance.UpdateFriends(new List<PRelationInfo>());
+        }
+
+        [Fact]
+        public void DraggingTheRecentTabWithMoreFriendsThanRecentContactsKeepsItsRowsAndThrowsNot()
+        {
+            Capture();
+            Singleton<FriendView>.Instance.Destroy();
+            GameFixture.Receive(2, 1, ms =>
+            {
+                proto_util.writeShort(ms, 8);
+                for (ushort i = 0; i < 8; i++)
+                    WriteFriend(ms, 3111u + i, "Friend" + i, 30);
+                proto_util.writeShort(ms, 0);
+            });
+            Transform view = OpenFriendTab("friend/btn_my_Re");
+            GameFixture.Receive(2, 2, ms => { proto_util.writeShort(ms, 1); WriteFriend(ms, 3121, "Lily", 30); });
+
+            TextWriter console = Console.Error;
+            StringWriter errors = new StringWriter();
+            Console.SetError(errors);
+            try
+            {
+                view.Find("friend/left/ScrollView").GetComponent<UIScrollView>().onDragProcess(Vector3.zero);
+                Player.Run(30);
+            }
+            finally { Console.SetError(console); }
+            Assert.DoesNotContain("FriendView.Update", errors.ToString());
+            Assert.True(view.Find("friend/left/ScrollView/Grid/3121").gameObject.activeSelf);
+            Singleton<FriendView>.Instance.CloseView();
+            Singleton<FriendMode>.Instance.UpdateFriends(new List<PRelationInfo>());
+            Singleton<FriendMode>.Instance.UpdateReFriends(new List<PRelationInfo>());
         }
 
         [Fact]
