@@ -134,6 +134,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AOneKeyApplyMarksOnlyTheGuildsItsAnswerListsSoAnotherCanStillBeAppliedTo()
+        {
+            Transform view = OpenJoin();
+            GameFixture.Receive(31 * 256 + 8, Page(1, 111, 112));
+            Player.Click(view.Find("btn_onekey_apply").gameObject);
+            Assert.Equal(new byte[] { 31, 44, 0, 0 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(31, 44, ms => { ms.writeUShort(1); ms.writeUInt(111); });
+
+            Transform grid = view.Find("guildlist/ScrolView/grid");
+            socket.frames.Clear();
+            Player.Click(grid.Find("item_0000").gameObject);
+            Player.Click(view.Find("btn_apply_enter").gameObject);
+            Assert.Empty(socket.frames);
+            Player.Click(grid.Find("item_0001").gameObject);
+            Player.Click(view.Find("btn_apply_enter").gameObject);
+            Assert.Equal(new byte[] { 31, 11, 0, 0, 0, 112 }, socket.frames[0]);
+            Singleton<GuildJoinView>.Instance.CloseView();
+        }
+
+        [Fact]
         public void APageOutOfOrderIsDroppedTheNextIsAddedAndASearchShowsOnlyTheGuildFound()
         {
             Transform view = OpenJoin();
