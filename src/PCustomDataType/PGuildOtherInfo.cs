@@ -14,7 +14,7 @@ public class PGuildOtherInfo : BaseProto
 {
 	public string creatorName;
 	public uint fund;
-	public byte lvlLimit;
+	public ushort lvlLimit;
 	public byte autoAcceptStudent;
 	public ushort studentLvl;
 	public byte studentNum;

@@ -151,8 +151,7 @@ namespace Com.Game.Module.Guild
 			}
 			else
 			{
-				// The member limit is stored as a byte, so it is parsed with byte.Parse.
-				msg.other.lvlLimit = byte.Parse(inpLevel.value);
+				msg.other.lvlLimit = ushort.Parse(inpLevel.value);
 			}
 			
 			// Sends all three settings together, so the field not being edited is resent with its
