@@ -680,6 +680,24 @@ namespace Game.Tests
             Singleton<GuildView>.Instance.CloseView();
         }
 
+        [Fact]
+        public void TheLeadersJoinLevelDialogSendsALimitAbove255As31_17()
+        {
+            Transform guild = OpenGuild();
+            MeVo.instance.guildPosition = (byte)GuildPosition.PRESIDENT;
+            Player.Click(guild.Find("function/ckb_member").gameObject);
+            Player.Click(guild.Find("member/memberlist/btn_manager").gameObject);
+            Player.Run(1);
+            Transform dialog = Singleton<GuildMemberManageView>.Instance.gameObject.transform.Find("tanchuang1");
+            UIInput level = dialog.Find("inp_level").GetComponent<UIInput>();
+            Assert.Equal("10", level.value);
+            level.value = "300";
+            Player.Click(dialog.Find("btn_queding").gameObject);
+            Assert.Equal(new byte[] { 31, 17, 1, 44, 0, 0, 0 }, socket.frames[socket.frames.Count - 1]);
+            Singleton<GuildMemberManageView>.Instance.CloseView();
+            Singleton<GuildView>.Instance.CloseView();
+        }
+
         /// <summary>
         /// The invitation window is destroyed on close; opened again (from the main screen's tip, as
         /// MainBottomView does), it lists the invitation still open, whose agree goes out as 31_72.
