@@ -47,43 +47,43 @@ namespace com.game.module.FightAwake
 				ErrorCodeManager.ShowError(fightSpiritAdvanceMsg_.code);
 				return;
 			}
-			// When addBless is zero there is no gain message and no local state update, even
-			// though the reply succeeded.
+			// The gain message appears only for a non-zero gain, but bless and level are still
+			// synced below.
 			if (fightSpiritAdvanceMsg_.addBless != 0)
 			{
 				Singleton<FightAwakeView>.Instance.ChangeMessage(2, fightSpiritAdvanceMsg_.multi, fightSpiritAdvanceMsg_.addBless);
-				// Every entry whose fsId matches is updated. The list is iterated but never
-				// changed, so the foreach stays valid.
-				foreach (PCustomDataType.PFightSpirit inf in Singleton<FightAwakeMode>.Instance.InfoList)
+			}
+			// Every entry whose fsId matches is updated. The list is iterated but never
+			// changed, so the foreach stays valid.
+			foreach (PCustomDataType.PFightSpirit inf in Singleton<FightAwakeMode>.Instance.InfoList)
+			{
+				if (inf.fsId != fightSpiritAdvanceMsg_.fsId)
 				{
-					if (inf.fsId != fightSpiritAdvanceMsg_.fsId)
-					{
-						continue;
-					}
-					// The level is captured before it is overwritten so a level change can be
-					// detected afterwards.
-					var oldLvl = inf.lvl;
-					inf.bless = fightSpiritAdvanceMsg_.bless;
-					inf.lvl = fightSpiritAdvanceMsg_.lvl;
-					// The break panel's send flag is set again only after 0.2 s, which delays the
-					// next break request from the panel.
+					continue;
+				}
+				// The level is captured before it is overwritten so a level change can be
+				// detected afterwards.
+				var oldLvl = inf.lvl;
+				inf.bless = fightSpiritAdvanceMsg_.bless;
+				inf.lvl = fightSpiritAdvanceMsg_.lvl;
+				// The break panel's send flag is set again only after 0.2 s, which delays the
+				// next break request from the panel.
+				vp_Timer.In(0.2f, delegate
+				{
+					Singleton<FightAwakeView>.Instance.is_SendBreak = true;
+				}, null);
+				Singleton<FightAwakeMode>.Instance.UpdateBreakInfo();
+				// A level change means the break phase is over, so the stars start again at 0,
+				// the break panel closes and the train panel is refreshed for the new level.
+				if (oldLvl != fightSpiritAdvanceMsg_.lvl)
+				{
+					inf.star = 0;
+					Singleton<FightAwakeView>.Instance.CloseBreak();
 					vp_Timer.In(0.2f, delegate
 					{
-						Singleton<FightAwakeView>.Instance.is_SendBreak = true;
+						Singleton<FightAwakeView>.Instance.is_SendTrain = true;
 					}, null);
-					Singleton<FightAwakeMode>.Instance.UpdateBreakInfo();
-					// A level change means the break phase is over, so the stars start again at 0,
-					// the break panel closes and the train panel is refreshed for the new level.
-					if (oldLvl != fightSpiritAdvanceMsg_.lvl)
-					{
-						inf.star = 0;
-						Singleton<FightAwakeView>.Instance.CloseBreak();
-						vp_Timer.In(0.2f, delegate
-						{
-							Singleton<FightAwakeView>.Instance.is_SendTrain = true;
-						}, null);
-						Singleton<FightAwakeMode>.Instance.UpdateTrainInfo();
-					}
+					Singleton<FightAwakeMode>.Instance.UpdateTrainInfo();
 				}
 			}
 		}
