@@ -323,9 +323,9 @@ namespace Com.Game.Module.Maid
             if (msg_2 != null)
             {
                 // Grade is compared before it is overwritten below, so the grade assignment has to
-                // stay after this check. Star and starExp are copied only when the grade changes;
-                // otherwise both are set to 0.
-                if (Infomaction.grade != msg_2.grade)
+                // stay after this check. Star and starExp are copied while the grade stays the same;
+                // a new grade starts both again at 0.
+                if (Infomaction.grade == msg_2.grade)
                 {
                     Infomaction.starExp = msg_2.starExp;
                     Infomaction.star = msg_2.star;
