@@ -134,6 +134,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMaidStarUpAtHerGradeTakesTheNewStarAndANewGradeStartsAtStarZero()
+        {
+            Receive("120_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2 u8 1");
+            MaidMode mode = Singleton<MaidMode>.Instance;
+            mode.ChangeIsOnlineListInfo(new ElfStarUpMsg_114_2 { grade = 1, star = 3, starExp = 10 });
+            Assert.Equal(3, mode.Infomaction.star);
+            Assert.Equal(10u, mode.Infomaction.starExp);
+            mode.ChangeIsOnlineListInfo(new ElfStarUpMsg_114_2 { grade = 2, star = 10, starExp = 0 });
+            Assert.Equal(2, mode.Infomaction.grade);
+            Assert.Equal(0, mode.Infomaction.star);
+            Receive("120_1 list:1 u32 10000 u32 10000 u32 0 u8 1 u32 30 u8 2 u8 1");
+        }
+
+        [Fact]
         public void TheSpiritTabShowsTheServersSpiritAndTrainsAndBreaksIt()
         {
             UIGuideConst.openByUIGuideID(293);
@@ -716,6 +730,19 @@ namespace Game.Tests
             // a spirit at grade 3, star 4
             Receive("108_1 list:1 u32 1 u8 3 u32 0 u8 4 u32 60 u8 1 list:0 list:0");
             Assert.Equal("60/540", GameFixture.Text(fight, "right/train/slider/value"));
+
+            // at grade 1, star 10 with 40 bless the auto break goes on after a break that gains no bless
+            Receive("108_1 list:1 u32 1 u8 1 u32 40 u8 10 u32 0 u8 1 list:0 list:0");
+            socket.frames.Clear();
+            Player.Click(fight.Find("right/break/btn_AutoBreak").gameObject);
+            Frames(1);
+            Assert.Equal(new byte[] { 108, 6, 0, 0, 0, 1, 0, 0, 0, 0, 10 }, socket.frames[0]);
+            Receive("108_6 u16 0 u32 1 u8 1 u32 45 u32 0 u8 10");
+            Assert.Equal(45u, Singleton<FightAwakeMode>.Instance.GetPFight(1).bless);
+            socket.frames.Clear();
+            Frames(10);
+            Assert.Contains(socket.frames, f => f.Length > 1 && f[0] == 108 && f[1] == 6);
+            Player.Click(fight.Find("right/break/btn_StopBreak").gameObject);
 
             Receive("108_1 list:1 u32 1 u8 1 u32 0 u8 2 u32 30 u8 1 list:0 list:0");
             view.CloseView();
