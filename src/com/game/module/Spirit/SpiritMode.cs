@@ -240,10 +240,10 @@ namespace Com.Game.Module.Spirit
         {
             if (msg_2 != null)
             {
-                // A differing grade keeps the star progress sent in the message; an unchanged
-                // grade resets star and starExp to zero. Grade is written last, so this comparison
+                // An unchanged grade keeps the star progress sent in the message; a new grade
+                // starts star and starExp again at zero. Grade is written last, so this comparison
                 // sees the old value.
-                if (Infomaction.grade != msg_2.grade)
+                if (Infomaction.grade == msg_2.grade)
                 {
                     Infomaction.starExp = msg_2.starExp;
                     Infomaction.star = msg_2.star;
