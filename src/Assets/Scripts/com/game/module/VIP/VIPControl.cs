@@ -76,13 +76,9 @@ namespace Assets.Scripts.com.game.module.VIP
 			//是否有VIP特权提示
 			if (VIPModel.Instance.exp > 0 && cmd.exp > VIPModel.Instance.exp)
 			{
-				// In this mode the handler returns here, so the tier, points and settings below
-				// are left unchanged for this update.
-				if (GameConfig.FuncMode == FUNCTION_MODE.TW_CHECK)
-				{
-					return;
-				}
-				else
+				// The check mode shows no points message; the tier, points and settings below
+				// are updated all the same.
+				if (GameConfig.FuncMode != FUNCTION_MODE.TW_CHECK)
 				{
 					string msg = LanguageManager.GetWord("VIPControl_100");
 					// Unsigned subtraction is safe here because the branch requires cmd.exp to be
