@@ -86,6 +86,7 @@ namespace com.game.module.InvestPlan
 			Singleton<ActivitiesView>.Instance.Clear();
 			Singleton<HaoliView>.Instance.Clear();
 			Singleton<MouthCardView>.Instance.Clear();
+			base.Destroy ();
 		}
 
 		protected override void Init ()
@@ -274,11 +275,11 @@ namespace com.game.module.InvestPlan
 			InitPayTopListToggle ();
 			InitActivitiesToggle ();
 			InitHaoliToggle ();
+			InitMouthCardToggle ();
 
 			// This default selection runs after the per-builder preselection, so the first
-			// activity tab, else the first gift pack tab, is always selected whenever one exists.
-			// Daily goal tabs are never built on this path, so the last branch only fires if that
-			// list already holds tabs.
+			// activity tab, else the first gift pack tab, else the first daily goal tab, is always
+			// selected whenever one exists.
 			if (labAcivitieToggle.Count > 0)
 			{
 				labAcivitieToggle [0].GetComponent<UIToggle> ().value = true;
