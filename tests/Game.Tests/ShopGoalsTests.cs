@@ -368,6 +368,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRechargeRewardsOpenedOnTheMonthCardShowItsTabAndPage()
+        {
+            InvestPlanMode mode = Singleton<InvestPlanMode>.Instance;
+            List<PPayActivityInfo> before = mode.ActivitiesData;
+            // No activity and no gift pack: the month card (daily goal 17) is the tab opened on.
+            mode.SetPayActivityInfo(null);
+            mode.UpdateHaoliList(new List<PSuperGift>());
+            Singleton<InvestPlanMainView>.Instance.OpenView(InvestPlanMainView.OpenType.MouthCard);
+            Player.Run(2);
+            Transform view = Singleton<InvestPlanMainView>.Instance.gameObject.transform;
+            Assert.Equal("Month card", GameFixture.Text(view, "function/grid/17/background/name"));
+            Assert.True(view.Find("mouthCard").gameObject.activeSelf);
+            Singleton<InvestPlanMainView>.Instance.CloseView();
+            // Opened again, it lists the tab once.
+            Singleton<InvestPlanMainView>.Instance.OpenView(InvestPlanMainView.OpenType.MouthCard);
+            Player.Run(2);
+            view = Singleton<InvestPlanMainView>.Instance.gameObject.transform;
+            int tabs = 0;
+            foreach (Transform tab in view.Find("function/grid"))
+            {
+                if (tab.name == "17") tabs++;
+            }
+            Assert.Equal(1, tabs);
+            Assert.True(view.Find("mouthCard").gameObject.activeSelf);
+            Singleton<InvestPlanMainView>.Instance.CloseView();
+            mode.SetPayActivityInfo(before);
+        }
+
+        [Fact]
         public void TheGrowthFundIsBoughtWithDiamondsAndAReachedLevelsDiamondsAreTaken()
         {
             UIGuideConst.openByUIGuideID(312);
@@ -754,6 +783,21 @@ namespace Game.Tests
             Singleton<OutLookView>.Instance.CloseView();
             DailyGoalMode.Instance.dailyGoalList = null;
             com.game.vo.MeVo.instance.regTime = regTime;
+        }
+
+        [Fact]
+        public void InTheCheckModeAVipInfoWithMorePointsStillSetsTheLevelAndPoints()
+        {
+            Assets.Scripts.com.game.module.VIP.VIPModel vip = Assets.Scripts.com.game.module.VIP.VIPModel.Instance;
+            uint level = vip.vipLevel, exp = vip.exp;
+            GameFixture.Receive(32 * 256 + 1, Body((byte)3, 1500u, (ushort)0));
+            GameConfig.setKeyStringDic(new List<PKeyString> { new PKeyString { key = 100, val = "1" } });
+            GameFixture.Receive(32 * 256 + 1, Body((byte)4, 3000u, (ushort)0));
+            GameConfig.setKeyStringDic(new List<PKeyString> { new PKeyString { key = 100, val = "0" } });
+            Assert.Equal(4u, vip.vipLevel);
+            Assert.Equal(3000u, vip.exp);
+            Assert.Equal(4u, com.game.vo.MeVo.instance.vip);
+            GameFixture.Receive(32 * 256 + 1, Body((byte)level, exp, (ushort)0));
         }
 
         [Fact]
