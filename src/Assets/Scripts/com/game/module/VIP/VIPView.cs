@@ -252,8 +252,8 @@ namespace Assets.Scripts.com.game.module.VIP
                     tog2Go.gameObject.SetActive(true);
                 }
             };
-            // Setting the value fires onStateChange, so the first tab's content is laid out during
-            // Init.
+            // The toggle has not started yet, so this only marks the first tab; its onStateChange
+            // runs when the toggle starts, after allLabel below is filled.
             Tog1.value = true;
             for (int i = 0; i < 12; i++)
             {
