@@ -78,6 +78,19 @@ namespace Game.Tests
             Assert.Equal(new byte[] { 123, 12, 2, 1 }, socket.frames[0]);
         }
 
+        /// <summary>The rune screen, opened with Cinder, a level 12 fox, among the role's pets (38_1).</summary>
+        private static void OpenRunesWithCinder()
+        {
+            Singleton<ZiFuControl>.Instance.ToString();
+            Receive(0x7B01, ZifuInfo(0, 0));
+            MemoryStream pets = new MemoryStream();
+            pets.writeBool(true); pets.writeUShort(1);
+            pets.writeUInt(521); pets.writeUInt(1001); pets.writeString("Cinder"); pets.writeUShort(12); pets.writeUShort(1);
+            pets.writeUByte(2); pets.writeULong(4100); pets.writeUShort(0); pets.writeUShort(0); pets.writeUShort(0);
+            Receive(0x2601, pets);
+            Singleton<ZiFuView>.Instance.OpenView();
+        }
+
         /// <summary>
         /// The rune log (the rune screen's record button) asks the defense log (123_12 with 1) and
         /// lists its lines; closed and opened again, it asks again and lists them again. Its raid tab
@@ -86,15 +99,7 @@ namespace Game.Tests
         [Fact]
         public void TheRuneLogListsTheDefenseLinesAgainWhenOpenedASecondTime()
         {
-            Singleton<ZiFuControl>.Instance.ToString();
-            Receive(0x7B01, ZifuInfo(0, 0));
-            // Cinder, a level 12 fox, among the role's pets (38_1)
-            MemoryStream pets = new MemoryStream();
-            pets.writeBool(true); pets.writeUShort(1);
-            pets.writeUInt(521); pets.writeUInt(1001); pets.writeString("Cinder"); pets.writeUShort(12); pets.writeUShort(1);
-            pets.writeUByte(2); pets.writeULong(4100); pets.writeUShort(0); pets.writeUShort(0); pets.writeUShort(0);
-            Receive(0x2601, pets);
-            Singleton<ZiFuView>.Instance.OpenView();
+            OpenRunesWithCinder();
             for (int i = 0; i < 2; i++)
             {
                 socket.frames.Clear();
@@ -149,14 +154,7 @@ namespace Game.Tests
         [Fact]
         public void ARuneDefencePetPutInButNotSavedStaysOutOfTheSavedTeam()
         {
-            Singleton<ZiFuControl>.Instance.ToString();
-            Receive(0x7B01, ZifuInfo(0, 0));
-            MemoryStream pets = new MemoryStream();
-            pets.writeBool(true); pets.writeUShort(1);
-            pets.writeUInt(521); pets.writeUInt(1001); pets.writeString("Cinder"); pets.writeUShort(12); pets.writeUShort(1);
-            pets.writeUByte(2); pets.writeULong(4100); pets.writeUShort(0); pets.writeUShort(0); pets.writeUShort(0);
-            Receive(0x2601, pets);
-            Singleton<ZiFuView>.Instance.OpenView();
+            OpenRunesWithCinder();
             Player.Click(Singleton<ZiFuView>.Instance.gameObject.transform.Find("left/btn_start").gameObject);
             Player.Run(1);
             MemoryStream defense = new MemoryStream();
