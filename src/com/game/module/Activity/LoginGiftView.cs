@@ -260,11 +260,10 @@ namespace com.game.module.Activity
             // The load finishes asynchronously and the view may already be destroyed by then.
             if (gameObject == null) { return; }
 
-            modelSpin.target = RoleModel.GoBase.transform;
-            modelSpin.speed = 3;
-
             if (RoleModel != null && RoleModel.GoBase != null)
             {
+                modelSpin.target = RoleModel.GoBase.transform;
+                modelSpin.speed = 3;
                 RoleModel.GoBase.transform.parent = goModelContainer.transform;
                 NGUITools.SetActive(RoleModel.GoBase, true);
                 RoleModel.GoBase.transform.localPosition = Vector3.zero;
