@@ -245,8 +245,8 @@ namespace Com.Game.Module.FiveRefine
             this.txt1.text = this.txt1Str;
             this.txt2.text = this.txt2Str;
             // At level 50 or below, the free button counts down from 15 once a second over 16
-            // ticks. Once the counter drops below zero the view closes through CloseView, not
-            // through FreeOnClick, so the free callback is not invoked.
+            // ticks. Once the counter drops below zero the view closes through FreeOnClick, so
+            // the free reward is claimed.
             if (MeVo.instance.Level <= 50)
             {
                 int iterator = 15;
@@ -255,7 +255,7 @@ namespace Com.Game.Module.FiveRefine
                     iterator--;
                     if (iterator < 0)
                     {
-                        this.CloseView();
+                        this.FreeOnClick(null);
                     }
                 }, iterator + 1, this.autoCloseTimer);
             }
