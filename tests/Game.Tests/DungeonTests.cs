@@ -1074,5 +1074,24 @@ namespace Game.Tests
             Player.Click(got.Find("mask").gameObject);
             MeVo.instance.diamond = diamond;
         }
+
+        /// <summary>
+        /// Up to level 50 the red tower's reward window counts 15 s down; left alone to its end, it claims
+        /// the reward (88_6 with 1) as its claim button does, and closes.
+        /// </summary>
+        [Fact]
+        public void TheRedTowersRewardLeftToItsCountdownsEndClaimsTheRewardAs88_6AndCloses()
+        {
+            EnterMap(10000);
+            MeVo.instance.Level = 50;
+            Receive(88, 4, ms => ms.writeUInt(360));
+            Receive(88, 5, ms => { ms.writeUShort(1); ms.writeUInt(100001); ms.writeUInt(2); ms.writeUByte(1); });
+            Assert.True(Singleton<FiveRefineRewardView>.Instance.IsOpened);
+
+            socket.frames.Clear();
+            Player.Run(510);
+            Assert.False(Singleton<FiveRefineRewardView>.Instance.IsOpened);
+            Assert.Contains(new byte[] { 88, 6, 1 }, socket.frames);
+        }
     }
 }
