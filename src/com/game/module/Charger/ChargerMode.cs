@@ -200,11 +200,14 @@ namespace Com.Game.Module.Charger
                     HaveChargerId.Add(msg.list[i].chargerId);
                 }
             }
-            // The last list entry is taken as the current mount. An empty list makes these index
-            // reads throw.
-            NowLvl = msg.list[msg.list.Count - 1].lvl;
-            ShowModelID = msg.list[msg.list.Count - 1].modelId;
-            NowOutChargerModelID = msg.list[msg.list.Count - 1].modelId;
+            // The last list entry is taken as the current mount. An empty list leaves the current
+            // mount as it was.
+            if (msg.list.Count > 0)
+            {
+                NowLvl = msg.list[msg.list.Count - 1].lvl;
+                ShowModelID = msg.list[msg.list.Count - 1].modelId;
+                NowOutChargerModelID = msg.list[msg.list.Count - 1].modelId;
+            }
             DataUpdate(UPDATE_CHARGER_INFO);//为了更新红点
             SetChargerRedTips();
         }
