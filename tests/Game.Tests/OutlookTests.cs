@@ -333,6 +333,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AChargerInfoReplyWithNoChargersStillRaisesTheInfoUpdateAndClearsTheChargerBadge()
+        {
+            // the war steed at star 2 with a stone in the bag for its train: the badge shows
+            com.game.vo.MeVo.instance.mapId = 10000;
+            Receive("5_1 u8 1 list:1 u32 1 u32 100002 u16 10 u8 1 u8 0 u32 0 u16 0 u32 0 u32 0 list:0");
+            Receive("124_1 list:1 u32 1 u8 1 u8 2 u32 30 u32 0 u32 80001");
+            ChargerMode mode = Singleton<ChargerMode>.Instance;
+            Assert.True(mode.isShowCharger);
+
+            // a role owning no chargers yet
+            int updates = 0;
+            DataUpateHandler count = (sender, code) => { if (code == mode.UPDATE_CHARGER_INFO) updates++; };
+            mode.dataUpdated += count;
+            try
+            {
+                Receive("124_1 list:0");
+            }
+            finally
+            {
+                mode.dataUpdated -= count;
+            }
+            Assert.Equal(1, updates);
+            Assert.Empty(mode.AllChargerInfo.list);
+            Assert.False(mode.isShowCharger);
+        }
+
+        [Fact]
         public void TheGamiTabShowsTheServersGamiAndTrainsItWithActivityPoints()
         {
             // level 1 with 30 exp, 100 activity points (a train takes 80), as the server pushes them on entering
