@@ -2087,6 +2087,7 @@ namespace Com.Game.Module.Friend
             AddFriendList.Clear();
             FriendMode.Instance.AddFriendRoldId.Clear();
             FriendMode.Instance.NewFriend = false;
+            FriendMode.Instance.RamdomFriendId.Clear();
             FriendControl.Instance.SendRequestForAskListInfo();
         }
 
