@@ -1911,7 +1911,7 @@ namespace Com.Game.Module.Friend
             GnCloseOnClick(null);
             setIsSearching(false);
             _needScrollView = true;
-            if (UIToggle.current == togStranger)
+            if (togStranger.value)
             {
                 leftGo.SetActive(true);
                 rightGo.SetActive(false);
