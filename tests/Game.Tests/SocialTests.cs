@@ -1631,6 +1631,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BackOnTheFriendTabFromTheBlackListTheStrangersSubTabShowsItsApplicantsAndNearbyPanelsAndAsksForThemAgain()
+        {
+            SentFrames socket = Capture();
+            Transform view = OpenFriendTab("friend/btn_stranger");
+            GameFixture.Receive(2, 3, ms => { proto_util.writeShort(ms, 1); WriteNear(ms, 3211, "Wren", 26); proto_util.writeUInt(ms, 1700000000); });
+            GameFixture.Receive(10, 22, ms => proto_util.writeShort(ms, 0));
+            Player.Click(view.Find("toggles/ckb_black").gameObject);
+            Assert.False(view.Find("friend").gameObject.activeSelf);
+
+            socket.frames.Clear();
+            Player.Click(view.Find("toggles/ckb_friend").gameObject);
+            Assert.True(view.Find("friend/btn_stranger").GetComponent<UIToggle>().value);
+            Assert.True(view.Find("friend/left2").gameObject.activeSelf);
+            Assert.True(view.Find("friend/right2").gameObject.activeSelf);
+            Assert.Equal(new byte[] { 2, 3 }, socket.frames[socket.frames.Count - 2]);
+            Assert.Equal(new byte[] { 10, 22 }, socket.frames[socket.frames.Count - 1]);
+            GameFixture.Receive(2, 3, ms => { proto_util.writeShort(ms, 1); WriteNear(ms, 3211, "Wren", 26); proto_util.writeUInt(ms, 1700000000); });
+            GameFixture.Receive(10, 22, ms => proto_util.writeShort(ms, 0));
+            Assert.True(view.Find("friend/left2/ScrollView/Grid/3211").gameObject.activeInHierarchy);
+            Assert.Contains("Wren", GameFixture.Text(view, "friend/left2/ScrollView/Grid/3211/name"));
+            Assert.False(Singleton<WaitingView>.Instance.IsOpened);
+            Singleton<FriendView>.Instance.CloseView();
+            Singleton<FriendMode>.Instance.UpdateAskList(new List<PRelationApply>());
+        }
+
+        [Fact]
         public void ASearchShowsItsResultKeptAsAStrangerOnceTappedAndANearbyRolesAddAsksForHer()
         {
             SentFrames socket = Capture();
@@ -1654,6 +1680,32 @@ namespace Game.Tests
             GameFixture.Receive(2, 4, ms => { proto_util.writeShort(ms, 1); WriteNear(ms, 3302, "Oren", 40); });
             Player.Click(view.Find("friend/right2/ScrollView/Grid/3302/btn_r_Add").gameObject);
             Assert.Equal(Frame(ms => { ms.WriteByte(2); ms.WriteByte(6); }, ms => proto_util.writeULong(ms, 3302)), socket.frames[1]);
+            Singleton<FriendView>.Instance.CloseView();
+        }
+
+        [Fact]
+        public void AfterClearAllOnTheStrangersTabTheNextNearbyRefreshShowsTheNearbyRolesAgain()
+        {
+            Capture();
+            Transform view = OpenFriendTab("friend/btn_stranger");
+            GameFixture.Receive(10, 22, ms => proto_util.writeShort(ms, 0));
+            Transform grid = view.Find("friend/right2/ScrollView/Grid");
+            Func<bool> tamsinShown = () =>
+            {
+                foreach (Transform row in grid)
+                    if (row.name == "3311" && row.gameObject.activeSelf && GameFixture.Text(row, "name").Contains("Tamsin"))
+                        return true;
+                return false;
+            };
+            Player.Click(view.Find("friend/right2/btn_Rock").gameObject);
+            GameFixture.Receive(2, 4, ms => { proto_util.writeShort(ms, 1); WriteNear(ms, 3311, "Tamsin", 33); });
+            Assert.True(tamsinShown());
+
+            Player.Click(view.Find("friend/left2/btn_ClearAll").gameObject);
+            Assert.False(tamsinShown());
+            Player.Click(view.Find("friend/right2/btn_Rock").gameObject);
+            GameFixture.Receive(2, 4, ms => { proto_util.writeShort(ms, 1); WriteNear(ms, 3311, "Tamsin", 33); });
+            Assert.True(tamsinShown());
             Singleton<FriendView>.Instance.CloseView();
         }
 
