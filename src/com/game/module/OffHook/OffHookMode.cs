@@ -42,13 +42,12 @@ namespace Com.Game.Module.OffHook
         private bool _showTips;
 
         /// <summary>
-        /// The getter returns the flag set in UpdateInfo, while the setter writes only to the base
-        /// property, so assigning here does not change what is read back.
+        /// The flag set in UpdateInfo; assigning here changes what is read back.
         /// </summary>
         public override bool ShowTips
         {
             get { return _showTips; }
-            set { base.ShowTips = value; }
+            set { _showTips = value; }
         }
 
         /**是否开启时间增加面板. */
