@@ -68,13 +68,13 @@ namespace Assets.Scripts.com.game.module.SystemSetting
         }
 
         /// <summary>
-        /// A second open while already opened hides the view instead of reopening it.
+        /// A second open while already opened closes the view instead of reopening it.
         /// </summary>
         public override void OpenView()
         {
             if (IsOpened)
             {
-                this.gameObject.SetActive(false);
+                CloseView();
                 return;
             }
             base.OpenView();
