@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Assets.Scripts.com.game.module.SystemSetting;
 using com.elrinia.bases.display;
 using com.elrinia.bases.display.character;
 using com.elrinia.bases.display.controler;
@@ -328,6 +329,39 @@ namespace Game.Tests
             }
             finally
             {
+                AppNet.gameNet = saved;
+                MeVo.instance.Level = 1;
+            }
+        }
+
+        /// <summary>
+        /// At level 40 the map's line button opens the list of the map's lines (4_32); pressing it
+        /// again closes the list, and a third press shows the list again.
+        /// </summary>
+        [Fact]
+        public void TheMapsLineButtonPressedAgainClosesTheLineListAndAThirdPressShowsTheListAgain()
+        {
+            EnterCity();
+            MeVo.instance.Level = 40;
+            ISocket saved = AppNet.gameNet;
+            AppNet.gameNet = new SentFrames();
+            try
+            {
+                Player.Click(Singleton<MainView>.Instance.gameObject.transform.Find("topright/btn_map").gameObject);
+                Player.Run(2);
+                Receive(4, 32, ms => { proto_util.writeUInt(ms, 2); proto_util.writeUShort(ms, 3); proto_util.writeUInt(ms, 1); proto_util.writeUInt(ms, 2); proto_util.writeUInt(ms, 3); });
+                GameObject button = Player.Find("UIRoot/MiddleLayer/MapView/fenxianButton");
+                Player.Click(button);
+                Assert.True(Singleton<FenXianView>.Instance.gameObject.activeSelf);
+                Player.Click(button);
+                Assert.False(Singleton<FenXianView>.Instance.IsOpened && Singleton<FenXianView>.Instance.gameObject.activeSelf);
+                Player.Click(button);
+                Assert.True(Singleton<FenXianView>.Instance.IsOpened && Singleton<FenXianView>.Instance.gameObject.activeSelf);
+                Assert.Equal("3 line", Text(Singleton<FenXianView>.Instance.gameObject.transform, "fenxian/scrollview/grid/002/label"));
+            }
+            finally
+            {
+                Singleton<Assets.Scripts.com.game.module.MapView.MapView>.Instance.CloseView();
                 AppNet.gameNet = saved;
                 MeVo.instance.Level = 1;
             }
