@@ -224,13 +224,12 @@ namespace com.game.module.Alchemy.Gem
             PGoods equipInfo = Singleton<RoleMode>.Instance.getEquipByPos(equipPos.pos, MeVo.instance.EquipSet);
             currSelectEquip = equipInfo;
             string equipName = GoodsConst.GetEquipPosName(equipPos.pos);
-            // With nothing equipped only the title is set. Levels, slots and the gem list keep the
-            // previous part's values, and currSelectEquip becomes null, which the slot and bag
-            // click handlers check for.
+            // With nothing equipped the title is the part's name, the item shows the empty icon and
+            // no bag gem fits; levels and slots are still the part's own. currSelectEquip becomes
+            // null, which the slot and bag click handlers check for.
             if (equipInfo == null)
             {
                 lab_partTitle.text = equipName;
-                return;
             }
             else if (equipInfo != null)
             {
@@ -243,7 +242,7 @@ namespace com.game.module.Alchemy.Gem
             lab_currLv.text = totalCurLv.ToString();
             // The ratio is a fraction, so 0.15 is shown as "15%".
             lab_currValue.text = curRatio * 100f + "%";
-            equiptItem.setGoods(equipInfo.goodsId, equipInfo.id, true);
+            equiptItem.setGoods(equipInfo == null ? ItemManager.Instance.EMPTY_ICON : equipInfo.goodsId, equipInfo == null ? 0 : equipInfo.id, true);
             equiptItem.updateGoodsSprite(true);
 
             int totalNextLv = RuneMode.Instance.getRuneNextLvl(totalCurLv);
@@ -306,8 +305,8 @@ namespace com.game.module.Alchemy.Gem
                 slot.updateGoodsSprite(true);
             }
             // The bag list is filtered by the gem types of the equipment just loaded into
-            // equiptItem, so setGoods must run first.
-            ResetGemList(equiptItem.EquipVo.gem_type);
+            // equiptItem, so setGoods must run first; an empty part has no gem types.
+            ResetGemList(equipInfo == null ? new int[0] : equiptItem.EquipVo.gem_type);
             UpdateHHHD();
         }
 
