@@ -220,6 +220,33 @@ namespace Game.Tests
             Singleton<AlchemyView>.Instance.CloseView();
             GameFixture.Receive(5 * 256 + 1, Worn(21001, 0));
         }
+
+        [Fact]
+        public void TheGemTabOpenedAgainAfterTheWeaponWasTakenOffShowsTheEmptyWeaponSlotInsteadOfTheSwordsLevelsGemsAndBagGems()
+        {
+            Transform forge = OpenForge();
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            Player.Click(forge.Find("function/chb_menu_Fuwen").gameObject);
+            Player.Run(1);
+            Assert.Equal("1", Text(forge, "GemView/info/lab_currLv"));
+            Assert.True(forge.Find("GemView/panel/grid/item(Clone)").gameObject.activeSelf);
+
+            // on the strengthen tab the sword is taken off (5_1, bag 2, count 0) and the weapon slot holds no gem (14_2)
+            Player.Click(forge.Find("function/chb_menu_zhuangbei").gameObject);
+            GameFixture.Receive(5 * 256 + 1, Body(ms => { ms.writeUByte(2); ms.writeUShort(1); Goods(ms, 10, 21001, 0, 1); }));
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5));
+            Player.Click(forge.Find("function/chb_menu_Fuwen").gameObject);
+            Player.Run(1);
+            Assert.Equal("Weapon", Text(forge, "GemView/lab_partTitle"));
+            Assert.Equal("0", Text(forge, "GemView/info/lab_currLv"));
+            Assert.Equal("0%", Text(forge, "GemView/info/lab_currValue"));
+            Assert.NotEqual("21001", forge.Find("GemView/equiptItem/icon").GetComponent<UISprite>().spriteName);
+            Assert.NotEqual("110101", forge.Find("GemView/slot/item1/icon").GetComponent<UISprite>().spriteName);
+            Assert.False(forge.Find("GemView/panel/grid/item(Clone)").gameObject.activeSelf);
+            Singleton<AlchemyView>.Instance.CloseView();
+            GameFixture.Receive(5 * 256 + 1, Worn(21001, 0));
+            GameFixture.Receive(14 * 256 + 2, WeaponSlot(5, 110101));
+        }
     
 
         [Fact]
